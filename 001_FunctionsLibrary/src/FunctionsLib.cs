@@ -1,0 +1,300 @@
+using System;
+using System.Collections;
+using System.Reflection;
+
+namespace FunctionsLibrary
+{
+   public class FunctionsLib
+    {
+        #region Fields
+       static ArrayList methodList ;
+       #endregion
+       
+       #region Methodes
+
+        public static double MAX(params double[] valueArray)
+        {
+            // An empty array returns 0.0 instead of throwing, so an empty call cannot be told
+            // apart from an all-zero input.
+            double maxvalue = valueArray.Length > 0 ? valueArray[0] : 0.0;
+            for (int k = 0; k < valueArray.Length; k++)
+            {
+                double c = valueArray[k];
+                if (c > maxvalue)
+                {
+                    maxvalue = c;
+                }
+            }
+            return maxvalue;
+        }
+        public static double MIN(params double[] valueArray)
+        {
+            // Unlike MAX, an empty array throws IndexOutOfRangeException here.
+            double minValue = valueArray[0];
+            for (int w = 0; w < valueArray.Length; w++)
+            {
+                double v = valueArray[w];
+                if (v < minValue)
+                {
+                    minValue = v;
+                }
+            }
+            return minValue;
+        }
+        public static double SUM(params double[] valueArray)
+        {
+            double sumValue = 0.0;
+            for (int index = 0; index < valueArray.Length; index++)
+            {
+                double a = valueArray[index];
+                sumValue = sumValue + a;
+            }
+            return sumValue;
+            
+        }
+        public static double MULTIPLICATION(params double[] valueArray)
+        {
+            
+            // The first element seeds the product and the loop starts at 1. An empty array throws,
+            // and a single value is returned unchanged.
+            double multiplicationValue = valueArray[0];
+            for (int index1 = 1; index1 < valueArray.Length; index1++)
+            {
+                double b = valueArray[index1];
+                multiplicationValue = multiplicationValue * b;
+            }
+            return multiplicationValue;
+        }
+        public static double DIVISION(double Divisor, double Divider)
+        {
+            double devisionValue = 0;
+            // This is floating-point division, so a zero Divider gives Infinity, or NaN when both
+            // arguments are 0; it does not throw.
+            devisionValue =Divisor / Divider;
+            return devisionValue;
+        }
+        public static double AVERAGE(params double[] valueArray)
+        {
+            double averageValue = 0;
+            for (int t = 0; t < valueArray.Length; t++)
+            {
+                double p = valueArray[t];
+                averageValue = p + averageValue;
+            }
+            // An empty array gives 0 / 0, which is NaN.
+            averageValue = averageValue / valueArray.Length;
+            return averageValue;
+        }
+        public static double STDEV(params double[] valueArray)
+        {
+            double temp = 0;
+            double dummy2 = 0;
+            int dummy3 = 0;
+            double average = AVERAGE(valueArray);
+            for (int k = 0; k < valueArray.Length; k++)
+            {
+                double y = System.Convert.ToDouble(valueArray[k]);
+                double tt = average - y;
+                double x = tt * tt;
+                dummy2 = dummy2 + x;
+                dummy3++; 
+
+            }
+            // Sample standard deviation: squared deviations are divided by n - 1. For {2, 4, 6}
+            // the mean is 4, the squared deviations sum to 8, 8 / 2 = 4, and the result is 2. A
+            // single value gives 0 / 0, so the result is NaN, and an empty array does the same.
+            temp = Math.Sqrt(dummy2 / (dummy3 - 1));
+            return temp;
+        }
+        /// <summary>
+        /// Max
+        /// </summary>
+        public static double MAX(ArrayList valueArray)
+        {
+            double maxvalue = valueArray.Count > 0 ? Convert.ToDouble(valueArray[0]) : 0.0;
+            for (int a = 0; a < valueArray.Count; a++)
+            {
+                double b = Convert.ToDouble(valueArray[a]);
+                if (b > maxvalue)
+                {
+                    maxvalue = b;
+                }
+            }
+            return maxvalue;
+        }
+        public static double MIN(ArrayList valueArray)
+        {
+            // An empty list returns 0.0, matching MAX and unlike the array MIN.
+            double minvalue = valueArray.Count > 0 ? Convert.ToDouble(valueArray[0]) : 0.0;
+            for (int c = 0; c < valueArray.Count; c++)
+            {
+                double d = Convert.ToDouble(valueArray[c]);
+                if (d < minvalue)
+                {
+                    minvalue = d;
+                }
+            }
+            return minvalue;
+        }
+        public static double SUM(ArrayList valueArray)
+        {
+            double sumValue = 0.0;
+            for (int e = 0; e < valueArray.Count; e++)
+            {
+                double f = Convert.ToDouble(valueArray[e]);
+                sumValue = sumValue + f;
+            }
+            return sumValue;
+        }
+        public static double AVERAGE(ArrayList valueArray)
+        {
+            double averageValue = 0;
+            for (int seq = 0; seq < valueArray.Count; seq++)
+            {
+                double t = System.Convert.ToDouble(valueArray[seq]);
+                averageValue = t + averageValue;
+            }
+            // An empty list gives NaN.
+            averageValue = averageValue / valueArray.Count;
+            return averageValue;
+        }
+        public static double STDEV(ArrayList valueArray)
+        {
+            double temp = 0.0;
+            double dummy2 = 0;
+            int dummy3 = 0;
+            double average = AVERAGE(valueArray);
+            for (int a = 0; a < valueArray.Count; a++)
+            {
+                double b = System.Convert.ToDouble(valueArray[a]);
+                double tt = average - b;
+                double x = tt * tt;
+                dummy2 = dummy2 + x;
+                dummy3++; 
+
+            }
+            // Same n - 1 rule as the array overload; one element yields NaN because 0 / 0 in
+            // double arithmetic gives NaN rather than throwing.
+            temp = Math.Sqrt(dummy2 / (dummy3 - 1));
+            return temp;
+        }
+       /// <summary>
+       /// This funtion returns trigonometric sine of the specified angle.
+       /// </summary>
+        public static double SIN(int convetValue)
+        {
+            // The argument is passed straight to Math.Sin, which reads it as radians, so SIN(90)
+            // is about 0.894, not 1. Only whole numbers can be passed.
+            double deg = Convert.ToInt32(convetValue);
+            double rad = 0.0;
+            rad = Math.Sin(deg);
+            return rad;
+        }
+        /// <summary>
+        /// Cosine returns trigonometric cosine of the specified angle.
+        /// </summary>
+        public static double COS(int convetValue)
+        {
+            // As in SIN, the value goes to Math.Cos as radians; COS(180) is about -0.598.
+            double deg = Convert.ToInt32(convetValue);
+            double rad = 0.0;
+            rad = Math.Cos(deg);
+            return rad;
+        }
+        /// <summary>
+        /// RETURNS THE POWER OF X TO Y
+        /// </summary>
+        public static double PowerOfXToY(double x, double y)
+        {
+            double returnValue = 0;
+            returnValue = Math.Pow(x, y);
+            return returnValue;
+        }
+        #endregion
+        #region Properties
+       
+        public static ArrayList MethodList
+        {
+            get
+            {
+               return methodList;
+            }
+            set
+            {
+                methodList = value;
+            }
+        }
+        public static void FillMethodList()
+        {
+
+            ArrayList currentMethodList = new ArrayList();
+            Type functionClass = Type.GetType("FunctionsLibrary.FunctionsLib");
+            // GetMethods() with no flags returns public members only, including inherited static
+            // ones. Every public static method is listed, so FillMethodList itself and the
+            // MethodList property accessors get_MethodList and set_MethodList appear too.
+            // Overloads such as the two MAX methods each add their own entry, which gives
+            // duplicate names.
+            MethodInfo[] methodTemp = functionClass.GetMethods();
+            LogicalFunctions logicalMethodItem;
+            foreach (MethodInfo method in methodTemp)
+            {
+                if ( method.IsStatic)
+                {
+                    logicalMethodItem = new LogicalFunctions();
+                    logicalMethodItem.FunctionName = method.Name;
+                    // StartIndex is set to the method name, the same value as FunctionName.
+                    logicalMethodItem.StartIndex = method.Name;
+                    currentMethodList.Add(logicalMethodItem);
+                }
+            }
+            // The finished list replaces the field in one assignment, so readers never see a
+            // partly filled list. MethodList stays null until this method runs.
+            methodList = currentMethodList;
+
+        }
+
+        #endregion
+    }
+    public class LogicalFunctions
+    {
+        #region Fields
+        string functionName;
+        string startIndex;
+       #endregion
+        #region Mthodes
+        #region Construcktors
+        public LogicalFunctions()
+        {
+       
+        }
+        #endregion
+        #region Propertyes
+        public string FunctionName
+        {
+          get
+            {
+               return functionName;
+            }
+            set
+            {
+                functionName = value;
+            }
+
+        }
+        public string StartIndex
+        {
+            get
+            {
+                return startIndex;
+            }
+            set
+            {
+                startIndex = value;
+            }
+        }
+
+        #endregion
+
+        #endregion
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace Valnoria.CCLibrary.Controls 
+{
+    /// <summary>
+    /// Summary description for ToolBarEvents.
+    /// </summary>
+    [ComVisible(false)]
+    public delegate void MenuItemClick( 
+                int ButtonIndex, 
+                String ButtonText);
+
+}

@@ -1,0 +1,8 @@
+namespace Valnoria.CCLibrary.Win32 {
+    public enum VirtualKeys {
+        /// <summary>
+        /// WParam value the menu panel compares on WM_KEYDOWN to close itself.
+        /// </summary>
+        VK_ESCAPE	= 0x1B
+    }
+}

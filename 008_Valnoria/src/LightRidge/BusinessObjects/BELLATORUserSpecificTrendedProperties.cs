@@ -1,0 +1,81 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace Valnoria.LightRidge.BusinessObjects
+{	
+	/// <summary>
+	/// Typed collection of trended properties, indexed by the concatenation of UID and
+	/// SiteComponentPropertyID.
+	/// </summary>
+	public class BELLATORUserSpecificTrendedProperties : Valnoria.BusinessObjects.CustomCollection
+	{
+		Dictionary<string, BELLATORSiteComponentProperty> propertyHash=new Dictionary<string, BELLATORSiteComponentProperty>();
+
+		Hashtable hashUserRecAttr = new Hashtable();
+		Dictionary<string, BELLATORUserSpecificTrendedProperty> dictUserSpProp = new Dictionary<string, BELLATORUserSpecificTrendedProperty>();
+		ArrayList arrUserSpecificRecordedProperties = new ArrayList();
+
+		string uid = "";
+
+
+		public BELLATORUserSpecificTrendedProperties() : base()
+		{
+			this.ItemType = typeof(BELLATORUserSpecificTrendedProperty);
+			this.ItemAdded += new EventHandler(BELLATORUserSpecificTrendedProperties_ItemAdded);
+		}
+
+
+		private void BELLATORUserSpecificTrendedProperties_ItemAdded(object sender, EventArgs e)
+		{
+			try 
+			{
+				BELLATORUserSpecificTrendedProperty userSPRecProp = sender as BELLATORUserSpecificTrendedProperty;
+				// The key is a plain concatenation, so different UID and ID pairs can collide; the
+				// first item added wins.
+				if(!dictUserSpProp.ContainsKey(userSPRecProp.UID + userSPRecProp.SiteComponentPropertyID))
+				{
+					
+						dictUserSpProp.Add(userSPRecProp.UID + userSPRecProp.SiteComponentPropertyID,userSPRecProp);
+				}
+			}
+			catch(Exception) 
+			{
+			}
+		}
+
+		#region public Properties
+		public new BELLATORUserSpecificTrendedProperty this[int index]
+		{
+			get 
+			{
+				return (BELLATORUserSpecificTrendedProperty)base[index];
+			}
+			set
+			{
+				base[index] = value;
+			}
+		}
+		
+		#endregion
+
+		public new BELLATORUserSpecificTrendedProperties GetChanges() 
+		{
+			return (BELLATORUserSpecificTrendedProperties)base.GetChanges();
+		}
+
+		/// <summary>
+		/// Pass uid first and scpid second to match the key built when items are added.
+		/// </summary>
+		public BELLATORUserSpecificTrendedProperty GetUserSpecificTrendedPropertyByUIDAndSCPID(string uid,string scpid)
+		{
+			if(dictUserSpProp.ContainsKey(uid+scpid))
+			{
+				return dictUserSpProp[uid+scpid];
+			}
+			return null;
+		}
+
+
+	}
+}

@@ -1,0 +1,40 @@
+using System;
+
+namespace Valnoria.LightRidge.BusinessObjects
+{
+    /// <summary>
+    /// Plain serializable link item; ToString returns the name so list and combo controls display
+    /// it directly.
+    /// </summary>
+    [Serializable()]
+    public class GraphicalLink
+    {
+        private string _id;
+        private string _name;
+        private int _linkTypeID;
+
+        public GraphicalLink()
+        { }       
+
+        public override string ToString()
+        {
+            return _name;
+        }
+        public string ID
+        {
+            set { _id = value; }
+            get { return _id; }
+        }
+        public string Name
+        {
+            set { _name = value; }
+            get { return _name; }            
+        }
+        public int LinkTypeID
+        {
+            get { return _linkTypeID; }
+            set { _linkTypeID = value; }
+        }
+    
+    }
+}

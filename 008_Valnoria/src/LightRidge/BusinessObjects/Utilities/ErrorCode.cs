@@ -1,0 +1,46 @@
+using System;
+
+namespace Valnoria.LightRidge.BusinessObjects.Utilities
+{
+    /// <summary>
+    /// Each member is a distinct single bit, so codes combine with |. For example, GOOD | TRUSTED
+    /// is 0x001002 (4098). Test each bit with &amp; or HasFlag instead of ==.
+    /// </summary>
+    [Flags]
+    public enum ErrorCode
+    {
+        //Data confidence validation status
+        OVERRIDED = 0x000001, //1
+        
+        //Source Quality Codes
+        GOOD = 0x000002,   //2
+        BAD = 0x000004,    //4
+        MEAS_SS = 0x000008, //8
+        OTHER_MODES = 0x000010, //16
+        
+        //Data confidence level
+        VERY_HIGH = 0x000020, //32
+        HIGH= 0x000040,  //64
+        MEDIUM = 0x000080, //128
+        LOW = 0x000100, //256
+        NONE = 0x000200, //512
+        
+        READ_ONLY = 0x000400,//1024
+        IS_RECORDED = 0x000800, //2048
+        
+        //Validity status
+        TRUSTED = 0x001000, //4096
+        TEMPTRUSTED = 0x002000,//8192
+        UNCERTAIN = 0x004000,//16384
+        
+        MEAS_DEVIATION_FLAG = 0x008000, //32768
+        SS_DEVIATION_FLAG = 0x010000, //65536
+        SCEN_DEVIATION_FLAG = 0x020000, //131072
+        OTHER_MODES_DEVIATION_FLAG = 0x040000, //262144
+        USER_SUPPLIED = 0x080000, //524288
+
+        MEAS_BACK_COLOR = 0x100000, //1048576
+
+        EVV_COLOR = 0x200000 //2097152
+    }
+}

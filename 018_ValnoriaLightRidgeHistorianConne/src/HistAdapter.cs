@@ -1,0 +1,9 @@
+namespace Valnoria.LightRidge.HistorianConnect
+{
+	public class HistAdapter
+	{
+		public HistAdapter()
+		{
+		}
+	}
+}

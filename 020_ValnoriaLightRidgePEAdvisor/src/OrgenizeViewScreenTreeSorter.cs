@@ -1,0 +1,98 @@
+using System;
+using System.Collections;
+using System.Windows.Forms;
+using Syncfusion.Windows.Forms.Tools.XPMenus;
+using Valnoria.LightRidge.PEAdvisor.ScreenManagement;
+
+namespace Valnoria.LightRidge.PEAdvisor
+{
+	/// <summary>
+	/// Summary description for OrgenizeViewScreenTreeSorter.
+	/// </summary>
+	public class OrgenizeViewScreenTreeSorter : System.Collections.IComparer
+	{
+		#region IComparer Members
+
+		/// <summary>
+		/// Root menu items are BarItems and tree entries are TreeNodes. Both x and y must be the
+		/// same kind, and each Tag must be a ListItem.
+		/// </summary>
+		public int Compare(object x, object y)
+		{
+			 return Compare (x, y, 0);
+		}
+		private int Compare (object x, object y, int flag)
+		{
+			TreeNode xNode = x as TreeNode;
+			TreeNode yNode = y as TreeNode;
+			if (xNode == null && yNode == null)
+			{
+				// Root level items are of type BarItem
+				BarItem xItem = x as BarItem;
+				BarItem yItem = y as BarItem;
+				// For BarItems the order is ListItemType first, then Text.
+				if (flag == 0)
+				{
+					//First sort by ListItem type
+					ListItem xtLItem = xItem.Tag as ListItem;
+					ListItem yLItem = yItem.Tag as ListItem;
+					if (xtLItem.ListItemType != yLItem.ListItemType)
+					{
+						int flagResult = xtLItem.ListItemType.CompareTo (yLItem.ListItemType);				
+						return flagResult;
+					}
+					else
+						return Compare (x, y, 1);				
+				}
+				else if (flag == 1)
+				{
+					int textSorter = xItem.Text.CompareTo (yItem.Text);
+					return textSorter;
+				}
+				// Should never go here
+				return 0;
+			}
+			// For tree nodes the order is child count, then ListItemType, then Text.
+			if (flag == 0)
+			{
+				//Screen group with out any screen is to be displayed at the end
+				if ( (yNode.Nodes.Count == 0 && xNode.Nodes.Count != 0) || (xNode.Nodes.Count == 0 && yNode.Nodes.Count != 0))
+				{
+					// The counts are reversed so a node with children sorts first. For example,
+					// with x=3 children and y=0, 0.CompareTo(3) is -1, so x comes first. Two nodes
+					// that both have children are not ordered by count.
+					int flagResult = yNode.Nodes.Count.CompareTo (xNode.Nodes.Count);
+					return flagResult;
+				}
+				else
+				{
+					return Compare (x, y, 1);
+				}
+				
+			}
+			else if (flag == 1)
+			{
+				//Sort by list item type
+				ListItem xtLItem = xNode.Tag as ListItem;
+				ListItem yLItem = yNode.Tag as ListItem;
+				if (xtLItem.ListItemType != yLItem.ListItemType)
+				{
+					int flagResult = xtLItem.ListItemType.CompareTo (yLItem.ListItemType);				
+					return flagResult;
+				}
+				else
+					return Compare (x, y, 2);				
+			}
+			else if (flag == 2)
+			{
+				//Finnally sort by text
+				int textSorter = xNode.Text.CompareTo (yNode.Text);
+				return textSorter;
+			}
+			// Should never go here
+			return 0;
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,598 @@
+#pragma warning disable 1591
+
+using System;
+using System.Collections;
+using System.Data;
+using System.Data.SqlClient;
+using System.Diagnostics;
+using Valnoria.BusinessObjects;
+using Valnoria.LightRidge.BusinessObjects;
+using Valnoria.LightRidge.HistorianConnect;
+using Valnoria.Utils.MessageLogger;
+
+namespace Valnoria.LightRidge
+{
+	/// <summary>
+	/// Implements the interface Valnoria.LightRidge.HistorianConnect.IHistorian for retrieving data from
+	/// the MCPEData table of a SQL Server database. 
+	/// </summary>
+	internal class ContractDataAdaptor : IHistorian 
+	{
+		string _connectionString;
+		SqlConnection _connection;
+		SqlCommand _command;
+		bool _isInitialized;
+		bool _isFirstTime;
+		int _intervalUnits;
+		DateTime _originalStartTime;
+		DateTime _originalEndTime;
+		DateTime _calculatedSDataTime;
+		DateTime _calculatedEDataTime;
+		string _originalStartValue;
+		string _originalEndValue;
+		bool _useSimulator;
+
+		public ContractDataAdaptor()
+		{
+		
+		}
+		public DateTime CalculatedSDataTime 
+		{
+			get{return _calculatedSDataTime;}
+			set{_calculatedSDataTime = value;}
+		}
+		public DateTime CalculatedEDataTime 
+		{
+			get{return _calculatedEDataTime;}
+			set{_calculatedEDataTime = value;}
+		}
+		public string OriginalStartValue 
+		{
+			get{return _originalStartValue;}
+			set{_originalStartValue = value;}
+		}
+		public string OriginalEndValue 
+		{
+			get{return _originalEndValue;}
+			set{_originalEndValue = value;}
+		}
+		/// <summary>
+		/// Sets the search bounds used when no sample sits exactly on a period bound. The centre is
+		/// the period start plus half the window, e.g. a 10 "Min" window from 08:00 centres on
+		/// 08:05, and the bounds are that centre plus and minus _intervalUnits minutes. An unknown
+		/// unit leaves half the window at zero.
+		/// </summary>
+		public void GetExpandedDataWnd(DateTime dtStartTime,DateTime dtEndTime, int dataWndSize, string dataWndUnit, string runType)
+		{
+			int _halfWinSize = dataWndSize/2;
+			TimeSpan tsHalfWndSize = new TimeSpan();
+
+			if (dataWndUnit == "Min")
+			{
+				tsHalfWndSize = new TimeSpan(0,_halfWinSize,0);
+			}
+			else if (dataWndUnit == "Sec")
+			{
+				tsHalfWndSize = new TimeSpan(0,0,_halfWinSize);
+			}
+			else if (dataWndUnit == "Hr")
+			{
+				tsHalfWndSize = new TimeSpan(_halfWinSize,0,0);
+			}
+			DateTime dtCalculatedEndTime = dtStartTime.Add(tsHalfWndSize);
+			// In this run type only the start bound moves, to four hours before the period end;
+			// CalculatedEDataTime keeps its previous value.
+			if (runType == "SINGLE_RUN_ADVANCE_NOW")
+			{
+				tsHalfWndSize = new TimeSpan(4,0,0);
+				CalculatedSDataTime = dtEndTime.Subtract(tsHalfWndSize);
+			}
+			else		
+			{
+				tsHalfWndSize = new TimeSpan(0,_intervalUnits,0);
+				CalculatedEDataTime = dtCalculatedEndTime.Add(tsHalfWndSize);
+				CalculatedSDataTime = dtCalculatedEndTime.Subtract(tsHalfWndSize);
+			}
+		}
+		public void BackFill(IHistorian onLineHistorian, AsyncCallback callback)
+		{
+			throw new Exception("The method or operation is not implemented.");
+		}
+		
+		public void CloseConnection()
+		{
+			if (_connection != null)
+			{
+				if (_connection.State == ConnectionState.Open)
+				{
+					_connection.Close();
+				}
+			}
+		}	
+		
+		public int Connect(string serverName, System.Text.StringBuilder errString, int maxErrorStringCount)
+		{
+			throw new Exception("The method or operation is not implemented.");
+		}
+		public ArrayList ExcludeDataSetIDs
+		{
+			get
+			{
+				throw new Exception("The method or operation is not implemented.");
+			}
+		}		
+		public DateTime GetCreationDateTime(string tagName, string serverName)
+		{
+			throw new Exception("The method or operation is not implemented.");
+		}
+		public LordaVexPoint GetPoint(object obj)
+		{
+			throw new Exception("The method or operation is not implemented.");
+		}
+
+		public string GetPoint(string dataSetID)
+		{
+			throw new Exception("The method or operation is not implemented.");
+		}
+		public LordaVexPoint GetPoint(string tagName, string startTime, string endTime, string serverName, string dataType, string datasetID, string runType, int dataWndSize, string dataWndUnit)
+		{
+			LordaVexPoint _HistPoint = new LordaVexPoint(); 
+			_HistPoint.HistTag = tagName;
+			_HistPoint.HistTag = tagName;
+			DateTime dtStartTime;
+			DateTime dtEndTime;
+			
+			IDataReader _dr = null;
+			bool _startFetched = false, _endFetched = false, _isAvgValFetched = false, _hasBackFilled = false;
+			// Simulator mode skips parsing and the database entirely and gives each value a random
+			// whole number from 0 to 99.
+			if (UseSimulator)
+			{
+				Random rand = null;
+				rand = new Random();
+				_HistPoint.StartOfPeriodValue = rand.Next(100).ToString();
+				_HistPoint.EndOfPeriodValue = rand.Next(100).ToString();
+				_HistPoint.AverageValueForPeriodEntered = rand.Next(100).ToString();
+				_HistPoint.SpotValue = rand.Next(100).ToString();
+				return _HistPoint;
+			}
+			try
+			{
+
+				dtStartTime = DateTime.Parse(startTime,SymConverter.Culture);
+			}
+			catch(Exception ex)
+			{
+				Debug.Assert(false,ex.Message);
+				return _HistPoint;
+			}
+			try
+			{
+          
+				dtEndTime = DateTime.Parse(endTime,SymConverter.Culture);
+			}
+			catch(Exception ex)
+			{
+                Debug.Assert(false,ex.Message); 
+				return _HistPoint;
+			}
+			// Kept in fields because InterpolateValue reads the requested times from here rather
+			// than from its arguments.
+			_originalStartTime = dtStartTime;
+			_originalEndTime = dtEndTime;
+			try
+			{
+				// A failed reopen marks the adaptor uninitialised and returns null, unlike the
+				// parse failures above which return the empty point.
+				if ((_connection.State == ConnectionState.Broken) || (_connection.State == ConnectionState.Closed))
+				{
+					bool bIsConnOpen = OpenConnection();
+					if (!bIsConnOpen)
+					{
+						_isInitialized = false;
+						return null;
+					}
+				}
+			
+				string sCommandStart="SELECT a.SampleValue,a.TimeStamp\r\n" +
+					"                   FROM MCPEData as A Where ( A.TimeStamp = @fromTime" + 
+					") "+"And PropertyName = @tagName";
+				SetCommand(sCommandStart, tagName, dtStartTime, dtStartTime);
+				_dr=_command.ExecuteReader();
+				while (_dr.Read()==true)
+				{
+					//BeginDS
+					//period start time
+					// Start Point
+					_HistPoint.StartOfPeriodValue = _dr.GetValue(0).ToString();
+					OriginalStartValue = _dr.GetValue(0).ToString();
+					_HistPoint.StartTime = _dr.GetValue(1).ToString();
+					_startFetched = true;
+				}
+				_dr.Close();
+				string sCommandEnd="SELECT a.SampleValue,a.TimeStamp\r\n" +
+					"                   FROM MCPEData as A Where ( A.TimeStamp = @fromTime" + 
+					") "+"And PropertyName = @tagName";
+				SetCommand(sCommandEnd, tagName, dtEndTime, dtEndTime);
+				_dr=_command.ExecuteReader();
+				while(_dr.Read()==true)
+				{
+					// End Point
+					_HistPoint.EndOfPeriodValue = _dr.GetValue(0).ToString();
+					OriginalEndValue = _dr.GetValue(0).ToString();
+					_HistPoint.EndTime = _dr.GetValue(1).ToString();
+					_endFetched = true;
+				}
+				_dr.Close();
+				// The exact-timestamp lookups above need a sample stamped precisely at the period
+				// start and end. If either is missing, both are looked up again over a widened
+				// window, which can replace a value that was found exactly.
+				if (!_startFetched || !_endFetched)
+				{
+					GetExpandedDataWnd(dtStartTime,dtEndTime,dataWndSize,dataWndUnit, runType);
+					sCommandStart="SELECT top 1 a.SampleValue,a.TimeStamp\r\n" +
+						"                   FROM MCPEData as a \r\n" +
+						"                   Where (a.TimeStamp \r\n" +
+						"                   BETWEEN @fromTime AND @toTime) "+
+						"And PropertyName = @tagName ORDER BY a.TimeStamp DESC " ;
+					// The window runs from CalculatedSDataTime to the period start, newest first,
+					// so the sample taken is the latest one at or before the start.
+					SetCommand(sCommandStart, tagName, CalculatedSDataTime, dtStartTime);
+					_dr=_command.ExecuteReader();
+					while (_dr.Read()==true)
+					{
+						//BeginDS
+						//period start time
+						// Start Point
+						_HistPoint.StartOfPeriodValue = _dr.GetValue(0).ToString();
+						// Value getting replaced.
+						OriginalStartValue = _dr.GetValue(0).ToString();
+						_HistPoint.StartTime = _dr.GetValue(1).ToString();
+						_startFetched = true;
+					}
+					_dr.Close();
+					sCommandEnd="SELECT top 1 a.SampleValue,a.TimeStamp\r\n" +
+						"                   FROM MCPEData as a \r\n" +
+						"                   Where (a.TimeStamp \r\n" +
+						"                   BETWEEN @fromTime AND @toTime) "+
+						"And PropertyName = @tagName  ORDER BY a.TimeStamp DESC ";
+					// This window runs from the period end to CalculatedEDataTime, also newest
+					// first, so the sample taken is the latest one in that window, not the first
+					// after the end.
+					SetCommand(sCommandEnd, tagName, dtEndTime, CalculatedEDataTime);
+					_dr=_command.ExecuteReader();
+					while(_dr.Read()==true)
+					{
+						// End Point
+						_HistPoint.EndOfPeriodValue = _dr.GetValue(0).ToString();
+						OriginalEndValue = _dr.GetValue(0).ToString();
+						_HistPoint.EndTime = _dr.GetValue(1).ToString();
+						_endFetched = true;
+					}
+					_dr.Close();
+				}
+				
+				// The sample timestamps are kept before StartTime and EndTime are overwritten with
+				// the requested times, since interpolation needs where the samples really lay.
+				string startBlankSampleTime = _HistPoint.StartTime;
+				string endBlankSampleTime = _HistPoint.EndTime;
+
+				// Interpolation runs whenever both sample values and times are present, even when
+				// the samples fell exactly on the period bounds; then the fraction is 0 and 1 and
+				// the values come back unchanged.
+				if(OriginalStartValue != null && OriginalStartValue != ""&& OriginalEndValue!= null&& OriginalEndValue != "" && _HistPoint.StartTime != null && _HistPoint.EndTime != null)
+				{
+					// Interpolate between the two sample values.
+					_HistPoint.StartOfPeriodValue = InterpolateValue(OriginalStartValue,OriginalEndValue,"Start",startBlankSampleTime,endBlankSampleTime);
+					_HistPoint.StartTime = startTime;
+					_HistPoint.EndOfPeriodValue = InterpolateValue(OriginalStartValue,OriginalEndValue,"End",startBlankSampleTime,endBlankSampleTime);
+					_HistPoint.EndTime = endTime;
+				}
+				// For data type "I" the average is the mean of the two interpolated end values,
+				// e.g. 12 and 18 give 15; any other type uses the database average over the
+				// period.
+				if(dataType == "I" && OriginalStartValue != null && OriginalStartValue != ""&& OriginalEndValue!= null&& OriginalEndValue != "")
+				{
+					_HistPoint.AverageValueForPeriodEntered = ((double.Parse(_HistPoint.StartOfPeriodValue) + double.Parse(_HistPoint.EndOfPeriodValue))/2).ToString();
+					_isAvgValFetched = true;
+				}
+				else
+				{
+					sCommandStart="SELECT avg(cast(a.SampleValue as float))\r\n" +
+						"                   FROM MCPEData AS a Where (a.TimeStamp BETWEEN @fromTime" + 
+						" AND @toTime) " + "AND a.PropertyName = @tagName";
+					SetCommand(sCommandStart, tagName, dtStartTime, dtEndTime);
+				
+					// AVG over no rows returns DBNull rather than null, so an empty period still
+					// counts as fetched and yields an empty average string.
+					object oDBAvgVal = _command.ExecuteScalar();
+					if (oDBAvgVal != null) 
+					{
+						_HistPoint.AverageValueForPeriodEntered = oDBAvgVal.ToString();
+						_isAvgValFetched = true;
+					}
+				}
+				if (_connection.State == ConnectionState.Open)
+				{
+					_connection.Close();
+				}
+				// A null return means no average was obtained; parse failures and query errors
+				// instead return the partly filled point.
+				if (!_isAvgValFetched) return null;
+				return _HistPoint;
+			}
+			catch(Exception ex)
+			{
+				Logger.LogMessage(" Query Failed" + ex.StackTrace,Logger.Level.ERROR);
+				return _HistPoint;
+			}
+		}
+
+		/// <summary>
+		/// Every query reuses the one shared command, so old parameters are cleared first. All
+		/// three parameters are always added, even when the text uses only some of them, and a null
+		/// tag is sent as an empty string.
+		/// </summary>
+		private void SetCommand(string commandText, string tagName, DateTime fromTime, DateTime toTime)
+		{
+			_command.Parameters.Clear();
+			_command.CommandText = commandText;
+			_command.Parameters.AddWithValue("@fromTime", fromTime);
+			_command.Parameters.AddWithValue("@toTime", toTime);
+			_command.Parameters.AddWithValue("@tagName", (object)tagName ?? string.Empty);
+		}
+
+		/// <summary>
+		/// Monday maps to "1" through Sunday to "7", unlike DayOfWeek, where Sunday is 0.
+		/// </summary>
+		private string GetDayOfWeek(DateTime dt)
+		{
+			string strDayOfWeek = dt.DayOfWeek.ToString();
+			string strDayOfWeekValue = string.Empty;
+			switch (strDayOfWeek)
+			{
+				case "Monday":
+					strDayOfWeekValue = "1";
+					break;
+				case "Tuesday":
+					strDayOfWeekValue = "2";
+					break;
+				case "Wednesday":
+					strDayOfWeekValue = "3";
+					break;
+				case "Thursday":
+					strDayOfWeekValue = "4";
+					break;
+				case "Friday":
+					strDayOfWeekValue = "5";
+					break;
+				case "Saturday":
+					strDayOfWeekValue = "6";
+					break;
+				case "Sunday":
+					strDayOfWeekValue = "7";
+					break;
+				default:
+					break;
+			}
+			return strDayOfWeekValue;
+		}
+
+		/// <summary>
+		/// Rebuilds the start and end of the requested period by straight-line interpolation
+		/// between the two sample values found around it. The fraction is (wanted time - first
+		/// sample) / (second sample - first sample) in hours; e.g. samples 10 at 08:00 and 20 at
+		/// 10:00 give 15 for 09:00. Equal sample times make the divisor zero, so the result is then
+		/// "NaN" or "Infinity".
+		/// </summary>
+		private string InterpolateValue(string startvalue,string endValue,string valueType,string sampleStarttime,string sampleEndTime)
+		{
+			string sValue = "";
+
+			DateTime dtSampleStartTime = DateTime.Parse(sampleStarttime,SymConverter.Culture);
+			DateTime dtSampleEndTime = DateTime.Parse(sampleEndTime,SymConverter.Culture);
+			TimeSpan ts1; TimeSpan ts2;
+
+			// These four hour counts are built from weekday, hour, minute and second but the
+			// interpolation below works from the DateTime differences instead.
+			double dStartAvail = double.Parse(GetDayOfWeek(_originalStartTime))*24
+				+ double.Parse(_originalStartTime.Hour.ToString())
+				+double.Parse(_originalStartTime.Minute.ToString())/60
+				+ double.Parse(_originalStartTime.Second.ToString())/3600;
+			double dEndAvail = double.Parse(GetDayOfWeek(_originalEndTime))*24
+				+ double.Parse(_originalEndTime.Hour.ToString())
+				+ double.Parse(_originalEndTime.Minute.ToString())/60
+				+ double.Parse(_originalEndTime.Second.ToString())/3600;
+			double dSampleAvail = double.Parse(GetDayOfWeek(dtSampleStartTime))*24
+				+ double.Parse(dtSampleStartTime.Hour.ToString())
+				+ double.Parse(dtSampleStartTime.Minute.ToString())/60
+				+ double.Parse(dtSampleStartTime.Second.ToString())/3600;
+			double dEndSampleAvail = double.Parse(GetDayOfWeek(dtSampleEndTime))*24
+				+ double.Parse(dtSampleEndTime.Hour.ToString())
+				+ double.Parse(dtSampleEndTime.Minute.ToString())/60
+				+ double.Parse(dtSampleEndTime.Second.ToString())/3600;
+			
+			if(valueType == "Start")
+			{
+				// Both branches share the same divisor; only the target time differs, the period
+				// start here and the period end below.
+				ts1 = _originalStartTime - dtSampleStartTime;
+				ts2 = dtSampleEndTime - dtSampleStartTime;
+				sValue = (ts1.TotalHours/ts2.TotalHours*(double.Parse(endValue)-double.Parse(startvalue)) + double.Parse(startvalue)).ToString();
+			}
+			else if( valueType == "End")
+			{
+				ts1 = _originalEndTime - dtSampleStartTime;
+				ts2 = dtSampleEndTime - dtSampleStartTime;
+				sValue = (ts1.TotalHours/ts2.TotalHours*(double.Parse(endValue)-double.Parse(startvalue)) + double.Parse(startvalue)).ToString();
+			}
+			return sValue;
+		}
+		public BELLATORHistSavedSets GetSavedSets()
+		{
+			throw new Exception("The method or operation is not implemented.");
+		}
+		public string GetSetIDFromStartEndTime(string startTime, string endTime)
+		{
+			throw new Exception("The method or operation is not implemented.");
+		}
+		public string[] GetTags()
+		{
+			throw new Exception("The method or operation is not implemented.");
+		}		
+		public LordaVexConnection HistorianConnectionObj
+		{
+			get
+			{
+				throw new Exception("The method or operation is not implemented.");
+			}
+			set
+			{
+				throw new Exception("The method or operation is not implemented.");
+			}
+		}
+		/// <summary>
+		/// With the simulator off, the database settings are looked up by ConnectID; if none are
+		/// found the adaptor stays uninitialised but still leaves simulator mode.
+		/// </summary>
+		public void Initailize(BELLATOROnlineAdaptorConnection onlineConnectionObj, string applicationStartUpPath)
+		{
+			if(!onlineConnectionObj.UseSimulator)
+			{
+				Options.DBOptions.DBInfo info  = BELLATORModel.ChildModel.OnlineAdaptorConnections.GetOnlineAdeptorDBInfo(onlineConnectionObj.ConnectID);
+				if (info!= null)
+				{
+					Initialize(info);
+				}
+				_useSimulator = false;
+			}
+			else
+			{
+				_useSimulator = true;
+				_isInitialized = true;
+			}
+		}
+		public void Initialize(string appPath, Database.DBManager dbManagerObj)
+		{
+			throw new System.Exception("The method or operation is not implemented.");
+		}
+		public void Initialize(Options.DBOptions.DBInfo dbInfo)
+		{
+			try
+			{
+				// Integrated security is used when user and password are both null or both blank;
+				// any other combination puts them in the connection string.
+				if (dbInfo.DatabaseUser==null && dbInfo.DatabasePWD==null)
+					_connectionString= "Server="+dbInfo.ServerName +";" +"Database="+dbInfo.DatabaseName + ";Integrated Security=SSPI";
+				else if (dbInfo.DatabaseUser.Trim()==string.Empty && dbInfo.DatabasePWD.Trim()==string.Empty) 
+					_connectionString= "Server="+dbInfo.ServerName +";" +"Database="+dbInfo.DatabaseName + ";Integrated Security=SSPI";
+				else
+					_connectionString= "Server="+dbInfo.ServerName +";" +"Database="+dbInfo.DatabaseName +  ";User ID="+dbInfo.DatabaseUser+ ";Password=" + dbInfo.DatabasePWD + ";Trusted_Connection=False";
+
+				_connection = new SqlConnection(_connectionString);
+				_command = new SqlCommand();
+				_command.Connection = _connection;
+				// IntervalUnits must parse as an integer, in minutes as used by
+				// GetExpandedDataWnd; a parse or open failure leaves the adaptor uninitialised.
+				_intervalUnits = Int32.Parse(dbInfo.IntervalUnits);
+			
+				if ((_connection.State == ConnectionState.Broken) || (_connection.State == ConnectionState.Closed))
+				{
+					_connection.Open();
+				}
+				_isInitialized = true;
+			}
+			catch(Exception)
+			{
+				_isInitialized = false;
+			} 
+		}
+		public void Initialize(LordaVexConnection connectionInfo)
+		{
+			throw new Exception("The method or operation is not implemented.");
+		}
+		
+		public bool Initialized
+		{
+			get
+			{
+				return _isInitialized;
+			}
+			set
+			{
+				_isInitialized = value;
+			}
+		}
+
+		public bool IsFirstRunCycle
+		{
+			get
+			{
+				throw new Exception("The method or operation is not implemented.");
+			}
+			set
+			{
+				throw new Exception("The method or operation is not implemented.");
+			}
+		}
+		public void Login(string username, string password)
+		{
+			throw new Exception("The method or operation is not implemented.");
+		}
+		
+		public void Logout()
+		{
+			throw new Exception("The method or operation is not implemented.");
+		}
+		/// <summary>
+		/// Returns true only when this call opened the connection; an already open connection
+		/// returns false.
+		/// </summary>
+		public bool OpenConnection()
+		{
+			bool bIsConnOpen = false;
+			try
+			{
+				if ((_connection.State == ConnectionState.Broken) || (_connection.State == ConnectionState.Closed))
+				{
+					_connection.Open();
+					bIsConnOpen = true;
+				}
+			}
+			catch
+			{
+				return false;
+			}
+			return bIsConnOpen;
+		}
+		public void PrepareCollection(string startTime,string endTime,string histTag)
+		{
+			throw new Exception("The method or operation is not implemented.");
+		}
+		public void PrepareCollection(string dataSetID)
+		{
+			throw new Exception("The method or operation is not implemented.");
+		}
+
+		public bool SetPoint(string tagName, string serverName, float val, DateTime time)
+		{
+			throw new Exception("The method or operation is not implemented.");
+		}
+
+		public void SetPoints(BELLATORHistSavedSet histSavedSet, LordaVexPoints histPoints, IHistorian historian)
+		{
+			throw new Exception("The method or operation is not implemented.");
+
+		}
+		public bool UseSimulator
+		{
+			get{return _useSimulator;}
+			set{_useSimulator = value;}
+		}
+        public LordaVexPoints GetPoints(string tagName, string startTime, string endTime, string serverName, string dataType, string datasetID, string runType, int dataWndSize, string dataWndUnit)
+        {
+            return null;
+        }
+    }
+}
+#pragma warning restore 1591
