@@ -30,6 +30,13 @@ def project_files(proj):
     props = [os.path.normpath(os.path.join(d, m)) for m in re.findall(r'<Import Project="([^"]+)"', t)]
     holders = props or [proj]
     refs = [os.path.normpath(os.path.join(d, m)) for m in re.findall(r'<ProjectReference Include="([^"]+)"', t)]
+    for pid, ver in re.findall(r'<PackageReference Include="([^"]+)" Version="([^"]+)"', t):
+        base = os.path.expanduser('~/.nuget/packages/%s/%s/lib/' % (pid.lower(), ver))
+        for tfm in ('net48', 'net472', 'net471', 'net47', 'net462', 'net461', 'net46', 'net45', 'net40', 'netstandard2.0'):
+            dlls = glob.glob(base + tfm + '/*.dll')
+            if dlls:
+                refs += dlls
+                break
     return kind, asm, holders, refs
 
 def sources(holder):
@@ -90,7 +97,9 @@ def main():
         kind, asm, holders, prefs = project_files(proj)
         refs = []
         for r in prefs:
-            if r in built:
+            if r.endswith('.dll'):
+                refs.append(r)
+            elif r in built:
                 refs.append(built[r])
             else:  # stubs and other projects built by dotnet build
                 _, rasm, _, _ = project_files(r)
