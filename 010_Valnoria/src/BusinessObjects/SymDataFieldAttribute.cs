@@ -59,6 +59,14 @@ namespace Valnoria.BusinessObjects
             _isVisible = isVisible;
         }
 
+        public SymDataFieldAttribute(string columnName, string propName, string displayName, int displayIndex, bool isVisible) : base(columnName)
+        {
+            _propName = propName;
+            _displayName = displayName;
+            _isVisible = isVisible;
+            _displayIndex = displayIndex;
+        }
+
         public SymDataFieldAttribute(string columnName, string propName, string displayName, bool isVisible, int displayIndex) : base(columnName)
         {
             _propName = propName;
@@ -284,6 +292,83 @@ namespace Valnoria.BusinessObjects
         {
             get { return _isMandatory; }
             set { _isMandatory = value; }
+        }
+
+        /// <summary>
+        /// The grid caption, set by name on the attribute; the same as DisplayName.
+        /// </summary>
+        public string Header
+        {
+            get { return _displayName; }
+            set { _displayName = value; }
+        }
+
+        /// <summary>
+        /// The edit mode, set by name on the attribute; the same as DisplayEdit.
+        /// </summary>
+        public Valnoria.Globals.Enums.DisplayEditTypes EditType
+        {
+            get { return _displayEdit; }
+            set { _displayEdit = value; }
+        }
+
+        /// <summary>
+        /// The column width as a share of the grid, set by name; the same as ColWidthPercantage.
+        /// </summary>
+        public double DisplayWidth
+        {
+            get { return _colWidthPercantage; }
+            set { _colWidthPercantage = value; }
+        }
+
+        /// <summary>
+        /// The column width as a share of the grid, set by name; the same as ColWidthPercantage.
+        /// </summary>
+        public double Dock
+        {
+            get { return _colWidthPercantage; }
+            set { _colWidthPercantage = value; }
+        }
+
+        bool _trackable = false;
+        bool _xmlIgnore = false;
+        bool _defaultSortField = false;
+        Type _dynamicEditor = null;
+
+        /// <summary>
+        /// Marks a column whose changes are tracked.
+        /// </summary>
+        public bool Trackable
+        {
+            get { return _trackable; }
+            set { _trackable = value; }
+        }
+
+        /// <summary>
+        /// Marks a column left out of the XML form of the record.
+        /// </summary>
+        public bool XmlIgnore
+        {
+            get { return _xmlIgnore; }
+            set { _xmlIgnore = value; }
+        }
+
+        /// <summary>
+        /// Marks the column a grid sorts by first.
+        /// </summary>
+        public bool DefaultSortField
+        {
+            get { return _defaultSortField; }
+            set { _defaultSortField = value; }
+        }
+
+        /// <summary>
+        /// The editor class used for the column in place of the one its DisplayType gives.
+        /// </summary>
+        public Type DynamicEditor
+        {
+            get { return _dynamicEditor; }
+            set { _dynamicEditor = value; }
         }
 
 

@@ -14,6 +14,20 @@ namespace Valnoria.Globals.Enums
 		ACCESS,
 		SQLSERVER,
 		ORACLE,
-		CUSTOM
+		CUSTOM,
+		/// <summary>
+		/// Data kept in XML recordset files, with no database server.
+		/// </summary>
+		XML,
+		/// <summary>
+		/// No database type was given.
+		/// </summary>
+		NOTSET,
+
+		// The other names the parts use for the same kinds.
+		Access = ACCESS, ACCESSDB = ACCESS, MDB = ACCESS, MSJET = ACCESS, OleDB = ACCESS, Light = ACCESS,
+		MSSQL = SQLSERVER, MSSQLDB = SQLSERVER, SQL = SQLSERVER, Sql = SQLSERVER,
+		Oracle = ORACLE,
+		MSXMLRecordset = XML
 	}
 }

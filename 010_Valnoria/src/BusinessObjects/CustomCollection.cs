@@ -1,0 +1,182 @@
+using System;
+using System.Collections;
+using Valnoria.Globals.Enums;
+
+namespace Valnoria.BusinessObjects
+{
+    /// <summary>
+    /// Base class for the collections of BaseObjects. ItemType names the record class the
+    /// collection holds (the DBManager builds its queries from it); the subclasses add a typed
+    /// indexer and a typed GetChanges over the untyped members here.
+    /// 
+    /// ItemAdded is raised with the added item as sender, ItemDeleted with the collection as
+    /// sender after the removed item was put at the end of DeletedItems.
+    /// </summary>
+    [Serializable]
+    public class CustomCollection : CollectionBase
+    {
+        /// <summary>
+        /// Set once the program has loaded its model; until then objects neither track their
+        /// changes nor report them to their collection.
+        /// </summary>
+        private static bool _isInitialized = false;
+
+        public static bool IsInitialized
+        {
+            get { return _isInitialized; }
+            set { _isInitialized = value; }
+        }
+
+        private Type _itemType = typeof(BaseObject);
+        private ArrayList _deletedItems = new ArrayList();
+
+        public event EventHandler ItemAdded;
+        public event EventHandler ItemDeleted;
+        public event EventHandler ItemChanged;
+
+        public CustomCollection()
+        {
+        }
+
+        /// <summary>
+        /// The record class held by this collection.
+        /// </summary>
+        public Type ItemType
+        {
+            get { return _itemType; }
+            set { _itemType = value; }
+        }
+
+        /// <summary>
+        /// Items removed from the collection that still have to be deleted from the database.
+        /// </summary>
+        public ArrayList DeletedItems
+        {
+            get { return _deletedItems; }
+        }
+
+        public object this[int index]
+        {
+            get { return List[index]; }
+            set { List[index] = value; }
+        }
+
+        public int Add(object item)
+        {
+            return List.Add(item);
+        }
+
+        public void Insert(int index, object item)
+        {
+            List.Insert(index, item);
+        }
+
+        public void Remove(object item)
+        {
+            List.Remove(item);
+        }
+
+        public bool Contains(object item)
+        {
+            return List.Contains(item);
+        }
+
+        public int IndexOf(object item)
+        {
+            return List.IndexOf(item);
+        }
+
+        /// <summary>
+        /// Returns a new collection of the same class holding the items that are new, changed or
+        /// marked for deletion, with the removed items still to be deleted from the database.
+        /// </summary>
+        public CustomCollection GetChanges()
+        {
+            CustomCollection changes = (CustomCollection)Activator.CreateInstance(GetType());
+            foreach (object item in InnerList)
+            {
+                BaseObject bo = item as BaseObject;
+                if (bo != null && bo.ObjectState != DBOperation.UNCHANGED)
+                    changes.InnerList.Add(bo);
+            }
+            foreach (object item in _deletedItems)
+            {
+                BaseObject bo = item as BaseObject;
+                if (bo != null && bo.ObjectState == DBOperation.DELETE && !changes.InnerList.Contains(bo))
+                    changes.InnerList.Add(bo);
+            }
+            return changes;
+        }
+
+        /// <summary>
+        /// Marks every item as saved and unchanged and forgets the removed items.
+        /// </summary>
+        public virtual void RefreshCollection()
+        {
+            foreach (object item in InnerList)
+            {
+                BaseObject bo = item as BaseObject;
+                if (bo != null)
+                {
+                    bo.IsPersistent = true;
+                    bo.ResetObjectState();
+                }
+            }
+            _deletedItems.Clear();
+        }
+
+        /// <summary>
+        /// The subclasses clear their lookup tables here; the base keeps no cache of its own.
+        /// </summary>
+        public virtual void ClearCache()
+        {
+        }
+
+        /// <summary>
+        /// Called by an item of this collection when one of its fields was changed.
+        /// </summary>
+        public void CollectionChanged(BaseObject item)
+        {
+            if (ItemChanged != null)
+                ItemChanged(item, EventArgs.Empty);
+        }
+
+        protected override void OnInsertComplete(int index, object value)
+        {
+            base.OnInsertComplete(index, value);
+            BaseObject bo = value as BaseObject;
+            if (bo != null && bo.Parent == null)
+                bo.Parent = this;
+            if (ItemAdded != null)
+                ItemAdded(value, EventArgs.Empty);
+        }
+
+        protected override void OnSetComplete(int index, object oldValue, object newValue)
+        {
+            base.OnSetComplete(index, oldValue, newValue);
+            BaseObject bo = newValue as BaseObject;
+            if (bo != null && bo.Parent == null)
+                bo.Parent = this;
+        }
+
+        /// <summary>
+        /// A removed item is put at the end of DeletedItems; one that came from the database is
+        /// also marked for deletion, so that GetChanges hands it on to be deleted there.
+        /// </summary>
+        protected override void OnRemoveComplete(int index, object value)
+        {
+            base.OnRemoveComplete(index, value);
+            BaseObject bo = value as BaseObject;
+            if (bo != null)
+            {
+                if (bo.Parent == this)
+                    bo.Parent = null;
+                if (bo.IsPersistent && bo.ObjectState != DBOperation.INSERT)
+                    bo.MarkForDeletion();
+            }
+            _deletedItems.Add(value);
+            if (ItemDeleted != null)
+                ItemDeleted(this, EventArgs.Empty);
+        }
+    }
+}
