@@ -1,0 +1,215 @@
+// Stand-in for Syncfusion's grid family: cell types (models) and what draws and edits them (renderers).
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Runtime.Serialization;
+using System.Windows.Forms;
+
+namespace Syncfusion.Windows.Forms.Grid
+{
+    public enum GridQueryBounds { Width, Height }
+
+    /// <summary>A cell type: makes the renderer that draws and edits cells of that type.</summary>
+    public class GridCellModelBase
+    {
+        public GridCellModelBase(GridModel grid) { Grid = grid; }
+        protected GridCellModelBase(SerializationInfo info, StreamingContext context) { }
+        public GridModel Grid { get; }
+        public virtual GridCellRendererBase CreateRenderer(GridControlBase control) => new GridStaticCellRenderer(control, this);
+        public virtual string GetActiveText(GridStyleInfo style) => style.Text;
+        public virtual string GetFormattedText(GridStyleInfo style, object value, int textInfo) => value == null ? "" : Convert.ToString(value);
+        public virtual bool ApplyFormattedText(GridStyleInfo style, string text, int textInfo) { style.Text = text; return true; }
+        public virtual void FillWithChoices(ListBox listBox, GridStyleInfo style, out bool exclusive)
+        {
+            exclusive = style.ExclusiveChoiceList;
+            if (style.ChoiceList != null) foreach (var s in style.ChoiceList) listBox.Items.Add(s);
+        }
+        protected virtual Size OnQueryPrefferedClientSize(Graphics g, int rowIndex, int colIndex, GridStyleInfo style, GridQueryBounds queryBounds)
+        {
+            var s = g.MeasureString(style.Text, style.GdipFont);
+            return new Size((int)Math.Ceiling(s.Width), (int)Math.Ceiling(s.Height));
+        }
+    }
+
+    public class GridStaticCellModel : GridCellModelBase
+    {
+        public GridStaticCellModel(GridModel grid) : base(grid) { }
+        protected GridStaticCellModel(SerializationInfo info, StreamingContext context) : base(info, context) { }
+        public override GridCellRendererBase CreateRenderer(GridControlBase control) => new GridStaticCellRenderer(control, this);
+    }
+
+    public class GridTextBoxCellModel : GridStaticCellModel
+    {
+        public GridTextBoxCellModel(GridModel grid) : base(grid) { }
+        public override GridCellRendererBase CreateRenderer(GridControlBase control) => new GridTextBoxCellRenderer(control, this);
+    }
+
+    public class GridDropDownCellModel : GridTextBoxCellModel
+    {
+        public GridDropDownCellModel(GridModel grid) : base(grid) { }
+        protected GridDropDownCellModel(SerializationInfo info, StreamingContext context) : base(null) { }
+    }
+
+    public class GridComboBoxCellModel : GridDropDownCellModel
+    {
+        public GridComboBoxCellModel(GridModel grid) : base(grid) { }
+        public override GridCellRendererBase CreateRenderer(GridControlBase control) => new GridComboBoxCellRenderer(control, this);
+    }
+
+    public class GridDropDownGridCellModel : GridDropDownCellModel
+    {
+        public GridDropDownGridCellModel(GridModel grid) : base(grid) { }
+        protected GridDropDownGridCellModel(SerializationInfo info, StreamingContext context) : base(info, context) { }
+        public override GridCellRendererBase CreateRenderer(GridControlBase control) => new GridDropDownGridCellRenderer(control, this);
+    }
+
+    public class GridHeaderCellModel : GridStaticCellModel
+    {
+        public GridHeaderCellModel(GridModel grid) : base(grid) { }
+    }
+
+    /// <summary>A column header that sorts the grid's rows by its column when clicked.</summary>
+    public class GridSortColumnHeaderCellModel : GridHeaderCellModel
+    {
+        public GridSortColumnHeaderCellModel(GridModel grid) : base(grid) { }
+        public override GridCellRendererBase CreateRenderer(GridControlBase control) => new GridSortColumnHeaderCellRenderer(control, this);
+    }
+
+    public class GridCellModelCollection
+    {
+        readonly GridModel model;
+        readonly Dictionary<string, GridCellModelBase> models = new Dictionary<string, GridCellModelBase>(StringComparer.OrdinalIgnoreCase);
+        internal GridCellModelCollection(GridModel model) { this.model = model; }
+        public void Add(string name, GridCellModelBase cellModel) { models[name] = cellModel; }
+        public bool ContainsKey(string name) => models.ContainsKey(name);
+        public GridCellModelBase this[string name]
+        {
+            get
+            {
+                GridCellModelBase m;
+                if (name != null && models.TryGetValue(name, out m)) return m;
+                switch ((name ?? "").ToLowerInvariant())
+                {
+                    case "combobox": m = new GridComboBoxCellModel(model); break;
+                    case "static": case "header": case "columnheadercell": case "rowheadercell": m = new GridStaticCellModel(model); break;
+                    default: m = new GridTextBoxCellModel(model); break;
+                }
+                if (name != null) models[name] = m;
+                return m;
+            }
+        }
+    }
+
+    public class GridDropDownContainer : Control
+    {
+        public event PopupClosedEventHandler CloseDropDown;
+        public void ShowPopup(Point location) { Location = location; Show(); }
+        public void HidePopup(PopupCloseType how) { Hide(); CloseDropDown?.Invoke(this, new PopupClosedEventArgs(how)); }
+    }
+
+    /// <summary>Draws a cell plainly and keeps the text being edited in it.</summary>
+    public class GridCellRendererBase
+    {
+        object controlValue;
+
+        public GridCellRendererBase(GridControlBase grid, GridCellModelBase cellModel) { Grid = grid; Model = cellModel; }
+        public GridControlBase Grid { get; }
+        public GridCellModelBase Model { get; }
+        public int RowIndex { get; private set; } = -1;
+        public int ColIndex { get; private set; } = -1;
+        public bool AlwaysRaiseCellClick { get; set; }
+        public bool IsModified { get; private set; }
+        public GridStyleInfo CurrentStyle => Grid != null && RowIndex >= 0 ? Grid.Model[RowIndex, ColIndex] : null;
+        public GridStyleInfo StyleInfo => CurrentStyle;
+        public Control DropDownContainer { get; protected set; }
+        public object ControlValue { get => controlValue; set { controlValue = value; IsModified = true; } }
+        public string ControlText { get => controlValue == null ? "" : Convert.ToString(controlValue); set => ControlValue = value; }
+
+        internal void Initialize(int rowIndex, int colIndex) => OnInitialize(rowIndex, colIndex);
+
+        protected virtual void OnInitialize(int rowIndex, int colIndex)
+        {
+            RowIndex = rowIndex; ColIndex = colIndex;
+            controlValue = Grid.Model[rowIndex, colIndex].CellValue;
+            IsModified = false;
+        }
+
+        protected virtual void OnBeginEdit() { }
+        protected virtual void OnEndEdit() { }
+        internal bool SaveChanges() => OnSaveChanges();
+        protected virtual bool OnSaveChanges()
+        {
+            if (!IsModified || RowIndex < 0) return true;
+            var st = new GridStyleInfo();
+            st.CellValue = controlValue;
+            Grid.Model.SaveCell(RowIndex, ColIndex, st);
+            IsModified = false;
+            return true;
+        }
+        protected virtual void InitializeDropDownContainer() { if (DropDownContainer == null) DropDownContainer = new GridDropDownContainer(); }
+        public virtual void DropDownContainerShowingDropDown(object sender, CancelEventArgs e) { }
+        public virtual void DropDownContainerShowedDropDown(object sender, EventArgs e) { }
+        public virtual void DropDownContainerCloseDropDown(object sender, PopupClosedEventArgs e) { }
+        protected virtual void OnButtonClicked(int rowIndex, int colIndex, int button) { }
+        protected virtual void OnClick(int rowIndex, int colIndex, MouseEventArgs e) { }
+        protected virtual void OnMouseUp(int rowIndex, int colIndex, MouseEventArgs e) { }
+        public void RaiseMouseUp(int rowIndex, int colIndex, MouseEventArgs e) => OnMouseUp(rowIndex, colIndex, e);
+        internal void RaiseClick(int rowIndex, int colIndex, MouseEventArgs e) => OnClick(rowIndex, colIndex, e);
+        internal void Draw(Graphics g, Rectangle bounds, int rowIndex, int colIndex, GridStyleInfo style) => OnDraw(g, bounds, rowIndex, colIndex, style);
+
+        /// <summary>Fills the cell with its interior and writes its text in the text colour and alignment.</summary>
+        protected virtual void OnDraw(Graphics g, Rectangle clientRectangle, int rowIndex, int colIndex, GridStyleInfo style)
+        {
+            var interior = style.Interior;
+            if (interior != null && !interior.IsEmpty)
+                using (var b = interior.CreateBrush(clientRectangle)) g.FillRectangle(b, clientRectangle);
+            string text = Grid.CurrentCell.IsEditing && Grid.CurrentCell.RowIndex == rowIndex && Grid.CurrentCell.ColIndex == colIndex ? ControlText : Model.GetActiveText(style);
+            if (string.IsNullOrEmpty(text)) return;
+            var fmt = new StringFormat { Trimming = style.Trimming == StringTrimming.None ? StringTrimming.EllipsisCharacter : style.Trimming, LineAlignment = StringAlignment.Center };
+            if (!style.WrapText) fmt.FormatFlags |= StringFormatFlags.NoWrap;
+            fmt.Alignment = style.HorizontalAlignment == GridHorizontalAlignment.Center ? StringAlignment.Center
+                : style.HorizontalAlignment == GridHorizontalAlignment.Right ? StringAlignment.Far : StringAlignment.Near;
+            var color = style.TextColor.IsEmpty ? SystemColors.WindowText : style.TextColor;
+            if (!style.Enabled) color = SystemColors.GrayText;
+            using (var b = new SolidBrush(color))
+            using (var f = style.GdipFont)
+                g.DrawString(text, f, b, new RectangleF(clientRectangle.X + 2, clientRectangle.Y, clientRectangle.Width - 4, clientRectangle.Height), fmt);
+        }
+    }
+
+    public class GridStaticCellRenderer : GridCellRendererBase
+    {
+        public GridStaticCellRenderer(GridControlBase grid, GridCellModelBase cellModel) : base(grid, cellModel) { }
+    }
+
+    public class GridTextBoxCellRenderer : GridStaticCellRenderer
+    {
+        public GridTextBoxCellRenderer(GridControlBase grid, GridCellModelBase cellModel) : base(grid, cellModel) { }
+    }
+
+    public class GridComboBoxCellRenderer : GridTextBoxCellRenderer
+    {
+        public GridComboBoxCellRenderer(GridControlBase grid, GridCellModelBase cellModel) : base(grid, cellModel) { }
+        public ListBox ListBoxPart { get; } = new ListBox();
+        protected virtual void ListBoxMouseUp(object sender, MouseEventArgs e) { }
+    }
+
+    public class GridDropDownGridCellRenderer : GridTextBoxCellRenderer
+    {
+        public GridDropDownGridCellRenderer(GridControlBase grid, GridCellModelBase cellModel) : base(grid, cellModel) { }
+        protected virtual Control CreateInnerControl(out GridControlBase grid) { grid = null; return null; }
+    }
+
+    public class GridSortColumnHeaderCellRenderer : GridStaticCellRenderer
+    {
+        public GridSortColumnHeaderCellRenderer(GridControlBase grid, GridCellModelBase cellModel) : base(grid, cellModel) { }
+        ListSortDirection last = ListSortDirection.Descending;
+        protected override void OnClick(int rowIndex, int colIndex, MouseEventArgs e)
+        {
+            last = last == ListSortDirection.Ascending ? ListSortDirection.Descending : ListSortDirection.Ascending;
+            Grid.Model.Data.SortByColumn(colIndex, last, rowIndex);
+            Grid.Refresh();
+        }
+    }
+}

@@ -1,0 +1,75 @@
+// Stand-in for Syncfusion's grid family: the plain grid control and the grid bound to a list or table.
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.Data;
+using System.Windows.Forms;
+
+namespace Syncfusion.Windows.Forms.Grid
+{
+    /// <summary>The styles of whole rows or columns by index.</summary>
+    public class GridStyleInfoIndexer
+    {
+        readonly Func<int, GridStyleInfo> get;
+        internal GridStyleInfoIndexer(Func<int, GridStyleInfo> get) { this.get = get; }
+        public GridStyleInfo this[int index] => get(index);
+    }
+
+    public class GridControl : GridControlBase
+    {
+        public GridControl() { }
+        public GridControl(GridModel model) : base(model) { }
+        public new GridStyleInfo this[int row, int col] => Model[row, col];
+    }
+
+    /// <summary>A grid whose rows are the items of a list or the rows of a table: row 0 holds the column names.</summary>
+    public class GridDataBoundGrid : GridControlBase
+    {
+        object dataSource;
+        string dataMember = "";
+
+        public GridDataBoundGrid() { Model.Rows.HeaderCount = 0; Model.Cols.HeaderCount = 0; Model.QueryCellInfo += QueryValue; Model.SaveCellInfo += SaveValue; }
+
+        public object DataSource { get => dataSource; set { dataSource = value; Bind(); } }
+        public string DataMember { get => dataMember; set { dataMember = value ?? ""; Bind(); } }
+        public bool SortBehavior { get; set; }
+        public bool AllowResizeToFit { get; set; }
+        public IList List { get; private set; }
+        PropertyDescriptorCollection props;
+
+        void Bind()
+        {
+            List = null; props = null;
+            if (dataSource == null) { Model.RowCount = 0; Model.ColCount = 0; return; }
+            var list = ListBindingHelper.GetList(dataSource, dataMember) as IList;
+            if (list == null && ListBindingHelper.GetList(dataSource, dataMember) is IListSource ls) list = ls.GetList();
+            List = list;
+            props = ListBindingHelper.GetListItemProperties(dataSource, dataMember, null);
+            Model.ColCount = props.Count;
+            Model.RowCount = list == null ? 0 : list.Count;
+            Invalidate();
+        }
+
+        void QueryValue(object sender, GridQueryCellInfoEventArgs e)
+        {
+            if (props == null || e.ColIndex < 1 || e.ColIndex > props.Count) return;
+            var p = props[e.ColIndex - 1];
+            if (e.RowIndex == 0) { e.Style.CellValue = p.DisplayName; return; }
+            if (List == null || e.RowIndex < 1 || e.RowIndex > List.Count) return;
+            if (!e.Style.HasValue("CellValue")) e.Style.CellValue = p.GetValue(List[e.RowIndex - 1]);
+            e.Style.CellValueType = p.PropertyType;
+        }
+
+        void SaveValue(object sender, GridSaveCellInfoEventArgs e)
+        {
+            if (props == null || List == null || e.RowIndex < 1 || e.RowIndex > List.Count || e.ColIndex < 1 || e.ColIndex > props.Count) return;
+            var p = props[e.ColIndex - 1];
+            if (p.IsReadOnly) return;
+            object v = e.Style.CellValue;
+            try { if (v != null && !p.PropertyType.IsInstanceOfType(v)) v = Convert.ChangeType(v, Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType); }
+            catch (FormatException) { return; }
+            p.SetValue(List[e.RowIndex - 1], v);
+            e.Handled = true;
+        }
+    }
+}

@@ -1,0 +1,448 @@
+// Stand-in for Syncfusion's grid family: the control that shows a grid model, paints its cells plainly and raises
+// the cell click, current cell and selection events.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Syncfusion.Windows.Forms.Grid
+{
+    /// <summary>The cell that has the focus, and its editing.</summary>
+    public class GridCurrentCell
+    {
+        readonly GridControlBase grid;
+        GridCellRendererBase renderer;
+        internal GridCurrentCell(GridControlBase grid) { this.grid = grid; }
+        public int RowIndex => grid.Model.CurrentCellInfo.RowIndex;
+        public int ColIndex => grid.Model.CurrentCellInfo.ColIndex;
+        public bool IsActive => RowIndex >= 0 && ColIndex >= 0;
+        public bool HasCurrentCell => IsActive;
+        public bool IsEditing { get; private set; }
+        public bool IsModified => renderer != null && renderer.IsModified;
+        public GridCellRendererBase Renderer => IsActive ? renderer : null;
+        public GridRangeInfo RangeInfo => IsActive ? GridRangeInfo.Cell(RowIndex, ColIndex) : GridRangeInfo.Empty;
+
+        public bool MoveTo(int rowIndex, int colIndex) => MoveTo(rowIndex, colIndex, GridSetCurrentCellOptions.None);
+        public bool MoveTo(int rowIndex, int colIndex, GridSetCurrentCellOptions options)
+        {
+            if (IsActive && !Deactivate(false)) return false;
+            return Activate(rowIndex, colIndex);
+        }
+        public bool Activate(int rowIndex, int colIndex)
+        {
+            grid.Model.CurrentCellInfo.RowIndex = rowIndex;
+            grid.Model.CurrentCellInfo.ColIndex = colIndex;
+            renderer = grid.GetCellRenderer(rowIndex, colIndex);
+            renderer.Initialize(rowIndex, colIndex);
+            grid.OnCurrentCellActivated();
+            grid.Invalidate();
+            return true;
+        }
+        public bool Activate() => IsActive;
+        public bool Reactivate() { int r = RowIndex, c = ColIndex; return r >= 0 && Deactivate(false) && Activate(r, c); }
+        public bool BeginEdit()
+        {
+            if (!IsActive || IsEditing) return IsEditing;
+            var style = grid.Model[RowIndex, ColIndex];
+            if ((style.ReadOnly || grid.Model.ReadOnly) && !grid.Model.IgnoreReadOnly) return false;
+            if (grid.RaiseCancel(grid.currentCellStartEditing)) return false;
+            IsEditing = true;
+            renderer.Initialize(RowIndex, ColIndex);
+            return true;
+        }
+        /// <summary>Saves the edited value into the cell and leaves edit mode.</summary>
+        public bool EndEdit()
+        {
+            if (!IsEditing) return true;
+            if (!ConfirmChanges()) return false;
+            IsEditing = false;
+            grid.Invalidate();
+            return true;
+        }
+        public bool ConfirmChanges() => ConfirmChanges(true);
+        public bool ConfirmChanges(bool closeDropDown)
+        {
+            if (renderer == null || !renderer.IsModified) return true;
+            if (grid.RaiseCancel(grid.currentCellValidating)) return false;
+            if (grid.RaiseCancel(grid.currentCellAcceptedChanges)) return false;
+            renderer.SaveChanges();
+            grid.RaiseEvent(grid.currentCellValidated);
+            grid.RaiseEvent(grid.currentCellEditingComplete);
+            return true;
+        }
+        public void RejectChanges() { if (renderer != null && IsActive) renderer.Initialize(RowIndex, ColIndex); IsEditing = false; grid.Invalidate(); }
+        public bool Deactivate(bool discardChanges)
+        {
+            if (!discardChanges && !EndEdit()) return false;
+            IsEditing = false;
+            grid.Model.CurrentCellInfo.RowIndex = grid.Model.CurrentCellInfo.ColIndex = -1;
+            renderer = null;
+            grid.Invalidate();
+            return true;
+        }
+        public void ResetCurrentCellWithoutDeactivate() { IsEditing = false; if (renderer != null && IsActive) renderer.Initialize(RowIndex, ColIndex); }
+        public void Refresh() { if (renderer != null && IsActive && !IsEditing) renderer.Initialize(RowIndex, ColIndex); grid.Invalidate(); }
+        public void CloseDropDown(PopupCloseType how) { grid.RaiseCloseDropDown(how); }
+        public void ShowDropDown() { var e = new GridCurrentCellShowingDropDownEventArgs(); grid.RaiseShowingDropDown(e); }
+        public bool Lock() => true;
+        public void Unlock() { }
+    }
+
+    public enum GridSetCurrentCellOptions { None, SetFocus, ScrollInView, BeginEndUpdate }
+
+    public class GridControlBase : Control
+    {
+        GridModel model;
+        int updateDepth;
+        readonly Dictionary<string, GridCellRendererBase> renderers = new Dictionary<string, GridCellRendererBase>(StringComparer.OrdinalIgnoreCase);
+        int topRow = 1, leftCol = 1;
+
+        public GridControlBase() : this(new GridModel()) { }
+        public GridControlBase(GridModel model)
+        {
+            SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.UserPaint | ControlStyles.ResizeRedraw | ControlStyles.Selectable, true);
+            BackColor = SystemColors.Window;
+            CurrentCell = new GridCurrentCell(this);
+            Model = model;
+        }
+
+        public GridModel Model
+        {
+            get => model;
+            set
+            {
+                if (model != null) { model.ModelChanged -= ModelChanged; model.Selections.SelectionChanged -= OnSelectionChanged; }
+                model = value ?? new GridModel();
+                model.ActiveGridView = this;
+                model.ModelChanged += ModelChanged;
+                model.Selections.SelectionChanged += OnSelectionChanged;
+                renderers.Clear();
+                Invalidate();
+            }
+        }
+        void ModelChanged(object sender, EventArgs e) { if (updateDepth == 0) Invalidate(); }
+
+        public GridCurrentCell CurrentCell { get; }
+        public MouseControllerDispatcher MouseControllerDispatcher { get; } = new MouseControllerDispatcher();
+        public virtual int RowCount { get => Model.RowCount; set => Model.RowCount = value; }
+        public virtual int ColCount { get => Model.ColCount; set => Model.ColCount = value; }
+        public GridRowColSizeIndexer ColWidths => Model.ColWidths;
+        public GridRowColSizeIndexer RowHeights => Model.RowHeights;
+        public GridModelRowColOperations Rows => Model.Rows;
+        public GridModelRowColOperations Cols => Model.Cols;
+        public GridBaseStylesMap BaseStylesMap => Model.BaseStylesMap;
+        public GridCellModelCollection CellModels => Model.CellModels;
+        public GridModelSelections Selections => Model.Selections;
+        public GridCoveredRangesCollection CoveredRanges => Model.CoveredRanges;
+        public GridRowHiddenCollection RowHiddenEntries => Model.RowHiddenEntries;
+        public GridColHiddenCollection ColHiddenEntries => Model.ColHiddenEntries;
+        public GridProperties Properties => Model.Properties;
+        public GridCommandStack CommandStack => Model.CommandStack;
+        public GridData Data => Model.Data;
+        public GridModelOptions Options => Model.Options;
+        public bool ReadOnly { get => Model.ReadOnly; set => Model.ReadOnly = value; }
+        public bool NumberedRowHeaders { get => Model.NumberedRowHeaders; set { Model.NumberedRowHeaders = value; Invalidate(); } }
+        public bool NumberedColHeaders { get => Model.NumberedColHeaders; set { Model.NumberedColHeaders = value; Invalidate(); } }
+        public bool ExcelLikeSelectionFrame { get => Model.Options.ExcelLikeSelectionFrame; set => Model.Options.ExcelLikeSelectionFrame = value; }
+        public bool ExcelLikeCurrentCell { get => Model.Options.ExcelLikeCurrentCell; set => Model.Options.ExcelLikeCurrentCell = value; }
+        public GridBorderStyle DefaultGridBorderStyle { get => Model.Options.DefaultGridBorderStyle; set => Model.Options.DefaultGridBorderStyle = value; }
+        public GridSelectionFlags AllowSelection { get => Model.Options.AllowSelection; set => Model.Options.AllowSelection = value; }
+        public bool AllowDragSelectedRows { get; set; }
+        public bool AllowDragSelectedCols { get; set; }
+        public bool SmartSizeBox { get; set; }
+        public bool ScrollFrozen { get; set; }
+        public SizeGripStyle SizeGripStyle { get; set; }
+        public GridScrollbarMode HScrollBehavior { get; set; }
+        public GridScrollbarMode VScrollBehavior { get; set; }
+        public GridResizeCellsBehavior ResizeColsBehavior { get; set; }
+        public GridResizeCellsBehavior ResizeRowsBehavior { get; set; }
+        public GridShowCurrentCellBorder ShowCurrentCellBorderBehavior { get; set; }
+        public GridStyleInfo TableStyle => Model.TableStyle;
+        public int TopRowIndex { get => topRow; set { topRow = Math.Max(Model.Rows.FrozenCount + 1, value); Invalidate(); } }
+        public int LeftColIndex { get => leftCol; set { leftCol = Math.Max(Model.Cols.FrozenCount + 1, value); Invalidate(); } }
+
+        public GridStyleInfo this[int row, int col] => Model[row, col];
+        public GridStyleInfoIndexer RowStyles => new GridStyleInfoIndexer(Model.RowStyle);
+        public GridStyleInfoIndexer ColStyles => new GridStyleInfoIndexer(Model.ColStyle);
+
+        public event GridCellClickEventHandler CellClick, CellDoubleClick;
+        public event GridCellButtonClickedEventHandler CellButtonClicked;
+        public event GridSelectionChangedEventHandler SelectionChanged;
+        public event GridResizingColumnsEventHandler ResizingColumns;
+        public event GridActivateToolTipEventHandler ActivateToolTip;
+        public event GridCurrentCellShowingDropDownEventHandler CurrentCellShowingDropDown;
+        public event GridPrepareViewStyleInfoEventHandler PrepareViewStyleInfo;
+        public event PopupClosedEventHandler CurrentCellCloseDropDown;
+        public event KeyEventHandler CurrentCellKeyDown;
+        public event KeyPressEventHandler CurrentCellKeyPress;
+        internal CancelEventHandler currentCellStartEditing, currentCellValidating, currentCellAcceptedChanges, currentCellMoving;
+        internal EventHandler currentCellValidated, currentCellEditingComplete, currentCellActivated, currentCellMoved, currentCellChanged;
+        public event CancelEventHandler CurrentCellStartEditing { add => currentCellStartEditing += value; remove => currentCellStartEditing -= value; }
+        public event CancelEventHandler CurrentCellValidating { add => currentCellValidating += value; remove => currentCellValidating -= value; }
+        public event CancelEventHandler CurrentCellAcceptedChanges { add => currentCellAcceptedChanges += value; remove => currentCellAcceptedChanges -= value; }
+        public event EventHandler CurrentCellValidated { add => currentCellValidated += value; remove => currentCellValidated -= value; }
+        public event EventHandler CurrentCellEditingComplete { add => currentCellEditingComplete += value; remove => currentCellEditingComplete -= value; }
+        public event EventHandler CurrentCellActivated { add => currentCellActivated += value; remove => currentCellActivated -= value; }
+        public event EventHandler CurrentCellChanged { add => currentCellChanged += value; remove => currentCellChanged -= value; }
+        public event GridQueryCellInfoEventHandler QueryCellInfo { add => Model.QueryCellInfo += value; remove => Model.QueryCellInfo -= value; }
+        public event GridSaveCellInfoEventHandler SaveCellInfo { add => Model.SaveCellInfo += value; remove => Model.SaveCellInfo -= value; }
+        public event GridRangeMovingEventHandler RowsMoving { add => Model.RowsMoving += value; remove => Model.RowsMoving -= value; }
+        public event GridRangeMovingEventHandler ColsMoving { add => Model.ColsMoving += value; remove => Model.ColsMoving -= value; }
+        public event GridRangeMovedEventHandler RowsMoved { add => Model.RowsMoved += value; remove => Model.RowsMoved -= value; }
+        public event GridRangeMovedEventHandler ColsMoved { add => Model.ColsMoved += value; remove => Model.ColsMoved -= value; }
+        public event GridCutPasteEventHandler ClipboardPaste { add => Model.ClipboardPaste += value; remove => Model.ClipboardPaste -= value; }
+
+        internal bool RaiseCancel(CancelEventHandler h) { if (h == null) return false; var e = new CancelEventArgs(); h(this, e); return e.Cancel; }
+        internal void RaiseEvent(EventHandler h) => h?.Invoke(this, EventArgs.Empty);
+        internal void OnCurrentCellActivated() { RaiseEvent(currentCellActivated); RaiseEvent(currentCellChanged); }
+        internal void RaiseCloseDropDown(PopupCloseType how) => CurrentCellCloseDropDown?.Invoke(this, new PopupClosedEventArgs(how));
+        internal void RaiseShowingDropDown(GridCurrentCellShowingDropDownEventArgs e) => CurrentCellShowingDropDown?.Invoke(this, e);
+        void OnSelectionChanged(object sender, GridSelectionChangedEventArgs e) => SelectionChanged?.Invoke(this, e);
+
+        public void BeginUpdate() { updateDepth++; }
+        public void BeginUpdate(BeginUpdateOptions options) { updateDepth++; }
+        public void EndUpdate() => EndUpdate(true);
+        public void EndUpdate(bool invalidate) { if (updateDepth > 0) updateDepth--; if (updateDepth == 0 && invalidate) Invalidate(); }
+        public bool IsUpdateLocked => updateDepth > 0;
+        public virtual void ResetVolatileData() { Invalidate(); }
+        public void RefreshRange(GridRangeInfo range) { Invalidate(); }
+        public void RefreshRange(GridRangeInfo range, bool flag) { Invalidate(); }
+        public void InvalidateRange(GridRangeInfo range) { Invalidate(); }
+        public void ScrollCellInView(int row, int col) { if (row > Model.Rows.FrozenCount && row < topRow) TopRowIndex = row; }
+        public void ScrollCellInView(GridRangeInfo range) => ScrollCellInView(range.Top, range.Left);
+
+        /// <summary>The renderer for the type of the given cell (one per type and grid).</summary>
+        public GridCellRendererBase GetCellRenderer(int rowIndex, int colIndex)
+        {
+            string type = Model[rowIndex, colIndex].CellType ?? "TextBox";
+            GridCellRendererBase r;
+            if (!renderers.TryGetValue(type, out r)) renderers[type] = r = Model.CellModels[type].CreateRenderer(this);
+            return r;
+        }
+
+        /// <summary>The style the grid shows for the cell: QueryCellInfo, then PrepareViewStyleInfo handlers may change it.</summary>
+        public virtual GridStyleInfo GetViewStyleInfo(int row, int col)
+        {
+            var s = Model.GetViewStyle(row, col);
+            if (row == 0 && col > 0 && Model.NumberedColHeaders && !s.HasValue("CellValue") && s.CellValue == null) { s = new GridStyleInfo(s) { Model = Model, BaseStyleInfo = s }; s.CellValue = ColumnName(col); }
+            if (col == 0 && row > 0 && Model.NumberedRowHeaders && s.CellValue == null) { s = new GridStyleInfo(s) { Model = Model, BaseStyleInfo = s }; s.CellValue = row.ToString(); }
+            PrepareViewStyleInfo?.Invoke(this, new GridPrepareViewStyleInfoEventArgs(row, col, s));
+            return s;
+        }
+
+        static string ColumnName(int col)
+        {
+            string s = "";
+            for (int c = col; c > 0; c = (c - 1) / 26) s = (char)('A' + (c - 1) % 26) + s;
+            return s;
+        }
+
+        IEnumerable<int> VisibleRows()
+        {
+            for (int r = 0; r <= Model.Rows.FrozenCount && r <= Model.RowCount; r++) yield return r;
+            for (int r = Math.Max(topRow, Model.Rows.FrozenCount + 1); r <= Model.RowCount; r++) yield return r;
+        }
+        IEnumerable<int> VisibleCols()
+        {
+            for (int c = 0; c <= Model.Cols.FrozenCount && c <= Model.ColCount; c++) yield return c;
+            for (int c = Math.Max(leftCol, Model.Cols.FrozenCount + 1); c <= Model.ColCount; c++) yield return c;
+        }
+
+        bool ShowRow(int r) => r > 0 || Model.Properties.ColHeaders;
+        bool ShowCol(int c) => c > 0 || Model.Properties.RowHeaders;
+
+        /// <summary>The bounds of a cell on the control (empty when it is scrolled out or hidden).</summary>
+        public Rectangle RangeInfoToRectangle(GridRangeInfo range)
+        {
+            int y = 0;
+            foreach (var r in VisibleRows())
+            {
+                if (!ShowRow(r)) continue;
+                int h = Model.RowHeights.GetSize(r);
+                if (r == range.Top)
+                {
+                    int x = 0;
+                    foreach (var c in VisibleCols())
+                    {
+                        if (!ShowCol(c)) continue;
+                        int w = Model.ColWidths.GetSize(c);
+                        if (c == range.Left) return new Rectangle(x, y, w, h);
+                        x += w;
+                    }
+                }
+                y += h;
+            }
+            return Rectangle.Empty;
+        }
+
+        public bool PointToRowCol(Point pt, out int rowIndex, out int colIndex) => PointToRowCol(pt, out rowIndex, out colIndex, -1);
+        public bool PointToRowCol(Point pt, out int rowIndex, out int colIndex, int allowHiddenCells)
+        {
+            rowIndex = colIndex = -1;
+            int y = 0;
+            foreach (var r in VisibleRows())
+            {
+                if (!ShowRow(r)) continue;
+                int h = Model.RowHeights.GetSize(r);
+                if (pt.Y >= y && pt.Y < y + h) { rowIndex = r; break; }
+                y += h;
+            }
+            int x = 0;
+            foreach (var c in VisibleCols())
+            {
+                if (!ShowCol(c)) continue;
+                int w = Model.ColWidths.GetSize(c);
+                if (pt.X >= x && pt.X < x + w) { colIndex = c; break; }
+                x += w;
+            }
+            return rowIndex >= 0 && colIndex >= 0;
+        }
+
+        public int RowIndexToVScrollPixelPos(int row)
+        {
+            int y = 0;
+            for (int r = Model.Properties.ColHeaders ? 0 : 1; r < row; r++) y += Model.RowHeights.GetSize(r);
+            return y;
+        }
+        public int ColIndexToHScrollPixelPos(int col)
+        {
+            int x = 0;
+            for (int c = Model.Properties.RowHeaders ? 0 : 1; c < col; c++) x += Model.ColWidths.GetSize(c);
+            return x;
+        }
+
+        public void RaiseCellClick(int rowIndex, int colIndex, MouseEventArgs e)
+        {
+            var args = new GridCellClickEventArgs(rowIndex, colIndex, e);
+            CellClick?.Invoke(this, args);
+            if (args.Cancel) return;
+            if (rowIndex >= 0 && colIndex >= 0) GetCellRenderer(rowIndex, colIndex).RaiseClick(rowIndex, colIndex, e);
+        }
+        protected internal void RaiseCellButtonClicked(int rowIndex, int colIndex) => CellButtonClicked?.Invoke(this, new GridCellButtonClickedEventArgs(rowIndex, colIndex));
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            var g = e.Graphics;
+            using (var bg = new SolidBrush(Model.Properties.BackgroundColor)) g.FillRectangle(bg, ClientRectangle);
+            using (var pen = new Pen(Model.Properties.GridLineColor))
+            {
+                int y = 0;
+                foreach (var r in VisibleRows())
+                {
+                    if (!ShowRow(r)) continue;
+                    int h = Model.RowHeights.GetSize(r);
+                    if (h <= 0) continue;
+                    if (y > ClientSize.Height) break;
+                    int x = 0;
+                    foreach (var c in VisibleCols())
+                    {
+                        if (!ShowCol(c)) continue;
+                        int w = Model.ColWidths.GetSize(c);
+                        if (w <= 0) continue;
+                        if (x > ClientSize.Width) break;
+                        var rect = new Rectangle(x, y, w, h);
+                        var covered = Model.CoveredRanges.FindRange(r, c);
+                        if (!covered.IsEmpty && (covered.Top != r || covered.Left != c)) { x += w; continue; }
+                        if (!covered.IsEmpty)
+                        {
+                            for (int cc = c + 1; cc <= covered.Right; cc++) rect.Width += Model.ColWidths.GetSize(cc);
+                            for (int rr = r + 1; rr <= covered.Bottom; rr++) rect.Height += Model.RowHeights.GetSize(rr);
+                        }
+                        var style = GetViewStyleInfo(r, c);
+                        bool header = r <= Model.Rows.HeaderCount || c <= Model.Cols.HeaderCount;
+                        using (var cellBg = new SolidBrush(header ? SystemColors.Control : SystemColors.Window)) g.FillRectangle(cellBg, rect);
+                        if (!header && Model.Selections.Ranges.AnyRangeIntersects(GridRangeInfo.Cell(r, c)))
+                            using (var sel = new SolidBrush(SystemColors.Highlight)) g.FillRectangle(sel, rect);
+                        GetCellRenderer(r, c).Draw(g, rect, r, c, style);
+                        g.DrawRectangle(pen, rect.X, rect.Y, rect.Width - 1, rect.Height - 1);
+                        if (CurrentCell.RowIndex == r && CurrentCell.ColIndex == c)
+                            using (var cur = new Pen(SystemColors.WindowText, 2)) g.DrawRectangle(cur, rect.X + 1, rect.Y + 1, rect.Width - 3, rect.Height - 3);
+                        x += w;
+                    }
+                    y += h;
+                }
+            }
+        }
+
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            base.OnMouseDown(e);
+            Focus();
+            int r, c;
+            if (!PointToRowCol(e.Location, out r, out c)) return;
+            if (r > Model.Rows.HeaderCount && c > Model.Cols.HeaderCount && (CurrentCell.RowIndex != r || CurrentCell.ColIndex != c))
+                CurrentCell.MoveTo(r, c);
+            if (r > Model.Rows.HeaderCount && (Model.Options.AllowSelection & GridSelectionFlags.Row) != 0 && c <= Model.Cols.HeaderCount)
+            {
+                if ((ModifierKeys & Keys.Control) == 0) Model.Selections.Ranges.Clear();
+                Model.Selections.Add(GridRangeInfo.Row(r));
+            }
+        }
+
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            base.OnMouseUp(e);
+            int r, c;
+            if (PointToRowCol(e.Location, out r, out c)) RaiseCellClick(r, c, e);
+        }
+
+        protected override void OnMouseDoubleClick(MouseEventArgs e)
+        {
+            base.OnMouseDoubleClick(e);
+            int r, c;
+            if (!PointToRowCol(e.Location, out r, out c)) return;
+            var args = new GridCellClickEventArgs(r, c, e);
+            CellDoubleClick?.Invoke(this, args);
+            if (!args.Cancel && CurrentCell.RowIndex == r && CurrentCell.ColIndex == c) CurrentCell.BeginEdit();
+        }
+
+        protected override void OnMouseWheel(MouseEventArgs e)
+        {
+            base.OnMouseWheel(e);
+            TopRowIndex = Math.Min(Math.Max(1, Model.RowCount), TopRowIndex - Math.Sign(e.Delta) * 3);
+        }
+
+        protected override bool IsInputKey(Keys keyData) => (keyData & Keys.KeyCode) is Keys.Up or Keys.Down or Keys.Left or Keys.Right or Keys.Tab || base.IsInputKey(keyData);
+
+        protected override void OnKeyDown(KeyEventArgs e)
+        {
+            base.OnKeyDown(e);
+            if (!CurrentCell.IsActive) return;
+            CurrentCellKeyDown?.Invoke(this, e);
+            if (e.Handled) return;
+            int r = CurrentCell.RowIndex, c = CurrentCell.ColIndex;
+            switch (e.KeyCode)
+            {
+                case Keys.Up: if (r > Model.Rows.HeaderCount + 1) CurrentCell.MoveTo(r - 1, c); break;
+                case Keys.Down: case Keys.Enter: if (r < Model.RowCount) CurrentCell.MoveTo(r + 1, c); else CurrentCell.EndEdit(); break;
+                case Keys.Left: if (!CurrentCell.IsEditing && c > Model.Cols.HeaderCount + 1) CurrentCell.MoveTo(r, c - 1); break;
+                case Keys.Right: case Keys.Tab: if (!CurrentCell.IsEditing && c < Model.ColCount) CurrentCell.MoveTo(r, c + 1); break;
+                case Keys.Escape: CurrentCell.RejectChanges(); break;
+                case Keys.F2: CurrentCell.BeginEdit(); break;
+                case Keys.Back: if (CurrentCell.IsEditing && CurrentCell.Renderer.ControlText.Length > 0) { var t = CurrentCell.Renderer.ControlText; CurrentCell.Renderer.ControlText = t.Substring(0, t.Length - 1); Invalidate(); } break;
+                case Keys.V: if (e.Control) Model.RaiseClipboardPaste(); break;
+            }
+        }
+
+        protected override void OnKeyPress(KeyPressEventArgs e)
+        {
+            base.OnKeyPress(e);
+            if (!CurrentCell.IsActive) return;
+            CurrentCellKeyPress?.Invoke(this, e);
+            if (e.Handled || char.IsControl(e.KeyChar)) return;
+            if (!CurrentCell.IsEditing)
+            {
+                if (!CurrentCell.BeginEdit()) return;
+                CurrentCell.Renderer.ControlText = "";
+            }
+            CurrentCell.Renderer.ControlText += e.KeyChar;
+            Invalidate();
+        }
+
+        protected override void OnLostFocus(EventArgs e) { base.OnLostFocus(e); Invalidate(); }
+    }
+
+    public enum BeginUpdateOptions { None, Invalidate, InvalidateAndScroll, Scrollbars }
+}
