@@ -1,0 +1,77 @@
+// Stand-in for Microsoft SQL Server: the databases it serves, one SQLite file each in the data
+// folder, opened with the functions and the sysobjects view that the translated SQL relies on.
+using System;
+using System.Globalization;
+using System.IO;
+using Microsoft.Data.Sqlite;
+
+namespace Valnoria.Stubs.SqlServer
+{
+    public sealed class Catalog
+    {
+        private readonly string _dir;
+        public readonly string DefaultDatabase;
+
+        public Catalog(string dir, string defaultDatabase)
+        {
+            _dir = dir;
+            DefaultDatabase = defaultDatabase;
+            Directory.CreateDirectory(dir);
+        }
+
+        public string PathOf(string database) => Path.Combine(_dir, database + ".sqlite");
+
+        public bool Exists(string database) =>
+            database.IndexOfAny(Path.GetInvalidFileNameChars()) < 0 && File.Exists(PathOf(database));
+
+        /// <summary>Creates a database from a T-SQL schema script, unless it is there already.</summary>
+        public void Create(string database, string schemaSql, bool reset)
+        {
+            string path = PathOf(database);
+            if (reset && File.Exists(path))
+            {
+                SqliteConnection.ClearAllPools();
+                File.Delete(path);
+                foreach (var extra in new[] { "-wal", "-shm" }) if (File.Exists(path + extra)) File.Delete(path + extra);
+            }
+            if (File.Exists(path)) return;
+            using var conn = Open(database, create: true);
+            using var tx = conn.BeginTransaction();
+            foreach (var st in Translator.Translate(schemaSql))
+            {
+                using var cmd = conn.CreateCommand();
+                cmd.Transaction = tx;
+                cmd.CommandText = st.Sql;
+                cmd.ExecuteNonQuery();
+            }
+            tx.Commit();
+        }
+
+        public SqliteConnection Open(string database, bool create = false)
+        {
+            var csb = new SqliteConnectionStringBuilder
+            {
+                DataSource = PathOf(database),
+                Mode = create ? SqliteOpenMode.ReadWriteCreate : SqliteOpenMode.ReadWrite,
+                Pooling = false,
+                DefaultTimeout = 60,
+            };
+            var conn = new SqliteConnection(csb.ToString());
+            conn.Open();
+            using (var cmd = conn.CreateCommand())
+            {
+                cmd.CommandText =
+                    "PRAGMA journal_mode=WAL;" +
+                    "CREATE TEMP VIEW IF NOT EXISTS sysobjects AS SELECT name AS name, " +
+                    "CASE type WHEN 'table' THEN 'U' WHEN 'view' THEN 'V' WHEN 'index' THEN 'PK' ELSE 'TR' END AS xtype, " +
+                    "CASE type WHEN 'table' THEN 'U' WHEN 'view' THEN 'V' WHEN 'index' THEN 'K' ELSE 'TR' END AS type " +
+                    "FROM main.sqlite_master;";
+                cmd.ExecuteNonQuery();
+            }
+            conn.CreateFunction("tsql_datetime", (object v) =>
+                v == null || v is DBNull ? null : (object)Results.DateText(Results.ToDateTime(v)), isDeterministic: true);
+            conn.CreateFunction("tsql_newid", () => Guid.NewGuid().ToString().ToUpperInvariant());
+            return conn;
+        }
+    }
+}
