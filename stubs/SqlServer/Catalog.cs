@@ -47,6 +47,25 @@ namespace Valnoria.Stubs.SqlServer
             tx.Commit();
         }
 
+        /// <summary>Runs a T-SQL script in one transaction, binding its @parameters; gives the rows changed.</summary>
+        public int RunScript(string database, string sql, System.Collections.Generic.IDictionary<string, string> parameters)
+        {
+            int rows = 0;
+            using var conn = Open(database);
+            using var tx = conn.BeginTransaction();
+            foreach (var st in Translator.Translate(sql))
+            {
+                using var cmd = conn.CreateCommand();
+                cmd.Transaction = tx;
+                cmd.CommandText = st.Sql;
+                foreach (var p in parameters)
+                    if (st.Sql.IndexOf(p.Key, StringComparison.OrdinalIgnoreCase) >= 0) cmd.Parameters.AddWithValue(p.Key, p.Value);
+                rows += Math.Max(0, cmd.ExecuteNonQuery());
+            }
+            tx.Commit();
+            return rows;
+        }
+
         public SqliteConnection Open(string database, bool create = false)
         {
             var csb = new SqliteConnectionStringBuilder

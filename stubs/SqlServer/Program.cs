@@ -17,6 +17,8 @@ namespace Valnoria.Stubs.SqlServer
             string dataDir = "sqlserver-data";
             string user = null, password = null, database = null, schema = null;
             bool reset = false;
+            string script = null;
+            var parameters = new System.Collections.Generic.Dictionary<string, string>();
 
             for (int i = 0; i < args.Length; i++)
             {
@@ -31,8 +33,16 @@ namespace Valnoria.Stubs.SqlServer
                     case "--database": database = Next(); break;
                     case "--schema": schema = Next(); break;
                     case "--reset": reset = true; break;
+                    case "--script": script = Next(); break;
+                    case "--param":
+                        string pair = Next();
+                        int eq = pair.IndexOf('=');
+                        if (eq <= 0) throw new ArgumentException("--param takes @name=value");
+                        parameters[pair.Substring(0, eq)] = pair.Substring(eq + 1);
+                        break;
                     default:
-                        Console.Error.WriteLine("usage: Valnoria.Stubs.SqlServer [--port N] [--data DIR] [--database NAME [--schema FILE] [--reset]] [--user NAME --password PWD]");
+                        Console.Error.WriteLine("usage: Valnoria.Stubs.SqlServer [--port N] [--data DIR] [--database NAME [--schema FILE] [--reset]] [--user NAME --password PWD]\n" +
+                            "       Valnoria.Stubs.SqlServer [--data DIR] --database NAME --script FILE [--param @name=value ...]");
                         return 2;
                 }
             }
@@ -40,6 +50,22 @@ namespace Valnoria.Stubs.SqlServer
             var catalog = new Catalog(Path.GetFullPath(dataDir), database);
             if (database != null && schema != null)
                 catalog.Create(database, File.ReadAllText(schema), reset);
+            if (script != null)
+            {
+                // Runs a T-SQL script against the database, its @parameters bound to the given values, and ends.
+                if (database == null || !catalog.Exists(database)) { Console.Error.WriteLine("no database " + database); return 1; }
+                try
+                {
+                    int rows = catalog.RunScript(database, File.ReadAllText(script), parameters);
+                    Console.WriteLine(rows + " row(s) affected");
+                    return 0;
+                }
+                catch (Microsoft.Data.Sqlite.SqliteException e)
+                {
+                    Console.Error.WriteLine(e.Message);
+                    return 1;
+                }
+            }
 
             var listener = new TcpListener(IPAddress.Loopback, port);
             listener.Start();
