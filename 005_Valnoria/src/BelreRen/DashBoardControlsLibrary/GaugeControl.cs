@@ -6,13 +6,11 @@ using System.Runtime.Serialization;
 using System.Text;
 using System.Reflection;
 using System.Windows.Forms;
-using PerpetuumSoft.Framework.Serialization.Xml;
-using Valnoria.BelreRen.DashBoardControlsLibrary.PropertyBag;
-using Valnoria.BelreRen.DashBoardControlsLibrary.TypeConverters;
-using Valnoria.BelreRen.DashBoardControlsLibrary.Utils;
-using Valnoria.BelreRen.DashBoardControlsLibrary.Controls;
+using Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag;
+using Valnoria.LightRidge.DashBoardControlsLibrary.TypeConverters;
+using Valnoria.LightRidge.DashBoardControlsLibrary.Controls;
 
-namespace Valnoria.BelreRen.DashBoardControlsLibrary
+namespace Valnoria.LightRidge.DashBoardControlsLibrary
 {
     [Serializable]
     public class GaugeControl : UserControl, IDashBoardControl, ISerializable
@@ -34,7 +32,7 @@ namespace Valnoria.BelreRen.DashBoardControlsLibrary
             // The not-bound caption comes from another assembly through reflection. If that
             // assembly or type cannot be loaded, the constructor throws. If the method is absent,
             // Label2 keeps the text from the instrument stream.
-            _assembly = Assembly.Load("Fenvevel.Utils");
+            _assembly = Assembly.Load("Valnoria.LightRidge.PEAdvisor");
             _type = _assembly.GetType("Valnoria.Utils.HeaderDispatcher.BELLATORHeaderText");
             _miHeaderInfo = _type.GetMethod("GetHeaderString");
             if (_miHeaderInfo != null)
@@ -68,7 +66,7 @@ namespace Valnoria.BelreRen.DashBoardControlsLibrary
             // Details" is built.
             ContextMenu.Popup += new System.EventHandler(this.contMenu1_Popup);
 
-            _assembly = Assembly.Load("Fenvevel.Utils");
+            _assembly = Assembly.Load("Valnoria.LightRidge.PEAdvisor");
             _type = _assembly.GetType("Valnoria.Utils.HeaderDispatcher.BELLATORHeaderText");
             _miHeaderInfo = _type.GetMethod("GetHeaderString");
             if (_miHeaderInfo != null)

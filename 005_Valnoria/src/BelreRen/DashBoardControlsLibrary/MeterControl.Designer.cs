@@ -1,4 +1,4 @@
-namespace Valnoria.BelreRen.DashBoardControlsLibrary
+namespace Valnoria.LightRidge.DashBoardControlsLibrary
 {
     partial class MeterControl
     {

@@ -8,9 +8,9 @@ using PerpetuumSoft.Instrumentation.Windows.Forms;
 using System.Diagnostics;  
 using System.Windows.Forms;
 using System.ComponentModel;
-using Valnoria.BelreRen.DashBoardControlsLibrary.PropertyBag;
-using Valnoria.BelreRen.DashBoardControlsLibrary.TypeConverters;
-using Valnoria.BelreRen.DashBoardControlsLibrary.Controls;
+using Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag;
+using Valnoria.LightRidge.DashBoardControlsLibrary.TypeConverters;
+using Valnoria.LightRidge.DashBoardControlsLibrary.Controls;
 using System.Drawing;
 using System.Runtime.Serialization;
 using Label = PerpetuumSoft.Instrumentation.Model.Label;
@@ -18,7 +18,7 @@ using Label = PerpetuumSoft.Instrumentation.Model.Label;
 #endregion
 
 
-namespace  Valnoria.BelreRen.DashBoardControlsLibrary
+namespace  Valnoria.LightRidge.DashBoardControlsLibrary
 {
     /// <summary>
     /// MeterControl 
@@ -84,7 +84,7 @@ namespace  Valnoria.BelreRen.DashBoardControlsLibrary
             // deserialized one uses contMenu1_Popup and offers only details.
             this.ContextMenu.Popup += new EventHandler(contMenu_Popup);
 
-            _assembly = Assembly.Load("Fenvevel.Utils");
+            _assembly = Assembly.Load("Valnoria.LightRidge.PEAdvisor");
             _type = _assembly.GetType("Valnoria.Utils.HeaderDispatcher.BELLATORHeaderText");
             _miHeaderInfo = _type.GetMethod("GetHeaderString");
 
@@ -125,7 +125,7 @@ namespace  Valnoria.BelreRen.DashBoardControlsLibrary
             // A restored meter gets the details-only menu; it cannot raise AddBindingCalled.
             this.ContextMenu.Popup += new EventHandler(contMenu1_Popup);
 
-            _assembly = Assembly.Load("Fenvevel.Utils");
+            _assembly = Assembly.Load("Valnoria.LightRidge.PEAdvisor");
             _type = _assembly.GetType("Valnoria.Utils.HeaderDispatcher.BELLATORHeaderText");
             _miHeaderInfo = _type.GetMethod("GetHeaderString");
 

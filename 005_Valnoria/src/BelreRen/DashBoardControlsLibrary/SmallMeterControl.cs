@@ -7,13 +7,14 @@ using System.Diagnostics;
 using PerpetuumSoft.Instrumentation.Windows.Forms;
 using PerpetuumSoft.Instrumentation.Model;
 using PerpetuumSoft.Framework.Drawing;
+using Label = PerpetuumSoft.Instrumentation.Model.Label;
 using System.Runtime.Serialization;
-using Valnoria.BelreRen.DashBoardControlsLibrary.TypeConverters;
-using Valnoria.BelreRen.DashBoardControlsLibrary.Controls;
-using Valnoria.BelreRen.DashBoardControlsLibrary.PropertyBag;
+using Valnoria.LightRidge.DashBoardControlsLibrary.TypeConverters;
+using Valnoria.LightRidge.DashBoardControlsLibrary.Controls;
+using Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag;
 using System.Reflection;
 
-namespace Valnoria.BelreRen.DashBoardControlsLibrary
+namespace Valnoria.LightRidge.DashBoardControlsLibrary
 {
 	/// <summary>
 	/// Control for Panel Meter.
@@ -79,7 +80,7 @@ namespace Valnoria.BelreRen.DashBoardControlsLibrary
 			ContextMenu = ctx;
 			ctx.Popup += new EventHandler(contMenu_Popup);
 			// To Get "Header Text"
-			_assembly = Assembly.Load("Fenvevel.Utils");
+			_assembly = Assembly.Load("Valnoria.LightRidge.PEAdvisor");
 			_type = _assembly.GetType("Valnoria.Utils.HeaderDispatcher.BELLATORHeaderText");
 			_miHeaderInfo = _type.GetMethod("GetHeaderString");
 			// If the method is not found, Label2 keeps the text from the instrument stream.
@@ -115,7 +116,7 @@ namespace Valnoria.BelreRen.DashBoardControlsLibrary
 			// appears only on controls built with the parameterless constructor.
 			ctx.Popup += new EventHandler(contMenu1_Popup);
 			// To Get "Header Text"
-			_assembly = Assembly.Load("Fenvevel.Utils");
+			_assembly = Assembly.Load("Valnoria.LightRidge.PEAdvisor");
 			_type = _assembly.GetType("Valnoria.Utils.HeaderDispatcher.BELLATORHeaderText");
 			_miHeaderInfo = _type.GetMethod("GetHeaderString");
 			if (_miHeaderInfo != null)

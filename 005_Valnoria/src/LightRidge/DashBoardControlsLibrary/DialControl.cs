@@ -97,7 +97,7 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
 
             // The header text helper is looked up by name at runtime; Assembly.Load throws if the
             // assembly cannot be found, and so does this constructor.
-            _assembly = Assembly.Load("Fenvevel.Utils");
+            _assembly = Assembly.Load("Valnoria.LightRidge.PEAdvisor");
             _type = _assembly.GetType("Valnoria.Utils.HeaderDispatcher.BELLATORHeaderText");
             _miHeaderInfo = _type.GetMethod("GetHeaderString");
             object objRet = null;
@@ -142,7 +142,7 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
             this.ContextMenu = rightClickMenu;
             rightClickMenu.Popup += new EventHandler(contMenu1_Popup);
 
-            _assembly = Assembly.Load("Fenvevel.Utils");
+            _assembly = Assembly.Load("Valnoria.LightRidge.PEAdvisor");
             _type = _assembly.GetType("Valnoria.Utils.HeaderDispatcher.BELLATORHeaderText");
             _miHeaderInfo = _type.GetMethod("GetHeaderString");
             object objRet = null;

@@ -11,10 +11,7 @@ using System.Text;
 using System.Windows.Forms;
 using System.Reflection;
 
-using PerpetuumSoft.Framework.Licensing;
 using PerpetuumSoft.Framework.Drawing;
-using PerpetuumSoft.Framework.Xml;
-using PerpetuumSoft.Framework.ComponentModel;
 using PerpetuumSoft.Framework.Data;
 using PerpetuumSoft.Charts.Windows.Forms;
 using PerpetuumSoft.Instrumentation.Model;
@@ -78,7 +75,7 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
 
 			// Loaded by name at runtime; if the assembly or type cannot be found, the constructor
 			// throws and the control cannot be created.
-			_assembly = Assembly.Load("Fenvevel.Utils");
+			_assembly = Assembly.Load("Valnoria.LightRidge.PEAdvisor");
 			_type = _assembly.GetType("Valnoria.Utils.HeaderDispatcher.BELLATORHeaderText");
 			// Getting the method info of the function which this class will invoke
 			_miHeaderInfo	= _type.GetMethod("GetHeaderString");
@@ -126,7 +123,7 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
 			// details.
 			cm.Popup += new EventHandler(contMenu1_Popup);
 
-			_assembly = Assembly.Load("Fenvevel.Utils");
+			_assembly = Assembly.Load("Valnoria.LightRidge.PEAdvisor");
 			_type = _assembly.GetType("Valnoria.Utils.HeaderDispatcher.BELLATORHeaderText");
 			// Getting the method info of the function which this class will invoke
 			_miHeaderInfo	= _type.GetMethod("GetHeaderString");

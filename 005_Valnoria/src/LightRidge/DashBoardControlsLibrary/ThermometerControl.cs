@@ -86,7 +86,7 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
 
             // The caption text comes from a helper assembly loaded by name; if that assembly or
             // type cannot be found, construction throws.
-            _assembly = System.Reflection.Assembly.Load("Fenvevel.Utils");
+            _assembly = System.Reflection.Assembly.Load("Valnoria.LightRidge.PEAdvisor");
             _type = _assembly.GetType("Valnoria.Utils.HeaderDispatcher.BELLATORHeaderText");
             _miHeaderInfo = _type.GetMethod("GetHeaderString");
 
@@ -119,7 +119,7 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
             this.ContextMenu = cm;
             cm.Popup += new EventHandler(contMenu1_Popup);
 
-            _assembly       = System.Reflection.Assembly.Load("Fenvevel.Utils");
+            _assembly       = System.Reflection.Assembly.Load("Valnoria.LightRidge.PEAdvisor");
             _type           = _assembly.GetType("Valnoria.Utils.HeaderDispatcher.BELLATORHeaderText");
             _miHeaderInfo   = _type.GetMethod("GetHeaderString");
 

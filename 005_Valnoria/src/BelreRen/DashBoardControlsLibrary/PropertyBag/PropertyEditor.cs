@@ -4,9 +4,9 @@ using S = Syncfusion.Windows.Forms.Diagram;
 using SD = System.Drawing;
 using System.Windows.Forms;
 using Syncfusion.Windows.Forms.Diagram;
-using Valnoria.BelreRen.DashBoardControlsLibrary;
+using Valnoria.LightRidge.DashBoardControlsLibrary;
 
-namespace Valnoria.BelreRen.DashBoardControlsLibrary.PropertyBag
+namespace Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag
 {
     /// <summary>
     /// Panel whose property grid follows the selection and property changes of the attached diagram

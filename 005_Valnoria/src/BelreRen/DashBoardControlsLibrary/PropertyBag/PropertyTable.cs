@@ -1,6 +1,6 @@
 using System;
 using System.Collections ;
-namespace Valnoria.BelreRen.DashBoardControlsLibrary.PropertyBag
+namespace Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag
 {
 	/// <summary>
 	/// Serializable PropertyTable.

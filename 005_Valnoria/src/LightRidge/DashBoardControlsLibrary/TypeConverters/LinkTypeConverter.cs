@@ -16,7 +16,7 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary.TypeConverters
 		public LinkTypeConverter()
 		{
 
-			_assembly = Assembly.Load("Valnoria.LightRidge.BusinessObjects");
+			_assembly = Assembly.Load("Valnoria.LightRidge.PEAdvisor");
 			_type = _assembly.GetType("Valnoria.LightRidge.BusinessObjects.TypeConverters.DashBoardTypeConverter");
 			// Getting the method info of the function which this class will invoke
 			_miLinkType		= _type.GetMethod("GetLinkType");
