@@ -13,7 +13,6 @@ using Valnoria.AccessControl.Model;
 using Valnoria.Utils;
 using Valnoria.Utils.TimerUtils;
 using Valnoria.Utils.MessageLogger;
-using Valnoria.AccessControl.ACException;
 using System.Diagnostics;
 using Valnoria.Globals;
 using Valnoria.LightRidge.Options;

@@ -7,7 +7,6 @@ using Valnoria.BusinessObjects;
 using System.IO;
 using System.Text;
 using Valnoria.LightRidge.RunControlSetProxy;
-using AccessControl = Valnoria.AccessContol.AccessControl;
 using Syncfusion.Windows.Forms.Diagram;
 using Valnoria.LightRidge.BusinessObjects;
 using System.Drawing.Imaging;

@@ -18,7 +18,6 @@ using Valnoria.LightRidge.Options;
 using Valnoria.LightRidge.ProjectOptions;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.Database;
-using Valnoria.Database.SqlClient.EnterpriseLibrary;
 using Valnoria.LightRidge.PEAdvisor.DataStore;
 using Valnoria.LightRidge.ExcelWrapper;
 using Valnoria.LightRidge.Globals;

@@ -13,7 +13,6 @@ using Syncfusion.Drawing;
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
-using Valnoria.Database.Searching;
 using Valnoria.Utils.HeaderDispatcher;
 using Valnoria.Utils.MessageLogger;
 using Valnoria.Utils.NumberUtility;

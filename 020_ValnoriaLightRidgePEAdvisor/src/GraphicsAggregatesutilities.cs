@@ -18,7 +18,6 @@ using Valnoria.LightRidge.BusinessObjects.Entities;
 using Valnoria.LightRidge.PEAdvisor.DataStore; 
 using Valnoria.LightRidge.PEAdvisor.Commands.Graphics;
 using Valnoria.LightRidge.DBUtilities;
-using Valnoria.Database.DBManager;
 using Valnoria.LightRidge.Options;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using Valnoria.LightRidge.PEAdvisor.UIUtilities;

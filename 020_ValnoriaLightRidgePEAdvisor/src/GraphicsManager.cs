@@ -8,7 +8,6 @@ using Syncfusion.Windows.Forms.Grid.Grouping;
 using Syncfusion.Windows.Forms.Chart;
 using Syncfusion.Windows.Forms.Diagram;
 using Syncfusion.Windows.Forms.Tools;
-using Valnoria.AccessContol;
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.PEAdvisor.DataStore;

@@ -21,7 +21,6 @@ using Valnoria.LightRidge.AccessControl;
 
 using Logger = Valnoria.Utils.MessageLogger.Logger;
 using MessageDispatcher = Valnoria.Utils.MessageDispatcher;
-using Valnoria.AccessContol;
 namespace Valnoria.LightRidge.PEAdvisor
 {
 	/// <summary>

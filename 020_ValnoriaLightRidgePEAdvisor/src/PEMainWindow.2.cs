@@ -10,9 +10,7 @@ using Syncfusion.Windows.Forms;
 using Syncfusion.Windows.Forms.Tools;
 using Syncfusion.Runtime;
 
-using Valnoria.CCLibrary.Utilities;
 using Valnoria.CCLibrary.Controls;
-using Valnoria.CCLibrary.Helpers;
 using Valnoria.LightRidge.Globals;
 using Valnoria.Elronor.ScriptRunner;
 using Valnoria.LightRidge.BusinessObjects;
@@ -29,7 +27,6 @@ using Valnoria.ColorSchemes;
 using System.ComponentModel.Design;
 using System.Security.Principal;
 
-using Valnoria.CCLib;
 using System.IO.Compression;
 
 using NetForms = System.Windows.Forms;

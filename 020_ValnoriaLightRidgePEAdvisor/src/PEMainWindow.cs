@@ -1,8 +1,6 @@
 using Ixvoto.Lightridge.Queries;
-using Valnoria.CCLib;
 using Valnoria.CCLibrary.Controls;
 using Valnoria.ColorSchemes;
-using Valnoria.Database.DBManager;
 using Valnoria.LightRidge.Admin;
 using Valnoria.LightRidge.AlertManagerUtil;
 using Valnoria.LightRidge.BusinessObjects;

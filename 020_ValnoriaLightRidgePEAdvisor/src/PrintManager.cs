@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using Valnoria.CCLib;
 using Valnoria.BusinessObjects;
 using System.Drawing.Printing;
 using MessageLogger = Valnoria.Utils.MessageLogger;

@@ -7,8 +7,6 @@ using System.Windows.Forms;
 using System.Data.SqlClient;
 using Valnoria.Utils.MessageLogger;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.Database.DBSupport;
-using Valnoria.Database.DBLib;
 using Valnoria.Globals;
 
 namespace Valnoria.LightRidge.PEAdvisor

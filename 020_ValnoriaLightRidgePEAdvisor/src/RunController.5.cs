@@ -10,7 +10,6 @@ using Valnoria.LightRidge.BusinessObjects.Utilities;
 using Valnoria.LightRidge.BusinessObjects.TypeEditors;
 using Fenvevel.Utils;
 using MessageLogger = Valnoria.Utils.MessageLogger;
-using _CCLIB =  Valnoria.CCLib;
 using Valnoria.LightRidge.SupportLibrary;
 using Fenvevel.Evaluator;
 

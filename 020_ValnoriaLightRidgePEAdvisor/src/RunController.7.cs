@@ -16,8 +16,6 @@ using Valnoria.LightRidge.Options;
 using Valnoria.LightRidge.DataLoader;
 using Valnoria.Lightridge.Commands;
 using Valnoria.LightRidge.DataSaver;
-using Valnoria.CCLib;
-using Valnoria.Database.DBManager;
 using Valnoria.Globals.Enums;
 using Valnoria.LightRidge.Utilities;
 

@@ -8,7 +8,6 @@ using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.Utils.FileIO;
 using Valnoria.Utils.MessageLogger;
 using Valnoria.Utils.MessageDispatcher;
-using Valnoria.Database.DBUtils;
 
 namespace Valnoria.LightRidge.PEAdvisor
 {

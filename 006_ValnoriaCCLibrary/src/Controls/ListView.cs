@@ -544,7 +544,10 @@ namespace Valnoria.CCLibrary.Controls
         {
             base.OnHandleCreated(e);
 
-            HeaderHandleValue = User32.ChildWindowFromPoint(this.Handle, 5, 5);
+            // Without user32 (Mono) there is no native header to hook: the list works unfiltered.
+            try { HeaderHandleValue = User32.ChildWindowFromPoint(this.Handle, 5, 5); }
+            catch (DllNotFoundException) { return; }
+            catch (EntryPointNotFoundException) { return; }
 
             // Both wrappers attach to native windows here and are released in OnHandleDestroyed,
             // so they are rebuilt whenever the handle is recreated.

@@ -7,7 +7,6 @@ using System.Resources;
 using Valnoria.BusinessObjects;
 using Valnoria.CCLibrary;
 using Valnoria.CCLibrary.Controls;
-using Valnoria.CCLibrary.Global;
 #endregion // Platform Usings
 
 namespace Valnoria.CCLibrary.Controls

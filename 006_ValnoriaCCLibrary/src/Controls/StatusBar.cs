@@ -682,7 +682,7 @@ namespace Valnoria.CCLibrary.Controls
 					{
 						// GetKeyState reports the toggle state in its low bit. Masking with 0xffff
 						// keeps every bit, so any nonzero value counts as on.
-						bOn = (((ushort)User32.GetKeyState((int)Valnoria.CCLibrary.Win32.VK.VK_NUMLOCK) & 0xffff) == 0 ?false:true);
+						bOn = (((ushort)User32.GetKeyState((int)Valnoria.CCLibrary.Win32.VirtualKeys.VK_NUMLOCK) & 0xffff) == 0 ?false:true);
 						// Blank spaces replace "NUM" rather than an empty string, so the panel
 						// keeps its text and does not collapse.
 						this.numLockPanel.Text = (bOn ? "NUM" :"      ");

@@ -20,6 +20,15 @@ namespace Valnoria.CCLibrary.Win32
             IntPtr hwnd,
             int xPoint,
             int yPoint);
+
+        [DllImport("user32.dll")]
+        public static extern int SendMessage(IntPtr hwnd, int msg, int wParam, ref Win32Defines.HDITEM lParam);
+
+        [DllImport("user32.dll")]
+        public static extern int GetWindowLong(IntPtr hwnd, int index);
+
+        [DllImport("user32.dll")]
+        public static extern int SetWindowLong(IntPtr hwnd, int index, int newLong);
     }
 }
 #endregion User32 Class Definition

@@ -8,10 +8,8 @@ using System.Collections;
 using Syncfusion.Windows.Forms.Grid.Grouping;
 
 using Valnoria.Globals;
-using Valnoria.AccessContol;
 using Valnoria.Utils.XMLUtils;
 using Valnoria.UI.Windows.Factories;
-using Valnoria.Database.Constants;
 using Valnoria.Database;
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects;

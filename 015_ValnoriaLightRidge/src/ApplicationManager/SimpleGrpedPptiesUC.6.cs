@@ -6,8 +6,6 @@ using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.ExecutionEngine;
 using Valnoria.LightRidge.Globals;
 using Valnoria.LightRidge.ExcelWrapper;
-using Valnoria.AccessContol;
-using Valnoria.Database.DBManager;
 using System.Collections.Generic;
 using System.IO;
 

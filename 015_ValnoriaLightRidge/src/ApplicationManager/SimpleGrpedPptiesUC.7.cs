@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Windows.Forms;
-using Valnoria.AccessContol;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.Utils.ExcelUtils;
 using Valnoria.Utils.Validator;

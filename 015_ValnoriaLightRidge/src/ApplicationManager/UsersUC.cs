@@ -9,7 +9,6 @@ using Syncfusion.Windows.Forms.Grid.Grouping;
 using Syncfusion.Drawing ;
 using Syncfusion.Windows.Forms.Grid;
 
-using Valnoria.AccessContol ;
 using Valnoria.LightRidge .BusinessObjects;
 using Valnoria.LightRidge .Globals;
 using Valnoria.Database;

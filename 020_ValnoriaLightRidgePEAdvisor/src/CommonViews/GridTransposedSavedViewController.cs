@@ -14,7 +14,6 @@ using Valnoria.Utils.HeaderDispatcher;
 using Valnoria.Utils;
 using Valnoria.Utils.MessageDispatcher;
 using Valnoria.Utils.MessageLogger;
-using Valnoria.CCLib;
 using Valnoria.Globals.BELLATORIcons;
 using Valnoria.Globals.Messages;
 using Valnoria.Globals.Enums;

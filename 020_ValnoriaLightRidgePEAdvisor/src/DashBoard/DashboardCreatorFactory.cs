@@ -10,7 +10,6 @@ using System  . Runtime.InteropServices;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.BusinessObjects;
 using Valnoria.Utils;
-using Valnoria.Database.SearchEngine;
 using Valnoria.LightRidge.Bridge;
 using Valnoria.LightRidge.Globals.SearchEngine;
 using Valnoria.LightRidge.Globals;

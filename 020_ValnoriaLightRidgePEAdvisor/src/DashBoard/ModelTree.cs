@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Data;
 using System.Windows.Forms;
-using Valnoria.CCLib;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.Utils;
 

@@ -10,7 +10,6 @@ using Syncfusion.Grid.Grouping;
 using Valnoria.Utils.MessageDispatcher;
 using Valnoria.Utils.MessageLogger;
 using Valnoria.BusinessObjects;
-using Valnoria.AccessContol;
 using Fenvevel.Evaluator;
 using Valnoria.Lightridge.LRRUI.MRCHandlers;
 using Valnoria.Utils.General;

@@ -10,7 +10,6 @@ using Valnoria.LightRidge.Globals;
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.PEAdvisor.DataStore;
 using Valnoria.LightRidge.AccessControl;
-using Valnoria.CCLib;
 using Valnoria.LightRidge.HistorianConnect;
 using Valnoria.LightRidge.PEAdvisor.ContextMenus;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;

@@ -31,7 +31,6 @@ using Logger = Valnoria.Utils.MessageLogger.Logger;
 using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
 using MessageDispatcher = Valnoria.Utils.MessageDispatcher;
 
-using Valnoria.CCLib;
 
 #endregion
 

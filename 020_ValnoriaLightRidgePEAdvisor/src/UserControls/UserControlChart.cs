@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Data;
 using System.Windows.Forms;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.Database.DBManager;
 using Valnoria.LightRidge.ExcelWrapper;
 namespace Valnoria.LightRidge.PEAdvisor.UserControls
 {

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Valnoria.LightRidge.HistorianConnect;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.BusinessObjects;
-using Valnoria.CCLib;
 using Valnoria.LightRidge.GlobalCache;
 using System.Data;
 using Valnoria.Database;

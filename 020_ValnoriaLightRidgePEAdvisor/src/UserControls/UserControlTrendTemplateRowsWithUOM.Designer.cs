@@ -1,4 +1,3 @@
-using Valnoria.CCLib;
 using Valnoria.LightRidge.PEAdvisor.DataStore;
 
 namespace Valnoria.LightRidge.PEAdvisor.UserControls

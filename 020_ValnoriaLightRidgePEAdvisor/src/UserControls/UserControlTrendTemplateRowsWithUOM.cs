@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Windows.Forms;
 
-using Valnoria.CCLib;
 using Valnoria.LightRidge.PEAdvisor.DataStore;
 using Valnoria.BusinessObjects;
 using Syncfusion.Windows.Forms.Chart;

@@ -15,7 +15,6 @@ using Syncfusion.Grouping;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using MessageDispatcher = Valnoria.Utils.MessageDispatcher;
 using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
-using Valnoria.DatabaseManager;
 using Formatter = Valnoria.BusinessObjects.SymConverter;
 using Valnoria.Utils.MessageLogger;
 

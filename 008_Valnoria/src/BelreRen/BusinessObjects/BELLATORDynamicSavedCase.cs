@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using Valnoria.BusinessObjects;
 using Valnoria.BusinessObjects.CodeGeneratorAttributes;
-using Valnoria.AccessContol;
 
 
 namespace Valnoria.BelreRen.BusinessObjects

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Valnoria.BusinessObjects;
 using Valnoria.BusinessObjects.CodeGeneratorAttributes;
-using Valnoria.AccessContol;
 
 namespace Valnoria.BelreRen.BusinessObjects
 {

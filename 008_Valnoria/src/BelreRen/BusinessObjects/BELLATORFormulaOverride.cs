@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Valnoria.BusinessObjects;
 using System.Data;
 using Valnoria.Globals.Enums;
-using Valnoria.Database.Helpers;
 using Valnoria.Evaluator;
 using Valnoria.Scripting;   
 

@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.SqlClient;
 using Valnoria.BusinessObjects;
 using Valnoria.Globals.Enums;
-using Valnoria.Database.DBManager;
 
 namespace Valnoria.BelreRen.BusinessObjects
 {

@@ -4,7 +4,6 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Text;
 
-using Valnoria.Database.DB;
 
 using Valnoria.BusinessObjects;
 using Valnoria.BusinessObjects.Cache;

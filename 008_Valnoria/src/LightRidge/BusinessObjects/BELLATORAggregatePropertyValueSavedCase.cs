@@ -1,7 +1,6 @@
 using System;
 using Valnoria.Analytics;
 using System.Data;
-using Valnoria.DBManager;
 using Valnoria.Evaluator;
 using Valnoria.BusinessObjects;
 using System.Drawing;

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using Valnoria.Database;
-using Valnoria.Database.DBManager;
 using Valnoria.BusinessObjects;
 using Valnoria.Globals.Enums;
 using Valnoria.Logs;

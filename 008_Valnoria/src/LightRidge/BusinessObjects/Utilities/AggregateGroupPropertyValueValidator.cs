@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Valnoria.Database.DBManager;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing;

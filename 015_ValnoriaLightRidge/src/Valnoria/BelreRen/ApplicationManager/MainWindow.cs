@@ -7,7 +7,6 @@ namespace Valnoria.BelreRen.ApplicationManager
 	using System.Diagnostics;
 	using System.Windows.Forms;
 	using Valnoria.BelreRen.Globals;
-	using Valnoria.Database.DBManager;
 	using Valnoria.BelreRen.ExecutionEngine.Model;
 	using Syncfusion.Grid.Windows;
 	using Valnoria.BelreRen.ExcelWrapper;

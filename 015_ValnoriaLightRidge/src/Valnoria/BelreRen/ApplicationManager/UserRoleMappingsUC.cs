@@ -8,7 +8,6 @@ using Valnoria.BelreRen.BusinessObjects;
 using Valnoria.BelreRen.ExecutionEngine;
 using Valnoria.BelreRen.Globals;
 using Valnoria.Database;
-using Valnoria.AccessContol;
 using Valnoria.BusinessObjects;
 
 

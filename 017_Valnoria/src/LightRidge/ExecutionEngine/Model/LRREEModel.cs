@@ -7,7 +7,6 @@ using Fenvevel.Utils;
 using Valnoria.Utils;
 using Valnoria.Utils.HeaderDispatcher;
 using Valnoria.Database;
-using Valnoria.Database.DBUtils;
 
 using Valnoria.BusinessObjects;
 using Valnoria.Globals;

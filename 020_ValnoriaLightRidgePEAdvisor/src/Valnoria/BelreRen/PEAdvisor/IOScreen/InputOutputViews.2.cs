@@ -21,7 +21,6 @@ using Syncfusion.Diagram;
 using PMDADBMgr;
 using Microsoft.Reporting.WinForms;
 using Valnoria.BelreRen.PEAdvisor.GridUtilities;
-using Valnoria.Database.DBManager;
 using Valnoria.Utils.MessageLogger;
 using Valnoria.Utils.Constants;
 using Valnoria.Utils.HeaderDispatcher;
