@@ -8,6 +8,7 @@ using Valnoria.Globals;
 
 namespace Valnoria.Database
 {
+	using Enums = Valnoria.Globals.Enums;
 	public class DBCoreObjectFactory
 	{
 		public DBCoreObjectFactory(){}

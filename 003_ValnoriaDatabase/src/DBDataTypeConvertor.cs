@@ -2,6 +2,7 @@ using Valnoria.Globals;
 
 namespace Valnoria.Database
 {
+	using Enums = Valnoria.Globals.Enums;
 	public class DBDataTypeConvertor
 	{
 		#region variable

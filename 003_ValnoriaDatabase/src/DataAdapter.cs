@@ -8,6 +8,8 @@ using Valnoria.LightRidge;
 
 namespace Valnoria.Database
 {
+	using Enums = Valnoria.Globals.Enums;
+	using Options = Valnoria.LightRidge.Options;
 	/// <summary>
 	/// Wraps one connection and one reusable command per instance; call Initialized or
 	/// InitializedLoginDatabase before any execute method, since those dereference _connection

@@ -6,6 +6,7 @@ using Valnoria.Globals;
 
 namespace Valnoria.Database.AccessController
 {
+	using Enums = Valnoria.Globals.Enums;
 	/// <summary>
 	/// Summary description for ACLController.
 	/// </summary>

@@ -23,6 +23,7 @@ using Valnoria.AccessControl.Model;
 
 namespace Valnoria.Database.AccessController
 {
+	using Enums = Valnoria.Globals.Enums;
 	/// <summary>
 	/// Summary description for AccessControlManager.
 	/// </summary>

@@ -19,6 +19,7 @@ using Valnoria.CCLibrary.Win32;
 
 namespace Valnoria.CCLibrary.Controls
 {
+    using Enums = Valnoria.Globals.Enums;
     public class ListView : System.Windows.Forms.ListView
     {
         public event RequestGroupCheckEvent RequestGroupCheck;

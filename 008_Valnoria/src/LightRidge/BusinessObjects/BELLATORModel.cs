@@ -14,7 +14,6 @@ using Valnoria.BusinessObjects;
 using Valnoria.DataAccess;
 using Valnoria.Database;
 
-using Valnoria.ColorScheme;
 using Valnoria.SavedSearch;
 using Valnoria.SavedView;
 using Valnoria.BELLATORSearch;
