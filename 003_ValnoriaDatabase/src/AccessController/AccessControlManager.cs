@@ -711,20 +711,20 @@ namespace Valnoria.Database.AccessController
 					objAccessControlDBEntity.EntityAccessType = Enums.ACLDBRolesAssociated.NonChildRoles;
 					objAccessControlDBEntities.Add(objAccessControlDBEntity);
 				}
-				else if(objAncestorDBEntities.Count > 0 && objUsrAccessibleDBEntities.Count > 0)
+				else if(objAncestorDBEntity.Count > 0 && objUsrAccessibleDBEntity.Count > 0)
 				{
-					objUsrAccessibleDBEntities[0].EntityAccessType = Enums.ACLDBRolesAssociated.AllRoles;
-					objAccessControlDBEntities.Add(objUsrAccessibleDBEntities[0]);
+					objUsrAccessibleDBEntity[0].EntityAccessType = Enums.ACLDBRolesAssociated.AllRoles;
+					objAccessControlDBEntities.Add(objUsrAccessibleDBEntity[0]);
 				}
-				else if(objUsrAccessibleDBEntities.Count > 0 && objAncestorDBEntities.Count == 0)
+				else if(objUsrAccessibleDBEntity.Count > 0 && objAncestorDBEntity.Count == 0)
 				{
-					objUsrAccessibleDBEntities[0].EntityAccessType = Enums.ACLDBRolesAssociated.NonChildRoles;
-					objAccessControlDBEntities.Add(objUsrAccessibleDBEntities[0]);
+					objUsrAccessibleDBEntity[0].EntityAccessType = Enums.ACLDBRolesAssociated.NonChildRoles;
+					objAccessControlDBEntities.Add(objUsrAccessibleDBEntity[0]);
 				}
-				else if(objUsrAccessibleDBEntities.Count == 0 && objAncestorDBEntities.Count > 0)
+				else if(objUsrAccessibleDBEntity.Count == 0 && objAncestorDBEntity.Count > 0)
 				{
-					objAncestorDBEntities[0].EntityAccessType = Enums.ACLDBRolesAssociated.ChildRoles;
-					objAccessControlDBEntities.Add(objAncestorDBEntities[0]);
+					objAncestorDBEntity[0].EntityAccessType = Enums.ACLDBRolesAssociated.ChildRoles;
+					objAccessControlDBEntities.Add(objAncestorDBEntity[0]);
 				}
 			}
 			return objAccessControlDBEntities;
