@@ -5,7 +5,7 @@ using System.Collections;
 using System.Data;
 using Valnoria.BusinessObjects;
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// BELLATORAggGroupOverride class.

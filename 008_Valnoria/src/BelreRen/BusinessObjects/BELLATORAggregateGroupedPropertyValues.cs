@@ -5,7 +5,7 @@ using Valnoria.BusinessObjects;
 using Valnoria.Globals;
 using DBOperation = Valnoria.Globals.Enums.DBOperation;
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// Collection of grouped property values that keeps several lookup caches in step with the list

@@ -6,7 +6,7 @@ using Valnoria.Globals;
 using DisplayTypes = Valnoria.Globals.Enums.DisplayTypes;
 using DisplayEditTypes = Valnoria.Globals.Enums.DisplayEditTypes;
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// One row of the AggregateOfAggregates table, linking an aggregate to the aggregate that

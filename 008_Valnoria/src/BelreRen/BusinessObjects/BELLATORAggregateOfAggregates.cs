@@ -1,7 +1,7 @@
 using Valnoria.Globals;
 using Valnoria.BusinessObjects;
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// Typed collection of aggregate-of-aggregate links.

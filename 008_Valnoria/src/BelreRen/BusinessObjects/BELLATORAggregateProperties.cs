@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Valnoria.BusinessObjects;
 using Valnoria.Globals;
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// Collection of aggregate properties with caches by name, by ID and by aggregate then master

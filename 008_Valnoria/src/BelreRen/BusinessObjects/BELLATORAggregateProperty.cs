@@ -6,7 +6,7 @@ using Valnoria.Globals;
 using DisplayTypes = Valnoria.Globals.Enums.DisplayTypes;
 using DisplayEditTypes = Valnoria.Globals.Enums.DisplayEditTypes;
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// One row of the AggregateProperties table, tying a master property to an aggregate.

@@ -4,7 +4,7 @@ using System.Data;
 using System.ComponentModel;
 using Valnoria.BusinessObjects;
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// BELLATORConnecitonType class.

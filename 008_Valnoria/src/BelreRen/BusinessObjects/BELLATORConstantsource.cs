@@ -5,7 +5,7 @@ using Valnoria.BusinessObjects;
 using Valnoria.Globals;
 using Valnoria.Globals.Enums;
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// Maps the ConstantSource table; each new instance gets a fresh GUID string as its key.

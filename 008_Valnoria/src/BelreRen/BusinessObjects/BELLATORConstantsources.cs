@@ -1,7 +1,7 @@
 using Valnoria.BusinessObjects;
 using Valnoria.Globals;
 using Valnoria.Globals.Enums;
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// Typed collection of BELLATORConstantsource records; ItemType tells the base collection what it

@@ -5,7 +5,7 @@ using Valnoria.Globals.Enums;
 using System.Data;
 
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// Maps the DataConfidenceLevel table. Unlike the other record types here, the constructor

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Valnoria.BusinessObjects;
 using Valnoria.Globals;
 using Valnoria.Globals.Enums;
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     ///<summary>
     ///Contains a collection of BELLATORDataType BO objects.

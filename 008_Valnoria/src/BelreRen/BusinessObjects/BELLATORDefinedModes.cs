@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Valnoria.BusinessObjects;
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// Collection of BELLATORMode items indexed both by ModeId and by ModeName. For duplicate keys the

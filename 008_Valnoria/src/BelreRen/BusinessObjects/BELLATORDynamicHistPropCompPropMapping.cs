@@ -6,7 +6,7 @@ using Valnoria.BusinessObjects;
 using Valnoria.Globals;
 using Valnoria.Globals.Enums;
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// Maps the DynamicHistPropCompPropMapping table, which links a historian property to a

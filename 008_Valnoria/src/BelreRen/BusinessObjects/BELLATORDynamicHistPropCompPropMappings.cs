@@ -6,7 +6,7 @@ using Valnoria.BelreRen.Globals;
 using Valnoria.BusinessObjects;
 using Valnoria.BusinessObjects.CodeGeneratorAttributes;
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// Typed collection of history-property mappings for one component, filled through the HisMaps

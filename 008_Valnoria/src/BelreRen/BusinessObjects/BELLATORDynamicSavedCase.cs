@@ -2,10 +2,9 @@ using System;
 using System.Data;
 using Valnoria.BusinessObjects;
 using Valnoria.BusinessObjects.CodeGeneratorAttributes;
-using Valnoria.AccessContol;
 
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// One saved case, stored in DynamicSavedCases and keyed by ID.

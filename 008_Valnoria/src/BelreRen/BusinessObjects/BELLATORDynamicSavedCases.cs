@@ -2,9 +2,8 @@ using System.Collections;
 using System.Collections.Generic;
 using Valnoria.BusinessObjects;
 using Valnoria.BusinessObjects.CodeGeneratorAttributes;
-using Valnoria.AccessContol;
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// Typed collection of saved cases. The indexer and GetChanges casts rely on the ItemType set

@@ -4,7 +4,7 @@ using System.Data;
 using Valnoria.BusinessObjects;
 using Valnoria.BusinessObjects.CodeGeneratorAttributes;
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// One component of a dynamic case, stored in DynamicSiteComponents and keyed by

@@ -4,9 +4,9 @@ using Valnoria.BelreRen.Globals;
 using Valnoria.BusinessObjects;
 using System.ComponentModel;
 using System.Drawing.Design;
-using Valnoria.BelreRen.BusinessObjects.TypeEditors;
-using Valnoria.BelreRen.BusinessObjects.Utilities;
-namespace Valnoria.BelreRen.BusinessObjects
+using Valnoria.LightRidge.BusinessObjects.TypeEditors;
+using Valnoria.LightRidge.BusinessObjects.Utilities;
+namespace Valnoria.LightRidge.BusinessObjects
 {
 	/// <summary>
 	/// Represents a formula used for calculations

@@ -3,11 +3,8 @@ using System.Collections.Generic;
 using Valnoria.BusinessObjects;
 using System.Data;
 using Valnoria.Globals.Enums;
-using Valnoria.Database.Helpers;
-using Valnoria.Evaluator;
-using Valnoria.Scripting;   
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     [SymDataTableAttribute("FormulaOverride")]
     public class BELLATORFormulaOverride : BaseObject

@@ -2,7 +2,7 @@ using System.Data;
 using Valnoria.BusinessObjects;
 using Valnoria.Globals.Enums;
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
 	/// <summary>
 	/// This class is one row of HistDataUserAndTime. Most of its fields are strings, and when a

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Valnoria.BusinessObjects;
 using Valnoria.Globals.Enums;
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// Keeps a tag-to-item index next to the base list so an item can be found by HistTag without

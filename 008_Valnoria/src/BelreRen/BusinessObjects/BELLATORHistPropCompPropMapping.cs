@@ -7,7 +7,7 @@ using Valnoria.Globals;
 using Valnoria.Globals.Enums;
 using Valnoria.BusinessObjects;
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// Represents a single record of the HistPropCompPropMapping table.

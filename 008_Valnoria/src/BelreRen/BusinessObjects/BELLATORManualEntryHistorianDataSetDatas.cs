@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// Typed collection of manual-entry historian readings, with a lookup by historian tag kept
@@ -9,12 +9,12 @@ namespace Valnoria.BelreRen.BusinessObjects
     /// </summary>
     public class BELLATORManualEntryHistorianDataSetDatas : Valnoria.BusinessObjects.CustomCollection
     {
-        Dictionary<string, Valnoria.BelreRen.BusinessObjects.BELLATORManualEntryHistorianDataSetData> _manualEntryHistDataHash = new Dictionary<string, BELLATORManualEntryHistorianDataSetData>();
+        Dictionary<string, Valnoria.LightRidge.BusinessObjects.BELLATORManualEntryHistorianDataSetData> _manualEntryHistDataHash = new Dictionary<string, BELLATORManualEntryHistorianDataSetData>();
 
         public BELLATORManualEntryHistorianDataSetDatas()
             : base()
         {
-            this.ItemType = typeof(Valnoria.BelreRen.BusinessObjects.BELLATORManualEntryHistorianDataSetData);
+            this.ItemType = typeof(Valnoria.LightRidge.BusinessObjects.BELLATORManualEntryHistorianDataSetData);
             ItemAdded += new EventHandler(BELLATORManualEntryHistorianDataSetDatas_ItemAdded);
         }
 
@@ -23,7 +23,7 @@ namespace Valnoria.BelreRen.BusinessObjects
             get
             {
 
-                return (Valnoria.BelreRen.BusinessObjects.BELLATORManualEntryHistorianDataSetData)base[index];
+                return (Valnoria.LightRidge.BusinessObjects.BELLATORManualEntryHistorianDataSetData)base[index];
 
             }
 

@@ -1,6 +1,6 @@
 using System;
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// Typed collection of manual-entry historian data sets.
@@ -10,7 +10,7 @@ namespace Valnoria.BelreRen.BusinessObjects
         public BELLATORManualEntryHistorianDataSets()
             : base()
         {
-            this.ItemType = typeof(Valnoria.BelreRen.BusinessObjects.BELLATORManualEntryHistorianDataSet);
+            this.ItemType = typeof(Valnoria.LightRidge.BusinessObjects.BELLATORManualEntryHistorianDataSet);
         }
         
         public new BELLATORManualEntryHistorianDataSet this[int index]
@@ -18,7 +18,7 @@ namespace Valnoria.BelreRen.BusinessObjects
             get
             {
 
-                return (Valnoria.BelreRen.BusinessObjects.BELLATORManualEntryHistorianDataSet)base[index];
+                return (Valnoria.LightRidge.BusinessObjects.BELLATORManualEntryHistorianDataSet)base[index];
 
             }
 

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// Plant item type, mapped to the MasterComponentTypes table; it owns its property definitions
@@ -68,7 +68,7 @@ namespace Valnoria.BelreRen.BusinessObjects
             }
         }
 
-        [Valnoria.BusinessObjects.SymForeignKeyField("ComponentID", typeof(BelreRen.BusinessObjects.BELLATORComponentTypes), "Name", "ID")]
+        [Valnoria.BusinessObjects.SymForeignKeyField("ComponentID", typeof(LightRidge.BusinessObjects.BELLATORComponentTypes), "Name", "ID")]
         [Valnoria.BusinessObjects.SymDataField("ComponentID", "ComponentID", "SID_MASTERPLANTITEMTYPE", true, 3, Valnoria.Globals.Enums.DisplayTypes.ComboBox, Valnoria.Globals.Enums.DisplayEditTypes.Disabled, 0.5, true)]
         [System.ComponentModel.Browsable(true)]
         public string ComponentID
@@ -328,7 +328,7 @@ namespace Valnoria.BelreRen.BusinessObjects
         /// </summary>
         void BELLATORMasterComponents_ItemAdded(object sender, EventArgs e)
         {
-            BelreRen.BusinessObjects.BELLATORMasterComponent tmp = sender as BelreRen.BusinessObjects.BELLATORMasterComponent;
+            LightRidge.BusinessObjects.BELLATORMasterComponent tmp = sender as LightRidge.BusinessObjects.BELLATORMasterComponent;
             if (!_mastCompFinder.ContainsKey(tmp.ID))
                 _mastCompFinder.Add(tmp.ID, tmp);
         }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Collections;
 
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// Collection of property definitions, indexed by PropID as items are added.
@@ -119,7 +119,7 @@ namespace Valnoria.BelreRen.BusinessObjects
         /// </summary>
         void BELLATORMasterProperties_ItemAdded(object sender, EventArgs e)
         {
-            BelreRen.BusinessObjects.BELLATORMasterProperty tmp = sender as BelreRen.BusinessObjects.BELLATORMasterProperty;
+            LightRidge.BusinessObjects.BELLATORMasterProperty tmp = sender as LightRidge.BusinessObjects.BELLATORMasterProperty;
             if (!_mastPropFinder.ContainsKey(tmp.PropID))
                 _mastPropFinder.Add(tmp.PropID, tmp);
         }

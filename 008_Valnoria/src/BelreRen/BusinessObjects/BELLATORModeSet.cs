@@ -10,7 +10,7 @@ using Valnoria.Globals.Classes;
 using Valnoria.Globals.Enums;
 #endregion
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
    /// <summary>
    /// Represents a record from a table.

@@ -7,7 +7,7 @@ using System.Data;
 
 #endregion
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
    /// <summary>
    /// Represents a record from a table.

@@ -8,7 +8,7 @@ using Valnoria.Globals.Utilities;
 using Valnoria.Globals.Classes;
 using Valnoria.Globals.Enums;
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// Represents a record from a table.

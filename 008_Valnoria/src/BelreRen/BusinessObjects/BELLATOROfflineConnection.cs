@@ -9,9 +9,9 @@ using Valnoria.BusinessObjects;
 using Valnoria.Globals.Utilities;
 using Valnoria.Globals.Classes;
 using Valnoria.Globals.Enums;
-using Valnoria.BelreRen.Options;
+using DBOptions = Valnoria.LightRidge.Options.DBOptions;
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     [SymDataTable("OfflineConnectionInfos")]
     public class BELLATOROfflineConnection : BaseObject

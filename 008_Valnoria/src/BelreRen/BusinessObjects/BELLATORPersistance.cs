@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using Valnoria.BusinessObjects;
 using Valnoria.Globals.Enums;
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// One row per saved settings blob. It is keyed by ID and the owning user is held in UserID.

@@ -1,6 +1,6 @@
 using Valnoria.BusinessObjects;
 using Valnoria.Globals.Enums;
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// Typed wrapper over CustomCollection, so that indexing and GetChanges return BELLATORPersistance

@@ -4,7 +4,7 @@ using System.Text;
 using Valnoria.BusinessObjects;
 using System.Data;
 using Valnoria.Globals;
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// One time window for scenario overrides, stored in ScenarioOverridesTimeDetail and keyed by

@@ -3,7 +3,7 @@ using Valnoria.BusinessObjects;
 using System.Data;
 using Valnoria.Globals;
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// A saved search definition stored in SearchCriteria, with child collections linked through

@@ -4,7 +4,7 @@ using Valnoria.BusinessObjects;
 using System.Data;
 using Valnoria.Globals;
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// Links one aggregate item to a search criteria row in SearchCriteriaAggregateitems.

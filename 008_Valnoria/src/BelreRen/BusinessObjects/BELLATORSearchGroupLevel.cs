@@ -1,12 +1,11 @@
 using System;
 using System.Data;
 using Valnoria.BusinessObjects;
-using Valnoria.Database.DBManager;
 using Valnoria.BelreRen.Globals.Products;
 using System.Windows.Forms;
 using Valnoria.Globals.Enums;
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// Maps to the SearchGroupLevels table; each level owns the links naming it as parent in

@@ -1,10 +1,9 @@
 using System;
 using System.Data;
 using Valnoria.BusinessObjects;
-using Valnoria.Database.DBManager;
 using Valnoria.Globals.Enums;
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// One row of SearchGroupLevelLink: a parent level, a child level and the level at which the

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Valnoria.BusinessObjects;
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// Keeps an index of links by "ParentID|ChildID" next to the list so one pair can be found

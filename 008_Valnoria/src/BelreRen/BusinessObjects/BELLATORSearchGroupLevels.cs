@@ -1,7 +1,7 @@
 using System;
 using Valnoria.BusinessObjects;
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// Holds BELLATORSearchGroupLevel items; the ItemAdded handler does nothing.

@@ -1,10 +1,9 @@
 using System;
 using System.Data;
 using Valnoria.BusinessObjects;
-using Valnoria.Database.DBManager;
 using Valnoria.Globals.Enums;
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// Maps to SearchTables; each table owns the relations that name it as SearchTableID.

@@ -1,6 +1,6 @@
 using Valnoria.BusinessObjects;
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// Typed collection of BELLATORSearchTable items; also the source for the SearchTableID dropdown.

@@ -4,9 +4,9 @@ using Valnoria.BusinessObjects;
 using Valnoria.Globals.Enums;
 using System.Data;
 using Valnoria.Globals;
-using Valnoria.BelreRen.BusinessObjects.Utilities;
+using Valnoria.LightRidge.BusinessObjects.Utilities;
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// Steam calculation formula row. The editable fields record their old value for updating and

@@ -3,7 +3,7 @@ using System.Data;
 using Valnoria.BusinessObjects; 
 using Valnoria.Globals.Enums;
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// Maps to the HistConnectInfos table; each SymDataField names the column that CopyRecord reads

@@ -1,6 +1,6 @@
 using Valnoria.BusinessObjects;
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// Typed wrapper with no tag index, because connections are looked up by position only.

@@ -3,9 +3,8 @@ using System.Data;
 using System.Data.SqlClient;
 using Valnoria.BusinessObjects;
 using Valnoria.Globals.Enums;
-using Valnoria.Database.DBManager;
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// Points.

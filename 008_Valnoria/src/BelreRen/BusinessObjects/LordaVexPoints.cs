@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Valnoria.BusinessObjects;
 using Valnoria.Globals.Enums;
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// Indexes points by HistTag; only the first point with a given tag is indexed, and points with

@@ -3,14 +3,13 @@ using System.ComponentModel;
 using System.Data;
 using System.Collections;
 using Valnoria.Globals.IO;
-using Valnoria.Util;
 using Valnoria.BusinessObjects;
 using Valnoria.Database;
 using Valnoria.Globals.Enums;
 using Valnoria.Globals.SystemCore;
 using System.Collections.Generic;
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     [SymDataTable("PropertyDerivations")]
     public class BELLATORPropertyDerivationType : Valnoria.BusinessObjects.BaseObject
@@ -181,7 +180,7 @@ namespace Valnoria.BelreRen.BusinessObjects
        
     }
 }
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     [SymDataTable("PropertyDirections")]
     public class BELLATORPropertyDirection : Valnoria.BusinessObjects.BaseObject
@@ -289,7 +288,7 @@ namespace Valnoria.BelreRen.BusinessObjects
         }
     }
 }
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     [SymDataTable("PropertyTypes")]
     public class BELLATORPropertyType : Valnoria.BusinessObjects.BaseObject

@@ -2,12 +2,11 @@ using System;
 using System.Data;
 using System.Data.SqlTypes;
 using Valnoria.BusinessObjects;
-using Valnoria.Scripting;
 using Valnoria.Globals.Enums;
 using Syncfusion.Grouping;
 using FunctionsLibrary;
 using System.Windows.Forms;
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// Maps to the SavedCaseUserMap table; each row links one saved case to one user who opened it.

@@ -2,12 +2,11 @@ using System;
 using System.Data;
 using System.Data.SqlTypes;
 using Valnoria.BusinessObjects;
-using Valnoria.Scripting;
 using Valnoria.Globals.Enums;
 using FunctionsLibrary;
 using System.Collections.Generic;
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// Maps to the SavedViews table. Only the name and description mark the row dirty; changes to

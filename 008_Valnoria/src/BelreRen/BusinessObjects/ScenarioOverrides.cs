@@ -6,7 +6,7 @@ using FunctionsLibrary;
 using System.Collections;
 using Valnoria.Globals.Enums;
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// Maps to the ScenarioOverrides table; ID and OverrideTID are both key fields, so an override

@@ -3,7 +3,6 @@ using System.Text;
 using System.Data;
 using Valnoria.LightRidge.DashBoardControlsLibrary;
 using Valnoria.BusinessObjects;
-using Valnoria.DataLayer.DataManager;
 using Valnoria.Globals.Enums;
 using Valnoria.Globals;
 using System.Runtime.CompilerServices;

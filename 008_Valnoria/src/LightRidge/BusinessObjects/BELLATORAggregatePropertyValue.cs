@@ -4,7 +4,6 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Text;
 
-using Valnoria.Database.DB;
 
 using Valnoria.BusinessObjects;
 using Valnoria.BusinessObjects.Cache;
@@ -20,7 +19,6 @@ using Valnoria.LightRidge.Globals;
 
 using Valnoria.LightRidge.BusinessObjects.Utilities;
 using System.Drawing;
-using Valnoria.Calculations;
 
 #endregion
 

@@ -1,8 +1,5 @@
 using System;
-using Valnoria.Analytics;
 using System.Data;
-using Valnoria.DBManager;
-using Valnoria.Evaluator;
 using Valnoria.BusinessObjects;
 using System.Drawing;
 using System.Runtime.CompilerServices;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Valnoria.BusinessObjects;
 using System.Collections;
-using Valnoria.DBManager;
 
 namespace Valnoria.LightRidge.BusinessObjects
 {

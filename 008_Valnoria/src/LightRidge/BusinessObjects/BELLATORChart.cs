@@ -1,6 +1,5 @@
 using System;
 using Valnoria.BusinessObjects;
-using Valnoria.DBManager;
 using System.Data;
 
 namespace Valnoria.LightRidge.BusinessObjects

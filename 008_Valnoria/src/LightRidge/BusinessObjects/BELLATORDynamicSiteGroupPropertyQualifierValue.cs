@@ -4,7 +4,6 @@ using System.Runtime.CompilerServices;
 using Valnoria.BusinessObjects;
 using Valnoria.Globals.Enums;
 using System.Drawing;
-using FunctionsLibrary.Utilities;
 using Valnoria.LightRidge.BusinessObjects.Utilities;
 
 namespace Valnoria.LightRidge.BusinessObjects

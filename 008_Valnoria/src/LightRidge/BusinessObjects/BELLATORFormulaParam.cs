@@ -4,7 +4,6 @@ using System.Data;
 
 using Valnoria.Globals;
 using Valnoria.BusinessObjects;
-using Valnoria.AuditTrail;
 using Valnoria.Utils;
 using Valnoria.LightRidge.Globals;
 #endregion

@@ -4,7 +4,6 @@ using System.Data;
 
 using Valnoria.BusinessObjects;
 using Valnoria.Globals;
-using Valnoria.AuditTrail;
 #endregion
 
 namespace Valnoria.LightRidge.BusinessObjects

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Collections.Generic;
 using Valnoria.BusinessObjects;
-using Valnoria.Database.Constraints;
 using Valnoria.Globals.Enums;
 using Valnoria.Globals;
 

@@ -3,7 +3,6 @@ using Valnoria.Globals.Enums;
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects;
 using System.Collections.Generic;
-using Valnoria.Database.Constraints;
 using Valnoria.Database;
 using Valnoria.Globals;
 

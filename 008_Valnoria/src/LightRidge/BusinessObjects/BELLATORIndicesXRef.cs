@@ -1,10 +1,8 @@
 using System;
 using System.Data;
-using Valnoria.Database.DBManager;
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.Globals;
-using Valnoria.AccessContol;
 
 namespace Valnoria.LightRidge.BusinessObjects
 {

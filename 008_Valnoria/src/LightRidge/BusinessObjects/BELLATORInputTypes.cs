@@ -1,4 +1,3 @@
-using Valnoria.Database.DBManager;
 using Valnoria.BusinessObjects;
 
 namespace Valnoria.LightRidge.BusinessObjects

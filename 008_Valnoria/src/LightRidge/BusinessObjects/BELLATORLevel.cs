@@ -1,9 +1,7 @@
 using System;
 using System.Data;
-using Valnoria.Database.DBManager;
 using Valnoria.BusinessObjects;
 using Valnoria.Globals;
-using Valnoria.AccessContol;
 
 namespace Valnoria.LightRidge.BusinessObjects
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using Valnoria.Database.DBManager;
 using Valnoria.BusinessObjects;
 using Valnoria.Globals;
 

@@ -1,5 +1,4 @@
 using System.Collections;
-using Valnoria.Database.DBManager;
 using Valnoria.BusinessObjects;
 
 namespace Valnoria.LightRidge.BusinessObjects

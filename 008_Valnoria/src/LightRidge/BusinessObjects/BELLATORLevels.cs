@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Valnoria.Database.DBManager;
 using Valnoria.BusinessObjects;
 using Valnoria.Globals;
 using System.Collections.Generic;

@@ -7,7 +7,6 @@ using Valnoria.Globals.Enums;
 using Valnoria.Globals;
 using System.Xml.Serialization;
 using Valnoria.Globals.Sequences;
-using Valnoria.Database.DBManager;
 using System.Data.SqlClient;
 
 namespace Valnoria.LightRidge.BusinessObjects

@@ -4,24 +4,16 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Threading;
 using System.Reflection;
-using Valnoria.Exceptions;
 using Valnoria.Globals.Enums;
 using Valnoria.Globals;
 using Valnoria.Utils ; 
 using Valnoria.Utils.MessageLogger ; 
 
 using Valnoria.BusinessObjects;
-using Valnoria.DataAccess;
 using Valnoria.Database;
 
-using Valnoria.ColorScheme;
-using Valnoria.SavedSearch;
-using Valnoria.SavedView;
-using Valnoria.BELLATORSearch;
-using Valnoria.MultiAttrTrendSearch;
 using Valnoria.LightRidge.BusinessObjects.Utilities; 
 using Valnoria.BusinessObjects.GenericComparer;
-using Valnoria.LightRidge.BusinessObjects.ExtendedObjects;
 
 namespace Valnoria.LightRidge.BusinessObjects
 {

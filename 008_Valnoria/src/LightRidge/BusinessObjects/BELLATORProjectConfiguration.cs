@@ -1,9 +1,6 @@
 using System;
 using Valnoria.BusinessObjects;
 using Valnoria.Globals.Enums;
-using Valnoria.AccessContol;
-using Valnoria.Rules;
-using Valnoria.ReportEngine;
 using Valnoria.Globals;
 using System.Data;
 

@@ -1,10 +1,6 @@
 using System;
 using System.Data;
 using Valnoria.BusinessObjects;
-using Valnoria.Transaction;
-using Valnoria.Database.DALUtils;
-using Valnoria.Database.DBManager;
-using Valnoria.Evaluator;
 
 namespace Valnoria.LightRidge.BusinessObjects
 {

@@ -5,7 +5,6 @@ using Valnoria.LightRidge.Globals;
 using Valnoria.Globals.Enums;
 using System.Runtime.CompilerServices;
 using Valnoria.LightRidge.BusinessObjects.Utilities;
-using Valnoria.LightRidge.BusinessObjects.ChangePropagation;
 using System.Drawing;
 
 namespace Valnoria.LightRidge.BusinessObjects

@@ -4,10 +4,7 @@ using System.Collections.Generic;
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.Globals;
 using Valnoria.LightRidge.BusinessObjects.Utilities;
-using Valnoria.ACM;
-using Valnoria.Evaluator;
 using System.Runtime.CompilerServices;
-using Valnoria.LightRidge.BusinessObjects.ChangePropagation;
 using Fenvevel.Utils;
 
 namespace Valnoria.LightRidge.BusinessObjects

@@ -6,8 +6,6 @@ using Valnoria.BusinessObjects;
 
 using Valnoria.LightRidge.Globals;
 using Valnoria.LightRidge.BusinessObjects.Utilities;
-using Valnoria.Evaluator;
-using Valnoria.LightRidge.BusinessObjects.ChangePropagation;
 using System.Runtime.CompilerServices;
 namespace Valnoria.LightRidge.BusinessObjects
 {

@@ -13,7 +13,6 @@ using Valnoria.LightRidge.Globals;
 using Valnoria.BusinessObjects;
 using Valnoria.Globals;
 using Valnoria.Globals.Enums;
-using Valnoria.Evaluator;
 
 namespace Valnoria.LightRidge.BusinessObjects
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Valnoria.Globals;
 using Valnoria.BusinessObjects ;
-using Valnoria.Database.DBManager;
 using Valnoria.LightRidge.BusinessObjects.Utilities;
 using System.Collections;
 

@@ -1,5 +1,6 @@
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.Options;
+using DBOptions = Valnoria.LightRidge.Options.DBOptions;
 
 namespace Valnoria.LightRidge.BusinessObjects
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using Valnoria.BusinessObjects;
-using Valnoria.Database.DBManager;
 using Valnoria.Globals;
 using Valnoria.Globals.Enums;
 using Valnoria.LightRidge.BusinessObjects;

@@ -9,9 +9,7 @@ using Valnoria.Globals;
 using Valnoria.Globals.Enums;
 
 using Valnoria.LightRidge.BusinessObjects.TypeEditors;
-using Valnoria.LightRidge.BusinessObjects.WinForms;
 using Valnoria.LightRidge.BusinessObjects.Utilities;
-using Valnoria.LightRidge.BusinessObjects.BaseObjectLists;
 
 using Valnoria.LightRidge.Globals;
 

@@ -5,7 +5,6 @@ using System.ComponentModel;
 using Valnoria.Globals.Enums;
 using Valnoria.Globals;
 using System.Windows.Forms;
-using Valnoria.Database.DBManager;
 namespace Valnoria.LightRidge.BusinessObjects
 {		
     [Valnoria.BusinessObjects.SymDataTableAttribute("PublisherUser")]

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Valnoria.BusinessObjects;
-using Valnoria.Database.DBManager;
 using Valnoria.Globals;
 
 namespace Valnoria.LightRidge.BusinessObjects

@@ -5,18 +5,7 @@ using System.Collections.Generic;
 using Valnoria.BusinessObjects;
 using Valnoria.Globals;
 using Valnoria.Database;
-using Valnoria.LightRidge.SessionManagement;
-using Valnoria.User;
-using Valnoria.LightRidge.CommonCalculations;
-using Valnoria.LightRidge.SessionBPFacade;
-using Valnoria.Session;
-using Valnoria.CdParser;
-using Valnoria.Parser;
-using ParserBPFacade;
-using DbConnectionInfo;
 using Valnoria.LightRidge.DashBoardControlsLibrary;
-using Valnoria.LightRidge.BusinessRules;
-using Valnoria.LightRidge.SparseMatrix;
 using System.Runtime.Serialization.Formatters.Binary;
 
 namespace Valnoria.LightRidge.BusinessObjects

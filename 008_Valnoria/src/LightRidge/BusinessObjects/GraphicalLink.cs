@@ -30,6 +30,19 @@ namespace Valnoria.LightRidge.BusinessObjects
             set { _name = value; }
             get { return _name; }            
         }
+        /// <summary>
+        /// The values of LinkTypeID: what kind of view the link opens.
+        /// </summary>
+        public static class LinkType
+        {
+            public const int VIEW = 1;
+            public const int QUERY = 2;
+            public const int UNIFIEDVIEW = 3;
+            public const int COMPOSITEVIEW = 4;
+            public const int EXCELVIEW = 5;
+            public const int MULTITREND = 6;
+        }
+
         public int LinkTypeID
         {
             get { return _linkTypeID; }

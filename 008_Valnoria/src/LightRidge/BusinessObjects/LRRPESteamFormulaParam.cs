@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using Valnoria.BusinessObjects;
 using Valnoria.Globals.Enums;
-using Valnoria.AccessContol;
-using Valnoria.Rules;
-using Valnoria.ReportEngine;
 using Valnoria.Globals;
 using System.Data;
 

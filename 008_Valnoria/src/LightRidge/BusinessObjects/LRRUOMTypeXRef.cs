@@ -1,10 +1,8 @@
 using System;
 using System.Data;
 using Valnoria.Database;
-using Valnoria.Database.DBManager;
 using Valnoria.BusinessObjects;
 using Valnoria.Globals.Enums;
-using Valnoria.Logs;
 
 #pragma warning disable 1591
 

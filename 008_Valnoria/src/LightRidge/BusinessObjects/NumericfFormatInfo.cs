@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using Valnoria.LightRidge.UserContext;
 using Valnoria.LightRidge.Options.Backup;
 using Valnoria.LightRidge.Options.CaseMgmtOptions;
 using Valnoria.LightRidge.Options.CalcEngineOptions;
@@ -9,7 +8,6 @@ using Valnoria.LightRidge.Options.GUIPreferences;
 using Valnoria.LightRidge.Options.HistOptions;
 using Valnoria.LightRidge.Options.DBOptions;
 using Valnoria.LightRidge.Options.TrendCompressionOptions;
-using Message.Client;
 
 namespace Valnoria.LightRidge.BusinessObjects
 {

@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
-using Valnoria.Exceptions;
 using Valnoria.LightRidge.BusinessObjects;
 using Globals = Valnoria.Globals;
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.Globals;
 using Valnoria.LightRidge.Globals.Exceptions;
-using Valnoria.LightRidge.Security;
 
 namespace Valnoria.LightRidge.BusinessObjects
 {

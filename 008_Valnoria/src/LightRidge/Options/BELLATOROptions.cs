@@ -3,16 +3,12 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
-using Valnoria.GUI.Common;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.Options.DBOptions;
 using Valnoria.LightRidge.Options.TrendCompressionOptions;
 using Valnoria.LightRidge.Globals;
 using Valnoria.Globals;
-using Valnoria.LightRidge.Licencing;
-using Valnoria.LightRidge.Security;
 using Valnoria.BusinessObjects;
-using Message.Client;
 
 namespace Valnoria.LightRidge.Options
 {

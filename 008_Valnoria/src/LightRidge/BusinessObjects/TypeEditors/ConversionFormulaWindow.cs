@@ -17,7 +17,6 @@ using Valnoria.Utils.HeaderDispatcher;
 using Valnoria.Utils.MessageDispatcher;
 using Valnoria.Globals;
 using Valnoria.BusinessObjects;
-using Valnoria.Evaluator.Formulas;
 using Valnoria.Globals.TypeEditors;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.Globals.BusinessObjects;

@@ -2,12 +2,9 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Valnoria.LightRidge.DashBoardControlsLibrary.TypeEditors;
 using Syncfusion.Grouping;
 using Syncfusion.Windows.Forms.Grid.Grouping;
-using Valnoria.Evaluator;
 using Valnoria.LightRidge.BusinessObjects.TypeEditors;
-using Valnoria.LightRidge.BusinessObjects.CommonProperties;
 
 namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 {

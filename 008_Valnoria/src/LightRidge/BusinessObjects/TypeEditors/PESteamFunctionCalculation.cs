@@ -4,10 +4,7 @@ using MXSTEAMALib;
 using System.Collections;
 using System.Windows.Forms;
 using Valnoria.Utils.MessageLogger;
-using Valnoria.LightRidge.Common;
 using Valnoria.Globals;
-using MessageHandlerWindow;
-using Valnoria.LightRidge.Common.Utilities;
 using Valnoria.LightRidge.BusinessObjects.Utilities;
 
 

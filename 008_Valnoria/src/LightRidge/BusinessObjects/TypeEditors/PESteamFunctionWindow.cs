@@ -11,7 +11,6 @@ using Syncfusion.Windows.Forms.Grid;
 using System.Reflection;
 using MXSTEAMALib;
 using Valnoria.BusinessObjects;
-using Valnoria.Database.DBManager;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects.Utilities;
 using Valnoria.Utils.MessageDispatcher;

@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Valnoria.Database.DBManager;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing;
 using Valnoria.LightRidge.BusinessObjects.Utilities;
-using Valnoria.LightRidge.BusinessObjects.WFProperties;
 using System.Linq;
 using Valnoria.BusinessObjects;
 using Valnoria.Utils.Validator;

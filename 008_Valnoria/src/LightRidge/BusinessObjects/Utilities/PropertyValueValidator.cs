@@ -5,7 +5,6 @@ using System.Text;
 using System.Collections;
 
 using Valnoria.LightRidge.Globals;
-using Valnoria.AccessContol;
 using Valnoria.ColorSchemes;
 using Valnoria.Database.DBManager;
 using Valnoria.BusinessObjects;

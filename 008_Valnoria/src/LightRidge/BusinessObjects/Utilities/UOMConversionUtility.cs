@@ -5,7 +5,6 @@ using System.Collections.Specialized;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using System.Diagnostics;
-using Valnoria.AccessContol;
 using Valnoria.BusinessObjects;
 using Valnoria.CodeEditor.AssemblyExplorer;
 using Valnoria.ColorSchemes;
