@@ -4,7 +4,7 @@ using Valnoria.BusinessObjects;
 using Valnoria.BusinessObjects.CodeGeneratorAttributes;
 
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// One saved case, stored in DynamicSavedCases and keyed by ID.

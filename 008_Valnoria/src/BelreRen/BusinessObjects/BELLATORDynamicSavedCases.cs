@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Valnoria.BusinessObjects;
 using Valnoria.BusinessObjects.CodeGeneratorAttributes;
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// Typed collection of saved cases. The indexer and GetChanges casts rely on the ItemType set

@@ -4,7 +4,7 @@ using System.Data.SqlClient;
 using Valnoria.BusinessObjects;
 using Valnoria.Globals.Enums;
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// Points.

@@ -19,7 +19,6 @@ using Valnoria.LightRidge.Globals;
 
 using Valnoria.LightRidge.BusinessObjects.Utilities;
 using System.Drawing;
-using Valnoria.Calculations;
 
 #endregion
 

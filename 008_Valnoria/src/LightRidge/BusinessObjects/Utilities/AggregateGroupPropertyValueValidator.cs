@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing;
 using Valnoria.LightRidge.BusinessObjects.Utilities;
-using Valnoria.LightRidge.BusinessObjects.WFProperties;
 using System.Linq;
 using Valnoria.BusinessObjects;
 using Valnoria.Utils.Validator;
