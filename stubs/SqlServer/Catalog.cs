@@ -88,7 +88,13 @@ namespace Valnoria.Stubs.SqlServer
                 cmd.ExecuteNonQuery();
             }
             conn.CreateFunction("tsql_datetime", (object v) =>
-                v == null || v is DBNull ? null : (object)Results.DateText(Results.ToDateTime(v)), isDeterministic: true);
+            {
+                if (v == null || v is DBNull) return null;
+                DateTime d = Results.ToDateTime(v);
+                if (d < new DateTime(1753, 1, 1))
+                    throw new ConversionException("The conversion of a nvarchar data type to a datetime data type resulted in an out-of-range value.");
+                return (object)Results.DateText(d);
+            }, isDeterministic: true);
             conn.CreateFunction("tsql_newid", () => Guid.NewGuid().ToString().ToUpperInvariant());
             return conn;
         }

@@ -292,5 +292,7 @@ namespace Valnoria.Stubs.SqlServer
     {
         public ConversionException(object value, string type)
             : base("Conversion failed when converting the value '" + Results.ToText(value) + "' to data type " + type + ".") { }
+
+        public ConversionException(string message) : base(message) { }
     }
 }

@@ -331,6 +331,8 @@ namespace Valnoria.Stubs.SqlServer
             if ((x = NoColumn.Match(m)).Success) return new SqlError(207, "Invalid column name '" + x.Groups[1].Value + "'.");
             if ((x = Unique.Match(m)).Success) return new SqlError(2627, "Violation of PRIMARY KEY constraint. Cannot insert duplicate key in object '" + x.Groups[1].Value.Split('.')[0] + "'.", 14);
             if ((x = Syntax.Match(m)).Success) return new SqlError(102, "Incorrect syntax near '" + x.Groups[1].Value + "'.", 15);
+            if (m.Contains("out-of-range value")) return new SqlError(242, "The conversion of a nvarchar data type to a datetime data type resulted in an out-of-range value.");
+            if (m.Contains("Conversion failed")) return new SqlError(241, m.Substring(m.IndexOf("Conversion failed")).TrimEnd('\'', '.') + ".");
             if (m.Contains("NOT NULL constraint failed")) return new SqlError(515, "Cannot insert the value NULL into column: " + m.Substring(m.IndexOf("failed:") + 7).Trim() + ".");
             if (m.Contains("already exists")) return new SqlError(2714, "There is already an object named in the database: " + m);
             return new SqlError(50000, m);

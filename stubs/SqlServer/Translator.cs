@@ -218,6 +218,14 @@ namespace Valnoria.Stubs.SqlServer
                             i--;
                         }
                     }
+                    else if (createTable && DateTypes.Contains(tok.Text))
+                    {
+                        // A date column takes only values that read as a date in SQL Server's range,
+                        // as a SQL Server datetime column does.
+                        int col = PrevSolid(t, i);
+                        if (col >= 0 && (t[col].Kind == TokenKind.Ident || t[col].Kind == TokenKind.Word))
+                            t.Insert(i + 1, new Token(TokenKind.Word, " CHECK (" + t[col].Text + " IS NULL OR tsql_datetime(" + t[col].Text + ") IS NOT NULL)"));
+                    }
                     else if (createTable && TextTypes.Contains(tok.Text))
                     {
                         int after = i;
