@@ -5,7 +5,6 @@ using System.Data;
 using System.Xml;
 using System.Xml.Serialization;
 using Valnoria.Database;
-using Valnoria.Globals.Enums;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.Options.DBOptions;
 using Xunit;
