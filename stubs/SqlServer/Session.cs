@@ -69,8 +69,10 @@ namespace Valnoria.Stubs.SqlServer
                     }
                 }
             }
-            catch (Exception ex) when (ex is System.IO.IOException || ex is SocketException || ex is ObjectDisposedException)
+            catch (Exception ex)
             {
+                if (!(ex is System.IO.IOException || ex is SocketException || ex is ObjectDisposedException))
+                    Console.Error.WriteLine("session " + _io.Spid + ": " + ex.Message);
             }
             finally
             {
@@ -91,7 +93,17 @@ namespace Valnoria.Stubs.SqlServer
         private void Reply(Action<TokenWriter> body)
         {
             var w = new TokenWriter();
-            body(w);
+            try
+            {
+                body(w);
+            }
+            catch (Exception e) when (!(e is System.IO.IOException || e is SocketException))
+            {
+                // Whatever the request met, the client gets an error and the session goes on.
+                w = new TokenWriter();
+                w.Error(50000, 1, 16, e.Message, ServerName);
+                w.Done(TokenWriter.DoneError, 0, 0);
+            }
             _io.Write(PacketType.Reply, w.ToArray());
         }
 
@@ -283,6 +295,14 @@ namespace Valnoria.Stubs.SqlServer
             {
                 throw Map(e);
             }
+            catch (InvalidOperationException e)
+            {
+                // A @name that the call gave no value for: SQL Server's "Must declare the scalar variable".
+                var named = new HashSet<string>((args ?? new List<RpcParam>()).Select(a => a.Name.TrimStart('@')), StringComparer.OrdinalIgnoreCase);
+                var missing = st.Tokens.FirstOrDefault(t => t.Kind == TokenKind.Word && t.Text.StartsWith("@") && !t.Text.StartsWith("@@") && !named.Contains(t.Text.Substring(1)));
+                if (missing != null) throw new SqlError(137, "Must declare the scalar variable \"" + missing.Text + "\".", 15);
+                throw Map(e);
+            }
             catch (ConversionException e)
             {
                 throw new SqlError(245, e.Message);
@@ -319,11 +339,12 @@ namespace Valnoria.Stubs.SqlServer
         }
 
         private static readonly Regex NoTable = new Regex("no such table: (?:main\\.)?([^\\s']+)");
-        private static readonly Regex NoColumn = new Regex("no such column: ([^\\s']+)");
+        private static readonly Regex NoColumn = new Regex("(?:no such column: |has no column named )([^\\s']+)");
         private static readonly Regex Unique = new Regex("UNIQUE constraint failed: ([^\\s']+)");
+        private static readonly Regex MissingParameter = new Regex("Must add values for the following parameters: ?([^\\s,']*)");
         private static readonly Regex Syntax = new Regex("near \"([^\"]*)\": syntax error");
 
-        private static SqlError Map(SqliteException e)
+        private static SqlError Map(Exception e)
         {
             string m = e.Message;
             Match x;
@@ -331,6 +352,7 @@ namespace Valnoria.Stubs.SqlServer
             if ((x = NoColumn.Match(m)).Success) return new SqlError(207, "Invalid column name '" + x.Groups[1].Value + "'.");
             if ((x = Unique.Match(m)).Success) return new SqlError(2627, "Violation of PRIMARY KEY constraint. Cannot insert duplicate key in object '" + x.Groups[1].Value.Split('.')[0] + "'.", 14);
             if ((x = Syntax.Match(m)).Success) return new SqlError(102, "Incorrect syntax near '" + x.Groups[1].Value + "'.", 15);
+            if ((x = MissingParameter.Match(m)).Success) return new SqlError(137, "Must declare the scalar variable \"" + x.Groups[1].Value + "\".", 15);
             if (m.Contains("out-of-range value")) return new SqlError(242, "The conversion of a nvarchar data type to a datetime data type resulted in an out-of-range value.");
             if (m.Contains("Conversion failed")) return new SqlError(241, m.Substring(m.IndexOf("Conversion failed")).TrimEnd('\'', '.') + ".");
             if (m.Contains("NOT NULL constraint failed")) return new SqlError(515, "Cannot insert the value NULL into column: " + m.Substring(m.IndexOf("failed:") + 7).Trim() + ".");
