@@ -1,6 +1,6 @@
 using System;
 
-namespace Valnoria.BelreRen.Options.CalcEngineOptions
+namespace Valnoria.LightRidge.Options.CalcEngineOptions
 {
     /// <summary>
     /// Binary serialization needs every member type to be serializable too, including the four

@@ -1,6 +1,6 @@
 using System;
 
-namespace Valnoria.BelreRen.Options.CalcEngineOptions
+namespace Valnoria.LightRidge.Options.CalcEngineOptions
 {
     /// <summary>
     /// Its SteamSystemInfos member must be serializable too for a CalcEngineOptionsSet to
