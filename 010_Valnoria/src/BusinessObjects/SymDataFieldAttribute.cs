@@ -59,12 +59,50 @@ namespace Valnoria.BusinessObjects
             _isVisible = isVisible;
         }
 
+        /// <summary>
+        /// The forms that give the editor without the visibility and position keep them at their
+        /// defaults: hidden, index 0.
+        /// </summary>
+        public SymDataFieldAttribute(string columnName, string propName, string displayName, DisplayTypes displayType) : base(columnName)
+        {
+            _propName = propName;
+            _displayName = displayName;
+            _displayType = displayType;
+        }
+
+        public SymDataFieldAttribute(string columnName, string propName, string displayName, DisplayTypes displayType, DisplayEditTypes displayEdit) : base(columnName)
+        {
+            _propName = propName;
+            _displayName = displayName;
+            _displayType = displayType;
+            _displayEdit = displayEdit;
+        }
+
+        public SymDataFieldAttribute(string columnName, string propName, string displayName, DisplayTypes displayType, DisplayEditTypes displayEdit, int displayIndex) : base(columnName)
+        {
+            _propName = propName;
+            _displayName = displayName;
+            _displayType = displayType;
+            _displayEdit = displayEdit;
+            _displayIndex = displayIndex;
+        }
+
         public SymDataFieldAttribute(string columnName, string propName, string displayName, int displayIndex, bool isVisible) : base(columnName)
         {
             _propName = propName;
             _displayName = displayName;
             _isVisible = isVisible;
             _displayIndex = displayIndex;
+        }
+
+        public SymDataFieldAttribute(string columnName, string propName, string displayName, int displayIndex, bool isVisible, DisplayTypes displayType, DisplayEditTypes displayEdit) : base(columnName)
+        {
+            _propName = propName;
+            _displayName = displayName;
+            _isVisible = isVisible;
+            _displayIndex = displayIndex;
+            _displayType = displayType;
+            _displayEdit = displayEdit;
         }
 
         public SymDataFieldAttribute(string columnName, string propName, string displayName, bool isVisible, int displayIndex) : base(columnName)

@@ -47,6 +47,26 @@ namespace Valnoria.BusinessObjects
         /// Same as above, with the same need for at least one display member, plus the SortByID
         /// flag.
         /// </summary>
+        /// <summary>
+        /// Without a column name the key is the column of the property the attribute is on.
+        /// </summary>
+        public SymForeignKeyFieldAttribute(Type collectionType, string[] displayMembers, string valueMember)
+            : this("", collectionType, displayMembers, valueMember)
+        {
+        }
+
+        public SymForeignKeyFieldAttribute(Type collectionType, string[] displayMembers, string valueMember, bool sortByID)
+            : this("", collectionType, displayMembers, valueMember, sortByID)
+        {
+        }
+
+        public SymForeignKeyFieldAttribute(string columnName, Type collectionType, string[] displayMembers, string valueMember, string sourceColumn, bool showSimple)
+            : this(columnName, collectionType, displayMembers, valueMember)
+        {
+            _sourceColumn = sourceColumn;
+            _showSimple = showSimple;
+        }
+
         public SymForeignKeyFieldAttribute(string columnName, Type collectionType, string[] displayMembers, string valueMember,bool sortByID)
             : base(columnName)
         {

@@ -25,6 +25,14 @@ namespace Valnoria.BusinessObjects
 			_valueMembername = valueMember;
 		}
 		
+		/// <summary>
+		/// With several display members the first one is shown.
+		/// </summary>
+		public SymRelativeDataAttribute(string sourcePropertyName, Type targetType, string[] displayMembers, string valueMember)
+			: this(sourcePropertyName, targetType, displayMembers[0], valueMember)
+		{
+		}
+
 		public string SourcePropertyName
 		{
 			get { return _sourcePropertyName; }

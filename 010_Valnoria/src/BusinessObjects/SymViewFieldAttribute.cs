@@ -29,6 +29,16 @@ namespace Valnoria.BusinessObjects
         /// <summary>
         /// This is the only constructor, so every view field must state all nine values.
         /// </summary>
+        /// <summary>
+        /// With only a column name the caption, edit mode and width are set by name on the
+        /// attribute.
+        /// </summary>
+        public SymViewFieldAttribute(string columnName)
+        {
+            _columnName = columnName;
+            _displayName = columnName;
+        }
+
         public SymViewFieldAttribute(string columnName, string propName, string displayName, bool isVisible, int displayIndex, DisplayTypes displayType, DisplayEditTypes displayEdit, double percentColWidth, Type propertyType) 
         {
             _columnName = columnName;
@@ -106,6 +116,55 @@ namespace Valnoria.BusinessObjects
         {
             get { return _propType; }
             set { _propType = value; }
+        }
+    
+
+        /// <summary>
+        /// The grid caption, set by name on the attribute; the same as DisplayName.
+        /// </summary>
+        public string Header
+        {
+            get { return _displayName; }
+            set { _displayName = value; }
+        }
+
+        /// <summary>
+        /// The edit mode, set by name on the attribute; the same as DisplayEdit.
+        /// </summary>
+        public Valnoria.Globals.Enums.DisplayEditTypes EditType
+        {
+            get { return _displayEdit; }
+            set { _displayEdit = value; }
+        }
+
+        /// <summary>
+        /// The column width as a share of the grid, set by name; the same as ColWidthPercantage.
+        /// </summary>
+        public double DisplayWidth
+        {
+            get { return _colWidthPercantage; }
+            set { _colWidthPercantage = value; }
+        }
+
+        bool _trackable = false;
+        Type _dynamicEditor = null;
+
+        /// <summary>
+        /// Marks a field whose changes are tracked.
+        /// </summary>
+        public bool Trackable
+        {
+            get { return _trackable; }
+            set { _trackable = value; }
+        }
+
+        /// <summary>
+        /// The editor class used for the field in place of the one its DisplayType gives.
+        /// </summary>
+        public Type DynamicEditor
+        {
+            get { return _dynamicEditor; }
+            set { _dynamicEditor = value; }
         }
     }
 }
