@@ -1,0 +1,651 @@
+// Stand-in for Syncfusion's grid family (Syncfusion.Windows.Forms.Grid.Grouping): the grouping grid, which shows the
+// records of its engine's table as rows (group captions, column headers, records) and raises its table events.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using Syncfusion.Drawing;
+using Syncfusion.Grouping;
+
+namespace Syncfusion.Windows.Forms.Grid.Grouping
+{
+    public enum GridTableCellType
+    {
+        None, Any, Default, Cell, Cells, Control, Header, HeaderCell, AnyCell, AnyHeaderCell, AnyRecordFieldCell, AlternateRecordFieldCell, RecordFieldCell,
+        RecordCell, RecordRowHeaderCell, RowHeaderCell, ColumnHeaderCell, ColumnHeader, TopLeftHeaderCell, CaptionCell, GroupCaptionCell,
+        GroupSummaryCell, SummaryFieldCell, SummaryRow, TableSummaryCell, TableSummaryCells, FilterBarCell, AddNewRecordFieldCell,
+        AddNewRecordRowHeaderCell, StackedHeaderCell, NestedTableColumnHeader, DetailsViewHeader, DescriptionCell, CommandCell, FormulaCell,
+        Text, CheckBox, ComboBox,
+    }
+    public enum GridListBoxSelectionCurrentCellOptions { None, HideCurrentCell, MoveCurrentCellWithMouse }
+    [Flags] public enum GridListBoxSelectionColorOptions { None = 0, ApplySelectionColor = 1, OneColor = 2 }
+
+    public class GridTableCellStyleInfoIdentity : GridStyleInfoIdentity
+    {
+        internal GridTableCellStyleInfoIdentity(GridTable table, int row, int col, GridTableCellType type, Element element, GridColumnDescriptor column)
+            : base(table.TableModel, row, col) { Table = table; TableCellType = type; DisplayElement = element; Column = column; }
+        public GridTable Table { get; }
+        public GridTableCellType TableCellType { get; }
+        public Element DisplayElement { get; }
+        public GridColumnDescriptor Column { get; }
+    }
+
+    public class GridTableCellStyleInfo : GridStyleInfo
+    {
+        public GridTableCellStyleInfo() { }
+        public GridTableCellStyleInfoIdentity TableCellIdentity { get; internal set; }
+    }
+
+    /// <summary>The styles the table descriptor applies to kinds of cells.</summary>
+    public class GridAppearance
+    {
+        readonly Dictionary<GridTableCellType, GridTableCellStyleInfo> styles = new Dictionary<GridTableCellType, GridTableCellStyleInfo>();
+        GridTableCellStyleInfo S(GridTableCellType t) { GridTableCellStyleInfo s; if (!styles.TryGetValue(t, out s)) styles[t] = s = new GridTableCellStyleInfo(); return s; }
+        public GridTableCellStyleInfo GetStyle(GridTableCellType t) => S(t);
+        internal bool Has(GridTableCellType t) => styles.ContainsKey(t);
+        public GridTableCellStyleInfo AnyCell => S(GridTableCellType.AnyCell);
+        public GridTableCellStyleInfo AnyHeaderCell => S(GridTableCellType.AnyHeaderCell);
+        public GridTableCellStyleInfo AnyRecordFieldCell => S(GridTableCellType.AnyRecordFieldCell);
+        public GridTableCellStyleInfo RecordFieldCell => S(GridTableCellType.RecordFieldCell);
+        public GridTableCellStyleInfo AlternateRecordFieldCell => S(GridTableCellType.AlternateRecordFieldCell);
+        public GridTableCellStyleInfo ColumnHeaderCell => S(GridTableCellType.ColumnHeaderCell);
+        public GridTableCellStyleInfo TopLeftHeaderCell => S(GridTableCellType.TopLeftHeaderCell);
+        public GridTableCellStyleInfo GroupCaptionCell => S(GridTableCellType.GroupCaptionCell);
+        public GridTableCellStyleInfo GroupCaptionSummaryCell => S(GridTableCellType.GroupSummaryCell);
+        public GridTableCellStyleInfo FilterBarCell => S(GridTableCellType.FilterBarCell);
+        public GridTableCellStyleInfo AddNewRecordFieldCell => S(GridTableCellType.AddNewRecordFieldCell);
+        public GridTableCellStyleInfo AddNewRecordRowHeaderCell => S(GridTableCellType.AddNewRecordRowHeaderCell);
+        public GridTableCellStyleInfo RowHeaderCell => S(GridTableCellType.RowHeaderCell);
+    }
+
+    public class GridColumnDescriptor
+    {
+        public GridColumnDescriptor() { }
+        public GridColumnDescriptor(string name) : this(name, name) { }
+        public GridColumnDescriptor(string name, string mappingName) { Name = name; MappingName = mappingName; }
+        public GridColumnDescriptor(string name, string mappingName, string headerText) : this(name, mappingName) { HeaderText = headerText; }
+        public GridColumnDescriptor(string name, string mappingName, string headerText, bool readOnly, int width) : this(name, mappingName, headerText) { ReadOnly = readOnly; Width = width; }
+        string mappingName, headerText;
+        public string Name { get; set; }
+        public string MappingName { get => mappingName ?? Name; set => mappingName = value; }
+        public string HeaderText { get => headerText ?? Name; set => headerText = value; }
+        public int Width { get; set; } = 80;
+        public bool ReadOnly { get; set; }
+        public bool AllowFilter { get; set; }
+        public bool AllowSort { get; set; } = true;
+        public bool AllowGroupByColumn { get; set; } = true;
+        public bool AllowDropDownCell { get; set; }
+        public GridTextAlign TextAlign { get; set; }
+        public GridColumnAppearance Appearance => appearance ?? (appearance = new GridColumnAppearance());
+        GridColumnAppearance appearance;
+        public GridTableCellStyleInfo StyleInfo => Appearance.AnyRecordFieldCell;
+        public FieldDescriptor FieldDescriptor { get; internal set; }
+        public override string ToString() => Name;
+    }
+
+    /// <summary>The style of one column's cells; its AnyRecordFieldCell is the column style itself.</summary>
+    public class GridColumnAppearance : GridTableCellStyleInfo
+    {
+        public GridTableCellStyleInfo AnyRecordFieldCell => this;
+        public GridTableCellStyleInfo RecordFieldCell => this;
+        public GridTableCellStyleInfo AnyCell => this;
+        readonly GridTableCellStyleInfo header = new GridTableCellStyleInfo();
+        public GridTableCellStyleInfo ColumnHeaderCell => header;
+        public GridTableCellStyleInfo AnyHeaderCell => header;
+        public GridTableCellStyleInfo FilterBarCell { get; } = new GridTableCellStyleInfo();
+        public GridTableCellStyleInfo AlternateRecordFieldCell { get; } = new GridTableCellStyleInfo();
+    }
+
+    public class GridColumnDescriptorCollection : IEnumerable<GridColumnDescriptor>
+    {
+        readonly List<GridColumnDescriptor> list = new List<GridColumnDescriptor>();
+        internal Action Changed;
+        internal bool Explicit => list.Count > 0;
+        public int Count => list.Count;
+        public GridColumnDescriptor this[int i] => list[i];
+        public GridColumnDescriptor this[string name] => list.Find(c => string.Equals(c.Name, name, StringComparison.OrdinalIgnoreCase)) ?? list.Find(c => string.Equals(c.MappingName, name, StringComparison.OrdinalIgnoreCase));
+        public int Add(GridColumnDescriptor c) { list.Add(c); Changed?.Invoke(); return list.Count - 1; }
+        public int Add(string name) => Add(new GridColumnDescriptor(name));
+        /// <summary>Adds a column named <paramref name="name"/> that shows the field <paramref name="mappingName"/>.</summary>
+        public int Add(string name, string mappingName) => Add(new GridColumnDescriptor(name, mappingName));
+        public void AddRange(GridColumnDescriptor[] cs) { list.AddRange(cs); Changed?.Invoke(); }
+        public void Insert(int index, GridColumnDescriptor c) { list.Insert(index, c); Changed?.Invoke(); }
+        public int IndexOf(string name) => list.IndexOf(this[name]);
+        public int IndexOf(GridColumnDescriptor c) => list.IndexOf(c);
+        public bool Contains(string name) => this[name] != null;
+        public bool Contains(GridColumnDescriptor c) => list.Contains(c);
+        public void Remove(string name) { list.Remove(this[name]); Changed?.Invoke(); }
+        public void Remove(GridColumnDescriptor c) { list.Remove(c); Changed?.Invoke(); }
+        public void RemoveAt(int i) { list.RemoveAt(i); Changed?.Invoke(); }
+        public void Clear() { list.Clear(); Changed?.Invoke(); }
+        public void Move(int from, int to) { var c = list[from]; list.RemoveAt(from); list.Insert(Math.Min(to, list.Count), c); Changed?.Invoke(); }
+        public void LoadDefault() { }
+        public IEnumerator<GridColumnDescriptor> GetEnumerator() => list.GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+
+    public class GridRelationDescriptor : RelationDescriptor
+    {
+        public GridRelationDescriptor() { }
+        public GridRelationDescriptor(string name) { Name = name; }
+        public new GridTableDescriptor ChildTableDescriptor
+        {
+            get => (GridTableDescriptor)(base.ChildTableDescriptor ?? CreateChildTableDescriptor());
+            set => base.ChildTableDescriptor = value;
+        }
+        protected internal override TableDescriptor CreateChildTableDescriptor() => base.ChildTableDescriptor = new GridTableDescriptor { Name = ChildTableName ?? Name, ParentRelation = this };
+    }
+
+    public class GridRelationDescriptorCollection : List<GridRelationDescriptor>
+    {
+        public GridRelationDescriptor this[string name] => Find(r => r.Name == name);
+        public bool Contains(string name) => this[name] != null;
+    }
+
+    public class GridGroupOptions
+    {
+        public string CaptionText { get; set; }
+        public bool ShowCaption { get; set; } = true;
+        public bool ShowCaptionPlusMinus { get; set; } = true;
+        public bool ShowColumnHeaders { get; set; } = true;
+        public bool ShowAddNewRecordBeforeDetails { get; set; }
+        public bool ShowAddNewRecordAfterDetails { get; set; }
+        public bool ShowFilterBar { get; set; }
+        public bool ShowGroupHeader { get; set; }
+        public bool ShowSummaries { get; set; } = true;
+        public bool IsExpandedInitialValue { get; set; } = true;
+    }
+
+    public class GridTableOptions
+    {
+        public GridSelectionFlags AllowSelection { get; set; } = GridSelectionFlags.Any;
+        public SelectionMode ListBoxSelectionMode { get; set; } = SelectionMode.None;
+        public GridListBoxSelectionCurrentCellOptions ListBoxSelectionCurrentCellOptions { get; set; }
+        public GridListBoxSelectionColorOptions ListBoxSelectionColorOptions { get; set; }
+        public bool AllowSortColumns { get; set; } = true;
+        public bool ShowRowHeader { get; set; } = true;
+        public int ColumnHeaderRowHeight { get; set; } = 22;
+        public int CaptionRowHeight { get; set; } = 22;
+        public int RecordRowHeight { get; set; } = 19;
+        public bool AllowDropDownCell { get; set; }
+        public bool AllowDragColumns { get; set; }
+        public Color SelectionBackColor { get; set; } = SystemColors.Highlight;
+        public int DefaultColumnWidth { get; set; } = 80;
+    }
+
+    public class GridSummaryColumnDescriptor
+    {
+        public GridSummaryColumnDescriptor(string name) { Name = name; }
+        public string Name { get; set; }
+        public string DataMember { get; set; }
+    }
+    public class GridSummaryRowDescriptor
+    {
+        public GridSummaryRowDescriptor() { }
+        public GridSummaryRowDescriptor(string name) { Name = name; }
+        public string Name { get; set; }
+        public List<GridSummaryColumnDescriptor> SummaryColumns { get; } = new List<GridSummaryColumnDescriptor>();
+    }
+
+    public class GridTableDescriptor : TableDescriptor
+    {
+        public GridTableDescriptor() { Columns.Changed = () => Engine?.OnDescriptorChanged(this); }
+        public GridColumnDescriptorCollection Columns { get; } = new GridColumnDescriptorCollection();
+        public GridRelationDescriptorCollection Relations { get; } = new GridRelationDescriptorCollection();
+        protected internal override IList<RelationDescriptor> RelationDescriptors => Relations.ConvertAll(r => (RelationDescriptor)r);
+        public GridAppearance Appearance { get; } = new GridAppearance();
+        public GridGroupOptions TopLevelGroupOptions { get; } = new GridGroupOptions();
+        public GridGroupOptions ChildGroupOptions { get; } = new GridGroupOptions();
+        public GridTableOptions TableOptions => Engine is GridEngine ge ? ge.TableOptions : tableOptions;
+        readonly GridTableOptions tableOptions = new GridTableOptions();
+        public List<GridSummaryRowDescriptor> SummaryRows { get; } = new List<GridSummaryRowDescriptor>();
+        public bool AllowEdit { get; set; } = true;
+        public bool AllowNew { get; set; } = true;
+        public bool AllowRemove { get; set; } = true;
+        public bool IsForeignKeyRelationChildTableDescriptor => ParentRelation != null && ParentRelation.RelationKind == RelationKind.ForeignKey;
+        public new GridRelationDescriptor ParentRelation { get => base.ParentRelation as GridRelationDescriptor; set => base.ParentRelation = value; }
+
+        /// <summary>The columns shown: those the code added, else one per field of the source.</summary>
+        public List<GridColumnDescriptor> VisibleColumns
+        {
+            get
+            {
+                var res = new List<GridColumnDescriptor>();
+                if (Columns.Explicit) { foreach (var c in Columns) if (!HiddenByModel(c)) res.Add(c); }
+                else foreach (var f in Fields) res.Add(auto.TryGetValue(f.Name, out var c) ? c : auto[f.Name] = new GridColumnDescriptor(f.Name) { FieldDescriptor = f });
+                foreach (var c in res) if (c.FieldDescriptor == null) c.FieldDescriptor = Fields[c.MappingName];
+                return res;
+            }
+        }
+        readonly Dictionary<string, GridColumnDescriptor> auto = new Dictionary<string, GridColumnDescriptor>();
+        internal Func<GridColumnDescriptor, bool> HiddenByModel = c => false;
+
+        public int GetColumnIndentCount() => 1;
+        /// <summary>The grid column that shows the named column, or -1.</summary>
+        public int ColumnToRowColIndex(string name)
+        {
+            var vis = VisibleColumns;
+            int i = vis.FindIndex(c => string.Equals(c.Name, name, StringComparison.OrdinalIgnoreCase) || string.Equals(c.MappingName, name, StringComparison.OrdinalIgnoreCase));
+            return i < 0 ? -1 : i + GetColumnIndentCount();
+        }
+        public int FieldToColIndex(string name) => ColumnToRowColIndex(name);
+        public GridColumnDescriptor ColIndexToColumn(int col)
+        {
+            var vis = VisibleColumns;
+            int i = col - GetColumnIndentCount();
+            return i >= 0 && i < vis.Count ? vis[i] : null;
+        }
+        public FieldDescriptor ColIndexToField(int col) => ColIndexToColumn(col)?.FieldDescriptor;
+    }
+
+    public class GridEngine : Engine
+    {
+        public GridTableOptions TableOptions { get; } = new GridTableOptions();
+        public GridGroupOptions NestedTableGroupOptions { get; } = new GridGroupOptions();
+        protected override TableDescriptor CreateTableDescriptor() => new GridTableDescriptor();
+        protected override Table CreateTable(TableDescriptor td) => new GridTable(this, (GridTableDescriptor)td);
+        public new GridTableDescriptor TableDescriptor => (GridTableDescriptor)base.TableDescriptor;
+        public new GridTable Table => (GridTable)base.Table;
+    }
+
+    public class GridTable : Table
+    {
+        internal GridTable(GridEngine engine, GridTableDescriptor td) : base(engine, td) { }
+        public new GridTableDescriptor TableDescriptor => (GridTableDescriptor)base.TableDescriptor;
+        public GridTableModel TableModel { get; internal set; }
+        public GridColumnDescriptor GetColumnDescriptorAt(int rowIndex, int colIndex) => TableDescriptor.ColIndexToColumn(colIndex);
+    }
+
+    public class GridRecord : Record
+    {
+        GridRecord() : base(null, null) { }
+    }
+
+    /// <summary>The rows the grouping grid shows: column headers, group captions and records.</summary>
+    public class GridTableModel : GridModel
+    {
+        internal GridTableModel(GridTable table) { Table = table; table.TableModel = this; }
+        public GridTable Table { get; }
+        public GridTableModel Model => this;
+        public GridTableDescriptor TableDescriptor => Table.TableDescriptor;
+        internal List<Element> Rows2 = new List<Element>();
+        internal int HeaderRows;
+
+        /// <summary>Lays out the rows and columns from the table's elements.</summary>
+        internal void Layout()
+        {
+            var opts = TableDescriptor.TopLevelGroupOptions;
+            HeaderRows = opts.ShowColumnHeaders ? 1 : 0;
+            Rows.HeaderCount = HeaderRows == 0 ? -1 : 0;
+            Rows2.Clear();
+            foreach (var e in Table.Elements) Rows2.Add(e);
+            if (!TableDescriptor.Columns.Explicit) { Table.Records.GetEnumerator(); }
+            TableDescriptor.HiddenByModel = c => HideCols[c.MappingName] || HideCols[c.Name];
+            var vis = TableDescriptor.VisibleColumns;
+            base.ColCount = vis.Count;
+            base.RowCount = Rows2.Count + HeaderRows - 1 + (HeaderRows == 0 ? 1 : 0);
+            ColWidths.SetSize(0, TableDescriptor.TableOptions.ShowRowHeader ? 17 : 0);
+            for (int i = 0; i < vis.Count; i++) ColWidths.SetSize(i + 1, vis[i].Width);
+        }
+
+        public Element GetDisplayElementAt(int rowIndex)
+        {
+            int i = rowIndex - HeaderRows;
+            if (HeaderRows == 0) i = rowIndex - 1;
+            return i >= 0 && i < Rows2.Count ? Rows2[i] : null;
+        }
+        public GridColumnDescriptor GetColumnDescriptorAt(int colIndex) => TableDescriptor.ColIndexToColumn(colIndex);
+        public GridColumnDescriptor GetHeaderColumnDescriptorAt(int rowIndex, int colIndex) => TableDescriptor.ColIndexToColumn(colIndex);
+        public bool ConfirmPendingChanges() { ActiveGridView?.CurrentCell.EndEdit(); return true; }
+        public GridCellRendererBase CurrentCellRenderer => ActiveGridView?.CurrentCell.Renderer;
+        public void ScrollCellInView(GridRangeInfo range) => ActiveGridView?.ScrollCellInView(range);
+        public void BeginUpdate() => ActiveGridView?.BeginUpdate();
+        public void EndUpdate() => ActiveGridView?.EndUpdate();
+
+        internal GridTableCellType CellTypeAt(int row, int col, out Element el, out GridColumnDescriptor column)
+        {
+            el = null; column = GetColumnDescriptorAt(col);
+            if (HeaderRows == 1 && row == 0) return col == 0 ? GridTableCellType.TopLeftHeaderCell : GridTableCellType.ColumnHeaderCell;
+            el = GetDisplayElementAt(row);
+            if (el == null) return GridTableCellType.None;
+            if (el.Kind == DisplayElementKind.Caption) return GridTableCellType.GroupCaptionCell;
+            if (col == 0) return GridTableCellType.RecordRowHeaderCell;
+            int recIdx = Table.Records.IndexOf(el as Record);
+            return recIdx % 2 == 1 ? GridTableCellType.AlternateRecordFieldCell : GridTableCellType.RecordFieldCell;
+        }
+
+        /// <summary>The style of a cell of the grouping grid: its kind's appearance, its column's style and its record's value.</summary>
+        internal GridTableCellStyleInfo BuildStyle(int row, int col)
+        {
+            Element el; GridColumnDescriptor column;
+            var type = CellTypeAt(row, col, out el, out column);
+            var style = new GridTableCellStyleInfo { Model = this };
+            style.TableCellIdentity = new GridTableCellStyleInfoIdentity(Table, row, col, type, el, column);
+            style.CellIdentity = style.TableCellIdentity;
+            var app = TableDescriptor.Appearance;
+            Apply(style, app, GridTableCellType.AnyCell);
+            switch (type)
+            {
+                case GridTableCellType.ColumnHeaderCell:
+                case GridTableCellType.TopLeftHeaderCell:
+                case GridTableCellType.RecordRowHeaderCell:
+                    style.BackColor = SystemColors.Control;
+                    style.CellType = "Header";
+                    style.ReadOnly = true;
+                    Apply(style, app, GridTableCellType.AnyHeaderCell);
+                    Apply(style, app, type == GridTableCellType.RecordRowHeaderCell ? GridTableCellType.RowHeaderCell : type);
+                    if (type == GridTableCellType.ColumnHeaderCell && column != null)
+                    {
+                        style.ModifyStyle(((GridColumnAppearance)column.Appearance).ColumnHeaderCell, Syncfusion.Styles.StyleModifyType.Override);
+                        style.CellValue = column.HeaderText;
+                        style.HorizontalAlignment = GridHorizontalAlignment.Center;
+                    }
+                    break;
+                case GridTableCellType.GroupCaptionCell:
+                    Apply(style, app, GridTableCellType.GroupCaptionCell);
+                    var g = el.ParentGroup;
+                    if (col == 1 && g != null) style.CellValue = g.Name + ": " + Convert.ToString(g.Category) + " - " + g.Records.Count + " Items";
+                    style.ReadOnly = true;
+                    break;
+                case GridTableCellType.RecordFieldCell:
+                case GridTableCellType.AlternateRecordFieldCell:
+                    Apply(style, app, GridTableCellType.AnyRecordFieldCell);
+                    Apply(style, app, type);
+                    if (column != null)
+                    {
+                        style.ModifyStyle(column.Appearance, Syncfusion.Styles.StyleModifyType.Override);
+                        var rec = el.GetRecord();
+                        var v = rec?.GetValue(column.MappingName);
+                        style.CellValue = v;
+                        if (column.FieldDescriptor != null) style.CellValueType = column.FieldDescriptor.FieldPropertyType;
+                        if (column.ReadOnly || !TableDescriptor.AllowEdit) style.ReadOnly = true;
+                    }
+                    var stored = this[row, col];
+                    if (!stored.IsEmpty) style.ModifyStyle(stored, Syncfusion.Styles.StyleModifyType.Override);
+                    break;
+            }
+            return style;
+        }
+
+        static void Apply(GridStyleInfo style, GridAppearance app, GridTableCellType t)
+        {
+            if (app.Has(t)) style.ModifyStyle(app.GetStyle(t), Syncfusion.Styles.StyleModifyType.Override);
+        }
+    }
+
+    public class GridTableControl : GridControlBase
+    {
+        internal GridGroupingControl owner;
+        internal GridTableControl(GridGroupingControl owner, GridTableModel model) : base(model) { this.owner = owner; }
+        public new GridTableModel Model => (GridTableModel)base.Model;
+        public GridTable Table => Model.Table;
+        public GridTableDescriptor TableDescriptor => Model.TableDescriptor;
+        public GridGroupingControl GroupingControl => owner;
+        public void SelectRecords(SelectionMode mode) { }
+        public int GetColWidth(int col) => Model.ColWidths.GetSize(col);
+        public bool Updating => IsUpdateLocked;
+        public void CancelUpdate() => EndUpdate(false);
+
+        public override GridStyleInfo GetViewStyleInfo(int row, int col)
+        {
+            var style = Model.BuildStyle(row, col);
+            owner.RaiseQueryCellStyleInfo(style);
+            var e = new GridTableControlPrepareViewStyleInfoEventArgs(this, new GridPrepareViewStyleInfoEventArgs(row, col, style));
+            owner.RaisePrepareViewStyleInfo(e);
+            return style;
+        }
+    }
+
+    /// <summary>A grid that shows the records of its data source, grouped, sorted and filtered by its table descriptor.</summary>
+    public class GridGroupingControl : Control, ISupportInitialize
+    {
+        public GridGroupingControl()
+        {
+            Engine = new GridEngine();
+            Engine.TableChanged += (s, e) => { if (TableControl != null && !TableControl.IsUpdateLocked) { RelayOut(); } };
+            Engine.RecordValueChanged += (s, e) => RecordValueChanged?.Invoke(this, e);
+            Engine.RecordValueChanging += (s, e) => RecordValueChanging?.Invoke(this, e);
+            Engine.CurrentRecordContextChange += (s, e) => CurrentRecordContextChange?.Invoke(this, e);
+            Engine.RecordDeleting += (s, e) => RecordDeleting?.Invoke(this, e);
+            Engine.RecordDeleted += (s, e) => RecordDeleted?.Invoke(this, e);
+            Engine.RecordExpanding += (s, e) => RecordExpanding?.Invoke(this, e);
+            Engine.RecordCollapsing += (s, e) => RecordCollapsing?.Invoke(this, e);
+            Engine.GroupExpanding += (s, e) => GroupExpanding?.Invoke(this, e);
+            Engine.SelectedRecordsChanged += (s, e) => SelectedRecordsChanged?.Invoke(this, e);
+            TableModel = new GridTableModel(Engine.Table);
+            TableModel.SaveCellInfo += SaveRecordValue;
+            TableControl = new GridTableControl(this, TableModel) { Dock = DockStyle.Fill };
+            TableControl.CellClick += (s, e) => OnCellClick(e);
+            TableControl.CellDoubleClick += (s, e) => TableControlCellDoubleClick?.Invoke(this, new GridTableControlCellClickEventArgs(TableControl, e));
+            TableControl.CellButtonClicked += (s, e) => TableControlCellButtonClicked?.Invoke(this, new GridTableControlCellButtonClickedEventArgs(TableControl, e));
+            TableControl.CurrentCellActivated += (s, e) => OnCurrentCellActivated();
+            TableControl.CurrentCellKeyDown += (s, e) => TableControlCurrentCellKeyDown?.Invoke(this, new GridTableControlKeyEventArgs(TableControl, e));
+            TableControl.CurrentCellKeyPress += (s, e) => TableControlCurrentCellKeyPress?.Invoke(this, new GridTableControlKeyPressEventArgs(TableControl, e));
+            TableControl.CurrentCellStartEditing += (s, e) => { var a = new GridTableControlCancelEventArgs(TableControl, e); TableControlCurrentCellStartEditing?.Invoke(this, a); };
+            TableControl.CurrentCellValidating += (s, e) => { var a = new GridTableControlCancelEventArgs(TableControl, e); TableControlCurrentCellValidating?.Invoke(this, a); };
+            TableControl.CurrentCellCloseDropDown += (s, e) => TableControlCurrentCellCloseDropDown?.Invoke(this, new GridTableControlPopupClosedEventArgs(TableControl, e));
+            TableControl.CurrentCellShowingDropDown += (s, e) => TableControlCurrentCellShowingDropDown?.Invoke(this, new GridTableControlCurrentCellShowingDropDownEventArgs(TableControl, e));
+            TableControl.KeyUp += (s, e) => TableControlKeyUp?.Invoke(this, new GridTableControlKeyEventArgs(TableControl, e));
+            Controls.Add(TableControl);
+            RelayOut();
+        }
+
+        public GridEngine Engine { get; }
+        public GridTableModel TableModel { get; }
+        public GridTableControl TableControl { get; }
+        public GridTableDescriptor TableDescriptor => Engine.TableDescriptor;
+        public GridTable Table => Engine.Table;
+        public GridTableOptions TableOptions => Engine.TableOptions;
+        public GridGroupOptions TopLevelGroupOptions => TableDescriptor.TopLevelGroupOptions;
+        public GridGroupOptions ChildGroupOptions => TableDescriptor.ChildGroupOptions;
+        public GridGroupOptions NestedTableGroupOptions => Engine.NestedTableGroupOptions;
+        public GridAppearance Appearance => TableDescriptor.Appearance;
+        public object DataSource { get => Engine.DataSource; set { Engine.DataSource = value; RelayOut(); } }
+        public string DataMember { get => Engine.DataMember; set => Engine.DataMember = value; }
+        public SourceListSet SourceListSet => Engine.SourceListSet;
+        public bool ShowGroupDropArea { get; set; }
+        public bool ShowNavigationBar { get; set; }
+        public bool FreezeCaption { get; set; }
+        public bool InvalidateAllWhenListChanged { get; set; }
+        public bool AllowProportionalColumnSizing { get; set; }
+        public bool ShowCurrentCellBorderBehavior { get; set; }
+        public bool IgnoreReadOnly { get => TableModel.IgnoreReadOnly; set => TableModel.IgnoreReadOnly = value; }
+        public GridSortBehavior SortBehavior { get; set; } = GridSortBehavior.SingleClick;
+        public GridSelectionFlags AllowSelection { get => TableOptions.AllowSelection; set => TableOptions.AllowSelection = value; }
+        public Color BackgroundColor { get => TableModel.Properties.BackgroundColor; set => TableModel.Properties.BackgroundColor = value; }
+
+        public void BeginInit() { }
+        public void EndInit() { RelayOut(); }
+        public void BeginUpdate() => TableControl.BeginUpdate();
+        public void EndUpdate() => EndUpdate(true);
+        public void EndUpdate(bool invalidate) { TableControl.EndUpdate(false); RelayOut(); }
+        public new void Refresh() { Table.Invalidate(); RelayOut(); base.Refresh(); }
+        /// <summary>The table control of a nested table by its descriptor name (the main one here).</summary>
+        public GridTableControl GetTableControl(string name) => TableControl;
+        public GridTable GetTable(string name) => Table;
+        public GridTableDescriptor GetTableDescriptor(string name) => TableDescriptor;
+
+        void RelayOut() { TableModel.Layout(); TableControl.Invalidate(); }
+
+        public event GridTableCellStyleInfoEventHandler QueryCellStyleInfo;
+        public event GridTableControlPrepareViewStyleInfoEventHandler TableControlPrepareViewStyleInfo;
+        public event GridTableControlCellClickEventHandler TableControlCellClick, TableControlCheckBoxClick, TableControlCellDoubleClick;
+        public event GridTableControlCellButtonClickedEventHandler TableControlCellButtonClicked;
+        public event GridTableControlEventHandler TableControlCurrentCellChanged, TableControlCurrentCellShowedDropDown;
+        public event GridTableControlCurrentCellMovedEventHandler TableControlCurrentCellMoved;
+        public event GridTableControlCancelEventHandler TableControlCurrentCellValidating, TableControlCurrentCellChanging, TableControlCurrentCellStartEditing;
+        public event GridTableControlKeyEventHandler TableControlCurrentCellKeyDown, TableControlKeyUp;
+        public event GridTableControlKeyPressEventHandler TableControlCurrentCellKeyPress;
+        public event GridTableControlPopupClosedEventHandler TableControlCurrentCellCloseDropDown;
+        public event GridTableControlCurrentCellShowingDropDownEventHandler TableControlCurrentCellShowingDropDown;
+        public event GridQueryAllowSortColumnEventHandler TableControlQueryAllowSortColumn;
+        public event GridTableControlResizingColumnsEventHandler TableControlResizingColumns;
+        public event GridTableControlCellMouseEventHandler TableControlCellMouseHover;
+        public event GridQueryCustomSummaryEventHandler QueryCustomSummary;
+        public event RecordValueChangedEventHandler RecordValueChanged;
+        public event RecordValueChangingEventHandler RecordValueChanging;
+        public event CurrentRecordContextChangeEventHandler CurrentRecordContextChange;
+        public event RecordEventHandler RecordDeleting, RecordDeleted, RecordExpanding, RecordCollapsing;
+        public event GroupEventHandler GroupExpanding;
+        public event SelectedRecordsChangedEventHandler SelectedRecordsChanged;
+
+        internal void RaiseQueryCellStyleInfo(GridTableCellStyleInfo style)
+        {
+            QueryCellStyleInfo?.Invoke(this, new GridTableCellStyleInfoEventArgs(style.TableCellIdentity, style));
+        }
+        internal void RaisePrepareViewStyleInfo(GridTableControlPrepareViewStyleInfoEventArgs e) => TableControlPrepareViewStyleInfo?.Invoke(this, e);
+
+        void OnCellClick(GridCellClickEventArgs e)
+        {
+            var rec = TableModel.GetDisplayElementAt(e.RowIndex) as Record;
+            if (rec != null && e.ColIndex >= 0) rec.SetCurrent();
+            var args = new GridTableControlCellClickEventArgs(TableControl, e);
+            TableControlCellClick?.Invoke(this, args);
+            if (rec != null && TableModel[e.RowIndex, e.ColIndex].CellType == "CheckBox") TableControlCheckBoxClick?.Invoke(this, args);
+            if (e.RowIndex == 0 && TableModel.HeaderRows == 1 && e.ColIndex > 0) SortByHeader(e.ColIndex);
+        }
+
+        void SortByHeader(int col)
+        {
+            var column = TableModel.GetColumnDescriptorAt(col);
+            if (column == null || !TableOptions.AllowSortColumns || !column.AllowSort) return;
+            var q = new GridQueryAllowSortColumnEventArgs(TableControl, column);
+            TableControlQueryAllowSortColumn?.Invoke(this, q);
+            if (!q.AllowSort) return;
+            var sc = TableDescriptor.SortedColumns;
+            var existing = sc[column.MappingName];
+            var dir = existing != null && existing.SortDirection == ListSortDirection.Ascending ? ListSortDirection.Descending : ListSortDirection.Ascending;
+            sc.Clear();
+            sc.Add(column.MappingName, dir);
+        }
+
+        void OnCurrentCellActivated()
+        {
+            var e = new GridTableControlEventArgs(TableControl);
+            TableControlCurrentCellChanged?.Invoke(this, e);
+            TableControlCurrentCellMoved?.Invoke(this, new GridTableControlCurrentCellMovedEventArgs(TableControl));
+        }
+
+        void SaveRecordValue(object sender, GridSaveCellInfoEventArgs e)
+        {
+            var rec = TableModel.GetDisplayElementAt(e.RowIndex) as Record;
+            var column = TableModel.GetColumnDescriptorAt(e.ColIndex);
+            if (rec == null || column == null) return;
+            if (!Engine.RaiseRecordValueChanging(rec, column.MappingName)) { e.Handled = true; return; }
+            rec.SetValue(column.MappingName, e.Style.CellValue);
+            e.Handled = true;
+        }
+    }
+
+    public class GridTableControlEventArgs : EventArgs
+    {
+        public GridTableControlEventArgs(GridTableControl tableControl) { TableControl = tableControl; }
+        public GridTableControl TableControl { get; }
+        public bool Cancel { get; set; }
+    }
+    public delegate void GridTableControlEventHandler(object sender, GridTableControlEventArgs e);
+
+    public class GridTableControlCurrentCellMovedEventArgs : GridTableControlEventArgs
+    {
+        public GridTableControlCurrentCellMovedEventArgs(GridTableControl tc) : base(tc) { }
+    }
+    public delegate void GridTableControlCurrentCellMovedEventHandler(object sender, GridTableControlCurrentCellMovedEventArgs e);
+
+    public class GridTableControlCancelEventArgs : GridTableControlEventArgs
+    {
+        public GridTableControlCancelEventArgs(GridTableControl tc, CancelEventArgs inner) : base(tc) { Inner = inner; }
+        public CancelEventArgs Inner { get; }
+    }
+    public delegate void GridTableControlCancelEventHandler(object sender, GridTableControlCancelEventArgs e);
+
+    public class GridTableControlCellClickEventArgs : GridTableControlEventArgs
+    {
+        public GridTableControlCellClickEventArgs(GridTableControl tc, GridCellClickEventArgs inner) : base(tc) { Inner = inner; }
+        public GridCellClickEventArgs Inner { get; }
+    }
+    public delegate void GridTableControlCellClickEventHandler(object sender, GridTableControlCellClickEventArgs e);
+
+    public class GridTableControlCellMouseEventArgs : GridTableControlEventArgs
+    {
+        public GridTableControlCellMouseEventArgs(GridTableControl tc, GridCellClickEventArgs inner) : base(tc) { Inner = inner; }
+        public GridCellClickEventArgs Inner { get; }
+    }
+    public delegate void GridTableControlCellMouseEventHandler(object sender, GridTableControlCellMouseEventArgs e);
+
+    public class GridTableControlCellButtonClickedEventArgs : GridTableControlEventArgs
+    {
+        public GridTableControlCellButtonClickedEventArgs(GridTableControl tc, GridCellButtonClickedEventArgs inner) : base(tc) { Inner = inner; }
+        public GridCellButtonClickedEventArgs Inner { get; }
+    }
+    public delegate void GridTableControlCellButtonClickedEventHandler(object sender, GridTableControlCellButtonClickedEventArgs e);
+
+    public class GridTableControlKeyEventArgs : GridTableControlEventArgs
+    {
+        public GridTableControlKeyEventArgs(GridTableControl tc, KeyEventArgs inner) : base(tc) { Inner = inner; }
+        public KeyEventArgs Inner { get; }
+    }
+    public delegate void GridTableControlKeyEventHandler(object sender, GridTableControlKeyEventArgs e);
+
+    public class GridTableControlKeyPressEventArgs : GridTableControlEventArgs
+    {
+        public GridTableControlKeyPressEventArgs(GridTableControl tc, KeyPressEventArgs inner) : base(tc) { Inner = inner; }
+        public KeyPressEventArgs Inner { get; }
+    }
+    public delegate void GridTableControlKeyPressEventHandler(object sender, GridTableControlKeyPressEventArgs e);
+
+    public class GridTableControlPopupClosedEventArgs : GridTableControlEventArgs
+    {
+        public GridTableControlPopupClosedEventArgs(GridTableControl tc, PopupClosedEventArgs inner) : base(tc) { Inner = inner; }
+        public PopupClosedEventArgs Inner { get; }
+    }
+    public delegate void GridTableControlPopupClosedEventHandler(object sender, GridTableControlPopupClosedEventArgs e);
+
+    public class GridTableControlCurrentCellShowingDropDownEventArgs : GridTableControlEventArgs
+    {
+        public GridTableControlCurrentCellShowingDropDownEventArgs(GridTableControl tc, GridCurrentCellShowingDropDownEventArgs inner) : base(tc) { Inner = inner; }
+        public GridCurrentCellShowingDropDownEventArgs Inner { get; }
+    }
+    public delegate void GridTableControlCurrentCellShowingDropDownEventHandler(object sender, GridTableControlCurrentCellShowingDropDownEventArgs e);
+
+    public class GridTableControlPrepareViewStyleInfoEventArgs : GridTableControlEventArgs
+    {
+        public GridTableControlPrepareViewStyleInfoEventArgs(GridTableControl tc, GridPrepareViewStyleInfoEventArgs inner) : base(tc) { Inner = inner; }
+        public GridPrepareViewStyleInfoEventArgs Inner { get; }
+    }
+    public delegate void GridTableControlPrepareViewStyleInfoEventHandler(object sender, GridTableControlPrepareViewStyleInfoEventArgs e);
+
+    public class GridTableControlResizingColumnsEventArgs : GridTableControlEventArgs
+    {
+        public GridTableControlResizingColumnsEventArgs(GridTableControl tc, GridResizingColumnsEventArgs inner) : base(tc) { Inner = inner; }
+        public GridResizingColumnsEventArgs Inner { get; }
+    }
+    public delegate void GridTableControlResizingColumnsEventHandler(object sender, GridTableControlResizingColumnsEventArgs e);
+
+    public class GridTableCellStyleInfoEventArgs : EventArgs
+    {
+        public GridTableCellStyleInfoEventArgs(GridTableCellStyleInfoIdentity identity, GridTableCellStyleInfo style) { TableCellIdentity = identity; Style = style; }
+        public GridTableCellStyleInfoIdentity TableCellIdentity { get; }
+        public GridTableCellStyleInfo Style { get; }
+        public bool Handled { get; set; }
+    }
+    public delegate void GridTableCellStyleInfoEventHandler(object sender, GridTableCellStyleInfoEventArgs e);
+
+    public class GridQueryAllowSortColumnEventArgs : EventArgs
+    {
+        public GridQueryAllowSortColumnEventArgs(GridTableControl tc, GridColumnDescriptor column) { TableControl = tc; Column = column; }
+        public GridTableControl TableControl { get; }
+        public GridColumnDescriptor Column { get; }
+        public bool AllowSort { get; set; } = true;
+    }
+    public delegate void GridQueryAllowSortColumnEventHandler(object sender, GridQueryAllowSortColumnEventArgs e);
+
+    public class GridQueryCustomSummaryEventArgs : EventArgs
+    {
+        public GridQueryCustomSummaryEventArgs(GridSummaryColumnDescriptor column, SummaryDescriptor descriptor) { SummaryColumn = column; SummaryDescriptor = descriptor; }
+        public GridSummaryColumnDescriptor SummaryColumn { get; }
+        public SummaryDescriptor SummaryDescriptor { get; }
+    }
+    public delegate void GridQueryCustomSummaryEventHandler(object sender, GridQueryCustomSummaryEventArgs e);
+}

@@ -1,0 +1,654 @@
+// Stand-in for Syncfusion's grid family (Syncfusion.Grouping): the engine that reads the records of a data source
+// and sorts, filters and groups them by the descriptors that the code sets.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Windows.Forms;
+
+namespace Syncfusion.Grouping
+{
+    public enum DisplayElementKind { None, Record, RecordRow, Caption, ColumnHeader, AddNewRecord, AddOrFilter, FilterBar, Summary, ChildList, NestedTable }
+    public enum RelationKind { None, ForeignKey, ForeignKeyReference, RelatedMasterDetails, ChildList, UniformChildList, ListItemReference }
+    public enum ShowRelationFields { Hide, Show, ShowDisabledFields, ShowDisabledAndHidden, ShowDisabledAtEnd, ShowDescriptiveFields, ShowDisabledParentFields, ShowDisabledRelatedFields }
+    public enum FilterCompareOperator { Equals, NotEquals, LessThan, LessThanOrEqualTo, GreaterThan, GreaterThanOrEqualTo, Like, Match, Custom }
+    public enum FilterLogicalOperator { And, Or }
+    public enum CurrentRecordAction
+    {
+        None, Add, AddNewRecord, Added, AfterCurrentRecordPositioned, BeginAdd, BeginEditComplete, CancelAddNew, ChangeCurrentRecord,
+        CurrentFocusChange, CurrentRecordChange, DeleteRecordCalled, EndAddNew, EndEditCalled, EndEditComplete, EnterRecordCalled,
+        EnterRecordComplete, EnteredRecord, FlatItemChanged, GettingItemsProperties, LastRecord, LeaveRecordCalled, MoveTo, NavigateCalled,
+        NavigateComplete, RecordChanged, RecordContextChanged, RecordStatusChanged, Remove, RowExit, RowMoved, ValidCurrentRecordChanged,
+        ValidateCurrentRecord,
+    }
+
+    public class FieldDescriptor
+    {
+        public FieldDescriptor(string name) : this(name, name, typeof(object)) { }
+        public FieldDescriptor(string name, string mappingName, Type type) { Name = name; MappingName = mappingName; FieldPropertyType = type; }
+        public string Name { get; set; }
+        public string MappingName { get; set; }
+        public Type FieldPropertyType { get; set; }
+        public bool ReadOnly { get; set; }
+        public override string ToString() => Name;
+    }
+
+    public class FieldDescriptorCollection : List<FieldDescriptor>
+    {
+        public FieldDescriptor this[string name] => Find(f => string.Equals(f.Name, name, StringComparison.OrdinalIgnoreCase));
+        public int IndexOf(string name) => FindIndex(f => string.Equals(f.Name, name, StringComparison.OrdinalIgnoreCase));
+        public bool Contains(string name) => IndexOf(name) >= 0;
+        public FieldDescriptor Add(string name) { var f = new FieldDescriptor(name); Add(f); return f; }
+    }
+
+    public class SortColumnDescriptor
+    {
+        public SortColumnDescriptor(string name) : this(name, ListSortDirection.Ascending) { }
+        public SortColumnDescriptor(string name, ListSortDirection direction) { Name = name; SortDirection = direction; }
+        public string Name { get; set; }
+        public ListSortDirection SortDirection { get; set; }
+        public override string ToString() => Name;
+    }
+
+    public class SortColumnDescriptorCollection : IEnumerable<SortColumnDescriptor>
+    {
+        readonly List<SortColumnDescriptor> list = new List<SortColumnDescriptor>();
+        internal Action Changed;
+        public int Count => list.Count;
+        public SortColumnDescriptor this[int i] => list[i];
+        public SortColumnDescriptor this[string name] => list.Find(s => string.Equals(s.Name, name, StringComparison.OrdinalIgnoreCase));
+        public int Add(string name) => Add(new SortColumnDescriptor(name));
+        public int Add(string name, ListSortDirection direction) => Add(new SortColumnDescriptor(name, direction));
+        public int Add(SortColumnDescriptor d) { list.Add(d); Changed?.Invoke(); return list.Count - 1; }
+        public void Insert(int index, SortColumnDescriptor d) { list.Insert(index, d); Changed?.Invoke(); }
+        public bool Contains(string name) => this[name] != null;
+        public bool Contains(SortColumnDescriptor d) => list.Contains(d);
+        public int IndexOf(string name) => list.FindIndex(s => string.Equals(s.Name, name, StringComparison.OrdinalIgnoreCase));
+        public void Remove(string name) { list.RemoveAll(s => string.Equals(s.Name, name, StringComparison.OrdinalIgnoreCase)); Changed?.Invoke(); }
+        public void Remove(SortColumnDescriptor d) { list.Remove(d); Changed?.Invoke(); }
+        public void RemoveAt(int i) { list.RemoveAt(i); Changed?.Invoke(); }
+        public void Clear() { list.Clear(); Changed?.Invoke(); }
+        public IEnumerator<SortColumnDescriptor> GetEnumerator() => list.GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => list.GetEnumerator();
+    }
+
+    public class FilterCondition
+    {
+        public FilterCondition(FilterCompareOperator op, object value) { CompareOperator = op; CompareValue = value; }
+        public FilterCompareOperator CompareOperator { get; set; }
+        public object CompareValue { get; set; }
+
+        internal bool Matches(object v)
+        {
+            int c = Compare(v, CompareValue);
+            switch (CompareOperator)
+            {
+                case FilterCompareOperator.Equals: return c == 0;
+                case FilterCompareOperator.NotEquals: return c != 0;
+                case FilterCompareOperator.LessThan: return c < 0;
+                case FilterCompareOperator.LessThanOrEqualTo: return c <= 0;
+                case FilterCompareOperator.GreaterThan: return c > 0;
+                case FilterCompareOperator.GreaterThanOrEqualTo: return c >= 0;
+                case FilterCompareOperator.Like:
+                    return Microsoft.VisualBasic.CompilerServices.LikeOperator.LikeString(Convert.ToString(v), Convert.ToString(CompareValue), Microsoft.VisualBasic.CompareMethod.Text);
+                case FilterCompareOperator.Match:
+                    return System.Text.RegularExpressions.Regex.IsMatch(Convert.ToString(v), Convert.ToString(CompareValue));
+                default: return true;
+            }
+        }
+
+        internal static int Compare(object a, object b)
+        {
+            if (a == null || a is DBNull) return b == null || b is DBNull ? 0 : -1;
+            if (b == null || b is DBNull) return 1;
+            if (a.GetType() == b.GetType() && a is IComparable ca) return ca.CompareTo(b);
+            double x, y;
+            if (double.TryParse(Convert.ToString(a), out x) && double.TryParse(Convert.ToString(b), out y)) return x.CompareTo(y);
+            return string.Compare(Convert.ToString(a), Convert.ToString(b), StringComparison.CurrentCultureIgnoreCase);
+        }
+    }
+
+    public class RecordFilterDescriptor
+    {
+        public RecordFilterDescriptor() { }
+        public RecordFilterDescriptor(string fieldName, params FilterCondition[] conditions) { Name = fieldName; Conditions.AddRange(conditions); }
+        public RecordFilterDescriptor(string fieldName, FilterLogicalOperator op, FilterCondition[] conditions) : this(fieldName, conditions) { LogicalOperator = op; }
+        public string Name { get; set; }
+        public FilterLogicalOperator LogicalOperator { get; set; }
+        public List<FilterCondition> Conditions { get; } = new List<FilterCondition>();
+        internal bool Matches(Record r)
+        {
+            if (Conditions.Count == 0) return true;
+            var v = r.GetValue(Name);
+            return LogicalOperator == FilterLogicalOperator.And ? Conditions.TrueForAll(c => c.Matches(v)) : Conditions.Exists(c => c.Matches(v));
+        }
+    }
+
+    public class RecordFilterDescriptorCollection : IEnumerable<RecordFilterDescriptor>
+    {
+        readonly List<RecordFilterDescriptor> list = new List<RecordFilterDescriptor>();
+        internal Action Changed;
+        public int Count => list.Count;
+        public RecordFilterDescriptor this[int i] => list[i];
+        public RecordFilterDescriptor this[string name] => list.Find(f => f.Name == name);
+        public int Add(RecordFilterDescriptor f) { list.Add(f); Changed?.Invoke(); return list.Count - 1; }
+        public void Remove(RecordFilterDescriptor f) { list.Remove(f); Changed?.Invoke(); }
+        public void Remove(string name) { list.RemoveAll(f => f.Name == name); Changed?.Invoke(); }
+        public bool Contains(string name) => this[name] != null;
+        public void Clear() { list.Clear(); Changed?.Invoke(); }
+        public void CopyTo(RecordFilterDescriptor[] array, int index) => list.CopyTo(array, index);
+        public IEnumerator<RecordFilterDescriptor> GetEnumerator() => list.GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => list.GetEnumerator();
+    }
+
+    /// <summary>Something shown in a table: a record, a group caption, a header.</summary>
+    public class Element
+    {
+        protected Element(Table table, DisplayElementKind kind) { ParentTable = table; Kind = kind; }
+        public Table ParentTable { get; }
+        public DisplayElementKind Kind { get; }
+        public Group ParentGroup { get; internal set; }
+        public virtual Record ParentRecord => ParentTable?.ParentRecord;
+        public virtual bool IsCaption => Kind == DisplayElementKind.Caption;
+        public bool IsRecord() => Kind == DisplayElementKind.Record;
+        public virtual Record GetRecord() => null;
+        public virtual object GetData() => null;
+    }
+
+    public class CaptionElement : Element
+    {
+        internal CaptionElement(Table table, Group group) : base(table, DisplayElementKind.Caption) { ParentGroup = group; }
+        public override Record ParentRecord => ParentGroup?.Records.Count > 0 ? ParentGroup.Records[0] : base.ParentRecord;
+    }
+
+    public class ColumnHeaderElement : Element
+    {
+        internal ColumnHeaderElement(Table table) : base(table, DisplayElementKind.ColumnHeader) { }
+    }
+
+    public class AddNewRecord : Record
+    {
+        internal AddNewRecord(Table table) : base(table, null, DisplayElementKind.AddNewRecord) { }
+    }
+
+    /// <summary>One item of the data source.</summary>
+    public class Record : Element
+    {
+        internal Record(Table table, object data) : this(table, data, DisplayElementKind.Record) { }
+        protected Record(Table table, object data, DisplayElementKind kind) : base(table, kind) { Data = data; }
+        internal object Data { get; }
+        public override object GetData() => Data;
+        public override Record GetRecord() => this;
+        public int Index => ParentTable.Records.IndexOf(this);
+        public bool IsCurrent => ParentTable.CurrentRecord == this;
+        public bool IsSelected() => ParentTable.SelectedRecords.Contains(this);
+
+        /// <summary>The value of a field of the item: a property, a column of a row, or a key of a dictionary.</summary>
+        public object GetValue(string fieldName)
+        {
+            if (Data == null || fieldName == null) return null;
+            var p = ParentTable.Property(fieldName);
+            if (p != null) return p.GetValue(Data);
+            if (Data is IDictionary d) return d[fieldName];
+            return null;
+        }
+        public object GetValue(FieldDescriptor field) => GetValue(field.MappingName ?? field.Name);
+
+        public void SetValue(string fieldName, object value)
+        {
+            var p = ParentTable.Property(fieldName);
+            if (p == null || Data == null) return;
+            if (value != null && !(value is DBNull) && !p.PropertyType.IsInstanceOfType(value))
+                value = Convert.ChangeType(value, Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType);
+            p.SetValue(Data, value);
+            ParentTable.Engine.RaiseRecordValueChanged(this, fieldName);
+        }
+        public void SetValue(FieldDescriptor field, object value) => SetValue(field.MappingName ?? field.Name, value);
+
+        public bool SetCurrent() => ParentTable.SetCurrentRecord(this);
+        public bool SetCurrent(string fieldName) => SetCurrent();
+        public void SetSelected(bool selected)
+        {
+            if (selected && !ParentTable.SelectedRecords.Contains(this)) ParentTable.SelectedRecords.Add(this);
+            else if (!selected) ParentTable.SelectedRecords.Remove(this);
+        }
+        public bool BeginEdit() => true;
+        public bool EndEdit() { (Data as IEditableObject)?.EndEdit(); return true; }
+        public void CancelEdit() => (Data as IEditableObject)?.CancelEdit();
+        public bool Delete() => ParentTable.DeleteRecord(this);
+        public bool IsExpanded { get; set; }
+
+        /// <summary>The child tables of this record, one per relation of its table.</summary>
+        public NestedTable[] NestedTables
+        {
+            get
+            {
+                var rels = ParentTable.TableDescriptor.RelationDescriptors;
+                var res = new NestedTable[rels.Count];
+                for (int i = 0; i < rels.Count; i++) res[i] = new NestedTable(this, rels[i]);
+                return res;
+            }
+        }
+    }
+
+    /// <summary>The child rows of one record for one relation.</summary>
+    public class NestedTable : Element
+    {
+        internal NestedTable(Record parent, RelationDescriptor relation) : base(parent.ParentTable, DisplayElementKind.NestedTable)
+        {
+            parentRecord = parent; Relation = relation;
+            var td = relation.ChildTableDescriptor ?? relation.CreateChildTableDescriptor();
+            ChildTable = new Table(parent.ParentTable.Engine, td, relation.ChildList(parent), parent);
+        }
+        readonly Record parentRecord;
+        public RelationDescriptor Relation { get; }
+        public Table ChildTable { get; }
+        public override Record ParentRecord => parentRecord;
+        public override Record GetRecord() => parentRecord;
+    }
+
+    public class Group
+    {
+        internal Group(Table table, Group parent, string name, object category) { Table = table; ParentGroup = parent; Name = name; Category = category; }
+        public Table Table { get; }
+        public Group ParentGroup { get; }
+        public string Name { get; }
+        public object Category { get; }
+        public bool IsExpanded { get; set; } = true;
+        public List<Record> Records { get; } = new List<Record>();
+        public List<Group> Groups { get; } = new List<Group>();
+        public bool IsTopLevelGroup => ParentGroup == null;
+    }
+
+    /// <summary>The records of a table in display order (sorted and filtered).</summary>
+    public class RecordsInTableCollection : IEnumerable<Record>
+    {
+        readonly Func<List<Record>> get;
+        internal RecordsInTableCollection(Func<List<Record>> get) { this.get = get; }
+        public int Count => get().Count;
+        public Record this[int i] => get()[i];
+        public int IndexOf(Record r) => get().IndexOf(r);
+        public bool Contains(Record r) => get().Contains(r);
+        public IEnumerator<Record> GetEnumerator() => get().GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+
+    public class ElementCollection : IEnumerable<Element>
+    {
+        readonly Func<List<Element>> get;
+        internal ElementCollection(Func<List<Element>> get) { this.get = get; }
+        public int Count => get().Count;
+        public Element this[int i] => get()[i];
+        public int IndexOf(Element e) => get().IndexOf(e);
+        public IEnumerator<Element> GetEnumerator() => get().GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+
+    public class SelectedRecordsCollection : List<Record>
+    {
+        internal Action Changed;
+        public new void Add(Record r) { if (!Contains(r)) { base.Add(r); Changed?.Invoke(); } }
+        public new void Remove(Record r) { if (base.Remove(r)) Changed?.Invoke(); }
+        public new void Clear() { base.Clear(); Changed?.Invoke(); }
+    }
+
+    /// <summary>The records of a data source as shown by a table descriptor.</summary>
+    public class Table
+    {
+        List<Record> all, records;
+        List<Element> elements;
+        PropertyDescriptorCollection props;
+        Group topGroup;
+        Record current;
+
+        public Table(Engine engine, TableDescriptor descriptor) : this(engine, descriptor, null, null) { }
+        internal Table(Engine engine, TableDescriptor descriptor, IList list, Record parent)
+        {
+            Engine = engine; TableDescriptor = descriptor; ParentRecord = parent; fixedList = list;
+            SelectedRecords.Changed = () => { Engine?.RaiseSelectedRecordsChanged(this); Engine?.OnTableChanged(this); };
+            AddNewRecord = new AddNewRecord(this);
+        }
+        readonly IList fixedList;
+
+        public Engine Engine { get; }
+        public TableDescriptor TableDescriptor { get; }
+        public Record ParentRecord { get; }
+        public Group TopLevelGroup { get { Ensure(); return topGroup; } }
+        public IList SourceList => fixedList ?? Engine?.SourceList(TableDescriptor);
+        public RecordsInTableCollection Records => new RecordsInTableCollection(() => { Ensure(); return records; });
+        public RecordsInTableCollection FilteredRecords => Records;
+        public RecordsInTableCollection UnsortedRecords => new RecordsInTableCollection(() => { Ensure(); return all; });
+        public ElementCollection Elements => new ElementCollection(() => { Ensure(); return elements; });
+        public ElementCollection DisplayElements => Elements;
+        public SelectedRecordsCollection SelectedRecords { get; } = new SelectedRecordsCollection();
+        public AddNewRecord AddNewRecord { get; }
+        public Record CurrentRecord => current;
+        public Element CurrentElement => current;
+        public Element GetInnerMostCurrentElement() => current;
+        public Record CurrentRecordManager => current;
+
+        internal PropertyDescriptor Property(string name)
+        {
+            Ensure();
+            if (props == null) return null;
+            var f = TableDescriptor.Fields[name];
+            return props.Find(f?.MappingName ?? name, true) ?? props.Find(name, true);
+        }
+
+        public CurrencyManager GetCurrencyManager() => null;
+
+        /// <summary>Reads the data source again and sorts, filters and groups its records.</summary>
+        public void Invalidate() { all = null; }
+        public void Reload() => Invalidate();
+
+        internal void Ensure()
+        {
+            if (all != null) return;
+            var list = SourceList;
+            all = new List<Record>();
+            props = list == null ? null : ListBindingHelper.GetListItemProperties(list);
+            if (props != null) TableDescriptor.LearnFields(props);
+            if (list != null) foreach (var item in list) all.Add(new Record(this, item));
+            Arrange();
+        }
+
+        internal void Arrange()
+        {
+            if (all == null) { Ensure(); return; }
+            var filters = new List<RecordFilterDescriptor>(TableDescriptor.RecordFilters);
+            var shown = all.FindAll(r => filters.TrueForAll(f => f.Matches(r)));
+            var keys = new List<SortColumnDescriptor>();
+            foreach (var g in TableDescriptor.GroupedColumns) keys.Add(g);
+            foreach (var s in TableDescriptor.SortedColumns) if (!keys.Exists(k => k.Name == s.Name)) keys.Add(s);
+            if (keys.Count > 0)
+            {
+                var order = new Dictionary<Record, int>();
+                for (int i = 0; i < shown.Count; i++) order[shown[i]] = i;
+                shown.Sort((a, b) =>
+                {
+                    foreach (var k in keys)
+                    {
+                        int c = FilterCondition.Compare(a.GetValue(k.Name), b.GetValue(k.Name));
+                        if (c != 0) return k.SortDirection == ListSortDirection.Descending ? -c : c;
+                    }
+                    return order[a].CompareTo(order[b]);
+                });
+            }
+            records = shown;
+            topGroup = new Group(this, null, "", null);
+            elements = new List<Element>();
+            BuildGroups(topGroup, shown, 0);
+            if (current != null && !records.Contains(current)) current = null;
+            SelectedRecords.RemoveAll(r => !records.Contains(r));
+        }
+
+        void BuildGroups(Group parent, List<Record> recs, int level)
+        {
+            var grouped = TableDescriptor.GroupedColumns;
+            if (level >= grouped.Count)
+            {
+                parent.Records.AddRange(recs);
+                foreach (var r in recs) { r.ParentGroup = parent; elements.Add(r); }
+                return;
+            }
+            string field = grouped[level].Name;
+            Group g = null;
+            var chunk = new List<Record>();
+            foreach (var r in recs)
+            {
+                var v = r.GetValue(field);
+                if (g == null || FilterCondition.Compare(g.Category, v) != 0)
+                {
+                    if (g != null) BuildGroups(g, chunk, level + 1);
+                    chunk = new List<Record>();
+                    g = new Group(this, parent, field, v);
+                    parent.Groups.Add(g);
+                    elements.Add(new CaptionElement(this, g));
+                }
+                chunk.Add(r);
+            }
+            if (g != null) BuildGroups(g, chunk, level + 1);
+        }
+
+        internal bool SetCurrentRecord(Record r)
+        {
+            if (r == current) return true;
+            if (!Engine.RaiseCurrentRecordContextChange(this, r, CurrentRecordAction.EnterRecordCalled)) return false;
+            current = r;
+            Engine.RaiseCurrentRecordContextChange(this, r, CurrentRecordAction.EnterRecordComplete);
+            Engine.OnTableChanged(this);
+            return true;
+        }
+
+        internal bool DeleteRecord(Record r)
+        {
+            if (!Engine.RaiseRecordEvent(Engine.recordDeleting, r)) return false;
+            var list = SourceList;
+            if (list != null && !list.IsReadOnly && !list.IsFixedSize) list.Remove(r.GetData());
+            else if (r.GetData() is System.Data.DataRowView drv) drv.Delete();
+            if (current == r) current = null;
+            all?.Remove(r);
+            Arrange();
+            Engine.RaiseRecordEvent(Engine.recordDeleted, r);
+            Engine.OnTableChanged(this);
+            return true;
+        }
+
+        public bool EndEdit() { current?.EndEdit(); return true; }
+        public void BeginEdit() { }
+        public void CancelEdit() => current?.CancelEdit();
+        public void ExpandAllRecords() { }
+        public void CollapseAllRecords() { }
+        public void ExpandAllGroups() { }
+        public void CollapseAllGroups() { }
+    }
+
+    public class RelationDescriptor
+    {
+        public RelationDescriptor() { }
+        public string Name { get; set; }
+        public string MappingName { get; set; }
+        public string ChildTableName { get; set; }
+        public RelationKind RelationKind { get; set; }
+        public TableDescriptor ChildTableDescriptor { get; set; }
+        public RelationKeyDescriptorCollection RelationKeys { get; } = new RelationKeyDescriptorCollection();
+        protected internal virtual TableDescriptor CreateChildTableDescriptor() => ChildTableDescriptor = new TableDescriptor { Name = ChildTableName ?? Name };
+
+        /// <summary>The child items of a parent record: its child list property, or the rows of the child list whose keys match.</summary>
+        internal IList ChildList(Record parent)
+        {
+            var engine = parent.ParentTable.Engine;
+            if (RelationKind == RelationKind.ChildList || RelationKind == RelationKind.UniformChildList)
+                return parent.GetValue(MappingName ?? Name) as IList ?? new ArrayList();
+            var source = engine.SourceListSet[ChildTableName ?? Name]?.List;
+            var res = new ArrayList();
+            if (source == null) return res;
+            var props = ListBindingHelper.GetListItemProperties(source);
+            foreach (var item in source)
+            {
+                bool ok = true;
+                foreach (var k in RelationKeys)
+                {
+                    var p = props.Find(k.ChildField, true);
+                    if (p == null || FilterCondition.Compare(parent.GetValue(k.ParentField), p.GetValue(item)) != 0) { ok = false; break; }
+                }
+                if (ok) res.Add(item);
+            }
+            return res;
+        }
+    }
+
+    public class RelationKeyDescriptor
+    {
+        public RelationKeyDescriptor(string parentField, string childField) { ParentField = parentField; ChildField = childField; }
+        public string ParentField { get; }
+        public string ChildField { get; }
+    }
+
+    public class RelationKeyDescriptorCollection : List<RelationKeyDescriptor>
+    {
+        public void Add(string parentField, string childField) => Add(new RelationKeyDescriptor(parentField, childField));
+    }
+
+    /// <summary>How the records of a source are shown: their fields, sort order, groups, filters and relations.</summary>
+    public class TableDescriptor
+    {
+        public TableDescriptor()
+        {
+            SortedColumns.Changed = GroupedColumns.Changed = RecordFilters.Changed = () => Engine?.OnDescriptorChanged(this);
+        }
+        public string Name { get; set; } = "";
+        public string MappingName { get; set; }
+        public Engine Engine { get; internal set; }
+        public FieldDescriptorCollection Fields { get; } = new FieldDescriptorCollection();
+        public FieldDescriptorCollection UnboundFields { get; } = new FieldDescriptorCollection();
+        public SortColumnDescriptorCollection SortedColumns { get; } = new SortColumnDescriptorCollection();
+        public SortColumnDescriptorCollection GroupedColumns { get; } = new SortColumnDescriptorCollection();
+        public RecordFilterDescriptorCollection RecordFilters { get; } = new RecordFilterDescriptorCollection();
+        protected internal virtual IList<RelationDescriptor> RelationDescriptors => new List<RelationDescriptor>();
+        public RelationDescriptor ParentRelation { get; internal set; }
+        public event DescriptorPropertyChangedEventHandler PropertyChanged;
+        internal void RaisePropertyChanged(string name) => PropertyChanged?.Invoke(this, new DescriptorPropertyChangedEventArgs(name));
+
+        internal void LearnFields(PropertyDescriptorCollection props)
+        {
+            foreach (PropertyDescriptor p in props)
+                if (!Fields.Contains(p.Name)) Fields.Add(new FieldDescriptor(p.Name, p.Name, p.PropertyType) { ReadOnly = p.IsReadOnly });
+            OnFieldsLearned(props);
+        }
+        protected virtual void OnFieldsLearned(PropertyDescriptorCollection props) { }
+    }
+
+    public class SourceListSetEntry
+    {
+        public SourceListSetEntry(string name, IList list) { Name = name; List = list; }
+        public string Name { get; }
+        public IList List { get; }
+    }
+
+    public class SourceListSet : IEnumerable<SourceListSetEntry>
+    {
+        readonly List<SourceListSetEntry> entries = new List<SourceListSetEntry>();
+        public void Add(string name, IEnumerable list) => Add(new SourceListSetEntry(name, list as IList ?? new ArrayList(new List<object>(Cast(list)))));
+        public void Add(SourceListSetEntry e) { entries.RemoveAll(x => x.Name == e.Name); entries.Add(e); }
+        public SourceListSetEntry this[string name] => entries.Find(e => string.Equals(e.Name, name, StringComparison.OrdinalIgnoreCase));
+        public bool Contains(string name) => this[name] != null;
+        public void Remove(string name) => entries.RemoveAll(e => e.Name == name);
+        public void Clear() => entries.Clear();
+        public int Count => entries.Count;
+        static IEnumerable<object> Cast(IEnumerable e) { if (e != null) foreach (var o in e) yield return o; }
+        public IEnumerator<SourceListSetEntry> GetEnumerator() => entries.GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+
+    public class RecordEventArgs : CancelEventArgs
+    {
+        public RecordEventArgs(Record record) { Record = record; }
+        public Record Record { get; }
+    }
+    public delegate void RecordEventHandler(object sender, RecordEventArgs e);
+
+    public class RecordValueChangedEventArgs : EventArgs
+    {
+        public RecordValueChangedEventArgs(Record record, string fieldName) { Record = record; FieldName = fieldName; }
+        public Record Record { get; }
+        public string FieldName { get; }
+    }
+    public delegate void RecordValueChangedEventHandler(object sender, RecordValueChangedEventArgs e);
+
+    public class RecordValueChangingEventArgs : CancelEventArgs
+    {
+        public RecordValueChangingEventArgs(Record record, string fieldName) { Record = record; FieldName = fieldName; }
+        public Record Record { get; }
+        public string FieldName { get; }
+    }
+    public delegate void RecordValueChangingEventHandler(object sender, RecordValueChangingEventArgs e);
+
+    public class CurrentRecordContextChangeEventArgs : CancelEventArgs
+    {
+        public CurrentRecordContextChangeEventArgs(Table table, Record record, CurrentRecordAction action) { Table = table; Record = record; Action = action; }
+        public Table Table { get; }
+        public Element Record { get; }
+        public CurrentRecordAction Action { get; }
+    }
+    public delegate void CurrentRecordContextChangeEventHandler(object sender, CurrentRecordContextChangeEventArgs e);
+
+    public class GroupEventArgs : CancelEventArgs
+    {
+        public GroupEventArgs(Group group) { Group = group; }
+        public Group Group { get; }
+    }
+    public delegate void GroupEventHandler(object sender, GroupEventArgs e);
+
+    /// <summary>Holds the data source, the main table descriptor and the lists of related tables.</summary>
+    public class Engine : Component
+    {
+        object dataSource;
+        string dataMember = "";
+        Table table;
+        TableDescriptor tableDescriptor;
+
+        public Engine() { }
+
+        public SourceListSet SourceListSet { get; } = new SourceListSet();
+        public object DataSource { get => dataSource; set { dataSource = value; InvalidateAll(); } }
+        public string DataMember { get => dataMember; set { dataMember = value ?? ""; InvalidateAll(); } }
+
+        public TableDescriptor TableDescriptor
+        {
+            get { if (tableDescriptor == null) { tableDescriptor = CreateTableDescriptor(); tableDescriptor.Engine = this; } return tableDescriptor; }
+        }
+        protected virtual TableDescriptor CreateTableDescriptor() => new TableDescriptor();
+        protected virtual Table CreateTable(TableDescriptor td) => new Table(this, td);
+        public Table Table => table ?? (table = CreateTable(TableDescriptor));
+
+        internal IList SourceList(TableDescriptor td)
+        {
+            if (td != TableDescriptor)
+                return SourceListSet[td.MappingName ?? td.Name]?.List;
+            if (dataSource == null) return null;
+            var list = ListBindingHelper.GetList(dataSource, dataMember);
+            if (list is IListSource ls) list = ls.GetList();
+            return list as IList ?? (list is IEnumerable e ? new ArrayList(new List<object>(Enum(e))) : null);
+        }
+        static IEnumerable<object> Enum(IEnumerable e) { foreach (var o in e) yield return o; }
+
+        public void InvalidateAll() { table?.Invalidate(); OnTableChanged(table); }
+        internal void OnDescriptorChanged(TableDescriptor td) { if (table != null && td == TableDescriptor) table.Arrange(); td.RaisePropertyChanged(""); OnTableChanged(table); }
+        internal virtual void OnTableChanged(Table t) => TableChanged?.Invoke(this, EventArgs.Empty);
+        public event EventHandler TableChanged;
+
+        internal RecordEventHandler recordDeleting, recordDeleted, recordExpanding, recordCollapsing;
+        public event RecordEventHandler RecordDeleting { add => recordDeleting += value; remove => recordDeleting -= value; }
+        public event RecordEventHandler RecordDeleted { add => recordDeleted += value; remove => recordDeleted -= value; }
+        public event RecordEventHandler RecordExpanding { add => recordExpanding += value; remove => recordExpanding -= value; }
+        public event RecordEventHandler RecordCollapsing { add => recordCollapsing += value; remove => recordCollapsing -= value; }
+        public event RecordValueChangedEventHandler RecordValueChanged;
+        public event RecordValueChangingEventHandler RecordValueChanging;
+        public event CurrentRecordContextChangeEventHandler CurrentRecordContextChange;
+        public event GroupEventHandler GroupExpanding;
+        public event SelectedRecordsChangedEventHandler SelectedRecordsChanged;
+        internal void RaiseSelectedRecordsChanged(Table t) => SelectedRecordsChanged?.Invoke(this, new SelectedRecordsChangedEventArgs(t));
+
+        internal bool RaiseRecordEvent(RecordEventHandler h, Record r)
+        {
+            if (h == null) return true;
+            var e = new RecordEventArgs(r);
+            h(this, e);
+            return !e.Cancel;
+        }
+        internal void RaiseRecordValueChanged(Record r, string field) => RecordValueChanged?.Invoke(this, new RecordValueChangedEventArgs(r, field));
+        internal bool RaiseRecordValueChanging(Record r, string field)
+        {
+            var e = new RecordValueChangingEventArgs(r, field);
+            RecordValueChanging?.Invoke(this, e);
+            return !e.Cancel;
+        }
+        internal bool RaiseCurrentRecordContextChange(Table t, Record r, CurrentRecordAction action)
+        {
+            var e = new CurrentRecordContextChangeEventArgs(t, r, action);
+            CurrentRecordContextChange?.Invoke(this, e);
+            return !e.Cancel;
+        }
+    }
+}
