@@ -18,6 +18,7 @@ namespace Syncfusion.Windows.Forms.Grid
         public GridModel Grid { get; }
         public virtual GridCellRendererBase CreateRenderer(GridControlBase control) => new GridStaticCellRenderer(control, this);
         public virtual string GetActiveText(GridStyleInfo style) => style.Text;
+        public bool SupportsChoiceList { get; set; }
         public virtual string GetFormattedText(GridStyleInfo style, object value, int textInfo) => value == null ? "" : Convert.ToString(value);
         public virtual bool ApplyFormattedText(GridStyleInfo style, string text, int textInfo) { style.Text = text; return true; }
         public virtual void FillWithChoices(ListBox listBox, GridStyleInfo style, out bool exclusive)
@@ -47,7 +48,7 @@ namespace Syncfusion.Windows.Forms.Grid
 
     public class GridDropDownCellModel : GridTextBoxCellModel
     {
-        public GridDropDownCellModel(GridModel grid) : base(grid) { }
+        public GridDropDownCellModel(GridModel grid) : base(grid) { SupportsChoiceList = true; }
         protected GridDropDownCellModel(SerializationInfo info, StreamingContext context) : base(null) { }
     }
 
@@ -82,6 +83,7 @@ namespace Syncfusion.Windows.Forms.Grid
         readonly Dictionary<string, GridCellModelBase> models = new Dictionary<string, GridCellModelBase>(StringComparer.OrdinalIgnoreCase);
         internal GridCellModelCollection(GridModel model) { this.model = model; }
         public void Add(string name, GridCellModelBase cellModel) { models[name] = cellModel; }
+        public void Remove(string name) => models.Remove(name);
         public bool ContainsKey(string name) => models.ContainsKey(name);
         public GridCellModelBase this[string name]
         {
@@ -120,8 +122,13 @@ namespace Syncfusion.Windows.Forms.Grid
         public int ColIndex { get; private set; } = -1;
         public bool AlwaysRaiseCellClick { get; set; }
         public bool IsModified { get; private set; }
-        public GridStyleInfo CurrentStyle => Grid != null && RowIndex >= 0 ? Grid.Model[RowIndex, ColIndex] : null;
+        public GridStyleInfo CurrentStyle => Grid != null && RowIndex >= 0 ? Grid.GetViewStyleInfo(RowIndex, ColIndex) : null;
         public GridStyleInfo StyleInfo => CurrentStyle;
+        public GridCurrentCell CurrentCell => Grid?.CurrentCell;
+        public bool SupportsFocusControl { get; set; }
+        /// <summary>The value in the cell now: the edited one while the cell is current, else the stored one.</summary>
+        public object GetCellValue() => controlValue;
+        public string GetDisplayText() => controlValue == null ? "" : Model.GetFormattedText(CurrentStyle ?? new GridStyleInfo(), controlValue, 0);
         public Control DropDownContainer { get; protected set; }
         public object ControlValue { get => controlValue; set { controlValue = value; IsModified = true; } }
         public string ControlText { get => controlValue == null ? "" : Convert.ToString(controlValue); set => ControlValue = value; }
@@ -131,7 +138,7 @@ namespace Syncfusion.Windows.Forms.Grid
         protected virtual void OnInitialize(int rowIndex, int colIndex)
         {
             RowIndex = rowIndex; ColIndex = colIndex;
-            controlValue = Grid.Model[rowIndex, colIndex].CellValue;
+            controlValue = Grid.GetViewStyleInfo(rowIndex, colIndex).CellValue;
             IsModified = false;
         }
 
@@ -143,6 +150,7 @@ namespace Syncfusion.Windows.Forms.Grid
             if (!IsModified || RowIndex < 0) return true;
             var st = new GridStyleInfo();
             st.CellValue = controlValue;
+            if (controlValue is string text && Grid.RaiseSaveCellText(text, Grid.Model[RowIndex, ColIndex])) { IsModified = false; return true; }
             Grid.Model.SaveCell(RowIndex, ColIndex, st);
             IsModified = false;
             return true;

@@ -21,6 +21,9 @@ namespace Syncfusion.Windows.Forms.Grid
         public bool IsEditing { get; private set; }
         public bool IsModified => renderer != null && renderer.IsModified;
         public GridCellRendererBase Renderer => IsActive ? renderer : null;
+        public GridCellModelBase Model => Renderer?.Model;
+        public void ScrollInView() { if (IsActive) grid.ScrollCellInView(RowIndex, ColIndex); }
+        public void ScrollInView(GridScrollCurrentCellReason reason) => ScrollInView();
         public GridRangeInfo RangeInfo => IsActive ? GridRangeInfo.Cell(RowIndex, ColIndex) : GridRangeInfo.Empty;
 
         public bool MoveTo(int rowIndex, int colIndex) => MoveTo(rowIndex, colIndex, GridSetCurrentCellOptions.None);
@@ -175,6 +178,15 @@ namespace Syncfusion.Windows.Forms.Grid
         public event GridPrepareViewStyleInfoEventHandler PrepareViewStyleInfo;
         public event PopupClosedEventHandler CurrentCellCloseDropDown;
         public event KeyEventHandler CurrentCellKeyDown;
+        public event GridCellTextEventHandler SaveCellText;
+        /// <summary>Lets the handlers take the typed text; true when one of them did.</summary>
+        internal bool RaiseSaveCellText(string text, GridStyleInfo style)
+        {
+            var e = new GridCellTextEventArgs(text, style);
+            SaveCellText?.Invoke(this, e);
+            return e.Handled;
+        }
+        public BorderStyle BorderStyle { get; set; }
         public event KeyPressEventHandler CurrentCellKeyPress;
         internal CancelEventHandler currentCellStartEditing, currentCellValidating, currentCellAcceptedChanges, currentCellMoving;
         internal EventHandler currentCellValidated, currentCellEditingComplete, currentCellActivated, currentCellMoved, currentCellChanged;

@@ -7,7 +7,11 @@ namespace Syncfusion.Windows.Forms.Grid
     public enum GridSelectionFlags
     {
         None = 0, Cell = 1, Row = 2, Column = 4, Table = 8, Multiple = 16, Shift = 32, Keyboard = 64,
-        AlphaBlend = 128, MixRangeType = 256,
+        AlphaBlend = 128, MixRangeType = 256, Alpha = 512, AlphaBlock = 1024, AlphaTyping = 2048, Alt = 4096, Control = 8192, Mouse = 16384,
+        Numeric = 32768, Page = 65536, Range = 131072, Record = 262144, Region = 524288, Unit = 1048576,
+        SingleRow = 2097152, SingleColumn = 4194304, MultiRow = 8388608, MultiColumns = 16777216, MultiRange = 33554432,
+        CoveredCellsHideCurrentCell = 67108864, CoveredCellsAsRange = 134217728,
+        TableDefault = Cell | Row | Column | Table | Multiple | Shift | Keyboard,
         Any = Cell | Row | Column | Table | Multiple | Shift | Keyboard | AlphaBlend,
     }
 

@@ -5,11 +5,9 @@ using System.Windows.Forms;
 
 namespace Syncfusion.Windows.Forms.Grid
 {
-    public class GridCellClickEventArgs : CancelEventArgs
+    public class GridCellClickEventArgs : GridCellCancelEventArgs
     {
-        public GridCellClickEventArgs(int rowIndex, int colIndex, MouseEventArgs e) { RowIndex = rowIndex; ColIndex = colIndex; MouseEventArgs = e; }
-        public int RowIndex { get; }
-        public int ColIndex { get; }
+        public GridCellClickEventArgs(int rowIndex, int colIndex, MouseEventArgs e) : base(rowIndex, colIndex) { MouseEventArgs = e; }
         public MouseEventArgs MouseEventArgs { get; }
     }
     public delegate void GridCellClickEventHandler(object sender, GridCellClickEventArgs e);

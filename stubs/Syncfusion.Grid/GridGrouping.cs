@@ -57,6 +57,7 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         public GridTableCellStyleInfo FilterBarCell => S(GridTableCellType.FilterBarCell);
         public GridTableCellStyleInfo AddNewRecordFieldCell => S(GridTableCellType.AddNewRecordFieldCell);
         public GridTableCellStyleInfo AddNewRecordRowHeaderCell => S(GridTableCellType.AddNewRecordRowHeaderCell);
+        internal void ApplyTo(GridStyleInfo style, params GridTableCellType[] types) { foreach (var t in types) if (Has(t)) style.ModifyStyle(S(t), Syncfusion.Styles.StyleModifyType.Override); }
         public GridTableCellStyleInfo RowHeaderCell => S(GridTableCellType.RowHeaderCell);
     }
 
@@ -82,20 +83,15 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         GridColumnAppearance appearance;
         public GridTableCellStyleInfo StyleInfo => Appearance.AnyRecordFieldCell;
         public FieldDescriptor FieldDescriptor { get; internal set; }
+        public string GetName() => Name;
+        public event DescriptorPropertyChangedEventHandler PropertyChanged;
         public override string ToString() => Name;
     }
 
-    /// <summary>The style of one column's cells; its AnyRecordFieldCell is the column style itself.</summary>
-    public class GridColumnAppearance : GridTableCellStyleInfo
+    /// <summary>The styles of one column's cells by kind.</summary>
+    public class GridColumnAppearance : GridAppearance
     {
-        public GridTableCellStyleInfo AnyRecordFieldCell => this;
-        public GridTableCellStyleInfo RecordFieldCell => this;
-        public GridTableCellStyleInfo AnyCell => this;
-        readonly GridTableCellStyleInfo header = new GridTableCellStyleInfo();
-        public GridTableCellStyleInfo ColumnHeaderCell => header;
-        public GridTableCellStyleInfo AnyHeaderCell => header;
-        public GridTableCellStyleInfo FilterBarCell { get; } = new GridTableCellStyleInfo();
-        public GridTableCellStyleInfo AlternateRecordFieldCell { get; } = new GridTableCellStyleInfo();
+        public GridTableCellStyleInfo FilterBarRowHeaderCell => GetStyle(GridTableCellType.RowHeaderCell);
     }
 
     public class GridColumnDescriptorCollection : IEnumerable<GridColumnDescriptor>
@@ -156,6 +152,7 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         public bool ShowGroupHeader { get; set; }
         public bool ShowSummaries { get; set; } = true;
         public bool IsExpandedInitialValue { get; set; } = true;
+        public bool IsEmpty => CaptionText == null;
     }
 
     public class GridTableOptions
@@ -180,11 +177,16 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         public GridSummaryColumnDescriptor(string name) { Name = name; }
         public string Name { get; set; }
         public string DataMember { get; set; }
+        public string DisplayColumn { get; set; }
+        public string Format { get; set; }
+        public SummaryType SummaryType { get; set; }
     }
     public class GridSummaryRowDescriptor
     {
         public GridSummaryRowDescriptor() { }
         public GridSummaryRowDescriptor(string name) { Name = name; }
+        public GridSummaryRowDescriptor(string name, string title, GridSummaryColumnDescriptor column) { Name = name; Title = title; SummaryColumns.Add(column); }
+        public string Title { get; set; }
         public string Name { get; set; }
         public List<GridSummaryColumnDescriptor> SummaryColumns { get; } = new List<GridSummaryColumnDescriptor>();
     }
@@ -204,15 +206,24 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         public bool AllowEdit { get; set; } = true;
         public bool AllowNew { get; set; } = true;
         public bool AllowRemove { get; set; } = true;
-        public bool IsForeignKeyRelationChildTableDescriptor => ParentRelation != null && ParentRelation.RelationKind == RelationKind.ForeignKey;
+        public bool IsForeignKeyRelationChildTableDescriptor() => ParentRelation != null && ParentRelation.RelationKind == RelationKind.ForeignKey;
         public new GridRelationDescriptor ParentRelation { get => base.ParentRelation as GridRelationDescriptor; set => base.ParentRelation = value; }
+        public List<string> RelationChildColumns { get; } = new List<string>();
+        public event RecordEventHandler RecordDeleting { add => Engine.RecordDeleting += value; remove => Engine.RecordDeleting -= value; }
+        public event RecordEventHandler RecordExpanding { add => Engine.RecordExpanding += value; remove => Engine.RecordExpanding -= value; }
+        public event RecordEventHandler RecordCollapsing { add => Engine.RecordCollapsing += value; remove => Engine.RecordCollapsing -= value; }
+        public event RecordValueChangedEventHandler RecordValueChanged { add => Engine.RecordValueChanged += value; remove => Engine.RecordValueChanged -= value; }
+        public event GroupEventHandler GroupExpanding { add => Engine.GroupExpanding += value; remove => Engine.GroupExpanding -= value; }
+        public event CurrentRecordContextChangeEventHandler CurrentRecordContextChange { add => Engine.CurrentRecordContextChange += value; remove => Engine.CurrentRecordContextChange -= value; }
+        public event GridTableCellStyleInfoEventHandler QueryCellStyleInfo;
+        internal void RaiseQueryCellStyleInfo(object sender, GridTableCellStyleInfoEventArgs e) => QueryCellStyleInfo?.Invoke(sender, e);
 
         /// <summary>The columns shown: those the code added, else one per field of the source.</summary>
-        public List<GridColumnDescriptor> VisibleColumns
+        public GridVisibleColumnList VisibleColumns
         {
             get
             {
-                var res = new List<GridColumnDescriptor>();
+                var res = new GridVisibleColumnList(this);
                 if (Columns.Explicit) { foreach (var c in Columns) if (!HiddenByModel(c)) res.Add(c); }
                 else foreach (var f in Fields) res.Add(auto.TryGetValue(f.Name, out var c) ? c : auto[f.Name] = new GridColumnDescriptor(f.Name) { FieldDescriptor = f });
                 foreach (var c in res) if (c.FieldDescriptor == null) c.FieldDescriptor = Fields[c.MappingName];
@@ -231,13 +242,27 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
             return i < 0 ? -1 : i + GetColumnIndentCount();
         }
         public int FieldToColIndex(string name) => ColumnToRowColIndex(name);
+        public void ColumnToRowColIndex(string name, out int row, out int col) { col = ColumnToRowColIndex(name); row = TopLevelGroupOptions.ShowColumnHeaders ? 0 : -1; }
         public GridColumnDescriptor ColIndexToColumn(int col)
         {
             var vis = VisibleColumns;
             int i = col - GetColumnIndentCount();
             return i >= 0 && i < vis.Count ? vis[i] : null;
         }
-        public FieldDescriptor ColIndexToField(int col) => ColIndexToColumn(col)?.FieldDescriptor;
+        /// <summary>The index in <see cref="TableDescriptor.Fields"/> of the field a grid column shows, or -1.</summary>
+        public int ColIndexToField(int col) { var f = ColIndexToColumn(col)?.FieldDescriptor; return f == null ? -1 : Fields.IndexOf(f); }
+    }
+
+    /// <summary>The columns shown; adding a name shows that field as a column.</summary>
+    public class GridVisibleColumnList : List<GridColumnDescriptor>
+    {
+        readonly GridTableDescriptor owner;
+        internal GridVisibleColumnList(GridTableDescriptor owner) { this.owner = owner; }
+        public void Add(string name)
+        {
+            if (!owner.Columns.Contains(name)) owner.Columns.Add(name);
+            Add(owner.Columns[name]);
+        }
     }
 
     public class GridEngine : Engine
@@ -248,27 +273,76 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         protected override Table CreateTable(TableDescriptor td) => new GridTable(this, (GridTableDescriptor)td);
         public new GridTableDescriptor TableDescriptor => (GridTableDescriptor)base.TableDescriptor;
         public new GridTable Table => (GridTable)base.Table;
+        public GridTableControl TableControl => Table.TableModel?.ActiveGridView as GridTableControl;
+        public bool RecordAsDisplayElements { get; set; }
     }
 
     public class GridTable : Table
     {
         internal GridTable(GridEngine engine, GridTableDescriptor td) : base(engine, td) { }
+        protected override Record CreateRecord(object item) => new GridRecord(this, item);
+        protected internal override NestedTable CreateNestedTable(Record parent, RelationDescriptor relation) => new GridNestedTable(parent, relation);
         public new GridTableDescriptor TableDescriptor => (GridTableDescriptor)base.TableDescriptor;
         public GridTableModel TableModel { get; internal set; }
+        public new GridEngine Engine => (GridEngine)base.Engine;
+        public new GridTableDescriptor ParentTableDescriptor => (GridTableDescriptor)base.ParentTableDescriptor;
+        /// <summary>The child tables of the current record.</summary>
+        public Table[] RelatedTables => CurrentRecord == null ? new Table[0] : Array.ConvertAll(CurrentRecord.NestedTables, n => n.ChildTable);
         public GridColumnDescriptor GetColumnDescriptorAt(int rowIndex, int colIndex) => TableDescriptor.ColIndexToColumn(colIndex);
     }
 
     public class GridRecord : Record
     {
-        GridRecord() : base(null, null) { }
+        internal GridRecord(GridTable table, object data) : base(table, data) { }
+    }
+
+    /// <summary>One row of a record in the grid.</summary>
+    public class GridRecordRow : Element
+    {
+        internal GridRecordRow(Table table, Record record) : base(table, DisplayElementKind.RecordRow) { this.record = record; }
+        readonly Record record;
+        public override Record GetRecord() => record;
+        public override object GetData() => record?.GetData();
+    }
+
+    /// <summary>The rows of one relation under a record, shown as a group of its child table.</summary>
+    public class GridChildTable : Group
+    {
+        internal GridChildTable(Table table, GridNestedTable nested) : base(table, null, table.TableDescriptor.Name, null) { ParentNestedTable = nested; }
+        public GridNestedTable ParentNestedTable { get; }
+        public TableDescriptor ParentTableDescriptor => Table.ParentTableDescriptor;
+        public Element ParentDisplayElement => ParentNestedTable;
+        public new GridTable ParentTable => Table as GridTable;
+    }
+
+    public class GridNestedTable : NestedTable
+    {
+        internal GridNestedTable(Record parent, RelationDescriptor relation) : base(parent, relation) { ChildTable = new GridChildTable(base.ChildTable, this); }
+        public new GridChildTable ChildTable { get; }
+    }
+
+    public class GridVisibleColumnDescriptor
+    {
+        public GridVisibleColumnDescriptor() { }
+        public GridVisibleColumnDescriptor(string name) { Column = new GridColumnDescriptor(name); }
+        internal GridVisibleColumnDescriptor(GridColumnDescriptor column) { Column = column; }
+        public GridColumnDescriptor Column { get; set; }
+        public string Name => Column.Name;
+        public string MappingName => Column.MappingName;
+        public static implicit operator GridVisibleColumnDescriptor(GridColumnDescriptor c) => new GridVisibleColumnDescriptor(c);
     }
 
     /// <summary>The rows the grouping grid shows: column headers, group captions and records.</summary>
     public class GridTableModel : GridModel
     {
         internal GridTableModel(GridTable table) { Table = table; table.TableModel = this; }
+        public GridTableModel() : this(new GridEngine().Table) { }
+        public new GridTableCellStyleInfo this[int row, int col] => BuildStyle(row, col);
+        public GridColumnDescriptor GetColumnDescriptorAt(int rowIndex, int colIndex) => GetColumnDescriptorAt(colIndex);
+        public void ScrollCellInView(int row, int col) => ActiveGridView?.ScrollCellInView(row, col);
+        public void ScrollCellInView(GridRangeInfo range, GridScrollCurrentCellReason reason) => ActiveGridView?.ScrollCellInView(range);
         public GridTable Table { get; }
-        public GridTableModel Model => this;
+        public new GridTableModel Model => this;
         public GridTableDescriptor TableDescriptor => Table.TableDescriptor;
         internal List<Element> Rows2 = new List<Element>();
         internal int HeaderRows;
@@ -338,7 +412,7 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
                     Apply(style, app, type == GridTableCellType.RecordRowHeaderCell ? GridTableCellType.RowHeaderCell : type);
                     if (type == GridTableCellType.ColumnHeaderCell && column != null)
                     {
-                        style.ModifyStyle(((GridColumnAppearance)column.Appearance).ColumnHeaderCell, Syncfusion.Styles.StyleModifyType.Override);
+                        column.Appearance.ApplyTo(style, GridTableCellType.AnyCell, GridTableCellType.AnyHeaderCell, GridTableCellType.ColumnHeaderCell);
                         style.CellValue = column.HeaderText;
                         style.HorizontalAlignment = GridHorizontalAlignment.Center;
                     }
@@ -355,14 +429,14 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
                     Apply(style, app, type);
                     if (column != null)
                     {
-                        style.ModifyStyle(column.Appearance, Syncfusion.Styles.StyleModifyType.Override);
+                        column.Appearance.ApplyTo(style, GridTableCellType.AnyCell, GridTableCellType.AnyRecordFieldCell, type);
                         var rec = el.GetRecord();
                         var v = rec?.GetValue(column.MappingName);
                         style.CellValue = v;
                         if (column.FieldDescriptor != null) style.CellValueType = column.FieldDescriptor.FieldPropertyType;
                         if (column.ReadOnly || !TableDescriptor.AllowEdit) style.ReadOnly = true;
                     }
-                    var stored = this[row, col];
+                    var stored = base[row, col];
                     if (!stored.IsEmpty) style.ModifyStyle(stored, Syncfusion.Styles.StyleModifyType.Override);
                     break;
             }
@@ -466,6 +540,17 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         public GridTableControl GetTableControl(string name) => TableControl;
         public GridTable GetTable(string name) => Table;
         public GridTableDescriptor GetTableDescriptor(string name) => TableDescriptor;
+        public GridTableModel GetTableModel(string name) => TableModel;
+        public string VersionInfo { get; set; }
+        public bool ThemesEnabled { get; set; }
+        public bool IntelliMousePanning { get; set; }
+        public BorderStyle BorderStyle { get; set; }
+        public ShowRelationFields ShowRelationFields { get; set; }
+        public Control GridGroupDropArea { get; } = new Panel();
+        public void AddGroupDropArea(GridTable table) { }
+        public event GridCellTextEventHandler SaveCellText { add => TableControl.SaveCellText += value; remove => TableControl.SaveCellText -= value; }
+        /// <summary>The position in the records: the current record and its index.</summary>
+        public GridCurrencyManager CurrencyManager => new GridCurrencyManager(Table);
 
         void RelayOut() { TableModel.Layout(); TableControl.Invalidate(); }
 
@@ -493,7 +578,9 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
 
         internal void RaiseQueryCellStyleInfo(GridTableCellStyleInfo style)
         {
-            QueryCellStyleInfo?.Invoke(this, new GridTableCellStyleInfoEventArgs(style.TableCellIdentity, style));
+            var e = new GridTableCellStyleInfoEventArgs(style.TableCellIdentity, style);
+            TableDescriptor.RaiseQueryCellStyleInfo(this, e);
+            QueryCellStyleInfo?.Invoke(this, e);
         }
         internal void RaisePrepareViewStyleInfo(GridTableControlPrepareViewStyleInfoEventArgs e) => TableControlPrepareViewStyleInfo?.Invoke(this, e);
 
@@ -537,6 +624,20 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
             rec.SetValue(column.MappingName, e.Style.CellValue);
             e.Handled = true;
         }
+    }
+
+    public class GridCurrencyManager
+    {
+        readonly Table table;
+        internal GridCurrencyManager(Table table) { this.table = table; }
+        public object Current => table.CurrentRecord?.GetData();
+        public int Count => table.Records.Count;
+        public int Position
+        {
+            get => table.CurrentRecord == null ? -1 : table.Records.IndexOf(table.CurrentRecord);
+            set { if (value >= 0 && value < table.Records.Count) table.Records[value].SetCurrent(); }
+        }
+        public IList List => table.SourceList;
     }
 
     public class GridTableControlEventArgs : EventArgs

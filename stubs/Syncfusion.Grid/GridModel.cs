@@ -99,7 +99,7 @@ namespace Syncfusion.Windows.Forms.Grid
     }
 
     public class GridRowHidden { public GridRowHidden(int index) { Index = index; } public int Index { get; } public bool Hide { get; set; } = true; }
-    public class GridColHidden { public GridColHidden(int index) { Index = index; } public int Index { get; } public bool Hide { get; set; } = true; }
+    public class GridColHidden { public GridColHidden(int index) { Index = index; } public int Index { get; } public int ColIndex => Index; public bool Hide { get; set; } = true; }
 
     public class GridRowHiddenCollection : List<GridRowHidden>
     {
@@ -161,7 +161,14 @@ namespace Syncfusion.Windows.Forms.Grid
         public void Redo() { }
     }
 
-    public class GridStyleInfoStore { }
+    /// <summary>The stored values of one cell's style.</summary>
+    public class GridStyleInfoStore
+    {
+        readonly GridStyleInfo style;
+        public GridStyleInfoStore(GridStyleInfo style) { this.style = style; }
+        public StyleInfoProperty FindStyleInfoProperty(string name) => new StyleInfoProperty(name, typeof(object));
+        public object GetValue(StyleInfoProperty property) => style.GetValue<object>(property.PropertyName, null);
+    }
 
     /// <summary>The grid's data: cell styles by row and column, on top of row, column and table styles.</summary>
     public class GridModel : Component
@@ -196,6 +203,7 @@ namespace Syncfusion.Windows.Forms.Grid
         public GridControlBase ActiveGridView { get; internal set; }
 
         public GridBaseStylesMap BaseStylesMap { get; }
+        public GridModel Model => this;
         public GridStyleInfo TableStyle { get; }
         public GridModelOptions Options { get; } = new GridModelOptions();
         public GridProperties Properties { get; } = new GridProperties();
@@ -309,6 +317,12 @@ namespace Syncfusion.Windows.Forms.Grid
         }
 
         public bool IsRowHidden(int row) => RowHiddenEntries.Exists(h => h.Index == row && h.Hide);
+        /// <summary>The column whose header (row 0) shows this name, or -1.</summary>
+        public int NameToColIndex(string name)
+        {
+            for (int c = 0; c <= ColCount; c++) if (string.Equals(this[0, c].Text, name, StringComparison.OrdinalIgnoreCase)) return c;
+            return -1;
+        }
         public bool IsColHidden(int col) => ColHiddenEntries.Exists(h => h.Index == col && h.Hide) || HideCols[col];
 
         internal bool RaiseClipboardPaste()
@@ -427,6 +441,23 @@ namespace Syncfusion.Windows.Forms.Grid
         public void Add(GridRangeInfo r) { Ranges.Add(r); Raise(r, GridSelectionReason.SelectRange); }
         public void Remove(GridRangeInfo r) { Ranges.Remove(r); Raise(r, GridSelectionReason.SelectRange); }
         public void Clear() { Clear(true); }
+        /// <summary>The selected rows as row ranges.</summary>
+        public GridRangeInfoList GetSelectedRows(bool rangeRowsOnly, bool considerCurrentCell)
+        {
+            GridRangeInfoList all;
+            GetSelectedRanges(out all, considerCurrentCell);
+            var res = new GridRangeInfoList();
+            foreach (var r in all) if (!rangeRowsOnly || r.IsRows) res.Add(r.IsCols || r.IsTable ? GridRangeInfo.Rows(1, model.RowCount) : GridRangeInfo.Rows(r.Top, r.Bottom));
+            return res;
+        }
+        public GridRangeInfoList GetSelectedCols(bool rangeColsOnly, bool considerCurrentCell)
+        {
+            GridRangeInfoList all;
+            GetSelectedRanges(out all, considerCurrentCell);
+            var res = new GridRangeInfoList();
+            foreach (var r in all) if (!rangeColsOnly || r.IsCols) res.Add(r.IsRows || r.IsTable ? GridRangeInfo.Cols(1, model.ColCount) : GridRangeInfo.Cols(r.Left, r.Right));
+            return res;
+        }
         public void Clear(bool clearCurrentCell) { Ranges.Clear(); Raise(GridRangeInfo.Empty, GridSelectionReason.SelectRange); }
         public void SelectRange(GridRangeInfo r, bool select) { if (select) Add(r); else Remove(r); }
         public void ChangeSelection(GridRangeInfo oldRange, GridRangeInfo newRange) => ChangeSelection(oldRange, newRange, false);

@@ -87,6 +87,8 @@ namespace Syncfusion.Windows.Forms.Grid
     {
         public GridRangeInfoList() { }
         public GridRangeInfoList(IEnumerable<GridRangeInfo> ranges) : base(ranges) { }
+        /// <summary>The ranges written out, as in "R1C1:R2C2;R4".</summary>
+        public string Info => string.Join(";", ConvertAll(r => r.ToString()));
         public GridRangeInfo ActiveRange => Count > 0 ? this[Count - 1] : GridRangeInfo.Empty;
         public bool AnyRangeContains(GridRangeInfo r) => Exists(x => x.Contains(r));
         public bool AnyRangeIntersects(GridRangeInfo r) => Exists(x => x.IntersectsWith(r));

@@ -30,8 +30,21 @@ namespace Syncfusion.Grouping
         public string MappingName { get; set; }
         public Type FieldPropertyType { get; set; }
         public bool ReadOnly { get; set; }
+        public bool ForceImmediateSaveValue { get; set; }
+        public bool IsRelatedField => Name != null && Name.Contains("_") && MappingName != Name;
         public override string ToString() => Name;
     }
+
+    public class FieldValueEventArgs : EventArgs
+    {
+        public FieldValueEventArgs(FieldDescriptor field, Record record, object value) { Field = field; Record = record; Value = value; }
+        public FieldDescriptor Field { get; }
+        public Record Record { get; }
+        public object Value { get; set; }
+    }
+    public delegate void FieldValueEventHandler(object sender, FieldValueEventArgs e);
+
+    public enum SummaryType { None, Count, Int32Aggregate, DoubleAggregate, Vector, DistinctCount, Custom }
 
     public class FieldDescriptorCollection : List<FieldDescriptor>
     {
@@ -116,6 +129,13 @@ namespace Syncfusion.Grouping
         public string Name { get; set; }
         public FilterLogicalOperator LogicalOperator { get; set; }
         public List<FilterCondition> Conditions { get; } = new List<FilterCondition>();
+        /// <summary>A filter written as a condition text; kept with the descriptor.</summary>
+        public string Expression { get; set; }
+        public RecordFilterDescriptor Clone()
+        {
+            var c = new RecordFilterDescriptor(Name, LogicalOperator, Conditions.ToArray()) { Expression = Expression };
+            return c;
+        }
         internal bool Matches(Record r)
         {
             if (Conditions.Count == 0) return true;
@@ -132,6 +152,7 @@ namespace Syncfusion.Grouping
         public RecordFilterDescriptor this[int i] => list[i];
         public RecordFilterDescriptor this[string name] => list.Find(f => f.Name == name);
         public int Add(RecordFilterDescriptor f) { list.Add(f); Changed?.Invoke(); return list.Count - 1; }
+        public int Add(string fieldName, FilterCompareOperator op, object value) => Add(new RecordFilterDescriptor(fieldName, new FilterCondition(op, value)));
         public void Remove(RecordFilterDescriptor f) { list.Remove(f); Changed?.Invoke(); }
         public void Remove(string name) { list.RemoveAll(f => f.Name == name); Changed?.Invoke(); }
         public bool Contains(string name) => this[name] != null;
@@ -149,6 +170,12 @@ namespace Syncfusion.Grouping
         public DisplayElementKind Kind { get; }
         public Group ParentGroup { get; internal set; }
         public virtual Record ParentRecord => ParentTable?.ParentRecord;
+        /// <summary>The group of the whole table that holds this element (named as its table).</summary>
+        public Group ParentChildTable => ParentTable?.TopLevelGroup;
+        public TableDescriptor ParentTableDescriptor => ParentTable?.TableDescriptor;
+        /// <summary>The element that holds this one: the record of a nested table, else none.</summary>
+        public Element ParentElement => ParentTable?.ParentRecord;
+        public Element ParentDisplayElement => ParentElement;
         public virtual bool IsCaption => Kind == DisplayElementKind.Caption;
         public bool IsRecord() => Kind == DisplayElementKind.Record;
         public virtual Record GetRecord() => null;
@@ -174,7 +201,7 @@ namespace Syncfusion.Grouping
     /// <summary>One item of the data source.</summary>
     public class Record : Element
     {
-        internal Record(Table table, object data) : this(table, data, DisplayElementKind.Record) { }
+        protected internal Record(Table table, object data) : this(table, data, DisplayElementKind.Record) { }
         protected Record(Table table, object data, DisplayElementKind kind) : base(table, kind) { Data = data; }
         internal object Data { get; }
         public override object GetData() => Data;
@@ -187,6 +214,8 @@ namespace Syncfusion.Grouping
         public object GetValue(string fieldName)
         {
             if (Data == null || fieldName == null) return null;
+            var uf = ParentTable.TableDescriptor.UnboundFields[fieldName];
+            if (uf != null) return ParentTable.TableDescriptor.QueryUnbound(uf, this);
             var p = ParentTable.Property(fieldName);
             if (p != null) return p.GetValue(Data);
             if (Data is IDictionary d) return d[fieldName];
@@ -196,6 +225,8 @@ namespace Syncfusion.Grouping
 
         public void SetValue(string fieldName, object value)
         {
+            var uf = ParentTable.TableDescriptor.UnboundFields[fieldName];
+            if (uf != null) { ParentTable.TableDescriptor.SaveUnbound(uf, this, value); ParentTable.Engine.RaiseRecordValueChanged(this, fieldName); return; }
             var p = ParentTable.Property(fieldName);
             if (p == null || Data == null) return;
             if (value != null && !(value is DBNull) && !p.PropertyType.IsInstanceOfType(value))
@@ -217,6 +248,11 @@ namespace Syncfusion.Grouping
         public void CancelEdit() => (Data as IEditableObject)?.CancelEdit();
         public bool Delete() => ParentTable.DeleteRecord(this);
         public bool IsExpanded { get; set; }
+        public void SetExpanded(bool expanded)
+        {
+            if (expanded == IsExpanded) return;
+            if (ParentTable.Engine.RaiseRecordEvent(expanded ? ParentTable.Engine.recordExpanding : ParentTable.Engine.recordCollapsing, this)) IsExpanded = expanded;
+        }
 
         /// <summary>The child tables of this record, one per relation of its table.</summary>
         public NestedTable[] NestedTables
@@ -225,7 +261,7 @@ namespace Syncfusion.Grouping
             {
                 var rels = ParentTable.TableDescriptor.RelationDescriptors;
                 var res = new NestedTable[rels.Count];
-                for (int i = 0; i < rels.Count; i++) res[i] = new NestedTable(this, rels[i]);
+                for (int i = 0; i < rels.Count; i++) res[i] = ParentTable.CreateNestedTable(this, rels[i]);
                 return res;
             }
         }
@@ -234,7 +270,7 @@ namespace Syncfusion.Grouping
     /// <summary>The child rows of one record for one relation.</summary>
     public class NestedTable : Element
     {
-        internal NestedTable(Record parent, RelationDescriptor relation) : base(parent.ParentTable, DisplayElementKind.NestedTable)
+        protected internal NestedTable(Record parent, RelationDescriptor relation) : base(parent.ParentTable, DisplayElementKind.NestedTable)
         {
             parentRecord = parent; Relation = relation;
             var td = relation.ChildTableDescriptor ?? relation.CreateChildTableDescriptor();
@@ -249,8 +285,9 @@ namespace Syncfusion.Grouping
 
     public class Group
     {
-        internal Group(Table table, Group parent, string name, object category) { Table = table; ParentGroup = parent; Name = name; Category = category; }
+        protected internal Group(Table table, Group parent, string name, object category) { Table = table; ParentGroup = parent; Name = name; Category = category; }
         public Table Table { get; }
+        public Table ParentTable => Table;
         public Group ParentGroup { get; }
         public string Name { get; }
         public object Category { get; }
@@ -313,6 +350,8 @@ namespace Syncfusion.Grouping
         public Engine Engine { get; }
         public TableDescriptor TableDescriptor { get; }
         public Record ParentRecord { get; }
+        /// <summary>The descriptor of the table that holds this one's parent record; its own at the top.</summary>
+        public TableDescriptor ParentTableDescriptor => ParentRecord?.ParentTable.TableDescriptor ?? TableDescriptor;
         public Group TopLevelGroup { get { Ensure(); return topGroup; } }
         public IList SourceList => fixedList ?? Engine?.SourceList(TableDescriptor);
         public RecordsInTableCollection Records => new RecordsInTableCollection(() => { Ensure(); return records; });
@@ -348,7 +387,7 @@ namespace Syncfusion.Grouping
             all = new List<Record>();
             props = list == null ? null : ListBindingHelper.GetListItemProperties(list);
             if (props != null) TableDescriptor.LearnFields(props);
-            if (list != null) foreach (var item in list) all.Add(new Record(this, item));
+            if (list != null) foreach (var item in list) all.Add(CreateRecord(item));
             Arrange();
         }
 
@@ -375,7 +414,7 @@ namespace Syncfusion.Grouping
                 });
             }
             records = shown;
-            topGroup = new Group(this, null, "", null);
+            topGroup = new Group(this, null, TableDescriptor.Name, null);
             elements = new List<Element>();
             BuildGroups(topGroup, shown, 0);
             if (current != null && !records.Contains(current)) current = null;
@@ -409,6 +448,9 @@ namespace Syncfusion.Grouping
             }
             if (g != null) BuildGroups(g, chunk, level + 1);
         }
+
+        protected virtual Record CreateRecord(object item) => new Record(this, item);
+        protected internal virtual NestedTable CreateNestedTable(Record parent, RelationDescriptor relation) => new NestedTable(parent, relation);
 
         internal bool SetCurrentRecord(Record r)
         {
@@ -469,8 +511,8 @@ namespace Syncfusion.Grouping
                 bool ok = true;
                 foreach (var k in RelationKeys)
                 {
-                    var p = props.Find(k.ChildField, true);
-                    if (p == null || FilterCondition.Compare(parent.GetValue(k.ParentField), p.GetValue(item)) != 0) { ok = false; break; }
+                    var p = props.Find(k.ChildKeyFieldName, true);
+                    if (p == null || FilterCondition.Compare(parent.GetValue(k.ParentKeyFieldName), p.GetValue(item)) != 0) { ok = false; break; }
                 }
                 if (ok) res.Add(item);
             }
@@ -480,9 +522,9 @@ namespace Syncfusion.Grouping
 
     public class RelationKeyDescriptor
     {
-        public RelationKeyDescriptor(string parentField, string childField) { ParentField = parentField; ChildField = childField; }
-        public string ParentField { get; }
-        public string ChildField { get; }
+        public RelationKeyDescriptor(string parentField, string childField) { ParentKeyFieldName = parentField; ChildKeyFieldName = childField; }
+        public string ParentKeyFieldName { get; set; }
+        public string ChildKeyFieldName { get; set; }
     }
 
     public class RelationKeyDescriptorCollection : List<RelationKeyDescriptor>
@@ -507,6 +549,26 @@ namespace Syncfusion.Grouping
         public RecordFilterDescriptorCollection RecordFilters { get; } = new RecordFilterDescriptorCollection();
         protected internal virtual IList<RelationDescriptor> RelationDescriptors => new List<RelationDescriptor>();
         public RelationDescriptor ParentRelation { get; internal set; }
+        public bool AllowEdit { get; set; } = true;
+        public bool AllowNew { get; set; } = true;
+        public bool AllowRemove { get; set; } = true;
+        public event FieldValueEventHandler QueryValue, SaveValue;
+        internal object QueryUnbound(FieldDescriptor f, Record r)
+        {
+            object v;
+            unbound.TryGetValue((r.GetData() ?? r, f.Name), out v);
+            var e = new FieldValueEventArgs(f, r, v);
+            QueryValue?.Invoke(this, e);
+            return e.Value;
+        }
+        internal void SaveUnbound(FieldDescriptor f, Record r, object value)
+        {
+            var e = new FieldValueEventArgs(f, r, value);
+            SaveValue?.Invoke(this, e);
+            unbound[(r.GetData() ?? r, f.Name)] = e.Value;
+        }
+        readonly Dictionary<(object, string), object> unbound = new Dictionary<(object, string), object>();
+        public void ResetSortedColumns() => SortedColumns.Clear();
         public event DescriptorPropertyChangedEventHandler PropertyChanged;
         internal void RaisePropertyChanged(string name) => PropertyChanged?.Invoke(this, new DescriptorPropertyChangedEventArgs(name));
 
@@ -529,7 +591,9 @@ namespace Syncfusion.Grouping
     public class SourceListSet : IEnumerable<SourceListSetEntry>
     {
         readonly List<SourceListSetEntry> entries = new List<SourceListSetEntry>();
-        public void Add(string name, IEnumerable list) => Add(new SourceListSetEntry(name, list as IList ?? new ArrayList(new List<object>(Cast(list)))));
+        public void Add(string name, object list) => Add(new SourceListSetEntry(name, list as IList ?? new ArrayList(new List<object>(Cast(list as IEnumerable)))));
+        /// <summary>Adds a list under the name of the type of its items.</summary>
+        public void Add(object list) => Add(ListBindingHelper.GetListItemType(list).Name, list);
         public void Add(SourceListSetEntry e) { entries.RemoveAll(x => x.Name == e.Name); entries.Add(e); }
         public SourceListSetEntry this[string name] => entries.Find(e => string.Equals(e.Name, name, StringComparison.OrdinalIgnoreCase));
         public bool Contains(string name) => this[name] != null;
