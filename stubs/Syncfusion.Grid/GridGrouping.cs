@@ -362,6 +362,11 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
             base.RowCount = Rows2.Count + HeaderRows - 1 + (HeaderRows == 0 ? 1 : 0);
             ColWidths.SetSize(0, TableDescriptor.TableOptions.ShowRowHeader ? 17 : 0);
             for (int i = 0; i < vis.Count; i++) ColWidths.SetSize(i + 1, vis[i].Width);
+            Properties.ColHeaders = HeaderRows == 1;
+            Properties.RowHeaders = TableDescriptor.TableOptions.ShowRowHeader;
+            CoveredRanges.Clear();
+            for (int i = 0; i < Rows2.Count; i++)
+                if (Rows2[i].Kind == DisplayElementKind.Caption && vis.Count > 1) CoveredRanges.Add(GridRangeInfo.Cells(i + 1, 1, i + 1, vis.Count));
         }
 
         public Element GetDisplayElementAt(int rowIndex)
