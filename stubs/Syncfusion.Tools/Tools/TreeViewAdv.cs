@@ -59,6 +59,20 @@ namespace Syncfusion.Windows.Forms.Tools
     /// <summary>A small text box that the tree shows over itself (its tooltip and help text).</summary>
     public class TipTextControl : Label
     {
+        private Syncfusion.Drawing.BrushInfo backgroundColor = new Syncfusion.Drawing.BrushInfo();
+
+        /// <summary>The fill of the tip; a solid or empty brush also sets BackColor.</summary>
+        public Syncfusion.Drawing.BrushInfo BackgroundColor
+        {
+            get { return backgroundColor; }
+            set
+            {
+                backgroundColor = value ?? new Syncfusion.Drawing.BrushInfo();
+                if (!backgroundColor.IsEmpty)
+                    BackColor = backgroundColor.BackColor;
+            }
+        }
+
         public Border3DStyle Border3DStyle { get; set; }
         public ButtonBorderStyle BorderSingle { get; set; }
         public bool IgnoreKeys { get; set; }
