@@ -1,4 +1,8 @@
 using System.ComponentModel;
+using System.IO;
+using System.Resources;
+using System.Runtime.Serialization.Formatters.Binary;
+using PerpetuumSoft.Instrumentation.Model;
 using Valnoria.LightRidge.DashBoardControlsLibrary;
 using Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag;
 using Xunit;
@@ -7,6 +11,45 @@ namespace Valnoria.Tests
 {
     public class DashboardControlsTests
     {
+        /// <summary>
+        /// The controls take their "not bound" caption from the program's header strings, a
+        /// resources file in the startup folder; the tests write a small one when none is there.
+        /// </summary>
+        private static void EnsureHeaderStrings()
+        {
+            string path = Path.Combine(System.Windows.Forms.Application.StartupPath, "Valnoria.LightRidge.en-US.resources");
+            if (File.Exists(path)) return;
+            using (ResourceWriter w = new ResourceWriter(path))
+                w.AddResource("SID_NOT_BOUND", "Not bound");
+        }
+
+        [Fact]
+        public void MeterKeepsItsValueScaleAndHotStyleThroughASave()
+        {
+            EnsureHeaderStrings();
+            MeterControl meter = new MeterControl();
+            meter.MaxValue = "200";
+            meter.TargetValue = "150";
+            meter.HotValue = 120;
+
+            Instrument ins = meter.indicatorWidget1.Instrument;
+            Assert.Equal(150.0, ((Slider)ins.GetObject("Slider1")).Value);
+            Assert.Equal(200.0, ((Scale)ins.GetObject("Scale1")).Maximum);
+            Assert.Equal("HotValue", ins.GetObject("Needle1").Style);
+            Assert.Equal("Not bound", ((Label)ins.GetObject("Label2")).Text);
+
+            MemoryStream saved = new MemoryStream();
+            new BinaryFormatter().Serialize(saved, meter);
+            saved.Position = 0;
+            MeterControl restored = (MeterControl)new BinaryFormatter().Deserialize(saved);
+
+            Instrument again = restored.indicatorWidget1.Instrument;
+            Assert.Equal(150.0, ((Slider)again.GetObject("Slider1")).Value);
+            Assert.Equal(200.0, ((Scale)again.GetObject("Scale1")).Maximum);
+            Assert.Equal(120.0, restored.HotValue);
+            Assert.Equal("HotValue", again.GetObject("Needle1").Style);
+        }
+
         [Fact]
         public void PropertyGridEditsTheControlThroughItsPropertyTable()
         {
