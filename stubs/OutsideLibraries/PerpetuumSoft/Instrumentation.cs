@@ -388,7 +388,8 @@ namespace PerpetuumSoft.Instrumentation.Windows.Forms
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
-            e.Graphics.ScaleTransform((float)_zoomScale, (float)_zoomScale);
+            if (_zoomScale > 0 && !double.IsInfinity(_zoomScale))
+                e.Graphics.ScaleTransform((float)_zoomScale, (float)_zoomScale);
             _instrument.Draw(e.Graphics, Font);
         }
     }
