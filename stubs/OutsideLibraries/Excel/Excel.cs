@@ -2,8 +2,8 @@
 // (Application, Workbooks, Workbook, Sheets, Worksheet, Names, Range, ...). Only the members the
 // Excel wrapper calls. Workbooks are real .xls/.xlsx files read, edited and saved through NPOI;
 // a range is a named range or a cell address, optionally qualified as 'Book.xlsx'!Name. There is
-// no calculation engine, no macro language and no picture rendering: Run, ExecuteExcel4Macro,
-// RegisterXLL and CopyPicture say so by throwing NotSupportedException.
+// no calculation engine, no macro language (of the Excel 4 macros only SET.NAME is run) and no
+// picture rendering: Run, other macros, RegisterXLL and CopyPicture throw NotSupportedException.
 using System;
 using System.Collections;
 using System.IO;
@@ -53,9 +53,19 @@ namespace Microsoft.Office.Interop.Excel
             return wb.Resolve(text);
         }
 
+        private readonly Hashtable _macroNames = new Hashtable();
+
+        /// <summary>
+        /// Runs SET.NAME("name", value), which keeps a value under a name of the application;
+        /// no other Excel 4 macro is run.
+        /// </summary>
         public object ExecuteExcel4Macro(string String)
         {
-            throw new NotSupportedException("Excel 4 macros are not run by the Excel stand-in.");
+            System.Text.RegularExpressions.Match m = System.Text.RegularExpressions.Regex.Match(String ?? "",
+                "^\\s*SET\\.NAME\\(\\s*\"([^\"]*)\"\\s*,\\s*(\"([^\"]*)\"|[^)]*?)\\s*\\)\\s*$", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            if (!m.Success) throw new NotSupportedException("Only SET.NAME is run by the Excel stand-in: " + String);
+            _macroNames[m.Groups[1].Value] = m.Groups[3].Success ? m.Groups[3].Value : m.Groups[2].Value.Trim();
+            return true;
         }
 
         public object RegisterXLL(string Filename)
