@@ -13,7 +13,7 @@ using Valnoria.BusinessObjects;
 using Valnoria.Database;
 
 using Valnoria.LightRidge.BusinessObjects.Utilities; 
-using Valnoria.BusinessObjects.GenericComparer;
+using static Valnoria.BusinessObjects.GenericComparer;
 
 namespace Valnoria.LightRidge.BusinessObjects
 {

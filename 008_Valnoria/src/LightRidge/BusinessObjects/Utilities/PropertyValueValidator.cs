@@ -6,7 +6,6 @@ using System.Collections;
 
 using Valnoria.LightRidge.Globals;
 using Valnoria.ColorSchemes;
-using Valnoria.Database.DBManager;
 using Valnoria.BusinessObjects;
 using Valnoria.Utils.Validator;
 
