@@ -4,6 +4,7 @@ using System.Text;
 using Valnoria.BusinessObjects;
 using System.Data;
 using Valnoria.Globals;
+using Enums = Valnoria.Globals.Enums;
 namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>

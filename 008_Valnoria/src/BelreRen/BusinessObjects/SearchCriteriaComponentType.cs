@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Valnoria.BusinessObjects;
 using System.Data;
 using Valnoria.Globals;
+using Enums = Valnoria.Globals.Enums;
 
 namespace Valnoria.LightRidge.BusinessObjects
 {

@@ -4,6 +4,7 @@ using System.Data;
 
 using Valnoria.BusinessObjects;
 using Valnoria.Globals;
+using Enums = Valnoria.Globals.Enums;
 
 namespace Valnoria.LightRidge.BusinessObjects
 {

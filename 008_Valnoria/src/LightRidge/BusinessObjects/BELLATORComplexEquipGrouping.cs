@@ -3,6 +3,7 @@ using System.Data;
 using System.Collections.Generic;
 using Valnoria.BusinessObjects;
 using Valnoria.Globals;
+using Enums = Valnoria.Globals.Enums;
 
 namespace Valnoria.LightRidge.BusinessObjects
 {

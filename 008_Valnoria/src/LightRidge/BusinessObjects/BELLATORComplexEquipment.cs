@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using Valnoria.BusinessObjects;
 using Valnoria.Globals;
+using Enums = Valnoria.Globals.Enums;
 
 namespace Valnoria.LightRidge.BusinessObjects
 {

@@ -2,6 +2,7 @@ using System;
 using Valnoria.BusinessObjects;
 using System.Data;
 using Valnoria.Globals;
+using Enums = Valnoria.Globals.Enums;
 
 namespace  Valnoria.LightRidge.BusinessObjects
 {

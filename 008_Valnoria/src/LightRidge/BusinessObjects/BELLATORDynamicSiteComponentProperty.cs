@@ -6,6 +6,7 @@ using System.Runtime.CompilerServices;
 using Valnoria.BusinessObjects;
 using Valnoria.Globals;
 using Valnoria.LightRidge.Globals;
+using Enums = Valnoria.Globals.Enums;
 
 namespace Valnoria.LightRidge.BusinessObjects
 {

@@ -3,6 +3,7 @@ using System.Collections;
 using Valnoria.BusinessObjects;
 using Valnoria.Globals;
 using System.Collections.Generic;
+using Enums = Valnoria.Globals.Enums;
 
 
 namespace Valnoria.LightRidge.BusinessObjects

@@ -5,6 +5,7 @@ using System.Data;
 using Valnoria.LightRidge.BusinessObjects.Utilities;
 using System.Drawing;
 using System.Runtime.CompilerServices;
+using Enums = Valnoria.Globals.Enums;
 
 namespace Valnoria.LightRidge.BusinessObjects
 {

@@ -2,6 +2,7 @@ using System;
 using Valnoria.BusinessObjects;
 using Valnoria.Globals;
 using System.Data;
+using Enums = Valnoria.Globals.Enums;
 
 namespace Valnoria.LightRidge.BusinessObjects
 {

@@ -3,6 +3,7 @@ using Valnoria.BusinessObjects;
 using Valnoria.Globals;
 using System.Data;
 using System.Security.Principal;
+using Enums = Valnoria.Globals.Enums;
 
 namespace Valnoria.LightRidge.BusinessObjects
 {

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 
 using Valnoria.BusinessObjects;
 using Valnoria.Globals;
+using Valnoria.Globals.Enums;
 using Valnoria.Database;
 using System.Runtime.Serialization.Formatters.Binary;
 

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 
 using Valnoria.Globals;
 using Valnoria.BusinessObjects;
+using Enums = Valnoria.Globals.Enums;
 namespace Valnoria.LightRidge.BusinessObjects
 {
 	[SymDataTable("EVV")]

@@ -9,6 +9,7 @@ using Valnoria.LightRidge.Options.TrendCompressionOptions;
 using Valnoria.LightRidge.Globals;
 using Valnoria.Globals;
 using Valnoria.BusinessObjects;
+using Enums = Valnoria.Globals.Enums;
 
 namespace Valnoria.LightRidge.Options
 {
