@@ -4,6 +4,7 @@ using System.Collections;
 
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.Options;
+using DBOptions = Valnoria.LightRidge.Options.DBOptions;
 using Valnoria.Database;
 
 namespace Valnoria.LightRidge.HistorianConnect

@@ -3,6 +3,7 @@ using Valnoria.Database;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.Globals.TSDGlobal;
 using Valnoria.LightRidge.Options;
+using DBOptions = Valnoria.LightRidge.Options.DBOptions;
 using Valnoria.Utils;
 using System;
 using System.Collections;

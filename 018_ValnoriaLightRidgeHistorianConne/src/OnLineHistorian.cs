@@ -14,6 +14,7 @@ using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.Database;
 
 using Valnoria.LightRidge.Options;
+using DBOptions = Valnoria.LightRidge.Options.DBOptions;
 using Valnoria.BusinessObjects;
 
 namespace Valnoria.LightRidge.HistorianConnect

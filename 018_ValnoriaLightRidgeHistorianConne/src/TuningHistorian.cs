@@ -11,6 +11,7 @@ using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.Globals;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.Options;
+using DBOptions = Valnoria.LightRidge.Options.DBOptions;
 using DBType = Valnoria.Globals.Enums.DBType;
 
 namespace Valnoria.LightRidge.HistorianConnect

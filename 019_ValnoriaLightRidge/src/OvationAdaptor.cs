@@ -281,7 +281,7 @@ namespace Valnoria.LightRidge
         public void Initialize(string appPath, DBManager dbManagerObj)
         {
             DBInfo tmpDbInfo = new DBInfo();
-            tmpDbInfo = MELRATRAXmlSerializer.DeserializeXML(appPath + @"\BravoTixConfig.xml", typeof(DBInfo)) as DBInfo;           
+            tmpDbInfo = SGTXmlSerializer.DeserializeXML(appPath + @"\BravoTixConfig.xml", typeof(DBInfo)) as DBInfo;           
             Initialize(tmpDbInfo);
         }
 

@@ -8,6 +8,7 @@ namespace Valnoria.LightRidge
 	using Valnoria.Database;
 
     using Valnoria.LightRidge.Options;
+    using DBOptions = Valnoria.LightRidge.Options.DBOptions;
 
     using Valnoria.Utils;
 
