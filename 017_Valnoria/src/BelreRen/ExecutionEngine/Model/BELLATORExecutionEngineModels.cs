@@ -3,7 +3,7 @@ using System.Collections;
 using System.Runtime.Remoting;
 using Valnoria.BusinessObjects;
 
-namespace Valnoria.BelreRen.ExecutionEngine.Model
+namespace Valnoria.LightRidge.ExecutionEngine.Model
 {
 	/// <summary>
 	/// Typed collection of BELLATORExecutionEngineModel items; ItemType tells the base collection which

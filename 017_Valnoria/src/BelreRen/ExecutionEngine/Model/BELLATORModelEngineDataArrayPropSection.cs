@@ -2,7 +2,7 @@ using System.Collections;
 using System.Data;
 using Valnoria.BusinessObjects;
 
-namespace Valnoria.BelreRen.ExecutionEngine.Model
+namespace Valnoria.LightRidge.ExecutionEngine.Model
 {
 	/// <summary>
 	/// Typed collection of BELLATORModelEngineDataArrayPropSection items.
