@@ -115,7 +115,7 @@ namespace Valnoria.LightRidge.Runcontrol
 		/// </param>
 		protected virtual void OnListChanged(ListChangedEventArgs ev)
 		{
-
+			if (onListChanged != null) onListChanged(this, ev);
 		}
 
 		// Overrides of CollectionBase methods
