@@ -147,8 +147,13 @@ namespace Valnoria.LightRidge.Options.DBOptions
 		{
 			get
 			{
-				// SymConverter.Culture keeps the text form identical regardless of the machine's
-				// culture.
+				// DBType has several names for each kind; the text form is the first one declared
+				// (ACCESS, SQLSERVER, ...), the one the callers compare with.
+				foreach (System.Reflection.FieldInfo declared in typeof(DBType).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static))
+				{
+					if ((DBType)declared.GetValue(null) == _dbType)
+						return declared.Name;
+				}
 				return _dbType.ToString(SymConverter.Culture);
 			}
 			set

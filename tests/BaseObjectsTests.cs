@@ -1,0 +1,109 @@
+using System.IO;
+using Valnoria.BusinessObjects;
+using Valnoria.Globals.Enums;
+using Valnoria.LightRidge.BusinessObjects;
+using Valnoria.LightRidge.Options.DBOptions;
+using Valnoria.Utils.XMLUtils;
+using Xunit;
+
+namespace Valnoria.Tests
+{
+    public class BaseObjectsTests
+    {
+        private static BELLATORRole LoadedRole(string name)
+        {
+            // As the DBManager leaves a record it has read from the database.
+            BELLATORRole role = new BELLATORRole();
+            role.RoleName = name;
+            role.SetSelectedState();
+            return role;
+        }
+
+        [Fact]
+        public void RolesCollectionHandsOnlyTheChangedRolesToTheCommit()
+        {
+            CustomCollection.IsInitialized = true;
+            BELLATORRoles roles = new BELLATORRoles();
+            BELLATORRole edited = LoadedRole("Operators");
+            BELLATORRole untouched = LoadedRole("Engineers");
+            BELLATORRole removed = LoadedRole("Guests");
+            BELLATORRole added = new BELLATORRole();
+            added.RoleName = "Planners";
+            BELLATORRole addedThenRemoved = new BELLATORRole();
+            addedThenRemoved.RoleName = "Visitors";
+            roles.Add(edited);
+            roles.Add(untouched);
+            roles.Add(removed);
+            roles.Add(added);
+            roles.Add(addedThenRemoved);
+
+            Assert.Same(untouched, roles.getRoleObjectForRoleID(untouched.ID));
+            Assert.Same(added, roles[3]);
+
+            edited.RoleDescription = "Shift operators";
+            roles.Remove(removed);
+            roles.Remove(addedThenRemoved);
+
+            BELLATORRoles changes = roles.GetChanges();
+            Assert.Equal(3, changes.Count);
+            Assert.True(changes.Contains(edited));
+            Assert.True(changes.Contains(added));
+            Assert.True(changes.Contains(removed));
+            Assert.Equal(DBOperation.UPDATE, edited.ObjectState);
+            Assert.Equal(new object[] { "RoleDescription" }, edited.ArrListUpdatedColNames.ToArray());
+            Assert.Equal(DBOperation.INSERT, added.ObjectState);
+            Assert.Equal(DBOperation.DELETE, removed.ObjectState);
+            Assert.Same(addedThenRemoved, roles.DeletedItems[roles.DeletedItems.Count - 1]);
+
+            roles.RefreshCollection();
+            Assert.Empty(roles.GetChanges());
+            Assert.Empty(roles.DeletedItems);
+        }
+
+        [Fact]
+        public void DatabaseConnectionsSurviveTheOptionsFile()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "valnoria-options-" + System.Guid.NewGuid().ToString("N") + ".xml");
+            try
+            {
+                DBConnectionInfos infos = new DBConnectionInfos();
+                DBInfo sql = new DBInfo("Plant", "127.0.0.1", 1433);
+                sql.DatabaseTypeStr = "mssql";
+                sql.DatabaseUser = "lr";
+                infos.Add(sql);
+                infos.Add(new DBInfo("Local", "", DBType.MDB));
+
+                SGTXmlSerializer.SerializeAsXML(file, typeof(DBConnectionInfos), infos);
+                Assert.Contains("<DatabaseTypeStr>SQLSERVER</DatabaseTypeStr>", File.ReadAllText(file));
+
+                DBConnectionInfos read = (DBConnectionInfos)SGTXmlSerializer.DeserializeXML(file, typeof(DBConnectionInfos));
+                Assert.Equal(2, read.Count);
+                Assert.Equal("Plant", read[0].DatabaseName);
+                Assert.Equal(1433, read[0].PortNumber);
+                Assert.Equal("lr", read[0].DatabaseUser);
+                Assert.Equal(DBType.SQLSERVER, read[0].DatabaseType);
+                Assert.Equal("ACCESS", read[1].DatabaseTypeStr);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void MissingOrBrokenOptionsFileReadsAsNothing()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "valnoria-options-" + System.Guid.NewGuid().ToString("N") + ".xml");
+            Assert.Null(SGTXmlSerializer.DeserializeXML(file, typeof(DBConnectionInfos)));
+            try
+            {
+                File.WriteAllText(file, "<DBConnectionInfos><DBInfo>");
+                Assert.Null(SGTXmlSerializer.DeserializeXML(file, typeof(DBConnectionInfos)));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+    }
+}
