@@ -94,6 +94,7 @@ namespace Syncfusion.Windows.Forms.Grid
                 switch ((name ?? "").ToLowerInvariant())
                 {
                     case "combobox": m = new GridComboBoxCellModel(model); break;
+                    case "monthcalendar": m = new GridDropDownMonthCalendarCellModel(model); break;
                     case "static": case "header": case "columnheadercell": case "rowheadercell": m = new GridStaticCellModel(model); break;
                     default: m = new GridTextBoxCellModel(model); break;
                 }
@@ -101,6 +102,13 @@ namespace Syncfusion.Windows.Forms.Grid
                 return m;
             }
         }
+    }
+
+    /// <summary>The drop-down part of a cell renderer: the container it opens.</summary>
+    public class GridDropDownCellImp
+    {
+        public GridDropDownCellImp(GridCellRendererBase renderer) { Renderer = renderer; }
+        public GridCellRendererBase Renderer { get; }
     }
 
     public class GridDropDownContainer : Control
@@ -122,6 +130,9 @@ namespace Syncfusion.Windows.Forms.Grid
         public int ColIndex { get; private set; } = -1;
         public bool AlwaysRaiseCellClick { get; set; }
         public bool IsModified { get; private set; }
+        protected void ResetModified() => IsModified = false;
+        public GridCellComboBoxButton DropDownButton { get; set; }
+        public GridDropDownCellImp DropDownPart { get; set; }
         public GridStyleInfo CurrentStyle => Grid != null && RowIndex >= 0 ? Grid.GetViewStyleInfo(RowIndex, ColIndex) : null;
         public GridStyleInfo StyleInfo => CurrentStyle;
         public GridCurrentCell CurrentCell => Grid?.CurrentCell;

@@ -15,6 +15,12 @@ namespace Syncfusion.Windows.Forms.Grid
         public GridStyleInfo this[int index] => get(index);
     }
 
+    public class GridControlBaseImp : GridControlBase
+    {
+        public GridControlBaseImp() { }
+        public GridControlBaseImp(GridModel model) : base(model) { }
+    }
+
     public class GridControl : GridControlBase
     {
         public GridControl() { }

@@ -34,4 +34,10 @@ namespace Syncfusion.Windows.Forms.Grid
     public enum GridScrollbarMode { Automatic, Enabled, Disabled, Shared }
     public enum GridBackgroundImageMode { Normal, Stretch, Tiled }
     public enum GridLineType { Default, ForeColor }
+
+    /// <summary>Names of the built-in cell types.</summary>
+    public static class GridCellTypeName
+    {
+        public const string Header = "Header";
+    }
 }

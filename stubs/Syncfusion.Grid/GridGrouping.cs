@@ -280,20 +280,25 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
     public class GridTable : Table
     {
         internal GridTable(GridEngine engine, GridTableDescriptor td) : base(engine, td) { }
+        internal GridTable(GridEngine engine, GridTableDescriptor td, IList list, Record parent) : base(engine, td, list, parent) { }
+        protected internal override Table CreateChildTableInstance(TableDescriptor td, IList list, Record parent) => td is GridTableDescriptor gtd ? new GridTable(Engine, gtd, list, parent) : base.CreateChildTableInstance(td, list, parent);
         protected override Record CreateRecord(object item) => new GridRecord(this, item);
+        protected override AddNewRecord CreateAddNewRecord() => new GridAddNewRecord(this);
         protected internal override NestedTable CreateNestedTable(Record parent, RelationDescriptor relation) => new GridNestedTable(parent, relation);
         public new GridTableDescriptor TableDescriptor => (GridTableDescriptor)base.TableDescriptor;
-        public GridTableModel TableModel { get; internal set; }
+        GridTableModel tableModel;
+        public GridTableModel TableModel { get => tableModel ?? new GridTableModel(this); internal set => tableModel = value; }
         public new GridEngine Engine => (GridEngine)base.Engine;
         public new GridTableDescriptor ParentTableDescriptor => (GridTableDescriptor)base.ParentTableDescriptor;
         /// <summary>The child tables of the current record.</summary>
-        public Table[] RelatedTables => CurrentRecord == null ? new Table[0] : Array.ConvertAll(CurrentRecord.NestedTables, n => n.ChildTable);
+        public Table[] RelatedTables { get { var res = new List<Table>(); if (CurrentRecord != null) foreach (var n in CurrentRecord.NestedTables) res.Add(n.ChildTable.Table); return res.ToArray(); } }
         public GridColumnDescriptor GetColumnDescriptorAt(int rowIndex, int colIndex) => TableDescriptor.ColIndexToColumn(colIndex);
     }
 
     public class GridRecord : Record
     {
         internal GridRecord(GridTable table, object data) : base(table, data) { }
+        public new GridTable ParentTable => (GridTable)base.ParentTable;
     }
 
     /// <summary>One row of a record in the grid.</summary>
@@ -305,20 +310,32 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         public override object GetData() => record?.GetData();
     }
 
-    /// <summary>The rows of one relation under a record, shown as a group of its child table.</summary>
-    public class GridChildTable : Group
+    /// <summary>The rows of a nested table bound to a list.</summary>
+    public class GridDataBoundGroup : ChildTable
     {
-        internal GridChildTable(Table table, GridNestedTable nested) : base(table, null, table.TableDescriptor.Name, null) { ParentNestedTable = nested; }
-        public GridNestedTable ParentNestedTable { get; }
-        public TableDescriptor ParentTableDescriptor => Table.ParentTableDescriptor;
-        public Element ParentDisplayElement => ParentNestedTable;
+        internal GridDataBoundGroup(Table table, NestedTable nested) : base(table, nested) { }
+    }
+
+    /// <summary>The rows of one relation under a record, shown as a group of its child table.</summary>
+    public class GridChildTable : GridDataBoundGroup
+    {
+        internal GridChildTable(Table table, GridNestedTable nested) : base(table, nested) { }
+        public new GridNestedTable ParentNestedTable => (GridNestedTable)base.ParentNestedTable;
+        public new GridTableDescriptor ParentTableDescriptor => base.ParentTableDescriptor as GridTableDescriptor;
         public new GridTable ParentTable => Table as GridTable;
+    }
+
+    public class GridAddNewRecord : AddNewRecord
+    {
+        internal GridAddNewRecord(GridTable table) : base(table) { }
     }
 
     public class GridNestedTable : NestedTable
     {
-        internal GridNestedTable(Record parent, RelationDescriptor relation) : base(parent, relation) { ChildTable = new GridChildTable(base.ChildTable, this); }
-        public new GridChildTable ChildTable { get; }
+        internal GridNestedTable(Record parent, RelationDescriptor relation) : base(parent, relation) { }
+        protected override ChildTable CreateChildTable(Table table) => new GridChildTable(table, this);
+        public new GridChildTable ChildTable => (GridChildTable)base.ChildTable;
+        public new GridTable ParentTable => base.ParentTable as GridTable;
     }
 
     public class GridVisibleColumnDescriptor

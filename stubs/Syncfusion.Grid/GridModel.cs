@@ -107,8 +107,21 @@ namespace Syncfusion.Windows.Forms.Grid
         public new void Add(GridRowHidden h) { base.Add(h); Changed?.Invoke(); }
         public new void Clear() { base.Clear(); Changed?.Invoke(); }
     }
+    public class GridColHiddenCollectionEnumerator : IEnumerator<GridColHidden>
+    {
+        readonly List<GridColHidden> list;
+        int i = -1;
+        internal GridColHiddenCollectionEnumerator(List<GridColHidden> list) { this.list = new List<GridColHidden>(list); }
+        public GridColHidden Current => list[i];
+        object IEnumerator.Current => Current;
+        public bool MoveNext() => ++i < list.Count;
+        public void Reset() => i = -1;
+        public void Dispose() { }
+    }
+
     public class GridColHiddenCollection : List<GridColHidden>
     {
+        public new GridColHiddenCollectionEnumerator GetEnumerator() => new GridColHiddenCollectionEnumerator(this);
         internal Action Changed;
         public new void Add(GridColHidden h) { base.Add(h); Changed?.Invoke(); }
         public new void Clear() { base.Clear(); Changed?.Invoke(); }

@@ -171,7 +171,7 @@ namespace Syncfusion.Grouping
         public Group ParentGroup { get; internal set; }
         public virtual Record ParentRecord => ParentTable?.ParentRecord;
         /// <summary>The group of the whole table that holds this element (named as its table).</summary>
-        public Group ParentChildTable => ParentTable?.TopLevelGroup;
+        public ChildTable ParentChildTable => ParentTable?.AsChildTable;
         public TableDescriptor ParentTableDescriptor => ParentTable?.TableDescriptor;
         /// <summary>The element that holds this one: the record of a nested table, else none.</summary>
         public Element ParentElement => ParentTable?.ParentRecord;
@@ -195,7 +195,7 @@ namespace Syncfusion.Grouping
 
     public class AddNewRecord : Record
     {
-        internal AddNewRecord(Table table) : base(table, null, DisplayElementKind.AddNewRecord) { }
+        protected internal AddNewRecord(Table table) : base(table, null, DisplayElementKind.AddNewRecord) { }
     }
 
     /// <summary>One item of the data source.</summary>
@@ -254,15 +254,20 @@ namespace Syncfusion.Grouping
             if (ParentTable.Engine.RaiseRecordEvent(expanded ? ParentTable.Engine.recordExpanding : ParentTable.Engine.recordCollapsing, this)) IsExpanded = expanded;
         }
 
+        NestedTableCollection nested;
         /// <summary>The child tables of this record, one per relation of its table.</summary>
-        public NestedTable[] NestedTables
+        public NestedTableCollection NestedTables
         {
             get
             {
                 var rels = ParentTable.TableDescriptor.RelationDescriptors;
-                var res = new NestedTable[rels.Count];
-                for (int i = 0; i < rels.Count; i++) res[i] = ParentTable.CreateNestedTable(this, rels[i]);
-                return res;
+                if (nested == null || nested.Count != rels.Count)
+                {
+                    var res = new List<NestedTable>();
+                    for (int i = 0; i < rels.Count; i++) res.Add(ParentTable.CreateNestedTable(this, rels[i]));
+                    nested = new NestedTableCollection(res);
+                }
+                return nested;
             }
         }
     }
@@ -274,13 +279,44 @@ namespace Syncfusion.Grouping
         {
             parentRecord = parent; Relation = relation;
             var td = relation.ChildTableDescriptor ?? relation.CreateChildTableDescriptor();
-            ChildTable = new Table(parent.ParentTable.Engine, td, relation.ChildList(parent), parent);
+            Table = parent.ParentTable.CreateChildTableInstance(td, relation.ChildList(parent), parent);
         }
         readonly Record parentRecord;
+        ChildTable childTable;
         public RelationDescriptor Relation { get; }
-        public Table ChildTable { get; }
+        /// <summary>The child rows as a table of their own.</summary>
+        internal Table Table { get; }
+        public ChildTable ChildTable => childTable ?? (childTable = CreateChildTable(Table));
+        protected virtual ChildTable CreateChildTable(Table table) => new ChildTable(table, this);
+        public string Name => Relation.Name;
+        public bool IsExpanded { get; set; }
         public override Record ParentRecord => parentRecord;
         public override Record GetRecord() => parentRecord;
+    }
+
+    public class NestedTableCollection : IEnumerable<NestedTable>
+    {
+        readonly List<NestedTable> list;
+        internal NestedTableCollection(List<NestedTable> list) { this.list = list; }
+        public int Count => list.Count;
+        public NestedTable this[int i] => list[i];
+        public NestedTable this[string name] => list.Find(n => n.Name == name);
+        public IEnumerator<NestedTable> GetEnumerator() => list.GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+
+    /// <summary>The records of a nested table as one group.</summary>
+    public class ChildTable : Group
+    {
+        public ChildTable(Table table, NestedTable parentNestedTable) : base(table, null, table.TableDescriptor.Name, null)
+        {
+            ParentNestedTable = parentNestedTable;
+            Records.AddRange(table.Records);
+        }
+        public NestedTable ParentNestedTable { get; }
+        public TableDescriptor ParentTableDescriptor => Table.TableDescriptor;
+        public Element ParentDisplayElement => ParentNestedTable;
+        public RecordsInTableCollection FilteredRecords => Table.Records;
     }
 
     public class Group
@@ -343,7 +379,6 @@ namespace Syncfusion.Grouping
         {
             Engine = engine; TableDescriptor = descriptor; ParentRecord = parent; fixedList = list;
             SelectedRecords.Changed = () => { Engine?.RaiseSelectedRecordsChanged(this); Engine?.OnTableChanged(this); };
-            AddNewRecord = new AddNewRecord(this);
         }
         readonly IList fixedList;
 
@@ -360,7 +395,9 @@ namespace Syncfusion.Grouping
         public ElementCollection Elements => new ElementCollection(() => { Ensure(); return elements; });
         public ElementCollection DisplayElements => Elements;
         public SelectedRecordsCollection SelectedRecords { get; } = new SelectedRecordsCollection();
-        public AddNewRecord AddNewRecord { get; }
+        AddNewRecord addNew;
+        public AddNewRecord AddNewRecord => addNew ?? (addNew = CreateAddNewRecord());
+        protected virtual AddNewRecord CreateAddNewRecord() => new AddNewRecord(this);
         public Record CurrentRecord => current;
         public Element CurrentElement => current;
         public Element GetInnerMostCurrentElement() => current;
@@ -450,6 +487,10 @@ namespace Syncfusion.Grouping
         }
 
         protected virtual Record CreateRecord(object item) => new Record(this, item);
+        protected internal virtual Table CreateChildTableInstance(TableDescriptor td, IList list, Record parent) => new Table(Engine, td, list, parent);
+        ChildTable asChild;
+        /// <summary>This table's records as one group (the child table of its parent record, if any).</summary>
+        internal ChildTable AsChildTable => asChild ?? (asChild = new ChildTable(this, null));
         protected internal virtual NestedTable CreateNestedTable(Record parent, RelationDescriptor relation) => new NestedTable(parent, relation);
 
         internal bool SetCurrentRecord(Record r)
@@ -601,8 +642,21 @@ namespace Syncfusion.Grouping
         public void Clear() => entries.Clear();
         public int Count => entries.Count;
         static IEnumerable<object> Cast(IEnumerable e) { if (e != null) foreach (var o in e) yield return o; }
-        public IEnumerator<SourceListSetEntry> GetEnumerator() => entries.GetEnumerator();
-        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+        public SourceListSetEnumerator GetEnumerator() => new SourceListSetEnumerator(entries);
+        IEnumerator<SourceListSetEntry> IEnumerable<SourceListSetEntry>.GetEnumerator() => entries.GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => entries.GetEnumerator();
+    }
+
+    public class SourceListSetEnumerator : IEnumerator<SourceListSetEntry>
+    {
+        readonly List<SourceListSetEntry> entries;
+        int i = -1;
+        internal SourceListSetEnumerator(List<SourceListSetEntry> entries) { this.entries = new List<SourceListSetEntry>(entries); }
+        public SourceListSetEntry Current => entries[i];
+        object IEnumerator.Current => Current;
+        public bool MoveNext() => ++i < entries.Count;
+        public void Reset() => i = -1;
+        public void Dispose() { }
     }
 
     public class RecordEventArgs : CancelEventArgs
