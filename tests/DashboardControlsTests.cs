@@ -36,7 +36,7 @@ namespace Valnoria.Tests
             Assert.Equal(150.0, ((Slider)ins.GetObject("Slider1")).Value);
             Assert.Equal(200.0, ((Scale)ins.GetObject("Scale1")).Maximum);
             Assert.Equal("HotValue", ins.GetObject("Needle1").Style);
-            Assert.Equal("Not bound", ((Label)ins.GetObject("Label2")).Text);
+            Assert.Equal(Valnoria.Utils.HeaderDispatcher.BELLATORHeaderText.GetHeaderString("SID_NOT_BOUND"), ((Label)ins.GetObject("Label2")).Text);
 
             MemoryStream saved = new MemoryStream();
             new BinaryFormatter().Serialize(saved, meter);
