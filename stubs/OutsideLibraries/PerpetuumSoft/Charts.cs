@@ -1,16 +1,13 @@
 // Stand-in for PerpetuumSoft Charts (the ChartViewer control, its chart model of titles and
 // series, and its named data sources). Only the members the dashboard line chart calls. A chart
-// is kept as named parts described by its stream (plain XML written by this stand-in); the
+// is kept as named parts described by its stream (plain XML, see PartStream.cs); the
 // viewer draws the title and each series as a plain line through the points of its data source.
 using System;
 using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
 using System.Globalization;
-using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
-using System.Xml;
 
 namespace PerpetuumSoft.Framework.Data
 {
@@ -47,7 +44,7 @@ namespace PerpetuumSoft.Framework.Data
 namespace PerpetuumSoft.Charts
 {
     /// <summary>A named part of a chart.</summary>
-    public class ChartElement
+    public class ChartElement : PerpetuumSoft.Framework.IStreamPart
     {
         private string _name = "";
         private ArrayList _children = new ArrayList();
@@ -58,6 +55,8 @@ namespace PerpetuumSoft.Charts
         public IList Children { get { return ArrayList.ReadOnly(_children); } }
 
         public void Add(ChartElement child) { _children.Add(child); }
+
+        void PerpetuumSoft.Framework.IStreamPart.AddPart(PerpetuumSoft.Framework.IStreamPart child) { Add((ChartElement)child); }
 
         public ChartElement GetObject(string name)
         {
@@ -86,54 +85,19 @@ namespace PerpetuumSoft.Charts
         public string DataSource { get { return _dataSource; } set { _dataSource = value; } }
     }
 
-    /// <summary>Reads and writes a chart as XML, one element per part with its values as attributes.</summary>
+    /// <summary>Reads and writes a chart as a stream (see PartStream).</summary>
     public static class ChartStreamFormat
     {
         public static Chart Read(string xml)
         {
-            XmlDocument doc = new XmlDocument();
-            doc.LoadXml(xml);
-            Chart chart = ReadElement(doc.DocumentElement) as Chart;
+            Chart chart = PerpetuumSoft.Framework.PartStream.Read(xml, typeof(ChartElement)) as Chart;
             if (chart == null) throw new FormatException("The stream does not hold a Chart.");
             return chart;
         }
 
-        private static ChartElement ReadElement(XmlElement node)
-        {
-            Type type = typeof(ChartElement).Assembly.GetType(typeof(ChartElement).Namespace + "." + node.Name);
-            if (type == null || !typeof(ChartElement).IsAssignableFrom(type)) throw new FormatException("Unknown chart part: " + node.Name);
-            ChartElement element = (ChartElement)Activator.CreateInstance(type);
-            foreach (XmlAttribute attr in node.Attributes)
-            {
-                PropertyInfo pi = type.GetProperty(attr.Name);
-                if (pi == null || !pi.CanWrite) throw new FormatException("Unknown value " + attr.Name + " of " + node.Name);
-                pi.SetValue(element, Convert.ChangeType(attr.Value, pi.PropertyType, CultureInfo.InvariantCulture), null);
-            }
-            foreach (XmlNode child in node.ChildNodes)
-                if (child is XmlElement) element.Add(ReadElement((XmlElement)child));
-            return element;
-        }
-
         public static string Write(Chart chart)
         {
-            StringWriter sw = new StringWriter(CultureInfo.InvariantCulture);
-            XmlWriterSettings settings = new XmlWriterSettings();
-            settings.OmitXmlDeclaration = true;
-            using (XmlWriter w = XmlWriter.Create(sw, settings)) WriteElement(w, chart);
-            return sw.ToString();
-        }
-
-        private static void WriteElement(XmlWriter w, ChartElement element)
-        {
-            w.WriteStartElement(element.GetType().Name);
-            foreach (PropertyInfo pi in element.GetType().GetProperties())
-            {
-                if (!pi.CanWrite || !pi.CanRead) continue;
-                object value = pi.GetValue(element, null);
-                if (value != null) w.WriteAttributeString(pi.Name, Convert.ToString(value, CultureInfo.InvariantCulture));
-            }
-            foreach (ChartElement child in element.Children) WriteElement(w, child);
-            w.WriteEndElement();
+            return PerpetuumSoft.Framework.PartStream.Write(chart);
         }
     }
 }

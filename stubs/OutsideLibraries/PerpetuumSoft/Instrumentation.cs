@@ -1,16 +1,13 @@
 // Stand-in for PerpetuumSoft Instrumentation (the IndicatorWidget control and its instrument
 // model: circles, scales, sliders, needles, labels...). Only the members the dashboard controls
-// call. An instrument is kept as a tree of named elements that its stream (plain XML written by
-// this stand-in) describes; the widget draws the scales, values and labels plainly.
+// call. An instrument is kept as a tree of named elements that its stream (plain XML, see
+// PartStream.cs) describes; the widget draws the scales, values and labels plainly.
 using System;
 using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
 using System.Globalization;
-using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
-using System.Xml;
 using PerpetuumSoft.Framework.Drawing;
 
 namespace PerpetuumSoft.Framework.Drawing
@@ -50,7 +47,7 @@ namespace PerpetuumSoft.Framework.Drawing
 namespace PerpetuumSoft.Instrumentation.Model
 {
     /// <summary>A named part of an instrument; parts nest, and each knows its instrument.</summary>
-    public class Element
+    public class Element : PerpetuumSoft.Framework.IStreamPart
     {
         private string _name = "";
         private Element _parent;
@@ -88,6 +85,8 @@ namespace PerpetuumSoft.Instrumentation.Model
             child._parent = this;
             _children.Add(child);
         }
+
+        void PerpetuumSoft.Framework.IStreamPart.AddPart(PerpetuumSoft.Framework.IStreamPart child) { Add((Element)child); }
 
         /// <summary>The element of that name in this subtree, or null.</summary>
         public Element GetObject(string name)
@@ -263,77 +262,19 @@ namespace PerpetuumSoft.Instrumentation.Model
         }
     }
 
-    /// <summary>
-    /// Reads and writes an instrument as XML: one element per part, named by its class, with its
-    /// settable values as attributes and its parts inside.
-    /// </summary>
+    /// <summary>Reads and writes an instrument as a stream (see PartStream).</summary>
     public static class InstrumentStream
     {
         public static Instrument Read(string xml)
         {
-            XmlDocument doc = new XmlDocument();
-            doc.LoadXml(xml);
-            Element root = ReadElement(doc.DocumentElement);
-            Instrument instrument = root as Instrument;
+            Instrument instrument = PerpetuumSoft.Framework.PartStream.Read(xml, typeof(Element)) as Instrument;
             if (instrument == null) throw new FormatException("The stream does not hold an Instrument.");
             return instrument;
         }
 
-        private static Element ReadElement(XmlElement node)
-        {
-            Type type = typeof(Element).Assembly.GetType(typeof(Element).Namespace + "." + node.Name);
-            if (type == null || !typeof(Element).IsAssignableFrom(type)) throw new FormatException("Unknown instrument part: " + node.Name);
-            Element element = (Element)Activator.CreateInstance(type);
-            foreach (XmlAttribute attr in node.Attributes)
-            {
-                PropertyInfo pi = type.GetProperty(attr.Name);
-                if (pi == null || !pi.CanWrite) throw new FormatException("Unknown value " + attr.Name + " of " + node.Name);
-                pi.SetValue(element, FromText(pi.PropertyType, attr.Value), null);
-            }
-            foreach (XmlNode child in node.ChildNodes)
-            {
-                if (child is XmlElement) element.Add(ReadElement((XmlElement)child));
-            }
-            return element;
-        }
-
         public static string Write(Instrument instrument)
         {
-            StringWriter sw = new StringWriter(CultureInfo.InvariantCulture);
-            XmlWriterSettings settings = new XmlWriterSettings();
-            settings.OmitXmlDeclaration = true;
-            using (XmlWriter w = XmlWriter.Create(sw, settings))
-            {
-                WriteElement(w, instrument);
-            }
-            return sw.ToString();
-        }
-
-        private static void WriteElement(XmlWriter w, Element element)
-        {
-            w.WriteStartElement(element.GetType().Name);
-            foreach (PropertyInfo pi in element.GetType().GetProperties())
-            {
-                if (!pi.CanWrite || !pi.CanRead) continue;
-                object value = pi.GetValue(element, null);
-                if (value == null) continue;
-                w.WriteAttributeString(pi.Name, ToText(value));
-            }
-            foreach (Element child in element.Children) WriteElement(w, child);
-            w.WriteEndElement();
-        }
-
-        private static object FromText(Type type, string text)
-        {
-            if (type == typeof(Vector)) return Vector.Parse(text);
-            if (type.IsEnum) return Enum.Parse(type, text);
-            return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
-        }
-
-        private static string ToText(object value)
-        {
-            if (value is IFormattable && !(value is Enum)) return ((IFormattable)value).ToString(null, CultureInfo.InvariantCulture);
-            return value.ToString();
+            return PerpetuumSoft.Framework.PartStream.Write(instrument);
         }
     }
 }
