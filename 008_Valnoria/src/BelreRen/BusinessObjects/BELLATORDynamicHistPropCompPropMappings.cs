@@ -2,9 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Design;
 using System.Drawing.Design;
-using Valnoria.BelreRen.Globals;
 using Valnoria.BusinessObjects;
-using Valnoria.BusinessObjects.CodeGeneratorAttributes;
 
 namespace Valnoria.LightRidge.BusinessObjects
 {

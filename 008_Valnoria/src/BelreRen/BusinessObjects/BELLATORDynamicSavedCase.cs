@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using Valnoria.BusinessObjects;
-using Valnoria.BusinessObjects.CodeGeneratorAttributes;
 
 
 namespace Valnoria.LightRidge.BusinessObjects

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using Valnoria.BusinessObjects;
-using Valnoria.BusinessObjects.CodeGeneratorAttributes;
 
 namespace Valnoria.LightRidge.BusinessObjects
 {

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Data;
 using Valnoria.BusinessObjects;
-using Valnoria.BusinessObjects.CodeGeneratorAttributes;
 
 namespace Valnoria.LightRidge.BusinessObjects
 {

@@ -1,8 +1,6 @@
 using System.Design;
 using System.Drawing.Design;
-using Valnoria.BelreRen.Globals;
 using Valnoria.BusinessObjects;
-using Valnoria.BusinessObjects.CodeGeneratorAttributes;
 
 
 namespace Valnoria.LightRidge.BusinessObjects

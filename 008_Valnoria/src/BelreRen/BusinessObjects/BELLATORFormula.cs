@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using Valnoria.BelreRen.Globals;
 using Valnoria.BusinessObjects;
 using System.ComponentModel;
 using System.Drawing.Design;

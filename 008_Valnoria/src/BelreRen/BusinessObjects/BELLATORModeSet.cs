@@ -3,10 +3,7 @@ using System;
 using System.Data;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Valnoria.BelreRen.Globals;
 using Valnoria.BusinessObjects;
-using Valnoria.Globals.Utilities;
-using Valnoria.Globals.Classes;
 using Valnoria.Globals.Enums;
 #endregion
 

@@ -2,10 +2,7 @@ using System;
 using System.Data;
 using System.ComponentModel;
 using System.Collections.Generic;
-using Valnoria.BelreRen.Globals;
 using Valnoria.BusinessObjects;
-using Valnoria.Globals.Utilities;
-using Valnoria.Globals.Classes;
 using Valnoria.Globals.Enums;
 
 namespace Valnoria.LightRidge.BusinessObjects

@@ -4,10 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Collections;
 using System.ComponentModel.Design;
-using Valnoria.BelreRen.Globals;
 using Valnoria.BusinessObjects;
-using Valnoria.Globals.Utilities;
-using Valnoria.Globals.Classes;
 using Valnoria.Globals.Enums;
 using DBOptions = Valnoria.LightRidge.Options.DBOptions;
 

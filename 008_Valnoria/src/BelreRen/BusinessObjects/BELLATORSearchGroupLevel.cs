@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using Valnoria.BusinessObjects;
-using Valnoria.BelreRen.Globals.Products;
 using System.Windows.Forms;
 using Valnoria.Globals.Enums;
 

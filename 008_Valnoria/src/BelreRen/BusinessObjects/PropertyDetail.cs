@@ -2,11 +2,9 @@ using System;
 using System.ComponentModel;
 using System.Data;
 using System.Collections;
-using Valnoria.Globals.IO;
 using Valnoria.BusinessObjects;
 using Valnoria.Database;
 using Valnoria.Globals.Enums;
-using Valnoria.Globals.SystemCore;
 using System.Collections.Generic;
 
 namespace Valnoria.LightRidge.BusinessObjects

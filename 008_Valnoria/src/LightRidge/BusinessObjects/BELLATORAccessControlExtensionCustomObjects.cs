@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Text;
 
 using Valnoria.BusinessObjects;
-using Valnoria.LightRidge.Globals; 
 using Valnoria.LightRidge;
 using Valnoria.Globals.Enums; 
 

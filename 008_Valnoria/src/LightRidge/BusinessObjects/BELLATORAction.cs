@@ -1,5 +1,4 @@
 using System;
-using Valnoria.Globals.Database;
 using Valnoria.Globals.Enums;
 using Valnoria.BusinessObjects;
 using System.Data;

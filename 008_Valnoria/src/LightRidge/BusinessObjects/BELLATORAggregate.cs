@@ -1,8 +1,6 @@
 using System;
-using Valnoria.Globals.Database;
 using Valnoria.Globals.Enums;
 using Valnoria.BusinessObjects;
-using Valnoria.LightRidge.Globals;
 using System.Data;
 using System.ComponentModel;
 

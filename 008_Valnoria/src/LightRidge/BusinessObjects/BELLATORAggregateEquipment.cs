@@ -1,6 +1,5 @@
 using System;
 using Valnoria.BusinessObjects;
-using Valnoria.Globals.Database;
 using System.Data;
 using Valnoria.Globals.Enums;
 

@@ -6,7 +6,6 @@ using System.Text;
 
 
 using Valnoria.BusinessObjects;
-using Valnoria.BusinessObjects.Cache;
 using Valnoria.Utils;
 using Valnoria.Globals;
 using Valnoria.Globals.Enums;
@@ -15,7 +14,6 @@ using System.Data;
 
 
 using Valnoria.LightRidge.DashBoardControlsLibrary;
-using Valnoria.LightRidge.Globals;
 
 using Valnoria.LightRidge.BusinessObjects.Utilities;
 using System.Drawing;

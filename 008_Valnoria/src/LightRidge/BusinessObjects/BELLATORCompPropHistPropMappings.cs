@@ -1,6 +1,5 @@
 using System;
 using Valnoria.BusinessObjects;
-using Valnoria.LightRidge.Globals;
 using System.Collections.Generic;
 
 namespace Valnoria.LightRidge.BusinessObjects

@@ -3,7 +3,6 @@ using System.Data;
 using System.Text;
 
 using Valnoria.BusinessObjects;
-using Valnoria.LightRidge.Globals;
 using Valnoria.Globals.Enums;
 
 namespace Valnoria.LightRidge.BusinessObjects

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 
 using Valnoria.BusinessObjects;
-using Valnoria.LightRidge.Globals;
 using Valnoria.Globals.Enums;
 
 namespace Valnoria.LightRidge.BusinessObjects

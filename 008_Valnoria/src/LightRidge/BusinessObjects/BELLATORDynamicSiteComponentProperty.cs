@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using Valnoria.BusinessObjects;
 using Valnoria.Globals;
-using Valnoria.LightRidge.Globals;
 using Enums = Valnoria.Globals.Enums;
 
 namespace Valnoria.LightRidge.BusinessObjects

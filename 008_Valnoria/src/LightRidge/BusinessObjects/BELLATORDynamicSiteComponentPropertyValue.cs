@@ -6,8 +6,6 @@ using System.Drawing;
 using Valnoria.Globals.Enums;
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects.Utilities;
-using Valnoria.LightRidge.Globals;
-using Valnoria.LightRidge.Globals.Models;
 using System.Runtime.CompilerServices;
 
 namespace Valnoria.LightRidge.BusinessObjects

@@ -5,7 +5,6 @@ using System.Data;
 using Valnoria.Globals;
 using Valnoria.BusinessObjects;
 using Valnoria.Utils;
-using Valnoria.LightRidge.Globals;
 #endregion
 
 namespace Valnoria.LightRidge.BusinessObjects

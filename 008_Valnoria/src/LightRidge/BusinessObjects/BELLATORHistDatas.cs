@@ -1,7 +1,6 @@
 using System;
 using Valnoria.BusinessObjects;
 using System.Runtime.CompilerServices;
-using Valnoria.LightRidge.Globals;
 using System.Collections.Generic;
 namespace Valnoria.LightRidge.BusinessObjects
 {

@@ -2,11 +2,9 @@ using System;
 using System.Text;
 using Valnoria.BusinessObjects;
 using System.Data;
-using Valnoria.Globals.Utils;
 using Valnoria.Globals.Enums;
 using Valnoria.Globals;
 using System.Xml.Serialization;
-using Valnoria.Globals.Sequences;
 using System.Data.SqlClient;
 
 namespace Valnoria.LightRidge.BusinessObjects

@@ -3,7 +3,6 @@ using Valnoria.BusinessObjects;
 using System.Data;
 using System.ComponentModel;
 using Valnoria.LightRidge.BusinessObjects.TypeEditors;
-using Valnoria.LightRidge.Globals;
 
 
 namespace Valnoria.LightRidge.BusinessObjects

@@ -1,6 +1,5 @@
 using System;
 using Valnoria.BusinessObjects;
-using Valnoria.LightRidge.Globals;
 using System.Data;
 
 namespace Valnoria.LightRidge.BusinessObjects

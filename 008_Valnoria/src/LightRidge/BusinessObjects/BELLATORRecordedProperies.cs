@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Valnoria.BusinessObjects;
-using Valnoria.Globals.CacheManager;
 
 namespace Valnoria.LightRidge.BusinessObjects
 {

@@ -1,4 +1,3 @@
-using Valnoria.LightRidge.Globals;
 
 
 namespace Valnoria.LightRidge.BusinessObjects

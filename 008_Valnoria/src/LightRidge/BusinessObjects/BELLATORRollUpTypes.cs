@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using Valnoria.LightRidge.Globals;
 using System;
-using Valnoria.LightRidge.Globals.Exceptions;
 
 
 namespace Valnoria.LightRidge.BusinessObjects

@@ -2,7 +2,6 @@ using System;
 using Valnoria.BusinessObjects;
 using Valnoria.Globals.Enums;
 using System.Data;
-using Valnoria.LightRidge.Globals;
 
 
 namespace Valnoria.LightRidge.BusinessObjects

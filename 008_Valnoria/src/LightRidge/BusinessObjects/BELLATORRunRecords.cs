@@ -1,5 +1,3 @@
-using Valnoria.LightRidge.Globals;
-using Valnoria.LightRidge.Globals.Exceptions;
 
 namespace Valnoria.LightRidge.BusinessObjects
 {

@@ -1,6 +1,4 @@
-using Valnoria.LightRidge.Globals;
 using System;
-using Valnoria.LightRidge.Globals.Exceptions;
 using System.Collections.Generic;
 
 

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 
 using Valnoria.BusinessObjects;
 using Valnoria.Globals;
-using Valnoria.LightRidge.Globals;
 
 namespace Valnoria.LightRidge.BusinessObjects
 {

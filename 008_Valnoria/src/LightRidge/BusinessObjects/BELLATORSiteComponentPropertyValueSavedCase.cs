@@ -1,7 +1,6 @@
 using System;
 using Valnoria.BusinessObjects;
 using System.Data;
-using Valnoria.LightRidge.Globals;
 using Valnoria.Globals.Enums;
 using System.Runtime.CompilerServices;
 using Valnoria.LightRidge.BusinessObjects.Utilities;

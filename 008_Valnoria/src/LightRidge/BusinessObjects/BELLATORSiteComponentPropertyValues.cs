@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using Valnoria.BusinessObjects;
-using Valnoria.LightRidge.Globals;
 using Valnoria.LightRidge.BusinessObjects.Utilities;
 using System.Runtime.CompilerServices;
 using Fenvevel.Utils;

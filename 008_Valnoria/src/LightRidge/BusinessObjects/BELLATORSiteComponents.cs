@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 using Valnoria.BusinessObjects;
 
-using Valnoria.LightRidge.Globals;
 using Valnoria.LightRidge.BusinessObjects.Utilities;
 using System.Runtime.CompilerServices;
 namespace Valnoria.LightRidge.BusinessObjects

@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using Microsoft.Vsa;
 
 using Valnoria.LightRidge.BusinessObjects.Utilities;
-using Valnoria.LightRidge.Globals;
 
 using Valnoria.BusinessObjects;
 using Valnoria.Globals;

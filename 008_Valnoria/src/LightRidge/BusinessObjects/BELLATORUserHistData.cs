@@ -11,7 +11,6 @@ using Valnoria.Globals.Enums;
 using Valnoria.LightRidge.BusinessObjects.TypeEditors;
 using Valnoria.LightRidge.BusinessObjects.Utilities;
 
-using Valnoria.LightRidge.Globals;
 
 namespace Valnoria.LightRidge.BusinessObjects
 {

@@ -4,7 +4,6 @@ using System;
 using System.Data;
 using System.Collections.Generic;
 using Valnoria.BusinessObjects;
-using Valnoria.LightRidge.Globals;
 using Valnoria.LightRidge.Options;
 using Valnoria.LightRidge.BusinessObjects;
 using System.Windows.Forms;

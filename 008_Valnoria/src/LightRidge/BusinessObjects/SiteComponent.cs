@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using Valnoria.LightRidge.BusinessObjects;
 using Globals = Valnoria.Globals;
 using Valnoria.BusinessObjects;
-using Valnoria.LightRidge.Globals;
-using Valnoria.LightRidge.Globals.Exceptions;
 
 namespace Valnoria.LightRidge.BusinessObjects
 {

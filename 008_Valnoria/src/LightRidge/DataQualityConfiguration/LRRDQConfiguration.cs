@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Valnoria.BusinessObjects;
-using Valnoria.Globals.Database;
 using System.Data;
 using System.Collections;
 

@@ -6,7 +6,6 @@ using System.Xml.Serialization;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.Options.DBOptions;
 using Valnoria.LightRidge.Options.TrendCompressionOptions;
-using Valnoria.LightRidge.Globals;
 using Valnoria.Globals;
 using Valnoria.BusinessObjects;
 using Enums = Valnoria.Globals.Enums;

@@ -17,9 +17,7 @@ using Valnoria.Utils.HeaderDispatcher;
 using Valnoria.Utils.MessageDispatcher;
 using Valnoria.Globals;
 using Valnoria.BusinessObjects;
-using Valnoria.Globals.TypeEditors;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.Globals.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects.Utilities;
 #endregion
 namespace Valnoria.LightRidge.BusinessObjects.TypeEditors

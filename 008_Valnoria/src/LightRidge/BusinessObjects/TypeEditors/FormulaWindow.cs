@@ -18,7 +18,6 @@ using Syncfusion.Windows.Forms;
 //
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.Globals;
 using Valnoria.Globals.Enums;
 using Valnoria.Utils;
 using Valnoria.Utils.MessageDispatcher;

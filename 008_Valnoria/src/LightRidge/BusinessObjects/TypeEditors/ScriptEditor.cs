@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Valnoria.BusinessObjects;
 using Valnoria.Scripting;
 using Valnoria.Utils;
-using Valnoria.Globals.BusinessLogics;
 using Valnoria.Utils.MessageLogger;
 using Valnoria.Utils.Alert;
 using Valnoria.Utils.Alert.Messages;

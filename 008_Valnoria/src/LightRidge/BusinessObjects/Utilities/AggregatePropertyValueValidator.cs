@@ -4,7 +4,6 @@ using System.Collections;
 using System.Windows.Forms;
 using Valnoria.LightRidge;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.Globals;
 using Valnoria.ColorSchemes;
 using Valnoria.Utils.Validator;
 

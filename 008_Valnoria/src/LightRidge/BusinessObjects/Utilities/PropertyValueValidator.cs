@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Text;
 using System.Collections;
 
-using Valnoria.LightRidge.Globals;
 using Valnoria.ColorSchemes;
 using Valnoria.BusinessObjects;
 using Valnoria.Utils.Validator;

@@ -8,7 +8,6 @@ using System.Diagnostics;
 using Valnoria.BusinessObjects;
 using Valnoria.CodeEditor.AssemblyExplorer;
 using Valnoria.ColorSchemes;
-using Valnoria.Globals.AppGlobal;
 using Valnoria.Globals.Enums;
 using Valnoria.Utils.MessageLogger;
 using Valnoria.Utils.Validator;
