@@ -160,25 +160,25 @@ namespace MXSTEAMALib
             }
         }
 
-        /// <summary>The state at temperature t with enthalpy or entropy value.</summary>
-        private void TX(double t, double value, bool entropy, out IF97.State liquid, out IF97.State vapour, out double x)
+        /// <summary>The state at temperature t with entropy s: one phase, or a mixture of quality x.</summary>
+        private void TS(double t, double s, out IF97.State liquid, out IF97.State vapour, out double x)
         {
-            Func<IF97.State, double> f = entropy ? (Func<IF97.State, double>)(s => s.S) : (s => s.H);
+            Func<IF97.State, double> f = st => st.S;
             IF97.Saturated(t, out liquid, out vapour);
             double fl = f(liquid), fv = f(vapour);
-            if (value < fl)
+            if (s < fl)
             {
-                liquid = IF97.At(IF97.SolveP(t, value, f, liquid.P, 100), t);
+                liquid = IF97.At(IF97.SolveP(t, s, f, liquid.P, 100), t);
                 vapour = liquid; x = 0; _phase = "Liquid";
             }
-            else if (value > fv)
+            else if (s > fv)
             {
-                vapour = IF97.At(IF97.SolveP(t, value, f, 1e-6, vapour.P * (1 - 1e-12)), t);
+                vapour = IF97.At(IF97.SolveP(t, s, f, 1e-6, vapour.P * (1 - 1e-12)), t);
                 liquid = vapour; x = 1; _phase = "Vapor";
             }
             else
             {
-                x = (value - fl) / (fv - fl); _phase = "Two-phase";
+                x = (s - fl) / (fv - fl); _phase = "Two-phase";
             }
         }
 
@@ -230,22 +230,28 @@ namespace MXSTEAMALib
         public object EnthST(object Entr, object Temp, object UnitsIn, object UnitsOut)
         {
             IF97.State l, v; double x;
-            TX(In(Q.Temp, Temp, UnitsIn), In(Q.Entr, Entr, UnitsIn), true, out l, out v, out x);
+            TS(In(Q.Temp, Temp, UnitsIn), In(Q.Entr, Entr, UnitsIn), out l, out v, out x);
             return Out(Q.Enth, Mix(l.H, v.H, x), UnitsOut);
         }
 
         public object QualHT(object Enth, object Temp, object UnitsIn, object UnitsOut)
         {
-            IF97.State l, v; double x;
-            TX(In(Q.Temp, Temp, UnitsIn), In(Q.Enth, Enth, UnitsIn), false, out l, out v, out x);
-            return x;
+            return QualityAtT(In(Q.Temp, Temp, UnitsIn), In(Q.Enth, Enth, UnitsIn), s => s.H);
         }
 
         public object QualST(object Entr, object Temp, object UnitsIn, object UnitsOut)
         {
-            IF97.State l, v; double x;
-            TX(In(Q.Temp, Temp, UnitsIn), In(Q.Entr, Entr, UnitsIn), true, out l, out v, out x);
-            return x;
+            return QualityAtT(In(Q.Temp, Temp, UnitsIn), In(Q.Entr, Entr, UnitsIn), s => s.S);
+        }
+
+        /// <summary>The quality at temperature t of a state whose enthalpy or entropy is value.</summary>
+        private double QualityAtT(double t, double value, Func<IF97.State, double> f)
+        {
+            IF97.State l, v;
+            IF97.Saturated(t, out l, out v);
+            double x = (value - f(l)) / (f(v) - f(l));
+            _phase = x <= 0 ? "Liquid" : x >= 1 ? "Vapor" : "Two-phase";
+            return Math.Max(0, Math.Min(1, x));
         }
 
         private double SatAtP(object Pres, object Qual, object UnitsIn, Func<IF97.State, double> f)
