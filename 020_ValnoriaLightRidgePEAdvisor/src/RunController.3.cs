@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Valnoria.ColorSchemes;
-using CrypKeyNET;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.RunControlSetProxy ;
 using Valnoria.BusinessObjects;

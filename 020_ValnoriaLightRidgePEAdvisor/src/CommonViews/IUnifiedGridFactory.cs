@@ -7,7 +7,7 @@ using Syncfusion.Windows.Forms.Tools;
 using Syncfusion.Grouping;
 using Syncfusion.GridHelperClasses;
 using Syncfusion.Drawing ;
-using Syncfusion.Collections;using CrypKeyNET;
+using Syncfusion.Collections;
 
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.PrintEventHandlerManager;

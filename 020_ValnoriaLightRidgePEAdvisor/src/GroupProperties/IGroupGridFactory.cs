@@ -8,7 +8,6 @@ using Syncfusion.Grouping;
 using Syncfusion.GridHelperClasses;
 using Syncfusion.Drawing ;
 using Syncfusion.Collections;
-using CrypKeyNET;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.DashBoard.CommonGridUtilities;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;

@@ -19,7 +19,6 @@ using Valnoria.Utils.MessageDispatcher;
 using Valnoria.Utils.HeaderDispatcher;
 using Valnoria.BusinessObjects;
 using System.Collections.Generic;
-using CrypKeyNET2;
 using Valnoria.LightRidge.Globals;
 using Valnoria.LightRidge.Globals.CommonFunctions;
 using Syncfusion.Collections;

@@ -1,11 +1,7 @@
 using System;
 using System.Windows.Forms;
-using Crownwood.Magic.Docking;
 using Syncfusion.Drawing;
 using Syncfusion.Chart;
-using CrypKeyNET;
-using OSIsoft.PI.AF;
-using OSIsoft.PI.AF.UI;
 using Syncfusion.Windows.Forms.Chart;
 using LSDataSynthesized;
 

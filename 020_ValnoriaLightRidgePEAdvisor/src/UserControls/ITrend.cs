@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using CrypKeyNET;
 using Syncfusion.Windows.Forms.Chart;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.BusinessObjects;

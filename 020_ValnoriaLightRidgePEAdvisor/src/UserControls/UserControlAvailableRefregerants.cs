@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Valnoria.CrypKeyNET2;
 using Valnoria.LightRidge.AccessControl;
 using Syncfusion.Windows.Forms.Tools;
 using Valnoria.Utils;
