@@ -136,7 +136,7 @@ namespace Syncfusion.Windows.Forms.Chart
             Add(new ChartPoint(x, yValues));
         }
 
-        public void RemoveAt(int index)
+        public void Remove(int index)
         {
             points.RemoveAt(index);
             Changed?.Invoke(this, EventArgs.Empty);
@@ -365,6 +365,9 @@ namespace Syncfusion.Windows.Forms.Chart
         public bool StartAtAxisPosition { get; set; }
         public TimeSpan DateOffset { get; set; }
         public TimeSpan PeriodDate { get; set; }
+
+        /// <summary>Width of each band along the axis.</summary>
+        public TimeSpan WidthDate { get; set; }
         public string Text { get; set; } = "";
         public Font Font { get; set; } = Control.DefaultFont;
         public BrushInfo Interior { get; set; } = new BrushInfo(Color.LightGray);
@@ -416,6 +419,9 @@ namespace Syncfusion.Windows.Forms.Chart
         public ChartAxisLocationType LocationType { get; set; }
         public bool OpposedPosition { get; set; }
         public Color ForeColor { get; set; } = Color.Black;
+
+        /// <summary>Whether grid lines are drawn across the plot at the axis labels.</summary>
+        public bool DrawGrid { get; set; } = true;
         public ChartStripLineCollection StripLines { get; } = new ChartStripLineCollection();
         public string SmartDateZoomDayLevelLabelFormat { get; set; } = "g";
         public string SmartDateZoomMonthLevelLabelFormat { get; set; } = "m";
@@ -731,7 +737,8 @@ namespace Syncfusion.Windows.Forms.Chart
                 for (double y = yMin; y <= yMax + yStep / 1000 && guard++ < 100; y += yStep)
                 {
                     float py = plot.Bottom - (float)((y - yMin) / (yMax - yMin) * plot.Height);
-                    g.DrawLine(yGrid, plot.Left, py, plot.Right, py);
+                    if (PrimaryYAxis.DrawGrid)
+                        g.DrawLine(yGrid, plot.Left, py, plot.Right, py);
                     string label = FormatLabel(PrimaryYAxis, y, false);
                     Size size = TextRenderer.MeasureText(label, PrimaryYAxis.Font);
                     TextRenderer.DrawText(g, label, PrimaryYAxis.Font, new Point((int)plot.Left - size.Width - 2, (int)py - size.Height / 2), PrimaryYAxis.ForeColor);
@@ -744,7 +751,8 @@ namespace Syncfusion.Windows.Forms.Chart
                 for (double x = xMin; x <= xMax + xStep / 1000 && guard++ < 100; x += xStep)
                 {
                     float px = sx(x);
-                    g.DrawLine(xGrid, px, plot.Top, px, plot.Bottom);
+                    if (PrimaryXAxis.DrawGrid)
+                        g.DrawLine(xGrid, px, plot.Top, px, plot.Bottom);
                     string label = FormatLabel(PrimaryXAxis, x, xDate);
                     Size size = TextRenderer.MeasureText(label, PrimaryXAxis.Font);
                     TextRenderer.DrawText(g, label, PrimaryXAxis.Font, new Point((int)px - size.Width / 2, (int)plot.Bottom + 3), PrimaryXAxis.ForeColor);
@@ -763,10 +771,11 @@ namespace Syncfusion.Windows.Forms.Chart
                 int guard = 0;
                 using (Brush brush = strip.Interior.CreateBrush(Rectangle.Round(plot)))
                 {
-                    for (double x = start; x <= xMax && guard++ < 100; x += period > 0 ? period * 2 : double.MaxValue)
+                    for (double x = start; x <= xMax && guard++ < 100; x += period > 0 ? period : double.MaxValue)
                     {
                         float left = sx(x);
-                        float right = period > 0 ? Math.Min(sx(x + period), plot.Right) : left + 2;
+                        double width = strip.WidthDate.TotalDays > 0 ? strip.WidthDate.TotalDays : period;
+                        float right = width > 0 ? Math.Min(sx(x + width), plot.Right) : left + 2;
                         g.FillRectangle(brush, left, plot.Top, Math.Max(1, right - left), plot.Height);
                         if (!string.IsNullOrEmpty(strip.Text))
                             TextRenderer.DrawText(g, strip.Text, strip.Font, new Point((int)left + 2, (int)plot.Top + 2), strip.TextColor);
