@@ -1,11 +1,9 @@
 using System.Design;
 using System.Drawing.Design;
-using Valnoria.BelreRen.Globals;
 using Valnoria.BusinessObjects;
-using Valnoria.BusinessObjects.CodeGeneratorAttributes;
 
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// Typed collection of group properties. The typed indexer and the GetChanges cast rely on the

@@ -2,13 +2,10 @@ using System;
 using System.Data;
 using System.ComponentModel;
 using System.Collections.Generic;
-using Valnoria.BelreRen.Globals;
 using Valnoria.BusinessObjects;
-using Valnoria.Globals.Utilities;
-using Valnoria.Globals.Classes;
 using Valnoria.Globals.Enums;
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// Represents a record from a table.

@@ -4,7 +4,8 @@ using System.Text;
 using Valnoria.BusinessObjects;
 using System.Data;
 using Valnoria.Globals;
-namespace Valnoria.BelreRen.BusinessObjects
+using Enums = Valnoria.Globals.Enums;
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// One time window for scenario overrides, stored in ScenarioOverridesTimeDetail and keyed by

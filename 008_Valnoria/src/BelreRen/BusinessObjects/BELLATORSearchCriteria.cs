@@ -2,8 +2,9 @@ using System;
 using Valnoria.BusinessObjects;
 using System.Data;
 using Valnoria.Globals;
+using Enums = Valnoria.Globals.Enums;
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// A saved search definition stored in SearchCriteria, with child collections linked through
