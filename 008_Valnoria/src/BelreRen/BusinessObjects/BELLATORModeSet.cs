@@ -3,14 +3,11 @@ using System;
 using System.Data;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Valnoria.BelreRen.Globals;
 using Valnoria.BusinessObjects;
-using Valnoria.Globals.Utilities;
-using Valnoria.Globals.Classes;
 using Valnoria.Globals.Enums;
 #endregion
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
    /// <summary>
    /// Represents a record from a table.

@@ -3,8 +3,9 @@ using System.Collections.Generic;
 using Valnoria.BusinessObjects;
 using System.Data;
 using Valnoria.Globals;
+using Enums = Valnoria.Globals.Enums;
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// Links one aggregate item to a search criteria row in SearchCriteriaAggregateitems.

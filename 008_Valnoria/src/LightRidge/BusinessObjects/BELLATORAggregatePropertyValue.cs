@@ -4,10 +4,8 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Text;
 
-using Valnoria.Database.DB;
 
 using Valnoria.BusinessObjects;
-using Valnoria.BusinessObjects.Cache;
 using Valnoria.Utils;
 using Valnoria.Globals;
 using Valnoria.Globals.Enums;
@@ -16,11 +14,9 @@ using System.Data;
 
 
 using Valnoria.LightRidge.DashBoardControlsLibrary;
-using Valnoria.LightRidge.Globals;
 
 using Valnoria.LightRidge.BusinessObjects.Utilities;
 using System.Drawing;
-using Valnoria.Calculations;
 
 #endregion
 

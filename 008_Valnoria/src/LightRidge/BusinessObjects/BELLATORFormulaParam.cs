@@ -4,9 +4,7 @@ using System.Data;
 
 using Valnoria.Globals;
 using Valnoria.BusinessObjects;
-using Valnoria.AuditTrail;
 using Valnoria.Utils;
-using Valnoria.LightRidge.Globals;
 #endregion
 
 namespace Valnoria.LightRidge.BusinessObjects

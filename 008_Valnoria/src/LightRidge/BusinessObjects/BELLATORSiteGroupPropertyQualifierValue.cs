@@ -8,12 +8,10 @@ using System.Windows.Forms;
 using Microsoft.Vsa;
 
 using Valnoria.LightRidge.BusinessObjects.Utilities;
-using Valnoria.LightRidge.Globals;
 
 using Valnoria.BusinessObjects;
 using Valnoria.Globals;
 using Valnoria.Globals.Enums;
-using Valnoria.Evaluator;
 
 namespace Valnoria.LightRidge.BusinessObjects
 {

@@ -4,16 +4,8 @@ using System.Collections.Generic;
 
 using Valnoria.BusinessObjects;
 using Valnoria.Globals;
+using Valnoria.Globals.Enums;
 using Valnoria.Database;
-using Valnoria.LightRidge.SessionManagement;
-using Valnoria.User;
-using Valnoria.LightRidge.CommonCalculations;
-using Valnoria.LightRidge.SessionBPFacade;
-using Valnoria.Session;
-using Valnoria.CdParser;
-using Valnoria.Parser;
-using ParserBPFacade;
-using DbConnectionInfo;
 using System.Runtime.Serialization.Formatters.Binary;
 
 namespace Valnoria.LightRidge.BusinessObjects
