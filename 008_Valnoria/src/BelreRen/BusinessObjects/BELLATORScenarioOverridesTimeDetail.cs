@@ -34,7 +34,7 @@ namespace Valnoria.LightRidge.BusinessObjects
         /// <summary>
         /// gets or sets the ID value depending the state of record.
         /// </summary> 
-        [SymDataField("ID", "ID", "ID", true, 0, Enums.DisplayTypes.Text, Enums.DisplayEditTypes.Read, colProportion:0.2)]
+        [SymDataField("ID", "ID", "ID", true, 0, Enums.DisplayTypes.Text, Enums.DisplayEditTypes.Read, 0.2)]
         [SymKeyField("ID")]
         public string ID
         {
@@ -53,7 +53,7 @@ namespace Valnoria.LightRidge.BusinessObjects
         /// try any valdation code here for StartTime field.
         /// use dirty flag to maintain the state of field for dabase opreation.
         /// </summary> 
-        [SymDataField("StartTime", "StartTime", "SID_STARTTIME", true, 3, Enums.DisplayTypes.Text, Enums.DisplayEditTypes.Edit, colProportion: 0.2)]
+        [SymDataField("StartTime", "StartTime", "SID_STARTTIME", true, 3, Enums.DisplayTypes.Text, Enums.DisplayEditTypes.Edit, 0.2)]
         public DateTime StartTime
         {
             get
@@ -76,7 +76,7 @@ namespace Valnoria.LightRidge.BusinessObjects
         /// try any valdation code here for EndTime field.
         /// use dirty flag to maintain the state of field for dabase opreation.
         /// </summary> 
-        [SymDataField("EndTime", "EndTime", "SID_ENDTIME", true, 4, Enums.DisplayTypes.Text, Enums.DisplayEditTypes.Edit, colProportion: 0.2)]
+        [SymDataField("EndTime", "EndTime", "SID_ENDTIME", true, 4, Enums.DisplayTypes.Text, Enums.DisplayEditTypes.Edit, 0.2)]
         public DateTime EndTime
         {
             get

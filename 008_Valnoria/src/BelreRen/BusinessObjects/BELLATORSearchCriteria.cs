@@ -186,7 +186,7 @@ namespace Valnoria.LightRidge.BusinessObjects
         /// Children are joined on this object's ID equal to each child's SearchCriteriaID. Changing
         /// ID after children are loaded separates them from this key.
         /// </summary>
-        [SymChildData(parentKeyField: "ID", ChildBusinessObjectCollectionType: typeof(BELLATORSearchCriteriaItems), parentField: "SearchCriteriaID", childField: "SearchCriteriaID", SchemaObjectType: typeof(BELLATORSearchCriteriaItem))]
+        [SymChildData("ID", typeof(BELLATORSearchCriteriaItems), "SearchCriteriaID", "SearchCriteriaID", typeof(BELLATORSearchCriteriaItem))]
         public BELLATORSearchCriteriaItems SearchCriteriaItems
         {
             get
@@ -199,7 +199,7 @@ namespace Valnoria.LightRidge.BusinessObjects
             }
         }
 
-        [SymChildData(parentKeyField: "ID", ChildBusinessObjectCollectionType: typeof(BELLATORSearchCriteriaLevels), parentField: "SearchCriteriaID", childField: "SearchCriteriaID", SchemaObjectType: typeof(BELLATORSearchCriteriaLevel))]
+        [SymChildData("ID", typeof(BELLATORSearchCriteriaLevels), "SearchCriteriaID", "SearchCriteriaID", typeof(BELLATORSearchCriteriaLevel))]
         public BELLATORSearchCriteriaLevels SearchCriteriaLevels
         {
             get
@@ -212,7 +212,7 @@ namespace Valnoria.LightRidge.BusinessObjects
             }
         }
 
-        [SymChildData(parentKeyField: "ID", ChildBusinessObjectCollectionType: typeof(BELLATORSearchCriteriaModes), parentField: "SearchCriteriaID", childField: "SearchCriteriaID", SchemaObjectType: typeof(BELLATORSearchCriteriaMode))]
+        [SymChildData("ID", typeof(BELLATORSearchCriteriaModes), "SearchCriteriaID", "SearchCriteriaID", typeof(BELLATORSearchCriteriaMode))]
         public BELLATORSearchCriteriaModes SearchCriteriaModes
         {
             get
@@ -225,7 +225,7 @@ namespace Valnoria.LightRidge.BusinessObjects
             }
         }
 
-        [SymChildData(parentKeyField: "ID", ChildBusinessObjectCollectionType: typeof(BELLATORSearchCriteriaTimeSeriesDatas), parentField: "SearchCriteriaID", childField: "SearchCriteriaID", SchemaObjectType: typeof(BELLATORSearchCriteriaTimeSeriesData))]
+        [SymChildData("ID", typeof(BELLATORSearchCriteriaTimeSeriesDatas), "SearchCriteriaID", "SearchCriteriaID", typeof(BELLATORSearchCriteriaTimeSeriesData))]
         public BELLATORSearchCriteriaTimeSeriesDatas SearchCriteriaTimeSeriesDatas
         {
             get
@@ -275,7 +275,7 @@ namespace Valnoria.LightRidge.BusinessObjects
             }
         }
 
-        [SymChildData(parentKeyField: "ID", ChildBusinessObjectCollectionType: typeof(BELLATORSearchCriteriaPropertyTypes), parentField: "SearchCriteriaID", childField: "SearchCriteriaID", SchemaObjectType: typeof(BELLATORSearchCriteriaPropertyTypes))]
+        [SymChildData("ID", typeof(BELLATORSearchCriteriaPropertyTypes), "SearchCriteriaID", "SearchCriteriaID", typeof(BELLATORSearchCriteriaPropertyTypes))]
         public BELLATORSearchCriteriaPropertyTypes SearchCriteriaPropertyTypes
         {
             get
@@ -288,7 +288,7 @@ namespace Valnoria.LightRidge.BusinessObjects
             }
         }
 
-        [SymChildData(parentKeyField: "ID", ChildBusinessObjectCollectionType: typeof(BELLATORSearchCriteriaQualifiers), parentField: "SearchCriteriaID", childField: "SearchCriteriaID", SchemaObjectType: typeof(BELLATORSearchCriteriaQualifiers))]
+        [SymChildData("ID", typeof(BELLATORSearchCriteriaQualifiers), "SearchCriteriaID", "SearchCriteriaID", typeof(BELLATORSearchCriteriaQualifiers))]
         public BELLATORSearchCriteriaQualifiers SearchCriteriaQualifiers
         {
             get

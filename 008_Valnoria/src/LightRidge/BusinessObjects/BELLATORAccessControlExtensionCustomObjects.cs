@@ -73,7 +73,7 @@ namespace Valnoria.LightRidge.BusinessObjects
         /// <summary>
         /// Group Property ID
         /// </summary>
-        [SymDataField("GroupPropertyID", "GroupPropertyID", "SID_GROUPPROPERTYID", true, 1.0, DisplayTypes.INLIST, DisplayEditTypes.READONLY, 0.2)]
+        [SymDataField("GroupPropertyID", "GroupPropertyID", "SID_GROUPPROPERTYID", true, 1, DisplayTypes.INLIST, DisplayEditTypes.READONLY, 0.2)]
         [SymForeignKeyField("GroupPropertyID", typeof(BELLATORSiteComponentGroupProperties), "GroupPropertyID", "AttributeName")]
         public string GroupPropertyID
         {
@@ -85,7 +85,7 @@ namespace Valnoria.LightRidge.BusinessObjects
             }
         }
 
-        [SymDataField("GroupPropertyValID", "GroupPropertyValID", "SID_GROUPPROPERTYVALUEID", true, 1.0, DisplayTypes.INLIST, DisplayEditTypes.READONLY, 0.2)]
+        [SymDataField("GroupPropertyValID", "GroupPropertyValID", "SID_GROUPPROPERTYVALUEID", true, 1, DisplayTypes.INLIST, DisplayEditTypes.READONLY, 0.2)]
         public string GroupPropertyValID
         {
             get { return _groupPropertyValID; }
@@ -99,7 +99,7 @@ namespace Valnoria.LightRidge.BusinessObjects
         /// <summary>
         /// SiteComponentPropID
         /// </summary>
-        [SymDataField("SiteComponentPropID", "SiteComponentPropID", "SID_SITECOMPONENTPROPID", true, 1.0, DisplayTypes.INLIST, DisplayEditTypes.READONLY, 0.2)]
+        [SymDataField("SiteComponentPropID", "SiteComponentPropID", "SID_SITECOMPONENTPROPID", true, 1, DisplayTypes.INLIST, DisplayEditTypes.READONLY, 0.2)]
         [SymForeignKeyField("SiteComponentPropID", typeof(BELLATORSiteComponentProperties), "ID", "Name")]
         public string SiteComponentPropID
         {
@@ -111,7 +111,7 @@ namespace Valnoria.LightRidge.BusinessObjects
             }
         }
 
-        [SymDataField("SiteComponentPropValID", "SiteComponentPropValID", "SID_SITECOMPONENTPROPVALUEID", true, 1.0, DisplayTypes.INLIST, DisplayEditTypes.READONLY, 0.2)]
+        [SymDataField("SiteComponentPropValID", "SiteComponentPropValID", "SID_SITECOMPONENTPROPVALUEID", true, 1, DisplayTypes.INLIST, DisplayEditTypes.READONLY, 0.2)]
         public string SiteComponentPropValID
         {
             get { return _siteComponentPropValID; }
