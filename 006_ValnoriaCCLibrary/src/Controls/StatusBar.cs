@@ -563,8 +563,13 @@ namespace Valnoria.CCLibrary.Controls
 
 				// Runs on every panel draw, not only when the hover flags change. Each popup is
 				// added to the parent form while its flag is set and removed once it is cleared.
-				this.ShowDQDetails();
-				this.ShowDetails();
+				// Mono already paints the bar while it is being built, before it sits on a form;
+				// there is no form to show the popups on until then.
+				if(this.FindForm()!=null)
+				{
+					this.ShowDQDetails();
+					this.ShowDetails();
+				}
 			}
 
 			/// <SUMMARY>
@@ -685,15 +690,25 @@ namespace Valnoria.CCLibrary.Controls
 						bOn = (((ushort)User32.GetKeyState((int)Valnoria.CCLibrary.Win32.VirtualKeys.VK_NUMLOCK) & 0xffff) == 0 ?false:true);
 						// Blank spaces replace "NUM" rather than an empty string, so the panel
 						// keeps its text and does not collapse.
-						this.numLockPanel.Text = (bOn ? "NUM" :"      ");
-						this.timePanel.Text=System.DateTime.Now.ToShortTimeString();
-						this.datePanel.Text=System.DateTime.Now.ToShortDateString();
+						SetPanelText(this.numLockPanel, (bOn ? "NUM" :"      "));
+						SetPanelText(this.timePanel, System.DateTime.Now.ToShortTimeString());
+						SetPanelText(this.datePanel, System.DateTime.Now.ToShortDateString());
 					}
 					catch
 					{
-						this.timePanel.Text=System.DateTime.Now.ToShortTimeString();
-						this.datePanel.Text=System.DateTime.Now.ToShortDateString();
+						SetPanelText(this.timePanel, System.DateTime.Now.ToShortTimeString());
+						SetPanelText(this.datePanel, System.DateTime.Now.ToShortDateString());
 					}
+				}
+
+				/// <SUMMARY>
+				/// Sets a panel's text only when it changes: Mono repaints a panel on every Text set,
+				/// and each repaint raises Idle again, which would never let the loop rest.
+				/// </SUMMARY>
+				private static void SetPanelText(System.Windows.Forms.StatusBarPanel panel, string text)
+				{
+					if (panel.Text != text)
+						panel.Text = text;
 				}
 
 				/// <SUMMARY>
