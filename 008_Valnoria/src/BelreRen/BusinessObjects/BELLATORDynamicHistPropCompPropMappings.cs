@@ -2,11 +2,9 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Design;
 using System.Drawing.Design;
-using Valnoria.BelreRen.Globals;
 using Valnoria.BusinessObjects;
-using Valnoria.BusinessObjects.CodeGeneratorAttributes;
 
-namespace Valnoria.BelreRen.BusinessObjects
+namespace Valnoria.LightRidge.BusinessObjects
 {
     /// <summary>
     /// Typed collection of history-property mappings for one component, filled through the HisMaps

@@ -1,8 +1,6 @@
 using System;
 using System.Data;
 using Valnoria.BusinessObjects;
-using Valnoria.Transaction;
-using Valnoria.Evaluator;
 
 namespace Valnoria.LightRidge.BusinessObjects
 {

@@ -3,7 +3,6 @@ using System.Data;
 using Valnoria.Database;
 using Valnoria.BusinessObjects;
 using Valnoria.Globals.Enums;
-using Valnoria.Logs;
 
 #pragma warning disable 1591
 
