@@ -17,7 +17,6 @@ using System.Diagnostics;
 using Valnoria.Globals;
 using Valnoria.LightRidge.Options;
 using Valnoria.Globals.Enums;
-using Valnoria.Globals.InstallationSettings;
 
 /// <summary>
 /// This file of the project will be taken out and packaged as a
