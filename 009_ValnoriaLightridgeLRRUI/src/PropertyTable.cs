@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using System.Reflection;
+using Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag;
 
 namespace Valnoria.Lightridge.LRRUI
 {

@@ -14,7 +14,6 @@ using Syncfusion.Windows.Forms.Diagram;
 
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects.TypeConverters;
-using Valnoria.LightRidge.Globals;
 
 
 namespace Valnoria.Lightridge.LRRUI.Controls

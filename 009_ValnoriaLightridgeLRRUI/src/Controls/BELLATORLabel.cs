@@ -10,8 +10,6 @@ using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects.Utilities;
 
 
-using Valnoria.LightRidge.Globals;
-using Valnoria.LightRidge.iGate;
 using Syncfusion.Windows.Forms.Diagram.Controls;
 using Valnoria.LightRidge.BusinessObjects;
 

@@ -14,7 +14,6 @@ using Syncfusion.Windows.Forms.Diagram;
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects.TypeConverters;
-using Valnoria.LightRidge.Globals;
 using Valnoria.LightRidge.DashBoardControlsLibrary;
 using Valnoria.Lightridge.LRRUI.Controls;
 using Valnoria.Lightridge.LRRUI.Controls.Tools;

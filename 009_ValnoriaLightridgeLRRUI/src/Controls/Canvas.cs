@@ -14,12 +14,12 @@ using Syncfusion;
 using Syncfusion.Windows.Forms.Diagram;
 using Syncfusion.Windows.Forms.Diagram.Controls;
 
-using Valnoria.Utils;
+using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
+using MessageDispatcher = Valnoria.Utils.MessageDispatcher;
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.DashBoardControlsLibrary;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects.Utilities;
-using Valnoria.LightRidge.Globals;
 
 
 namespace Valnoria.Lightridge.LRRUI.Controls
@@ -1519,37 +1519,37 @@ namespace Valnoria.Lightridge.LRRUI.Controls
                         // active. The override items (indexes 5 to 7) are enabled only while one
                         // is.
                         item.Enabled = !override_Flag;
-                        if ((errCode & (ErrorCode.tmpTrust)) == (ErrorCode.tmpTrust) && (override_Flag == false))
+                        if ((errCode & (ErrorCode.TEMPTRUSTED)) == (ErrorCode.TEMPTRUSTED) && (override_Flag == false))
                             item.Checked = true;
                         break;
 
                     case 3:
                         item.Enabled = !override_Flag;
-                        if ((errCode & (ErrorCode.trust)) == (ErrorCode.trust) && (override_Flag == false))
+                        if ((errCode & (ErrorCode.TRUSTED)) == (ErrorCode.TRUSTED) && (override_Flag == false))
                             item.Checked = true;
                         break;
 
                     case 4:
                         item.Enabled = !override_Flag;
-                        if ((errCode & (ErrorCode.nTrust)) == (ErrorCode.nTrust) && (override_Flag == false))
+                        if ((errCode & (ErrorCode.UNCERTAIN)) == (ErrorCode.UNCERTAIN) && (override_Flag == false))
                             item.Checked = true;
                         break;
 
                     case 5:
                         item.Enabled = override_Flag;
-                        if ((errCode & (ErrorCode.tmpTrust)) == (ErrorCode.tmpTrust) && (override_Flag == true))
+                        if ((errCode & (ErrorCode.TEMPTRUSTED)) == (ErrorCode.TEMPTRUSTED) && (override_Flag == true))
                             item.Checked = true;
                         break;
 
                     case 6:
                         item.Enabled = override_Flag;
-                        if ((errCode & (ErrorCode.trust)) == (ErrorCode.trust) && (override_Flag == true))
+                        if ((errCode & (ErrorCode.TRUSTED)) == (ErrorCode.TRUSTED) && (override_Flag == true))
                             item.Checked = true;
                         break;
 
                     case 7:
                         item.Enabled = override_Flag;
-                        if ((errCode & (ErrorCode.nTrust)) == (ErrorCode.nTrust))
+                        if ((errCode & (ErrorCode.UNCERTAIN)) == (ErrorCode.UNCERTAIN))
                             if (override_Flag == true)
                                 item.Checked = true;
                         break;

@@ -11,7 +11,7 @@ using Syncfusion.Windows.Forms.Diagram;
 
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects.TypeConverters;
-using Valnoria.LightRidge.Globals;
+using Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag;
 
 
 

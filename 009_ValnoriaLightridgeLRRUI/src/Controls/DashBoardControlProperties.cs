@@ -12,11 +12,10 @@ using PerpetuumSoft.Instrumentation.Windows.Forms;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects.TypeConverters;
 using Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag;
-using Valnoria.LightRidge.Utilities.Log;
 using Syncfusion.Windows.Forms.Diagram.Controls;
-using Valnoria.LightRidge.GlobalsLibrary.LogFileBusinessObject;
 using Valnoria.LightRidge.DashBoardControlsLibrary;
-using Valnoria.Lightridge.LRRUI.Symbols;
+using PropertyChangedEventArgs = Syncfusion.Windows.Forms.Diagram.PropertyChangedEventArgs;
+using PropertyChangedEventHandler = Syncfusion.Windows.Forms.Diagram.PropertyChangedEventHandler;
 #endregion
 
 
@@ -540,7 +539,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             // The control must expose a public property named "PT" holding a PropertyTable. If it
             // has no such property, or the value is not a PropertyTable, this throws, and
             // SetPropertyTable's catch ends the build at that point.
-            PropertyTable proTABlec = dashBoardControl.GetType().GetProperty("PT").GetValue(dashBoardControl, null) as PropertyTable;
+            Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag.PropertyTable proTABlec = dashBoardControl.GetType().GetProperty("PT").GetValue(dashBoardControl, null) as Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag.PropertyTable;
             foreach (PropertySpec spec in proTABlec.Properties)
             {
                 // Each spec is copied into a new PropertySpec, so this node's table holds its own

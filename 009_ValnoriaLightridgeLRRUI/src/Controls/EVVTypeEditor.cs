@@ -120,7 +120,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 
 				// Treats context.Instance as a PropertyTable and finds the spec whose name matches
 				// the edited property.
-				foreach(Valnoria.Lightridge.LRRUI.Controls.PropertySpec propertySpec in _propertyTable.Properties)
+				foreach(Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag.PropertySpec propertySpec in _propertyTable.Properties)
 				{
 					if(propertySpec.Name==context.PropertyDescriptor.Name)
 					{

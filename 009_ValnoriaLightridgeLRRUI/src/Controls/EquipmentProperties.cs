@@ -10,7 +10,6 @@ using System.Reflection;
 using Syncfusion.Windows.Forms.Diagram;
 
 using Valnoria;
-using Valnoria.LightRidge.Globals;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects.TypeConverters;
 

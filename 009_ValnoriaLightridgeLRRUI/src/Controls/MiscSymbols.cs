@@ -10,13 +10,9 @@ using System.IO;
 using Syncfusion.Windows.Forms.Diagram;
 using Syncfusion.Drawing;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.iGate;
 using Syncfusion.Windows.Forms.Diagram.Controls;
-using Valnoria.LightRidge.Globals;
-using Valnoria.LightRidge.BusinessObjects.Utilities.SymbolDynamicUpdateLib;
 using Valnoria.LightRidge.BusinessObjects.Utilities;
-using Valnoria.LightRidge.BusinessObjects.Utilities.Symbols;
-using IE3300.Utils.PropertyTable;
+using Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag;
 
 namespace Valnoria.Lightridge.LRRUI.Controls
 {
@@ -303,7 +299,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
         /// Gets or sets the property table.
         /// </summary>
         [Browsable(false)]
-        public IE3300.Utils.PropertyTable.PropertyTable PT
+        public PropertyTable PT
         {
             get
             {

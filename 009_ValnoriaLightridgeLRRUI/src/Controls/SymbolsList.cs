@@ -659,7 +659,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 
 		#region Properties
 
-		public Syncfusion.Windows.Forms.Diagram.Canvas Canvas
+		public Canvas Canvas
 		{
 			get{return this.canvas;}
 			set {canvas = value;}

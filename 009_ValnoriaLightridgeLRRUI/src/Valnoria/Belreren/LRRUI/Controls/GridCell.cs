@@ -7,13 +7,13 @@ using System.Reflection;
 using System.Data;
 using Syncfusion.Windows.Forms.Diagram;
 
-using Valnoria.BelreRen.BusinessObjects;
+using Valnoria.LightRidge.BusinessObjects;
 using System.Runtime.Serialization;
-using Valnoria.BelreRen.DashBoardControlsLibrary;
-using Valnoria.BelreRen.BusinessObjects.TypeConverters;
-using Valnoria.BelreRen.BusinessObjects.Utilities;
+using Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag;
+using Valnoria.LightRidge.BusinessObjects.TypeConverters;
+using Valnoria.LightRidge.BusinessObjects.Utilities;
 
-namespace Valnoria.Belreren.LRRUI.Controls
+namespace Valnoria.Lightridge.LRRUI.Controls
 {
     /// <summary>
     /// Represents the grid cell for the grid. The grid cell contains the properties which will be data bind to the
@@ -56,7 +56,7 @@ namespace Valnoria.Belreren.LRRUI.Controls
         [NonSerialized]
         object _tag;
         string _uomID;
-        Valnoria.BelreRen.BusinessObjects.Utilities.ErrorCode _labelColorCode;
+        Valnoria.LightRidge.BusinessObjects.Utilities.ErrorCode _labelColorCode;
         string _uomTypeID;
 
         #endregion
@@ -154,7 +154,7 @@ namespace Valnoria.Belreren.LRRUI.Controls
                 // The stored Type is restored through the serializer, so the type must be loadable
                 // when the cell is read.
                 this._type = (Type)info.GetValue("_type", typeof(Type));
-                this._labelColorCode = (Valnoria.BelreRen.BusinessObjects.Utilities.ErrorCode)info.GetValue("_labelColorCode", typeof(Valnoria.BelreRen.BusinessObjects.Utilities.ErrorCode));
+                this._labelColorCode = (Valnoria.LightRidge.BusinessObjects.Utilities.ErrorCode)info.GetValue("_labelColorCode", typeof(Valnoria.LightRidge.BusinessObjects.Utilities.ErrorCode));
                 this._uomTypeID = info.GetString("_uomTypeID");
                 this._description = info.GetString("_description");
 
@@ -396,7 +396,7 @@ namespace Valnoria.Belreren.LRRUI.Controls
         /// Set/Get the label color code.It is for internal use.
         /// </summary>
         [Browsable(false)]
-        public Valnoria.BelreRen.BusinessObjects.Utilities.ErrorCode LabelColorCode
+        public Valnoria.LightRidge.BusinessObjects.Utilities.ErrorCode LabelColorCode
         {
             get
             {
@@ -412,7 +412,7 @@ namespace Valnoria.Belreren.LRRUI.Controls
         /// Internal used to get the property table instance.
         /// </summary>
         [Browsable(false)]
-        public Valnoria.BelreRen.DashBoardControlsLibrary.PropertyTable PT
+        public PropertyTable PT
         {
             get
             {

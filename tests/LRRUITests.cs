@@ -1,0 +1,85 @@
+using System.ComponentModel;
+using System.Drawing;
+using Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag;
+using Valnoria.Lightridge.LRRUI.Controls.Tools;
+using Xunit;
+using PropertyTable = Valnoria.Lightridge.LRRUI.PropertyTable;
+
+namespace Valnoria.Tests
+{
+    public class LRRUITests
+    {
+        private static PropertyDescriptor GridRow(PropertyTable pt, string name)
+        {
+            // As the property grid reads the table it is given as SelectedObject.
+            return TypeDescriptor.GetProperties(pt)[name];
+        }
+
+        [Fact]
+        public void PropertyGridShowsAndEditsALinkThroughItsPropertyTable()
+        {
+            SimpleLink link = new SimpleLink(new PointF(0, 0), new PointF(40, 0));
+            PropertyTable pt = new PropertyTable();
+            pt.Properties.Add(new PropertySpec("EndCapSize", typeof(Size), "LineCap", "Arrow head size", null, "", "", link));
+
+            Assert.Equal(new Size(8, 8), GridRow(pt, "EndCapSize").GetValue(pt));
+
+            GridRow(pt, "EndCapSize").SetValue(pt, new Size(12, 6));
+
+            Assert.Equal(new SizeF(12, 6), link.HeadDecorator.Size);
+            Assert.Equal(new Size(12, 6), GridRow(pt, "EndCapSize").GetValue(pt));
+        }
+
+        [Fact]
+        public void PropertyTableDropsARowTheSymbolNoLongerHas()
+        {
+            SimpleLink link = new SimpleLink(new PointF(0, 0), new PointF(40, 0));
+            PropertyTable pt = new PropertyTable();
+            pt.Properties.Add(new PropertySpec("EndCapSize", typeof(Size), "LineCap", "", null, "", "", link));
+            pt.Properties.Add(new PropertySpec("Removed", typeof(string), "General", "", "old", "", "", link));
+
+            GridRow(pt, "Removed").GetValue(pt);
+
+            Assert.False(pt.Properties.Contains("Removed"));
+            Assert.True(pt.Properties.Contains("EndCapSize"));
+        }
+
+        [Fact]
+        public void RowBoundToAPlainStringKeepsWhatTheGridWrote()
+        {
+            PropertyTable pt = new PropertyTable();
+            pt.Properties.Add(new PropertySpec("Caption", typeof(string), "General", "", "first", "", "", "caption"));
+
+            Assert.Equal("first", GridRow(pt, "Caption").GetValue(pt));
+            GridRow(pt, "Caption").SetValue(pt, "second");
+
+            Assert.Equal("second", GridRow(pt, "Caption").GetValue(pt));
+            Assert.Equal("second", pt["Caption"]);
+        }
+
+        [Fact]
+        public void VerticalLinkBendsAtTheHeadsXOnTheTailsY()
+        {
+            VerticalLink link = new VerticalLink(new[] { new PointF(0, 0), new PointF(50, 80) });
+            Assert.Equal(new[] { new PointF(0, 0), new PointF(50, 0), new PointF(50, 80) }, link.PathPoints);
+
+            // Moving the head moves the bend that is there rather than adding another.
+            link.SetPoints(new[] { new PointF(0, 0), new PointF(50, 0), new PointF(90, 40) });
+            Assert.Equal(new[] { new PointF(0, 0), new PointF(90, 0), new PointF(90, 40) }, link.PathPoints);
+
+            // Ends one above the other need no bend.
+            VerticalLink straight = new VerticalLink(new[] { new PointF(10, 0), new PointF(10, 60) });
+            Assert.Equal(2, straight.PathPoints.Length);
+        }
+
+        [Fact]
+        public void LinkCapsTakeTheLineColour()
+        {
+            SimpleLink link = new SimpleLink(new PointF(0, 0), new PointF(40, 0));
+            link.LineStyle.LineColor = Color.Red;
+
+            Assert.Equal(Color.Red, link.EndCapLineStyle.LineColor);
+            Assert.Equal(Color.Red, link.EndCapFillStyle.Color);
+        }
+    }
+}
