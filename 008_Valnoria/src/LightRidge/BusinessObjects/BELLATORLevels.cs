@@ -1,9 +1,9 @@
 using System;
 using System.Collections;
-using Valnoria.Database.DBManager;
 using Valnoria.BusinessObjects;
 using Valnoria.Globals;
 using System.Collections.Generic;
+using Enums = Valnoria.Globals.Enums;
 
 
 namespace Valnoria.LightRidge.BusinessObjects
