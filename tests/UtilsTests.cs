@@ -1,4 +1,7 @@
+using System;
+using System.Collections;
 using System.Security.Cryptography;
+using Fenvevel.Evaluator;
 using Xunit;
 
 namespace Valnoria.Tests
@@ -27,6 +30,40 @@ namespace Valnoria.Tests
                 // The login treats a text that does not decrypt as a wrong password.
                 Assert.Throws<CryptographicException>(() => rsa.DecryptString("not encrypted", 1024, privateKey));
             }
+        }
+
+        [Fact]
+        public void FormulaWithParametersAndFunctionsCalculates()
+        {
+            // As the formula windows do: parse, put the values of known names in place of them
+            // and leave the others to Evaluator.Variables, then calculate.
+            Evaluator.Variables = new Hashtable();
+            Evaluator.Variables.Add("Flow", 2.5);
+            ExecutionQueue parsed = Evaluator.ParseIt("MAX(Temp, Flow * 2) + -Flow / (1 + 4)");
+            ExecutionQueue resolved = new ExecutionQueue();
+            while (parsed.Count > 0)
+            {
+                ExecutionItem item = parsed.Dequeue();
+                if (item.ItemType == ItemType.Function)
+                    Assert.Equal(new[] { "Temp", "Flow * 2" }, new[] { item.ItemParams[0], item.ItemParams[1] });
+                resolved.Enqueue(item);
+            }
+            Evaluator.Variables.Add("Temp", 4);
+            Assert.Equal(4.5, (double)Evaluator.CalcIt(resolved).oValue, 10);
+
+            Assert.Equal(1.0, Evaluator.CalcIt(Evaluator.ParseIt("2 + 3 * 4 >= 14")).oValue);
+            Assert.Equal(0.0, Evaluator.CalcIt(Evaluator.ParseIt("!(Flow == 2.5)")).oValue);
+        }
+
+        [Fact]
+        public void BrokenFormulasAndUnknownNamesAreRefused()
+        {
+            Assert.Throws<FormatException>(() => Evaluator.ParseIt("A +"));
+            Assert.Throws<FormatException>(() => Evaluator.ParseIt("(A + B"));
+            Assert.Throws<FormatException>(() => Evaluator.ParseIt("NOSUCH(A)"));
+            Assert.Throws<FormatException>(() => Evaluator.ParseIt("MAX(A,)"));
+            Evaluator.Variables = new Hashtable();
+            Assert.Throws<ArgumentException>(() => Evaluator.CalcIt(Evaluator.ParseIt("Unset * 2")));
         }
     }
 }
