@@ -61,6 +61,23 @@ namespace Valnoria.Tests
         }
 
         [Fact]
+        public void RolesSortByTheNamedColumnBothWays()
+        {
+            BELLATORRoles roles = new BELLATORRoles();
+            roles.Add(LoadedRole("Operators"));
+            roles.Add(LoadedRole("Engineers"));
+            roles.Add(LoadedRole("Planners"));
+
+            roles.SortColumn = "RoleName";
+            roles.Sort();
+            Assert.Equal(new[] { "Engineers", "Operators", "Planners" }, new[] { roles[0].RoleName, roles[1].RoleName, roles[2].RoleName });
+
+            roles.SortingOrder = GenericComparer.SortOrder.Descending;
+            roles.Sort();
+            Assert.Equal(new[] { "Planners", "Operators", "Engineers" }, new[] { roles[0].RoleName, roles[1].RoleName, roles[2].RoleName });
+        }
+
+        [Fact]
         public void DatabaseConnectionsSurviveTheOptionsFile()
         {
             string file = Path.Combine(Path.GetTempPath(), "valnoria-options-" + System.Guid.NewGuid().ToString("N") + ".xml");

@@ -13,7 +13,7 @@ namespace Valnoria.BusinessObjects
     /// sender after the removed item was put at the end of DeletedItems.
     /// </summary>
     [Serializable]
-    public class CustomCollection : CollectionBase
+    public class CustomCollection : CollectionBase, ISortable
     {
         /// <summary>
         /// Set once the program has loaded its model; until then objects neither track their
@@ -123,6 +123,46 @@ namespace Valnoria.BusinessObjects
                 }
             }
             _deletedItems.Clear();
+        }
+
+        private string _sortColumn = "";
+        private GenericComparer.SortOrder _sortingOrder = GenericComparer.SortOrder.Ascending;
+        private Type _sortObjectType = null;
+
+        /// <summary>
+        /// The property Sort orders the items by.
+        /// </summary>
+        public string SortColumn
+        {
+            get { return _sortColumn; }
+            set { _sortColumn = value; }
+        }
+
+        public GenericComparer.SortOrder SortingOrder
+        {
+            get { return _sortingOrder; }
+            set { _sortingOrder = value; }
+        }
+
+        /// <summary>
+        /// The class whose property SortColumn names; ItemType when not set.
+        /// </summary>
+        public Type SortObjectType
+        {
+            get { return _sortObjectType == null ? _itemType : _sortObjectType; }
+            set { _sortObjectType = value; }
+        }
+
+        /// <summary>
+        /// Orders the items by the value of the SortColumn property.
+        /// </summary>
+        public void Sort()
+        {
+            GenericComparer comparer = new GenericComparer();
+            comparer.ObjectType = SortObjectType;
+            comparer.SortColumn = _sortColumn;
+            comparer.SortingOrder = (int)_sortingOrder;
+            InnerList.Sort(comparer);
         }
 
         /// <summary>

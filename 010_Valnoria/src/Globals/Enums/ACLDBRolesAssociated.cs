@@ -18,7 +18,14 @@ namespace Valnoria.Globals.Enums
 		/// The two single-source roles differ only in full versus read access.
 		/// </summary>
 		SINGLE_FULLACCESS,
-		SINGLE_READACCESS
+		SINGLE_READACCESS,
+
+		// The names the access control uses: no rule; every role of the line shares the
+		// records; only the user's own role (the user's own records); only the ancestor roles.
+		None = NOTDEFINED,
+		AllRoles = SHARED,
+		NonChildRoles = SINGLE_FULLACCESS, SELFACCESSONLY = SINGLE_FULLACCESS,
+		ChildRoles = SINGLE_READACCESS
 	}
 
 }

@@ -35,7 +35,20 @@ namespace Valnoria.Utils.MessageLogger
         /// <summary>
         /// Defines Kinds of Logging Levels
         /// </summary>
-        public enum Level { Debug, Info, Warn, Error, Fatal };
+        public enum Level
+        {
+            Debug, Info, Warn, Error, Fatal,
+
+            // The other names the parts use for the same levels.
+            DEBUG = Debug, TRACE = Debug, DETAIL = Debug, Minimal = Debug, LOW = Debug,
+            INFO = Info, INFORM = Info, INFORMATIONAL = Info, NORMAL = Info, ALWAYS = Info,
+            WARN = Warn, WARNING = Warn, MINOR = Warn, NOTIMP = Warn,
+            ERROR = Error, ERR = Error, ERRORS = Error, EXCEPTION = Error, Exception = Error,
+            CATCH = Error, RUNTIME = Error, PROD = Error, PROD_ERROR = Error, SYSTEM = Error,
+            Kernel = Error, ALERTRAISE = Error, Major = Error, High = Error, HIGH = Error,
+            FATAL = Fatal, FATALERROR = Fatal, Critical = Fatal, CRITICAL = Fatal,
+            CRITICALCATASTROPHIC = Fatal
+        };
 
 
         private static readonly log4net.ILog log;
