@@ -58,13 +58,13 @@ namespace Valnoria.BusinessObjects
 		/// Overloads with a Type and with a bool in the fifth position are told apart by argument
 		/// type. Passing both requires the six-argument form.
 		/// </summary>
-		public SymChildDataAttribute(string sourcePropertyName, Type targetType, string tagetFilterProperty, string targetTableColumn, Type targetItemType)
+		public SymChildDataAttribute(string parentKeyField, Type ChildBusinessObjectCollectionType, string parentField, string childField, Type SchemaObjectType)
 		{
-			_sourcePropertyName = sourcePropertyName;
-			_targetObjectType = targetType;
-			_tagetFilterProperty = tagetFilterProperty;
-			_targetPropertyName = targetTableColumn;
-			_targetItemType = targetItemType;
+			_sourcePropertyName = parentKeyField;
+			_targetObjectType = ChildBusinessObjectCollectionType;
+			_tagetFilterProperty = parentField;
+			_targetPropertyName = childField;
+			_targetItemType = SchemaObjectType;
 		}
 		
         public SymChildDataAttribute(string sourcePropertyName, Type targetType, string tagetFilterProperty, string targetTableColumn, Type targetItemType, bool trackChanges)

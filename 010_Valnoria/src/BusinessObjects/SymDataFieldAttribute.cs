@@ -132,7 +132,7 @@ namespace Valnoria.BusinessObjects
             _displayEdit = displayEdit;
         }
 
-        public SymDataFieldAttribute(string columnName, string propName, string displayName, bool isVisible, int displayIndex, DisplayTypes displayType, DisplayEditTypes displayEdit, double percentColWidth) : base(columnName)
+        public SymDataFieldAttribute(string columnName, string propName, string displayName, bool isVisible, int displayIndex, DisplayTypes displayType, DisplayEditTypes displayEdit, double colProportion) : base(columnName)
         {
             _propName = propName;
             _displayName = displayName;
@@ -140,7 +140,7 @@ namespace Valnoria.BusinessObjects
             _displayIndex = displayIndex;
             _displayType = displayType;
             _displayEdit = displayEdit;
-            _colWidthPercantage = percentColWidth;
+            _colWidthPercantage = colProportion;
         }
 
         public SymDataFieldAttribute(string columnName, string propName, string displayName, bool isVisible, int displayIndex, DisplayTypes displayType, DisplayEditTypes displayEdit, double percentColWidth, Type propertyType) : base(columnName)
