@@ -362,34 +362,37 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         public new GridTableModel Model => this;
         public GridTableDescriptor TableDescriptor => Table.TableDescriptor;
         internal List<Element> Rows2 = new List<Element>();
-        internal int HeaderRows;
+        /// <summary>The caption row (0) and column header row, -1 when not shown; records start at FirstRecordRow.</summary>
+        internal int CaptionRow = -1, HeaderRow = 0, FirstRecordRow = 1;
 
         /// <summary>Lays out the rows and columns from the table's elements.</summary>
         internal void Layout()
         {
             var opts = TableDescriptor.TopLevelGroupOptions;
-            HeaderRows = opts.ShowColumnHeaders ? 1 : 0;
-            Rows.HeaderCount = HeaderRows == 0 ? -1 : 0;
+            CaptionRow = opts.ShowCaption && !string.IsNullOrEmpty(opts.CaptionText) ? 0 : -1;
+            HeaderRow = opts.ShowColumnHeaders ? CaptionRow + 1 : -1;
+            FirstRecordRow = Math.Max(1, Math.Max(CaptionRow, HeaderRow) + 1);
+            Rows.HeaderCount = Math.Max(CaptionRow, HeaderRow);
             Rows2.Clear();
             foreach (var e in Table.Elements) Rows2.Add(e);
             if (!TableDescriptor.Columns.Explicit) { Table.Records.GetEnumerator(); }
             TableDescriptor.HiddenByModel = c => HideCols[c.MappingName] || HideCols[c.Name];
             var vis = TableDescriptor.VisibleColumns;
             base.ColCount = vis.Count;
-            base.RowCount = Rows2.Count + HeaderRows - 1 + (HeaderRows == 0 ? 1 : 0);
+            base.RowCount = Rows2.Count + FirstRecordRow - 1;
             ColWidths.SetSize(0, TableDescriptor.TableOptions.ShowRowHeader ? 17 : 0);
             for (int i = 0; i < vis.Count; i++) ColWidths.SetSize(i + 1, vis[i].Width);
-            Properties.ColHeaders = HeaderRows == 1;
+            Properties.ColHeaders = CaptionRow == 0 || HeaderRow == 0;
             Properties.RowHeaders = TableDescriptor.TableOptions.ShowRowHeader;
             CoveredRanges.Clear();
+            if (CaptionRow == 0 && vis.Count > 0) CoveredRanges.Add(GridRangeInfo.Cells(0, 0, 0, vis.Count));
             for (int i = 0; i < Rows2.Count; i++)
-                if (Rows2[i].Kind == DisplayElementKind.Caption && vis.Count > 1) CoveredRanges.Add(GridRangeInfo.Cells(i + 1, 1, i + 1, vis.Count));
+                if (Rows2[i].Kind == DisplayElementKind.Caption && vis.Count > 1) CoveredRanges.Add(GridRangeInfo.Cells(i + FirstRecordRow, 1, i + FirstRecordRow, vis.Count));
         }
 
         public Element GetDisplayElementAt(int rowIndex)
         {
-            int i = rowIndex - HeaderRows;
-            if (HeaderRows == 0) i = rowIndex - 1;
+            int i = rowIndex - FirstRecordRow;
             return i >= 0 && i < Rows2.Count ? Rows2[i] : null;
         }
         public GridColumnDescriptor GetColumnDescriptorAt(int colIndex) => TableDescriptor.ColIndexToColumn(colIndex);
@@ -403,7 +406,8 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         internal GridTableCellType CellTypeAt(int row, int col, out Element el, out GridColumnDescriptor column)
         {
             el = null; column = GetColumnDescriptorAt(col);
-            if (HeaderRows == 1 && row == 0) return col == 0 ? GridTableCellType.TopLeftHeaderCell : GridTableCellType.ColumnHeaderCell;
+            if (row == CaptionRow) return GridTableCellType.CaptionCell;
+            if (row == HeaderRow) return col == 0 ? GridTableCellType.TopLeftHeaderCell : GridTableCellType.ColumnHeaderCell;
             el = GetDisplayElementAt(row);
             if (el == null) return GridTableCellType.None;
             if (el.Kind == DisplayElementKind.Caption) return GridTableCellType.GroupCaptionCell;
@@ -438,6 +442,12 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
                         style.CellValue = column.HeaderText;
                         style.HorizontalAlignment = GridHorizontalAlignment.Center;
                     }
+                    break;
+                case GridTableCellType.CaptionCell:
+                    style.BackColor = SystemColors.ControlLight;
+                    style.ReadOnly = true;
+                    Apply(style, app, GridTableCellType.GroupCaptionCell);
+                    style.CellValue = TableDescriptor.TopLevelGroupOptions.CaptionText.Replace("{RecordCount}", Table.Records.Count.ToString()).Replace("{TableName}", TableDescriptor.Name);
                     break;
                 case GridTableCellType.GroupCaptionCell:
                     Apply(style, app, GridTableCellType.GroupCaptionCell);
@@ -613,7 +623,7 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
             var args = new GridTableControlCellClickEventArgs(TableControl, e);
             TableControlCellClick?.Invoke(this, args);
             if (rec != null && TableModel[e.RowIndex, e.ColIndex].CellType == "CheckBox") TableControlCheckBoxClick?.Invoke(this, args);
-            if (e.RowIndex == 0 && TableModel.HeaderRows == 1 && e.ColIndex > 0) SortByHeader(e.ColIndex);
+            if (e.RowIndex == TableModel.HeaderRow && e.RowIndex >= 0 && e.ColIndex > 0) SortByHeader(e.ColIndex);
         }
 
         void SortByHeader(int col)

@@ -66,6 +66,7 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
     public class GridTableFilterBarCellRenderer : GridComboBoxCellRenderer
     {
         public GridTableFilterBarCellRenderer(GridControlBase grid, GridCellModelBase cellModel) : base(grid, cellModel) { }
+        public new GridTableControl Grid => (GridTableControl)base.Grid;
     }
 }
 
