@@ -15,7 +15,6 @@ using Syncfusion.Windows.Forms.Grid;
 using Valnoria.Utils.MessageLogger;
 using Valnoria.Utils.HeaderDispatcher;
 using Syncfusion.Windows.Forms.Grid.Grouping;
-using Valnoria.BusinessObjects.DBManager;
 using Valnoria.BelreRen.PEAdvisor.Wrappers;
 
 namespace Valnoria.BelreRen.PEAdvisor.IOScreen
