@@ -9,7 +9,6 @@ using Valnoria.BusinessObjects;
 using Valnoria.Utils;
 using Valnoria.Utils.MessageLogger;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.Globals;
 
 namespace Valnoria.LightRidge.HistorianConnect
 {

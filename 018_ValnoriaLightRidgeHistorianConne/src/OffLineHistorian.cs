@@ -1,7 +1,6 @@
 using Valnoria.BusinessObjects;
 using Valnoria.Database;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.Globals.TSDGlobal;
 using Valnoria.LightRidge.Options;
 using DBOptions = Valnoria.LightRidge.Options.DBOptions;
 using Valnoria.Utils;

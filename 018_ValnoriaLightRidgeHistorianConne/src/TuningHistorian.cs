@@ -8,7 +8,6 @@ using System.Runtime.Remoting.Messaging;
 using Valnoria.Globals;
 using Valnoria.Database;
 using Valnoria.BusinessObjects;
-using Valnoria.LightRidge.Globals;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.Options;
 using DBOptions = Valnoria.LightRidge.Options.DBOptions;

@@ -3,7 +3,6 @@ using System.Data;
 using System.Text;
 using System.Collections;
 using Valnoria.BusinessObjects;
-using Valnoria.LightRidge.Globals;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.HistorianConnect;
 using Valnoria.Utils.MessageLogger;

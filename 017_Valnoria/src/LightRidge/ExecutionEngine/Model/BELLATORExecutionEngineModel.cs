@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using Valnoria.BusinessObjects;
 using Valnoria.Globals.Enums;
-using Valnoria.LightRidge.Globals;
 using System.Collections;
 
 namespace Valnoria.LightRidge.ExecutionEngine.Model

@@ -12,8 +12,6 @@ using Valnoria.BusinessObjects;
 using Valnoria.Globals;
 
 using Valnoria.LightRidge.BusinessObjects ;
-using Valnoria.LightRidge.Globals ;
-using Valnoria.LightRidge.Globals.DBUtils ;
 using Valnoria.LightRidge.ExcelWrapper ;
 
 using Valnoria.LightRidge.ExecutionEngine;
