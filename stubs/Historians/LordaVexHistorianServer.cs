@@ -187,7 +187,7 @@ namespace Valnoria.Stubs.Historians
             _channel = new TcpChannel(props, new BinaryClientFormatterSinkProvider(), server);
             ChannelServices.RegisterChannel(_channel, false);
             _archive = new LordaVexArchive();
-            RemotingServices.Marshal(_archive, serviceName, typeof(ILordaVex));
+            RemotingServices.Marshal(_archive, serviceName);
             string uri = _channel.GetUrlsForUri(serviceName)[0];
             return int.Parse(uri.Substring(uri.LastIndexOf(':') + 1).Split('/')[0]);
         }
