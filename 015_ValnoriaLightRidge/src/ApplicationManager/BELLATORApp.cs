@@ -9,7 +9,6 @@ using Syncfusion.Windows.Forms.Grid.Grouping;
 
 using Valnoria.Globals;
 using Valnoria.Utils.XMLUtils;
-using Valnoria.UI.Windows.Factories;
 using Valnoria.Database;
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects;
@@ -19,7 +18,6 @@ using Valnoria.LightRidge.Options.VersionInfo;
 using Valnoria.LightRidge.ProjectOptions;
 using Valnoria.LightRidge.Runcontrol;
 using Valnoria.LightRidge.ExcelWrapper;
-using Valnoria.LightRidge.RunControlSetProxy;
 using Valnoria.LightRidge.ApplicationManager.DataStore;
 
 using Valnoria.LightRidge.ExecutionEngine;
@@ -512,7 +510,7 @@ namespace Valnoria.LightRidge.ApplicationManager
                 string strDBpwd = (dbconninfo[i].DatabasePWD == null) ? "" : dbconninfo[i].DatabasePWD.ToString();
 				if(strDBpwd != "")
 				{
-					strDBpwd = Valnoria.Utils.Cryptography.CryptographyUtils.EncryptedPassword(strDBpwd);
+					strDBpwd = clsCryptography.EncryptedPassword(strDBpwd);
 					dbconninfo[i].DatabasePWD = strDBpwd;
 				}
 			}
@@ -534,7 +532,7 @@ namespace Valnoria.LightRidge.ApplicationManager
                 string strDBpwd = (dbconninfo[i].DatabasePWD == null) ? "" : dbconninfo[i].DatabasePWD.ToString();
 				if(strDBpwd != "")
 				{
-					strDBpwd = Valnoria.Utils.Cryptography.CryptographyUtils.DecryptPassword(strDBpwd);
+					strDBpwd = clsCryptography.DecryptPassword(strDBpwd);
                     dbconninfo[i].DatabasePWD = strDBpwd;
 				}
 			}

@@ -3,18 +3,11 @@ using System.Collections;
 using System.Windows.Forms;
 using System.Diagnostics;
 using Valnoria.LightRidge;
-using Syncfusion.Windows.Forms.Diagram;
-using Valnoria.LightRidge.PEAdvisor.Modeling;
 using Valnoria.Utils.MessageDispatcher;
 using Valnoria.Utils.HeaderDispatcher;
-using Valnoria.LightRidge.PEAdvisor.Controls;
-using Syncfusion.Windows.Forms.Diagram.Controls;
 using Valnoria.BusinessObjects;
-using Valnoria.BusinessObjects.ModelingObjects;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.ScopeManager;
 using Syncfusion.Drawing;
-using Valnoria.LightRidge.AccessControl.Securables;
 
 namespace Valnoria.LightRidge.ApplicationManager 
 {

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.ComponentModel;
 //
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.Globals;
 using Valnoria.LightRidge.ExecutionEngine;
 using Valnoria.AccessControl.Model;
 using Fenvevel.Utils;

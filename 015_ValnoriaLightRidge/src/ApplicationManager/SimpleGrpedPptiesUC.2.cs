@@ -9,19 +9,8 @@ using System.Collections.Generic;
 
 namespace Valnoria.LightRidge.ApplicationManager
 {
-	public class SimpleGrpedPptiesUC : System.Windows.Forms.UserControl
+	public partial class SimpleGrpedPptiesUC : System.Windows.Forms.UserControl
 	{
-        //Declare the control variable 
-        System.Windows.Forms.Button btnOK_Simple;
-		private System.Windows.Forms.TextBox txtExcelFile;
-		private System.Windows.Forms.TextBox textBox2;
-		private System.Windows.Forms.CheckBox cheBoxValidateSimple1;
-		private System.Windows.Forms.ProgressBar progressBarSimple1;
-		private System.Windows.Forms.Label lblSimpleProgress;
-		private System.Windows.Forms.ProgressBar progressBarGrouped;
-		private System.Windows.Forms.ProgressBar progressBarDataArray;
-        private BELLATORApp _app;
-        private int _progressValue = 0;
 
 		private void cmdBrowse_Click(object sender, System.EventArgs e)
 		{

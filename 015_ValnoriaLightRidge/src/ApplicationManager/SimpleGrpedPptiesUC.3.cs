@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Syncfusion.Grid;
 using Syncfusion.Windows.Forms.Grid.Grouping;
 using Syncfusion.Windows.Forms.Grid;
 using System.IO;
@@ -8,11 +7,8 @@ using System.Configuration.Install;
 
 using System.Data;
 
-using Valnoria.Utils.XmlUtils;
 using Valnoria.Utils.ExcelUtils;
 using Valnoria.Utils.Validator;
-using Valnoria.LightRidge.RunControlSetProxy;
-using Valnoria.LightRidge.Globals;
 using System.Collections.Generic;
 
 using Valnoria.LightRidge.BusinessObjects;

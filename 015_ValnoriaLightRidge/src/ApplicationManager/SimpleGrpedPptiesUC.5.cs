@@ -254,11 +254,6 @@ namespace Valnoria.LightRidge.ApplicationManager
         /// Doubles single quotes so the value stays inside a quoted SQL literal. Null is returned
         /// unchanged.
         /// </summary>
-        private static string EscapeSqlValue(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
-
         /// <summary>
         /// Appends correction statements, never executes them, to the data-array fix file in
         /// Unicode. Repeated runs accumulate in that file. Only qualifier values whose mode equals

@@ -4,7 +4,6 @@ using Syncfusion.Windows.Forms.Grid.Grouping;
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.ExecutionEngine;
-using Valnoria.LightRidge.Globals;
 using Valnoria.LightRidge.ExcelWrapper;
 using System.Collections.Generic;
 using System.IO;
@@ -14,13 +13,6 @@ namespace Valnoria.LightRidge.ApplicationManager
 {
 	public partial class SimpleGrpedPptiesUC : System.Windows.Forms.UserControl
 	{
-
-		private static string EscapeSqlLiteral(string value)
-		{
-			// Doubles single quotes so an ID placed inside a quoted SQL literal cannot end the
-			// literal early; null passes through as null.
-			return value == null ? null : value.Replace("'", "''");
-		}
 
 		/// <summary>
 		/// Marks the qualifier values of one lookup property in the given mode: mode "2" values

@@ -16,11 +16,6 @@ namespace Valnoria.LightRidge.ApplicationManager
         /// Doubles single quotes so a value can sit inside a '...' SQL literal. Null passes through
         /// as null, and string concatenation then turns it into an empty literal.
         /// </summary>
-        private static string EscapeSqlValue(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
-
         private void btnDADirectionExcelMapper_Click(object sender, System.EventArgs e)
         {
             System.IO.StreamWriter stream = null;

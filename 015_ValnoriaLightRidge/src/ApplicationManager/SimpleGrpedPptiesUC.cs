@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Valnoria.LightRidge.SymExUtil ;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.ExcelWrapper;
 

@@ -5,7 +5,6 @@ using System.Text;
 using System.IO;
 
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.Globals;
 
 namespace Valnoria.LightRidge.ApplicationManager 
 {
@@ -567,13 +566,6 @@ namespace Valnoria.LightRidge.ApplicationManager
         /// returned unchanged. When String.Replace gets null as the new value it removes the
         /// placeholder, so a null field becomes an empty literal ''.
         /// </summary>
-        private static string EscapeSqlValue(string value)
-        {
-            if (value == null)
-                return null;
-            return value.Replace("'", "''");
-        }
-        
         private void btnDABrowse_Click(object sender, EventArgs e)
         {
             OpenFileDialog openFileDialog1 = new OpenFileDialog();

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Syncfusion.Grid.Grouping;
 using Syncfusion.Windows.Forms.Grid.Grouping;
 using System.Data;
 using System.Data.OleDb;

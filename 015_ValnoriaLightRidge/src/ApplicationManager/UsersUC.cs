@@ -10,7 +10,6 @@ using Syncfusion.Drawing ;
 using Syncfusion.Windows.Forms.Grid;
 
 using Valnoria.LightRidge .BusinessObjects;
-using Valnoria.LightRidge .Globals;
 using Valnoria.Database;
 using Valnoria.Utils.HeaderDispatcher;
 

@@ -7,7 +7,6 @@ using System.Diagnostics;
 using System.Windows.Forms;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.Utils.HeaderDispatcher;
-using Valnoria.LightRidge.ScopeManager;
 using Syncfusion.Grouping;
 using Syncfusion.Windows.Forms.Grid.Grouping;
 using Syncfusion.Drawing;

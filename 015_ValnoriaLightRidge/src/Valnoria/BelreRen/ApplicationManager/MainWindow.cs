@@ -1,4 +1,4 @@
-namespace Valnoria.BelreRen.ApplicationManager
+namespace Valnoria.LightRidge.ApplicationManager
 {
 	using System;
 	using System.Drawing;
@@ -6,10 +6,8 @@ namespace Valnoria.BelreRen.ApplicationManager
 	using System.ComponentModel;
 	using System.Diagnostics;
 	using System.Windows.Forms;
-	using Valnoria.BelreRen.Globals;
-	using Valnoria.BelreRen.ExecutionEngine.Model;
-	using Syncfusion.Grid.Windows;
-	using Valnoria.BelreRen.ExcelWrapper;
+	using Valnoria.LightRidge.ExecutionEngine.Model;
+	using Valnoria.LightRidge.ExcelWrapper;
 	using System.IO;
 	
 	public class MainWindow : System.Windows.Forms.Form
@@ -61,8 +59,8 @@ namespace Valnoria.BelreRen.ApplicationManager
 		private System.Windows.Forms.ToolBarButton toolBarButton1;
 		private System.Windows.Forms.ToolBar toolBar1;
 		private UCContainer ucContainer1;
-		private Valnoria.BelreRen.ApplicationManager.SplashForm _frmSplash;
-		private Valnoria.BelreRen.ApplicationManager.BELLATORApp _app;
+		private SplashForm _frmSplash;
+		private BELLATORApp _app;
 		private SymExcelWrapper _symExcelWrapper;
 		private ArrayList _processedWorkBook = new ArrayList();
 
@@ -154,7 +152,7 @@ namespace Valnoria.BelreRen.ApplicationManager
 			this.tlbRefresh = new System.Windows.Forms.ToolBarButton();
 			this.toolBarButton1 = new System.Windows.Forms.ToolBarButton();
 			this.toolBar1 = new System.Windows.Forms.ToolBar();
-			this.ucContainer1 = new Valnoria.BelreRen.ApplicationManager.UCContainer();
+			this.ucContainer1 = new UCContainer();
 			((System.ComponentModel.ISupportInitialize)(this.stsPnlUSer)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.stspnlDBName)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.stspnlDBType)).BeginInit();
@@ -921,7 +919,7 @@ namespace Valnoria.BelreRen.ApplicationManager
 				// Logout starts a fresh copy of this executable from the startup folder, which
 				// brings the login back, and then kills the current process. Kill ends the process
 				// at once, so FormClosing and _app.Terminate are not run on this path.
-				string path = System.Windows.Forms.Application.StartupPath + "\\Valnoria.BelreRen.ApplicationManager.exe";
+				string path = System.Windows.Forms.Application.StartupPath + "\\Valnoria.LightRidge.ApplicationManager.exe";
 				Process newProcess = new Process();
 				newProcess.StartInfo.FileName = path;
 				newProcess.Start();
@@ -1017,7 +1015,7 @@ namespace Valnoria.BelreRen.ApplicationManager
 		{
 			//Logout implementation
 			Process currentProcess = Process.GetCurrentProcess(); 
-			string path = System.Windows.Forms.Application.StartupPath + "\\Valnoria.BelreRen.ApplicationManager.exe";
+			string path = System.Windows.Forms.Application.StartupPath + "\\Valnoria.LightRidge.ApplicationManager.exe";
 			Process newProcess = new Process();
 			newProcess.StartInfo.FileName = path;
 			newProcess.Start();

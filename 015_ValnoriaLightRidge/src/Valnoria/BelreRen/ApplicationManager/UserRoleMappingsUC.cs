@@ -4,14 +4,12 @@ using System.Drawing;
 using System.Data;
 using System.Threading;
 
-using Valnoria.BelreRen.BusinessObjects;
-using Valnoria.BelreRen.ExecutionEngine;
-using Valnoria.BelreRen.Globals;
+using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.Database;
 using Valnoria.BusinessObjects;
 
 
-namespace Valnoria.BelreRen.ApplicationManager
+namespace Valnoria.LightRidge.ApplicationManager
 {
 	public class UserRoleMappingsUC : System.Windows.Forms.UserControl, ILRRUIContainer
 	{
