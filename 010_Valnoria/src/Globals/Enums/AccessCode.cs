@@ -20,5 +20,11 @@ namespace Valnoria.Globals.Enums
 		/// NONE is its own bit, 32, not zero, so it can be combined with other codes.
 		/// </summary>
 		NONE=32,
+
+		// The other names the parts use for the same codes and their unions.
+		Create = CREATE, ADD = CREATE, Update = UPDATE, Delete = DELETE, Access = ACCESS,
+		NotAccessible = NONE, NO_ACCESS = NONE,
+		CreateOrUpdateOrDelete = CREATE | UPDATE | DELETE, ADD_DELETE_UPDATE = CREATE | UPDATE | DELETE,
+		FULL_ACCESS = ACCESS | CREATE | READ | UPDATE | DELETE,
 	}
 }

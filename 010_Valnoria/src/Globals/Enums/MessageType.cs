@@ -5,7 +5,7 @@ namespace Valnoria.Globals.Enums
 	public enum MessageType
 	{
 		/// <summary>
-		/// The numbered types have no meaning in this file; only the last two are named for an
+		/// The numbered types have no meaning in this file; only MSgUpdate and ScriptFailed are named for an
 		/// event.
 		/// </summary>
 		Type1,
@@ -14,6 +14,15 @@ namespace Valnoria.Globals.Enums
 		Type4,
 		MSgUpdate,
 		ScriptFailed,
+		/// <summary>
+		/// The kinds of alert shown in the message panel.
+		/// </summary>
+		Error,
+		Warning,
+		Info,
+		Violation,
+		Information = Info,
+		INFORMATION = Info,
 	}
 
 }

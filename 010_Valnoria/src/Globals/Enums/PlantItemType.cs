@@ -9,6 +9,10 @@ namespace Valnoria.Globals.Enums
 		/// Numbered from 1, so the default zero value is not a valid member.
 		/// </summary>
 		SIMPLE=1,
-		AGGREGATE=2
+		AGGREGATE=2,
+
+		// The other names the parts use: a site item (production unit) or an aggregation.
+		SiteItem = SIMPLE, ProdUnit = SIMPLE,
+		Aggregate = AGGREGATE, Aggregation = AGGREGATE
 	}
 }

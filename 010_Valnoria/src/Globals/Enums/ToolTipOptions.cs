@@ -14,5 +14,8 @@ namespace Valnoria.Globals.Enums
 		DETAIL=1,
 		SUMMARY=4,
 		OFF=2,
+
+		// The other names the parts use for the same modes.
+		detail = DETAIL, summary = SUMMARY, none = OFF, OperationalIndicatorTool = SUMMARY,
 	}
 }
