@@ -280,20 +280,25 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
     public class GridTable : Table
     {
         internal GridTable(GridEngine engine, GridTableDescriptor td) : base(engine, td) { }
+        internal GridTable(GridEngine engine, GridTableDescriptor td, IList list, Record parent) : base(engine, td, list, parent) { }
+        protected internal override Table CreateChildTableInstance(TableDescriptor td, IList list, Record parent) => td is GridTableDescriptor gtd ? new GridTable(Engine, gtd, list, parent) : base.CreateChildTableInstance(td, list, parent);
         protected override Record CreateRecord(object item) => new GridRecord(this, item);
+        protected override AddNewRecord CreateAddNewRecord() => new GridAddNewRecord(this);
         protected internal override NestedTable CreateNestedTable(Record parent, RelationDescriptor relation) => new GridNestedTable(parent, relation);
         public new GridTableDescriptor TableDescriptor => (GridTableDescriptor)base.TableDescriptor;
-        public GridTableModel TableModel { get; internal set; }
+        GridTableModel tableModel;
+        public GridTableModel TableModel { get => tableModel ?? new GridTableModel(this); internal set => tableModel = value; }
         public new GridEngine Engine => (GridEngine)base.Engine;
         public new GridTableDescriptor ParentTableDescriptor => (GridTableDescriptor)base.ParentTableDescriptor;
         /// <summary>The child tables of the current record.</summary>
-        public Table[] RelatedTables => CurrentRecord == null ? new Table[0] : Array.ConvertAll(CurrentRecord.NestedTables, n => n.ChildTable);
+        public Table[] RelatedTables { get { var res = new List<Table>(); if (CurrentRecord != null) foreach (var n in CurrentRecord.NestedTables) res.Add(n.ChildTable.Table); return res.ToArray(); } }
         public GridColumnDescriptor GetColumnDescriptorAt(int rowIndex, int colIndex) => TableDescriptor.ColIndexToColumn(colIndex);
     }
 
     public class GridRecord : Record
     {
         internal GridRecord(GridTable table, object data) : base(table, data) { }
+        public new GridTable ParentTable => (GridTable)base.ParentTable;
     }
 
     /// <summary>One row of a record in the grid.</summary>
@@ -305,20 +310,32 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         public override object GetData() => record?.GetData();
     }
 
-    /// <summary>The rows of one relation under a record, shown as a group of its child table.</summary>
-    public class GridChildTable : Group
+    /// <summary>The rows of a nested table bound to a list.</summary>
+    public class GridDataBoundGroup : ChildTable
     {
-        internal GridChildTable(Table table, GridNestedTable nested) : base(table, null, table.TableDescriptor.Name, null) { ParentNestedTable = nested; }
-        public GridNestedTable ParentNestedTable { get; }
-        public TableDescriptor ParentTableDescriptor => Table.ParentTableDescriptor;
-        public Element ParentDisplayElement => ParentNestedTable;
+        internal GridDataBoundGroup(Table table, NestedTable nested) : base(table, nested) { }
+    }
+
+    /// <summary>The rows of one relation under a record, shown as a group of its child table.</summary>
+    public class GridChildTable : GridDataBoundGroup
+    {
+        internal GridChildTable(Table table, GridNestedTable nested) : base(table, nested) { }
+        public new GridNestedTable ParentNestedTable => (GridNestedTable)base.ParentNestedTable;
+        public new GridTableDescriptor ParentTableDescriptor => base.ParentTableDescriptor as GridTableDescriptor;
         public new GridTable ParentTable => Table as GridTable;
+    }
+
+    public class GridAddNewRecord : AddNewRecord
+    {
+        internal GridAddNewRecord(GridTable table) : base(table) { }
     }
 
     public class GridNestedTable : NestedTable
     {
-        internal GridNestedTable(Record parent, RelationDescriptor relation) : base(parent, relation) { ChildTable = new GridChildTable(base.ChildTable, this); }
-        public new GridChildTable ChildTable { get; }
+        internal GridNestedTable(Record parent, RelationDescriptor relation) : base(parent, relation) { }
+        protected override ChildTable CreateChildTable(Table table) => new GridChildTable(table, this);
+        public new GridChildTable ChildTable => (GridChildTable)base.ChildTable;
+        public new GridTable ParentTable => base.ParentTable as GridTable;
     }
 
     public class GridVisibleColumnDescriptor
@@ -345,34 +362,37 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         public new GridTableModel Model => this;
         public GridTableDescriptor TableDescriptor => Table.TableDescriptor;
         internal List<Element> Rows2 = new List<Element>();
-        internal int HeaderRows;
+        /// <summary>The caption row (0) and column header row, -1 when not shown; records start at FirstRecordRow.</summary>
+        internal int CaptionRow = -1, HeaderRow = 0, FirstRecordRow = 1;
 
         /// <summary>Lays out the rows and columns from the table's elements.</summary>
         internal void Layout()
         {
             var opts = TableDescriptor.TopLevelGroupOptions;
-            HeaderRows = opts.ShowColumnHeaders ? 1 : 0;
-            Rows.HeaderCount = HeaderRows == 0 ? -1 : 0;
+            CaptionRow = opts.ShowCaption && !string.IsNullOrEmpty(opts.CaptionText) ? 0 : -1;
+            HeaderRow = opts.ShowColumnHeaders ? CaptionRow + 1 : -1;
+            FirstRecordRow = Math.Max(1, Math.Max(CaptionRow, HeaderRow) + 1);
+            Rows.HeaderCount = Math.Max(CaptionRow, HeaderRow);
             Rows2.Clear();
             foreach (var e in Table.Elements) Rows2.Add(e);
             if (!TableDescriptor.Columns.Explicit) { Table.Records.GetEnumerator(); }
             TableDescriptor.HiddenByModel = c => HideCols[c.MappingName] || HideCols[c.Name];
             var vis = TableDescriptor.VisibleColumns;
             base.ColCount = vis.Count;
-            base.RowCount = Rows2.Count + HeaderRows - 1 + (HeaderRows == 0 ? 1 : 0);
+            base.RowCount = Rows2.Count + FirstRecordRow - 1;
             ColWidths.SetSize(0, TableDescriptor.TableOptions.ShowRowHeader ? 17 : 0);
             for (int i = 0; i < vis.Count; i++) ColWidths.SetSize(i + 1, vis[i].Width);
-            Properties.ColHeaders = HeaderRows == 1;
+            Properties.ColHeaders = CaptionRow == 0 || HeaderRow == 0;
             Properties.RowHeaders = TableDescriptor.TableOptions.ShowRowHeader;
             CoveredRanges.Clear();
+            if (CaptionRow == 0 && vis.Count > 0) CoveredRanges.Add(GridRangeInfo.Cells(0, 0, 0, vis.Count));
             for (int i = 0; i < Rows2.Count; i++)
-                if (Rows2[i].Kind == DisplayElementKind.Caption && vis.Count > 1) CoveredRanges.Add(GridRangeInfo.Cells(i + 1, 1, i + 1, vis.Count));
+                if (Rows2[i].Kind == DisplayElementKind.Caption && vis.Count > 1) CoveredRanges.Add(GridRangeInfo.Cells(i + FirstRecordRow, 1, i + FirstRecordRow, vis.Count));
         }
 
         public Element GetDisplayElementAt(int rowIndex)
         {
-            int i = rowIndex - HeaderRows;
-            if (HeaderRows == 0) i = rowIndex - 1;
+            int i = rowIndex - FirstRecordRow;
             return i >= 0 && i < Rows2.Count ? Rows2[i] : null;
         }
         public GridColumnDescriptor GetColumnDescriptorAt(int colIndex) => TableDescriptor.ColIndexToColumn(colIndex);
@@ -386,7 +406,8 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         internal GridTableCellType CellTypeAt(int row, int col, out Element el, out GridColumnDescriptor column)
         {
             el = null; column = GetColumnDescriptorAt(col);
-            if (HeaderRows == 1 && row == 0) return col == 0 ? GridTableCellType.TopLeftHeaderCell : GridTableCellType.ColumnHeaderCell;
+            if (row == CaptionRow) return GridTableCellType.CaptionCell;
+            if (row == HeaderRow) return col == 0 ? GridTableCellType.TopLeftHeaderCell : GridTableCellType.ColumnHeaderCell;
             el = GetDisplayElementAt(row);
             if (el == null) return GridTableCellType.None;
             if (el.Kind == DisplayElementKind.Caption) return GridTableCellType.GroupCaptionCell;
@@ -421,6 +442,12 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
                         style.CellValue = column.HeaderText;
                         style.HorizontalAlignment = GridHorizontalAlignment.Center;
                     }
+                    break;
+                case GridTableCellType.CaptionCell:
+                    style.BackColor = SystemColors.ControlLight;
+                    style.ReadOnly = true;
+                    Apply(style, app, GridTableCellType.GroupCaptionCell);
+                    style.CellValue = TableDescriptor.TopLevelGroupOptions.CaptionText.Replace("{RecordCount}", Table.Records.Count.ToString()).Replace("{TableName}", TableDescriptor.Name);
                     break;
                 case GridTableCellType.GroupCaptionCell:
                     Apply(style, app, GridTableCellType.GroupCaptionCell);
@@ -596,7 +623,7 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
             var args = new GridTableControlCellClickEventArgs(TableControl, e);
             TableControlCellClick?.Invoke(this, args);
             if (rec != null && TableModel[e.RowIndex, e.ColIndex].CellType == "CheckBox") TableControlCheckBoxClick?.Invoke(this, args);
-            if (e.RowIndex == 0 && TableModel.HeaderRows == 1 && e.ColIndex > 0) SortByHeader(e.ColIndex);
+            if (e.RowIndex == TableModel.HeaderRow && e.RowIndex >= 0 && e.ColIndex > 0) SortByHeader(e.ColIndex);
         }
 
         void SortByHeader(int col)
