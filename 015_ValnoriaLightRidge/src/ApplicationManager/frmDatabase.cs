@@ -9,6 +9,7 @@ using Syncfusion.Grouping;
 using Syncfusion.Windows.Forms.Grid;
 using Syncfusion.Windows.Forms.Grid.Grouping;
 using Valnoria.LightRidge.Options;
+using DBOptions = Valnoria.LightRidge.Options.DBOptions;
 using Valnoria.LightRidge.ExcelWrapper;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.ExecutionEngine;
@@ -241,7 +242,7 @@ namespace Valnoria.LightRidge.ApplicationManager
                 string password = (objSetPW[k].DatabasePWD == null ? "" : objSetPW[k].DatabasePWD.ToString());
                 if (password != "")
                 {
-                    password = CryptographyUtils.EncryptedPassword(password);
+                    password = clsCryptography.EncryptedPassword(password);
                     objSetPW[k].DatabasePWD = password;
                 }
             }
@@ -264,7 +265,7 @@ namespace Valnoria.LightRidge.ApplicationManager
                 string password = (objSetPW[k].DatabasePWD == null ? "" : objSetPW[k].DatabasePWD.ToString(SymConverter.Culture));
                 if (password != "")
                 {
-                    password = CryptographyUtils.DecryptPassword(password);
+                    password = clsCryptography.DecryptPassword(password);
                     objSetPW[k].DatabasePWD = password;
                 }
             }
