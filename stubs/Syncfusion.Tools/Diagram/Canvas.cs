@@ -340,7 +340,12 @@ namespace Syncfusion.Windows.Forms.Diagram.Controls
             List<Node> hits = new List<Node>();
             foreach (INode node in Model.Nodes)
                 if (node is Node n && n.HitTest(point))
+                {
                     hits.Add(n);
+                    foreach (Label label in n.Labels)
+                        if (label.HitTest(point))
+                            hits.Add(label);
+                }
             return hits;
         }
 

@@ -4,11 +4,25 @@ using System;
 using System.Collections;
 using System.Drawing;
 using System.Runtime.Serialization;
+using System.Windows.Forms;
 
 namespace Syncfusion.Windows.Forms.Diagram
 {
+    /// <summary>What a label shows: the value of a property of its node, by name.</summary>
     [Serializable]
-    public class Label : ICloneable, ISerializable, IStyleOwner
+    public class LabelPropertyBinding
+    {
+        public LabelPropertyBinding(string propertyName)
+        {
+            PropertyName = propertyName;
+        }
+
+        public string PropertyName { get; }
+    }
+
+    /// <summary>A text on a node. A label is itself a node, so the mouse can hit it.</summary>
+    [Serializable]
+    public class Label : Node
     {
         private string text = "";
 
@@ -17,34 +31,38 @@ namespace Syncfusion.Windows.Forms.Diagram
             Init();
         }
 
-        public Label(Label src)
+        public Label(Label src) : base(src)
         {
             Init();
             text = src.text;
-            Name = src.Name;
             OffsetX = src.OffsetX;
             OffsetY = src.OffsetY;
             Position = src.Position;
             PropertyBinding = src.PropertyBinding;
-            Visible = src.Visible;
-            Size = src.Size;
+            ReadOnly = src.ReadOnly;
             WrapText = src.WrapText;
+            NoClip = src.NoClip;
+            LineLimit = src.LineLimit;
+            MeasureTrailingSpaces = src.MeasureTrailingSpaces;
+            FitBlackBox = src.FitBlackBox;
+            DirectionRightToLeft = src.DirectionRightToLeft;
+            DirectionVertical = src.DirectionVertical;
             HorizontalAlignment = src.HorizontalAlignment;
             VerticalAlignment = src.VerticalAlignment;
             FontStyle.CopyFrom(src.FontStyle);
+            FontStyle.Color = src.FontStyle.Color;
             BackgroundStyle.CopyFrom(src.BackgroundStyle);
         }
 
-        protected Label(SerializationInfo info, StreamingContext context)
+        protected Label(SerializationInfo info, StreamingContext context) : base(info, context)
         {
             Init();
             text = info.GetString("Text");
-            Name = info.GetString("Name");
             OffsetX = info.GetSingle("OffsetX");
             OffsetY = info.GetSingle("OffsetY");
             Position = (Position)info.GetInt32("Position");
-            PropertyBinding = info.GetString("PropertyBinding");
-            Visible = info.GetBoolean("Visible");
+            PropertyBinding = (LabelPropertyBinding)info.GetValue("PropertyBinding", typeof(LabelPropertyBinding));
+            ReadOnly = info.GetBoolean("ReadOnly");
             FontStyle.Family = info.GetString("FontFamily");
             FontStyle.Size = info.GetSingle("FontSize");
             FontStyle.Style = (System.Drawing.FontStyle)info.GetInt32("FontStyle");
@@ -56,17 +74,18 @@ namespace Syncfusion.Windows.Forms.Diagram
         {
             FontStyle = new LabelFontStyle { Owner = this, ContainerName = "FontStyle" };
             BackgroundStyle = new FillStyle { Owner = this, ContainerName = "BackgroundStyle", Color = Color.Transparent };
+            base.Size = SizeF.Empty;
         }
 
-        protected virtual void GetObjectData(SerializationInfo info, StreamingContext context)
+        protected override void GetObjectData(SerializationInfo info, StreamingContext context)
         {
+            base.GetObjectData(info, context);
             info.AddValue("Text", text ?? "");
-            info.AddValue("Name", Name ?? "");
             info.AddValue("OffsetX", OffsetX);
             info.AddValue("OffsetY", OffsetY);
             info.AddValue("Position", (int)Position);
-            info.AddValue("PropertyBinding", PropertyBinding ?? "");
-            info.AddValue("Visible", Visible);
+            info.AddValue("PropertyBinding", PropertyBinding);
+            info.AddValue("ReadOnly", ReadOnly);
             info.AddValue("FontFamily", FontStyle.Family);
             info.AddValue("FontSize", FontStyle.Size);
             info.AddValue("FontStyle", (int)FontStyle.Style);
@@ -74,12 +93,7 @@ namespace Syncfusion.Windows.Forms.Diagram
             info.AddValue("BackColor", BackgroundStyle.Color.ToArgb());
         }
 
-        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
-        {
-            GetObjectData(info, context);
-        }
-
-        public virtual object Clone()
+        public override object Clone()
         {
             return new Label(this);
         }
@@ -90,16 +104,13 @@ namespace Syncfusion.Windows.Forms.Diagram
             set { text = value ?? ""; }
         }
 
-        public virtual string Name { get; set; } = "";
         public virtual float OffsetX { get; set; }
         public virtual float OffsetY { get; set; }
         public virtual Position Position { get; set; } = Position.MiddleCenter;
+        public virtual LabelPropertyBinding PropertyBinding { get; set; }
 
-        /// <summary>Name of the property whose value the label shows.</summary>
-        public virtual string PropertyBinding { get; set; } = "";
-
-        public bool Visible { get; set; } = true;
-        public SizeF Size { get; set; }
+        /// <summary>Whether the user may not edit the text.</summary>
+        public bool ReadOnly { get; set; }
         public bool WrapText { get; set; } = true;
         public bool NoClip { get; set; }
         public bool LineLimit { get; set; }
@@ -115,9 +126,26 @@ namespace Syncfusion.Windows.Forms.Diagram
         /// <summary>The node that holds the label.</summary>
         public Node Container { get; internal set; }
 
-        void IStyleOwner.OnStyleChanged(string container, string property)
+        public override void OnPropertyChanged(string strPropertyContainerName, string strPropertyName)
         {
-            Container?.OnPropertyChanged(container, property);
+            if (Container != null)
+                Container.OnPropertyChanged(strPropertyContainerName, strPropertyName);
+            else
+                base.OnPropertyChanged(strPropertyContainerName, strPropertyName);
+        }
+
+        /// <summary>Where the label is drawn: at its position on its node, moved by its offsets.</summary>
+        public override RectangleF BoundingRectangle
+        {
+            get
+            {
+                RectangleF bounds = Container == null ? RectangleF.Empty : Container.BoundingRectangle;
+                SizeF size = Size;
+                if (size.IsEmpty)
+                    using (Font font = FontStyle.CreateFont())
+                        size = TextRenderer.MeasureText(text, font);
+                return Place(bounds, size);
+            }
         }
 
         private RectangleF Place(RectangleF bounds, SizeF size)
@@ -126,6 +154,11 @@ namespace Syncfusion.Windows.Forms.Diagram
             float x = (pos % 3) == 0 ? bounds.Left : (pos % 3) == 1 ? bounds.Left + (bounds.Width - size.Width) / 2 : bounds.Right - size.Width;
             float y = pos / 3 == 0 ? bounds.Top : pos / 3 == 1 ? bounds.Top + (bounds.Height - size.Height) / 2 : bounds.Bottom - size.Height;
             return new RectangleF(x + OffsetX, y + OffsetY, size.Width, size.Height);
+        }
+
+        internal override void Draw(Graphics g)
+        {
+            Draw(g, Container == null ? RectangleF.Empty : Container.BoundingRectangle);
         }
 
         internal void Draw(Graphics g, RectangleF bounds)
@@ -148,6 +181,12 @@ namespace Syncfusion.Windows.Forms.Diagram
                         format.FormatFlags |= StringFormatFlags.NoWrap;
                     if (NoClip)
                         format.FormatFlags |= StringFormatFlags.NoClip;
+                    if (LineLimit)
+                        format.FormatFlags |= StringFormatFlags.LineLimit;
+                    if (MeasureTrailingSpaces)
+                        format.FormatFlags |= StringFormatFlags.MeasureTrailingSpaces;
+                    if (FitBlackBox)
+                        format.FormatFlags |= StringFormatFlags.FitBlackBox;
                     if (DirectionVertical)
                         format.FormatFlags |= StringFormatFlags.DirectionVertical;
                     if (DirectionRightToLeft)
@@ -155,6 +194,11 @@ namespace Syncfusion.Windows.Forms.Diagram
                     g.DrawString(text, font, brush, box, format);
                 }
             }
+        }
+
+        internal override bool HitTest(PointF point)
+        {
+            return Visible && !string.IsNullOrEmpty(text) && BoundingRectangle.Contains(point);
         }
     }
 

@@ -86,6 +86,10 @@ namespace Syncfusion.Windows.Forms.Tools
         }
 
         public GroupBarItemCollection GroupBarItems { get; }
+        public VisualStyle VisualStyle { get; set; }
+
+        /// <summary>Headers of the closed items stack below the open one.</summary>
+        public bool StackedMode { get; set; }
 
         public event GroupBarItemSelectionChangingEventHandler GroupBarItemSelectionChanging;
         public event EventHandler GroupBarItemSelected;
