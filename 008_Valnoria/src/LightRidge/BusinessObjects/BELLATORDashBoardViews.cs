@@ -69,13 +69,13 @@ namespace Valnoria.LightRidge.BusinessObjects
 			BELLATORDashBoardViews savedViews = new BELLATORDashBoardViews();			
 			foreach (BELLATORDashBoardView obj in this)
 			{
-                BELLATORSearchGroupLevel levelToProcess = Valnoria.LightRidge.Globals.BELLATORModel.ChildModel.SearchGroupLevels.GetLevelFromID(obj.ID);
+                BELLATORSearchGroupLevel levelToProcess = BELLATORModel.ChildModel.SearchGroupLevels.GetLevelFromID(obj.ID);
 				if (levelToProcess != null)//See if the dashboard is mapped to a site
 				{
 					string levelID = levelToProcess.LevelID;
-					string userID = Valnoria.LightRidge.Globals.BELLATORModel.DatabaseManagerObj.AccessControlModel.UserID;
+					string userID = BELLATORModel.DatabaseManagerObj.AccessControlModel.UserID;
 
-                    BELLATORViewSharing viewSharing = Valnoria.LightRidge.Globals.BELLATORModel.ChildModel.ViewSharings.GetViewSharingByUserIDAndViewID(userID, levelID);
+                    BELLATORViewSharing viewSharing = BELLATORModel.ChildModel.ViewSharings.GetViewSharingByUserIDAndViewID(userID, levelID);
 					if (viewSharing != null)//If its shared
 					{
 						if (viewSharing.ReadPermission)
@@ -86,7 +86,7 @@ namespace Valnoria.LightRidge.BusinessObjects
 						savedViews.Add(obj);
 					}
 				}
-				else if (obj.UserID == Valnoria.LightRidge.Globals.BELLATORModel.DatabaseManagerObj.AccessControlModel.UserID) //If the site is not mapped, compare it to the user id
+				else if (obj.UserID == BELLATORModel.DatabaseManagerObj.AccessControlModel.UserID) //If the site is not mapped, compare it to the user id
 				{
 					savedViews.Add(obj);
 				}

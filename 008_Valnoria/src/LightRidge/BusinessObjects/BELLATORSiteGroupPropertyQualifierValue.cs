@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using Microsoft.Vsa;
 
 using Valnoria.LightRidge.BusinessObjects.Utilities;
 

@@ -6,6 +6,7 @@ using System.Xml.Serialization;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.Options.DBOptions;
 using Valnoria.LightRidge.Options.TrendCompressionOptions;
+using Valnoria.LightRidge.Options.GUIPreferences;
 using Valnoria.Globals;
 using Valnoria.BusinessObjects;
 using Enums = Valnoria.Globals.Enums;

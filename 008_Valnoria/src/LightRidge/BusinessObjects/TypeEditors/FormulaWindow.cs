@@ -22,6 +22,7 @@ using Valnoria.Globals.Enums;
 using Valnoria.Utils;
 using Valnoria.Utils.MessageDispatcher;
 using Valnoria.Utils.HeaderDispatcher;
+using TreeNodeSorter = Valnoria.LightRidge.PEAdvisor.TreeNodeSorter;
 
 namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 {

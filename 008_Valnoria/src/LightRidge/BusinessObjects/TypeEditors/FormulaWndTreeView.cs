@@ -6,6 +6,7 @@ using System.Drawing.Design;
 using System.Reflection;
 using System.Data;
 using Valnoria.BusinessObjects;
+using TreeNodeSorter = Valnoria.LightRidge.PEAdvisor.TreeNodeSorter;
 namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 {
     /// <summary>

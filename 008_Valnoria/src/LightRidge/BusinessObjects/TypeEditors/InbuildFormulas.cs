@@ -7,6 +7,8 @@ using System.Windows.Forms;
 using Valnoria.BusinessObjects;
 using Valnoria.Utils;
 using Valnoria.LightRidge.DashBoardControlsLibrary;
+using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
+using MessageDispatcher = Valnoria.Utils.MessageDispatcher;
 
 namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 {

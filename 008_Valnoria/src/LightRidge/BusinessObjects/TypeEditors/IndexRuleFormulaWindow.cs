@@ -11,6 +11,7 @@ using Syncfusion.Grouping;
 using Fenvevel.Evaluator;
 using Valnoria.Utils.MessageDispatcher;
 using Valnoria.Utils.Validator;
+using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
 
 namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 {

@@ -16,6 +16,7 @@ using Valnoria.LightRidge.BusinessObjects.Utilities;
 using Valnoria.Utils.MessageDispatcher;
 using Valnoria.Utils.HeaderDispatcher;
 using Valnoria.Globals.Enums;
+using TreeNodeSorter = Valnoria.LightRidge.PEAdvisor.TreeNodeSorter;
 
 
 namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
