@@ -317,7 +317,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             {
                 // A null value leaves the text of the hidden label unchanged.
                 if (value != null)
-                    ((PathNode)this).Labels["Link"].Text = value.Name;
+                    this.Labels["Link"].Text = value.Name;
             }
         }
 
@@ -405,7 +405,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
         {
             get
             {
-                return ((FilledPath)(this)).FillStyle;
+                return this.FillStyle;
             }
         }
 
