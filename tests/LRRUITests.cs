@@ -1,6 +1,10 @@
 using System.ComponentModel;
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Drawing;
 using Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag;
+using Valnoria.LightRidge.BusinessObjects.Utilities;
+using Valnoria.Lightridge.LRRUI.Controls;
 using Valnoria.Lightridge.LRRUI.Controls.Tools;
 using Xunit;
 using PropertyTable = Valnoria.Lightridge.LRRUI.PropertyTable;
@@ -80,6 +84,46 @@ namespace Valnoria.Tests
 
             Assert.Equal(Color.Red, link.EndCapLineStyle.LineColor);
             Assert.Equal(Color.Red, link.EndCapFillStyle.Color);
+        }
+
+        [Fact]
+        public void LabelSavedWithTheDrawingKeepsItsRoleAndAClonedLabelStartsUnbound()
+        {
+            BELLATORLabel label = new BELLATORLabel();
+            label.IsCompare2 = true;
+            label.IsUOM = true;
+            label.ID = "label-1";
+            label.ParentID = "parent-1";
+            label.LabelColorCode = ErrorCode.TRUSTED | ErrorCode.GOOD;
+
+            BinaryFormatter formatter = new BinaryFormatter();
+            MemoryStream stream = new MemoryStream();
+            formatter.Serialize(stream, label);
+            stream.Position = 0;
+            BELLATORLabel loaded = (BELLATORLabel)formatter.Deserialize(stream);
+
+            Assert.Equal("label-1", loaded.ID);
+            Assert.True(loaded.IsCompare2);
+            Assert.True(loaded.IsUOM);
+            Assert.Equal("parent-1", loaded.ParentID);
+            Assert.Equal(ErrorCode.TRUSTED | ErrorCode.GOOD, loaded.LabelColorCode);
+
+            BELLATORLabel copy = (BELLATORLabel)label.Clone();
+            Assert.False(copy.IsCompare2);
+            Assert.False(copy.IsUOM);
+            Assert.Equal("", copy.ParentID);
+            Assert.NotEqual(label.Name, copy.Name);
+        }
+
+        [Fact]
+        public void LabelIsAtMostOneOfCompare1Compare2AndReference()
+        {
+            BELLATORLabel label = new BELLATORLabel();
+            label.IsCompare1 = true;
+            label.IsRefrence = true;
+
+            Assert.False(label.IsCompare1);
+            Assert.True(label.IsRefrence);
         }
     }
 }
