@@ -6,7 +6,6 @@ using System.ComponentModel;
 using System.Collections.Generic;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects.Utilities;
-using Syncfusion.Collections;
 using Syncfusion.Windows.Forms.Grid.Grouping;
 using Syncfusion.Windows.Forms.Grid;
 using Syncfusion.Grouping;

@@ -8,7 +8,6 @@ using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using Valnoria.BusinessObjects;
 using Valnoria.Utils;
 using Valnoria.Utils.MessageLogger;
-using Valnoria.Utils.ExceptionServices;
 
 namespace Valnoria.LightRidge.PEAdvisor
 {

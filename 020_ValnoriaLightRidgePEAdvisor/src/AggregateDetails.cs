@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using ServerComponent;
 using System.Data;
 
 using Syncfusion.Windows.Forms.Grid;

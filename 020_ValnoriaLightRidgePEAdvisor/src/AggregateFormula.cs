@@ -1,7 +1,5 @@
 using Valnoria.BusinessObjects;
-using Valnoria.CLM;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.Utilities;
 using System;
 using System.Collections;
 using System.Collections.Generic;

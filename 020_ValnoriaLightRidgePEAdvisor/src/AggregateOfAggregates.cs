@@ -10,17 +10,10 @@ using Valnoria.Utils.MessageLogger;
 using Syncfusion.Windows.Forms.Tools.XPMenus;
 using Syncfusion.Windows.Forms.Grid;
 using Syncfusion.Grouping;
-using Syncfusion.Windows.Forms.Grid.GridVisualStyles;
 using Syncfusion.Windows.Forms.Grid.Grouping;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.BusinessObjects.Validation;
 using Valnoria.LightRidge.BusinessObjects.Utilities;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
-using Valnoria.LightRidge.BusinessObjects.Validators;
-using Valnoria.BusinessObjects.Validation.Validators;
-using Valnoria.DataAccessObjects.Readers;
-using Valnoria.LightRidge.HistorianConnect.Visitor;
-using Valnoria.DataAccessObjects.Writers;
 using Valnoria.LightRidge.PEAdvisor;
 using Valnoria.LightRidge.ExecutionEngine;
 using System.Data.OleDb;
@@ -28,9 +21,7 @@ using System.Data;
 using System.Collections.Generic;
 using Microsoft.Win32;
 using System.Runtime.Serialization.Formatters.Binary;
-using Valnoria.ExecutionEngine.Script;
 using Syncfusion.Windows.Forms;
-using Syncfusion.Data;
 using Syncfusion.Windows.Forms.Grid.Grouping;
 
 

@@ -3,7 +3,6 @@ using Valnoria.LightRidge.BusinessObjects;
 using System.Collections;
 using Valnoria.BusinessObjects;
 using Valnoria.Lightridge.LRRUI;
-using Valnoria.LightRidge.Globals;
 using System.ComponentModel;
 using Valnoria.Utils.MessageLogger;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Xml.XPath;
 using System.Reflection;
-using Valnoria.LightRidge.PresentationFramework;
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.Utils.MessageLogger;

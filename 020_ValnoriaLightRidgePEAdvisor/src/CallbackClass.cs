@@ -5,7 +5,6 @@ using Valnoria.Globals.Enums;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.MessageService;
 using Valnoria.Utils.Alert.Messages;
-using Valnoria.Utils.Logger;
 
 namespace Valnoria.LightRidge.PEAdvisor
 {

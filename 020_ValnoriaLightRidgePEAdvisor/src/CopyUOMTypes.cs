@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.BusinessObjects;
 using Valnoria.Utils;
-using Valnoria.LightRidge.Globals.Utilities;
 
 namespace Valnoria.LightRidge.PEAdvisor
 {

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.Globals;
 using Valnoria.Utils.MessageDispatcher;
 using Syncfusion.Windows.Forms.Grid;
 using Syncfusion.Windows.Forms.Grid.Grouping;

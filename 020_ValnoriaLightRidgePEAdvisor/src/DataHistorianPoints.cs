@@ -21,7 +21,6 @@ using Valnoria.Utils.MessageDispatcher;
 using Valnoria.Utils.MessageLogger;
 using Syncfusion.ComponentModel;
 using Valnoria.Utils.Alert.Messages;
-using Valnoria.LightRidge.Globals;
 namespace Valnoria.LightRidge.PEAdvisor
 {
 	/// <summary>

@@ -11,9 +11,7 @@ using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.DataQualityConfiguration;
 using Syncfusion.Windows.Forms.Tools;
 using Valnoria.CCLibrary.Controls;
-using Valnoria.LightRidge.Globals.Utils;
 
-using Valnoria.LightRidge.BELLATORInterface;
 
 
 namespace Valnoria.LightRidge.PEAdvisor

@@ -15,7 +15,6 @@ using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities; 
  
 using Valnoria.LightRidge.ExecutionEngine;
-using Valnoria.LightRidge.AccessControl;
 using Valnoria.Utils.EventLogger;
 using Valnoria.Utils;
 using Valnoria.Utils.HeaderDispatcher;

@@ -7,8 +7,6 @@ using Syncfusion.Grouping;
 using Syncfusion.Windows.Forms.Grid;
 
 using Valnoria.BusinessObjects;
-using Valnoria.Lightridge.PEAdvisor.BusinessObjects;
-using Valnoria.LightRidge.Mapping;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.PEAdvisor;
 using Valnoria.Utils.MessageDispatcher;

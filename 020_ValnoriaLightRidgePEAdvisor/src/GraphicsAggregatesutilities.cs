@@ -8,27 +8,16 @@ using System.Resources;
 using System.Drawing.Design;
 using System.Windows.Forms;
 using System.Windows.Forms.Design; 
-using Valnoria.LightRidge.Globals; 
 using Syncfusion.Windows.Forms.Diagram;
-using Valnoria.LightRidge.PEAdvisor.Commands.Debug;
 using Valnoria.BusinessObjects;
-using Valnoria.BusinessObjects.Rules;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.BusinessObjects.Entities;
 using Valnoria.LightRidge.PEAdvisor.DataStore; 
-using Valnoria.LightRidge.PEAdvisor.Commands.Graphics;
-using Valnoria.LightRidge.DBUtilities;
 using Valnoria.LightRidge.Options;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
-using Valnoria.LightRidge.PEAdvisor.UIUtilities;
-using Valnoria.Lightridge.RunControlProxy;
 using Valnoria.LightRidge.PEAdvisor.DashBoard;
 using Valnoria.Lightridge.LRRUI;
 using Valnoria.Lightridge.LRRUI.Controls;
 using Valnoria.Utils.MessageLogger;
-using Valnoria.LightRidge.BusinessObjects.Interfaces;
-using Valnoria.LightRidge.BusinessObjects.Entities.Project;
-using Valnoria.LightRidge.BusinessObjects.Entities.ModelData;
 
 
 namespace Valnoria.LightRidge.PEAdvisor

@@ -1,8 +1,6 @@
 using System;
 using System.Data;
 using System.Windows.Forms;
-using Syncfusion.Grid.Grouping;
-using Syncfusion.Grid;
 using Syncfusion.Windows.Forms.Grid;
 using Syncfusion.Windows.Forms.Grid.Grouping;
 using Syncfusion.Windows.Forms.Chart;
@@ -12,8 +10,6 @@ using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.PEAdvisor.DataStore;
 using Valnoria.LightRidge.PEAdvisor.UserControls;
-using Valnoria.LightRidge.PEAdvisor.WorkSpaceManagement;
-using Valnoria.LightRidge.RunControlSetProxy;
 using Valnoria.Utils.MessageLogger;
 using Valnoria.Lightridge.LRRUI.Controls;
 

@@ -11,12 +11,10 @@ using Syncfusion.Windows.Forms.Diagram.Controls;
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.PEAdvisor.IOScreen;
-using Valnoria.LightridgeSessionObjects;
 
 using Valnoria.LightRidge.PEAdvisor.GroupProperties;
 using Valnoria.Lightridge.LRRUI;
 using Valnoria.Lightridge.LRRUI.Controls;
-using Valnoria.LightRidge.AccessControl;
 
 
 using Logger = Valnoria.Utils.MessageLogger.Logger;

@@ -12,7 +12,6 @@ using Syncfusion.Windows.Forms.Tools;
 using Syncfusion.Windows.Forms.Tools.XPMenus;
 
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.Utils.BarUtilities;
 
 using Syncfusion.Windows.Forms.Grid;
 using Syncfusion.Windows.Forms.Grid.Grouping;
@@ -22,7 +21,6 @@ using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using Valnoria.Globals;
 using Valnoria.LightRidge.BusinessObjects.Utilities;
 using Valnoria.Utils.HeaderDispatcher;
-using Valnoria.LightRidge.PEAdvisor.Properties;
 using Valnoria.Utils.MessageDispatcher;
 
 namespace Valnoria.LightRidge.PEAdvisor

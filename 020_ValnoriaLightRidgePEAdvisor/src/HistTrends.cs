@@ -5,14 +5,12 @@ using System.Diagnostics;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using Valnoria.LightRidge.Globals;
 using Syncfusion.Windows.Forms.Chart;
 using Valnoria.Utils;
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.Options.DBOptions;
 using Valnoria.LightRidge.HistorianConnect;
-using Valnoria.LightRidge.RunControlSetProxy;
 
 namespace Valnoria.LightRidge.PEAdvisor
 {

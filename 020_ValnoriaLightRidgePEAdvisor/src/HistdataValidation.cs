@@ -9,13 +9,11 @@ using System.Reflection;
 
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.BELLATORDashBoardExtension;
 using Valnoria.Utils.MessageLogger;
 using Valnoria.Utils.MessageDispatcher;
 
 using Syncfusion.Windows.Forms;
 using Syncfusion.Windows.Forms.Grid;
-using Syncfusion.Windows.Forms.Grid.GridDropDown;
 
 namespace Valnoria.LightRidge.PEAdvisor
 {

@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
 using System.Xml.XPath;
-using Valnoria.SBadaptors;
 using Valnoria.BusinessObjects;
-using Syncfusion.Collections;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.Lightridge.LRRUI;
 

@@ -13,7 +13,6 @@ using Syncfusion.Windows.Forms.Grid;
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects.Utilities;
-using Valnoria.LightRidge.PEAdvisor.ComponentConfiguration;
 using Valnoria.Utils;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Windows.Forms;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.Globals;
 using Valnoria.Lightridge.LRRUI;
 
 

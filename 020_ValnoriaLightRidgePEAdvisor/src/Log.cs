@@ -7,7 +7,6 @@ using System.IO;
 using Valnoria.BusinessObjects;
 using Valnoria.Utils.MessageDispatcher;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
-using Valnoria.LightRidge.PEAdvisor.DBConnections;
 using Valnoria.LightRidge.ExecutionEngine.Model;
 using Valnoria.LightRidge.BusinessObjects;
 

@@ -5,11 +5,8 @@ using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using System.Resources;
 using Valnoria.BusinessObjects;
-using Syncfusion.Grid.Windows;
-using Valnoria.LightRidge.PresentationFramework;
 using System.ComponentModel.Design;
 using System.IO;
-using Valnoria.LightRidge.BusinessObjects.Service.DataServices;
 using Valnoria.Utils.MessageDispatcher;
 namespace Valnoria.LightRidge.PEAdvisor
 {

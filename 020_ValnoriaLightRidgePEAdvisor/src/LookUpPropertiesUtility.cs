@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.Globals;
 using System.Collections;
 namespace Valnoria.LightRidge.PEAdvisor
 {

@@ -10,7 +10,6 @@ using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.Utils.HeaderDispatcher;
 using Valnoria.Utils.MessageDispatcher;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
-using Valnoria.LightRidge.Globals.Constants;
 using Syncfusion.Grouping;
 using Syncfusion.Windows.Forms.Grid;
 using Syncfusion.Windows.Forms.Grid.Grouping;
@@ -19,7 +18,6 @@ using System.Resources;
 using Valnoria.LightRidge.HistorianConnect;
 using Valnoria.LightRidge.Options;
 
-using Valnoria.LightRidge.Globals.CommonFunctions;
 
 namespace Valnoria.LightRidge.PEAdvisor
 {

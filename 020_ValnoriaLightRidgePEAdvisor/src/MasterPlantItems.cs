@@ -9,8 +9,6 @@ using System.Windows.Forms;
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
-using Valnoria.LightRidge.ServerComponent;
-using Valnoria.LRRUI;
 using Valnoria.Utils.MessageLogger;
 
 using Syncfusion.Grouping;
@@ -19,7 +17,6 @@ using Syncfusion.Windows.Forms.Grid.Grouping;
 using Syncfusion.Windows.Forms.Tools.XPMenus;
 
 using Valnoria.Globals;
-using Valnoria.LightRidge.Surrogates.PlantEquipmentAdvisor;
 using Valnoria.Utils.HeaderDispatcher;
 using Valnoria.Utils.MessageDispatcher;
 using System.Collections.Generic;

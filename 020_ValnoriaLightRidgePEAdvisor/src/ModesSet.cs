@@ -13,17 +13,10 @@ using Syncfusion.Grouping;
 using Syncfusion.Windows.Forms;
 using Syncfusion.Windows.Forms.Grid;
 using Syncfusion.Windows.Forms.Grid.Grouping;
-using Syncfusion.Data.Extensions;
 
 using BELLATORComponents = Valnoria.LightRidge.BusinessObjects;
 using ILRRRuntime = Valnoria.LightRidge.BusinessObjects.Runtime;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.Tools;
-using Valnoria.LightRidge.Runtime;
-using Valnoria.LightRidge.BusinessObjects.Runtime;
-using Valnoria.Hosting;
-using Valnoria.Data.DAL;
-using Valnoria.Windows.Forms;
 using Valnoria.BusinessObjects;
 
 #endregion

@@ -12,8 +12,6 @@ namespace Valnoria.LightRidge.PEAdvisor
 	using Syncfusion.Windows.Forms.Grid.Grouping;
 	using Syncfusion.Grouping;
 	using Syncfusion.Windows.Forms.Tools;
-	using Syncfusion.Diagram;
-	using Syncfusion.Diagram.Windows;
 	using System.Xml.Serialization;
 
 	/// <summary>

@@ -14,11 +14,9 @@ using System.Xml.Serialization;
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.DashBoardControlsLibrary;
-using Valnoria.LightRidge.Globals;
 using Valnoria.LightRidge.PEAdvisor.CommonViews;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using Valnoria.LightRidge.PEAdvisor.UserControls;
-using Valnoria.LightRidge.ServerComponent;
 using Valnoria.Utils;
 
 #endregion

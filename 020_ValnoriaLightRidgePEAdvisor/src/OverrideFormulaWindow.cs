@@ -13,7 +13,6 @@ using Syncfusion.Windows.Forms.Grid;
 using Syncfusion.Windows.Forms.Grid.Grouping;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.BusinessObjects.AnalysisBuilder;
 using Valnoria.LightRidge.BusinessObjects.TypeEditors;
 
 namespace Valnoria.LightRidge.PEAdvisor

@@ -20,7 +20,6 @@ using Valnoria.AccessControl;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.PEAdvisor.UserControls;
-using Valnoria.UI;
 
 namespace Valnoria.LightRidge.PEAdvisor
 {

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Valnoria.LightRidge.BusinessObjects;
-using LightRidgeApplication;
 namespace Valnoria.LightRidge.PEAdvisor
 {
 	/// <summary>

@@ -1,7 +1,6 @@
 using System;
 
 using Syncfusion.Grouping;
-using Syncfusion.Collections.BinaryTree;
 using Valnoria.LightRidge.BusinessObjects;
 
 namespace Valnoria.LightRidge.PEAdvisor

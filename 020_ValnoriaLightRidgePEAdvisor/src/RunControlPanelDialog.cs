@@ -9,22 +9,15 @@ using System.Data.SqlClient;
 using System.Runtime.CompilerServices;
 using Valnoria.LightRidge.Runcontrol;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.ExecutionEngine.Edit;
 using Valnoria.LightRidge.ExecutionEngine.Model;
 using Valnoria.LightRidge.HistorianConnect;
 using Valnoria.LightRidge.Options;
 using Valnoria.Utils;
-using Valnoria.Utils.Communication;
-using Valnoria.Utils.AppHelper;
 using Valnoria.Utils.MessageLogger;
 using Valnoria.Utils.MessageDispatcher;
-using Valnoria.LightRidge.BusinessObjects.PropertyEdit.ValidationRules;
 using Valnoria.BusinessObjects;
-using Valnoria.BusinessObjects.PropertyEdit;
-using Valnoria.Clients;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using Syncfusion.Windows.Forms.Grid.Grouping;
-using Valnoria.LightRidge.BusinessObjects.ResultsLib;
 
 
 

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Collections;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.Utils.FileIO;
 using Valnoria.Utils.MessageLogger;
 using Valnoria.Utils.MessageDispatcher;
 

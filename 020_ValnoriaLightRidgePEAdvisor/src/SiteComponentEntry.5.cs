@@ -5,24 +5,17 @@ using System.Data;
 using System.Windows.Forms;
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.VariableEvaluator;
 using Valnoria.Utils;
 using Valnoria.Utils.MessageDispatcher;
 using Syncfusion.Windows.Forms;
 using Syncfusion.Windows.Forms.Grid;
 using Syncfusion.Windows.Forms.Grid.Grouping;
 using Syncfusion.Windows.Forms.Tools;
-using Syncfusion.Windows.Forms.Tools.ToolTip;
-using Syncfusion.Windows.Forms.Gantt;
 using Syncfusion.Windows.Forms.Diagram;
-using Syncfusion.Relational;
-using Syncfusion.Base;
 using Syncfusion.Grouping;
-using Valnoria.Globals.Common;
 using Valnoria.Globals.Enums;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using Valnoria.LightRidge.ExcelWrapper;
-using Valnoria.Scripting.Network;
 
 namespace Valnoria.LightRidge.PEAdvisor
 {

@@ -11,7 +11,6 @@ using Syncfusion.Windows.Forms.Chart;
 using Valnoria.BusinessObjects;
 using Valnoria.Globals.Enums;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.BusinessObjects.util;
 using Valnoria.Utils.MessageDispatcher;
 using Valnoria.Scripting;
 using Valnoria.LightRidge.ExcelWrapper;

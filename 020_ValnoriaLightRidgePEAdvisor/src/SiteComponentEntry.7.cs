@@ -8,9 +8,7 @@ using System.Data;
 using Syncfusion.Windows.Forms;
 
 
-using Syncfusion.Samples;
 using Syncfusion.Windows.Forms.Grid;
-using Syncfusion.Windows.Forms.ToolWindow;
 using Syncfusion.Windows.Forms.Grid.Grouping;
 using Syncfusion.Windows.Forms.Tools;
 using Syncfusion.Grouping;
@@ -21,8 +19,6 @@ using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using Valnoria.Globals;
 using Valnoria.AccessControl;
 using Valnoria.BusinessObjects;
-using FormulaNotation;
-using TraceRouteWrapper;
 using Valnoria.Utils.HeaderDispatcher;
 namespace Valnoria.LightRidge.PEAdvisor
 {

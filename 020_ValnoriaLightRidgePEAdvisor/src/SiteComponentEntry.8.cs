@@ -2,15 +2,12 @@ using System;
 using System.Collections;
 using System.Windows.Forms;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.ServerComponent;
 using Syncfusion.Grouping;
 using Syncfusion.Windows.Forms.Grid;
 using Syncfusion.Windows.Forms.Grid.Grouping;
-using Valnoria.LightRidge.DataServices;
 using Valnoria.Utils.HeaderDispatcher;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using Valnoria.Utils.MessageDispatcher;
-using Valnoria.LightRidge.FormulaUtils;
 namespace Valnoria.LightRidge.PEAdvisor
 {
 	public partial class SiteComponentEntry : System.Windows.Forms.Form, Valnoria.BusinessObjects.ILRRUIContainer

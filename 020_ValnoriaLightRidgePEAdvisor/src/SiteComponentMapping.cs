@@ -5,10 +5,8 @@ using System.Windows.Forms;
 using System.ComponentModel;
 
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.Integration;
 using Valnoria.BusinessObjects;
 using Microsoft.Win32;
-using Valnoria.LightRidge.MatModelUtilities;
 using Valnoria.Utils.MessageLogger;
 using MessageDispatcher = Valnoria.Utils.MessageDispatcher;
 

@@ -3,14 +3,9 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Syncfusion.Windows.Forms.Chart;
-using Valnoria.Chart;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.Proxy;
-using Valnoria.LightRidge.PEAdvisor.Libraries.PE_PI_LIB;
 using Valnoria.LightRidge.PEAdvisor.UserControls;
 using System.Runtime.Remoting;
-using Valnoria.LightRidge.Globals;
-using Valnoria.LightRidge.Type2;
 using Valnoria.Utils.HeaderDispatcher;
 
 namespace Valnoria.LightRidge.PEAdvisor

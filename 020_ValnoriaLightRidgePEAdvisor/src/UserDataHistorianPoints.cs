@@ -15,8 +15,6 @@ using System.Runtime.Remoting.Contexts;
 using Valnoria.Utils;
 using Valnoria.Utils.MessageDispatcher;
 using Valnoria.Utils.MessageLogger;
-using Valnoria.BusinessObjects.TagFormulaGeneration;
-using Valnoria.BusinessObjects.TagFormulaGeneration.Listeners;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects.Utilities;
 using Valnoria.Utils.HeaderDispatcher;

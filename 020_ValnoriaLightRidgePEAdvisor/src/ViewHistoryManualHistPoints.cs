@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using Valnoria.Utils.MessageDispatcher;
-using Valnoria.Utils.RuleDispatcher;
 using Valnoria.Utils.HeaderDispatcher;
 
 

@@ -12,13 +12,10 @@ using Syncfusion.Windows.Forms;
 
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.PEAdvisor.DBConnections;
 using Valnoria.LightRidge.PEAdvisor.ScreenManagement;
-using Valnoria.LightRidge.PEAdvisor.XMLSerialization;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using Valnoria.Globals.Enums;
 using Valnoria.Utils.MessageDispatcher;
-using Valnoria.Utils.IO;
 
 namespace Valnoria.LightRidge.PEAdvisor
 {

@@ -11,14 +11,8 @@ using Syncfusion.Windows.Forms.Tools.XPMenus;
 using Valnoria.ColorSchemes;
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.Globals;
-using Valnoria.LightRidge.ServerComponent;
 using Valnoria.LightRidge.PEAdvisor;
-using Valnoria.LightRidge.PEAdvisor.PresentatioLogicLayer;
 using Valnoria.LightRidge.PEAdvisor.DataStore;
-using Valnoria.LightRidge.PEAdvisor.PersistenceManager;
-using Valnoria.LightRidge.PEAdvisor.DataType;
-using Valnoria.LightRidge.PEAdvisor.Actions;
 using Valnoria.LightRidge.DashBoardControlsLibrary;
 
 namespace Valnoria.LightRidge.PEAdvisor.DashBoard

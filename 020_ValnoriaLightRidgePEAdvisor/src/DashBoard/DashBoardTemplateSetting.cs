@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using Syncfusion.Windows.Forms.Diagram;
 using Syncfusion.Windows.Forms.Diagram.Controls;
-using Syncfusion.Diagram.Base;
 using Syncfusion.Windows.Forms.Tools;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.DashBoardControlsLibrary;

@@ -10,14 +10,6 @@ using System  . Runtime.InteropServices;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.BusinessObjects;
 using Valnoria.Utils;
-using Valnoria.LightRidge.Bridge;
-using Valnoria.LightRidge.Globals.SearchEngine;
-using Valnoria.LightRidge.Globals;
-using Valnoria.LightRidge.Utilities;
-using Valnoria.LightRidge.Globals.Utilities ;
-using Valnoria.LightRidge.BusinessObjects.BELLATORModel    ;
-using Valnoria.LightRidge.BusinessObjects.BELLATORSecurity ;
-using Valnoria.LightRidge.BusinessObjects.BELLATORComponents ;
 
 
 namespace Valnoria.LightRidge.PEAdvisor.DashBoard

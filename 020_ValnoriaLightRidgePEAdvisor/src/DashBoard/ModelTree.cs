@@ -10,12 +10,8 @@ using Valnoria.Utils;
 
 using Valnoria.LightRidge.PEAdvisor.CommonViews;
 using Valnoria.LightRidge.PEAdvisor.DataStore;
-using Valnoria.LightRidge.PEAdvisor.TestLoads;
-using Valnoria.LightRidge.PEAdvisor.OutputGroups;
 using Valnoria.LightRidge.PEAdvisor.GroupProperties;
 using Valnoria.LightRidge.PEAdvisor.IOScreen;
-using Valnoria.LightRidge.PEAdvisor.PlantModel;
-using Valnoria.LightRidge.PEAdvisor.ReportModel;
 
 namespace Valnoria.LightRidge.PEAdvisor.DashBoard
 {

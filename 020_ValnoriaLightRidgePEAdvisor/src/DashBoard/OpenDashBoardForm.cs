@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using Valnoria.BusinessObjects;
 using Valnoria.Globals.Enums;
-using Valnoria.Globals.Constants;
 
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;

@@ -1,8 +1,6 @@
 using  System.Windows.Forms;
 
 using Valnoria.BusinessObjects;
-using Valnoria.BusinessObjects.Model;
-using Valnoria.BusinessObjects.Query;
 
 using Valnoria.LightRidge.BusinessObjects;
 

@@ -1,6 +1,5 @@
 using Valnoria.LightRidge.PEAdvisor.RollUpCalculation;
 using Valnoria.LightRidge.PEAdvisor;
-using Valnoria.LightRidge.Sys.ExecutionEngine;
 
 namespace Valnoria.LightRidge.PEAdvisor.RollUpCalculation
 {

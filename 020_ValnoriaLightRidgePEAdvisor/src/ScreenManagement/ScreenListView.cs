@@ -4,7 +4,6 @@ using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Valnoria.Utils;
-using Valnoria.Utils.UI;
 using Valnoria.Globals;
 using Valnoria.Globals.Enums;
 using Valnoria.LightRidge.BusinessObjects;

@@ -5,7 +5,6 @@ using System.Drawing;
 
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.Utils.MessageDispatcher;
-using LightRidgeApplication;
 
 namespace Valnoria.LightRidge.PEAdvisor.SharingPermissions
 {

@@ -1,26 +1,14 @@
 using System;
 using System.Windows.Forms;
 using Syncfusion.Drawing;
-using Syncfusion.Chart;
 using Syncfusion.Windows.Forms.Chart;
-using LSDataSynthesized;
 
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.BusinessObjects;
-using Valnoria.LightRidge.Utilities;
 using Valnoria.Lightridge.LRRUI;
-using Valnoria.LightRidge.DashBoard.Controls;
-using Valnoria.LightRidge.DashBoard.CommonGridUtilities;
-using Valnoria.lightridgesoftwareutilities;
 using Valnoria.ColorSchemes;
-using Valnoria.LightRidge.DashBoardControlsLibrary.Trend;
 using Valnoria.LightRidge.HistorianConnect;
-using Valnoria.Lightridge.LRRUI.UOM;
 using Valnoria.LightRidge.PEAdvisor.SavedViews;
-using Valnoria.Lightridge.LRRUI.GridUtilities;
-using Valnoria.CC.Controls;
-using Valnoria.LightRidge.RunControl;
-using Valnoria.LightRidge.PreExtract;
 
 namespace Valnoria.LightRidge.PEAdvisor.UserControls
 {

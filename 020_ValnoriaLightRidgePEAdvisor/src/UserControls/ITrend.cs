@@ -4,7 +4,6 @@ using Syncfusion.Windows.Forms.Chart;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.BusinessObjects;
 using Valnoria.ColorSchemes;
-using Syncfusion.Chart;
 
 namespace Valnoria.LightRidge.PEAdvisor.UserControls
 {

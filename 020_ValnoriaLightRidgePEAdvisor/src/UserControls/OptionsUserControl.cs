@@ -4,7 +4,6 @@ using System.Collections;
 using Valnoria.Utils.MessageLogger;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using Valnoria.BusinessObjects;
-using Valnoria.LightRidge.UserSettings;
 using Valnoria.Utils.HeaderDispatcher;
 using Valnoria.Utils.MessageDispatcher;
 

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Resources;
 using System.Windows.Forms;
 using Valnoria;
-using Valnoria.CollectionEntries;
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge;
 using Syncfusion.Windows.Forms.Grid;

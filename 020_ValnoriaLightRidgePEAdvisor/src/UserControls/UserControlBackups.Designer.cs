@@ -5,10 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.Tools;
-using Valnoria.LightRidge.Runtime;
-using Valnoria.LightRidge.BusinessObjects.Runtime;
-using Valnoria.Hosting;
 using Valnoria.Utils;
 using Valnoria.BusinessObjects;
 using Valnoria;

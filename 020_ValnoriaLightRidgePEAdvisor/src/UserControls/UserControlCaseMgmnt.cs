@@ -2,11 +2,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Syncfusion.Windows.Forms.Grid.Grouping;
-using Valnoria.LightRidge.PEAdvisor.Libraries;
-using Valnoria.LightRidge.LRRUI;
-using Valnoria.LightRidge.PEAdvisor.Libraries.PE_PI_LIB;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.Type2;
 
 namespace Valnoria.LightRidge.PEAdvisor.UserControls
 {

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.Globals.Enums;
-using Valnoria.Utils.Common;
 using Valnoria.Utils.HeaderDispatcher ;
 
 namespace Valnoria.LightRidge.PEAdvisor.UserControls

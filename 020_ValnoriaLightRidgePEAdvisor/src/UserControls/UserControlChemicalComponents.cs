@@ -17,7 +17,6 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 	using Valnoria.BusinessObjects;
 	using Valnoria.LightRidge.BusinessObjects;
 	using Common = Valnoria.LightRidge.BusinessObjects.Common;
-	using Valnoria.Utils.LoggingDispatcher;
 	using Valnoria.Utils.MessageLogger;
 	using Valnoria.Utils.MessageDispatcher;
 	using Valnoria.Utils.HeaderDispatcher;

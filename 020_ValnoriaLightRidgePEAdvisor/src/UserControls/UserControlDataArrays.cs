@@ -25,8 +25,6 @@ using Valnoria.Utils.MessageLogger;
 
 #region Syncfusion
 
-using Syncfusion.Collections;
-using Syncfusion.Utility;
 using Syncfusion.Windows.Forms.Grid;
 using Syncfusion.Windows.Forms.Grid.Grouping;
 using Syncfusion.Windows.Forms;
@@ -37,9 +35,7 @@ using System.ComponentModel;
 using System.Collections;
 using System.Windows.Forms;
 using System.Resources;
-using Syncfusion.Globalization;
 using Syncfusion.Grouping;
-using Syncfusion.Grouping.QueryConverter;
 using Syncfusion.Styles;
 
 #endregion

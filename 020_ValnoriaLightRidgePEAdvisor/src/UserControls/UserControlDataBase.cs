@@ -8,7 +8,6 @@ using System.Collections.Specialized;
 using Syncfusion.Windows.Forms.Grid.Grouping;
 using Syncfusion.Windows.Forms.Grid;
 
-using Valnoria.Utils.Common;
 using Valnoria.Utils.XMLUtils;
 using Valnoria.Utils.Cryptography;
 using Valnoria.Utils.HeaderDispatcher;
@@ -16,7 +15,6 @@ using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.Options;
 using Valnoria.LightRidge.Options.DBOptions;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
-using Valnoria.WinGrid;
 
 namespace Valnoria.LightRidge.PEAdvisor.UserControls
 {

@@ -16,7 +16,6 @@ using Valnoria.Utils.HeaderDispatcher;
 using Syncfusion.Windows.Forms.Grid.Grouping;
 using Syncfusion.Grouping;
 using Syncfusion.Windows.Forms.Grid;
-using Syncfusion.Data;
 using Syncfusion.Drawing;
 
 namespace Valnoria.LightRidge.PEAdvisor.UserControls

@@ -2,16 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Valnoria.BusinessObjects;
-using Valnoria.BaseClass;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.DashBoardControlsLibrary;
-using Valnoria.Utils.ErrorDispatcher;
-using Valnoria.Resources;
-using Valnoria.Globals.ADODB;
 using Valnoria.Globals;
-using Valnoria.Resources.ResourceManager;
 using Valnoria.Utils.MessageDispatcher;
-using Valnoria.LightRidge.DataAccess;
 using Valnoria.Globals.Enums;
 
 namespace Valnoria.LightRidge.PEAdvisor.UserControls

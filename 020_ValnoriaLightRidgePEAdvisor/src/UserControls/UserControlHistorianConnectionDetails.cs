@@ -5,17 +5,13 @@ using System.Windows.Forms;
 using Valnoria.LightRidge.HistorianConnect;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.BusinessObjects;
-using Valnoria.LightRidge.GlobalCache;
 using System.Data;
 using Valnoria.Database;
 using System.Collections.Generic;
 using Syncfusion.Windows.Forms.Grid.Grouping;
 using Syncfusion.Windows.Forms.Grid;
 using Valnoria.BusinessObjects;
-using Syncfusion.Data;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
-using Syncfusion.DataSource;
-using Valnoria.Lightridge.Utils;
 using Valnoria.LightRidge.Options.DBOptions;
 using Valnoria.LightRidge.HistorianConnect;
 

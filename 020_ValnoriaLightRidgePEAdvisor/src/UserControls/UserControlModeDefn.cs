@@ -7,7 +7,6 @@ using System.Data;
 using Syncfusion.Grouping;
 using Syncfusion.Windows.Forms.Grid.Grouping; 
 using Valnoria.Utils ;  
-using Valnoria.LightRidge.Globals; 
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;

@@ -3,12 +3,10 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Valnoria.Utils;
-using Valnoria.Utils.Miscellaneous;
 using Valnoria.BusinessObjects;
 using Valnoria.Utils.MessageDispatcher;
 
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.Common;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 
 namespace Valnoria.LightRidge.PEAdvisor.UserControls

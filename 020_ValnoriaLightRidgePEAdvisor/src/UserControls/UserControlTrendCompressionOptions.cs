@@ -6,7 +6,6 @@ using System.Windows.Forms;
 
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.Common;
 using Valnoria.Utils.MessageDispatcher;
 using Valnoria.Utils;
 

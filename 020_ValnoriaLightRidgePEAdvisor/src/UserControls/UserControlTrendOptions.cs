@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Valnoria.LightRidge.PEAdvisor.BusinessObjects;
 using Syncfusion.Windows.Forms.Chart;
 using Valnoria.BusinessObjects;
 using Valnoria.Utils.MessageDispatcher;

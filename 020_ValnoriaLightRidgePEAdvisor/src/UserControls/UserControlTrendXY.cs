@@ -6,7 +6,6 @@ using Syncfusion.Windows.Forms.Chart;
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects.Utilities;
-using Valnoria.LightRidge.Globals.Utilities;
 using Syncfusion.Windows.Forms;
 using Syncfusion.Styles;
 using Valnoria.Utils.HeaderDispatcher;

@@ -3,8 +3,6 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.ServerComponent;
-using Valnoria.LightRidge.BasicOperations.FrameWorkWrapper;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using Valnoria.Globals;
 using Valnoria.BusinessObjects;
@@ -13,7 +11,6 @@ using Valnoria.Utils.MessageLogger;
 using Syncfusion.Windows.Forms.Grid;
 using Syncfusion.Windows.Forms.Grid.Grouping;
 using Syncfusion.Grouping;
-using Valnoria.Utils.FwkWrap;
 using Valnoria.Utils;
 using Valnoria.Utils.HeaderDispatcher;
 

@@ -6,18 +6,14 @@ using System.Data;
 using System.Windows.Forms;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
-using Valnoria.LightRidge.ScriptRunner;
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.Options;
 using Valnoria.Globals;
 using Valnoria.Globals.Enums;
-using Valnoria.Messaging;
 using Syncfusion.Grouping;
 using Valnoria.Utils;
 using Valnoria.Utils.MessageDispatcher;
-using Valnoria.Globals.Util;
 using Syncfusion.Windows.Forms.Grid.Grouping;
-using Valnoria.LightRidge.Report;
 using Syncfusion.Drawing;
 
 namespace Valnoria.LightRidge.PEAdvisor.UserControls

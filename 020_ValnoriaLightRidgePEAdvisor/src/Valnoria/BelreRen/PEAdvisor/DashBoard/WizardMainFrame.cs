@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Valnoria.Globals.Enums;
 using Valnoria.BusinessObjects;
-using Valnoria.BelreRen.BusinessObjects;
 using Valnoria.ColorSchemes;
 
 namespace Valnoria.BelreRen.PEAdvisor.DashBoard
