@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using Syncfusion.Windows.Forms.Grid;
 using Syncfusion.Windows.Forms.Grid.Grouping;
-using Syncfusion.Windows.Shared;
 using Syncfusion.Grouping;
 using Fenvevel.Evaluator;
 using Valnoria.Utils.MessageDispatcher;
