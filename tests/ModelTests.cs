@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects.TypeEditors;
 using Xunit;
@@ -8,19 +9,57 @@ namespace Valnoria.Tests
 {
     public class ModelTests
     {
-        [Fact]
-        public void UomTypeCrossReferenceListsEachUomOnceInFirstOrder()
+        private static LRRUOMTypeXRef XRef(string type, string uom, string multiplier)
         {
-            var xref = new UOMTypeXRefDictionary();
-            xref.Add("PRESSURE", "BAR");
-            xref.Add("PRESSURE", "PSI");
-            xref.Add("TEMPERATURE", "DEGC");
-            xref.Add("PRESSURE", "BAR");
+            var x = new LRRUOMTypeXRef();
+            x.UOMType = type;
+            x.UOM = uom;
+            x.Multiplier = multiplier;
+            return x;
+        }
 
-            Assert.Equal(new List<string> { "BAR", "PSI" }, xref.Get("PRESSURE"));
-            Assert.Equal(new List<string> { "DEGC" }, xref.Get("TEMPERATURE"));
-            Assert.Null(xref.Get("FLOW"));
-            Assert.Null(xref.Get(null));
+        [Fact]
+        public void UomCrossReferencesAreIndexedByTypeAndByUomAsTheyAreAdded()
+        {
+            var xrefs = new LRRUOMTypeXRefs();
+            xrefs.Add(XRef("PRESSURE", "BAR", "1"));
+            xrefs.Add(XRef("PRESSURE", "PSI", "14.5038"));
+            xrefs.Add(XRef("TEMPERATURE", "DEGC", "1"));
+
+            Assert.Equal(new List<string> { "BAR", "PSI" }, xrefs.GetUOMIDsFromUOMTypeID("PRESSURE"));
+            Assert.Equal("TEMPERATURE", xrefs.GetUOMTypeIDFromUOMID("DEGC"));
+            Assert.Equal("14.5038", xrefs.GetMultiplierForUOMID("PSI", "PRESSURE"));
+            Assert.Equal(2, xrefs.getUOMsForUOMType("PRESSURE").Count);
+        }
+
+        [Fact]
+        public void UomCrossReferenceLookupsKeepTheFirstTypeAndTheLastMultiplier()
+        {
+            var xrefs = new LRRUOMTypeXRefs();
+            xrefs.Add(XRef("PRESSURE", "BAR", "1"));
+            xrefs.Add(XRef("STRESS", "BAR", "1"));
+            xrefs.Add(XRef("PRESSURE", "BAR", "100000"));
+            xrefs.Add(XRef(null, "KPA", "1"));
+
+            Assert.Equal("PRESSURE", xrefs.GetUOMTypeIDFromUOMID("BAR"));
+            Assert.Equal(new List<string> { "BAR" }, xrefs.GetUOMIDsFromUOMTypeID("PRESSURE"));
+            Assert.Equal("100000", xrefs.GetMultiplierForUOMID("BAR", "PRESSURE"));
+            Assert.Equal("", xrefs.GetMultiplierForUOMID("BAR", "FLOW"));
+            Assert.Null(xrefs.GetUOMTypeIDFromUOMID(""));
+            Assert.Null(xrefs.GetUOMIDsFromUOMTypeID(null));
+        }
+
+        [Fact]
+        public void ObjectInfoListsTheForeignKeysAModelObjectIsMappedWith()
+        {
+            Dictionary<string, SymForeignKeyFieldAttribute> foreignKeys;
+            Dictionary<string, SymChildDataAttribute> childTables;
+            BELLATORBusinessObjectUtilities.GetObjectInfo(typeof(LRRUOMTypeXRef), out foreignKeys, out childTables);
+
+            Assert.Equal(new[] { "UOM", "UOMType" }, new List<string>(foreignKeys.Keys).ToArray());
+            Assert.Equal(typeof(LRRUOMs), foreignKeys["UOM"].CollectionType);
+            Assert.Equal(typeof(LRRUOMTypes), foreignKeys["UOMType"].CollectionType);
+            Assert.Empty(childTables);
         }
 
         [Fact]
@@ -49,7 +88,10 @@ namespace Valnoria.Tests
                 ops.Add(op);
             }
             ops.Sort(new FunctionComparer());
-            Assert.Equal(new[] { 3, 7, 12 }, new[] { ((LogicalOperationProperties)ops[0]).StartIndex, ((LogicalOperationProperties)ops[1]).StartIndex, ((LogicalOperationProperties)ops[2]).StartIndex });
+            var order = new List<int>();
+            foreach (LogicalOperationProperties op in ops)
+                order.Add(op.StartIndex);
+            Assert.Equal(new[] { 3, 7, 12 }, order.ToArray());
         }
     }
 }
