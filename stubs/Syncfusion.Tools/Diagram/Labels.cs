@@ -203,6 +203,7 @@ namespace Syncfusion.Windows.Forms.Diagram
     }
 
     /// <summary>The font and colour of a label's text.</summary>
+    [Serializable]
     public class LabelFontStyle : FontStyleInfo
     {
         public Color Color { get; set; } = Color.Black;

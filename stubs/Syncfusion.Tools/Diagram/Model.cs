@@ -159,6 +159,15 @@ namespace Syncfusion.Windows.Forms.Diagram
             info.AddValue("BackgroundColor", BackgroundStyle.Color.ToArgb());
         }
 
+        /// <summary>A model just read starts with no history and unmodified.</summary>
+        internal override void AttachDeserialized()
+        {
+            base.AttachDeserialized();
+            historyManager = new HistoryManager(this);
+            lastSnapshot = Snapshot();
+            Modified = false;
+        }
+
         public override object Clone()
         {
             return new Model(this);

@@ -18,9 +18,11 @@ namespace Syncfusion.Windows.Forms.Diagram
     }
 
     [Serializable]
-    public class Node : INode, ICloneable, ISerializable, IStyleOwner
+    public class Node : INode, ICloneable, ISerializable, IDeserializationCallback, IStyleOwner
     {
         private string name = "";
+        private Label[] pendingLabels;
+        private Port[] pendingPorts;
         private PointF location;
         private SizeF size = new SizeF(50, 50);
         private LabelCollection labels;
@@ -60,10 +62,27 @@ namespace Syncfusion.Windows.Forms.Diagram
             LineStyle.LineColor = Color.FromArgb(info.GetInt32("LineColor"));
             LineStyle.LineWidth = info.GetSingle("LineWidth");
             LineStyle.DashStyle = (DashStyle)info.GetInt32("DashStyle");
-            foreach (Label label in (Label[])info.GetValue("Labels", typeof(Label[])))
-                Labels.Add(label);
-            foreach (Port port in (Port[])info.GetValue("Ports", typeof(Port[])))
-                Ports.Add(port);
+            // The formatter fills the arrays only once the whole graph is read; see OnDeserialization.
+            pendingLabels = (Label[])info.GetValue("Labels", typeof(Label[]));
+            pendingPorts = (Port[])info.GetValue("Ports", typeof(Port[]));
+        }
+
+        void IDeserializationCallback.OnDeserialization(object sender)
+        {
+            AttachDeserialized();
+        }
+
+        /// <summary>Puts the labels, ports and children read by the formatter into their lists.</summary>
+        internal virtual void AttachDeserialized()
+        {
+            if (pendingLabels != null)
+                foreach (Label label in pendingLabels)
+                    Labels.Add(label);
+            if (pendingPorts != null)
+                foreach (Port port in pendingPorts)
+                    Ports.Add(port);
+            pendingLabels = null;
+            pendingPorts = null;
         }
 
         private void Init()
@@ -515,11 +534,22 @@ namespace Syncfusion.Windows.Forms.Diagram
                 nodes.Add((Node)child.Clone());
         }
 
+        [NonSerialized]
+        private Node[] pendingNodes;
+
         protected Group(SerializationInfo info, StreamingContext context) : base(info, context)
         {
             nodes = new NodeCollection(this);
-            foreach (Node child in (Node[])info.GetValue("Nodes", typeof(Node[])))
-                nodes.Add(child);
+            pendingNodes = (Node[])info.GetValue("Nodes", typeof(Node[]));
+        }
+
+        internal override void AttachDeserialized()
+        {
+            base.AttachDeserialized();
+            if (pendingNodes != null)
+                foreach (Node child in pendingNodes)
+                    nodes.Add(child);
+            pendingNodes = null;
         }
 
         protected override void GetObjectData(SerializationInfo info, StreamingContext context)

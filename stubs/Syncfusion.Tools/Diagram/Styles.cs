@@ -26,8 +26,10 @@ namespace Syncfusion.Windows.Forms.Diagram
         void OnStyleChanged(string container, string property);
     }
 
+    [Serializable]
     public abstract class StyleBase
     {
+        [NonSerialized]
         internal IStyleOwner Owner;
         internal string ContainerName;
 
@@ -37,6 +39,7 @@ namespace Syncfusion.Windows.Forms.Diagram
         }
     }
 
+    [Serializable]
     public class FillStyle : StyleBase
     {
         private Color color = Color.White;
@@ -72,6 +75,7 @@ namespace Syncfusion.Windows.Forms.Diagram
         }
     }
 
+    [Serializable]
     public class LineStyle : StyleBase
     {
         private Color lineColor = Color.Black;
@@ -115,6 +119,7 @@ namespace Syncfusion.Windows.Forms.Diagram
         }
     }
 
+    [Serializable]
     public class EditStyle : StyleBase
     {
         public bool AllowSelect { get; set; } = true;
@@ -133,6 +138,7 @@ namespace Syncfusion.Windows.Forms.Diagram
         }
     }
 
+    [Serializable]
     public class ShadowStyle : StyleBase
     {
         public bool Visible { get; set; }
@@ -143,6 +149,7 @@ namespace Syncfusion.Windows.Forms.Diagram
     }
 
     /// <summary>The font of a label, kept by its parts.</summary>
+    [Serializable]
     public class FontStyleInfo : StyleBase
     {
         private string family = "Arial";
@@ -234,6 +241,7 @@ namespace Syncfusion.Windows.Forms.Diagram
         }
     }
 
+    [Serializable]
     public class RenderingStyle
     {
         public SmoothingMode SmoothingMode { get; set; } = SmoothingMode.AntiAlias;
