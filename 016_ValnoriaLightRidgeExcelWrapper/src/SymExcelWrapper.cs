@@ -98,9 +98,10 @@ namespace Valnoria.LightRidge.ExcelWrapper
 						// recalculation.
 						_excelApp.MaxIterations = 1;
 						_excelApp.Calculation = XlCalculation.xlCalculationManual;
-						// The stored index is the value of Workbooks.Count at this moment; every
-						// later lookup by workbook name goes through this table, so a name not
-						// added here makes those lookups fail.
+						_excelApp.Workbooks.Open( System.IO.Path.Combine( _excelAppPath, workBook ) );
+						// The stored index is the value of Workbooks.Count once the workbook is
+						// open; every later lookup by workbook name goes through this table, so a
+						// name not added here makes those lookups fail.
 						_workIndexHash.Add( workBook, _excelApp.Workbooks.Count );
 					}
 				}
