@@ -19,6 +19,7 @@ using Valnoria.LightRidge.ExecutionEngine;
 using Valnoria.Utils.MessageLogger;
 using System.Windows.Forms;
 
+using MessageLogger = Valnoria.Utils.MessageLogger;
 using Level = Valnoria.Utils.MessageLogger.Logger.Level;
 
 namespace Valnoria.LightRidge.ExecutionEngine.Model
