@@ -37,11 +37,11 @@ namespace Valnoria.Tests
                 a.PropertyName = "PropertyValue";
                 BELLATORConstantTransferObject k = new BELLATORConstantTransferObject();
                 k.Value = "3";
-                string script = FormulaScript("var x : double = Double.Parse(A.PropertyValue);\r\nRESULT.PropertyValue = x * Double.Parse(K.Value);");
+                string script = FormulaScript("var x : double = Double.Parse(A.PropertyValue);\r\nRESULT.PropertyValue = x * Double.Parse(K.Value) + FunctionsLib.MAX(1, 2);");
 
                 object back = runner.Execute(new[] { "K", "A", "RESULT" }, new object[] { k, a, a }, script);
 
-                Assert.Equal("22.5", ((BELLATORPropertyValueTransferObject)back).PropertyValue);
+                Assert.Equal("24.5", ((BELLATORPropertyValueTransferObject)back).PropertyValue);
                 Assert.Equal("7.5", a.PropertyValue);
             }
             finally

@@ -75,13 +75,19 @@ namespace Valnoria.Scripting
 
             if (_engine != null) _engine.Dispose();
             List<Assembly> assemblies = new List<Assembly>(AppDomain.CurrentDomain.GetAssemblies());
+            if (!assemblies.Contains(typeof(FunctionsLibrary.FunctionsLib).Assembly))
+                assemblies.Add(typeof(FunctionsLibrary.FunctionsLib).Assembly);
+            // BELLATORScriptParser writes the product's functions as FunctionsLib.X without an
+            // import, so the host imports their namespace into every script.
+            List<string> imports = new List<string>(translator.Imports);
+            imports.Add(typeof(FunctionsLibrary.FunctionsLib).Namespace);
             _engine = new Engine(options => options.AllowClr(assemblies.ToArray()));
             foreach (KeyValuePair<string, object> item in _globalItems)
                 _engine.SetValue(item.Key, item.Value);
             foreach (string word in translator.FreeWords)
             {
                 if (_globalItems.ContainsKey(word) || _engine.Global.HasProperty(word)) continue;
-                Type type = FindImportedType(word, translator.Imports, assemblies);
+                Type type = FindImportedType(word, imports, assemblies);
                 if (type != null) _engine.SetValue(word, type);
             }
             compileResult = "";
