@@ -1,22 +1,42 @@
 // The ApplicationManager (015) tests. BELLATORApp.cs and the forms around it compile only once the
 // PEAdvisor assembly holds DBManager, BELLATOROptions, BELLATORModel and SymExcelWrapper; until
-// then 015's exclusion group keeps them out and these tests are left out with them. Define
-// APPLICATION_MANAGER (or drop this #if) when BELLATORApp.cs joins the build.
-#if APPLICATION_MANAGER
+// then 015's exclusion group keeps them out and the tests under #if APPLICATION_MANAGER are left
+// out with them. Define APPLICATION_MANAGER (or drop the #if) when BELLATORApp.cs joins the build.
 using System;
-using System.Data;
 using System.IO;
 using System.Reflection;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
-using Valnoria.Database;
 using Valnoria.LightRidge.ApplicationManager;
-using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.Options;
 using Xunit;
 
 namespace Valnoria.Tests
 {
+    public class ApplicationManagerPasswordTests
+    {
+        /// <summary>
+        /// The passwords that the user dialogs store and the options keep go through 015's own
+        /// clsCryptography. A stored text that does not decrypt comes back empty, which is why the
+        /// login form refuses an empty password before asking the database.
+        /// </summary>
+        [Fact]
+        public void APasswordDecryptsToItselfAndATextThatIsNotEncryptedToNothing()
+        {
+            string encrypted = clsCryptography.EncryptedPassword("admin-pw");
+            Assert.NotEqual("admin-pw", encrypted);
+            Assert.Equal("admin-pw", clsCryptography.DecryptPassword(encrypted));
+            Assert.Equal("", clsCryptography.DecryptPassword("admin-pw"));
+        }
+    }
+}
+
+#if APPLICATION_MANAGER
+namespace Valnoria.Tests
+{
+    using Valnoria.Database;
+    using Valnoria.LightRidge.BusinessObjects;
+    using Valnoria.LightRidge.Options;
+
     public class ApplicationManagerTests : IClassFixture<SqlServerFixture>
     {
         private const string AdminPassword = "admin-pw";
