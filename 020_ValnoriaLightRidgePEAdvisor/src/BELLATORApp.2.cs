@@ -6,15 +6,11 @@ namespace Valnoria.LightRidge.PEAdvisor
     using System.Windows.Forms;
     using System.Collections.Generic;
     using Valnoria.LightRidge.DashBoardControlsLibrary;
-    using Valnoria.LightRidge.Globals;
-    using Valnoria.LightRidge.DashBoardControlsLibrary.Phd;
     using Valnoria.LightRidge.PEAdvisor.DataStore;
     using Valnoria.LightRidge.ExcelWrapper;
     using Valnoria.LightRidge.Options;
     using Valnoria.LightRidge.BusinessObjects;
-    using Valnoria.Utils.UI;
     using Valnoria.Database;
-    using Valnoria.Utils.Alert;
     using Valnoria.Utils.Alert.Messages;
     using Valnoria.LightRidge.BusinessObjects.Utilities;
     using Valnoria.Utils.Cryptography;
@@ -22,7 +18,6 @@ namespace Valnoria.LightRidge.PEAdvisor
     using Syncfusion.Windows.Forms.Grid;
     using System.Reflection;
     using System.Runtime.Remoting;
-    using Valnoria.Utils.NamedRanges;
     using Valnoria.LightRidge.HistorianConnect;
     using Valnoria.Utils.TimerUtils;
     using Valnoria.Utils.XMLUtils;

@@ -4,13 +4,9 @@ using Valnoria.Lightridge.LRRUI;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.Utils;
 using Valnoria.Utils.MessageLogger;
-using Valnoria.LightRidge.Globals;
 using System.Collections.Generic;
-using Valnoria.LightRidge.PEAdvisor.UI;
 using Valnoria.LightRidge.Runcontrol;
 using Valnoria.LightRidge.PEAdvisor.DataStore;
-using Valnoria.LightRidge.PEAdvisor.PropertyCalculators;
-using Valnoria.LightRidge.DataRetriever;
 using DBOperation = Valnoria.Globals.Enums.DBOperation;
 
 namespace Valnoria.LightRidge.PEAdvisor

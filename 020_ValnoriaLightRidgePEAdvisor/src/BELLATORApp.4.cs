@@ -7,14 +7,11 @@ using System.Windows.Forms;
 
 using Valnoria.BusinessObjects;
 using Valnoria.Database;
-using Valnoria.BusinessObjects.Collections;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.DashboardControlslibrary;
-using Valnoria.LightRidge.DataStore;
+using Valnoria.LightRidge.DashBoardControlsLibrary;
 using Valnoria.LightRidge.ExcelWrapper;
 using Valnoria.LightRidge.ExecutionEngine;
 using Valnoria.LightRidge.HistorianConnect;
-using Valnoria.LightRidge.MathEngine;
 using Valnoria.LightRidge.Options;
 using Valnoria.LightRidge.Runcontrol;
 using Valnoria.Utils;

@@ -19,13 +19,7 @@ using Valnoria.LightRidge.PEAdvisor.GroupProperties;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using Valnoria.LightRidge.PEAdvisor.IOScreen;
 using Valnoria.LightRidge.Runcontrol;
-using Valnoria.LightRidge.BELLATORConfigurationManagerUILib;
-using Valnoria.LightRidge.BELLATORConfigurationManager;
-using Valnoria.LightRidge.Globals;
-using Valnoria.LightRidge.Globals.I18N;
-using Valnoria.LightRidge.BELLATORManagers;
 using Valnoria.LightRidge.HistorianConnect;
-using Valnoria.LightRidge.BusinessObjects.Version;
 using Syncfusion.Windows.Forms.Grid.Grouping;
 using Valnoria.Database;
 using Valnoria.Globals.Enums;
@@ -33,13 +27,8 @@ using Valnoria.Utils;
 using Valnoria.Utils.MessageDispatcher;
 using Valnoria.Utils.MessageLogger;
 using Valnoria.BusinessObjects;
-using Valnoria.BusinessObjects.Attributes;
-using Valnoria.Lightridge.LRRUI.Controls.Common.Views.C1C2;
 using Valnoria.Lightridge.LRRUI.Controls;
-using Valnoria.Lightridge.LRRUI.Controls.Forms;
 using Valnoria.Lightridge.LRRUI;
-using Valnoria.Lightridge.LRRUI.Controls.Common;
-using Valnoria.LightRidge.HistorianConnect.Bravotix;
 
 namespace Valnoria.LightRidge.PEAdvisor
 {

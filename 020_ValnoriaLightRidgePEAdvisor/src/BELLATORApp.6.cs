@@ -5,20 +5,13 @@ using System.Reflection;
 
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.Utils.RunControlSet;
-using Valnoria.LightRidge.RunController;
 using Valnoria.Utils.Alert.Messages;
 using Valnoria.Utils.MessageLogger;
 using Valnoria.Database;
-using Valnoria.LightRidge.DataMapping;
-using Valnoria.LightRidge.DataShaper;
-using Valnoria.Utils.Eval;
 
 using Valnoria.LightRidge.Options;
-using Valnoria.LightRidge.Security;
 using System.Windows.Forms;
 using Valnoria.LightRidge.PEAdvisor.DataStore;
-using Valnoria.Utils.Asynchronous;
 using Valnoria.Elronor.ScriptRunner;
 using Valnoria.LightRidge.HistorianConnect;
 

@@ -6,7 +6,6 @@ using System.Data;
 using Valnoria.BusinessObjects;
 using System.IO;
 using System.Text;
-using Valnoria.LightRidge.RunControlSetProxy;
 using Syncfusion.Windows.Forms.Diagram;
 using Valnoria.LightRidge.BusinessObjects;
 using System.Drawing.Imaging;
@@ -15,28 +14,13 @@ using Valnoria.Database;
 using Valnoria.Lightridge.LRRUI;
 using Valnoria.Lightridge.LRRUI.Controls;
 using BOUtility = Valnoria.LightRidge.BusinessObjects.Utilities;
-using Valnoria.LightRidge.BusinessObjects.CustomExceptions;
 using Valnoria.LightRidge.HistorianConnect;
 using System.Xml.Serialization;
 using System.Security;
-using Valnoria.ScriptExecutionEngine.Language;
-using Valnoria.LightRidge.ScriptRunner;
 using Syncfusion.Windows.Forms.Diagram.Controls;
 using System.Drawing.Drawing2D;
-using Syncfusion.Grid;
-using Valnoria.LightRidge.ObjectExporter;
 using Syncfusion.Windows.Forms;
-using ComponentDB = Valnoria.LightRidge.BusinessObjects.BELLATORComponentDatabase;
-using HierarchyCommon = Valnoria.LightRidge.DashBoardControlsLibrary.CommonQueryUtilities;
-using Valnoria.Lightridge.LRRUI.Layers;
-using CaptionTable = Valnoria.Lightridge.LRRUI.CaptionTable;
-using PropertyTable = Valnoria.Lightridge.LRRUI.PropertyTable;
-using PropertyBag = Valnoria.Lightridge.LRRUI.PropertyBag;
-using PropertySpec = Valnoria.Lightridge.LRRUI.PropertySpec;
-using Canvas = Valnoria.Lightridge.LRRUI.Controls.Canvas;
-using GridCell = Valnoria.Lightridge.LRRUI.Controls.GridCell;
 using Label = Syncfusion.Windows.Forms.Diagram.Label;
-using Valnoria.DataQuality;
 
 namespace Valnoria.LightRidge.PEAdvisor
 {

@@ -10,21 +10,15 @@ using System.Windows.Forms;
 using CrypKey;
 
 using Valnoria.LightRidge.Runcontrol;
-using Valnoria.LightRidge.Utils;
 using Valnoria.BusinessObjects;
-using Valnoria.Utils.Licensing;
-using Valnoria.FileIO;
 using Valnoria.LightRidge.Options;
 using Valnoria.LightRidge.ProjectOptions;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.Database;
 using Valnoria.LightRidge.PEAdvisor.DataStore;
 using Valnoria.LightRidge.ExcelWrapper;
-using Valnoria.LightRidge.Globals;
 using Valnoria.Lightridge.LRRUI.Controls;
 
-using Valnoria.LightRidge.PEAdvisor.PropertyControls;
-using Valnoria.LightRidge.UtilityClasses;
 
 using Syncfusion.Windows;
 
@@ -32,26 +26,15 @@ using Valnoria.Utils.MessageDispatcher;
 using Valnoria.Utils.MessageLogger;
 
 using Syncfusion.Windows.Forms.Diagram;
-using Syncfusion.Diagram;
-using Valnoria.LightRidge.BusinessObjects.ReportBuilder;
 
 using System.Security.Cryptography;
 using System.Linq;
-using Valnoria.LightRidge.ReportBuilder;
 using Valnoria.Elronor.ScriptRunner;
 using Valnoria.LightRidge.HistorianConnect;
-using Valnoria.LightRidge.Connect;
 using System.Resources;
-using Syncfusion.Chart;
-using Valnoria.LightRidge.GridResult;
 using Valnoria.LightRidge.ExecutionEngine;
 using Syncfusion.Windows.Forms.Grid.Grouping;
-using Syncfusion.Grid.Grouping;
-using Valnoria.LightRidge.BusinessObjects.OutputColumns;
-using Valnoria.LightRidge.GridWindow;
 using Valnoria.LightRidge.DataQualityConfiguration;
-using Valnoria.PE.AssignmentUI;
-using Valnoria.LightRidge.BusinessObjects.PropertyCalculatorClasses;
 using System.Collections.Generic;
 
 namespace Valnoria.LightRidge.PEAdvisor

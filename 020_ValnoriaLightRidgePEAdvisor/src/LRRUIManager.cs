@@ -6,7 +6,6 @@ using Valnoria.Utils.MessageLogger;
 using Valnoria.Utils.HeaderDispatcher;
 using Valnoria.LightRidge.PEAdvisor.IOScreen;
 using Valnoria.LightRidge.PEAdvisor.DashBoard;
-using GraphicsManagers = Valnoria.LightRidge.PEAdvisor.GraphicsManager.GraphicsManagers;
 using Valnoria.BusinessObjects;
 
 using Valnoria.LightRidge.BusinessObjects;

@@ -12,7 +12,6 @@ using Valnoria.LightRidge.PEAdvisor.DataStore;
 using Valnoria.Utils;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using Valnoria.Utils.MessageLogger ;
-using Valnoria.LightRidge.PEAdvisor.UOMMapperCopy;
 
 namespace Valnoria.LightRidge.PEAdvisor
 {

@@ -11,17 +11,10 @@ using Syncfusion.Windows.Forms.Tools;
 using Syncfusion.Runtime;
 
 using Valnoria.CCLibrary.Controls;
-using Valnoria.LightRidge.Globals;
 using Valnoria.Elronor.ScriptRunner;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.HistorianConnect;
-using Valnoria.LightRidge.UIObjects;
-using Valnoria.LightRidge.RunControlSetProxy;
-using Valnoria.Elronor.Formulas;
 using Valnoria.LightRidge.ExecutionEngine;
-using Valnoria.LightRidge.LightRidgeComponents;
-using Valnoria.ExceptionManagement.Server;
-using Valnoria.LightRidge.ComponentConnect;
 using System.Runtime.Remoting;
 using Valnoria.ColorSchemes;
 using System.ComponentModel.Design;

@@ -4,12 +4,7 @@ using System.Windows.Forms;
 using System.Security.Principal;
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.PresentationFramework;
-using Valnoria.LightRidge.PresentationFramework.ContextMenu;
-using BarCtrl = Syncfusion.Windows.Forms.Tools.BarCtrlWrGrph;
-using BarItem = Syncfusion.Windows.Forms.Tools.BarItemWrGrph;
-using Au.Ru.Se.We.Cr;
-using Valnoria.LightRidge.RunControl;
+using Valnoria.LightRidge.Runcontrol;
 
 namespace Valnoria.LightRidge.PEAdvisor
 {

@@ -12,14 +12,9 @@ using Valnoria.LightRidge.HistorianConnect;
 using Valnoria.LightRidge.ExecutionEngine;
 using Valnoria.LightRidge.Options;
 using Valnoria.Utils.MessageLogger;
-using Valnoria.Utils.ExceptionManager;
 using Valnoria.Utils.HeaderDispatcher;
-using Valnoria.LightRidge.ScriptRunner;
-using Valnoria.Scripting.Common;
-using Valnoria.Scripting.Evaluator;
 using Fenvevel.Utils ;
 using Valnoria.Utils;
-using Valnoria.LightRidge.SaveTag;
 
 
 namespace Valnoria.LightRidge.PEAdvisor

@@ -3,16 +3,13 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Valnoria.ColorSchemes;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.RunControlSetProxy ;
 using Valnoria.BusinessObjects;
 using Fenvevel.Utils;
 using Syncfusion.Windows.Forms.Grid;
 using Syncfusion.Windows.Forms.Tools;
 using Valnoria.Utils.MessageLogger ;
-using Valnoria.Lightridge.ScriptRunner;
 using Valnoria.LightRidge.HistorianConnect;
 using Syncfusion.Grouping ;
-using Valnoria.BusinessObjects.AppEventsManager;
 
 namespace Valnoria.LightRidge.PEAdvisor
 {

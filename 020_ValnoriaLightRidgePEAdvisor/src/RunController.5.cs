@@ -4,13 +4,10 @@ using System.Collections.Specialized;
 using System.Windows.Forms;
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.BusinessObjects.Ancestors;
-using Valnoria.LightRidge.BusinessObjects.Messaging;
 using Valnoria.LightRidge.BusinessObjects.Utilities;
 using Valnoria.LightRidge.BusinessObjects.TypeEditors;
 using Fenvevel.Utils;
 using MessageLogger = Valnoria.Utils.MessageLogger;
-using Valnoria.LightRidge.SupportLibrary;
 using Fenvevel.Evaluator;
 
 namespace Valnoria.LightRidge.PEAdvisor

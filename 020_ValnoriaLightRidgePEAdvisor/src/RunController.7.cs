@@ -4,25 +4,16 @@ using System.Threading;
 using System.Globalization ;
 using System.Resources;
 
-using Valnoria.LightRidge.ProcessPoints;
 using Valnoria.LightRidge;
-using Valnoria.LightRidge.SharedLogic;
-using Valnoria.LightRidge.ScriptRunner;
 using Valnoria.LightRidge.Runcontrol;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects.Utilities;
 using Valnoria.LightRidge.HistorianConnect;
 using Valnoria.LightRidge.Options;
-using Valnoria.LightRidge.DataLoader;
-using Valnoria.Lightridge.Commands;
-using Valnoria.LightRidge.DataSaver;
 using Valnoria.Globals.Enums;
-using Valnoria.LightRidge.Utilities;
 
 using Valnoria.Utils.MessageLogger;
 using Valnoria.Utils;
-using Valnoria.Utils.Logic;
-using Valnoria.Utils.Commands;
 using Valnoria.Utils.HeaderDispatcher;
 using Valnoria.BusinessObjects;
 using Valnoria.AccessControl;
@@ -36,8 +27,6 @@ namespace Valnoria.LightRidge.PEAdvisor
         #region Class Variables
 
         //used for saving run results to offline historian
-        private BELLATORHistSavedSet _savedSetForOffline = null;
-        private LordaVexPoints _savedPointsForOffline = null;
 
         #endregion
 

@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using Valnoria.Utils.MessageLogger;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.RunControlSetProxy;
 
 namespace Valnoria.LightRidge.PEAdvisor.DataStore
 {

@@ -7,23 +7,10 @@ using Syncfusion.Windows.Forms.Diagram;
 using Syncfusion.Windows.Forms.Tools.XPMenus;
 using Valnoria.Utils;
 using Valnoria.Utils.MessageDispatcher;
-using Valnoria.BelreRen.PEAdvisor.ScreenManagement;
-using Valnoria.BelreRen.BusinessObjects;
-using Valnoria.BelreRen.DataMigrationLib;
-using Valnoria.Common.DBManagerException;
-using Valnoria.BelreRen.DBUtilities;
-using Valnoria.CCDatatypes;
-using Valnoria.CCDataLoader;
-using Valnoria.Model;
-using Valnoria.BusinessObjects.RepositoryObjects;
-using Valnoria.BelreRen.ModelEntities;
-using Valnoria.BusinessObjects.Core;
-using Valnoria.ModelCollections;
-using Valnoria.ModelCollections.Events;
-using Valnoria.Controls;
+using Valnoria.LightRidge.PEAdvisor.ScreenManagement;
 using Valnoria.BusinessObjects;
 
-namespace Valnoria.BelreRen.PEAdvisor
+namespace Valnoria.LightRidge.PEAdvisor
 {
 	public partial class PEMainWindow : System.Windows.Forms.Form
 	{

@@ -6,22 +6,13 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.ComponentModel;
 
-using Syncfusion.Schemas;
 using Syncfusion.Windows.Forms;
 using Syncfusion.Windows.Forms.Tools.XPMenus;
 using Syncfusion.Windows.Forms.Tools;
 using Syncfusion.Windows.Forms.Grid.Grouping;
 
-using Valnoria.BelreRen;
-using Valnoria.BelreRen.BusinessObjects;
-using Valnoria.BelreRen.Connections;
-using Valnoria.BelreRen.Display;
-using Valnoria.BelreRen.PEAdvisor;
-using Valnoria.BelreRen.PEAdvisor.Aggregates;
-using Valnoria.BelreRen.PEAdvisor.Global;
-using Valnoria.BelreRen.PEAdvisor.Utility;
-using Valnoria.BelreRen.PEAdvisor.ScreenManagement;
-using Valnoria.BelreRen.PEAdvisor.ChartsAndGraphs;
+using Valnoria.LightRidge.PEAdvisor.Global;
+using Valnoria.LightRidge.PEAdvisor.ScreenManagement;
 
 using Boolean = System.Boolean;
 
@@ -30,19 +21,11 @@ using System.Collections.Generic;
 
 using Valnoria.Utils.MessageLogger;
 using Valnoria.Utils.MessageDispatcher;
-using Valnoria.Utils.EventDispatcher;
-using Valnoria.BelreRen.PEAdvisor.GridUtilities;
-using Valnoria.BelreRen.PEAdvisor.ApplicationOptions;
-using Valnoria.BelreRen.PEAdvisor.Symmetry;
-using Valnoria.Belreren.LRRUI;
-using Valnoria.Belreren.Connections;
-using Fenvevel.Utils.UICommon;
-using Valnoria.BelreRen.PEAdvisor.Trends;
 
 using Valnoria.BusinessObjects;
 
 
-namespace Valnoria.BelreRen.PEAdvisor
+namespace Valnoria.LightRidge.PEAdvisor
 {
 	/// <summary>
 	/// PE Main Window Form.

@@ -1,9 +1,8 @@
 using System;
 using System.Runtime.CompilerServices;
 
-using Valnoria.BelreRen.PEAdvisor;
 
-namespace Valnoria.BelreRen.PEAdvisor.DataStore
+namespace Valnoria.LightRidge.PEAdvisor.DataStore
 {
 #region class BELLATORBindingInfo
 	public class BELLATORBindingInfo
