@@ -3,6 +3,7 @@ using System.Collections;
 using Valnoria.Utils;
 
 using Valnoria.LightRidge.PEAdvisor.DataStore;
+using Valnoria.LightRidge.PEAdvisor.IOScreen;
 using Valnoria.LightRidge.BusinessObjects;
 
 namespace Valnoria.LightRidge.PEAdvisor.CommonViews

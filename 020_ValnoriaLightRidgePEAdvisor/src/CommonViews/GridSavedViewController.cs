@@ -12,10 +12,7 @@ using Valnoria.LightRidge.BusinessObjects.Utilities;
 using Valnoria.LightRidge.HistorianConnect;
 using Valnoria.LightRidge.PEAdvisor.DataStore;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
-using Valnoria.LightRidge.PEAdvisor.GridUtilities.GridOperations.DataProvider;
-using Valnoria.LightRidge.PEAdvisor.GridUtilities.GridOperations.DataUpdater;
 using Valnoria.LightRidge.PEAdvisor.IOScreen;
-using Valnoria.LightRidge.PEAdvisor.StaticResources;
 using Valnoria.LightRidge.PEAdvisor.UserControls;
 using Valnoria.Utils;
 using Syncfusion.Windows.Forms;
@@ -235,7 +232,7 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
 
         private BELLATORApp _bellatorApp;
 
-        private UnifiedSearchCriteria _searchCriteria = new UnifiedSearchCriteria();
+        private SearchCriteria _searchCriteria = new SearchCriteria();
         private string _searchCriteriaID;
 
         /// <summary>
@@ -259,7 +256,7 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
         private static BELLATORSiteGroupPropertyQualifierValues _rollBackQVa =
             new BELLATORSiteGroupPropertyQualifierValues();
 
-        private GridPersistanceUtilUnified _gridPersistance = new GridPersistanceUtilUnified();
+        private GridPersistanceUtil _gridPersistance = new GridPersistanceUtil();
 
         private BELLATORSearchCriteriaUserSpecificUIUOMs _searchCriteriaUserSpecficUIUOMs =
             new BELLATORSearchCriteriaUserSpecificUIUOMs();
@@ -285,7 +282,7 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
             return _pnlCollection;
         }
 
-        public UnifiedSearchCriteria SearchQuery
+        public SearchCriteria SearchQuery
         {
             get { return _searchCriteria; }
             set { _searchCriteria = value; }
@@ -303,7 +300,7 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
             set { _gridManagerHash = value; }
         }
 
-        private GridPersistanceUtilUnified GridPersistance
+        private GridPersistanceUtil GridPersistance
         {
             get { return _gridPersistance; }
             set { _gridPersistance = value; }
@@ -841,7 +838,7 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
                 }
             }
 
-            GridPersistanceUtilUnified gridPersistance = _gridPersistance;
+            GridPersistanceUtil gridPersistance = _gridPersistance;
             gridPersistance.GridCollection = _pnlCollection;
             // Captures the grid layout (moves, widths, hidden entries) into XML before the bytes
             // are read further down.

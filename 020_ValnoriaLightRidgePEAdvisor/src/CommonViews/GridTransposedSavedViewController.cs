@@ -14,8 +14,6 @@ using Valnoria.Utils.HeaderDispatcher;
 using Valnoria.Utils;
 using Valnoria.Utils.MessageDispatcher;
 using Valnoria.Utils.MessageLogger;
-using Valnoria.Globals.BELLATORIcons;
-using Valnoria.Globals.Messages;
 using Valnoria.Globals.Enums;
 
 using System.Data.SqlClient;
@@ -76,9 +74,9 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
 
         ArrayList _pnlCollection = new ArrayList();
 
-        UnifiedSearchCriteria _searchCriteria = new UnifiedSearchCriteria();
+        SearchCriteria _searchCriteria = new SearchCriteria();
 
-        GridPersistanceUtilUnified _gridPersistance = new GridPersistanceUtilUnified();
+        GridPersistanceUtil _gridPersistance = new GridPersistanceUtil();
 
         BELLATORSearchCriteriaUserSpecificUIUOMs _searchCriteriaUserSpecficUIUOMs =
             new BELLATORSearchCriteriaUserSpecificUIUOMs();
@@ -295,7 +293,7 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
         }
 
 
-        public UnifiedSearchCriteria SearchQuery
+        public SearchCriteria SearchQuery
         {
             get { return _searchCriteria; }
             set { _searchCriteria = value; }
@@ -3021,7 +3019,7 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
                 }
             }
 
-            GridPersistanceUtilUnified grid = _gridPersistance;
+            GridPersistanceUtil grid = _gridPersistance;
             grid.GridCollection = _pnlCollection;
             // The grid layout is saved to XML first. The user settings row below stores those
             // bytes.
@@ -3260,7 +3258,7 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
                 _gridManagerHash = value;
             }
         }
-        private GridPersistanceUtilUnified GridPersistance
+        private GridPersistanceUtil GridPersistance
         {
             get
             {

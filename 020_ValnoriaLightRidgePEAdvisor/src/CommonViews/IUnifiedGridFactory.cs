@@ -5,21 +5,13 @@ using Syncfusion.Windows.Forms;
 using Syncfusion.Windows.Forms.Grid;
 using Syncfusion.Windows.Forms.Tools;
 using Syncfusion.Grouping;
-using Syncfusion.GridHelperClasses;
 using Syncfusion.Drawing ;
-using Syncfusion.Collections;
 
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.PrintEventHandlerManager;
 using Valnoria.BusinessObjects;
 using Valnoria.Lightridge.LRRUI;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
-using Valnoria.colorSchemeWrapper;
-using Valnoria.Lightridge.LRRUI.GridUtilities;
 using Valnoria.ColorSchemes;
-using Valnoria.Logic;
-using Valnoria.CC.Controls;
-using Valnoria.LightRidge.PreExtract;
 
 namespace Valnoria.LightRidge.PEAdvisor.CommonViews
 {
@@ -53,7 +45,7 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
 
         void Save();
 
-        UnifiedSearchCriteria SearchQuery
+        SearchCriteria SearchQuery
         {
             get;
             set;

@@ -7,10 +7,8 @@ using System.Windows.Forms;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.Globals.Enums;
 using Valnoria.BusinessObjects;
-using Valnoria.LightRidge.PEAdvisor.Caching;
 using Valnoria;
 using Valnoria.LightRidge.PEAdvisor.CommonViews;
-using Valnoria.LightRidge.PEAdvisor.Utilities;
 
 namespace Valnoria.LightRidge.PEAdvisor.CommonViews
 {

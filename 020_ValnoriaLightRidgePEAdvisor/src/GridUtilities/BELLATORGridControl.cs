@@ -3,7 +3,6 @@ using System.Reflection;
 using System.Collections;
 using Syncfusion.Windows.Forms.Grid;
 using Valnoria.Globals.Enums;
-using Valnoria.Globals.Messages;
 using System.ComponentModel;
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.PEAdvisor.DataStore;

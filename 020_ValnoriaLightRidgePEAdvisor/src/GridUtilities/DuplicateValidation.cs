@@ -5,7 +5,6 @@ using Valnoria.Utils.MessageDispatcher;
 using Syncfusion.Grouping;
 using Syncfusion.Windows.Forms.Grid;
 using System.Windows.Forms; 
-using Valnoria.Resources;
 
 namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 {

@@ -8,7 +8,6 @@ using Valnoria.LightRidge.PEAdvisor.GroupProperties;
 using System.Windows.Forms;
 using Valnoria.LightRidge.PEAdvisor.IOScreen;
 using Valnoria.LightRidge.DashBoardControlsLibrary;
-using Valnoria.LightRidge.PEAdvisor.Dashboard;
 using Syncfusion.Windows.Forms.Tools;
 using BELLATORHeaderText = Valnoria.Utils.HeaderDispatcher.BELLATORHeaderText;
 using BELLATORMessagBox = Valnoria.Utils.MessageDispatcher.BELLATORMessagBox;

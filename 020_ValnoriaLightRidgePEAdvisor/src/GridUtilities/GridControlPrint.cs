@@ -7,9 +7,7 @@ using Syncfusion.Windows.Forms.Grid;
 using Valnoria;
 using Valnoria.Utils.MessageDispatcher;
 using Valnoria.Utils.HeaderDispatcher;
-using Valnoria.Resources;
 using Valnoria.Utils.MessageLogger;
-using Valnoria.BTRUI;
 
 namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 {

@@ -4,18 +4,13 @@ using System.Data;
 
 using System.Windows.Forms;
 using Valnoria.BusinessObjects;
-using Valnoria.BusinessObjects.Model;
 using Valnoria.LightRidge.BusinessObjects;
 
-using Valnoria.LightRidge.LRRUI;
-using Valnoria.LightRidge.LRRUI.BELLATORTools.TreeViewUtilities;
 
-using Valnoria.LightRidge.BusinessObjects.Model;
 using Syncfusion.Grouping;
 using Valnoria.Utils;
 using Valnoria.Utils.MessageLogger;
 using System.Resources;
-using Valnoria.LightRidge.BusinessObjects.BaseObjects;
 
 using System.Collections.Generic;
 

@@ -5,7 +5,6 @@ using Syncfusion.Grouping;
 using Syncfusion.Windows.Forms.Grid.Grouping;
 using Syncfusion.Windows.Forms.Grid;
 using Valnoria.BusinessObjects;
-using Valnoria.Resources;
 using Valnoria.Utils.MessageLogger;
 using Valnoria.Utils.HeaderDispatcher;
 

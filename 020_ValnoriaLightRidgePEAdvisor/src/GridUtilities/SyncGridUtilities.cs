@@ -12,24 +12,17 @@ using Valnoria.Utils.MessageLogger;
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.ExcelWrapper;
 using Valnoria.Globals.Enums;
-using Valnoria.Globals.Custom.Models;
-using Valnoria.LightRidge.Interfaces;
-using Valnoria.CrossCutting;
 using Valnoria.Utils;
 using Valnoria.LightRidge.BusinessObjects;
 using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
 
 
-using ExcelImport;
 
-using Syncfusion.Collections;
 using Syncfusion.Drawing;
 using Syncfusion.Grouping;
 using Syncfusion.Windows.Forms.Grid.Grouping;
 using Syncfusion.Windows.Forms.Grid;
 using Syncfusion.Windows.Forms;
-using Syncfusion.Windows.Forms.Grid.BindingSource;
-using Syncfusion.Windows.Forms.Grid.Base;
 
 namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 {

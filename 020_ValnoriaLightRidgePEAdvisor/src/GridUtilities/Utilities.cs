@@ -5,18 +5,12 @@ using System.Windows.Forms;
 using System.Collections;
 using System.Collections.Specialized;
 using System.Globalization;
-using Syncfusion.Grid;
-using Syncfusion.Grid.Grouping;
 using Valnoria.Utils.MessageDispatcher;
 using Valnoria.Utils.MessageLogger;
 using Valnoria.BusinessObjects;
 using Fenvevel.Evaluator;
-using Valnoria.Lightridge.LRRUI.MRCHandlers;
-using Valnoria.Utils.General;
 using Valnoria.Scripting;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.RunControlSetProxy;
-using Valnoria.LightRidge.Globals;
 
 namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 {

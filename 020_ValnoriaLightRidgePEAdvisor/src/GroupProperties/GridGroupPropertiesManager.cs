@@ -4,6 +4,7 @@ using System;
 using System.Collections;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.PEAdvisor.DataStore;
+using Valnoria.LightRidge.PEAdvisor.IOScreen;
 using Syncfusion.Windows.Forms.Grid;
 using Syncfusion.XlsIO;
 

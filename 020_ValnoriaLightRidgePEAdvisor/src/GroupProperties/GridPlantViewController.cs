@@ -13,6 +13,7 @@ using Syncfusion.Windows.Forms.Tools;
 using Syncfusion.Runtime.Serialization;
 using Syncfusion.Styles;
 using Valnoria.LightRidge.BusinessObjects;
+using Valnoria.LightRidge.PEAdvisor.IOScreen;
 using Valnoria.Utils.Validator;
 using Valnoria.Utils.MessageDispatcher;
 using Valnoria.Utils.MessageLogger;

@@ -12,18 +12,14 @@ using Syncfusion.Windows.Forms;
 // Valnoria Libraries
 using Valnoria.Utils;
 using Valnoria.BusinessObjects;
-using Valnoria.LightRidge.DataStore;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.PEAdvisor.IOScreen;
 using Valnoria.Utils.MessageLogger;
 using Valnoria.LightRidge.PEAdvisor.DataStore;
 using Valnoria.LightRidge.BusinessObjects.Utilities;
 using Valnoria.LightRidge.PEAdvisor.UserControls;
-using Valnoria.Utils.ErrorHandler;
 using Valnoria.Utils.MessageDispatcher;
 using Valnoria.Utils.HeaderDispatcher;
-using Valnoria.LightRidge.PEAdvisor.Cascader;
-using Valnoria.LightRidge.PEAdvisor.UserOptions;
 #endregion
 using System.Drawing.Printing;
 

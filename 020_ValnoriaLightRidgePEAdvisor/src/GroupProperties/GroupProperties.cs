@@ -6,12 +6,9 @@ using System.Windows.Forms;
 using System.Reflection;
 
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.Globals;
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.PEAdvisor.DataStore;
-using Valnoria.LightRidge.AccessControl;
 using Valnoria.LightRidge.HistorianConnect;
-using Valnoria.LightRidge.PEAdvisor.ContextMenus;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using Valnoria.Utils.MessageLogger;
 
@@ -22,10 +19,7 @@ using Syncfusion.Windows.Forms.Grid.Grouping;
 using Syncfusion.Windows.Forms.Tools;
 using Syncfusion.Grouping;
 using System.Collections.Generic;
-using Syncfusion.Diagram.Windows;
 using System.Resources;
-using Valnoria.LightRidge.DashBoardControlsLibrary.LeftSidePanelControl;
-using Valnoria.LightRidge.Controls;  
 
 
 #region GroupRowHeaderCell

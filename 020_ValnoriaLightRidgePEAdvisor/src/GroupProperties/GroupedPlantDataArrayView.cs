@@ -16,7 +16,6 @@ using Syncfusion.Windows.Forms.Tools;
 using Syncfusion.Windows.Forms.Tools.XPMenus ;
 using Syncfusion.Windows.Forms.Grid;
 using Syncfusion.Drawing;
-using Valnoria.LightRidge.PEAdvisor.UIComponents;
 using Valnoria.LightRidge.PEAdvisor.IOScreen;
 
 using Valnoria.BusinessObjects;

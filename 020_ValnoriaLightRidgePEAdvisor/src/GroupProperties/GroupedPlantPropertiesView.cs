@@ -18,7 +18,6 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 
 	using Valnoria.LightRidge.BusinessObjects;
 	using Valnoria.LightRidge.HistorianConnect;
-	using Valnoria.LightridgeUI.ColorSchemes;
 	using Valnoria.Utils.MessageDispatcher;
 	using ExceptionHandler=Valnoria.Utils.MessageLogger.Logger;
 	using Valnoria.Utils.HeaderDispatcher;
@@ -26,7 +25,6 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 	using Valnoria.BusinessObjects;
 	using Valnoria.Globals.Enums;
 	using Valnoria.LightRidge.BusinessObjects.Utilities;
-	using Valnoria.Globals.UIConstants;
 	using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 	using Valnoria.LightRidge.PEAdvisor.IOScreen;
 	using Syncfusion.Windows.Forms.Grid;

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Syncfusion.Windows.Forms.Grid;
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.DataManagers;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 
 using UOMManager = Valnoria.LightRidge.BusinessObjects.UOMManager;

@@ -5,14 +5,9 @@ using Syncfusion.Windows.Forms;
 using Syncfusion.Windows.Forms.Grid;
 using Syncfusion.Windows.Forms.Tools;
 using Syncfusion.Grouping;
-using Syncfusion.GridHelperClasses;
 using Syncfusion.Drawing ;
-using Syncfusion.Collections;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.DashBoard.CommonGridUtilities;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
-using Valnoria.Lightridge.LRRUI.GridUtilities;
-using Valnoria.LightRidge.PreExtract;
 
 namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 {

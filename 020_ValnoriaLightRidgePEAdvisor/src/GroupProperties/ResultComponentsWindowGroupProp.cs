@@ -9,23 +9,15 @@ using Syncfusion.Grouping;
 using Syncfusion.Windows.Forms.Grid;
 using Syncfusion.Windows.Forms.Grid.Grouping;
 
-using Valnoria.Utils.ErrorHandling;
-using Valnoria.Utils.HistoryUtils;
-using Valnoria.Framework;
-using Valnoria.vsScriptUtils;
-using Valnoria.DomainTables;
-using Valnoria.Mappings;
 using Valnoria.LightRidge;
 using Valnoria.LightRidge.DashBoardControlsLibrary;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.DomainObjects;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using Valnoria.BusinessObjects;
 using Valnoria.Utils;
 using Syncfusion.Windows.Forms.Grid;
 using Syncfusion.Grouping;
 using System.Web.Services.Protocols;
-using Valnoria.LightRidge.Globals.WindowsControls;
 
 
 

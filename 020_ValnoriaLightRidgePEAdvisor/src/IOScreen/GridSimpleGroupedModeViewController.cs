@@ -1,5 +1,4 @@
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.PEAdvisor.ApplicationObjects;
 using Valnoria.LightRidge.PEAdvisor.DataStore;
 using Syncfusion.Windows.Forms.Grid;
 using Valnoria.LightRidge.BusinessObjects.Utilities;
@@ -7,12 +6,10 @@ using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using Syncfusion.Windows.Forms;
 using Syncfusion.Windows.Forms.Grid.Grouping;
 using Syncfusion.Grouping;
-using Valnoria.LightRidge.PEAdvisor.UIWindows;
 using Syncfusion.Windows.Forms.Tools;
 using System.Collections;
 using System.Drawing.Printing;
 using System.Drawing.Imaging;
-using Syncfusion.Windows.Forms.TransactionManager;
 using System;
 using System.ComponentModel;
 using System.Drawing;

@@ -11,7 +11,6 @@ using Syncfusion.Styles;
 using Valnoria.BusinessObjects;
 using Valnoria.Globals.Enums;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.WindowsFormsUI.Common.WinUIManagerClasses;
 using Valnoria.LightRidge.BusinessObjects.Utilities;
 using Valnoria.LightRidge.PEAdvisor;
 using Valnoria.LightRidge.PEAdvisor.DataStore;
@@ -22,7 +21,6 @@ using Valnoria.Utils;
 using Valnoria.Utils.MessageDispatcher;
 using Valnoria.Utils.Validator;
 using Valnoria.Utils.HeaderDispatcher;
-using Valnoria.Globals.Serialization;
 using IComponent = Valnoria.LightRidge.BusinessObjects.IComponent;
 
 namespace Valnoria.LightRidge.PEAdvisor.IOScreen

@@ -14,33 +14,23 @@ using System.Timers;
 
 using Syncfusion.Windows.Forms;
 using Syncfusion.Windows.Forms.Grid;
-using Syncfusion.Diagram;
 using Syncfusion.Windows.Forms.Grid.Grouping;
 using Syncfusion.Grouping;
-using Syncfusion.Grouping.Grid;
 using Syncfusion.Drawing;
-using Syncfusion.Grouping.DragDrop;
 
 using SyncTextBox = Syncfusion.Windows.Forms.Tools.TextBoxExt;
 using SyncIntegerTextBox = Syncfusion.Windows.Forms.Tools.IntegerTextBox;
 
-using Valnoria.UserInterface;
-using Valnoria.UserInterface.RecursiveSplitter;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
-using Valnoria.LightRidge.PEAdvisor.ClientBusinessAccess;
 using Valnoria.Globals;
 using Valnoria.Globals.Enums;
 using Valnoria.BusinessObjects;
-using Valnoria.BusinessObjects.Services;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects.Utilities;
-using Valnoria.LightRidge.PEAdvisor.UIStateManager;
 using Valnoria.LightRidge.PEAdvisor.UserControls;
 using Valnoria.Utils.MessageDispatcher;
 using Valnoria.Utils.MessageLogger;
 using Valnoria.Utils.Validator;
-using Valnoria.ExceptionHandling;
-using Valnoria.Resource.Manager;
 
 using MessageBox = System.Windows.Forms.MessageBox;
 using Valnoria.LightRidge.PEAdvisor.IOScreen;

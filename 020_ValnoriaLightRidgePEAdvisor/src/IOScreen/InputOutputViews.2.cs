@@ -8,20 +8,14 @@ using System.Windows.Forms;
 using Valnoria.Globals.Enums;
 using Syncfusion.Windows.Forms.Tools.XPMenus;
 
-using Valnoria.LightRidge.UIComponents;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.DataAccess;
 using Valnoria.LightRidge.DashBoardControlsLibrary;
-using Valnoria.LightRidge.UIComponents.Utilities;
 
 using Valnoria.Utils.MessageLogger;
 using Valnoria.Utils.MessageDispatcher;
 using Valnoria.Utils.HeaderDispatcher;
 using Valnoria.BusinessObjects;
 using System.Collections.Generic;
-using Valnoria.LightRidge.Globals;
-using Valnoria.LightRidge.Globals.CommonFunctions;
-using Syncfusion.Collections;
 
 namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 {

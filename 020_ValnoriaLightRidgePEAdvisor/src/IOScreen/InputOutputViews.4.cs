@@ -6,29 +6,12 @@ using System.Drawing;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.DashBoardControlsLibrary;
-using Valnoria.LightRidge.DataHandling;
-using Valnoria.LightRidge.RunControlSetProxy;
-using Valnoria.LightRidge.ExecutionEngine.PE;
 using Syncfusion.Windows.Forms.Grid.Grouping;
 using Syncfusion.Grouping;
-using Valnoria.LightRidge.Globals;
-using Valnoria.LightRidge.PEAdvisor.ScreenDataDisplay;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using System.Collections;
-using Valnoria.LightRidge.BusinessFacade;
-using Valnoria.BusinessObjects.Search;
-using Valnoria.LightRidge.UIManager;
-using Valnoria.BusinessObjects.Resource;
-using Valnoria.BusinessObjects.Comparer;
-using Valnoria.BusinessFacade.Resource;
-using Valnoria.Business.Resource;
-using Valnoria.LightRidge.Resource;
 using Syncfusion.Windows.Forms.Tools;
-using Valnoria.LightRidge.PEAdvisor.Utilities.UOM;
 using Syncfusion.Windows.Forms.Grid;
-using Valnoria.BusinessFacade.Common.CriteriaData;
-using Valnoria.Business;
-using Valnoria.LightRidge.PEAdvisor.UserAdmin;
 
 namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 {

@@ -11,7 +11,6 @@ using Syncfusion.Grouping;
 using Syncfusion.Windows.Forms;
 using Syncfusion.Windows.Forms.Grid;
 using Syncfusion.Windows.Forms.Grid.Grouping;
-using Syncfusion.Windows.Forms.Input;
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.PEAdvisor.Global;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;

@@ -10,7 +10,6 @@ using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using Syncfusion.Windows.Forms.Grid.Grouping;
 using Syncfusion.Windows.Forms.Grid;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.PeAdvisor.Trending;
 using Valnoria.Utils;
 
 

@@ -4,20 +4,19 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.ComponentModel;
 using Syncfusion.Windows.Forms.Grid;
-using Valnoria.BelreRen.BusinessObjects;
-using Valnoria.BelreRen.PEAdvisor.DataStore;
+using Valnoria.LightRidge.PEAdvisor.DataStore;
 using Valnoria.Utils.Validator;
 using Valnoria.Utils.MessageLogger;
-using Valnoria.BelreRen.PEAdvisor.GridUtilities;
+using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using Valnoria.BusinessObjects;
 using Valnoria.Globals.Enums;
-using Valnoria.BelreRen.PEAdvisor.IOScreen;
+using Valnoria.LightRidge.PEAdvisor.IOScreen;
 using Valnoria.Utils.HeaderDispatcher;
-using Utilities = Valnoria.BelreRen.PEAdvisor.GridUtilities.Utilities;
+using Utilities = Valnoria.LightRidge.PEAdvisor.GridUtilities.Utilities;
 using MessageLogger = Valnoria.Utils.MessageLogger;
 using MessageDispatcher = Valnoria.Utils.MessageDispatcher;
 
-namespace Valnoria.BelreRen.PEAdvisor.GroupProperties
+namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 {
 	public class GridDataArrayViewController : IGroupGridFactory
 	{
@@ -174,7 +173,7 @@ namespace Valnoria.BelreRen.PEAdvisor.GroupProperties
 			// Save as new query: the criteria are marked for insertion and their unit selections
 			// are copied under the query's ID.
 			dataArrayCriteria.SearchQuery.ObjectState = DBOperation.Add;
-			dataArrayCriteria.SearchQuery.TemplateClass = "Valnoria.BelreRen.PEAdvisor.GroupProperties.GridDataArrayViewController";
+			dataArrayCriteria.SearchQuery.TemplateClass = "Valnoria.LightRidge.PEAdvisor.GroupProperties.GridDataArrayViewController";
 			BELLATORSearchCriteriaUserSpecificUIUOMs objCollSearchCriteriaUserSpecficUIUOMs = new BELLATORSearchCriteriaUserSpecificUIUOMs();
 			BELLATORSearchCriteriaItemGroupPropertiesUIUOMs objCollSearchCriteriaUIUOMs = new BELLATORSearchCriteriaItemGroupPropertiesUIUOMs();
 
@@ -448,12 +447,12 @@ namespace Valnoria.BelreRen.PEAdvisor.GroupProperties
 			bool bFound = false;
 			while (PropsEnum.MoveNext())
 			{
-				Valnoria.BelreRen.BusinessObjects.IComponent objComp = PropsEnum.Current as Valnoria.BelreRen.BusinessObjects.IComponent;
+				Valnoria.LightRidge.BusinessObjects.IComponent objComp = PropsEnum.Current as Valnoria.LightRidge.BusinessObjects.IComponent;
 				CustomCollection objCompProp = objComp.GetProperties();
 				IEnumerator objEnum = objCompProp.GetEnumerator();
 				while(objEnum.MoveNext())
 				{
-					Valnoria.BelreRen.BusinessObjects.IProperty objProp = objEnum.Current as Valnoria.BelreRen.BusinessObjects.IProperty;
+					Valnoria.LightRidge.BusinessObjects.IProperty objProp = objEnum.Current as Valnoria.LightRidge.BusinessObjects.IProperty;
 					if(objProp.GetPropertyType() == propType)
 					{
 						iPropsCount = objProp.GetGroupProperties().Count;
@@ -485,12 +484,12 @@ namespace Valnoria.BelreRen.PEAdvisor.GroupProperties
 			int iPropsCount = 0;
 			while (PropsEnum.MoveNext())
 			{
-				Valnoria.BelreRen.BusinessObjects.IComponent objComp = PropsEnum.Current as Valnoria.BelreRen.BusinessObjects.IComponent;
+				Valnoria.LightRidge.BusinessObjects.IComponent objComp = PropsEnum.Current as Valnoria.LightRidge.BusinessObjects.IComponent;
 				CustomCollection objCompProp = objComp.GetProperties();
 				IEnumerator objEnum = objCompProp.GetEnumerator();
 				while(objEnum.MoveNext())
 				{
-					Valnoria.BelreRen.BusinessObjects.IProperty objProp = objEnum.Current as Valnoria.BelreRen.BusinessObjects.IProperty;
+					Valnoria.LightRidge.BusinessObjects.IProperty objProp = objEnum.Current as Valnoria.LightRidge.BusinessObjects.IProperty;
 					if(objProp.GetPropertyType() == propType)
 					{
 						iPropsCount++;
@@ -625,14 +624,14 @@ namespace Valnoria.BelreRen.PEAdvisor.GroupProperties
 			// The header starts at "0 Items" and is overwritten with the count of group attributes
 			// each time a matching property is found.
 			gridGroupPropsManager.HeaderText = propType + ": 0 Items";
-			foreach (Valnoria.BelreRen.BusinessObjects.IComponent img in compCollection)
+			foreach (Valnoria.LightRidge.BusinessObjects.IComponent img in compCollection)
 			{											
 				//Property Logic Start
 				CustomCollection propCol = img.GetProperties();
 				IEnumerator propEnumerator = propCol.GetEnumerator();
 				while (propEnumerator.MoveNext())
 				{
-					Valnoria.BelreRen.BusinessObjects.IProperty property = propEnumerator.Current as Valnoria.BelreRen.BusinessObjects.IProperty;
+					Valnoria.LightRidge.BusinessObjects.IProperty property = propEnumerator.Current as Valnoria.LightRidge.BusinessObjects.IProperty;
 					string tempPropType = property.GetPropertyType();
 					if (strPropType != tempPropType)
 					{
@@ -644,7 +643,7 @@ namespace Valnoria.BelreRen.PEAdvisor.GroupProperties
 						IEnumerator groupPropEnumerator = groupPropCol.GetEnumerator();
 						while (groupPropEnumerator.MoveNext())
 						{
-							Valnoria.BelreRen.BusinessObjects.IProperty groupProp = groupPropEnumerator.Current as Valnoria.BelreRen.BusinessObjects.IProperty;
+							Valnoria.LightRidge.BusinessObjects.IProperty groupProp = groupPropEnumerator.Current as Valnoria.LightRidge.BusinessObjects.IProperty;
 							strCompID = groupProp.GetID();
 							headerText = BELLATORHeaderText.GetHeaderString("SID_ATTRIBUTEDESC");
 							strCompName = groupProp.GetName();
@@ -862,7 +861,7 @@ namespace Valnoria.BelreRen.PEAdvisor.GroupProperties
 						object objSiteComponentProp = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromID(propertyID);
 						if (objSiteComponentProp != null)
 						{
-							Valnoria.BelreRen.BusinessObjects.IProperty iProperty = objSiteComponentProp as Valnoria.BelreRen.BusinessObjects.IProperty;
+							Valnoria.LightRidge.BusinessObjects.IProperty iProperty = objSiteComponentProp as Valnoria.LightRidge.BusinessObjects.IProperty;
 							string strUOMTypeID = iProperty.GetUOMType();
 							if (strUOMTypeID != null && strUOMTypeID.Trim() != "")
 							{
@@ -1464,7 +1463,7 @@ namespace Valnoria.BelreRen.PEAdvisor.GroupProperties
 		private void ProcessMenuItems(IPropertyValue iPropValue, ContextMenu contMenu)
 		{
 			bool bIsOverriden = iPropValue.GetOverrideState();
-			Valnoria.BelreRen.BusinessObjects.Utilities.ErrorCode bellatorErrCode = iPropValue.GetErrorCode();
+			Valnoria.LightRidge.BusinessObjects.Utilities.ErrorCode bellatorErrCode = iPropValue.GetErrorCode();
 			for (int i = 0; i<contMenu.MenuItems.Count; i++)
 			{
 				MenuItem mItem = contMenu.MenuItems[i];
@@ -1824,13 +1823,13 @@ namespace Valnoria.BelreRen.PEAdvisor.GroupProperties
 		{
 			for (int i=0;i<e.SelectedSiteComponents.Count;i++)
 			{				
-				Valnoria.BelreRen.BusinessObjects.IComponent comp = e.SelectedSiteComponents[i] as Valnoria.BelreRen.BusinessObjects.IComponent;
+				Valnoria.LightRidge.BusinessObjects.IComponent comp = e.SelectedSiteComponents[i] as Valnoria.LightRidge.BusinessObjects.IComponent;
 				CustomCollection propColl = comp.GetProperties();
 				IEnumerator propEnumerator = propColl.GetEnumerator();
 				BELLATORSiteComponentProperties listToUpdate = new BELLATORSiteComponentProperties();
 				while (propEnumerator.MoveNext())
 				{
-					Valnoria.BelreRen.BusinessObjects.IProperty property = propEnumerator.Current as Valnoria.BelreRen.BusinessObjects.IProperty;
+					Valnoria.LightRidge.BusinessObjects.IProperty property = propEnumerator.Current as Valnoria.LightRidge.BusinessObjects.IProperty;
 					string tempPropType = property.GetMasterPropertyID();
 					if (e.SelectedProperties.Contains(tempPropType))
 					{
@@ -1957,13 +1956,13 @@ namespace Valnoria.BelreRen.PEAdvisor.GroupProperties
 		{
 			for (int i=0;i<e.SelectedSiteComponents.Count;i++)
 			{				
-				Valnoria.BelreRen.BusinessObjects.IComponent comp = e.SelectedSiteComponents[i] as Valnoria.BelreRen.BusinessObjects.IComponent;
+				Valnoria.LightRidge.BusinessObjects.IComponent comp = e.SelectedSiteComponents[i] as Valnoria.LightRidge.BusinessObjects.IComponent;
 				CustomCollection propColl = comp.GetProperties();
 				IEnumerator propEnumerator = propColl.GetEnumerator();
 				BELLATORSiteComponentProperties listToUpdate = new BELLATORSiteComponentProperties();
 				while (propEnumerator.MoveNext())
 				{
-					Valnoria.BelreRen.BusinessObjects.IProperty property = propEnumerator.Current as Valnoria.BelreRen.BusinessObjects.IProperty;
+					Valnoria.LightRidge.BusinessObjects.IProperty property = propEnumerator.Current as Valnoria.LightRidge.BusinessObjects.IProperty;
 					string tempPropType = property.GetMasterPropertyID();
 					if (e.SelectedProperties.Contains(tempPropType))
 					{
@@ -2250,7 +2249,7 @@ namespace Valnoria.BelreRen.PEAdvisor.GroupProperties
 				if(taskGrpPropsManager == gridGroupPropsManager)
 				{
 					GridControl gridControl = hashEnumerator.Key as GridControl;
-					Valnoria.BelreRen.BusinessObjects.IPropertyValue iPropValue = (e.PropValueObj) as Valnoria.BelreRen.BusinessObjects.IPropertyValue;
+					Valnoria.LightRidge.BusinessObjects.IPropertyValue iPropValue = (e.PropValueObj) as Valnoria.LightRidge.BusinessObjects.IPropertyValue;
 					gridControl.Model[e.Row, e.Col].TextColor = iPropValue.GetForeColor();
 					break;
 				}
@@ -2267,7 +2266,7 @@ namespace Valnoria.BelreRen.PEAdvisor.GroupProperties
 				if(taskGrpPropsManager == gridGroupPropsManager)
 				{
 					GridControl gridControl = hashEnumerator.Key as GridControl;
-					Valnoria.BelreRen.BusinessObjects.IPropertyValue iPropValue = (e.PropValueObj) as Valnoria.BelreRen.BusinessObjects.IPropertyValue;
+					Valnoria.LightRidge.BusinessObjects.IPropertyValue iPropValue = (e.PropValueObj) as Valnoria.LightRidge.BusinessObjects.IPropertyValue;
 					gridControl.Model[e.Row, e.Col].BackColor = iPropValue.GetBackColor();
 					break;
 				}

@@ -14,24 +14,23 @@ using Syncfusion.Styles;
 using Syncfusion.Grouping;
 
 
-using Valnoria.BelreRen.PEAdvisor.DataStore;
-using Valnoria.BelreRen.BusinessObjects;
-using Valnoria.BelreRen.PEAdvisor.GridUtilities;
+using Valnoria.LightRidge.PEAdvisor.DataStore;
+using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using Valnoria.Utils.Validator;
-using Valnoria.BelreRen.PEAdvisor.UserControls;
+using Valnoria.LightRidge.PEAdvisor.UserControls;
 using Valnoria.Utils.MessageDispatcher;
 using Valnoria.BusinessObjects;
 using Valnoria.Utils.HeaderDispatcher;
 using COR     = System.Windows.Forms;
-using IComponent = Valnoria.BelreRen.BusinessObjects.IComponent;
-using Utilities = Valnoria.BelreRen.PEAdvisor.GridUtilities.Utilities;
-using ErrorCode = Valnoria.BelreRen.BusinessObjects.Utilities.ErrorCode;
+using IComponent = Valnoria.LightRidge.BusinessObjects.IComponent;
+using Utilities = Valnoria.LightRidge.PEAdvisor.GridUtilities.Utilities;
+using ErrorCode = Valnoria.LightRidge.BusinessObjects.Utilities.ErrorCode;
 
 #endregion
 
 
 
-namespace Valnoria.BelreRen.PEAdvisor.IOScreen
+namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 {
 	/// <summary>
 	/// Transposed view controller class which used by LRRIOViews class to view the transposed view layout 

@@ -4,12 +4,7 @@ using System.Windows.Forms;
 using System.Xml.Xsl;
 using System.Xml.XPath;
 
-using Valnoria.CommonUIControls;
-using Valnoria.BelreRen.PEAdvisor.ProcessAdvisorPort;
-using Valnoria.BelreRen.PEAdvisor.Global;
-using Valnoria.BelreRen.BusinessObjects;
-using Valnoria.BelreRen.ImpExp;
-using Valnoria.Belreren.LRRUI;
+using Valnoria.LightRidge.PEAdvisor.Global;
 using Syncfusion.Windows.Forms.Tools;
 using Syncfusion.Windows.Forms.Tools.XPMenus;
 using Syncfusion.Windows.Forms;
@@ -17,15 +12,12 @@ using Valnoria.BusinessObjects;
 using Syncfusion.Grouping;
 using Syncfusion.Windows.Forms.Grid.Grouping;
 using Syncfusion.Windows.Forms.Grid;
-using Syncfusion.Diagram;
-using PMDADBMgr;
 using Microsoft.Reporting.WinForms;
-using Valnoria.BelreRen.PEAdvisor.GridUtilities;
+using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using Valnoria.Utils.MessageLogger;
-using Valnoria.Utils.Constants;
 using Valnoria.Utils.HeaderDispatcher;
 
-namespace Valnoria.BelreRen.PEAdvisor.IOScreen
+namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 {
 	public partial class InputOutputViews : System.Windows.Forms.Form, ILRRUIContainer,ILRRUISpecificContainer
 	{

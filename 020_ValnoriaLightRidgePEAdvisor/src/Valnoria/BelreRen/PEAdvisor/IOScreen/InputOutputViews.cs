@@ -3,21 +3,15 @@ using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Valnoria.BelreRen.DataSource;
-using Valnoria.BelreRen.PEAdvisor.GridUtilities;
-using Valnoria.BelreRen.BusinessObjects;
+using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using Valnoria.BusinessObjects;
-using Valnoria.BelreRen.PEAdvisor.SaveContentService;
-using Valnoria.BelreRen.PEAdvisor;
-using Valnoria.BelreRen.ColorSchemes;
-using Valnoria.BelreRen.NetAccessClass;
+using Valnoria.LightRidge.PEAdvisor;
 using Syncfusion.Windows.Forms.Grid;
 using Valnoria.Utils.MessageLogger;
 using Valnoria.Utils.HeaderDispatcher;
 using Syncfusion.Windows.Forms.Grid.Grouping;
-using Valnoria.BelreRen.PEAdvisor.Wrappers;
 
-namespace Valnoria.BelreRen.PEAdvisor.IOScreen
+namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 {
 	public partial class InputOutputViews : System.Windows.Forms.Form, Valnoria.BusinessObjects.ILRRUIContainer, Valnoria.BusinessObjects.ILRRUISpecificContainer
 	{
@@ -137,7 +131,7 @@ namespace Valnoria.BelreRen.PEAdvisor.IOScreen
         /// <param name="treeView"></param>
         /// <param name="levels"></param>
         /// <param name="levelLinks"></param>
-        private bool PopulateLevels(TreeView treeView, Valnoria.BelreRen.BusinessObjects.BELLATORLevels levels, Valnoria.BelreRen.BusinessObjects.BELLATORLevelLinks levelLinks)
+        private bool PopulateLevels(TreeView treeView, Valnoria.LightRidge.BusinessObjects.BELLATORLevels levels, Valnoria.LightRidge.BusinessObjects.BELLATORLevelLinks levelLinks)
         {
             // Any failure while building the tree is logged and reported as false. When that
             // happens, nothing is added to treeView.
