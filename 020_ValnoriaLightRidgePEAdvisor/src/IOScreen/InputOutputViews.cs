@@ -105,7 +105,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
         private Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl gridMasterPlantItems;
         private Valnoria.LightRidge.BusinessObjects.BELLATORSearchCriteriaMasterItems _SearchCriteriaMasterItems = new BELLATORSearchCriteriaMasterItems();
         private Valnoria.LightRidge.BusinessObjects.BELLATORSearchCriteriaAggregateItems _SearchCriteriaAggregateItems = new BELLATORSearchCriteriaAggregateItems();
-        Valnoria.LightRidge.PEAdvisor.IOScreen.LRRUIManager _bellatorUI = new LRRUIManager();
+        Valnoria.LightRidge.PEAdvisor.LRRUIManager _bellatorUI = new LRRUIManager();
         private System.Windows.Forms.Panel panel8;
         private Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl gridProperties2;
         private System.Windows.Forms.TabControl _parentTabControl;

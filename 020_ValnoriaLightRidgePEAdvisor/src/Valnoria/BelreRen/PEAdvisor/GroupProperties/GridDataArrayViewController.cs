@@ -3,6 +3,7 @@ using System.Collections;
 using System.Windows.Forms;
 using System.Drawing;
 using System.ComponentModel;
+using Syncfusion.Windows.Forms;
 using Syncfusion.Windows.Forms.Grid;
 using Valnoria.LightRidge.PEAdvisor.DataStore;
 using Valnoria.Utils.Validator;
