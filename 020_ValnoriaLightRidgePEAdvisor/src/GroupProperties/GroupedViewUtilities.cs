@@ -9,7 +9,6 @@ using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 
-using UOMManager = Valnoria.LightRidge.BusinessObjects.UOMManager;
 
 namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 {

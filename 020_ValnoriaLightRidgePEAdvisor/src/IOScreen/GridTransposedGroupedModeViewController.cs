@@ -18,8 +18,6 @@ using Syncfusion.Windows.Forms.Grid.Grouping;
 using Syncfusion.Grouping;
 using Syncfusion.Drawing;
 
-using SyncTextBox = Syncfusion.Windows.Forms.Tools.TextBoxExt;
-using SyncIntegerTextBox = Syncfusion.Windows.Forms.Tools.IntegerTextBox;
 
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using Valnoria.Globals;
