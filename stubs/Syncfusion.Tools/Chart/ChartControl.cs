@@ -235,11 +235,6 @@ namespace Syncfusion.Windows.Forms.Chart
             Text = name;
         }
 
-        public ChartSeries(string name, ChartSeriesType type) : this(name)
-        {
-            this.type = type;
-        }
-
         public string Name { get; set; }
         public string Text { get; set; }
         public ChartPointIndexer Points { get; } = new ChartPointIndexer();
@@ -280,11 +275,6 @@ namespace Syncfusion.Windows.Forms.Chart
             get { return list[index]; }
         }
 
-        public ChartSeries this[string name]
-        {
-            get { return list.Find(s => s.Name == name); }
-        }
-
         public int Add(ChartSeries series)
         {
             list.Add(series);
@@ -298,11 +288,6 @@ namespace Syncfusion.Windows.Forms.Chart
             if (list.Remove(series))
                 series.Points.Changed -= OnChanged;
             OnChanged(this, EventArgs.Empty);
-        }
-
-        public void RemoveAt(int index)
-        {
-            Remove(list[index]);
         }
 
         public int IndexOf(ChartSeries series)
@@ -345,10 +330,6 @@ namespace Syncfusion.Windows.Forms.Chart
             return new ChartSeries(name);
         }
 
-        public ChartSeries NewSeries(string name, ChartSeriesType type)
-        {
-            return new ChartSeries(name, type);
-        }
     }
 
     public class ChartLineInfo
@@ -377,11 +358,6 @@ namespace Syncfusion.Windows.Forms.Chart
     public class ChartStripLineCollection : IEnumerable
     {
         private readonly List<ChartStripLine> list = new List<ChartStripLine>();
-
-        public int Count
-        {
-            get { return list.Count; }
-        }
 
         public int Add(ChartStripLine line)
         {
@@ -503,7 +479,6 @@ namespace Syncfusion.Windows.Forms.Chart
     public class ChartToolBar
     {
         public Point Location { get; set; }
-        public bool Visible { get; set; }
     }
 
     public class ChartControl : Control

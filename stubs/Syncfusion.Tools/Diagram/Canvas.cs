@@ -18,7 +18,6 @@ namespace Syncfusion.Windows.Forms.Diagram
     public class EventSink
     {
         public event NodeMouseEventHandler NodeDoubleClick;
-        public event NodeMouseEventHandler NodeClick;
         public event CollectionExEventHandler SelectionListChanged;
         public event CollectionExEventHandler NodeCollectionChanged;
         public event PropertyChangedEventHandler PropertyChanged;
@@ -27,11 +26,6 @@ namespace Syncfusion.Windows.Forms.Diagram
         internal void OnNodeDoubleClick(INode node)
         {
             NodeDoubleClick?.Invoke(new NodeMouseEventArgs(node));
-        }
-
-        internal void OnNodeClick(INode node)
-        {
-            NodeClick?.Invoke(new NodeMouseEventArgs(node));
         }
 
         internal void OnSelectionListChanged(CollectionExEventArgs e)
@@ -461,7 +455,6 @@ namespace Syncfusion.Windows.Forms.Diagram.Controls
                     View.SelectionList.Clear();
                 if (!View.SelectionList.Contains(top))
                     View.SelectionList.Add(top);
-                EventSink.OnNodeClick(top);
                 dragging = true;
                 dragFrom = point;
             }

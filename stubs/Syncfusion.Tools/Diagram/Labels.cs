@@ -256,16 +256,6 @@ namespace Syncfusion.Windows.Forms.Diagram
                 List.Remove(label);
         }
 
-        public bool Contains(Label label)
-        {
-            return List.Contains(label);
-        }
-
-        public int IndexOf(Label label)
-        {
-            return List.IndexOf(label);
-        }
-
         internal void CopyTo(Label[] array)
         {
             InnerList.CopyTo(array);

@@ -679,12 +679,6 @@ namespace Syncfusion.Windows.Forms.Diagram
             return List.Add(node);
         }
 
-        public void AddRange(ICollection nodes)
-        {
-            foreach (INode node in nodes)
-                List.Add(node);
-        }
-
         public void Insert(int index, INode node)
         {
             List.Insert(index, node);
@@ -699,11 +693,6 @@ namespace Syncfusion.Windows.Forms.Diagram
         public bool Contains(INode node)
         {
             return List.Contains(node);
-        }
-
-        public int IndexOf(INode node)
-        {
-            return List.IndexOf(node);
         }
 
         protected override void OnInsertComplete(int index, object value)

@@ -99,11 +99,6 @@ namespace Syncfusion.Windows.Forms.Tools
                 info.Tab.Text = info.Label;
         }
 
-        public string GetDockLabel(Control control)
-        {
-            return Info(control).Label;
-        }
-
         public void SetFloatOnly(Control control, bool floatOnly)
         {
             Info(control).FloatOnly = floatOnly;
@@ -168,11 +163,6 @@ namespace Syncfusion.Windows.Forms.Tools
                 }
                 control.Visible = true;
             }
-        }
-
-        public bool GetAutoHideMode(Control control)
-        {
-            return Info(control).AutoHide;
         }
 
         private void ToggleAutoHidden(Control control)

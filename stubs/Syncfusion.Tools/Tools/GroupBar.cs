@@ -92,7 +92,6 @@ namespace Syncfusion.Windows.Forms.Tools
         public bool StackedMode { get; set; }
 
         public event GroupBarItemSelectionChangingEventHandler GroupBarItemSelectionChanging;
-        public event EventHandler GroupBarItemSelected;
 
         public int GroupBarItemHeight
         {
@@ -113,7 +112,6 @@ namespace Syncfusion.Windows.Forms.Tools
                     return;
                 selectedItem = value;
                 OnItemsChanged();
-                GroupBarItemSelected?.Invoke(this, EventArgs.Empty);
             }
         }
 

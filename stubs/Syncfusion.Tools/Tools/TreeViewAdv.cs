@@ -106,36 +106,6 @@ namespace Syncfusion.Windows.Forms.Tools
             return nodes.Add(node);
         }
 
-        public void AddRange(TreeNodeAdv[] items)
-        {
-            nodes.AddRange(items);
-        }
-
-        public void Insert(int index, TreeNodeAdv node)
-        {
-            nodes.Insert(index, node);
-        }
-
-        public void Remove(TreeNodeAdv node)
-        {
-            nodes.Remove(node);
-        }
-
-        public void RemoveAt(int index)
-        {
-            nodes.RemoveAt(index);
-        }
-
-        public bool Contains(TreeNodeAdv node)
-        {
-            return nodes.Contains(node);
-        }
-
-        public int IndexOf(TreeNodeAdv node)
-        {
-            return nodes.IndexOf(node);
-        }
-
         public void Clear()
         {
             nodes.Clear();
@@ -186,11 +156,6 @@ namespace Syncfusion.Windows.Forms.Tools
         public new TreeNodeAdv NextNode
         {
             get { return base.NextNode as TreeNodeAdv; }
-        }
-
-        public new TreeNodeAdv PrevNode
-        {
-            get { return base.PrevNode as TreeNodeAdv; }
         }
 
         public bool HasChildren
@@ -277,11 +242,6 @@ namespace Syncfusion.Windows.Forms.Tools
         public TreeNodeAdv GetNodeAtPoint(int x, int y)
         {
             return GetNodeAt(x, y) as TreeNodeAdv;
-        }
-
-        public TreeNodeAdv GetNodeAtPoint(Point point)
-        {
-            return GetNodeAt(point) as TreeNodeAdv;
         }
 
         protected override void OnAfterSelect(TreeViewEventArgs e)

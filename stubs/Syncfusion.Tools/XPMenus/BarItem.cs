@@ -300,10 +300,6 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
             return List.Contains(value);
         }
 
-        public void Remove(int value)
-        {
-            List.Remove(value);
-        }
     }
 
     /// <summary>The items of a bar, a parent item, a toolbar or a manager. Callers also treat it as a
@@ -498,16 +494,6 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
         public int IndexOf(string value)
         {
             return List.IndexOf(value);
-        }
-
-        public bool Contains(string value)
-        {
-            return List.Contains(value);
-        }
-
-        public void Remove(string value)
-        {
-            List.Remove(value);
         }
 
         protected override void OnInsertComplete(int index, object value) { Changed?.Invoke(this, EventArgs.Empty); }

@@ -369,10 +369,6 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
             return List.Add(value);
         }
 
-        public int IndexOf(string value)
-        {
-            return List.IndexOf(value);
-        }
     }
 
     /// <summary>A toolbar control placed directly on a form or panel, holding its items itself.</summary>
