@@ -14,7 +14,6 @@ using Syncfusion.Windows.Forms.Diagram;
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects.TypeConverters;
-using Valnoria.LightRidge.Globals;
 using Valnoria.LightRidge.DashBoardControlsLibrary;
 using Valnoria.Lightridge.LRRUI.Controls;
 using Valnoria.Lightridge.LRRUI.Controls.Tools;
@@ -318,7 +317,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             {
                 // A null value leaves the text of the hidden label unchanged.
                 if (value != null)
-                    ((PathNode)this).Labels["Link"].Text = value.Name;
+                    this.Labels["Link"].Text = value.Name;
             }
         }
 
@@ -406,7 +405,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
         {
             get
             {
-                return ((FilledPath)(this)).FillStyle;
+                return this.FillStyle;
             }
         }
 

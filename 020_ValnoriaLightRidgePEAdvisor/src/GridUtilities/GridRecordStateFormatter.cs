@@ -1,6 +1,7 @@
 using System;
 using Valnoria.BusinessObjects;
 using Valnoria.Globals;
+using Enums = Valnoria.Globals.Enums;
 using System.Drawing;
 using Valnoria.Utils.MessageLogger;
 using Syncfusion.Windows.Forms.Grid;

@@ -11,7 +11,6 @@ using Syncfusion.Grouping;
 using Syncfusion.Windows.Forms;
 using Syncfusion.Windows.Forms.Grid;
 using Syncfusion.Windows.Forms.Grid.Grouping;
-using Syncfusion.Windows.Forms.Input;
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.PEAdvisor.Global;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
@@ -106,7 +105,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
         private Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl gridMasterPlantItems;
         private Valnoria.LightRidge.BusinessObjects.BELLATORSearchCriteriaMasterItems _SearchCriteriaMasterItems = new BELLATORSearchCriteriaMasterItems();
         private Valnoria.LightRidge.BusinessObjects.BELLATORSearchCriteriaAggregateItems _SearchCriteriaAggregateItems = new BELLATORSearchCriteriaAggregateItems();
-        Valnoria.LightRidge.PEAdvisor.IOScreen.LRRUIManager _bellatorUI = new LRRUIManager();
+        Valnoria.LightRidge.PEAdvisor.LRRUIManager _bellatorUI = new LRRUIManager();
         private System.Windows.Forms.Panel panel8;
         private Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl gridProperties2;
         private System.Windows.Forms.TabControl _parentTabControl;
