@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using Valnoria.LightRidge.Runcontrol;
 using Valnoria.LightRidge.PEAdvisor.DataStore;
 using DBOperation = Valnoria.Globals.Enums.DBOperation;
+using MessageLogger = Valnoria.Utils.MessageLogger;
 
 namespace Valnoria.LightRidge.PEAdvisor
 {

@@ -29,6 +29,7 @@ using Valnoria.Utils.MessageLogger;
 using Valnoria.BusinessObjects;
 using Valnoria.Lightridge.LRRUI.Controls;
 using Valnoria.Lightridge.LRRUI;
+using MessageLogger = Valnoria.Utils.MessageLogger;
 
 namespace Valnoria.LightRidge.PEAdvisor
 {

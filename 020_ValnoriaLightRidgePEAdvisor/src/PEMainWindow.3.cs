@@ -13,6 +13,7 @@ using Valnoria.LightRidge.PEAdvisor.ScreenManagement;
 using Valnoria.LightRidge.DashBoardControlsLibrary;
 using Valnoria.Utils.MessageLogger;
 using Valnoria.Utils;
+using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
 #endregion
 
 namespace Valnoria.LightRidge.PEAdvisor
@@ -251,7 +252,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 
 		private void barItem8_Click(object sender, System.EventArgs e)
 		{
-			ExecutionEngine frm = new ExecutionEngine();
+			ExecutionEngineModel frm = new ExecutionEngineModel();
 			// MdiParent must be set before Show so the form opens as a child of this window.
 			frm.MdiParent = this;
 			frm.Show();

@@ -22,6 +22,7 @@ using Syncfusion.Windows.Forms.Tools;
 using Syncfusion.Windows.Forms.Grid;
 using Syncfusion.Windows.Forms.Grid.Grouping;
 using Valnoria.LightRidge.ExecutionEngine;
+using MessageLogger = Valnoria.Utils.MessageLogger;
 
 namespace Valnoria.LightRidge.PEAdvisor
 {

@@ -117,7 +117,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                 formulas.SortColumn = "SortIndex";
                 formulas.Sort();
                 formulas.SortColumn = "Priority";
-                formulas.SortingOrder = Valnoria.BusinessObjects.GenericComparer.SortOrder.DESCENDING;
+                formulas.SortingOrder = Valnoria.BusinessObjects.GenericComparer.SortOrder.Descending;
                 formulas.Sort();
                 int count = formulas.Count;
 
@@ -195,7 +195,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                 formulas.SortColumn = "SortIndex";
                 formulas.Sort();
                 formulas.SortColumn = "Priority";
-                formulas.SortingOrder = Valnoria.BusinessObjects.GenericComparer.SortOrder.DESCENDING;
+                formulas.SortingOrder = Valnoria.BusinessObjects.GenericComparer.SortOrder.Descending;
                 formulas.Sort();
                 int count = formulas.Count;
 
@@ -394,7 +394,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                 formulas.SortColumn = "SortIndex";
                 formulas.Sort();
                 formulas.SortColumn = "Priority";
-                formulas.SortingOrder = Valnoria.BusinessObjects.GenericComparer.SortOrder.DESCENDING;
+                formulas.SortingOrder = Valnoria.BusinessObjects.GenericComparer.SortOrder.Descending;
                 formulas.Sort();
                 int count = formulas.Count;
 
@@ -529,7 +529,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                 formulas.SortColumn = "SortIndex";
                 formulas.Sort();
                 formulas.SortColumn = "Priority";
-                formulas.SortingOrder = Valnoria.BusinessObjects.GenericComparer.SortOrder.DESCENDING;
+                formulas.SortingOrder = Valnoria.BusinessObjects.GenericComparer.SortOrder.Descending;
                 formulas.Sort();
                 int count = formulas.Count;
 

@@ -253,6 +253,14 @@ namespace Valnoria.LightRidge.PEAdvisor
 
 
 		#region Public Events
+		private EventHandler gd;
+		private EventHandler ge;
+		private ReceivedPointDataDel gf;
+		private RunStartedDel gg;
+		private GiveFeedbackDel gh;
+		private EventHandler gi;
+		private TrendPointRecievedDel gj;
+
 
 		/// <summary>
 		/// Public events are stored in the backing delegate fields, and those fields are what get

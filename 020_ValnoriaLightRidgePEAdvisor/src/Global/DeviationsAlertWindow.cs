@@ -13,6 +13,7 @@ using Valnoria.Utils;
 
 using Syncfusion.Windows.Forms;
 using Syncfusion.Windows.Forms.Grid;
+using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
 #endregion
 
 namespace Valnoria.LightRidge.PEAdvisor.Global

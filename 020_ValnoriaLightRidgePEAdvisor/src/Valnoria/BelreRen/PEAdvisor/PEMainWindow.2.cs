@@ -8,6 +8,7 @@ using Syncfusion.Windows.Forms.Tools.XPMenus;
 using Valnoria.Utils;
 using Valnoria.Utils.MessageDispatcher;
 using Valnoria.LightRidge.PEAdvisor.ScreenManagement;
+using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.BusinessObjects;
 
 namespace Valnoria.LightRidge.PEAdvisor
@@ -115,7 +116,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 
         private void barItemDashBoard_Click(object sender, EventArgs e)
         {
-			DashBoard.WizardMainFrame dashBoardForm = new Valnoria.BelreRen.PEAdvisor.DashBoard.WizardMainFrame();
+			Valnoria.BelreRen.PEAdvisor.DashBoard.WizardMainFrame dashBoardForm = new Valnoria.BelreRen.PEAdvisor.DashBoard.WizardMainFrame();
 			dashBoardForm.ShowDialog();
         }
 
@@ -128,7 +129,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 
         private void barItemDashBoardViewer_Click(object sender, EventArgs e)
         {
-            DashBoard.OpenDashBoardForm frmOpenDashBoard = new Valnoria.BelreRen.PEAdvisor.DashBoard.OpenDashBoardForm();
+            DashBoard.OpenDashBoardForm frmOpenDashBoard = new Valnoria.LightRidge.PEAdvisor.DashBoard.OpenDashBoardForm();
             DialogResult drOpenDashBoard = frmOpenDashBoard.ShowDialog();
             // The window opens only when the user confirms and has actually selected a dashboard.
             // Cancel or an empty choice does nothing.
@@ -146,13 +147,13 @@ namespace Valnoria.LightRidge.PEAdvisor
 
         private void tlbSaveRun_Click(object sender, System.EventArgs e)
         {
-			SavedViews.SaveSetForm setForm = new Valnoria.BelreRen.PEAdvisor.SavedViews.SaveSetForm();
+			SavedViews.SaveSetForm setForm = new Valnoria.LightRidge.PEAdvisor.SavedViews.SaveSetForm();
 			setForm.ShowDialog();
         }
 		
         private void tlbOpenCase_Click(object sender, System.EventArgs e)
         {
-			SavedViews.OpenCaseForm openCaseForm = new Valnoria.BelreRen.PEAdvisor.SavedViews.OpenCaseForm();
+			SavedViews.OpenCaseForm openCaseForm = new Valnoria.LightRidge.PEAdvisor.SavedViews.OpenCaseForm();
 			openCaseForm.ShowDialog();
         }
 
@@ -165,7 +166,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 
         private void tlbClearCase_Click(object sender, System.EventArgs e)
         {
-			SavedViews.ClearCaseForm clearCaseForm = new Valnoria.BelreRen.PEAdvisor.SavedViews.ClearCaseForm();
+			SavedViews.ClearCaseForm clearCaseForm = new Valnoria.LightRidge.PEAdvisor.SavedViews.ClearCaseForm();
 			clearCaseForm.ShowDialog();
         }
 
@@ -247,7 +248,7 @@ namespace Valnoria.LightRidge.PEAdvisor
             // The dynamic model must be loaded from the database before the dialog reads
             // DynamicHistPropCompPropMappings.
             BELLATORDynamicModel.Initialize(bellatorApp.DBManagerObj);
-            SavedViews.DynamicSavedCaseForm dynamicSavedCaseForm = new Valnoria.BelreRen.PEAdvisor.SavedViews.DynamicSavedCaseForm();
+            SavedViews.DynamicSavedCaseForm dynamicSavedCaseForm = new Valnoria.LightRidge.PEAdvisor.SavedViews.DynamicSavedCaseForm();
             DialogResult drDynamicCaseForm = dynamicSavedCaseForm.ShowDialog();
             if (drDynamicCaseForm == DialogResult.OK)
             {
@@ -426,7 +427,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 
         private void barFunctionalTest_Click(object sender, EventArgs e)
         {
-            Valnoria.BelreRen.PEAdvisor.TestAutomation.FunctionTest functionTestForm = new Valnoria.BelreRen.PEAdvisor.TestAutomation.FunctionTest();
+            Valnoria.LightRidge.PEAdvisor.TestAutomation.FunctionTest functionTestForm = new Valnoria.LightRidge.PEAdvisor.TestAutomation.FunctionTest();
             // The test form opens as an MDI child, so it appears among the tabbed windows.
             functionTestForm.MdiParent = this;
             functionTestForm.Show();
@@ -622,7 +623,7 @@ namespace Valnoria.LightRidge.PEAdvisor
         {
             // The resource names are case-sensitive and must match the embedded names exactly, for
             // example "Restore.gif" versus "minimize.gif".
-            System.Reflection.Assembly _myAssembly = System.Reflection.Assembly.GetAssembly(Type.GetType("Valnoria.BelreRen.PEAdvisor.PEMainWindow"));
+            System.Reflection.Assembly _myAssembly = System.Reflection.Assembly.GetAssembly(Type.GetType("Valnoria.LightRidge.PEAdvisor.PEMainWindow"));
             // This stream is opened up front. It is what the empty-name case decodes.
             System.IO.Stream imageStream = _myAssembly.GetManifestResourceStream("Valnoria.BelreRen.PEAdvisor.Restore.gif");
             System.Drawing.Image restore = null;

@@ -858,7 +858,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 
         private void barItem11_Click(object sender, System.EventArgs e)
         {
-            ExecutionEngine _executionEngine = new ExecutionEngine();
+            ExecutionEngineModel _executionEngine = new ExecutionEngineModel();
             // The execution engine opens as an MDI child, so activating it runs the
             // command-enabling logic above.
             _executionEngine.MdiParent = this;
