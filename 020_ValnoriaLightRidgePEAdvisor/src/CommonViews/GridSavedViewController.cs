@@ -17,6 +17,9 @@ using Valnoria.LightRidge.PEAdvisor.UserControls;
 using Valnoria.Utils;
 using Syncfusion.Windows.Forms;
 using Syncfusion.Windows.Forms.Grid;
+using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
+using MessageDispatcher = Valnoria.Utils.MessageDispatcher;
+using MessageLogger = Valnoria.Utils.MessageLogger;
 
 #endregion
 

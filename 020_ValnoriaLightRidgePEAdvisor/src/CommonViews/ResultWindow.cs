@@ -14,6 +14,7 @@ using Syncfusion.Grouping;
 using Syncfusion.Windows.Forms.Grid;
 using Syncfusion.Windows.Forms.Grid.Grouping;
 using Syncfusion.Windows.Forms;
+using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
 
 namespace Valnoria.LightRidge.PEAdvisor.CommonViews
 {

@@ -13,6 +13,7 @@ using Valnoria.Utils.MessageLogger;
 using System.Resources;
 
 using System.Collections.Generic;
+using MessageLogger = Valnoria.Utils.MessageLogger;
 
 
 namespace Valnoria.LightRidge.PEAdvisor.GridUtilities

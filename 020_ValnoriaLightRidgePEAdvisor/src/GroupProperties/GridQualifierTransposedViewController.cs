@@ -22,6 +22,8 @@ using Valnoria.Utils.MessageDispatcher;
 using Valnoria.Utils.HeaderDispatcher;
 #endregion
 using System.Drawing.Printing;
+using MessageDispatcher = Valnoria.Utils.MessageDispatcher;
+using MessageLogger = Valnoria.Utils.MessageLogger;
 
 namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 {

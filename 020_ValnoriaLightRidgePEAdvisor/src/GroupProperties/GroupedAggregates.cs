@@ -14,6 +14,9 @@ using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using Valnoria.Utils.MessageLogger;
 using Valnoria.Utils;
 using System.Collections.Generic;
+using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
+using MessageDispatcher = Valnoria.Utils.MessageDispatcher;
+using MessageLogger = Valnoria.Utils.MessageLogger;
 
 namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 {

@@ -28,6 +28,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 	using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 	using Valnoria.LightRidge.PEAdvisor.IOScreen;
 	using Syncfusion.Windows.Forms.Grid;
+	using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
 
 	/// <summary>
 	/// Form for the grouped plant-properties screen. The user picks property types, then qualifiers

@@ -18,6 +18,7 @@ using Valnoria.Utils;
 using Syncfusion.Windows.Forms.Grid;
 using Syncfusion.Grouping;
 using System.Web.Services.Protocols;
+using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
 
 
 

@@ -6,6 +6,7 @@ using System.Data;
 using System.Windows.Forms;
 using Valnoria.ColorSchemes;
 using Valnoria.Utils;
+using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
 #endregion
 
 namespace Valnoria.LightRidge.PEAdvisor.IOScreen

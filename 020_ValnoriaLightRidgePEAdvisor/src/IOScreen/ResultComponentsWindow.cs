@@ -11,6 +11,7 @@ using Syncfusion.Windows.Forms.Grid.Grouping;
 using Syncfusion.Windows.Forms.Grid;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.Utils;
+using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
 
 
 namespace Valnoria.LightRidge.PEAdvisor.IOScreen

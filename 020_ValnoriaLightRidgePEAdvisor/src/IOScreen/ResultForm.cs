@@ -7,6 +7,8 @@ using System.Resources;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.Utils;
 using Valnoria.BusinessObjects;
+using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
+using MessageDispatcher = Valnoria.Utils.MessageDispatcher;
 
 namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 {

@@ -13,6 +13,7 @@ using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using System.Runtime;
 
 using Syncfusion.Windows.Forms;
+using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
 
 namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 {

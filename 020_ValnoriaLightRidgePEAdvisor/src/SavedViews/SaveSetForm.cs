@@ -2,6 +2,8 @@ using System;
 using System.Windows.Forms;
 using System.Data;
 using Valnoria.Utils;
+using MessageDispatcher = Valnoria.Utils.MessageDispatcher;
+using MessageLogger = Valnoria.Utils.MessageLogger;
 
 namespace Valnoria.LightRidge.PEAdvisor.SavedViews
 {
