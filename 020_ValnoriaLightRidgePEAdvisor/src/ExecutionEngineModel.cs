@@ -12,7 +12,6 @@ using Valnoria.LightRidge.PEAdvisor;
 using Valnoria.Utils.MessageDispatcher;
 using Valnoria.Utils.MessageLogger;
 using Valnoria.LightRidge.ExecutionEngine.Model;
-using ChangeTypeCell=Valnoria.LightRidge.ExecutionEngine.ChangeType;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 
 namespace Valnoria.LightRidge.PEAdvisor

@@ -247,7 +247,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 
         public event EventHandler OverRideValueClick;
 
-        public event PropertyChanged LabelPropertyValueChanged;
+        public event Valnoria.LightRidge.BusinessObjects.PropertyChanged LabelPropertyValueChanged;
 
         public event NodeMouseEventHandler LabelDoubleClick;
 

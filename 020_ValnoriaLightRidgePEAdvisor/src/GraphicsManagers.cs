@@ -59,7 +59,7 @@ namespace Valnoria.LightRidge.PEAdvisor
         public event EventHandler ViewTrend;
         public event EventHandler NodeDoubleClick;
         public event EventHandler OverrideValueClick;
-        public event PropertyChanged LabelPropertyValueChanged;
+        public event Valnoria.LightRidge.BusinessObjects.PropertyChanged LabelPropertyValueChanged;
         public event NodeMouseEventHandler LabelDoubleClick;
         public event NodeMouseEventHandler MouseEnter;
         public event EventHandler ChangeGridDimensions;
@@ -215,7 +215,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                 gm.ViewTrend += new EventHandler(gm_ViewTrend);
                 gm.NodeDoubleClick += new EventHandler(gm_NodeDoubleClick);
                 gm.OverRideValueClick += new EventHandler(gm_OverRideValueClick);
-                gm.LabelPropertyValueChanged += new PropertyChanged(gm_LabelPropertyValueChanged);
+                gm.LabelPropertyValueChanged += new Valnoria.LightRidge.BusinessObjects.PropertyChanged(gm_LabelPropertyValueChanged);
                 gm.ChangeGridDimensions += new EventHandler(gm_ChangeGridDimensions);
                 gm.RemoveRow += new EventHandler(gm_RemoveRow);
                 gm.RemoveColumn += new EventHandler(gm_RemoveColumn);
@@ -283,7 +283,7 @@ namespace Valnoria.LightRidge.PEAdvisor
             gm.SelectDisplayUOM -= new EventHandler(gm_SelectDisplayUOM);
             gm.NodeDoubleClick -= new EventHandler(gm_NodeDoubleClick);
             gm.OverRideValueClick -= new EventHandler(gm_OverRideValueClick);
-            gm.LabelPropertyValueChanged -= new PropertyChanged(gm_LabelPropertyValueChanged);
+            gm.LabelPropertyValueChanged -= new Valnoria.LightRidge.BusinessObjects.PropertyChanged(gm_LabelPropertyValueChanged);
             gm.ChangeGridDimensions -= new EventHandler(gm_ChangeGridDimensions);
             gm.RemoveRow -= new EventHandler(gm_RemoveRow);
             gm.RemoveColumn -= new EventHandler(gm_RemoveColumn);

@@ -47,20 +47,20 @@ namespace Valnoria.LightRidge.PEAdvisor
         /// true when they finish.
         /// </summary>
         static bool flagRemove = true;
-        static PropertyChanged labelTextChanged;
+        static Valnoria.LightRidge.BusinessObjects.PropertyChanged labelTextChanged;
 
         /// <summary> The event that is triggered when the text in any label on the symbol has changed. </summary>
-        public static event PropertyChanged LabelTextChanged
+        public static event Valnoria.LightRidge.BusinessObjects.PropertyChanged LabelTextChanged
         {
             add
             {
                 // Delegate.Combine keeps every subscriber, so adding the same handler twice makes
                 // it fire twice.
-                labelTextChanged = (PropertyChanged)Delegate.Combine(labelTextChanged, value);
+                labelTextChanged = (Valnoria.LightRidge.BusinessObjects.PropertyChanged)Delegate.Combine(labelTextChanged, value);
             }
             remove
             {
-                labelTextChanged = (PropertyChanged)Delegate.Remove(labelTextChanged, value);
+                labelTextChanged = (Valnoria.LightRidge.BusinessObjects.PropertyChanged)Delegate.Remove(labelTextChanged, value);
             }
         }
 
@@ -1092,7 +1092,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                                 labCon.SymbolsCollection.Add(lll, pp);
                                 // The handler is attached each time an entry is added, with no
                                 // removal first.
-                                propValue.PropertyValueChanged += new PropertyChanged(gm.PropertyValueChanged);
+                                propValue.PropertyValueChanged += new Valnoria.LightRidge.BusinessObjects.PropertyChanged(gm.PropertyValueChanged);
                             }
 
                             labCon.SymbolObjectBinding.Add(lll, mySymbol);

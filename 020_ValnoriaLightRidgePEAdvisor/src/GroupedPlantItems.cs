@@ -190,7 +190,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 				trvGroupType.SelectedNode = trvGroupType.Nodes[0];
 
 			trvGroupType.ResumeLayout(true);
-			trvGroupType.TreeViewNodeSorter = new TreeNodeSorter();
+			trvGroupType.TreeViewNodeSorter = new NodeTextSorter();
 			trvGroupType.Sort();
 		}
 
@@ -1417,7 +1417,7 @@ namespace Valnoria.LightRidge.PEAdvisor
     /// <summary>
     /// Sorting comparer for TreeView nodes
     /// </summary>
-    public class TreeNodeSorter : IComparer
+    public class NodeTextSorter : IComparer
     {
         /// <summary>
         /// Compares the texts of two tree nodes.

@@ -15,7 +15,6 @@ using Syncfusion.Windows.Forms.Grid;
 using Syncfusion.Windows.Forms.Grid.Grouping;
 
 using BELLATORComponents = Valnoria.LightRidge.BusinessObjects;
-using ILRRRuntime = Valnoria.LightRidge.BusinessObjects.Runtime;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.BusinessObjects;
 

@@ -26,7 +26,6 @@ using Valnoria.Utils.HeaderDispatcher;
 
 using Microsoft.Win32;
 
-using ControlType = Valnoria.LightRidge.BusinessObjects.ControlType;
 using System.Collections.Generic;
 
 #endregion

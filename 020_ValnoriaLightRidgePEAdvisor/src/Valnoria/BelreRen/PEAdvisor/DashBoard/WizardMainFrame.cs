@@ -7,7 +7,7 @@ using Valnoria.Globals.Enums;
 using Valnoria.BusinessObjects;
 using Valnoria.ColorSchemes;
 
-namespace Valnoria.BelreRen.PEAdvisor.DashBoard
+namespace Valnoria.LightRidge.PEAdvisor.DashBoard
 {
     public class WizardMainFrame : System.Windows.Forms.Form
     {
@@ -398,7 +398,7 @@ namespace Valnoria.BelreRen.PEAdvisor.DashBoard
                         if (setting.SettingsXml != null)
                         {
                             System.IO.MemoryStream stream = new System.IO.MemoryStream(setting.SettingsXml);
-                            System.Xml.Serialization.XmlSerializer xmlSerializer = new System.Xml.Serialization.XmlSerializer(typeof(Valnoria.BelreRen.PEAdvisor.DashBoard.XmlDashBoard));
+                            System.Xml.Serialization.XmlSerializer xmlSerializer = new System.Xml.Serialization.XmlSerializer(typeof(Valnoria.LightRidge.PEAdvisor.DashBoard.XmlDashBoard));
                             _xmlDashBoard = xmlSerializer.Deserialize(stream) as XmlDashBoard;
                             stream.Close();
                         }
@@ -439,7 +439,7 @@ namespace Valnoria.BelreRen.PEAdvisor.DashBoard
 
                     BELLATORDashBoardObj.Name = _xmlDashBoard.Name;
                     System.IO.MemoryStream in_memoryXMLStream = new System.IO.MemoryStream();
-                    System.Xml.Serialization.XmlSerializer xmlSerializer1 = new System.Xml.Serialization.XmlSerializer(typeof(Valnoria.BelreRen.PEAdvisor.DashBoard.XmlDashBoard));
+                    System.Xml.Serialization.XmlSerializer xmlSerializer1 = new System.Xml.Serialization.XmlSerializer(typeof(Valnoria.LightRidge.PEAdvisor.DashBoard.XmlDashBoard));
                     System.Xml.XmlTextWriter writer = new System.Xml.XmlTextWriter(in_memoryXMLStream, System.Text.Encoding.Unicode);
                     xmlSerializer1.Serialize(writer, _xmlDashBoard);
                     in_memoryXMLStream = writer.BaseStream as System.IO.MemoryStream;

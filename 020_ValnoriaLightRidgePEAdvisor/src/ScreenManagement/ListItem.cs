@@ -1,0 +1,26 @@
+using System;
+
+namespace Valnoria.LightRidge.PEAdvisor.ScreenManagement
+{
+	/// <summary>
+	/// An entry of the screen list: its kind ("Level", "Query", "Graphics", "ExcelView",
+	/// "CompositeViews", "UnifiedView", "MultiTrend") and the record it stands for, kept in the bar item's Tag.
+	/// </summary>
+	public class ListItem
+	{
+		private string _listItemType;
+		private object _listItemObject;
+
+		public string ListItemType
+		{
+			get{return this._listItemType;}
+			set{this._listItemType = value;}
+		}
+
+		public object ListItemObject
+		{
+			get{return this._listItemObject;}
+			set{this._listItemObject = value;}
+		}
+	}
+}
