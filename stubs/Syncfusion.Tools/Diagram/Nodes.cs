@@ -221,7 +221,7 @@ namespace Syncfusion.Windows.Forms.Diagram
             OnPropertyChanged(container, property);
         }
 
-        /// <summary>The style of that name, else the value of the node's property of that name, else null.</summary>
+        /// <summary>The style container of that name, else null.</summary>
         public object GetPropertyContainerByName(string name)
         {
             switch (name)
@@ -231,10 +231,9 @@ namespace Syncfusion.Windows.Forms.Diagram
                 case "EditStyle": return EditStyle;
                 case "ShadowStyle": return ShadowStyle;
             }
-            PropertyInfo property = GetType().GetProperty(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.FlattenHierarchy);
-            if (property == null || !property.CanRead || property.GetIndexParameters().Length > 0)
-                return null;
-            return property.GetValue(this, null);
+            // Only the style containers are held; the symbols' own properties read through here
+            // with their own names, so going back through those properties would never end.
+            return null;
         }
 
         /// <summary>The outline of the node in diagram coordinates.</summary>
