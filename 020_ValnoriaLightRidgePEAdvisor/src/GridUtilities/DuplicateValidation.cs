@@ -2,10 +2,10 @@ using System;
 using Syncfusion.Windows.Forms.Grid.Grouping;
 using Valnoria.Utils.MessageLogger;
 using Valnoria.Utils.MessageDispatcher;
+using MessageDispatcher = Valnoria.Utils.MessageDispatcher;
 using Syncfusion.Grouping;
 using Syncfusion.Windows.Forms.Grid;
 using System.Windows.Forms; 
-using Valnoria.Resources;
 
 namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 {
