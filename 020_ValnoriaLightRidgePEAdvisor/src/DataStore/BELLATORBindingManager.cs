@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using Valnoria.Utils.MessageLogger;
 using Valnoria.LightRidge.BusinessObjects;
+using PropertyChanged = Valnoria.LightRidge.BusinessObjects.PropertyChanged;
 
 namespace Valnoria.LightRidge.PEAdvisor.DataStore
 {

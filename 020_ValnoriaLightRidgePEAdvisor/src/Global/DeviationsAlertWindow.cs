@@ -14,6 +14,7 @@ using Valnoria.Utils;
 using Syncfusion.Windows.Forms;
 using Syncfusion.Windows.Forms.Grid;
 using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
+using PropertyChanged = Valnoria.LightRidge.BusinessObjects.PropertyChanged;
 #endregion
 
 namespace Valnoria.LightRidge.PEAdvisor.Global

@@ -10,6 +10,7 @@ using Valnoria.Utils.MessageDispatcher;
 using Valnoria.LightRidge.PEAdvisor.ScreenManagement;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.BusinessObjects;
+using Rectangle = System.Drawing.Rectangle;
 
 namespace Valnoria.LightRidge.PEAdvisor
 {
