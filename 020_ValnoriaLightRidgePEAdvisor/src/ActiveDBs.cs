@@ -6,6 +6,7 @@ using Syncfusion.Windows.Forms.Grid;
 using Valnoria.LightRidge.Options;
 using Valnoria.Utils.HeaderDispatcher;
 using Valnoria.BusinessObjects;
+using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
 
 namespace Valnoria.LightRidge.PEAdvisor
 {

@@ -8,6 +8,7 @@ using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using Valnoria.BusinessObjects;
 using Valnoria.Utils;
 using Valnoria.Utils.MessageLogger;
+using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
 
 namespace Valnoria.LightRidge.PEAdvisor
 {

@@ -17,6 +17,7 @@ using Valnoria.Utils.MessageDispatcher;
 using Valnoria.Utils.MessageLogger;
 using Valnoria.Utils.XMLUtils;
 using Valnoria.Utils;
+using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
 
 
 namespace Valnoria.LightRidge.PEAdvisor

@@ -8,6 +8,7 @@ using Valnoria.Utils;
 using Valnoria.BusinessObjects;
 using System.Drawing.Printing;
 using Valnoria.LightRidge.PEAdvisor.Reports;
+using MessageLogger = Valnoria.Utils.MessageLogger;
 
 namespace Valnoria.LightRidge.PEAdvisor
 	{

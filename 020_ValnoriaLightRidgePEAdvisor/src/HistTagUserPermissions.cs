@@ -22,6 +22,7 @@ using Valnoria.Globals;
 using Valnoria.LightRidge.BusinessObjects.Utilities;
 using Valnoria.Utils.HeaderDispatcher;
 using Valnoria.Utils.MessageDispatcher;
+using Enums = Valnoria.Globals.Enums;
 
 namespace Valnoria.LightRidge.PEAdvisor
 {

@@ -14,6 +14,7 @@ using Valnoria.Utils.MessageDispatcher;
 
 using Syncfusion.Windows.Forms;
 using Syncfusion.Windows.Forms.Grid;
+using MessageLogger = Valnoria.Utils.MessageLogger;
 
 namespace Valnoria.LightRidge.PEAdvisor
 {

@@ -15,6 +15,7 @@ using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects.Utilities;
 using Valnoria.Utils;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
+using MessageDispatcher = Valnoria.Utils.MessageDispatcher;
 
 namespace Valnoria.LightRidge.PEAdvisor
 {

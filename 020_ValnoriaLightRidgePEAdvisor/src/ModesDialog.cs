@@ -14,6 +14,7 @@ using Valnoria.Utils;
 using Valnoria.LightRidge.BusinessObjects;
 using System.Data;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
+using MessageDispatcher = Valnoria.Utils.MessageDispatcher;
 
 
 namespace Valnoria.LightRidge.PEAdvisor

@@ -17,6 +17,7 @@ using Syncfusion.Windows.Forms.Grid.Grouping;
 using BELLATORComponents = Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.BusinessObjects;
+using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
 
 #endregion
 

@@ -18,6 +18,8 @@ using Valnoria.LightRidge.PEAdvisor.CommonViews;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using Valnoria.LightRidge.PEAdvisor.UserControls;
 using Valnoria.Utils;
+using MessageDispatcher = Valnoria.Utils.MessageDispatcher;
+using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
 
 #endregion
 

@@ -19,6 +19,8 @@ using Syncfusion.Grouping;
 using Syncfusion.Windows.Forms.Tools.XPMenus;
 using Syncfusion.Drawing;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
+using MessageDispatcher = Valnoria.Utils.MessageDispatcher;
+using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
 
 
 namespace Valnoria.LightRidge.PEAdvisor

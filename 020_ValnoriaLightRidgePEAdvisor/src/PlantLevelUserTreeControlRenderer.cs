@@ -11,6 +11,7 @@ using Valnoria.Utils;
 using Valnoria.Utils.MessageLogger;
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects;
+using MessageLogger = Valnoria.Utils.MessageLogger;
 
 namespace Valnoria.LightRidge.PEAdvisor
 {

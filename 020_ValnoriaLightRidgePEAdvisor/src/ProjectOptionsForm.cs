@@ -11,6 +11,7 @@ using Valnoria.Utils.HeaderDispatcher;
 using Valnoria.Utils.XMLUtils;
 using Valnoria.LightRidge.ProjectOptions;
 using Valnoria.LightRidge.ProjectOptions.ProjectInfo;
+using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
  
 namespace Valnoria.LightRidge.PEAdvisor
 {

@@ -11,6 +11,8 @@ using Valnoria.LightRidge.BusinessObjects;
 using System.Collections;
 using Valnoria.LightRidge.PEAdvisor;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
+using MessageDispatcher = Valnoria.Utils.MessageDispatcher;
+using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
 
 namespace Valnoria.LightRidge.PEAdvisor
 {

@@ -12,6 +12,7 @@ using Syncfusion.Windows.Forms.Grid.Grouping;
 using Valnoria.Utils;
 using Valnoria.BusinessObjects;
 using Syncfusion.Windows.Forms.Grid;
+using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
 
 namespace Valnoria.LightRidge.PEAdvisor
 {

@@ -18,6 +18,7 @@ using Valnoria.Utils.MessageDispatcher;
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using Syncfusion.Windows.Forms.Grid.Grouping;
+using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
 
 
 

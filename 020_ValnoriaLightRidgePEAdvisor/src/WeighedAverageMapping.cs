@@ -8,6 +8,7 @@ using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using Syncfusion.Grouping;
 using Syncfusion.Windows.Forms.Grid.Grouping;
+using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
 
 
 namespace Valnoria.LightRidge.PEAdvisor

@@ -4,6 +4,8 @@ using System.Windows.Forms;
 using Valnoria.LightRidge.BusinessObjects;   
 using Valnoria.BusinessObjects;
 using Valnoria.Utils;
+using MessageDispatcher = Valnoria.Utils.MessageDispatcher;
+using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
 
 namespace Valnoria.LightRidge.PEAdvisor.DashBoard
 {

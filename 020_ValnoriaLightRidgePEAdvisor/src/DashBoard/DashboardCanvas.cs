@@ -22,6 +22,7 @@ using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using Valnoria.Globals;
 using Valnoria.Globals.Enums;
 using Valnoria.BusinessObjects;
+using MessageDispatcher = Valnoria.Utils.MessageDispatcher;
 
 namespace Valnoria.LightRidge.PEAdvisor.DashBoard
 {

@@ -12,6 +12,7 @@ using Valnoria.LightRidge.PEAdvisor.CommonViews;
 using Valnoria.LightRidge.PEAdvisor.DataStore;
 using Valnoria.LightRidge.PEAdvisor.GroupProperties;
 using Valnoria.LightRidge.PEAdvisor.IOScreen;
+using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
 
 namespace Valnoria.LightRidge.PEAdvisor.DashBoard
 {

@@ -15,6 +15,8 @@ using System.Collections.Generic;
 
 
 using Syncfusion.Windows.Forms.Tools.XPMenus; //Needed for ParentBarItem
+using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
+using Enums = Valnoria.Globals.Enums;
 
 namespace Valnoria.LightRidge.PEAdvisor.ScreenManagement
 {

@@ -18,6 +18,9 @@ using Valnoria.Utils.MessageDispatcher;
 using Valnoria.Utils.MessageLogger;
 using Valnoria.Utils.HeaderDispatcher;
 using Valnoria.Globals.Enums;
+using MessageLogger = Valnoria.Utils.MessageLogger;
+using MessageDispatcher = Valnoria.Utils.MessageDispatcher;
+using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
 
 namespace Valnoria.LightRidge.PEAdvisor.UserControls
 {

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.Globals.Enums;
 using Valnoria.Utils.HeaderDispatcher ;
+using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
 
 namespace Valnoria.LightRidge.PEAdvisor.UserControls
 {

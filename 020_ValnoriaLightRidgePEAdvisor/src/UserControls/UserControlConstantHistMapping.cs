@@ -14,6 +14,7 @@ using Syncfusion.Windows.Forms.Grid.Grouping;
 using Syncfusion.Grouping;
 using Syncfusion.Windows.Forms.Grid;
 using Valnoria.Globals.Enums;
+using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
 
 namespace Valnoria.LightRidge.PEAdvisor.UserControls
 {

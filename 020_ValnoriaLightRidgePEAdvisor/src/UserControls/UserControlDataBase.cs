@@ -15,6 +15,7 @@ using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.Options;
 using Valnoria.LightRidge.Options.DBOptions;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
+using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
 
 namespace Valnoria.LightRidge.PEAdvisor.UserControls
 {

@@ -9,6 +9,7 @@ using Valnoria.BusinessObjects;
 using Syncfusion.Windows.Forms.Chart;
 using Valnoria.Utils;
 using Syncfusion.Drawing;
+using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
 
 namespace Valnoria.LightRidge.PEAdvisor.UserControls
 {

@@ -11,6 +11,8 @@ using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using Valnoria.Utils;
 using Valnoria.Globals.Enums;
 using Syncfusion.Windows.Forms;
+using MessageDispatcher = Valnoria.Utils.MessageDispatcher;
+using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
 
 namespace Valnoria.LightRidge.PEAdvisor.UserControls
 {

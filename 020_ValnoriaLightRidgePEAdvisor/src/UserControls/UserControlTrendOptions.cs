@@ -7,6 +7,8 @@ using Syncfusion.Windows.Forms.Chart;
 using Valnoria.BusinessObjects;
 using Valnoria.Utils.MessageDispatcher;
 using Valnoria.Utils;
+using MessageDispatcher = Valnoria.Utils.MessageDispatcher;
+using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
 
 namespace Valnoria.LightRidge.PEAdvisor.UserControls
 {

@@ -6,6 +6,7 @@ using Valnoria.LightRidge.PEAdvisor.DataStore;
 using Valnoria.BusinessObjects;
 using Syncfusion.Windows.Forms.Chart;
 using Valnoria.Utils;
+using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
 
 namespace Valnoria.LightRidge.PEAdvisor.UserControls
 {

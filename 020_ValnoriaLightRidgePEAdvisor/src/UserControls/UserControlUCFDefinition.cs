@@ -13,6 +13,7 @@ using Syncfusion.Windows.Forms.Grid.Grouping;
 using Syncfusion.Grouping;
 using Valnoria.Utils;
 using Valnoria.Utils.HeaderDispatcher;
+using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
 
 namespace Valnoria.LightRidge.PEAdvisor.UserControls
 {
