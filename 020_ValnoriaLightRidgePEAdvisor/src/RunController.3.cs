@@ -3,16 +3,13 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Valnoria.ColorSchemes;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.RunControlSetProxy ;
 using Valnoria.BusinessObjects;
 using Fenvevel.Utils;
 using Syncfusion.Windows.Forms.Grid;
 using Syncfusion.Windows.Forms.Tools;
 using Valnoria.Utils.MessageLogger ;
-using Valnoria.Lightridge.ScriptRunner;
 using Valnoria.LightRidge.HistorianConnect;
 using Syncfusion.Grouping ;
-using Valnoria.BusinessObjects.AppEventsManager;
 
 namespace Valnoria.LightRidge.PEAdvisor
 {
@@ -120,7 +117,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                 formulas.SortColumn = "SortIndex";
                 formulas.Sort();
                 formulas.SortColumn = "Priority";
-                formulas.SortingOrder = Valnoria.BusinessObjects.GenericComparer.SortOrder.DESCENDING;
+                formulas.SortingOrder = Valnoria.BusinessObjects.GenericComparer.SortOrder.Descending;
                 formulas.Sort();
                 int count = formulas.Count;
 
@@ -198,7 +195,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                 formulas.SortColumn = "SortIndex";
                 formulas.Sort();
                 formulas.SortColumn = "Priority";
-                formulas.SortingOrder = Valnoria.BusinessObjects.GenericComparer.SortOrder.DESCENDING;
+                formulas.SortingOrder = Valnoria.BusinessObjects.GenericComparer.SortOrder.Descending;
                 formulas.Sort();
                 int count = formulas.Count;
 
@@ -397,7 +394,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                 formulas.SortColumn = "SortIndex";
                 formulas.Sort();
                 formulas.SortColumn = "Priority";
-                formulas.SortingOrder = Valnoria.BusinessObjects.GenericComparer.SortOrder.DESCENDING;
+                formulas.SortingOrder = Valnoria.BusinessObjects.GenericComparer.SortOrder.Descending;
                 formulas.Sort();
                 int count = formulas.Count;
 
@@ -532,7 +529,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                 formulas.SortColumn = "SortIndex";
                 formulas.Sort();
                 formulas.SortColumn = "Priority";
-                formulas.SortingOrder = Valnoria.BusinessObjects.GenericComparer.SortOrder.DESCENDING;
+                formulas.SortingOrder = Valnoria.BusinessObjects.GenericComparer.SortOrder.Descending;
                 formulas.Sort();
                 int count = formulas.Count;
 

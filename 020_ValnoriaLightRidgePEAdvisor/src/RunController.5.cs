@@ -4,13 +4,10 @@ using System.Collections.Specialized;
 using System.Windows.Forms;
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.BusinessObjects.Ancestors;
-using Valnoria.LightRidge.BusinessObjects.Messaging;
 using Valnoria.LightRidge.BusinessObjects.Utilities;
 using Valnoria.LightRidge.BusinessObjects.TypeEditors;
 using Fenvevel.Utils;
 using MessageLogger = Valnoria.Utils.MessageLogger;
-using Valnoria.LightRidge.SupportLibrary;
 using Fenvevel.Evaluator;
 
 namespace Valnoria.LightRidge.PEAdvisor
@@ -256,6 +253,14 @@ namespace Valnoria.LightRidge.PEAdvisor
 
 
 		#region Public Events
+		private EventHandler gd;
+		private EventHandler ge;
+		private ReceivedPointDataDel gf;
+		private RunStartedDel gg;
+		private GiveFeedbackDel gh;
+		private EventHandler gi;
+		private TrendPointRecievedDel gj;
+
 
 		/// <summary>
 		/// Public events are stored in the backing delegate fields, and those fields are what get

@@ -7,10 +7,8 @@ using System.Windows.Forms;
 using Syncfusion.Windows.Forms.Grid;
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.DataManagers;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 
-using UOMManager = Valnoria.LightRidge.BusinessObjects.UOMManager;
 
 namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 {

@@ -7,32 +7,17 @@ using System.Drawing;
 using System.Windows.Forms;
 using Valnoria.BusinessObjects;
 using Valnoria.ColorSchemes;
-using Valnoria.ExcelWrapper;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.Components;
-using Valnoria.LightRidge.Globals;
-using Valnoria.LightRidge.PEAdvisor.Dialogs;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using Valnoria.LightRidge.PEAdvisor.IOScreen;
-using Valnoria.LightRidge.PEAdvisor.SelectProperties;
-using Valnoria.LightRidge.RunControlSetProxy;
-using Valnoria.LightRidge.RunManager;
-using Valnoria.LightRidge.RunManager.Run_Tab_Contents;
-using Valnoria.LightRidge.RunManager.RunDatabaseActions;
-using Valnoria.LightRidge.UOMConversion;
-using Valnoria.Lightridge.LRRUI.Dialogs;
-using Valnoria.Lightridge.LRRUI.RibbonComponents;
-using Valnoria.Lightridge.LRRUI.Screens;
-using Valnoria.Lightridge.LRRUI.Setup_Manager.Site_Setup.UTA;
-using Valnoria.LightRidge.Runtable.PropertySelectionUI;
 using Valnoria.Utils;
 using Fenvevel.Utils;
 using Syncfusion.Windows.Forms;
 using Syncfusion.Windows.Forms.Grid;
 using Syncfusion.Windows.Forms.Grid.Grouping;
-using Valnoria.LightRidge.BusinessObjects.HistorianConnect;
-using theTableControl;
 using Syncfusion.Grouping;
+using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
+using MessageDispatcher = Valnoria.Utils.MessageDispatcher;
 
 #endregion
 

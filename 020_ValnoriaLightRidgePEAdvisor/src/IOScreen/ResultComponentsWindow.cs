@@ -10,8 +10,8 @@ using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using Syncfusion.Windows.Forms.Grid.Grouping;
 using Syncfusion.Windows.Forms.Grid;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.PeAdvisor.Trending;
 using Valnoria.Utils;
+using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
 
 
 namespace Valnoria.LightRidge.PEAdvisor.IOScreen

@@ -18,9 +18,11 @@ namespace Syncfusion.Windows.Forms.Diagram
     }
 
     [Serializable]
-    public class Node : INode, ICloneable, ISerializable, IStyleOwner
+    public class Node : INode, ICloneable, ISerializable, IDeserializationCallback, IStyleOwner
     {
         private string name = "";
+        private Label[] pendingLabels;
+        private Port[] pendingPorts;
         private PointF location;
         private SizeF size = new SizeF(50, 50);
         private LabelCollection labels;
@@ -60,10 +62,27 @@ namespace Syncfusion.Windows.Forms.Diagram
             LineStyle.LineColor = Color.FromArgb(info.GetInt32("LineColor"));
             LineStyle.LineWidth = info.GetSingle("LineWidth");
             LineStyle.DashStyle = (DashStyle)info.GetInt32("DashStyle");
-            foreach (Label label in (Label[])info.GetValue("Labels", typeof(Label[])))
-                Labels.Add(label);
-            foreach (Port port in (Port[])info.GetValue("Ports", typeof(Port[])))
-                Ports.Add(port);
+            // The formatter fills the arrays only once the whole graph is read; see OnDeserialization.
+            pendingLabels = (Label[])info.GetValue("Labels", typeof(Label[]));
+            pendingPorts = (Port[])info.GetValue("Ports", typeof(Port[]));
+        }
+
+        void IDeserializationCallback.OnDeserialization(object sender)
+        {
+            AttachDeserialized();
+        }
+
+        /// <summary>Puts the labels, ports and children read by the formatter into their lists.</summary>
+        internal virtual void AttachDeserialized()
+        {
+            if (pendingLabels != null)
+                foreach (Label label in pendingLabels)
+                    Labels.Add(label);
+            if (pendingPorts != null)
+                foreach (Port port in pendingPorts)
+                    Ports.Add(port);
+            pendingLabels = null;
+            pendingPorts = null;
         }
 
         private void Init()
@@ -202,7 +221,7 @@ namespace Syncfusion.Windows.Forms.Diagram
             OnPropertyChanged(container, property);
         }
 
-        /// <summary>The style of that name, else the value of the node's property of that name, else null.</summary>
+        /// <summary>The style container of that name, else null.</summary>
         public object GetPropertyContainerByName(string name)
         {
             switch (name)
@@ -212,10 +231,9 @@ namespace Syncfusion.Windows.Forms.Diagram
                 case "EditStyle": return EditStyle;
                 case "ShadowStyle": return ShadowStyle;
             }
-            PropertyInfo property = GetType().GetProperty(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.FlattenHierarchy);
-            if (property == null || !property.CanRead || property.GetIndexParameters().Length > 0)
-                return null;
-            return property.GetValue(this, null);
+            // Only the style containers are held; the symbols' own properties read through here
+            // with their own names, so going back through those properties would never end.
+            return null;
         }
 
         /// <summary>The outline of the node in diagram coordinates.</summary>
@@ -515,11 +533,22 @@ namespace Syncfusion.Windows.Forms.Diagram
                 nodes.Add((Node)child.Clone());
         }
 
+        [NonSerialized]
+        private Node[] pendingNodes;
+
         protected Group(SerializationInfo info, StreamingContext context) : base(info, context)
         {
             nodes = new NodeCollection(this);
-            foreach (Node child in (Node[])info.GetValue("Nodes", typeof(Node[])))
-                nodes.Add(child);
+            pendingNodes = (Node[])info.GetValue("Nodes", typeof(Node[]));
+        }
+
+        internal override void AttachDeserialized()
+        {
+            base.AttachDeserialized();
+            if (pendingNodes != null)
+                foreach (Node child in pendingNodes)
+                    nodes.Add(child);
+            pendingNodes = null;
         }
 
         protected override void GetObjectData(SerializationInfo info, StreamingContext context)
@@ -649,12 +678,6 @@ namespace Syncfusion.Windows.Forms.Diagram
             return List.Add(node);
         }
 
-        public void AddRange(ICollection nodes)
-        {
-            foreach (INode node in nodes)
-                List.Add(node);
-        }
-
         public void Insert(int index, INode node)
         {
             List.Insert(index, node);
@@ -669,11 +692,6 @@ namespace Syncfusion.Windows.Forms.Diagram
         public bool Contains(INode node)
         {
             return List.Contains(node);
-        }
-
-        public int IndexOf(INode node)
-        {
-            return List.IndexOf(node);
         }
 
         protected override void OnInsertComplete(int index, object value)

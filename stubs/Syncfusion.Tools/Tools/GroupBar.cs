@@ -86,9 +86,12 @@ namespace Syncfusion.Windows.Forms.Tools
         }
 
         public GroupBarItemCollection GroupBarItems { get; }
+        public VisualStyle VisualStyle { get; set; }
+
+        /// <summary>Headers of the closed items stack below the open one.</summary>
+        public bool StackedMode { get; set; }
 
         public event GroupBarItemSelectionChangingEventHandler GroupBarItemSelectionChanging;
-        public event EventHandler GroupBarItemSelected;
 
         public int GroupBarItemHeight
         {
@@ -109,7 +112,6 @@ namespace Syncfusion.Windows.Forms.Tools
                     return;
                 selectedItem = value;
                 OnItemsChanged();
-                GroupBarItemSelected?.Invoke(this, EventArgs.Empty);
             }
         }
 
