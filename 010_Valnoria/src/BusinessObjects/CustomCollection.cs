@@ -1,5 +1,7 @@
 using System;
 using System.Collections;
+using System.Globalization;
+using System.Reflection;
 using Valnoria.Globals.Enums;
 
 namespace Valnoria.BusinessObjects
@@ -11,6 +13,9 @@ namespace Valnoria.BusinessObjects
     /// 
     /// ItemAdded is raised with the added item as sender, ItemDeleted with the collection as
     /// sender after the removed item was put at the end of DeletedItems.
+    ///
+    /// ItemFilter narrows what the indexer, Count and foreach show to the items that match it;
+    /// the items themselves stay in the collection.
     /// </summary>
     [Serializable]
     public class CustomCollection : CollectionBase, ISortable
@@ -57,8 +62,135 @@ namespace Valnoria.BusinessObjects
 
         public object this[int index]
         {
-            get { return List[index]; }
-            set { List[index] = value; }
+            get { return _filtered != null ? _filtered[index] : List[index]; }
+            set
+            {
+                if (_filtered != null)
+                {
+                    List[List.IndexOf(_filtered[index])] = value;
+                    _filtered[index] = value;
+                }
+                else
+                    List[index] = value;
+            }
+        }
+
+        private string _itemFilter = "";
+        private ArrayList _filtered = null;
+
+        /// <summary>
+        /// A filter of the form "Name = 'value' and Other != value": each condition compares an
+        /// item property (by its name or its SymDataField name), as text and ignoring case, with
+        /// the value, quoted or not, by = or != (&lt;&gt;). The matching items are taken when the
+        /// filter is set and again when items are added or removed; an empty filter shows all.
+        /// </summary>
+        public string ItemFilter
+        {
+            get { return _itemFilter; }
+            set
+            {
+                _itemFilter = value == null ? "" : value;
+                ApplyFilter();
+            }
+        }
+
+        /// <summary>
+        /// The number of items shown (those that match ItemFilter).
+        /// </summary>
+        public new int Count
+        {
+            get { return _filtered != null ? _filtered.Count : InnerList.Count; }
+        }
+
+        public new IEnumerator GetEnumerator()
+        {
+            return _filtered != null ? _filtered.GetEnumerator() : InnerList.GetEnumerator();
+        }
+
+        private void ApplyFilter()
+        {
+            if (_itemFilter.Trim() == "")
+            {
+                _filtered = null;
+                return;
+            }
+            string[] conditions = System.Text.RegularExpressions.Regex.Split(_itemFilter, @"\s+and\s+",
+                System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            ArrayList filtered = new ArrayList();
+            foreach (object item in InnerList)
+            {
+                bool matches = true;
+                foreach (string condition in conditions)
+                {
+                    if (!Matches(item, condition))
+                    {
+                        matches = false;
+                        break;
+                    }
+                }
+                if (matches)
+                    filtered.Add(item);
+            }
+            _filtered = filtered;
+        }
+
+        private static bool Matches(object item, string condition)
+        {
+            System.Text.RegularExpressions.Match m = System.Text.RegularExpressions.Regex.Match(condition,
+                @"^\s*(\w+)\s*(!=|<>|=)\s*(?:'((?:[^']|'')*)'|(\S*))\s*$");
+            if (!m.Success)
+                throw new ArgumentException("ItemFilter condition not understood: " + condition);
+            PropertyInfo property = FindProperty(item.GetType(), m.Groups[1].Value);
+            if (property == null)
+                throw new ArgumentException("ItemFilter names no property of " + item.GetType().Name + ": " + m.Groups[1].Value);
+            string expected = m.Groups[3].Success ? m.Groups[3].Value.Replace("''", "'") : m.Groups[4].Value;
+            object value = property.GetValue(item, null);
+            string actual = value == null ? "" : Convert.ToString(value, CultureInfo.InvariantCulture);
+            bool equal = String.Equals(actual, expected, StringComparison.OrdinalIgnoreCase);
+            return m.Groups[2].Value == "=" ? equal : !equal;
+        }
+
+        private static PropertyInfo FindProperty(Type type, string name)
+        {
+            PropertyInfo property = type.GetProperty(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
+            if (property != null)
+                return property;
+            foreach (PropertyInfo p in type.GetProperties(BindingFlags.Public | BindingFlags.Instance))
+            {
+                foreach (SymDataFieldAttribute a in p.GetCustomAttributes(typeof(SymDataFieldAttribute), true))
+                {
+                    if (String.Equals(a.PropName, name, StringComparison.OrdinalIgnoreCase)
+                        || String.Equals(a.ColumnName, name, StringComparison.OrdinalIgnoreCase))
+                        return p;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// A new collection of the same class, with the same settings, holding a copy of each item
+        /// (so edits to the copy leave this collection's items as they are) and the same removed
+        /// items.
+        /// </summary>
+        public virtual object Clone()
+        {
+            CustomCollection copy = (CustomCollection)Activator.CreateInstance(GetType());
+            copy._itemType = _itemType;
+            copy._sortColumn = _sortColumn;
+            copy._sortingOrder = _sortingOrder;
+            copy._sortObjectType = _sortObjectType;
+            foreach (object item in InnerList)
+            {
+                ICloneable cloneable = item as ICloneable;
+                object itemCopy = cloneable != null ? cloneable.Clone() : item;
+                BaseObject bo = itemCopy as BaseObject;
+                if (bo != null && itemCopy != item)
+                    bo.Parent = null;
+                copy.List.Add(itemCopy);
+            }
+            copy._deletedItems.AddRange(_deletedItems);
+            copy.ItemFilter = _itemFilter;
+            return copy;
         }
 
         public int Add(object item)
@@ -189,6 +321,8 @@ namespace Valnoria.BusinessObjects
                 bo.Parent = this;
             if (ItemAdded != null)
                 ItemAdded(value, EventArgs.Empty);
+            if (_filtered != null)
+                ApplyFilter();
         }
 
         protected override void OnSetComplete(int index, object oldValue, object newValue)
@@ -215,6 +349,8 @@ namespace Valnoria.BusinessObjects
                     bo.MarkForDeletion();
             }
             _deletedItems.Add(value);
+            if (_filtered != null)
+                ApplyFilter();
             if (ItemDeleted != null)
                 ItemDeleted(this, EventArgs.Empty);
         }
