@@ -30,6 +30,7 @@ using Valnoria.BusinessObjects;
 using Valnoria.Lightridge.LRRUI.Controls;
 using Valnoria.Lightridge.LRRUI;
 using MessageLogger = Valnoria.Utils.MessageLogger;
+using DBOptions = Valnoria.LightRidge.Options.DBOptions;
 
 namespace Valnoria.LightRidge.PEAdvisor
 {

@@ -459,7 +459,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                                                 }
 
                                             }
-                                            Valnoria.LightRidge.BusinessObjects.Utilities.ColourCodes colourCodes = new Valnoria.LightRidge.BusinessObjects.Utilities.ColourCodes();
+                                            Valnoria.LightRidge.BusinessObjects.ColourCodes colourCodes = new Valnoria.LightRidge.BusinessObjects.ColourCodes();
                                             colourCodes.SetColor(errcode);
                                             // The code is stored on the value as well as used for
                                             // the cell colour. If nothing was flagged, it stays
@@ -552,7 +552,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                                                 }
 
                                             }
-                                            Valnoria.LightRidge.BusinessObjects.Utilities.ColourCodes colourCodes = new Valnoria.LightRidge.BusinessObjects.Utilities.ColourCodes();
+                                            Valnoria.LightRidge.BusinessObjects.ColourCodes colourCodes = new Valnoria.LightRidge.BusinessObjects.ColourCodes();
                                             colourCodes.SetColor(aggErrcode);
                                             aggpropertyValue.ErrCode = aggErrcode;
 

@@ -15,9 +15,9 @@ using Syncfusion.Windows.Forms.Grid;
 using Syncfusion.Windows.Forms.Grid.Grouping;
 
 using BELLATORComponents = Valnoria.LightRidge.BusinessObjects;
-using ILRRRuntime = Valnoria.LightRidge.BusinessObjects.Runtime;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.BusinessObjects;
+using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
 
 #endregion
 
