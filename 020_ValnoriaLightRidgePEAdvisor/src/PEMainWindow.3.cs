@@ -14,6 +14,7 @@ using Valnoria.LightRidge.DashBoardControlsLibrary;
 using Valnoria.Utils.MessageLogger;
 using Valnoria.Utils;
 using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
+using Alert = Valnoria.Utils.Alert.Messages.BELLATORAlert;
 #endregion
 
 namespace Valnoria.LightRidge.PEAdvisor
