@@ -18,7 +18,10 @@ namespace Syncfusion.Windows.Forms.Grid
         public GridModel Grid { get; }
         public virtual GridCellRendererBase CreateRenderer(GridControlBase control) => new GridStaticCellRenderer(control, this);
         public virtual string GetActiveText(GridStyleInfo style) => style.Text;
+        public string GetActiveText(int rowIndex, int colIndex) => GetActiveText(Grid[rowIndex, colIndex]);
         public bool SupportsChoiceList { get; set; }
+        /// <summary>The size of the buttons drawn at the right of the cell.</summary>
+        public Size ButtonBarSize { get; set; }
         public virtual string GetFormattedText(GridStyleInfo style, object value, int textInfo) => value == null ? "" : Convert.ToString(value);
         public virtual bool ApplyFormattedText(GridStyleInfo style, string text, int textInfo) { style.Text = text; return true; }
         public virtual void FillWithChoices(ListBox listBox, GridStyleInfo style, out bool exclusive)
@@ -114,6 +117,17 @@ namespace Syncfusion.Windows.Forms.Grid
     public class GridDropDownContainer : Control
     {
         public event PopupClosedEventHandler CloseDropDown;
+        /// <summary>When set, Enter and Escape go on to the control inside instead of closing the drop-down.</summary>
+        public bool IgnoreDialogKey { get; set; }
+        protected override bool ProcessDialogKey(Keys keyData)
+        {
+            if (!IgnoreDialogKey && (keyData == Keys.Enter || keyData == Keys.Escape))
+            {
+                HidePopup(keyData == Keys.Enter ? PopupCloseType.Done : PopupCloseType.Canceled);
+                return true;
+            }
+            return base.ProcessDialogKey(keyData);
+        }
         public void ShowPopup(Point location) { Location = location; Show(); }
         public void HidePopup(PopupCloseType how) { Hide(); CloseDropDown?.Invoke(this, new PopupClosedEventArgs(how)); }
     }
@@ -132,6 +146,8 @@ namespace Syncfusion.Windows.Forms.Grid
         public bool IsModified { get; private set; }
         protected void ResetModified() => IsModified = false;
         public GridCellComboBoxButton DropDownButton { get; set; }
+        public List<GridCellComboBoxButton> Buttons { get; } = new List<GridCellComboBoxButton>();
+        protected void AddButton(GridCellComboBoxButton button) => Buttons.Add(button);
         public GridDropDownCellImp DropDownPart { get; set; }
         public GridStyleInfo CurrentStyle => Grid != null && RowIndex >= 0 ? Grid.GetViewStyleInfo(RowIndex, ColIndex) : null;
         public GridStyleInfo StyleInfo => CurrentStyle;
@@ -140,7 +156,7 @@ namespace Syncfusion.Windows.Forms.Grid
         /// <summary>The value in the cell now: the edited one while the cell is current, else the stored one.</summary>
         public object GetCellValue() => controlValue;
         public string GetDisplayText() => controlValue == null ? "" : Model.GetFormattedText(CurrentStyle ?? new GridStyleInfo(), controlValue, 0);
-        public Control DropDownContainer { get; protected set; }
+        public GridDropDownContainer DropDownContainer { get; protected set; }
         public object ControlValue { get => controlValue; set { controlValue = value; IsModified = true; } }
         public string ControlText { get => controlValue == null ? "" : Convert.ToString(controlValue); set => ControlValue = value; }
 
@@ -166,6 +182,9 @@ namespace Syncfusion.Windows.Forms.Grid
             IsModified = false;
             return true;
         }
+        /// <summary>Asks the grid's CurrentCellChanging handlers; false when one cancels the change.</summary>
+        protected bool NotifyCurrentCellChanging() => !Grid.RaiseCancel(Grid.currentCellChanging);
+        protected void NotifyCurrentCellChanged() => Grid.RaiseEvent(Grid.currentCellChanged);
         protected virtual void InitializeDropDownContainer() { if (DropDownContainer == null) DropDownContainer = new GridDropDownContainer(); }
         public virtual void DropDownContainerShowingDropDown(object sender, CancelEventArgs e) { }
         public virtual void DropDownContainerShowedDropDown(object sender, EventArgs e) { }
@@ -205,6 +224,8 @@ namespace Syncfusion.Windows.Forms.Grid
     public class GridTextBoxCellRenderer : GridStaticCellRenderer
     {
         public GridTextBoxCellRenderer(GridControlBase grid, GridCellModelBase cellModel) : base(grid, cellModel) { }
+        /// <summary>When set, typing does not change the cell's text; only its button edits it.</summary>
+        public bool DisableTextBox { get; set; }
     }
 
     public class GridComboBoxCellRenderer : GridTextBoxCellRenderer
@@ -218,6 +239,34 @@ namespace Syncfusion.Windows.Forms.Grid
     {
         public GridDropDownGridCellRenderer(GridControlBase grid, GridCellModelBase cellModel) : base(grid, cellModel) { }
         protected virtual Control CreateInnerControl(out GridControlBase grid) { grid = null; return null; }
+    }
+
+    /// <summary>A text box cell with a "..." button; the button raises the grid's cell button click.</summary>
+    public class EllipsisCellModel : GridTextBoxCellModel
+    {
+        public EllipsisCellModel(GridModel grid) : base(grid) { }
+        public override GridCellRendererBase CreateRenderer(GridControlBase control) => new EllipsisCellRenderer(control, this);
+    }
+
+    public class EllipsisCellRenderer : GridTextBoxCellRenderer
+    {
+        const int ButtonWidth = 18;
+        public EllipsisCellRenderer(GridControlBase grid, GridCellModelBase cellModel) : base(grid, cellModel) { }
+
+        protected override void OnDraw(Graphics g, Rectangle clientRectangle, int rowIndex, int colIndex, GridStyleInfo style)
+        {
+            var text = new Rectangle(clientRectangle.X, clientRectangle.Y, Math.Max(0, clientRectangle.Width - ButtonWidth), clientRectangle.Height);
+            base.OnDraw(g, text, rowIndex, colIndex, style);
+            var button = new Rectangle(text.Right, clientRectangle.Y, clientRectangle.Right - text.Right, clientRectangle.Height);
+            ButtonRenderer.DrawButton(g, button, "...", style.GdipFont, false, System.Windows.Forms.VisualStyles.PushButtonState.Normal);
+        }
+
+        /// <summary>A click on the button part raises the button click for the cell.</summary>
+        protected override void OnClick(int rowIndex, int colIndex, MouseEventArgs e)
+        {
+            var bounds = Grid.RangeInfoToRectangle(GridRangeInfo.Cell(rowIndex, colIndex));
+            if (e.X >= bounds.Right - ButtonWidth) Grid.RaiseCellButtonClicked(rowIndex, colIndex);
+        }
     }
 
     public class GridSortColumnHeaderCellRenderer : GridStaticCellRenderer

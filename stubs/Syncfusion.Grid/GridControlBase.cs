@@ -44,6 +44,7 @@ namespace Syncfusion.Windows.Forms.Grid
         }
         public bool Activate() => IsActive;
         public bool Reactivate() { int r = RowIndex, c = ColIndex; return r >= 0 && Deactivate(false) && Activate(r, c); }
+        public bool BeginEdit(bool focusCellControl) => BeginEdit();
         public bool BeginEdit()
         {
             if (!IsActive || IsEditing) return IsEditing;
@@ -160,6 +161,11 @@ namespace Syncfusion.Windows.Forms.Grid
         public GridScrollbarMode VScrollBehavior { get; set; }
         public GridResizeCellsBehavior ResizeColsBehavior { get; set; }
         public GridResizeCellsBehavior ResizeRowsBehavior { get; set; }
+        /// <summary>Kept for the callers; this grid scrolls and resizes by whole cells.</summary>
+        public bool HScrollPixel { get; set; }
+        public bool VScrollPixel { get; set; }
+        public int MinResizeColSize { get; set; }
+        public int MinResizeRowSize { get; set; }
         public GridShowCurrentCellBorder ShowCurrentCellBorderBehavior { get; set; }
         public GridStyleInfo TableStyle => Model.TableStyle;
         public int TopRowIndex { get => topRow; set { topRow = Math.Max(Model.Rows.FrozenCount + 1, value); Invalidate(); } }
@@ -188,9 +194,10 @@ namespace Syncfusion.Windows.Forms.Grid
         }
         public BorderStyle BorderStyle { get; set; }
         public event KeyPressEventHandler CurrentCellKeyPress;
-        internal CancelEventHandler currentCellStartEditing, currentCellValidating, currentCellAcceptedChanges, currentCellMoving;
+        internal CancelEventHandler currentCellStartEditing, currentCellChanging, currentCellValidating, currentCellAcceptedChanges, currentCellMoving;
         internal EventHandler currentCellValidated, currentCellEditingComplete, currentCellActivated, currentCellMoved, currentCellChanged;
         public event CancelEventHandler CurrentCellStartEditing { add => currentCellStartEditing += value; remove => currentCellStartEditing -= value; }
+        public event CancelEventHandler CurrentCellChanging { add => currentCellChanging += value; remove => currentCellChanging -= value; }
         public event CancelEventHandler CurrentCellValidating { add => currentCellValidating += value; remove => currentCellValidating -= value; }
         public event CancelEventHandler CurrentCellAcceptedChanges { add => currentCellAcceptedChanges += value; remove => currentCellAcceptedChanges -= value; }
         public event EventHandler CurrentCellValidated { add => currentCellValidated += value; remove => currentCellValidated -= value; }
@@ -444,6 +451,7 @@ namespace Syncfusion.Windows.Forms.Grid
             if (!CurrentCell.IsActive) return;
             CurrentCellKeyPress?.Invoke(this, e);
             if (e.Handled || char.IsControl(e.KeyChar)) return;
+            if ((CurrentCell.Renderer as GridTextBoxCellRenderer)?.DisableTextBox == true) return;
             if (!CurrentCell.IsEditing)
             {
                 if (!CurrentCell.BeginEdit()) return;

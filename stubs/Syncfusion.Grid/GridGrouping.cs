@@ -174,6 +174,7 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
 
     public class GridSummaryColumnDescriptor
     {
+        public GridSummaryColumnDescriptor() { }
         public GridSummaryColumnDescriptor(string name) { Name = name; }
         public string Name { get; set; }
         public string DataMember { get; set; }
@@ -181,6 +182,11 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         public string Format { get; set; }
         public SummaryType SummaryType { get; set; }
     }
+    public class GridSummaryRowDescriptorCollection : List<GridSummaryRowDescriptor>
+    {
+        public GridSummaryRowDescriptor this[string name] => Find(r => r.Name == name);
+    }
+
     public class GridSummaryRowDescriptor
     {
         public GridSummaryRowDescriptor() { }
@@ -188,6 +194,7 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         public GridSummaryRowDescriptor(string name, string title, GridSummaryColumnDescriptor column) { Name = name; Title = title; SummaryColumns.Add(column); }
         public string Title { get; set; }
         public string Name { get; set; }
+        public bool Visible { get; set; } = true;
         public List<GridSummaryColumnDescriptor> SummaryColumns { get; } = new List<GridSummaryColumnDescriptor>();
     }
 
@@ -202,7 +209,7 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         public GridGroupOptions ChildGroupOptions { get; } = new GridGroupOptions();
         public GridTableOptions TableOptions => Engine is GridEngine ge ? ge.TableOptions : tableOptions;
         readonly GridTableOptions tableOptions = new GridTableOptions();
-        public List<GridSummaryRowDescriptor> SummaryRows { get; } = new List<GridSummaryRowDescriptor>();
+        public GridSummaryRowDescriptorCollection SummaryRows { get; } = new GridSummaryRowDescriptorCollection();
         public bool AllowEdit { get; set; } = true;
         public bool AllowNew { get; set; } = true;
         public bool AllowRemove { get; set; } = true;
@@ -397,6 +404,7 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         }
         public GridColumnDescriptor GetColumnDescriptorAt(int colIndex) => TableDescriptor.ColIndexToColumn(colIndex);
         public GridColumnDescriptor GetHeaderColumnDescriptorAt(int rowIndex, int colIndex) => TableDescriptor.ColIndexToColumn(colIndex);
+        public GridColumnDescriptor GetHeaderColumnDescriptorAt(int colIndex) => TableDescriptor.ColIndexToColumn(colIndex);
         public bool ConfirmPendingChanges() { ActiveGridView?.CurrentCell.EndEdit(); return true; }
         public GridCellRendererBase CurrentCellRenderer => ActiveGridView?.CurrentCell.Renderer;
         public void ScrollCellInView(GridRangeInfo range) => ActiveGridView?.ScrollCellInView(range);
@@ -489,7 +497,7 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         public GridTable Table => Model.Table;
         public GridTableDescriptor TableDescriptor => Model.TableDescriptor;
         public GridGroupingControl GroupingControl => owner;
-        public void SelectRecords(SelectionMode mode) { }
+        public SelectedRecordsCollection SelectRecords => Table.SelectedRecords;
         public int GetColWidth(int col) => Model.ColWidths.GetSize(col);
         public bool Updating => IsUpdateLocked;
         public void CancelUpdate() => EndUpdate(false);
@@ -530,6 +538,7 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
             TableControl.CurrentCellKeyDown += (s, e) => TableControlCurrentCellKeyDown?.Invoke(this, new GridTableControlKeyEventArgs(TableControl, e));
             TableControl.CurrentCellKeyPress += (s, e) => TableControlCurrentCellKeyPress?.Invoke(this, new GridTableControlKeyPressEventArgs(TableControl, e));
             TableControl.CurrentCellStartEditing += (s, e) => { var a = new GridTableControlCancelEventArgs(TableControl, e); TableControlCurrentCellStartEditing?.Invoke(this, a); };
+            TableControl.CurrentCellChanging += (s, e) => { var a = new GridTableControlCancelEventArgs(TableControl, e); TableControlCurrentCellChanging?.Invoke(this, a); };
             TableControl.CurrentCellValidating += (s, e) => { var a = new GridTableControlCancelEventArgs(TableControl, e); TableControlCurrentCellValidating?.Invoke(this, a); };
             TableControl.CurrentCellCloseDropDown += (s, e) => TableControlCurrentCellCloseDropDown?.Invoke(this, new GridTableControlPopupClosedEventArgs(TableControl, e));
             TableControl.CurrentCellShowingDropDown += (s, e) => TableControlCurrentCellShowingDropDown?.Invoke(this, new GridTableControlCurrentCellShowingDropDownEventArgs(TableControl, e));

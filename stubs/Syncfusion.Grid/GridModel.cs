@@ -90,7 +90,8 @@ namespace Syncfusion.Windows.Forms.Grid
         internal GridModelRowColOperations(GridModel model, bool cols) { this.model = model; this.cols = cols; }
         public int HeaderCount { get; set; }
         public int FrozenCount { get; set; }
-        public int Size { get => cols ? model.ColCount : model.RowCount; set { if (cols) model.ColCount = value; else model.RowCount = value; } }
+        /// <summary>The width of each column (or height of each row), by index.</summary>
+        public GridRowColSizeIndexer Size => cols ? model.ColWidths : model.RowHeights;
         public void FreezeRange(int from, int to) { FrozenCount = to; model.OnChanged(); }
         public void UnfreezeRange(int from, int to) { FrozenCount = Math.Min(FrozenCount, from - 1); model.OnChanged(); }
         public bool MoveRange(int from, int count, int target) => cols ? model.MoveCols(from, count, target) : model.MoveRows(from, count, target);
@@ -507,6 +508,7 @@ namespace Syncfusion.Windows.Forms.Grid
         readonly GridModel model;
         internal GridData(GridModel model) { this.model = model; }
         /// <summary>Sorts the rows below <paramref name="headerRows"/> by the values in column <paramref name="col"/>.</summary>
+        public void SortByColumn(int col, ListSortDirection direction) => SortByColumn(col, direction, model.Rows.HeaderCount);
         public void SortByColumn(int col, ListSortDirection direction, int headerRows)
         {
             int first = headerRows + 1, last = model.RowCount;

@@ -31,7 +31,7 @@ namespace Syncfusion.Grouping
         public Type FieldPropertyType { get; set; }
         public bool ReadOnly { get; set; }
         public bool ForceImmediateSaveValue { get; set; }
-        public bool IsRelatedField => Name != null && Name.Contains("_") && MappingName != Name;
+        public bool IsRelatedField() => Name != null && Name.Contains("_") && MappingName != Name;
         public override string ToString() => Name;
     }
 
@@ -87,6 +87,7 @@ namespace Syncfusion.Grouping
 
     public class FilterCondition
     {
+        public FilterCondition() { }
         public FilterCondition(FilterCompareOperator op, object value) { CompareOperator = op; CompareValue = value; }
         public FilterCompareOperator CompareOperator { get; set; }
         public object CompareValue { get; set; }
@@ -176,7 +177,7 @@ namespace Syncfusion.Grouping
         /// <summary>The element that holds this one: the record of a nested table, else none.</summary>
         public Element ParentElement => ParentTable?.ParentRecord;
         public Element ParentDisplayElement => ParentElement;
-        public virtual bool IsCaption => Kind == DisplayElementKind.Caption;
+        public virtual bool IsCaption() => Kind == DisplayElementKind.Caption;
         public bool IsRecord() => Kind == DisplayElementKind.Record;
         public virtual Record GetRecord() => null;
         public virtual object GetData() => null;

@@ -61,6 +61,37 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
     {
         public GridTableFilterBarCellModel(GridModel grid) : base(grid) { }
         public override GridCellRendererBase CreateRenderer(GridControlBase control) => new GridTableFilterBarCellRenderer(control, this);
+        public string SelectAllText { get; set; } = "(All)";
+        public string SelectCustomText { get; set; } = "(Custom...)";
+        public string SelectEmptyText { get; set; } = "Empty";
+
+        /// <summary>The column's distinct values in record order: the choices after the fixed entries.</summary>
+        public System.Collections.Generic.List<object> GetDistinctValues(GridTableCellStyleInfoIdentity identity)
+        {
+            var values = new System.Collections.Generic.List<object>();
+            foreach (Syncfusion.Grouping.Record r in identity.Table.UnsortedRecords)
+            {
+                var v = r.GetValue(identity.Column.MappingName);
+                if (v != null && !values.Contains(v)) values.Add(v);
+            }
+            return values;
+        }
+
+        /// <summary>Shows all records again: drops the column's filter.</summary>
+        public void ResetFilterBar(GridTableCellStyleInfoIdentity identity)
+        {
+            identity.Table.TableDescriptor.RecordFilters.Remove(identity.Column.MappingName);
+        }
+
+        /// <summary>Filters the column to its <paramref name="index"/>-th distinct value.</summary>
+        public void SelectItem(GridTableCellStyleInfoIdentity identity, int index)
+        {
+            var values = GetDistinctValues(identity);
+            if (index < 0 || index >= values.Count) return;
+            var filters = identity.Table.TableDescriptor.RecordFilters;
+            filters.Remove(identity.Column.MappingName);
+            filters.Add(identity.Column.MappingName, Syncfusion.Grouping.FilterCompareOperator.Equals, values[index]);
+        }
     }
 
     public class GridTableFilterBarCellRenderer : GridComboBoxCellRenderer
