@@ -1,8 +1,6 @@
 using System;
-using ScriptingInterfaces;
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.PreExtract;
 
 namespace Valnoria.LightRidge.PEAdvisor
 {

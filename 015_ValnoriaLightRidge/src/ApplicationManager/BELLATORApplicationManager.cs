@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Drawing.Design;
 using System.Threading;
 using Valnoria.LightRidge.BusinessObjects;
-using Valnoria.LightRidge.ApplicationManager.RunControlSet;
 
 namespace Valnoria.LightRidge.ApplicationManager
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
-using Acornima.Ast;
 using Jint;
 
 namespace Valnoria.Scripting
