@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using Jint;
+using Acornima.Ast;
 
 namespace Valnoria.Scripting
 {
