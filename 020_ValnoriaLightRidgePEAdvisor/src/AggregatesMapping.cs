@@ -5,6 +5,8 @@ using Valnoria.BusinessObjects;
 using Valnoria.Lightridge.LRRUI;
 using System.ComponentModel;
 using Valnoria.Utils.MessageLogger;
+using Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag;
+using PropertyBag = Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag;
 
 namespace Valnoria.LightRidge.PEAdvisor
 {

@@ -18,6 +18,8 @@ using Valnoria.LightRidge.PEAdvisor.DashBoard;
 using Valnoria.Lightridge.LRRUI;
 using Valnoria.Lightridge.LRRUI.Controls;
 using Valnoria.Utils.MessageLogger;
+using Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag;
+using PropertyBag = Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag;
 
 
 namespace Valnoria.LightRidge.PEAdvisor
@@ -731,7 +733,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 								labelDataObj.SymbolsCollection.Add(candidate, Ps);
 								// The change handler is attached only when a new row is created.
 								aggregatePropertyValue.PropertyValueChanged
-								   += new PropertyChanged(gm.PropertyValueChanged);
+								   += new Valnoria.LightRidge.BusinessObjects.PropertyChanged(gm.PropertyValueChanged);
 							}
 							labelDataObj.SymbolObjectBinding.Add(candidate, mySymbol);
 							(gm.CanvasObj).View.RefreshPageSettings();

@@ -19,6 +19,7 @@ using Valnoria.Lightridge.LRRUI.Controls;
 
 using Logger = Valnoria.Utils.MessageLogger.Logger;
 using MessageDispatcher = Valnoria.Utils.MessageDispatcher;
+using Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag;
 namespace Valnoria.LightRidge.PEAdvisor
 {
 	/// <summary>

@@ -19,6 +19,8 @@ using Valnoria.LightRidge.PEAdvisor.DataStore;
 using Valnoria.LightRidge.Options;
 using Valnoria.Utils;
 using DiagramLabel = Syncfusion.Windows.Forms.Diagram.Label;
+using Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag;
+using PropertyBag = Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag;
 
 namespace Valnoria.LightRidge.PEAdvisor
 {

@@ -14,6 +14,7 @@ using Valnoria.Globals;
 using Valnoria.LightRidge.Options;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using Label = Syncfusion.Windows.Forms.Diagram.Label;
+using Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag;
 
 namespace Valnoria.LightRidge.PEAdvisor
 
@@ -1185,7 +1186,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 						Valnoria.Lightridge.LRRUI.PropertyTable pt = symbol.GetPropertyContainerByName("PT") as Valnoria.Lightridge.LRRUI.PropertyTable;
 						
 						string theNewLevelHead = "";
-						foreach (Valnoria.Lightridge.LRRUI.PropertySpec pSpec in pt.Properties)
+						foreach (Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag.PropertySpec pSpec in pt.Properties)
 						{
 							if (pSpec.Category == "Bound Properties")
 							{
@@ -1253,7 +1254,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 							Valnoria.Lightridge.LRRUI.PropertyTable pt = symbol.GetPropertyContainerByName("PT") as Valnoria.Lightridge.LRRUI.PropertyTable;
 							
 							string theNewLevelHead = "";
-							foreach (Valnoria.Lightridge.LRRUI.PropertySpec pSpec in pt.Properties)
+							foreach (Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag.PropertySpec pSpec in pt.Properties)
 							{
 								if (pSpec.Category == "Bound Properties")
 								{

@@ -13,6 +13,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 	using Syncfusion.Grouping;
 	using Syncfusion.Windows.Forms.Tools;
 	using System.Xml.Serialization;
+	using Valnoria.LightRidge.PEAdvisor.UserControls;
 
 	/// <summary>
 	/// Summary description for MultiTrend.

@@ -161,8 +161,8 @@ namespace Valnoria.LightRidge.PEAdvisor
 		{
 			Valnoria.Lightridge.LRRUI.PropertyTable pt1=pt;
 			Hashtable ht=new Hashtable();
-			Valnoria.Lightridge.LRRUI.PropertyBag.PropertySpecCollection Properties=pt.Properties;
-			foreach (Valnoria.Lightridge.LRRUI.PropertySpec gridProperties in Properties)
+			Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag.PropertySpecCollection Properties=pt.Properties;
+			foreach (Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag.PropertySpec gridProperties in Properties)
 			{
 				// Only rows in the "Bound Properties" category are collected.
 				if (gridProperties.Category == "Bound Properties")

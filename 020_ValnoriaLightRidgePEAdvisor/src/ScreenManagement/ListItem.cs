@@ -10,6 +10,7 @@ namespace Valnoria.LightRidge.PEAdvisor.ScreenManagement
 	{
 		private string _listItemType;
 		private object _listItemObject;
+		private bool _prevState;
 
 		public string ListItemType
 		{
@@ -21,6 +22,16 @@ namespace Valnoria.LightRidge.PEAdvisor.ScreenManagement
 		{
 			get{return this._listItemObject;}
 			set{this._listItemObject = value;}
+		}
+
+		/// <summary>
+		/// The record's IsSelected as it was before the first change in the screen list, so
+		/// Cancel can put it back.
+		/// </summary>
+		public bool PrevState
+		{
+			get{return this._prevState;}
+			set{this._prevState = value;}
 		}
 	}
 }
