@@ -5,7 +5,7 @@ using Valnoria.BusinessObjects;
 using Valnoria.Lightridge.LRRUI;
 using System.ComponentModel;
 using Valnoria.Utils.MessageLogger;
-using Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag;
+using PropertySpec = Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag.PropertySpec;
 using PropertyBag = Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag;
 
 namespace Valnoria.LightRidge.PEAdvisor

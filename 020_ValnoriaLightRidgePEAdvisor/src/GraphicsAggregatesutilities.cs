@@ -18,7 +18,7 @@ using Valnoria.LightRidge.PEAdvisor.DashBoard;
 using Valnoria.Lightridge.LRRUI;
 using Valnoria.Lightridge.LRRUI.Controls;
 using Valnoria.Utils.MessageLogger;
-using Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag;
+using PropertySpec = Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag.PropertySpec;
 using PropertyBag = Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag;
 
 

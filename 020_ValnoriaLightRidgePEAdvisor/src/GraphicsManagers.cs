@@ -19,7 +19,8 @@ using Valnoria.Lightridge.LRRUI.Controls;
 
 using Logger = Valnoria.Utils.MessageLogger.Logger;
 using MessageDispatcher = Valnoria.Utils.MessageDispatcher;
-using Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag;
+using PropertySpec = Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag.PropertySpec;
+using PropertyBag = Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag.PropertyBag;
 namespace Valnoria.LightRidge.PEAdvisor
 {
 	/// <summary>

@@ -19,7 +19,7 @@ using Valnoria.LightRidge.PEAdvisor.DataStore;
 using Valnoria.LightRidge.Options;
 using Valnoria.Utils;
 using DiagramLabel = Syncfusion.Windows.Forms.Diagram.Label;
-using Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag;
+using PropertySpec = Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag.PropertySpec;
 using PropertyBag = Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag;
 
 namespace Valnoria.LightRidge.PEAdvisor

@@ -14,7 +14,7 @@ using Valnoria.Globals;
 using Valnoria.LightRidge.Options;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using Label = Syncfusion.Windows.Forms.Diagram.Label;
-using Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag;
+using PropertySpec = Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag.PropertySpec;
 
 namespace Valnoria.LightRidge.PEAdvisor
 

@@ -13,7 +13,7 @@ using Valnoria.LightRidge.PEAdvisor;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using MessageDispatcher = Valnoria.Utils.MessageDispatcher;
 using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
-using Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag;
+using PropertySpec = Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag.PropertySpec;
 
 namespace Valnoria.LightRidge.PEAdvisor
 {

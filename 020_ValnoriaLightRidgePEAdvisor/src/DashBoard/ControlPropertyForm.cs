@@ -92,7 +92,7 @@ namespace Valnoria.LightRidge.PEAdvisor.DashBoard
             InitializeComponent();
 
             // Runs after InitializeComponent so that the controls it translates already exist.
-            Valnoria.LightRidge.InternationalizationUtils.GetControlText(this, null);
+            Valnoria.LightRidge.PEAdvisor.InternationalizationUtils.GetControlText(this, null);
         }
         public Cell CellControl
         {
