@@ -11,6 +11,7 @@ namespace Valnoria.LightRidge
     using DBOptions = Valnoria.LightRidge.Options.DBOptions;
 
     using Valnoria.Utils;
+    using MessageLogger = Valnoria.Utils.MessageLogger;
 
 	using System;
 	using System.Collections;
