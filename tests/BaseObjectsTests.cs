@@ -20,6 +20,25 @@ namespace Valnoria.Tests
         }
 
         [Fact]
+        public void RollingBackAnAddedItemTakesItOutWithoutMarkingItDeleted()
+        {
+            CustomCollection.IsInitialized = true;
+            BELLATORRoles roles = new BELLATORRoles();
+            BELLATORRole kept = LoadedRole("Operators");
+            BELLATORRole added = new BELLATORRole();
+            added.RoleName = "Planners";
+            roles.Add(kept);
+            roles.Add(added);
+
+            roles.RollBackChanges(added);
+
+            Assert.False(roles.Contains(added));
+            Assert.True(roles.Contains(kept));
+            Assert.Empty(roles.DeletedItems);
+            Assert.Empty(roles.GetChanges());
+        }
+
+        [Fact]
         public void RolesCollectionHandsOnlyTheChangedRolesToTheCommit()
         {
             CustomCollection.IsInitialized = true;

@@ -208,6 +208,23 @@ namespace Valnoria.BusinessObjects
             List.Remove(item);
         }
 
+        /// <summary>
+        /// Undoes one item's pending change: an item added since the last commit leaves the
+        /// collection and is not kept as deleted; a changed one takes back its earlier values.
+        /// </summary>
+        public void RollBackChanges(BaseObject item)
+        {
+            if (item.ObjectState == DBOperation.INSERT)
+            {
+                Remove(item);
+                _deletedItems.Remove(item);
+            }
+            else
+            {
+                item.RollBackChanges();
+            }
+        }
+
         public bool Contains(object item)
         {
             return List.Contains(item);
