@@ -41,6 +41,35 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
 
         MEAS_BACK_COLOR = 0x100000, //1048576
 
-        EVV_COLOR = 0x200000 //2097152
+        EVV_COLOR = 0x200000, //2097152
+
+        //Names the state colouring of BELLATORApp uses: no flag, or the flags above
+        NOERROR = 0,
+        Default = NOERROR,
+        TrustedState = TRUSTED,
+        SuspectState = UNCERTAIN,
+        ReadOnly = READ_ONLY,
+        Tracked = IS_RECORDED,
+        HighDCLOverridenState = OVERRIDED | HIGH,
+        MediumDCLOverridenState = OVERRIDED | MEDIUM,
+        LowDCLOverridenState = OVERRIDED | LOW,
+
+        BackCalculated = 0x400000, //4194304
+        PredictedState = 0x800000, //8388608
+        Test = 0x1000000, //16777216
+
+        //One code at a time: reference deviation by mode, or DH/DF tag importance with data quality
+        DERIVED_HIGH = 0x2000000,
+        METRIC_HIGH = 0x4000000,
+        COSTMETRIC_HIGH = 0x6000000,
+        GENERAL_HIGH = 0x8000000,
+        TAG_IMPORTANCE_DH_CRITICAL_DQ_INTERPOLATED = 0xA000000,
+        TAG_IMPORTANCE_DH_CRITICAL_DQ_GOOD = 0xC000000,
+        TAG_IMPORTANCE_DH_IMPORTANT_DQ_INTERPOLATED = 0xE000000,
+        TAG_IMPORTANCE_DH_IMPORTANT_DQ_GOOD = 0x10000000,
+        TAG_IMPORTANCE_DH_OPTIONAL_DQ_INTERPOLATED = 0x12000000,
+        TAG_IMPORTANCE_DH_OPTIONAL_DQ_GOOD = 0x14000000,
+        TAG_IMPORTANCE_DF_CRITICAL_DQ_INTERPOLATED = 0x16000000,
+        TAG_IMPORTANCE_DF_CRITICAL_DQ_GOOD = 0x18000000
     }
 }
