@@ -1,0 +1,127 @@
+using System;
+using System.Windows.Forms;
+using Syncfusion.Windows.Forms.Tools;
+using Valnoria.LightRidge.BusinessObjects;
+using Valnoria.Lightridge.LRRUI.Controls;
+
+namespace Valnoria.LightRidge.PEAdvisor
+{
+	/// <summary>
+	/// Implementer's graphics window. Each saved view opened here becomes a tab whose only control
+	/// is the view's canvas, bound in implementer mode. A pan-and-zoom panel sits beside the tabs.
+	/// </summary>
+	public class ImplementerScreen : System.Windows.Forms.Form
+	{
+		private System.Windows.Forms.Panel pnlCanvasHeader;
+		private System.Windows.Forms.TabControl tabCanvas;
+		private System.Windows.Forms.Panel pnlPanAndZoom;
+		private Syncfusion.Windows.Forms.Diagram.Controls.OverviewControl overviewControl1;
+
+		private GraphicsManagers gms = null;
+		private BELLATORApp _bellatorApp = null;
+		private BELLATORSavedViews bellatorSavedViews = null;
+		private bool _panAndZoomVisible = true;
+
+		public ImplementerScreen()
+		{
+			InitializeComponent();
+			_bellatorApp = System.AppDomain.CurrentDomain.GetData("AppObject") as BELLATORApp;
+			gms = new GraphicsManagers();
+			bellatorSavedViews = new BELLATORSavedViews();
+		}
+
+		private void InitializeComponent()
+		{
+			this.pnlCanvasHeader = new System.Windows.Forms.Panel();
+			this.tabCanvas = new System.Windows.Forms.TabControl();
+			this.pnlPanAndZoom = new System.Windows.Forms.Panel();
+			this.overviewControl1 = new Syncfusion.Windows.Forms.Diagram.Controls.OverviewControl();
+			this.pnlPanAndZoom.SuspendLayout();
+			this.SuspendLayout();
+			// 
+			// pnlCanvasHeader
+			// 
+			this.pnlCanvasHeader.Dock = System.Windows.Forms.DockStyle.Top;
+			this.pnlCanvasHeader.Name = "pnlCanvasHeader";
+			this.pnlCanvasHeader.Size = new System.Drawing.Size(800, 24);
+			// 
+			// tabCanvas
+			// 
+			this.tabCanvas.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.tabCanvas.Name = "tabCanvas";
+			// 
+			// overviewControl1
+			// 
+			this.overviewControl1.BackColor = System.Drawing.SystemColors.AppWorkspace;
+			this.overviewControl1.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.overviewControl1.Name = "overviewControl1";
+			// 
+			// pnlPanAndZoom
+			// 
+			this.pnlPanAndZoom.Controls.Add(this.overviewControl1);
+			this.pnlPanAndZoom.Dock = System.Windows.Forms.DockStyle.Right;
+			this.pnlPanAndZoom.Name = "pnlPanAndZoom";
+			this.pnlPanAndZoom.Size = new System.Drawing.Size(165, 127);
+			// 
+			// ImplementerScreen
+			// 
+			this.ClientSize = new System.Drawing.Size(800, 600);
+			this.Controls.Add(this.tabCanvas);
+			this.Controls.Add(this.pnlPanAndZoom);
+			this.Controls.Add(this.pnlCanvasHeader);
+			this.Name = "ImplementerScreen";
+			this.Text = "Implementer's Screen";
+			this.pnlPanAndZoom.ResumeLayout(false);
+			this.ResumeLayout(false);
+		}
+
+		public System.Windows.Forms.TabControl GetTabControl()
+		{
+			return tabCanvas;
+		}
+
+		public bool GetPanAndZoomVisibility()
+		{
+			return _panAndZoomVisible;
+		}
+
+		public void SetPanAndZoomVisibility(bool visible)
+		{
+			_panAndZoomVisible = visible;
+			pnlPanAndZoom.Visible = visible;
+		}
+
+		/// <summary>
+		/// Opens the saved view as a new tab, or selects its tab when it is already open.
+		/// </summary>
+		public void OpenFiles(string fileID)
+		{
+			foreach (TabPage tp in tabCanvas.TabPages)
+			{
+				Canvas opened = tp.Controls[0] as Canvas;
+				if (opened != null && opened.FileID == fileID)
+				{
+					tabCanvas.SelectedTab = tp;
+					return;
+				}
+			}
+
+			gms.CreateGraphicsManager();
+			Canvas canvas = gms.ActiveManager.LoadCanvas(fileID);
+			bellatorSavedViews.Clear();
+			_bellatorApp.DBManagerObj.PopulateCollection(bellatorSavedViews);
+			BELLATORSavedView bellatorSaveView = bellatorSavedViews.GetSavedViewFromID(fileID);
+			canvas.FileDescription = bellatorSaveView.SavedViewDescription;
+			canvas.FileName = bellatorSaveView.SavedViewName;
+			canvas.FileID = bellatorSaveView.ID;
+			canvas.Name = fileID;
+			gms.ActiveManager.BindSymbols(gms.SelectedModes, GraphicsManagers.PropertiesMappingMode.OPEN, GraphicsManagers.UserMode.IMPLEMENTOR);
+			canvas.Dock = DockStyle.Fill;
+
+			TabPageAdv page = new TabPageAdv(canvas.FileName);
+			page.Controls.Add(canvas);
+			tabCanvas.TabPages.Add(page);
+			tabCanvas.SelectedTab = page;
+		}
+	}
+}
