@@ -249,6 +249,16 @@ namespace Syncfusion.Grouping
         public void CancelEdit() => (Data as IEditableObject)?.CancelEdit();
         public bool Delete() => ParentTable.DeleteRecord(this);
         public bool IsExpanded { get; set; }
+        /// <summary>Expands or collapses this record; with <paramref name="nestedRecords"/> also the records of its
+        /// nested tables, and with <paramref name="allLevels"/> theirs too, down to the last level.</summary>
+        public void SetExpanded(bool expanded, bool nestedRecords, bool allLevels)
+        {
+            SetExpanded(expanded);
+            if (!nestedRecords) return;
+            foreach (NestedTable nt in NestedTables)
+                foreach (Record r in nt.Table.Records)
+                    r.SetExpanded(expanded, allLevels, allLevels);
+        }
         public void SetExpanded(bool expanded)
         {
             if (expanded == IsExpanded) return;
