@@ -13,7 +13,9 @@ namespace Valnoria.LightRidge.HistorianConnect
 
 	public enum HistorianConnectionType
 	{
-		TUNING=0,ONLINE=1,OFFLINE=2
+		TUNING=0,ONLINE=1,OFFLINE=2,
+		//the names the manual entry of historian points uses
+		TuningDB=TUNING,OnLineDB=ONLINE,OfflineExcelDB=OFFLINE
 	}
 
 

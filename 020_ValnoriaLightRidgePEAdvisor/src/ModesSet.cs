@@ -79,7 +79,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 			{					
 				CreatePropertyDerivations();
 				GroupedPropertiesUtility propertyUtility = new GroupedPropertiesUtility();
-				propertyUtility.CreateModeSet(modes);
+				propertyUtility.UpdateGroupedPropertiesByMode(modes);
 
 				CreateModeSetPropertyValue(modes);	
 				MessageBox.Show("Mode set saved successfully.", "Valnoria", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -565,6 +565,32 @@ namespace Valnoria.LightRidge.PEAdvisor
 					}
 				}
 			}
+		}
+
+		/// <summary>
+		/// A mode set can be saved when at least one mode is ticked and every ticked mode has an ID
+		/// and a name; otherwise the user is told so and nothing is saved.
+		/// </summary>
+		private bool ValidateModeSetInfo()
+		{
+			int selected = 0;
+			foreach(BELLATORComponents.BELLATORMode mode in _bellatorModesSelected)
+			{
+				if(!mode.Selected)
+					continue;
+				if(mode.ModeId == null || mode.ModeId == "" || mode.ModeName == null || mode.ModeName == "")
+				{
+					MessageBox.Show("Every mode of the set needs an ID and a name.", "Valnoria", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+					return false;
+				}
+				selected++;
+			}
+			if(selected == 0)
+			{
+				MessageBox.Show("Select at least one mode for the mode set.", "Valnoria", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				return false;
+			}
+			return true;
 		}
 
 		private void CreatePropertyDerivations()

@@ -18,6 +18,7 @@ using Valnoria.Utils.MessageLogger;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects.Utilities;
 using Valnoria.Utils.HeaderDispatcher;
+using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
 
 namespace Valnoria.LightRidge.PEAdvisor
 {

@@ -60,6 +60,17 @@ namespace Valnoria.BusinessObjects
             get { return _deletedItems; }
         }
 
+        private bool _hasError = false;
+
+        /// <summary>
+        /// Set by the DBManager on the collection of an item that could not be saved.
+        /// </summary>
+        public bool HasError
+        {
+            get { return _hasError; }
+            set { _hasError = value; }
+        }
+
         public object this[int index]
         {
             get { return _filtered != null ? _filtered[index] : List[index]; }

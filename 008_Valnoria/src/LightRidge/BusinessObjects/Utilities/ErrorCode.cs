@@ -70,6 +70,20 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
         TAG_IMPORTANCE_DH_OPTIONAL_DQ_INTERPOLATED = 0x12000000,
         TAG_IMPORTANCE_DH_OPTIONAL_DQ_GOOD = 0x14000000,
         TAG_IMPORTANCE_DF_CRITICAL_DQ_INTERPOLATED = 0x16000000,
-        TAG_IMPORTANCE_DF_CRITICAL_DQ_GOOD = 0x18000000
+        TAG_IMPORTANCE_DF_CRITICAL_DQ_GOOD = 0x18000000,
+
+        //Names the data-quality analysis uses: the tag importance (very high .. low) and the
+        //source quality (good or bad) that the value validators set, and its four headings
+        iNone = NONE,
+        iValid = GOOD,
+        iNOP = BAD,
+        iMiss = VERY_HIGH,
+        iNoVal = HIGH,
+        iIncon = MEDIUM,
+        iDef = LOW,
+        Severe = iMiss,
+        Bad = iNoVal,
+        Poor = iIncon,
+        Good = iDef
     }
 }
