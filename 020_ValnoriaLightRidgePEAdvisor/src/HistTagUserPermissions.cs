@@ -535,11 +535,10 @@ namespace Valnoria.LightRidge.PEAdvisor
             {
                 string content = "";
                 content = "UserID = " + frmUserID;
-                // Setting ItemFilter a second time appears to replace the UserID filter rather
-                // than add to it. Rows are then matched by HistTagID alone, so grants that other
-                // users hold on the same tag are also moved.
+                // Both conditions go into one filter, so only the giving user's grant on the tag
+                // is moved.
                 _bellatorHistTagUserPermissions1.ItemFilter = content;
-                content = "HistTagID = " + ht1[loginHisttagIndx].ToString();
+                content = content + " AND HistTagID = " + ht1[loginHisttagIndx].ToString();
                 _bellatorHistTagUserPermissions1.ItemFilter = content;
                 for (int loginHistagControlIndx = 0; loginHistagControlIndx < _bellatorHistTagUserPermissions1.Count; loginHistagControlIndx++)
                 {
