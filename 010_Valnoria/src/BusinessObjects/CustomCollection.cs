@@ -60,17 +60,6 @@ namespace Valnoria.BusinessObjects
             get { return _deletedItems; }
         }
 
-        private bool _hasError = false;
-
-        /// <summary>
-        /// Set by the DBManager on the collection of an item that could not be saved.
-        /// </summary>
-        public bool HasError
-        {
-            get { return _hasError; }
-            set { _hasError = value; }
-        }
-
         public object this[int index]
         {
             get { return _filtered != null ? _filtered[index] : List[index]; }
@@ -381,6 +370,29 @@ namespace Valnoria.BusinessObjects
                 ApplyFilter();
             if (ItemDeleted != null)
                 ItemDeleted(this, EventArgs.Empty);
+        }
+
+        private bool _hasError = false;
+
+        /// <summary>
+        /// Set by the DBManager on an item's owner when committing the item fails; also true while
+        /// an item here carries a failed commit, so a GetChanges collection reports its own items.
+        /// </summary>
+        public bool HasError
+        {
+            get
+            {
+                if (_hasError)
+                    return true;
+                foreach (object item in InnerList)
+                {
+                    BaseObject bo = item as BaseObject;
+                    if (bo != null && bo.HasError)
+                        return true;
+                }
+                return false;
+            }
+            set { _hasError = value; }
         }
     }
 }

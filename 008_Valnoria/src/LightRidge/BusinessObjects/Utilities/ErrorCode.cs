@@ -9,6 +9,20 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
     [Flags]
     public enum ErrorCode
     {
+        //Names the data-quality analysis uses: the tag importance (very high .. low) and the
+        //source quality (good or bad) that the value validators set, and its four headings
+        iNone = NONE,
+        iValid = GOOD,
+        iNOP = BAD,
+        iMiss = VERY_HIGH,
+        iNoVal = HIGH,
+        iIncon = MEDIUM,
+        iDef = LOW,
+        Severe = iMiss,
+        Bad = iNoVal,
+        Poor = iIncon,
+        Good = iDef,
+
         //Data confidence validation status
         OVERRIDED = 0x000001, //1
         
@@ -70,20 +84,6 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
         TAG_IMPORTANCE_DH_OPTIONAL_DQ_INTERPOLATED = 0x12000000,
         TAG_IMPORTANCE_DH_OPTIONAL_DQ_GOOD = 0x14000000,
         TAG_IMPORTANCE_DF_CRITICAL_DQ_INTERPOLATED = 0x16000000,
-        TAG_IMPORTANCE_DF_CRITICAL_DQ_GOOD = 0x18000000,
-
-        //Names the data-quality analysis uses: the tag importance (very high .. low) and the
-        //source quality (good or bad) that the value validators set, and its four headings
-        iNone = NONE,
-        iValid = GOOD,
-        iNOP = BAD,
-        iMiss = VERY_HIGH,
-        iNoVal = HIGH,
-        iIncon = MEDIUM,
-        iDef = LOW,
-        Severe = iMiss,
-        Bad = iNoVal,
-        Poor = iIncon,
-        Good = iDef
+        TAG_IMPORTANCE_DF_CRITICAL_DQ_GOOD = 0x18000000
     }
 }
