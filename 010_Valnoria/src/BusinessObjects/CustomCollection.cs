@@ -371,5 +371,37 @@ namespace Valnoria.BusinessObjects
             if (ItemDeleted != null)
                 ItemDeleted(this, EventArgs.Empty);
         }
+
+        private bool _hasError = false;
+
+        /// <summary>
+        /// Set when committing one of the items failed: the DBManager marks the failed item and
+        /// the collection that holds it. A collection of changes holds the items of another one,
+        /// so a failed item in it counts as well.
+        /// </summary>
+        public bool HasError
+        {
+            get
+            {
+                if (_hasError)
+                    return true;
+                foreach (object item in InnerList)
+                {
+                    BaseObject bo = item as BaseObject;
+                    if (bo != null && bo.HasError)
+                        return true;
+                }
+                return false;
+            }
+            set { _hasError = value; }
+        }
+
+        /// <summary>
+        /// Copies the items shown (those that match ItemFilter) into the array from the index on.
+        /// </summary>
+        public void CopyTo(Array array, int index)
+        {
+            (_filtered != null ? _filtered : InnerList).CopyTo(array, index);
+        }
     }
 }

@@ -15,6 +15,8 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Data;
 using System.Windows.Forms;
+using Valnoria.BusinessObjects;
+using IComponent = Valnoria.LightRidge.BusinessObjects.IComponent;
 
 namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 {

@@ -31,6 +31,7 @@ using Valnoria.Utils.MessageLogger;
 using Valnoria.Utils.Validator;
 
 using MessageBox = System.Windows.Forms.MessageBox;
+using IComponent = Valnoria.LightRidge.BusinessObjects.IComponent;
 using Valnoria.LightRidge.PEAdvisor.IOScreen;
 using Valnoria.Utils.HeaderDispatcher;
 using Valnoria.LightRidge.PEAdvisor.DataStore;

@@ -13,6 +13,7 @@ using Valnoria.Database;
 using Valnoria.Utils;
 using Valnoria.Utils.HeaderDispatcher;
 using Valnoria.Utils.TimerUtils;
+using Valnoria.Globals.Enums;
 
 namespace Valnoria.LightRidge.PEAdvisor.SavedViews
 {

@@ -4,6 +4,7 @@ using System.Data;
 using Valnoria.Utils;
 using MessageDispatcher = Valnoria.Utils.MessageDispatcher;
 using MessageLogger = Valnoria.Utils.MessageLogger;
+using TimerUtils = Valnoria.Utils.TimerUtils;
 
 namespace Valnoria.LightRidge.PEAdvisor.SavedViews
 {

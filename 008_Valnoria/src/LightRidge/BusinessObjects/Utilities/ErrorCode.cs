@@ -70,6 +70,18 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
         TAG_IMPORTANCE_DH_OPTIONAL_DQ_INTERPOLATED = 0x12000000,
         TAG_IMPORTANCE_DH_OPTIONAL_DQ_GOOD = 0x14000000,
         TAG_IMPORTANCE_DF_CRITICAL_DQ_INTERPOLATED = 0x16000000,
-        TAG_IMPORTANCE_DF_CRITICAL_DQ_GOOD = 0x18000000
+        TAG_IMPORTANCE_DF_CRITICAL_DQ_GOOD = 0x18000000,
+
+        //Names the input/output grids use for the validity status an override sets
+        TEMP_TRUSTED = TEMPTRUSTED,
+        ErrorOverrideDataUncertain = UNCERTAIN,
+        ErrorOverrideDataTrustedInput = TRUSTED,
+        ErrorOverrideDataInputTemporary = TEMPTRUSTED,
+        VALIDATION_UNCERTAIN = UNCERTAIN,
+        VALIDATION_TRUSTED = TRUSTED,
+        VALIDATION_TEMPTRUSTED = TEMPTRUSTED,
+        ER_CAL_IO_U = UNCERTAIN,
+        ER_CAL_IO_T = TRUSTED,
+        ER_CAL_IO_T_TEMP = TEMPTRUSTED
     }
 }

@@ -14,6 +14,7 @@ using Syncfusion.Styles;
 using Syncfusion.Grouping;
 
 
+using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.PEAdvisor.DataStore;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using Valnoria.Utils.Validator;
@@ -2574,7 +2575,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 					//Create the sub menu items for the 'View Trend' context menu - 1 for each hashtable in the "Scheme Collection"
 					foreach ( string strID in UserControlTrendOptions.HtSchemes.Keys )
 					{                                                                     
-						COR.MenuItem subMenu = new COR.MenuItem( strID, new System.EventHandler( viewTrend ) );          
+						COR.MenuItem subMenu = new COR.MenuItem( strID, new System.EventHandler( this.viewTrend ) );          
 						viewTrend.MenuItems.Add( subMenu );
 					}                
 					// Menu positions match the indexes ProcessMenuItems and overrideValue switch

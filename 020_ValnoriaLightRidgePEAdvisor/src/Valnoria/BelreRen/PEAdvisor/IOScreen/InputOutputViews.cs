@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using Valnoria.BusinessObjects;
+using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.PEAdvisor;
 using Syncfusion.Windows.Forms.Grid;
 using Valnoria.Utils.MessageLogger;
