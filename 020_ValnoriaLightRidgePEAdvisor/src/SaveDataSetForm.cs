@@ -6,8 +6,8 @@ namespace Valnoria.LightRidge.PEAdvisor
 {
 	/// <summary>
 	/// Asks for the name and description under which a new set (a run control data set, a
-	/// dashboard) is saved. The caller reads them after the dialog returns OK; OK with a blank name
-	/// keeps the dialog open.
+	/// dashboard) is saved. The caller reads them (name and desc, or Name and Desc) after the dialog
+	/// returns OK; OK with a blank name keeps the dialog open.
 	/// </summary>
 	public class SaveDataSetForm : Form
 	{
@@ -30,6 +30,14 @@ namespace Valnoria.LightRidge.PEAdvisor
 		{
 			InitializeComponent();
 			InternationalizationUtils.GetControlText(this,null);
+		}
+
+		/// <summary>
+		/// The name entered; the form's own control name stays on Control.Name.
+		/// </summary>
+		public new string Name
+		{
+			get { return name; }
 		}
 
 		public string Desc
@@ -124,7 +132,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
 			this.MaximizeBox = false;
 			this.MinimizeBox = false;
-			this.Name = "SaveDataSetForm";
+			base.Name = "SaveDataSetForm";
 			this.ShowInTaskbar = false;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 			this.Tag = "SID_SAVEAS";
