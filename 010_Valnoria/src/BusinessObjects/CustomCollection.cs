@@ -375,8 +375,9 @@ namespace Valnoria.BusinessObjects
         private bool _hasError = false;
 
         /// <summary>
-        /// Set by the DBManager on an item's owner when committing the item fails; also true while
-        /// an item here carries a failed commit, so a GetChanges collection reports its own items.
+        /// Set when committing one of the items failed: the DBManager marks the failed item and
+        /// the collection that holds it. A collection of changes holds the items of another one,
+        /// so a failed item in it counts as well.
         /// </summary>
         public bool HasError
         {
@@ -393,6 +394,14 @@ namespace Valnoria.BusinessObjects
                 return false;
             }
             set { _hasError = value; }
+        }
+
+        /// <summary>
+        /// Copies the items shown (those that match ItemFilter) into the array from the index on.
+        /// </summary>
+        public void CopyTo(Array array, int index)
+        {
+            (_filtered != null ? _filtered : InnerList).CopyTo(array, index);
         }
     }
 }
