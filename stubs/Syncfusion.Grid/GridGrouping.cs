@@ -343,6 +343,10 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         protected override ChildTable CreateChildTable(Table table) => new GridChildTable(table, this);
         public new GridChildTable ChildTable => (GridChildTable)base.ChildTable;
         public new GridTable ParentTable => base.ParentTable as GridTable;
+        /// <summary>The current element of the child table shown here.</summary>
+        public Element CurrentElement => Table.CurrentElement;
+        /// <summary>A child table as the nested-table element that shows it (none for a top-level table).</summary>
+        public static explicit operator GridNestedTable(GridTable table) => table?.OwnerNestedTable as GridNestedTable;
     }
 
     public class GridVisibleColumnDescriptor

@@ -291,6 +291,7 @@ namespace Syncfusion.Grouping
             parentRecord = parent; Relation = relation;
             var td = relation.ChildTableDescriptor ?? relation.CreateChildTableDescriptor();
             Table = parent.ParentTable.CreateChildTableInstance(td, relation.ChildList(parent), parent);
+            Table.OwnerNestedTable = this;
         }
         readonly Record parentRecord;
         ChildTable childTable;
@@ -396,6 +397,8 @@ namespace Syncfusion.Grouping
         public Engine Engine { get; }
         public TableDescriptor TableDescriptor { get; }
         public Record ParentRecord { get; }
+        /// <summary>The nested-table element that shows this table's rows under its parent record; none at the top.</summary>
+        internal NestedTable OwnerNestedTable { get; set; }
         /// <summary>The descriptor of the table that holds this one's parent record; its own at the top.</summary>
         public TableDescriptor ParentTableDescriptor => ParentRecord?.ParentTable.TableDescriptor ?? TableDescriptor;
         public Group TopLevelGroup { get { Ensure(); return topGroup; } }

@@ -371,5 +371,28 @@ namespace Valnoria.BusinessObjects
             if (ItemDeleted != null)
                 ItemDeleted(this, EventArgs.Empty);
         }
+
+        private bool _hasError = false;
+
+        /// <summary>
+        /// Set by the DBManager on an item's owner when committing the item fails; also true while
+        /// an item here carries a failed commit, so a GetChanges collection reports its own items.
+        /// </summary>
+        public bool HasError
+        {
+            get
+            {
+                if (_hasError)
+                    return true;
+                foreach (object item in InnerList)
+                {
+                    BaseObject bo = item as BaseObject;
+                    if (bo != null && bo.HasError)
+                        return true;
+                }
+                return false;
+            }
+            set { _hasError = value; }
+        }
     }
 }

@@ -434,6 +434,14 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 		{
 			internalInitializeGridColumns(gridInstance, childTableDescriptor, type, relativeColumnsData, false, null, null, false);
 		}
+
+		/// <summary>
+		/// A child table's columns without relative columns data.
+		/// </summary>
+		public static void InitializeGridColumns(GridGroupingControl gridInstance, GridTableDescriptor childTableDescriptor, Type type)
+		{
+			InitializeGridColumns(gridInstance, childTableDescriptor, type, null);
+		}
 		/// <summary>
 		/// Initializes the grid columns
 		/// </summary>

@@ -12,6 +12,7 @@ using Syncfusion.Windows.Forms.Grid.Grouping;
 using Syncfusion.Windows.Forms.Tools;
 using Syncfusion.Runtime.Serialization;
 using Syncfusion.Styles;
+using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.PEAdvisor.IOScreen;
 using Valnoria.Utils.Validator;

@@ -24,6 +24,7 @@ using Valnoria.Utils.HeaderDispatcher;
 using System.Drawing.Printing;
 using MessageDispatcher = Valnoria.Utils.MessageDispatcher;
 using MessageLogger = Valnoria.Utils.MessageLogger;
+using IComponent = Valnoria.LightRidge.BusinessObjects.IComponent;
 
 namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 {

@@ -300,7 +300,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
             // Populate FK objects
             Dictionary<string, SymForeignKeyFieldAttribute> lookupAttributes;
             Dictionary<string, SymChildDataAttribute> childAttributes;
-            Valnoria.LightRidge.BusinessObjects.Utilities.BELLATORBusinessObjectUtilities.GetObjectInfo(_siteComponents.ItemType, out lookupAttributes, out childAttributes);
+            Valnoria.LightRidge.BusinessObjects.BELLATORBusinessObjectUtilities.GetObjectInfo(_siteComponents.ItemType, out lookupAttributes, out childAttributes);
             Hashtable fkObjs = new Hashtable();
 
             // Each foreign key column gets a freshly loaded lookup collection on every bind. The

@@ -70,6 +70,12 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
         TAG_IMPORTANCE_DH_OPTIONAL_DQ_INTERPOLATED = 0x12000000,
         TAG_IMPORTANCE_DH_OPTIONAL_DQ_GOOD = 0x14000000,
         TAG_IMPORTANCE_DF_CRITICAL_DQ_INTERPOLATED = 0x16000000,
-        TAG_IMPORTANCE_DF_CRITICAL_DQ_GOOD = 0x18000000
+        TAG_IMPORTANCE_DF_CRITICAL_DQ_GOOD = 0x18000000,
+
+        //Names the grouped views' trust menus use for the validity status: uncertain, trusted, temporarily trusted
+        UNCERTAIN_INPUT = UNCERTAIN, TRUSTED_INPUT = TRUSTED, TEMP_TRUSTED_INPUT = TEMPTRUSTED,
+        Uncertain_Input = UNCERTAIN, Trusted_Input = TRUSTED, Trusted_Temp = TEMPTRUSTED,
+        PRE_OVERRIDE_TRUSTED = UNCERTAIN, POST_OVERRIDE_TRUSTED = TRUSTED, RECON_OVERRIDE_TRUSTED = TEMPTRUSTED,
+        StaleFail = TRUSTED, ConflictFail = TEMPTRUSTED
     }
 }

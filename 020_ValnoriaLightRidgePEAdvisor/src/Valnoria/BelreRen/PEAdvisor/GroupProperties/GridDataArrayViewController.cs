@@ -10,6 +10,7 @@ using Valnoria.Utils.Validator;
 using Valnoria.Utils.MessageLogger;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using Valnoria.BusinessObjects;
+using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.Globals.Enums;
 using Valnoria.LightRidge.PEAdvisor.IOScreen;
 using Valnoria.Utils.HeaderDispatcher;
