@@ -96,6 +96,11 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
         VALIDATION_TEMPTRUSTED = TEMPTRUSTED,
         ER_CAL_IO_U = UNCERTAIN,
         ER_CAL_IO_T = TRUSTED,
-        ER_CAL_IO_T_TEMP = TEMPTRUSTED
+        ER_CAL_IO_T_TEMP = TEMPTRUSTED,
+        //Names the grouped views' trust menus use for the validity status: uncertain, trusted, temporarily trusted
+        UNCERTAIN_INPUT = UNCERTAIN, TRUSTED_INPUT = TRUSTED, TEMP_TRUSTED_INPUT = TEMPTRUSTED,
+        Uncertain_Input = UNCERTAIN, Trusted_Input = TRUSTED, Trusted_Temp = TEMPTRUSTED,
+        PRE_OVERRIDE_TRUSTED = UNCERTAIN, POST_OVERRIDE_TRUSTED = TRUSTED, RECON_OVERRIDE_TRUSTED = TEMPTRUSTED,
+        StaleFail = TRUSTED, ConflictFail = TEMPTRUSTED
     }
 }
