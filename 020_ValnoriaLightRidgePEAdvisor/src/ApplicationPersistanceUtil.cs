@@ -20,6 +20,8 @@ using Syncfusion.Windows.Forms.Tools;
 using Syncfusion.Windows.Forms.Grid;
 using Syncfusion.Grouping;
 using Valnoria.LightRidge.Options;
+using MessageLogger = Valnoria.Utils.MessageLogger;
+using Enums = Valnoria.Globals.Enums;
 
 namespace Valnoria.LightRidge.PEAdvisor
 {
@@ -688,7 +690,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 								else if (ow.WindowType == "CompositeView")
 								{
 								    string windowID = ow.WindowID;
-								    BELLATORModel dbmodel = BELLATORModel.ChildModel;
+								    BELLATORChildModel dbmodel = BELLATORModel.ChildModel;
 								    BELLATORCompositeView compositeView = dbmodel.CompositeViews.GetCompositeViewFromID(windowID);
 									// If the composite view no longer exists, frm stays null. The
 									// resize below then throws and is caught, so that entry is

@@ -26,6 +26,7 @@ namespace Valnoria.LightRidge.PEAdvisor
     using Valnoria.LightRidge.ExecutionEngine.Model;
     using Valnoria.Utils.HeaderDispatcher;
     using Valnoria.LightRidge.Runcontrol;
+    using MessagePanel = Valnoria.CCLibrary.Controls.MessagePanel;
 
     // class: BELLATORApp - launch program for the BELLATOR PE-Advisor application
 	public partial class BELLATORApp

@@ -20,6 +20,7 @@ using System.Security;
 using Syncfusion.Windows.Forms.Diagram.Controls;
 using System.Drawing.Drawing2D;
 using Syncfusion.Windows.Forms;
+using PropertySpec = Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag.PropertySpec;
 using Label = Syncfusion.Windows.Forms.Diagram.Label;
 
 namespace Valnoria.LightRidge.PEAdvisor

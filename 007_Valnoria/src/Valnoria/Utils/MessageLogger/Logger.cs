@@ -113,6 +113,15 @@ namespace Valnoria.Utils.MessageLogger
                     break;
             }
         }
+
+        /// <summary>
+        /// The named logger without a level: every caller logs a caught exception, so it goes
+        /// out as an error.
+        /// </summary>
+        public static void LogMessage(Type type, string message)
+        {
+            LogMessage(type, message, Logger.Level.Error);
+        }
        
     
     }

@@ -117,7 +117,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 
         private void barItemDashBoard_Click(object sender, EventArgs e)
         {
-			Valnoria.BelreRen.PEAdvisor.DashBoard.WizardMainFrame dashBoardForm = new Valnoria.BelreRen.PEAdvisor.DashBoard.WizardMainFrame();
+			DashBoard.WizardMainFrame dashBoardForm = new DashBoard.WizardMainFrame();
 			dashBoardForm.ShowDialog();
         }
 

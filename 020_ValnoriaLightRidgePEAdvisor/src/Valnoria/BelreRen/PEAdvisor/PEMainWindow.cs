@@ -13,6 +13,7 @@ using Syncfusion.Windows.Forms.Grid.Grouping;
 
 using Valnoria.LightRidge.PEAdvisor.Global;
 using Valnoria.LightRidge.PEAdvisor.ScreenManagement;
+using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using Valnoria.LightRidge.BusinessObjects;
 
 using Boolean = System.Boolean;
