@@ -442,7 +442,7 @@ namespace Valnoria.LightRidge.PEAdvisor
         {
             // The hosted control is taken from the last node of the group, so the symbol is
             // expected to end with a ControlNode.
-            DashBoardControlProperties dbCtrlProps = smbl as DashBoardControlProperties;
+            DashBoardControlProperties dbCtrlProps = (Node)smbl as DashBoardControlProperties;
             ControlNode lastNode = smbl.Nodes.Last as ControlNode;
             Control objControl = lastNode.HostingControl;
 

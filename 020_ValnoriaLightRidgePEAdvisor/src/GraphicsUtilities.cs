@@ -106,7 +106,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 				{
 					// Locking editing applies only to an end user in OPEN mapping mode. In every
 					// other combination the symbols stay editable.
-					if (userMode == GraphicsManagers.UserMode.END_USER && propertiesMappingMode == GraphicsManagers.PropertiesMappingMode.OPEN)
+					if (userMode == GraphicsManagers.UserMode.OPERATOR && propertiesMappingMode == GraphicsManagers.PropertiesMappingMode.OPEN)
 					{
 						canvas.FullControl = false;
 						editStyle.DefaultHandleEditMode = HandleEditMode.None;
@@ -339,7 +339,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 				EditStyle editStyle = (EditStyle)node.GetType().GetProperty("EditStyle").GetValue(node, null);
 				if (editStyle != null) 
 				{
-					if (userMode == GraphicsManagers.UserMode.END_USER && propertiesMappingMode == GraphicsManagers.PropertiesMappingMode.OPEN)
+					if (userMode == GraphicsManagers.UserMode.OPERATOR && propertiesMappingMode == GraphicsManagers.PropertiesMappingMode.OPEN)
 					{
 						canvas.FullControl = false;
 						editStyle.DefaultHandleEditMode = HandleEditMode.None;

@@ -104,7 +104,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                         // FormatException ends the run here.
                         _savedSet.StartTime = System.DateTime.Parse(startTime, SymConverter.Culture);
                         _savedSet.EndTime = System.DateTime.Parse(endTime, SymConverter.Culture);
-                        _savedSet.ObjectState = Enums.DBOperation.Create;
+                        _savedSet.ObjectState = Globals.Enums.DBOperation.Create;
                     }
                     else
                     {
@@ -131,7 +131,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                         _savedSetForOffline.Name = "DataSet " + startTime + " " + endTime;
                         _savedSetForOffline.StartTime = System.DateTime.Parse(startTime, SymConverter.Culture);
                         _savedSetForOffline.EndTime = System.DateTime.Parse(endTime, SymConverter.Culture);
-                        _savedSetForOffline.ObjectState = Enums.DBOperation.Create;
+                        _savedSetForOffline.ObjectState = Globals.Enums.DBOperation.Create;
                     }
                     else
                     {

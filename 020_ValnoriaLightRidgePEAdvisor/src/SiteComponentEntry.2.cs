@@ -35,7 +35,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 			Hashtable fkList = new Hashtable();
 			System.Collections.Generic.Dictionary<string, Valnoria.BusinessObjects.SymForeignKeyFieldAttribute> fKeys;
 			System.Collections.Generic.Dictionary<string, Valnoria.BusinessObjects.SymChildDataAttribute> cDatas;
-			Valnoria.LightRidge.BusinessObjects.Utilities.BELLATORBusinessObjectUtilities.GetObjectInfo(_siteComponents.ItemType, out fKeys, out cDatas);
+			Valnoria.LightRidge.BusinessObjects.BELLATORBusinessObjectUtilities.GetObjectInfo(_siteComponents.ItemType, out fKeys, out cDatas);
 			foreach (string propName in fKeys.Keys)
 			{
 				Valnoria.BusinessObjects.SymForeignKeyFieldAttribute fAttrb = fKeys[propName];

@@ -321,6 +321,18 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
     public class GridDataBoundGroup : ChildTable
     {
         internal GridDataBoundGroup(Table table, NestedTable nested) : base(table, nested) { }
+        /// <summary>The current element of the group's table.</summary>
+        public Element CurrentElement => Table.CurrentElement;
+        /// <summary>The group that shows a table: for a nested table, the child table of its parent record's
+        /// nested table; for the top table, a group of all its records.</summary>
+        public static explicit operator GridDataBoundGroup(GridTable table)
+        {
+            if (table == null) return null;
+            if (table.ParentRecord != null)
+                foreach (NestedTable nt in table.ParentRecord.NestedTables)
+                    if (nt.ChildTable.Table == table && nt.ChildTable is GridDataBoundGroup g) return g;
+            return new GridDataBoundGroup(table, null);
+        }
     }
 
     /// <summary>The rows of one relation under a record, shown as a group of its child table.</summary>

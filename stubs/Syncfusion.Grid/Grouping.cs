@@ -584,14 +584,19 @@ namespace Syncfusion.Grouping
         public void Add(string parentField, string childField) => Add(new RelationKeyDescriptor(parentField, childField));
     }
 
+    /// <summary>The descriptor of a source list, known by its name; a table descriptor is one.</summary>
+    public class SourceListDescriptor
+    {
+        public string Name { get; set; } = "";
+    }
+
     /// <summary>How the records of a source are shown: their fields, sort order, groups, filters and relations.</summary>
-    public class TableDescriptor
+    public class TableDescriptor : SourceListDescriptor
     {
         public TableDescriptor()
         {
             SortedColumns.Changed = GroupedColumns.Changed = RecordFilters.Changed = () => Engine?.OnDescriptorChanged(this);
         }
-        public string Name { get; set; } = "";
         public string MappingName { get; set; }
         public Engine Engine { get; internal set; }
         public FieldDescriptorCollection Fields { get; } = new FieldDescriptorCollection();

@@ -43,6 +43,11 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag
 		{
 		}
 
+		public PropertySpec(string name, Type type, string category, string description, object defaultValue, Type editorType, string converterTypeName, object objectRef)
+			: this(name, type.AssemblyQualifiedName, category, description, defaultValue, editorType.AssemblyQualifiedName, converterTypeName, objectRef)
+		{
+		}
+
 		public string Name { get { return _name; } set { _name = value; } }
 		public string TypeName { get { return _typeName; } set { _typeName = value; } }
 		public string Category { get { return _category; } set { _category = value; } }

@@ -84,6 +84,23 @@ namespace Valnoria.Utils.MessageLogger
             }
         }
 
+        /// <summary>
+        /// Logs at Info level through the logger named after this class.
+        /// </summary>
+        public static void LogMessage(string message)
+        {
+            LogMessage(message, Logger.Level.Info);
+        }
+
+        /// <summary>
+        /// Logs an error through the logger named after the caller's type (the callers pass
+        /// the message of an exception they caught).
+        /// </summary>
+        public static void LogMessage(Type type, string message)
+        {
+            LogMessage(type, message, Logger.Level.Error);
+        }
+
         // Named Logger
 
         public static void LogMessage(Type type , string message, Logger.Level levelOfMsg)
