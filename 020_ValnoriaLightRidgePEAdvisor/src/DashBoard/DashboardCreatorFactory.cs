@@ -8,6 +8,7 @@ using System  . Xml.Serialization ;
 using System  . Runtime.InteropServices;
 
 using Valnoria.LightRidge.BusinessObjects;
+using static Valnoria.LightRidge.BusinessObjects.BELLATORModel;
 using Valnoria.BusinessObjects;
 using Valnoria.Utils;
 

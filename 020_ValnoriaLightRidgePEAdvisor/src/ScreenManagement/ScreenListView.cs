@@ -2046,7 +2046,7 @@ namespace Valnoria.LightRidge.PEAdvisor.ScreenManagement
                 _bellatorApp.DBManagerObj.PopulateObject(compView, typeof(BELLATORCompositeView), " where ID='" + EscapeSqlValue(bellatorCompView.ID) + "'");
                 param[0] = compView;
 
-                _bellatorApp.LRRUIManagerObj.ShowWindow(bellatorCompView.ID, typeof(Valnoria.LightRidge.PEAdvisor.ScreenManagement.CompositeView), param);
+                _bellatorApp.LRRUIManagerObj.ShowWindow(bellatorCompView.ID, typeof(Valnoria.LightRidge.PEAdvisor.CompositeView), param);
 
 
             }

@@ -5,6 +5,7 @@ using System.Drawing;
 
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.Utils.MessageDispatcher;
+using LightRidgeApplication = Valnoria.LightRidge.PEAdvisor;
 
 namespace Valnoria.LightRidge.PEAdvisor.SharingPermissions
 {

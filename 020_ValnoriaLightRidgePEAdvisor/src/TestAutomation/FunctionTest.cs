@@ -43,7 +43,7 @@ namespace Valnoria.LightRidge.PEAdvisor.TestAutomation
 		private System.Windows.Forms.Button btnGenerateXML;
 		private System.Windows.Forms.Button btnPerformTest;
 		private System.Windows.Forms.Button btnGenerateDataFiles;
-		private Valnoria.LightRidge.BusinessObjects.BELLATORApp _bellatorApp;
+		private Valnoria.LightRidge.PEAdvisor.BELLATORApp _bellatorApp;
 		private System.ComponentModel.Container components = null;
 		
 		private TreeNode oSelectedNode = null;
@@ -59,7 +59,7 @@ namespace Valnoria.LightRidge.PEAdvisor.TestAutomation
 			// Required for Windows Form Designer support
 			//
 			InitializeComponent();
-			_bellatorApp = (System.AppDomain.CurrentDomain.GetData("AppObject")) as        Valnoria.LightRidge.BusinessObjects.BELLATORApp;
+			_bellatorApp = (System.AppDomain.CurrentDomain.GetData("AppObject")) as        Valnoria.LightRidge.PEAdvisor.BELLATORApp;
 		}
 		#endregion
 

@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Valnoria.Globals.Enums;
 using Valnoria.BusinessObjects;
+using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.ColorSchemes;
 
 namespace Valnoria.LightRidge.PEAdvisor.DashBoard
