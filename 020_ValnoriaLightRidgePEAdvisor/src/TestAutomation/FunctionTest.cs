@@ -933,7 +933,7 @@ namespace Valnoria.LightRidge.PEAdvisor.TestAutomation
 		#region Event Handlers
 		private void FunctionTest_Load(object sender, System.EventArgs e)
 		{
-			boAssembly = Assembly.LoadWithPartialName("Valnoria.LightRidge.BusinessObjects");
+			boAssembly = typeof(Valnoria.LightRidge.BusinessObjects.BELLATORModel).Assembly;
 		}
 		private void btnBrowse_Click(object sender, System.EventArgs e)
 		{
