@@ -528,11 +528,11 @@ namespace Valnoria.LightRidge
 		{
 			get
 			{
-				throw new Exception("The method or operation is not implemented.");
+				return _isFirstTime;
 			}
 			set
 			{
-				throw new Exception("The method or operation is not implemented.");
+				_isFirstTime = value;
 			}
 		}
 		public void Login(string username, string password)

@@ -734,17 +734,17 @@ namespace Valnoria.LightRidge
 
 		}
 		/// <summary>
-		/// Not supported by the site data adaptor.
+		/// Whether this is the first cycle of the run, set by the data execution cycle.
 		/// </summary>
 		public bool IsFirstRunCycle
 		{
 			get
 			{
-				throw new Exception("The method or operation is not implemented.");
+				return _isFirstTime;
 			}
 			set
 			{
-				throw new Exception("The method or operation is not implemented.");
+				_isFirstTime = value;
 			}
 		}
     

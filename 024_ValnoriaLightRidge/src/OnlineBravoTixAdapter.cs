@@ -111,6 +111,9 @@ namespace Valnoria.LightRidge
                 // Quotes in the tag are doubled because this adapter builds its SQL text by
                 // concatenation; for example O'Brien becomes O''Brien.
                 string safeTagName = EscapeSqlLiteral(tagName);
+                // ODBC timestamp escapes take the time as yyyy-mm-dd hh:mm:ss, whatever the culture.
+                string odbcStart = tStart.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+                string odbcEnd = tEnd.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
                 try
                 {
                     // Unlike the first-value and last-value queries, the average matches rows
@@ -119,8 +122,8 @@ namespace Valnoria.LightRidge
                     string queryString = @"SELECT Avg(POINT_HISTORY.VALUE) FROM POINT_HISTORY
                                     WHERE POINT_HISTORY.POINT_NAME ='" + safeTagName + @"' 
                             AND 
-                                ((POINT_HISTORY.START_TIME={ts '" + tStart + @"'})) 
-                            AND ((POINT_HISTORY.END_TIME={ts '" + tEnd + @"'}))";
+                                ((POINT_HISTORY.START_TIME={ts '" + odbcStart + @"'})) 
+                            AND ((POINT_HISTORY.END_TIME={ts '" + odbcEnd + @"'}))";
 
                     _command.CommandText = queryString;
                     // The connection is closed again at the end of Initialize, so the first query
@@ -160,8 +163,8 @@ namespace Valnoria.LightRidge
                             WHERE  
                                 POINT_HISTORY.POINT_NAME = '" + safeTagName + @"'
                                 AND 
-                                    ((POINT_HISTORY.SAMP_TIME>={ts '" + tStart + @"'}) 
-                                AND (POINT_HISTORY.SAMP_TIME<={ts '" + tEnd + @"'})) 
+                                    ((POINT_HISTORY.SAMP_TIME>={ts '" + odbcStart + @"'}) 
+                                AND (POINT_HISTORY.SAMP_TIME<={ts '" + odbcEnd + @"'})) 
                                 ORDER BY POINT_HISTORY.SAMP_TIME ";
 
                     _command.CommandText = queryString;

@@ -1,0 +1,258 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using Valnoria.LightRidge.BusinessObjects;
+using Valnoria.LightRidge.HistorianConnect;
+using Xunit;
+
+namespace Valnoria.Tests
+{
+    /// <summary>
+    /// The SQL Server stand-in (stubs/SqlServer) serving the historian databases that the adapters
+    /// read, made from tests/data/adapters/historians.sql, on a free loopback port.
+    /// </summary>
+    public sealed class AdapterHistorianServer : IDisposable
+    {
+        public const string Database = "AdapterHistorians";
+        public readonly string Server;
+        private readonly Process _process;
+        private readonly string _dataDir;
+
+        public AdapterHistorianServer()
+        {
+            string root = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "Valnoria.sln"))) root = Path.GetDirectoryName(root);
+            _dataDir = Path.Combine(Path.GetTempPath(), "valnoria-adapters-" + Guid.NewGuid().ToString("N"));
+            var start = new ProcessStartInfo("dotnet",
+                "\"" + Path.Combine(root, "stubs", "SqlServer", "bin", "Debug", "Valnoria.Stubs.SqlServer.dll") + "\" --port 0" +
+                " --data \"" + _dataDir + "\" --database " + Database +
+                " --schema \"" + Path.Combine(root, "tests", "data", "adapters", "historians.sql") + "\"")
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+            };
+            _process = Process.Start(start);
+            string line = _process.StandardOutput.ReadLine() ?? "";
+            Assert.StartsWith("listening on 127.0.0.1:", line);
+            Server = "127.0.0.1," + line.Substring(line.LastIndexOf(':') + 1);
+        }
+
+        public void Dispose()
+        {
+            if (!_process.HasExited) _process.Kill();
+            _process.WaitForExit();
+            _process.Dispose();
+            if (Directory.Exists(_dataDir)) Directory.Delete(_dataDir, true);
+        }
+    }
+
+    /// <summary>
+    /// Each online adapter as the run controller joins it: the online connection names a tag source,
+    /// whose assembly and type name the adapter; the adapter is created by reflection, initialized
+    /// from its connection (found again by its ConnectID in the model) and asked for a period's point.
+    /// </summary>
+    public class AdapterTests : IClassFixture<AdapterHistorianServer>, IDisposable
+    {
+        private const string Start = "03/01/2024 06:00:00";
+        private const string End = "03/01/2024 08:00:00";
+        private readonly AdapterHistorianServer _server;
+        private readonly BELLATOROnlineAdaptorConnections _savedConnections;
+        private readonly BELLATORHistTagSourceInfos _savedSources;
+
+        public AdapterTests(AdapterHistorianServer server)
+        {
+            _server = server;
+            _savedConnections = BELLATORModel.ChildModel.OnlineAdaptorConnections;
+            _savedSources = BELLATORModel.ChildModel.TagSourceInfos;
+            BELLATORModel.ChildModel.OnlineAdaptorConnections = new BELLATOROnlineAdaptorConnections();
+            BELLATORModel.ChildModel.TagSourceInfos = new BELLATORHistTagSourceInfos();
+        }
+
+        public void Dispose()
+        {
+            BELLATORModel.ChildModel.OnlineAdaptorConnections = _savedConnections;
+            BELLATORModel.ChildModel.TagSourceInfos = _savedSources;
+        }
+
+        /// <summary>
+        /// Registers a connection to the historian stand-in whose source is the given adapter type,
+        /// then loads and initializes the adapter as RunController does when it first meets the
+        /// connection. The adapters are built into the PEAdvisor assembly here, so the tag source
+        /// names that assembly.
+        /// </summary>
+        private IHistorian Connect(string typeName, bool useSimulator)
+        {
+            BELLATORHistTagSourceInfo source = new BELLATORHistTagSourceInfo();
+            source.AssemblyName = Path.GetFileName(typeof(IHistorian).Assembly.Location);
+            source.TypeName = typeName;
+            BELLATORModel.ChildModel.TagSourceInfos.Add(source);
+
+            BELLATOROnlineAdaptorConnection connection = new BELLATOROnlineAdaptorConnection();
+            connection.SourceType = source.ID;
+            connection.ServerName = _server.Server;
+            connection.DatabaseName = AdapterHistorianServer.Database;
+            connection.DatabaseType = "SQLSERVER";
+            connection.UserName = "valnoria";
+            connection.Passwd = "historian";
+            connection.IntervalUnits = "5";
+            connection.UseSimulator = useSimulator;
+            BELLATORModel.ChildModel.OnlineAdaptorConnections.Add(connection);
+
+            string startupPath = Path.GetDirectoryName(typeof(IHistorian).Assembly.Location);
+            BELLATOROnlineAdaptorConnection onlineConn = BELLATORModel.ChildModel.OnlineAdaptorConnections.GetOnlineAdaptorByID(connection.ConnectID);
+            BELLATORHistTagSourceInfo info = BELLATORModel.ChildModel.TagSourceInfos.GetSourceInfoByID(onlineConn.SourceType);
+            Assembly assembly = Assembly.LoadFrom(Path.Combine(startupPath, info.AssemblyName));
+            IHistorian historian = (IHistorian)Activator.CreateInstance(assembly.GetType(info.TypeName));
+            historian.Initailize(onlineConn, startupPath);
+            if (historian.Initialized)
+                historian.IsFirstRunCycle = onlineConn.IsFirstTimeRun;
+            return historian;
+        }
+
+        [Fact]
+        public void SquareDAdapterReadsADeviceTopicFromThePowerMonitoringLog()
+        {
+            IHistorian historian = Connect("Valnoria.LightRidge.SquareDAdapter", false);
+            Assert.True(historian.Initialized);
+
+            LordaVexPoint point = historian.GetPoint("1090+1621", Start, End, "", "I", null, "SINGLE_RUN", 30, "Min");
+
+            Assert.Equal("1090+1621", point.HistTag);
+            Assert.Equal("10", point.StartOfPeriodValue);
+            Assert.Equal("21", point.EndOfPeriodValue);
+            Assert.Equal("15", point.AverageValueForPeriodEntered);
+        }
+
+        [Fact]
+        public void SiteDataAdaptorReadsAWeatherProperty()
+        {
+            IHistorian historian = Connect("Valnoria.LightRidge.SiteDataAdaptor", false);
+            Assert.True(historian.Initialized);
+
+            // Type I averages the two ends of the period.
+            LordaVexPoint point = historian.GetPoint("AMB-TEMP", Start, End, "", "I", null, "SINGLE_RUN", 30, "Min");
+
+            Assert.Equal("10", point.StartOfPeriodValue);
+            Assert.Equal("30", point.EndOfPeriodValue);
+            Assert.Equal("20", point.AverageValueForPeriodEntered);
+        }
+
+        [Fact]
+        public void ContractDataAdaptorReadsAContractPrice()
+        {
+            IHistorian historian = Connect("Valnoria.LightRidge.ContractDataAdaptor", false);
+            Assert.True(historian.Initialized);
+
+            // Other types take the database's average over the period.
+            LordaVexPoint point = historian.GetPoint("MCPE", Start, End, "", "T", null, "SINGLE_RUN", 30, "Min");
+
+            Assert.Equal("40", point.StartOfPeriodValue);
+            Assert.Equal("49", point.EndOfPeriodValue);
+            Assert.Equal("45", point.AverageValueForPeriodEntered);
+        }
+
+        [Fact]
+        public void BravoTixAdapterReadsAPointHistory()
+        {
+            IHistorian historian = Connect("Valnoria.LightRidge.BravoTixAdapter", false);
+            Assert.True(historian.Initialized);
+
+            LordaVexPoint point = historian.GetPoint("FT-201", Start, End, "", "I", null, "SINGLE_RUN", 30, "Min");
+
+            Assert.Equal("FT-201", point.HistTag);
+            Assert.Equal("5", point.StartOfPeriodValue);
+            Assert.Equal("11", point.EndOfPeriodValue);
+            Assert.Equal("8", point.AverageValueForPeriodEntered);
+        }
+
+        [Fact]
+        public void OvationAdaptorSimulatorAnswersEachTagOfABatch()
+        {
+            // The Ovation historian is read through its OLE DB provider, which Mono does not have;
+            // a connection that uses the simulator answers a batch of tags, quoted as the run
+            // controller lists them, with a point each.
+            IHistorian historian = Connect("Valnoria.LightRidge.OvationAdaptor", true);
+            Assert.True(historian.Initialized);
+
+            LordaVexPoints points = historian.GetPoints("'FT-301','FT-302'", Start, End, null, null, null, "SINGLE_RUN", 30, "Min");
+
+            Assert.Equal(2, points.Count);
+            Assert.Equal("FT-301", points[0].HistTag.Replace("'", ""));
+            Assert.Equal("FT-302", points[1].HistTag.Replace("'", ""));
+            foreach (LordaVexPoint point in points)
+                Assert.InRange(int.Parse(point.AverageValueForPeriodEntered), 0, 99);
+        }
+    }
+    /// <summary>
+    /// The online BravoTix adapter reads its historian through an ODBC data source: here one that
+    /// names a SQLite file through Debian's SQLite ODBC driver (unixodbc, libsqliteodbc), made
+    /// from tests/data/adapters/bravotix-odbc.sql.
+    /// </summary>
+    public class OnlineBravoTixAdapterTests : IDisposable
+    {
+        private const string DataSource = "BravoTixHistorian";
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "valnoria-odbc-" + Guid.NewGuid().ToString("N"));
+        private readonly string _savedOdbcIni = Environment.GetEnvironmentVariable("ODBCINI");
+        private readonly BELLATOROnlineAdaptorConnections _savedConnections = BELLATORModel.ChildModel.OnlineAdaptorConnections;
+        private readonly BELLATORHistTagSourceInfos _savedSources = BELLATORModel.ChildModel.TagSourceInfos;
+
+        public OnlineBravoTixAdapterTests()
+        {
+            Directory.CreateDirectory(_dir);
+            File.WriteAllText(Path.Combine(_dir, "odbc.ini"),
+                "[" + DataSource + "]\nDriver=SQLite3\nDatabase=" + Path.Combine(_dir, "bravotix.db") + "\n");
+            Environment.SetEnvironmentVariable("ODBCINI", Path.Combine(_dir, "odbc.ini"));
+
+            string root = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "Valnoria.sln"))) root = Path.GetDirectoryName(root);
+            using (var connection = new System.Data.Odbc.OdbcConnection("DSN=" + DataSource))
+            {
+                connection.Open();
+                foreach (string statement in File.ReadAllText(Path.Combine(root, "tests", "data", "adapters", "bravotix-odbc.sql")).Split(';'))
+                {
+                    string sql = string.Join("\n", Array.FindAll(statement.Split('\n'), l => !l.TrimStart().StartsWith("--"))).Trim();
+                    if (sql.Length == 0) continue;
+                    using (var command = new System.Data.Odbc.OdbcCommand(sql, connection)) command.ExecuteNonQuery();
+                }
+            }
+            BELLATORModel.ChildModel.OnlineAdaptorConnections = new BELLATOROnlineAdaptorConnections();
+            BELLATORModel.ChildModel.TagSourceInfos = new BELLATORHistTagSourceInfos();
+        }
+
+        public void Dispose()
+        {
+            BELLATORModel.ChildModel.OnlineAdaptorConnections = _savedConnections;
+            BELLATORModel.ChildModel.TagSourceInfos = _savedSources;
+            Environment.SetEnvironmentVariable("ODBCINI", _savedOdbcIni);
+            Directory.Delete(_dir, true);
+        }
+
+        [Fact]
+        public void OnlineBravoTixAdapterReadsAPointThroughItsDataSource()
+        {
+            BELLATORHistTagSourceInfo source = new BELLATORHistTagSourceInfo();
+            source.AssemblyName = Path.GetFileName(typeof(IHistorian).Assembly.Location);
+            source.TypeName = "Valnoria.LightRidge.OnlineBravoTixAdapter";
+            BELLATORModel.ChildModel.TagSourceInfos.Add(source);
+            BELLATOROnlineAdaptorConnection connection = new BELLATOROnlineAdaptorConnection();
+            connection.SourceType = source.ID;
+            connection.DatabaseName = DataSource;
+            connection.UseSimulator = false;
+            BELLATORModel.ChildModel.OnlineAdaptorConnections.Add(connection);
+
+            BELLATORHistTagSourceInfo info = BELLATORModel.ChildModel.TagSourceInfos.GetSourceInfoByID(connection.SourceType);
+            string startupPath = Path.GetDirectoryName(typeof(IHistorian).Assembly.Location);
+            IHistorian historian = (IHistorian)Activator.CreateInstance(Assembly.LoadFrom(Path.Combine(startupPath, info.AssemblyName)).GetType(info.TypeName));
+            historian.Initailize(connection, startupPath);
+            Assert.True(historian.Initialized);
+
+            LordaVexPoint point = historian.GetPoint("FT-201", "03/01/2024 06:00:00", "03/01/2024 08:00:00", "", "I", null, "SINGLE_RUN", 30, "Min");
+
+            Assert.Equal("5", point.StartOfPeriodValue);
+            Assert.Equal("11", point.EndOfPeriodValue);
+            Assert.Equal("8", point.AverageValueForPeriodEntered);
+            Assert.Equal("12", point.SpotValue);
+        }
+    }
+}
