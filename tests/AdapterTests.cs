@@ -256,3 +256,59 @@ namespace Valnoria.Tests
         }
     }
 }
+
+namespace Valnoria.Tests
+{
+    /// <summary>
+    /// The tuning historian that RunController sets up from the options' tuning connection: a run
+    /// that saves its data set stores the points under a set for its period, and a later tuning run
+    /// over the same period finds that set and is served its points.
+    /// </summary>
+    public class TuningHistorianTests : IClassFixture<SqlServerFixture>
+    {
+        private readonly SqlServerFixture _server;
+
+        public TuningHistorianTests(SqlServerFixture server)
+        {
+            _server = server;
+        }
+
+        [Fact]
+        public void ATuningRunIsServedTheDataSetSavedForItsPeriod()
+        {
+            TuningHistorian tuning = new TuningHistorian();
+            tuning.Initialize(_server.ShippedConnection("020_ValnoriaLightRidgePEAdvisor"));
+            Assert.True(tuning.Initialized);
+
+            // As RunController saves a run's data set.
+            string tag = "TT-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            BELLATORHistSavedSet set = new BELLATORHistSavedSet();
+            set.ID = Guid.NewGuid().ToString();
+            set.Name = "DataSet " + tag;
+            set.StartTime = new DateTime(2031, 5, 4, 6, 0, 0);
+            set.EndTime = new DateTime(2031, 5, 4, 8, 0, 0);
+            set.ObjectState = Valnoria.Globals.Enums.DBOperation.Create;
+            LordaVexPoints points = new LordaVexPoints();
+            LordaVexPoint saved = new LordaVexPoint();
+            saved.HistTag = tag;
+            saved.DataSetID = set.ID;
+            saved.StartOfPeriodValue = "61";
+            saved.EndOfPeriodValue = "67";
+            saved.AverageValueForPeriodEntered = "64";
+            saved.ObjectState = Valnoria.Globals.Enums.DBOperation.ADD;
+            points.Add(saved);
+            tuning.SetPoints(set, points, null);
+
+            // As a tuning run over that period: its times are written MM-dd-yyyy HH:mm:ss.
+            string setID = tuning.GetSetIDFromStartEndTime("05-04-2031 06:00:00", "05-04-2031 08:00:00");
+            Assert.Equal(set.ID, setID);
+            tuning.PrepareCollectionByDataSetID(setID);
+            LordaVexPoint point = tuning.GetPoint(tag, "05-04-2031 06:00:00", "05-04-2031 08:00:00", "", "I", setID, "SINGLE_RUN", 30, "Min");
+
+            Assert.Equal("61", point.StartOfPeriodValue);
+            Assert.Equal("67", point.EndOfPeriodValue);
+            Assert.Equal("64", point.AverageValueForPeriodEntered);
+            Assert.Null(tuning.GetSetIDFromStartEndTime("05-04-2031 06:00:00", "05-04-2031 09:00:00"));
+        }
+    }
+}
