@@ -184,6 +184,7 @@ namespace Valnoria.Tests
                 Assert.InRange(int.Parse(point.AverageValueForPeriodEntered), 0, 99);
         }
     }
+
     /// <summary>
     /// The online BravoTix adapter reads its historian through an ODBC data source: here one that
     /// names a SQLite file through Debian's SQLite ODBC driver (unixodbc, libsqliteodbc), made
@@ -255,10 +256,7 @@ namespace Valnoria.Tests
             Assert.Equal("12", point.SpotValue);
         }
     }
-}
 
-namespace Valnoria.Tests
-{
     /// <summary>
     /// The tuning historian that RunController sets up from the options' tuning connection: a run
     /// that saves its data set stores the points under a set for its period, and a later tuning run
@@ -309,6 +307,40 @@ namespace Valnoria.Tests
             Assert.Equal("67", point.EndOfPeriodValue);
             Assert.Equal("64", point.AverageValueForPeriodEntered);
             Assert.Null(tuning.GetSetIDFromStartEndTime("05-04-2031 06:00:00", "05-04-2031 09:00:00"));
+        }
+    }
+
+    /// <summary>
+    /// The filter that the run applies to a historian point before it is used (018's
+    /// HistorianUtilities.SmartDataFilter): the value, the range and on/off threshold checks.
+    /// </summary>
+    public class HistorianFilterTests
+    {
+        private static string[] Filter(string average)
+        {
+            BELLATORHistData point = new BELLATORHistData();
+            point.MeasType = "I";
+            point.FilterSelection = "0";
+            point.ValidRangeLowerLimit = "0";
+            point.ValidRangeUpperLimit = "100";
+            point.OnOffThresholdLowerLimit = "5";
+            point.OnOffThresholdUpperLimit = "100";
+            point.OffConditionSubstituteValue = "0";
+            point.StartOfPeriodValue = "10";
+            point.EndOfPeriodValue = "20";
+            point.SpotValue = "25";
+            point.LastValidAverageValue = "12";
+            point.AverageValueForPeriodEntered = average;
+            return HistorianUtilities.SmartDataFilter("C", "03/01/2024 06:00:00", "03/01/2024 08:00:00", point);
+        }
+
+        [Fact]
+        public void APointInRangePassesAndOneBelowTheThresholdOrOutOfRangeTakesTheSubstitute()
+        {
+            // [0] valid range, [1] value kept, [2] quality.
+            Assert.Equal(new[] { "1", "17", "1" }, Filter("17"));
+            Assert.Equal(new[] { "1", "0", "0" }, Filter("3"));
+            Assert.Equal(new[] { "0", "0", "0" }, Filter("150"));
         }
     }
 }
