@@ -60,17 +60,6 @@ namespace Valnoria.BusinessObjects
             get { return _deletedItems; }
         }
 
-        private bool _hasError = false;
-
-        /// <summary>
-        /// Set by the DBManager when saving one of the items failed (the item holds the message).
-        /// </summary>
-        public bool HasError
-        {
-            get { return _hasError; }
-            set { _hasError = value; }
-        }
-
         public object this[int index]
         {
             get { return _filtered != null ? _filtered[index] : List[index]; }

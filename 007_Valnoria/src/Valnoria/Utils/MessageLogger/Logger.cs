@@ -130,14 +130,5 @@ namespace Valnoria.Utils.MessageLogger
                     break;
             }
         }
-
-        /// <summary>
-        /// Named logger without a level: the callers log caught exceptions, so the message goes
-        /// out as an error.
-        /// </summary>
-        public static void LogMessage(Type type, string message)
-        {
-            LogMessage(type, message, Logger.Level.Error);
-        }
     }
 }
