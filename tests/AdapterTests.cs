@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using Valnoria.LightRidge.BusinessObjects;
@@ -258,33 +259,37 @@ namespace Valnoria.Tests
     }
 
     /// <summary>
-    /// The tuning historian that RunController sets up from the options' tuning connection: a run
-    /// that saves its data set stores the points under a set for its period, and a later tuning run
-    /// over the same period finds that set and is served its points.
+    /// The tuning and offline historians that RunController sets up from the options' tuning and
+    /// offline connections: a run that saves its data set stores the points under a set for its
+    /// period, and a later tuning or offline run over the same period finds that set and is served
+    /// its points.
     /// </summary>
-    public class TuningHistorianTests : IClassFixture<SqlServerFixture>
+    public class SavedDataSetHistorianTests : IClassFixture<SqlServerFixture>
     {
         private readonly SqlServerFixture _server;
 
-        public TuningHistorianTests(SqlServerFixture server)
+        public SavedDataSetHistorianTests(SqlServerFixture server)
         {
             _server = server;
         }
 
-        [Fact]
-        public void ATuningRunIsServedTheDataSetSavedForItsPeriod()
+        [Theory]
+        [InlineData(typeof(TuningHistorian))]
+        [InlineData(typeof(OffLineHistorian))]
+        public void ARunIsServedTheDataSetSavedForItsPeriod(Type historianType)
         {
-            TuningHistorian tuning = new TuningHistorian();
-            tuning.Initialize(_server.ShippedConnection("020_ValnoriaLightRidgePEAdvisor"));
-            Assert.True(tuning.Initialized);
+            IHistorian historian = (IHistorian)Activator.CreateInstance(historianType);
+            historian.Initialize(_server.ShippedConnection("020_ValnoriaLightRidgePEAdvisor"));
+            Assert.True(historian.Initialized);
 
             // As RunController saves a run's data set.
             string tag = "TT-" + Guid.NewGuid().ToString("N").Substring(0, 8);
             BELLATORHistSavedSet set = new BELLATORHistSavedSet();
             set.ID = Guid.NewGuid().ToString();
             set.Name = "DataSet " + tag;
-            set.StartTime = new DateTime(2031, 5, 4, 6, 0, 0);
-            set.EndTime = new DateTime(2031, 5, 4, 8, 0, 0);
+            // A period of its own, so that sets saved by other runs of the test do not match it.
+            set.StartTime = new DateTime(2031, 1, 1).AddMinutes(new Random().Next(1000000));
+            set.EndTime = set.StartTime.AddHours(2);
             set.ObjectState = Valnoria.Globals.Enums.DBOperation.Create;
             LordaVexPoints points = new LordaVexPoints();
             LordaVexPoint saved = new LordaVexPoint();
@@ -295,18 +300,22 @@ namespace Valnoria.Tests
             saved.AverageValueForPeriodEntered = "64";
             saved.ObjectState = Valnoria.Globals.Enums.DBOperation.ADD;
             points.Add(saved);
-            tuning.SetPoints(set, points, null);
+            historian.SetPoints(set, points, null);
 
-            // As a tuning run over that period: its times are written MM-dd-yyyy HH:mm:ss.
-            string setID = tuning.GetSetIDFromStartEndTime("05-04-2031 06:00:00", "05-04-2031 08:00:00");
+            // As a run over that period from the stored sets: its times are written MM-dd-yyyy HH:mm:ss.
+            string start = set.StartTime.ToString("MM-dd-yyyy HH:mm:ss", CultureInfo.InvariantCulture), end = set.EndTime.ToString("MM-dd-yyyy HH:mm:ss", CultureInfo.InvariantCulture);
+            string setID = historian.GetSetIDFromStartEndTime(start, end);
             Assert.Equal(set.ID, setID);
-            tuning.PrepareCollectionByDataSetID(setID);
-            LordaVexPoint point = tuning.GetPoint(tag, "05-04-2031 06:00:00", "05-04-2031 08:00:00", "", "I", setID, "SINGLE_RUN", 30, "Min");
+            if (historian.GetType() == typeof(TuningHistorian))
+                ((TuningHistorian)historian).PrepareCollectionByDataSetID(setID);
+            else
+                historian.PrepareCollection(setID);
+            LordaVexPoint point = historian.GetPoint(tag, start, end, "", "I", setID, "SINGLE_RUN", 30, "Min");
 
             Assert.Equal("61", point.StartOfPeriodValue);
             Assert.Equal("67", point.EndOfPeriodValue);
             Assert.Equal("64", point.AverageValueForPeriodEntered);
-            Assert.Null(tuning.GetSetIDFromStartEndTime("05-04-2031 06:00:00", "05-04-2031 09:00:00"));
+            Assert.Null(historian.GetSetIDFromStartEndTime(start, set.EndTime.AddHours(1).ToString("MM-dd-yyyy HH:mm:ss", CultureInfo.InvariantCulture)));
         }
     }
 
