@@ -90,7 +90,11 @@ def main():
         '025_ValnoriaElronorScriptRunner/Valnoria.Elronor.ScriptRunner.csproj',
         '005_Valnoria/Valnoria.DashBoardControlsLibrary.csproj',
         '020_ValnoriaLightRidgePEAdvisor/Valnoria.LightRidge.PEAdvisor.csproj',
-        '015_ValnoriaLightRidge/Valnoria.LightRidge.ApplicationManager.csproj']
+        '015_ValnoriaLightRidge/Valnoria.LightRidge.ApplicationManager.csproj',
+        '013_PISDKAdapter/PIAdapter.csproj', '019_ValnoriaLightRidge/Valnoria.LightRidge.OvationAdaptor.csproj',
+        '022_ValnoriaLightRidge/Valnoria.LightRidge.SiteDataAdaptor.csproj',
+        '023_ValnoriaLightRidge/Valnoria.LightRidge.SquareDAdapter.csproj',
+        '024_ValnoriaLightRidge/Valnoria.LightRidge.BravoTixAdapter.csproj']
     built = {}
     for proj in order:
         proj = os.path.join(ROOT, proj)

@@ -79,13 +79,12 @@ namespace Valnoria.Tests
         /// <summary>
         /// Registers a connection to the historian stand-in whose source is the given adapter type,
         /// then loads and initializes the adapter as RunController does when it first meets the
-        /// connection. The adapters are built into the PEAdvisor assembly here, so the tag source
-        /// names that assembly.
+        /// connection from the adapter's file beside the program.
         /// </summary>
-        private IHistorian Connect(string typeName, bool useSimulator)
+        private IHistorian Connect(string assemblyName, string typeName, bool useSimulator)
         {
             BELLATORHistTagSourceInfo source = new BELLATORHistTagSourceInfo();
-            source.AssemblyName = Path.GetFileName(typeof(IHistorian).Assembly.Location);
+            source.AssemblyName = assemblyName;
             source.TypeName = typeName;
             BELLATORModel.ChildModel.TagSourceInfos.Add(source);
 
@@ -114,7 +113,7 @@ namespace Valnoria.Tests
         [Fact]
         public void SquareDAdapterReadsADeviceTopicFromThePowerMonitoringLog()
         {
-            IHistorian historian = Connect("Valnoria.LightRidge.SquareDAdapter", false);
+            IHistorian historian = Connect("Valnoria.LightRidge.SquareDAdapter.dll", "Valnoria.LightRidge.SquareDAdapter", false);
             Assert.True(historian.Initialized);
 
             LordaVexPoint point = historian.GetPoint("1090+1621", Start, End, "", "I", null, "SINGLE_RUN", 30, "Min");
@@ -128,7 +127,7 @@ namespace Valnoria.Tests
         [Fact]
         public void SiteDataAdaptorReadsAWeatherProperty()
         {
-            IHistorian historian = Connect("Valnoria.LightRidge.SiteDataAdaptor", false);
+            IHistorian historian = Connect("Valnoria.LightRidge.SiteDataAdaptor.dll", "Valnoria.LightRidge.SiteDataAdaptor", false);
             Assert.True(historian.Initialized);
 
             // Type I averages the two ends of the period.
@@ -142,7 +141,7 @@ namespace Valnoria.Tests
         [Fact]
         public void ContractDataAdaptorReadsAContractPrice()
         {
-            IHistorian historian = Connect("Valnoria.LightRidge.ContractDataAdaptor", false);
+            IHistorian historian = Connect("Valnoria.LightRidge.SiteDataAdaptor.dll", "Valnoria.LightRidge.ContractDataAdaptor", false);
             Assert.True(historian.Initialized);
 
             // Other types take the database's average over the period.
@@ -156,7 +155,7 @@ namespace Valnoria.Tests
         [Fact]
         public void BravoTixAdapterReadsAPointHistory()
         {
-            IHistorian historian = Connect("Valnoria.LightRidge.BravoTixAdapter", false);
+            IHistorian historian = Connect("Valnoria.LightRidge.BravoTixAdapter.dll", "Valnoria.LightRidge.BravoTixAdapter", false);
             Assert.True(historian.Initialized);
 
             LordaVexPoint point = historian.GetPoint("FT-201", Start, End, "", "I", null, "SINGLE_RUN", 30, "Min");
@@ -173,7 +172,7 @@ namespace Valnoria.Tests
             // The Ovation historian is read through its OLE DB provider, which Mono does not have;
             // a connection that uses the simulator answers a batch of tags, quoted as the run
             // controller lists them, with a point each.
-            IHistorian historian = Connect("Valnoria.LightRidge.OvationAdaptor", true);
+            IHistorian historian = Connect("Valnoria.LightRidge.OvationAdaptor.dll", "Valnoria.LightRidge.OvationAdaptor", true);
             Assert.True(historian.Initialized);
 
             LordaVexPoints points = historian.GetPoints("'FT-301','FT-302'", Start, End, null, null, null, "SINGLE_RUN", 30, "Min");
@@ -234,7 +233,7 @@ namespace Valnoria.Tests
         public void OnlineBravoTixAdapterReadsAPointThroughItsDataSource()
         {
             BELLATORHistTagSourceInfo source = new BELLATORHistTagSourceInfo();
-            source.AssemblyName = Path.GetFileName(typeof(IHistorian).Assembly.Location);
+            source.AssemblyName = "Valnoria.LightRidge.BravoTixAdapter.dll";
             source.TypeName = "Valnoria.LightRidge.OnlineBravoTixAdapter";
             BELLATORModel.ChildModel.TagSourceInfos.Add(source);
             BELLATOROnlineAdaptorConnection connection = new BELLATOROnlineAdaptorConnection();

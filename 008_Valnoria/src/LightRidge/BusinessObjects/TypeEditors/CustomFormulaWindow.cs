@@ -67,7 +67,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 			InitializeComponent();
             // This overload never sets formulaObj or localCopyOfParams, so FormulaWindow_Load
             // would fail on the null FormulaObj.
-            _assembly = Assembly.Load("Valnoria.LightRidge.HistorianConnect");
+            _assembly = typeof(BELLATORFormula).Assembly; // HistorianConnect (018) builds into this assembly
             getControlText(this);
 		}
 		
@@ -79,7 +79,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 			this.formulaObj = formula;
 			// The tree is built from the shared model's hist data when the form loads.
 			_bellatorHistDatas = BELLATORModel.HistDatas;
-            _assembly = Assembly.Load("Valnoria.LightRidge.HistorianConnect");
+            _assembly = typeof(BELLATORFormula).Assembly; // HistorianConnect (018) builds into this assembly
         }
         #endregion Constructors
 
