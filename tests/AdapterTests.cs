@@ -99,7 +99,7 @@ namespace Valnoria.Tests
             connection.UseSimulator = useSimulator;
             BELLATORModel.ChildModel.OnlineAdaptorConnections.Add(connection);
 
-            string startupPath = Path.GetDirectoryName(typeof(IHistorian).Assembly.Location);
+            string startupPath = AppDomain.CurrentDomain.BaseDirectory;
             BELLATOROnlineAdaptorConnection onlineConn = BELLATORModel.ChildModel.OnlineAdaptorConnections.GetOnlineAdaptorByID(connection.ConnectID);
             BELLATORHistTagSourceInfo info = BELLATORModel.ChildModel.TagSourceInfos.GetSourceInfoByID(onlineConn.SourceType);
             Assembly assembly = Assembly.LoadFrom(Path.Combine(startupPath, info.AssemblyName));
@@ -243,7 +243,7 @@ namespace Valnoria.Tests
             BELLATORModel.ChildModel.OnlineAdaptorConnections.Add(connection);
 
             BELLATORHistTagSourceInfo info = BELLATORModel.ChildModel.TagSourceInfos.GetSourceInfoByID(connection.SourceType);
-            string startupPath = Path.GetDirectoryName(typeof(IHistorian).Assembly.Location);
+            string startupPath = AppDomain.CurrentDomain.BaseDirectory;
             IHistorian historian = (IHistorian)Activator.CreateInstance(Assembly.LoadFrom(Path.Combine(startupPath, info.AssemblyName)).GetType(info.TypeName));
             historian.Initailize(connection, startupPath);
             Assert.True(historian.Initialized);
