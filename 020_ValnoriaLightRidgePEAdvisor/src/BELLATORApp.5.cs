@@ -31,6 +31,7 @@ using Valnoria.Lightridge.LRRUI.Controls;
 using Valnoria.Lightridge.LRRUI;
 using MessageLogger = Valnoria.Utils.MessageLogger;
 using DBOptions = Valnoria.LightRidge.Options.DBOptions;
+using XMLUtils = Valnoria.Utils.XMLUtils;
 
 namespace Valnoria.LightRidge.PEAdvisor
 {

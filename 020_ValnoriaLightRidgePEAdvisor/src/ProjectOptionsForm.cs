@@ -9,6 +9,7 @@ using Syncfusion.Windows.Forms.Grid;
 using Valnoria.Utils;
 using Valnoria.Utils.HeaderDispatcher;
 using Valnoria.Utils.XMLUtils;
+using XMLUtils = Valnoria.Utils.XMLUtils;
 using Valnoria.LightRidge.ProjectOptions;
 using Valnoria.LightRidge.ProjectOptions.ProjectInfo;
 using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;

@@ -19,6 +19,7 @@ using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;
 using Syncfusion.Windows.Forms.Grid.Grouping;
 using HeaderDispatcher = Valnoria.Utils.HeaderDispatcher;
+using DBOptions = Valnoria.LightRidge.Options.DBOptions;
 
 
 

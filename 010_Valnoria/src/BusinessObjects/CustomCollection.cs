@@ -371,5 +371,17 @@ namespace Valnoria.BusinessObjects
             if (ItemDeleted != null)
                 ItemDeleted(this, EventArgs.Empty);
         }
+
+        private bool _hasError = false;
+
+        /// <summary>
+        /// Set by the DBManager when committing one of the items failed (the item's own HasError
+        /// and ErrMsg tell which and why).
+        /// </summary>
+        public bool HasError
+        {
+            get { return _hasError; }
+            set { _hasError = value; }
+        }
     }
 }

@@ -287,7 +287,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 						activate =new UserControlDataBase();
 						break;
 					case "SID_9":
-						activate =new UserControlHistorianInfo();
+						activate =new UserControlHistorianConnectionDetails();
 						break;
 					case "SID_UCF_DEF":
 						activate =new UserControlUCFDefinition();

@@ -16,7 +16,6 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 	using Syncfusion.Grouping;
 	using Valnoria.BusinessObjects;
 	using Valnoria.LightRidge.BusinessObjects;
-	using Common = Valnoria.LightRidge.BusinessObjects.Common;
 	using Valnoria.Utils.MessageLogger;
 	using Valnoria.Utils.MessageDispatcher;
 	using Valnoria.Utils.HeaderDispatcher;

@@ -9,6 +9,7 @@ using Syncfusion.Windows.Forms.Grid.Grouping;
 using Syncfusion.Windows.Forms.Grid;
 
 using Valnoria.Utils.XMLUtils;
+using XMLUtils = Valnoria.Utils.XMLUtils;
 using Valnoria.Utils.Cryptography;
 using Valnoria.Utils.HeaderDispatcher;
 using Valnoria.BusinessObjects;

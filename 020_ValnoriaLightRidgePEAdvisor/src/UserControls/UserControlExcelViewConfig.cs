@@ -28,9 +28,9 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
             _app = AppDomain.CurrentDomain.GetData("AppObject") as BELLATORApp;
             // The sub-panels created in code are never added to this control's tree when it is
             // built. They have to be localized one by one here.
-            InternationalizationUtils.GetControlText(this);
-            InternationalizationUtils.GetControlText(_userControlCharSheetsConfig1);
-            InternationalizationUtils.GetControlText(_userControlExcelNamedRangeConfig1);
+            InternationalizationUtils.GetControlText(this, null);
+            InternationalizationUtils.GetControlText(_userControlCharSheetsConfig1, null);
+            InternationalizationUtils.GetControlText(_userControlExcelNamedRangeConfig1, null);
 
             // The chart list is sorted by ID before it is bound, so the drop-down shows views in
             // ID order.

@@ -7,6 +7,7 @@ using System.Data;
 using Syncfusion.Grouping;
 using Syncfusion.Windows.Forms.Grid.Grouping; 
 using Valnoria.Utils ;  
+using Valnoria.Utils.HeaderDispatcher;
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.PEAdvisor.GridUtilities;

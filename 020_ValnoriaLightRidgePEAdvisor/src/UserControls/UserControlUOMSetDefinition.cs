@@ -381,7 +381,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
                     // no changes keeps the current grid positions.
                     if (isSaveSuccess)
                     {
-                        Valnoria.LightRidge.PEAdvisor.OptionsUserControl.saved = true;
+                        OptionsUserControl.saved = true;
                         this.InitDataSource();
                         this.BindGridMeasurementSystems();
                         this.BindGridMeasurementSystemDefinitions();
@@ -631,17 +631,17 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
             hideMembers.Add("UOMTypeID", null);
             hideMembers.Add("UOMID", null);
 
-            Dictionary<string, BusinessObjects.SymForeignKeyFieldAttribute> foreignKeyFields;
-            Dictionary<string, BusinessObjects.SymChildDataAttribute> childDataFields;
+            Dictionary<string, Valnoria.BusinessObjects.SymForeignKeyFieldAttribute> foreignKeyFields;
+            Dictionary<string, Valnoria.BusinessObjects.SymChildDataAttribute> childDataFields;
 
-            LightRidgeBusinessObjects.Utilities.BELLATORBusinessObjectUtilities.GetObjectInfo(_gridSystemDefsDataSource.ItemType, out foreignKeyFields, out childDataFields);
+            LightRidgeBusinessObjects.BELLATORBusinessObjectUtilities.GetObjectInfo(_gridSystemDefsDataSource.ItemType, out foreignKeyFields, out childDataFields);
 
             Hashtable fkCollections = new Hashtable();
             // A lookup collection is loaded from the database for each foreign-key property, so
             // every rebind queries once per key.
             foreach (string fkField in foreignKeyFields.Keys)
             {
-                BusinessObjects.SymForeignKeyFieldAttribute fkAttribute = (BusinessObjects.SymForeignKeyFieldAttribute)foreignKeyFields[fkField];
+                Valnoria.BusinessObjects.SymForeignKeyFieldAttribute fkAttribute = (Valnoria.BusinessObjects.SymForeignKeyFieldAttribute)foreignKeyFields[fkField];
                 object fkCollection = Activator.CreateInstance(fkAttribute.CollectionType);
                 _app.DBManagerObj.PopulateCollection(fkCollection, false);
                 fkCollections.Add(fkField, fkCollection);
