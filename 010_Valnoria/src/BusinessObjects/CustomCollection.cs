@@ -375,13 +375,33 @@ namespace Valnoria.BusinessObjects
         private bool _hasError = false;
 
         /// <summary>
-        /// Set by the DBManager when committing one of the items failed (the item's own HasError
-        /// and ErrMsg tell which and why).
+        /// Set when committing one of the items failed: the DBManager marks the failed item and
+        /// the collection that holds it. A collection of changes holds the items of another one,
+        /// so a failed item in it counts as well.
         /// </summary>
         public bool HasError
         {
-            get { return _hasError; }
+            get
+            {
+                if (_hasError)
+                    return true;
+                foreach (object item in InnerList)
+                {
+                    BaseObject bo = item as BaseObject;
+                    if (bo != null && bo.HasError)
+                        return true;
+                }
+                return false;
+            }
             set { _hasError = value; }
+        }
+
+        /// <summary>
+        /// Copies the items shown (those that match ItemFilter) into the array from the index on.
+        /// </summary>
+        public void CopyTo(Array array, int index)
+        {
+            (_filtered != null ? _filtered : InnerList).CopyTo(array, index);
         }
     }
 }

@@ -9,6 +9,20 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
     [Flags]
     public enum ErrorCode
     {
+        //Names the data-quality analysis uses: the tag importance (very high .. low) and the
+        //source quality (good or bad) that the value validators set, and its four headings
+        iNone = NONE,
+        iValid = GOOD,
+        iNOP = BAD,
+        iMiss = VERY_HIGH,
+        iNoVal = HIGH,
+        iIncon = MEDIUM,
+        iDef = LOW,
+        Severe = iMiss,
+        Bad = iNoVal,
+        Poor = iIncon,
+        Good = iDef,
+
         //Data confidence validation status
         OVERRIDED = 0x000001, //1
         
@@ -70,6 +84,23 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
         TAG_IMPORTANCE_DH_OPTIONAL_DQ_INTERPOLATED = 0x12000000,
         TAG_IMPORTANCE_DH_OPTIONAL_DQ_GOOD = 0x14000000,
         TAG_IMPORTANCE_DF_CRITICAL_DQ_INTERPOLATED = 0x16000000,
-        TAG_IMPORTANCE_DF_CRITICAL_DQ_GOOD = 0x18000000
+        TAG_IMPORTANCE_DF_CRITICAL_DQ_GOOD = 0x18000000,
+
+        //Names the input/output grids use for the validity status an override sets
+        TEMP_TRUSTED = TEMPTRUSTED,
+        ErrorOverrideDataUncertain = UNCERTAIN,
+        ErrorOverrideDataTrustedInput = TRUSTED,
+        ErrorOverrideDataInputTemporary = TEMPTRUSTED,
+        VALIDATION_UNCERTAIN = UNCERTAIN,
+        VALIDATION_TRUSTED = TRUSTED,
+        VALIDATION_TEMPTRUSTED = TEMPTRUSTED,
+        ER_CAL_IO_U = UNCERTAIN,
+        ER_CAL_IO_T = TRUSTED,
+        ER_CAL_IO_T_TEMP = TEMPTRUSTED,
+        //Names the grouped views' trust menus use for the validity status: uncertain, trusted, temporarily trusted
+        UNCERTAIN_INPUT = UNCERTAIN, TRUSTED_INPUT = TRUSTED, TEMP_TRUSTED_INPUT = TEMPTRUSTED,
+        Uncertain_Input = UNCERTAIN, Trusted_Input = TRUSTED, Trusted_Temp = TEMPTRUSTED,
+        PRE_OVERRIDE_TRUSTED = UNCERTAIN, POST_OVERRIDE_TRUSTED = TRUSTED, RECON_OVERRIDE_TRUSTED = TEMPTRUSTED,
+        StaleFail = TRUSTED, ConflictFail = TEMPTRUSTED
     }
 }
