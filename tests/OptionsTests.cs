@@ -1,0 +1,69 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Windows.Forms;
+using Valnoria.LightRidge.Options;
+using Valnoria.LightRidge.PEAdvisor;
+using Valnoria.LightRidge.PEAdvisor.UserControls;
+using Xunit;
+
+namespace Valnoria.Tests
+{
+    public class OptionsTests
+    {
+        private const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
+
+        /// <summary>
+        /// The program's options as its start loads them (020's config folder, copied), published
+        /// under "AppObject" for the option pages.
+        /// </summary>
+        private static BELLATOROptions LoadProgramOptions()
+        {
+            string root = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "Valnoria.sln"))) root = Path.GetDirectoryName(root);
+            string appPath = Path.Combine(Path.GetTempPath(), "valnoria-options-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(appPath, "config"));
+            foreach (string file in new[] { "options.xml", "version.xml" })
+                File.Copy(Path.Combine(root, "020_ValnoriaLightRidgePEAdvisor", "config", file), Path.Combine(appPath, "config", file));
+
+            var app = (BELLATORApp)FormatterServices.GetUninitializedObject(typeof(BELLATORApp));
+            typeof(BELLATORApp).GetField("optionsFile", Private).SetValue(app, "\\config\\options.xml");
+            typeof(BELLATORApp).GetField("versionFile", Private).SetValue(app, "\\config\\version.xml");
+            app.AppPath = appPath;
+            AppDomain.CurrentDomain.SetData("AppObject", app);
+            Assert.True((bool)typeof(BELLATORApp).GetMethod("LoadOptions", Private).Invoke(app, null));
+            return app.GetOptions();
+        }
+
+        /// <summary>
+        /// The options window's Preferences page, opened from its tree key, shows the loaded
+        /// options; saving the window writes the edited preferences back into them.
+        /// </summary>
+        [Fact]
+        public void ThePreferencesPageShowsTheLoadedOptionsAndSavingTheWindowWritesTheEditsBack()
+        {
+            BELLATOROptions options = LoadProgramOptions();
+            options.ShowRunStatus = true;
+            options.ShowLabels = false;
+
+            using (OptionsUserControl window = new OptionsUserControl())
+            {
+                window.ActivateControl("SID_PERSISTANCE");
+                UserControl page = window.GetControl("SID_PERSISTANCE");
+                Assert.NotNull(page);
+                CheckBox showRunStatus = (CheckBox)page.Controls["chkShowRunStatus"];
+                CheckBox showLabels = (CheckBox)page.Controls["chkShowLabels"];
+                Assert.True(showRunStatus.Checked);
+                Assert.False(showLabels.Checked);
+
+                showRunStatus.Checked = false;
+                showLabels.Checked = true;
+                window.Save();
+            }
+
+            Assert.False(options.ShowRunStatus);
+            Assert.True(options.ShowLabels);
+        }
+    }
+}
