@@ -37,8 +37,8 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
-        /// The options window's Preferences page, opened from its tree key, shows the loaded
-        /// options; saving the window writes the edited preferences back into them.
+        /// The options window as the main window's menu opens it: choosing Preferences in its tree
+        /// shows the loaded options, and saving the window writes the edited preferences back.
         /// </summary>
         [Fact]
         public void ThePreferencesPageShowsTheLoadedOptionsAndSavingTheWindowWritesTheEditsBack()
@@ -47,9 +47,16 @@ namespace Valnoria.Tests
             options.ShowRunStatus = true;
             options.ShowLabels = false;
 
-            using (OptionsUserControl window = new OptionsUserControl())
+            using (Options form = new Options(""))
             {
-                window.ActivateControl("SID_PERSISTANCE");
+                TreeView tree = (TreeView)form.Controls["tvOptions"];
+                OptionsUserControl window = (OptionsUserControl)form.Controls["panel1"].Controls["userControlOptionsMain"];
+                TreeNode preferences = null;
+                foreach (TreeNode group in tree.Nodes)
+                    foreach (TreeNode node in group.Nodes)
+                        if ((string)node.Tag == "SID_PERSISTANCE") preferences = node;
+                form.Show();
+                tree.SelectedNode = preferences;
                 UserControl page = window.GetControl("SID_PERSISTANCE");
                 Assert.NotNull(page);
                 CheckBox showRunStatus = (CheckBox)page.Controls["chkShowRunStatus"];
@@ -59,7 +66,7 @@ namespace Valnoria.Tests
 
                 showRunStatus.Checked = false;
                 showLabels.Checked = true;
-                window.Save();
+                form.Save();
             }
 
             Assert.False(options.ShowRunStatus);
