@@ -4,6 +4,9 @@ using System.Reflection;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
 using Valnoria.LightRidge.Options;
+using Valnoria.LightRidge.Options.DBOptions;
+using Valnoria.Utils.Cryptography;
+using Valnoria.Utils.XMLUtils;
 using Valnoria.LightRidge.PEAdvisor;
 using Valnoria.LightRidge.PEAdvisor.UserControls;
 using Xunit;
@@ -18,7 +21,7 @@ namespace Valnoria.Tests
         /// The program's options as its start loads them (020's config folder, copied), published
         /// under "AppObject" for the option pages.
         /// </summary>
-        private static BELLATOROptions LoadProgramOptions()
+        private static BELLATORApp LoadProgramOptions()
         {
             string root = AppDomain.CurrentDomain.BaseDirectory;
             while (!File.Exists(Path.Combine(root, "Valnoria.sln"))) root = Path.GetDirectoryName(root);
@@ -33,7 +36,7 @@ namespace Valnoria.Tests
             app.AppPath = appPath;
             AppDomain.CurrentDomain.SetData("AppObject", app);
             Assert.True((bool)typeof(BELLATORApp).GetMethod("LoadOptions", Private).Invoke(app, null));
-            return app.GetOptions();
+            return app;
         }
 
         /// <summary>
@@ -43,7 +46,7 @@ namespace Valnoria.Tests
         [Fact]
         public void ThePreferencesPageShowsTheLoadedOptionsAndSavingTheWindowWritesTheEditsBack()
         {
-            BELLATOROptions options = LoadProgramOptions();
+            BELLATOROptions options = LoadProgramOptions().GetOptions();
             options.ShowRunStatus = true;
             options.ShowLabels = false;
 
@@ -71,6 +74,30 @@ namespace Valnoria.Tests
 
             Assert.False(options.ShowRunStatus);
             Assert.True(options.ShowLabels);
+        }
+
+        /// <summary>
+        /// The options window that the start opens on its database page: saving a changed
+        /// connection writes the options file, the password encrypted there and plain in memory.
+        /// </summary>
+        [Fact]
+        public void SavingAChangedConnectionWritesTheOptionsFileWithThePasswordEncrypted()
+        {
+            BELLATORApp app = LoadProgramOptions();
+            DBInfo connection = app.GetOptions().DataBaseConnectionInfosObj[0];
+
+            using (Options form = new Options("Login"))
+            {
+                connection.ServerName = "127.0.0.1,1434";
+                connection.DatabasePWD = "valnoria-pw";
+                form.Save();
+            }
+
+            BELLATOROptions saved = (BELLATOROptions)SGTXmlSerializer.DeserializeXML(app.OptionsFile, typeof(BELLATOROptions));
+            Assert.Equal("127.0.0.1,1434", saved.DataBaseConnectionInfosObj[0].ServerName);
+            Assert.NotEqual("valnoria-pw", saved.DataBaseConnectionInfosObj[0].DatabasePWD);
+            Assert.Equal("valnoria-pw", CryptographyUtils.DecryptPassword(saved.DataBaseConnectionInfosObj[0].DatabasePWD));
+            Assert.Equal("valnoria-pw", connection.DatabasePWD);
         }
     }
 }
