@@ -181,7 +181,7 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
     }
 
     /// <summary>Holds the items, categories and bars of a form and puts the bars on it.</summary>
-    public class BarManager : Component
+    public class BarManager : Component, ISupportInitialize
     {
         private Form form;
         private bool shown;
@@ -235,6 +235,15 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
         public CommandBarManager GetCommandBarManager()
         {
             return commandBarManager;
+        }
+
+        /// <summary>The designer brackets its settings with these; the bars are only put on the form when it loads, so nothing waits for EndInit.</summary>
+        public void BeginInit()
+        {
+        }
+
+        public void EndInit()
+        {
         }
 
         /// <summary>Puts the bars as the designer laid them out (the designer's order).</summary>
