@@ -4,12 +4,13 @@
 // value of that type: an image list as many blank 16x16 images as the form's code indexes, an
 // icon a blank 16x16 icon, an image a blank 16x16 bitmap, a stream an empty one. As in 015's
 // resources/WriteResources.cs, an ImageListStreamer's "Data" is written in the image list stream
-// layout ("MSFt", run-length pairs, header, bitmap), which Mono cannot serialize itself.
+// layout ("MSFt", run-length pairs, header, bitmap), which Mono cannot serialize itself. A form
+// whose resources already stand in this folder (written by WriteResources.cs) is left to them.
 // It also writes the program's string table, Valnoria.LightRidge.en-US.resources, which
 // BELLATORHeaderText reads from the startup folder: every SID_ key that the forms' designer code
 // puts in a Tag, with the text the same code gives that control (its Text, else a bar item's ID).
 // Keys the code gives no text stay out; BELLATORHeaderText returns "" for them.
-// Run from this folder: mcs WriteResources.cs -r:System.Windows.Forms -r:System.Drawing && mono WriteResources.exe . ../..
+// Run from this folder: mcs WriteFormResources.cs -r:System.Windows.Forms -r:System.Drawing && mono WriteFormResources.exe . ../..
 using System; using System.IO; using System.Drawing; using System.Drawing.Imaging; using System.Windows.Forms; using System.Resources; using System.Runtime.Serialization; using System.Collections.Generic; using System.Text.RegularExpressions;
 [Serializable]
 class StreamerData : ISerializable {
@@ -64,7 +65,7 @@ class G {
           yield return file;
   }
 
-  static void FormResources(string dir, string root) {
+  static void FormResources(string dir, string root, string own) {
     var manager = new Regex(@"ResourceManager\s*\(\s*typeof\s*\(\s*([\w.]+)\s*\)\s*\)");
     var getObject = new Regex(@"\(\s*\(\s*([\w.]+)\s*\)\s*\(\s*resources\s*\.\s*GetObject\s*\(\s*""([^""]+)""\s*\)\s*\)\s*\)");
     var index = new Regex(@"(?:SetKeyName\s*\(\s*|ImageIndex\s*=\s*)(\d+)");
@@ -81,6 +82,7 @@ class G {
           Match n = ns.Match(s);
           if (n.Success) cls = n.Groups[1].Value + "." + cls;
         }
+        if (File.Exists(Path.Combine(own, cls + ".resources"))) continue;
         int from = managers[k].Index, to = k + 1 < managers.Count ? managers[k + 1].Index : s.Length;
         string code = s.Substring(from, to - from);
         int images = 1;
@@ -129,7 +131,8 @@ class G {
   static void Main(string[] a) {
     string dir = a[0], root = a[1];
     Directory.CreateDirectory(Path.Combine(dir, "forms"));
-    FormResources(Path.Combine(dir, "forms"), root);
-    HeaderStrings(dir, root);
+    Directory.CreateDirectory(Path.Combine(dir, "strings"));
+    FormResources(Path.Combine(dir, "forms"), root, dir);
+    HeaderStrings(Path.Combine(dir, "strings"), root);
   }
 }
