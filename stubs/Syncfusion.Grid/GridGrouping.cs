@@ -321,6 +321,10 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
     public class GridDataBoundGroup : ChildTable
     {
         internal GridDataBoundGroup(Table table, NestedTable nested) : base(table, nested) { }
+        /// <summary>The current element of the table this group shows.</summary>
+        public Element CurrentElement => Table.CurrentElement;
+        /// <summary>A child table as the group of its nested-table element (none for a top-level table).</summary>
+        public static explicit operator GridDataBoundGroup(GridTable table) => table?.OwnerNestedTable?.ChildTable as GridDataBoundGroup;
     }
 
     /// <summary>The rows of one relation under a record, shown as a group of its child table.</summary>

@@ -1207,14 +1207,16 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
                             colHeaderRow2++;
                         }
                         actualcolHeaderRow2 = colHeaderRow2;
+                        // One entry per property block of mode columns; the value loops take the
+                        // data column count from this count.
+                        colHeaderNames.Add(compInstance.GetID() + "/" + qualTypeHeader.LookUpQualifierID + "/" + propertyUUID, propertyValue);
                     }
                 }
 
                 // The component header spans all of the component's columns; a component without
                 // a property of the qualifier's types gets none.
-                if (colHeaderRow2 > colHeaderRow1 && !(colHeaderNames.Contains(compInstance.GetID())))
+                if (colHeaderRow2 > colHeaderRow1)
                 {
-                    colHeaderNames.Add(compInstance.GetID(), compInstance.GetName());
                     try
                     {
                         gridControlInstance.CoveredRanges.Add(GridRangeInfo.Cells(COMPONENT_ROW, colHeaderRow1, COMPONENT_ROW, (colHeaderRow2 - 1)));
