@@ -68,9 +68,10 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         public GridColumnDescriptor(string name, string mappingName) { Name = name; MappingName = mappingName; }
         public GridColumnDescriptor(string name, string mappingName, string headerText) : this(name, mappingName) { HeaderText = headerText; }
         public GridColumnDescriptor(string name, string mappingName, string headerText, bool readOnly, int width) : this(name, mappingName, headerText) { ReadOnly = readOnly; Width = width; }
-        string mappingName, headerText;
-        public string Name { get; set; }
-        public string MappingName { get => mappingName ?? Name; set => mappingName = value; }
+        string name, mappingName, headerText;
+        /// <summary>A column given only its mapping name is named after it.</summary>
+        public string Name { get => name ?? mappingName; set => name = value; }
+        public string MappingName { get => mappingName ?? name; set => mappingName = value; }
         public string HeaderText { get => headerText ?? Name; set => headerText = value; }
         public int Width { get; set; } = 80;
         public bool ReadOnly { get; set; }

@@ -25,7 +25,7 @@ namespace Syncfusion.Windows.Forms.Tools
         public bool Show { get; }
     }
 
-    public class DockingManager : Component
+    public class DockingManager : Component, ISupportInitialize
     {
         private class DockInfo
         {
@@ -242,6 +242,15 @@ namespace Syncfusion.Windows.Forms.Tools
             foreach (KeyValuePair<Control, DockInfo> entry in new List<KeyValuePair<Control, DockInfo>>(docked))
                 if (entry.Value.AutoHideOnLoad)
                     SetAutoHideMode(entry.Key, true);
+        }
+
+        /// <summary>The designer brackets its settings with these; each docking call takes effect as it is made, so nothing waits for EndInit.</summary>
+        public void BeginInit()
+        {
+        }
+
+        public void EndInit()
+        {
         }
     }
 

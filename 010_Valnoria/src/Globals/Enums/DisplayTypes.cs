@@ -41,7 +41,7 @@ namespace Valnoria.Globals.Enums
 		ComboControl = COMBOBOX, ComboSource = COMBOBOX, ComboBoxData = COMBOBOX,
 		BELLATORComboBox = COMBOBOX, Dropdown = COMBOBOX, DROPDOWN = COMBOBOX,
 		DropDownList = COMBOBOX, ptComboBox = COMBOBOX, ShowInGridCombobox = COMBOBOX,
-		DTY_CBOX = COMBOBOX, FKDropDown = COMBOBOX,
+		DTY_CBOX = COMBOBOX, FKDropDown = COMBOBOX, Hyperlink = COMBOBOX,
 		ForeignKey = FOREIGNKEY, Foreign = FOREIGNKEY, ForeignKeyValue = FOREIGNKEY,
 		FOREIGNKEYREFERENCE = FOREIGNKEY, ReferenceValue = FOREIGNKEY, Linked = FOREIGNKEY,
 		LinkEx = FOREIGNKEY,
@@ -54,7 +54,7 @@ namespace Valnoria.Globals.Enums
 		Timestamp = DATETIME, TimeCtrl = DATETIME, Picker = DATETIME, DateTimePicker = DATETIME,
 		DateTimeField = DATETIME, DT_DATETIME = DATETIME, AbsoluteDate = DATETIME,
 		GridControl = TABLE,
-		Custom = CUSTOM, Image = CUSTOM, Hyperlink = CUSTOM, Control = CUSTOM, Binary = CUSTOM,
+		Custom = CUSTOM, Image = CUSTOM, Control = CUSTOM, Binary = CUSTOM,
 		DT_FORMULA = CUSTOM, APPOBJECT = CUSTOM, BusinessObject = CUSTOM, Object = CUSTOM,
 		None = NONE, DtNone = NONE, Undefined = NONE, Hidden = NONE, Hide = NONE, HIDE = NONE,
 		DT_HIDE = NONE, Invisible = NONE, HiddenControl = NONE, DONT_DISPLAY = NONE, NotShown = NONE
