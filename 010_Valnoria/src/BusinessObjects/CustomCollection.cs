@@ -63,11 +63,22 @@ namespace Valnoria.BusinessObjects
         private bool _hasError = false;
 
         /// <summary>
-        /// Set by the DBManager when saving one of the items failed (the item holds the message).
+        /// Set by the DBManager on an item's Parent when saving the item failed (the item holds the
+        /// message). A collection of changes (GetChanges) is not its items' Parent, so it reports
+        /// the error of any item it holds.
         /// </summary>
         public bool HasError
         {
-            get { return _hasError; }
+            get
+            {
+                if (_hasError) return true;
+                foreach (object item in InnerList)
+                {
+                    BaseObject bo = item as BaseObject;
+                    if (bo != null && bo.HasError) return true;
+                }
+                return false;
+            }
             set { _hasError = value; }
         }
 
