@@ -60,28 +60,6 @@ namespace Valnoria.BusinessObjects
             get { return _deletedItems; }
         }
 
-        private bool _hasError = false;
-
-        /// <summary>
-        /// Set by the DBManager on an item's Parent when saving the item failed (the item holds the
-        /// message). A collection of changes (GetChanges) is not its items' Parent, so it reports
-        /// the error of any item it holds.
-        /// </summary>
-        public bool HasError
-        {
-            get
-            {
-                if (_hasError) return true;
-                foreach (object item in InnerList)
-                {
-                    BaseObject bo = item as BaseObject;
-                    if (bo != null && bo.HasError) return true;
-                }
-                return false;
-            }
-            set { _hasError = value; }
-        }
-
         public object this[int index]
         {
             get { return _filtered != null ? _filtered[index] : List[index]; }
@@ -392,6 +370,38 @@ namespace Valnoria.BusinessObjects
                 ApplyFilter();
             if (ItemDeleted != null)
                 ItemDeleted(this, EventArgs.Empty);
+        }
+
+        private bool _hasError = false;
+
+        /// <summary>
+        /// Set when committing one of the items failed: the DBManager marks the failed item and
+        /// the collection that holds it. A collection of changes holds the items of another one,
+        /// so a failed item in it counts as well.
+        /// </summary>
+        public bool HasError
+        {
+            get
+            {
+                if (_hasError)
+                    return true;
+                foreach (object item in InnerList)
+                {
+                    BaseObject bo = item as BaseObject;
+                    if (bo != null && bo.HasError)
+                        return true;
+                }
+                return false;
+            }
+            set { _hasError = value; }
+        }
+
+        /// <summary>
+        /// Copies the items shown (those that match ItemFilter) into the array from the index on.
+        /// </summary>
+        public void CopyTo(Array array, int index)
+        {
+            (_filtered != null ? _filtered : InnerList).CopyTo(array, index);
         }
     }
 }

@@ -130,7 +130,5 @@ namespace Valnoria.Utils.MessageLogger
                     break;
             }
         }
-       
-    
     }
 }
