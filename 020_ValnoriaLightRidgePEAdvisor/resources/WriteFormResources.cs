@@ -69,7 +69,7 @@ class G {
     var manager = new Regex(@"ResourceManager\s*\(\s*typeof\s*\(\s*([\w.]+)\s*\)\s*\)");
     var getObject = new Regex(@"\(\s*\(\s*([\w.]+)\s*\)\s*\(\s*resources\s*\.\s*GetObject\s*\(\s*""([^""]+)""\s*\)\s*\)\s*\)");
     var index = new Regex(@"(?:SetKeyName\s*\(\s*|ImageIndex\s*=\s*)(\d+)");
-    var ns = new Regex(@"namespace\s+([\w.]+)");
+    var ns = new Regex(@"^\s*namespace\s+([\w.]+)", RegexOptions.Multiline);
     string icon = typeof(Icon).AssemblyQualifiedName, streamer = typeof(ImageListStreamer).AssemblyQualifiedName;
     foreach (string file in Sources(root)) {
       string part = Path.GetFullPath(file).Substring(Path.GetFullPath(root).TrimEnd('/').Length + 1, 3);

@@ -95,8 +95,17 @@ namespace Syncfusion.Windows.Forms.Grid
 
     public enum GridSetCurrentCellOptions { None, SetFocus, ScrollInView, BeginEndUpdate }
 
-    public class GridControlBase : Control
+    public class GridControlBase : Control, ISupportInitialize
     {
+        /// <summary>The designer brackets its settings with these; nothing here waits for EndInit.</summary>
+        public void BeginInit()
+        {
+        }
+
+        public void EndInit()
+        {
+        }
+
         GridModel model;
         int updateDepth;
         readonly Dictionary<string, GridCellRendererBase> renderers = new Dictionary<string, GridCellRendererBase>(StringComparer.OrdinalIgnoreCase);

@@ -186,8 +186,17 @@ namespace Syncfusion.Windows.Forms.Tools
         }
     }
 
-    public class TreeViewAdv : TreeView
+    public class TreeViewAdv : TreeView, System.ComponentModel.ISupportInitialize
     {
+        /// <summary>The designer brackets its settings with these; nothing here waits for EndInit.</summary>
+        public void BeginInit()
+        {
+        }
+
+        public void EndInit()
+        {
+        }
+
         private EventHandler afterSelect;
 
         public TreeViewAdv()
