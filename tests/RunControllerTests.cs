@@ -1,0 +1,54 @@
+using System;
+using Valnoria.LightRidge.BusinessObjects;
+using Valnoria.LightRidge.PEAdvisor;
+using Xunit;
+
+namespace Valnoria.Tests
+{
+    public class RunControllerTests : IDisposable
+    {
+        private readonly BELLATORHistData _measured = new BELLATORHistData();
+        private readonly BELLATORHistData _derived = new BELLATORHistData();
+        private readonly BELLATORFormula _formula = new BELLATORFormula();
+
+        public RunControllerTests()
+        {
+            // Two historian tags of the model: a measured one, and one derived from it by a
+            // formula that the run works out before it extracts the historian data.
+            _measured.HistTag = "FI-101";
+            _measured.HistTagUID = Guid.NewGuid().ToString();
+            _measured.InterfaceValue = "21";
+            _derived.HistTag = "FI-101X2";
+            _derived.HistTagUID = Guid.NewGuid().ToString();
+            BELLATORModel.HistDatas.Add(_measured);
+            BELLATORModel.HistDatas.Add(_derived);
+
+            BELLATORFormulaParam param = new BELLATORFormulaParam();
+            param.ParamName = "A";
+            param.SourceCollectioName = typeof(BELLATORHistData).ToString();
+            param.SourceOBJID = _measured.HistTagUID;
+            _formula.Params = new BELLATORFormulaParams();
+            _formula.Params.Add(param);
+            _formula.Expression = "A * 2";
+            _formula.IsFormula = true;
+            _formula.PreCalc = true;
+            _formula.SourceCollectionName = typeof(BELLATORHistData).ToString();
+            _formula.SourceObjectID = _derived.HistTagUID;
+            BELLATORModel.FormulasObj.Add(_formula);
+        }
+
+        public void Dispose()
+        {
+            BELLATORModel.FormulasObj.Remove(_formula);
+            BELLATORModel.HistDatas.Remove(_measured);
+            BELLATORModel.HistDatas.Remove(_derived);
+        }
+
+        [Fact]
+        public void PreExtractionWorksOutTheFormulaOfADerivedTagFromTheTagsItReads()
+        {
+            new RunController().InitiatePreExtraction();
+            Assert.Equal(42.0, double.Parse(_derived.InterfaceValue));
+        }
+    }
+}
