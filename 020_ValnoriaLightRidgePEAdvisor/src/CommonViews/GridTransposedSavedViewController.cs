@@ -911,6 +911,8 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
                         uiuomID = siteCompProp.UIUomID;
                         displayText = "[S] - " + siteCompProp.Name;
                         newColID = siteCompProp.ID;
+                        cellHeader.Name = displayText;
+                        cellHeader.ID = newColID;
                     }
                     gridControl.Model[PROPERTIES_ROW, colMove].HorizontalAlignment = GridHorizontalAlignment.Left;
                 }
