@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using Valnoria.LightRidge.BusinessObjects;
@@ -78,13 +79,12 @@ namespace Valnoria.Tests
         /// <summary>
         /// Registers a connection to the historian stand-in whose source is the given adapter type,
         /// then loads and initializes the adapter as RunController does when it first meets the
-        /// connection. The adapters are built into the PEAdvisor assembly here, so the tag source
-        /// names that assembly.
+        /// connection from the adapter's file beside the program.
         /// </summary>
-        private IHistorian Connect(string typeName, bool useSimulator)
+        private IHistorian Connect(string assemblyName, string typeName, bool useSimulator)
         {
             BELLATORHistTagSourceInfo source = new BELLATORHistTagSourceInfo();
-            source.AssemblyName = Path.GetFileName(typeof(IHistorian).Assembly.Location);
+            source.AssemblyName = assemblyName;
             source.TypeName = typeName;
             BELLATORModel.ChildModel.TagSourceInfos.Add(source);
 
@@ -99,7 +99,7 @@ namespace Valnoria.Tests
             connection.UseSimulator = useSimulator;
             BELLATORModel.ChildModel.OnlineAdaptorConnections.Add(connection);
 
-            string startupPath = Path.GetDirectoryName(typeof(IHistorian).Assembly.Location);
+            string startupPath = AppDomain.CurrentDomain.BaseDirectory;
             BELLATOROnlineAdaptorConnection onlineConn = BELLATORModel.ChildModel.OnlineAdaptorConnections.GetOnlineAdaptorByID(connection.ConnectID);
             BELLATORHistTagSourceInfo info = BELLATORModel.ChildModel.TagSourceInfos.GetSourceInfoByID(onlineConn.SourceType);
             Assembly assembly = Assembly.LoadFrom(Path.Combine(startupPath, info.AssemblyName));
@@ -113,7 +113,7 @@ namespace Valnoria.Tests
         [Fact]
         public void SquareDAdapterReadsADeviceTopicFromThePowerMonitoringLog()
         {
-            IHistorian historian = Connect("Valnoria.LightRidge.SquareDAdapter", false);
+            IHistorian historian = Connect("Valnoria.LightRidge.SquareDAdapter.dll", "Valnoria.LightRidge.SquareDAdapter", false);
             Assert.True(historian.Initialized);
 
             LordaVexPoint point = historian.GetPoint("1090+1621", Start, End, "", "I", null, "SINGLE_RUN", 30, "Min");
@@ -127,7 +127,7 @@ namespace Valnoria.Tests
         [Fact]
         public void SiteDataAdaptorReadsAWeatherProperty()
         {
-            IHistorian historian = Connect("Valnoria.LightRidge.SiteDataAdaptor", false);
+            IHistorian historian = Connect("Valnoria.LightRidge.SiteDataAdaptor.dll", "Valnoria.LightRidge.SiteDataAdaptor", false);
             Assert.True(historian.Initialized);
 
             // Type I averages the two ends of the period.
@@ -141,7 +141,7 @@ namespace Valnoria.Tests
         [Fact]
         public void ContractDataAdaptorReadsAContractPrice()
         {
-            IHistorian historian = Connect("Valnoria.LightRidge.ContractDataAdaptor", false);
+            IHistorian historian = Connect("Valnoria.LightRidge.SiteDataAdaptor.dll", "Valnoria.LightRidge.ContractDataAdaptor", false);
             Assert.True(historian.Initialized);
 
             // Other types take the database's average over the period.
@@ -155,7 +155,7 @@ namespace Valnoria.Tests
         [Fact]
         public void BravoTixAdapterReadsAPointHistory()
         {
-            IHistorian historian = Connect("Valnoria.LightRidge.BravoTixAdapter", false);
+            IHistorian historian = Connect("Valnoria.LightRidge.BravoTixAdapter.dll", "Valnoria.LightRidge.BravoTixAdapter", false);
             Assert.True(historian.Initialized);
 
             LordaVexPoint point = historian.GetPoint("FT-201", Start, End, "", "I", null, "SINGLE_RUN", 30, "Min");
@@ -172,7 +172,7 @@ namespace Valnoria.Tests
             // The Ovation historian is read through its OLE DB provider, which Mono does not have;
             // a connection that uses the simulator answers a batch of tags, quoted as the run
             // controller lists them, with a point each.
-            IHistorian historian = Connect("Valnoria.LightRidge.OvationAdaptor", true);
+            IHistorian historian = Connect("Valnoria.LightRidge.OvationAdaptor.dll", "Valnoria.LightRidge.OvationAdaptor", true);
             Assert.True(historian.Initialized);
 
             LordaVexPoints points = historian.GetPoints("'FT-301','FT-302'", Start, End, null, null, null, "SINGLE_RUN", 30, "Min");
@@ -233,7 +233,7 @@ namespace Valnoria.Tests
         public void OnlineBravoTixAdapterReadsAPointThroughItsDataSource()
         {
             BELLATORHistTagSourceInfo source = new BELLATORHistTagSourceInfo();
-            source.AssemblyName = Path.GetFileName(typeof(IHistorian).Assembly.Location);
+            source.AssemblyName = "Valnoria.LightRidge.BravoTixAdapter.dll";
             source.TypeName = "Valnoria.LightRidge.OnlineBravoTixAdapter";
             BELLATORModel.ChildModel.TagSourceInfos.Add(source);
             BELLATOROnlineAdaptorConnection connection = new BELLATOROnlineAdaptorConnection();
@@ -243,7 +243,7 @@ namespace Valnoria.Tests
             BELLATORModel.ChildModel.OnlineAdaptorConnections.Add(connection);
 
             BELLATORHistTagSourceInfo info = BELLATORModel.ChildModel.TagSourceInfos.GetSourceInfoByID(connection.SourceType);
-            string startupPath = Path.GetDirectoryName(typeof(IHistorian).Assembly.Location);
+            string startupPath = AppDomain.CurrentDomain.BaseDirectory;
             IHistorian historian = (IHistorian)Activator.CreateInstance(Assembly.LoadFrom(Path.Combine(startupPath, info.AssemblyName)).GetType(info.TypeName));
             historian.Initailize(connection, startupPath);
             Assert.True(historian.Initialized);
@@ -258,33 +258,37 @@ namespace Valnoria.Tests
     }
 
     /// <summary>
-    /// The tuning historian that RunController sets up from the options' tuning connection: a run
-    /// that saves its data set stores the points under a set for its period, and a later tuning run
-    /// over the same period finds that set and is served its points.
+    /// The tuning and offline historians that RunController sets up from the options' tuning and
+    /// offline connections: a run that saves its data set stores the points under a set for its
+    /// period, and a later tuning or offline run over the same period finds that set and is served
+    /// its points.
     /// </summary>
-    public class TuningHistorianTests : IClassFixture<SqlServerFixture>
+    public class SavedDataSetHistorianTests : IClassFixture<SqlServerFixture>
     {
         private readonly SqlServerFixture _server;
 
-        public TuningHistorianTests(SqlServerFixture server)
+        public SavedDataSetHistorianTests(SqlServerFixture server)
         {
             _server = server;
         }
 
-        [Fact]
-        public void ATuningRunIsServedTheDataSetSavedForItsPeriod()
+        [Theory]
+        [InlineData(typeof(TuningHistorian))]
+        [InlineData(typeof(OffLineHistorian))]
+        public void ARunIsServedTheDataSetSavedForItsPeriod(Type historianType)
         {
-            TuningHistorian tuning = new TuningHistorian();
-            tuning.Initialize(_server.ShippedConnection("020_ValnoriaLightRidgePEAdvisor"));
-            Assert.True(tuning.Initialized);
+            IHistorian historian = (IHistorian)Activator.CreateInstance(historianType);
+            historian.Initialize(_server.ShippedConnection("020_ValnoriaLightRidgePEAdvisor"));
+            Assert.True(historian.Initialized);
 
             // As RunController saves a run's data set.
             string tag = "TT-" + Guid.NewGuid().ToString("N").Substring(0, 8);
             BELLATORHistSavedSet set = new BELLATORHistSavedSet();
             set.ID = Guid.NewGuid().ToString();
             set.Name = "DataSet " + tag;
-            set.StartTime = new DateTime(2031, 5, 4, 6, 0, 0);
-            set.EndTime = new DateTime(2031, 5, 4, 8, 0, 0);
+            // A period of its own, so that sets saved by other runs of the test do not match it.
+            set.StartTime = new DateTime(2031, 1, 1).AddMinutes(new Random().Next(1000000));
+            set.EndTime = set.StartTime.AddHours(2);
             set.ObjectState = Valnoria.Globals.Enums.DBOperation.Create;
             LordaVexPoints points = new LordaVexPoints();
             LordaVexPoint saved = new LordaVexPoint();
@@ -295,18 +299,22 @@ namespace Valnoria.Tests
             saved.AverageValueForPeriodEntered = "64";
             saved.ObjectState = Valnoria.Globals.Enums.DBOperation.ADD;
             points.Add(saved);
-            tuning.SetPoints(set, points, null);
+            historian.SetPoints(set, points, null);
 
-            // As a tuning run over that period: its times are written MM-dd-yyyy HH:mm:ss.
-            string setID = tuning.GetSetIDFromStartEndTime("05-04-2031 06:00:00", "05-04-2031 08:00:00");
+            // As a run over that period from the stored sets: its times are written MM-dd-yyyy HH:mm:ss.
+            string start = set.StartTime.ToString("MM-dd-yyyy HH:mm:ss", CultureInfo.InvariantCulture), end = set.EndTime.ToString("MM-dd-yyyy HH:mm:ss", CultureInfo.InvariantCulture);
+            string setID = historian.GetSetIDFromStartEndTime(start, end);
             Assert.Equal(set.ID, setID);
-            tuning.PrepareCollectionByDataSetID(setID);
-            LordaVexPoint point = tuning.GetPoint(tag, "05-04-2031 06:00:00", "05-04-2031 08:00:00", "", "I", setID, "SINGLE_RUN", 30, "Min");
+            if (historian.GetType() == typeof(TuningHistorian))
+                ((TuningHistorian)historian).PrepareCollectionByDataSetID(setID);
+            else
+                historian.PrepareCollection(setID);
+            LordaVexPoint point = historian.GetPoint(tag, start, end, "", "I", setID, "SINGLE_RUN", 30, "Min");
 
             Assert.Equal("61", point.StartOfPeriodValue);
             Assert.Equal("67", point.EndOfPeriodValue);
             Assert.Equal("64", point.AverageValueForPeriodEntered);
-            Assert.Null(tuning.GetSetIDFromStartEndTime("05-04-2031 06:00:00", "05-04-2031 09:00:00"));
+            Assert.Null(historian.GetSetIDFromStartEndTime(start, set.EndTime.AddHours(1).ToString("MM-dd-yyyy HH:mm:ss", CultureInfo.InvariantCulture)));
         }
     }
 
