@@ -1,8 +1,3 @@
-// The input/output view's test. GridSimpleViewController and the screens around it compile only
-// with the whole PEAdvisor cycle (BELLATORApp, LRRUIManager, Options and the screens); until then
-// 020's exclusion group keeps them out and this test, under #if PEADVISOR_SCREENS, is left out
-// with them. Define PEADVISOR_SCREENS (or drop the #if) when IOScreen/GridSimpleViewController.cs
-// joins the build.
 using System.Collections;
 using System.IO;
 using System.Reflection;
@@ -19,7 +14,6 @@ using Xunit;
 
 namespace Valnoria.Tests
 {
-#if PEADVISOR_SCREENS
     /// <summary>
     /// The input/output view (InputOutputViews, opened from the main window's menus) hands the
     /// plant items the user picked to its grid controller, which lays out one row per property and
@@ -129,5 +123,4 @@ namespace Valnoria.Tests
             }
         }
     }
-#endif
 }
