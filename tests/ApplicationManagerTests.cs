@@ -80,6 +80,8 @@ namespace Valnoria.Tests
         /// <summary>The administrator that 003's administrator.sql adds, once per database.</summary>
         private void AddAdministrator(DBManager db)
         {
+            // New objects are tracked for a commit only once the model is loaded, as after a login.
+            Valnoria.BusinessObjects.CustomCollection.IsInitialized = true;
             var logins = new BELLATORLogins();
             db.PopulateCollection(logins, " WHERE UserID = '1'");
             if (logins.Count > 0) return;
@@ -90,7 +92,7 @@ namespace Valnoria.Tests
             var roles = new BELLATORRoles();
             roles.Add(new BELLATORRole { ID = "1", RoleTypeID = "1", RoleName = "Administrator", RoleDescription = "Administrator", ParentRoleID = "1" });
             db.CommitCollection(roles.GetChanges());
-            logins.Add(new BELLATORLogin { UserID = "1", UserName = "admin", PassWord = clsCryptography.EncryptedPassword(AdminPassword) });
+            logins.Add(new BELLATORLogin { UserID = "1", UserName = "admin", PassWord = clsCryptography.EncryptedPassword(AdminPassword), LastLogin = DateTime.Now });
             db.CommitCollection(logins.GetChanges());
             var mappings = new BELLATORUserRoleMappings();
             mappings.Add(new BELLATORUserRoleMapping { ID = "1", UID = "1", RoleID = "1" });
@@ -125,6 +127,7 @@ namespace Valnoria.Tests
             BELLATORApp app = StartToLogin(out login);
             var db = new DBManager(app.GetOptions().DataBaseConnectionInfosObj[0]);
             app.DBManagerObj = db;
+            Valnoria.BusinessObjects.CustomCollection.IsInitialized = true;
             string name = "user " + Guid.NewGuid().ToString("N");
 
             var dialog = new NewUserDialog();

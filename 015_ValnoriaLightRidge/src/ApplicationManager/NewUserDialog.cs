@@ -147,6 +147,9 @@ namespace Valnoria.LightRidge.ApplicationManager
 			login.UserID = Guid.NewGuid().ToString();
 			login.UserName = userName;
 			login.PassWord = clsCryptography.EncryptedPassword(txtPassword.Text);
+			// LastLogin is a datetime column, which cannot hold DateTime's default (year 1): a new
+			// login starts from the time it is made.
+			login.LastLogin = DateTime.Now;
 			logins.Add(login);
 			_app.DBManagerObj.CommitCollection(logins.GetChanges());
 			this.DialogResult = DialogResult.OK;
