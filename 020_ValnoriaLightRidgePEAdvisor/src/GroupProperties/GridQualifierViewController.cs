@@ -670,8 +670,18 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 
         public void HideProperties(ArrayList arrayUnSelectedRecords)
         {
+            // The properties window lists group properties as "lookup property ID|qualifier ID";
+            // rows here stand for a material, so each entry becomes "material ID|qualifier ID".
+            ArrayList unSelectedMaterials = new ArrayList();
+            foreach (object unSelectedRecord in arrayUnSelectedRecords)
+            {
+                string[] recordIDs = unSelectedRecord.ToString().Split('|');
+                BELLATORLookUpProperty lookUpProperty = BELLATORModel.ChildModel.LookUpProperties.getLookUpPropertyForLkupPropID(recordIDs[0]);
+                if (lookUpProperty != null && recordIDs.Length > 1)
+                    unSelectedMaterials.Add(lookUpProperty.MaterialID.ToString(Valnoria.BusinessObjects.SymConverter.Culture) + "|" + recordIDs[1]);
+            }
             // DATA_ROW_START keeps the header rows out of row hiding.
-            GroupedViewUtilities.HideRows(arrayUnSelectedRecords, GridGroupPropsManagerHash, DATA_ROW_START);
+            GroupedViewUtilities.HideRows(unSelectedMaterials, GridGroupPropsManagerHash, DATA_ROW_START);
         }
 
         public void HideComponents(ArrayList arrayUnSelectedRecords)
