@@ -68,9 +68,10 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         public GridColumnDescriptor(string name, string mappingName) { Name = name; MappingName = mappingName; }
         public GridColumnDescriptor(string name, string mappingName, string headerText) : this(name, mappingName) { HeaderText = headerText; }
         public GridColumnDescriptor(string name, string mappingName, string headerText, bool readOnly, int width) : this(name, mappingName, headerText) { ReadOnly = readOnly; Width = width; }
-        string mappingName, headerText;
-        public string Name { get; set; }
-        public string MappingName { get => mappingName ?? Name; set => mappingName = value; }
+        string name, mappingName, headerText;
+        /// <summary>A column given only its mapping name is named after it.</summary>
+        public string Name { get => name ?? mappingName; set => name = value; }
+        public string MappingName { get => mappingName ?? name; set => mappingName = value; }
         public string HeaderText { get => headerText ?? Name; set => headerText = value; }
         public int Width { get; set; } = 80;
         public bool ReadOnly { get; set; }
@@ -321,10 +322,18 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
     public class GridDataBoundGroup : ChildTable
     {
         internal GridDataBoundGroup(Table table, NestedTable nested) : base(table, nested) { }
-        /// <summary>The current element of the table this group shows.</summary>
+        /// <summary>The current element of the group's table.</summary>
         public Element CurrentElement => Table.CurrentElement;
-        /// <summary>A child table as the group of its nested-table element (none for a top-level table).</summary>
-        public static explicit operator GridDataBoundGroup(GridTable table) => table?.OwnerNestedTable?.ChildTable as GridDataBoundGroup;
+        /// <summary>The group that shows a table: for a nested table, the child table of its parent record's
+        /// nested table; for the top table, a group of all its records.</summary>
+        public static explicit operator GridDataBoundGroup(GridTable table)
+        {
+            if (table == null) return null;
+            if (table.ParentRecord != null)
+                foreach (NestedTable nt in table.ParentRecord.NestedTables)
+                    if (nt.ChildTable.Table == table && nt.ChildTable is GridDataBoundGroup g) return g;
+            return new GridDataBoundGroup(table, null);
+        }
     }
 
     /// <summary>The rows of one relation under a record, shown as a group of its child table.</summary>
