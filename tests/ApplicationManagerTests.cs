@@ -1,7 +1,5 @@
-// The ApplicationManager (015) tests. BELLATORApp.cs and the forms around it compile only once the
-// PEAdvisor assembly holds DBManager, BELLATOROptions, BELLATORModel and SymExcelWrapper; until
-// then 015's exclusion group keeps them out and the tests under #if APPLICATION_MANAGER are left
-// out with them. Define APPLICATION_MANAGER (or drop the #if) when BELLATORApp.cs joins the build.
+// The ApplicationManager (015) tests: its password encryption, and its start up to the login and
+// the new-user dialog against the SQL Server stand-in.
 using System;
 using System.IO;
 using System.Reflection;
@@ -30,7 +28,6 @@ namespace Valnoria.Tests
     }
 }
 
-#if APPLICATION_MANAGER
 namespace Valnoria.Tests
 {
     using Valnoria.Database;
@@ -167,4 +164,3 @@ namespace Valnoria.Tests
         }
     }
 }
-#endif
