@@ -1,7 +1,5 @@
-// The ApplicationManager (015) tests. BELLATORApp.cs and the forms around it compile only once the
-// PEAdvisor assembly holds DBManager, BELLATOROptions, BELLATORModel and SymExcelWrapper; until
-// then 015's exclusion group keeps them out and the tests under #if APPLICATION_MANAGER are left
-// out with them. Define APPLICATION_MANAGER (or drop the #if) when BELLATORApp.cs joins the build.
+// The ApplicationManager (015) tests: its password encryption, and its start up to the login and
+// the new-user dialog against the SQL Server stand-in.
 using System;
 using System.IO;
 using System.Reflection;
@@ -30,7 +28,6 @@ namespace Valnoria.Tests
     }
 }
 
-#if APPLICATION_MANAGER
 namespace Valnoria.Tests
 {
     using Valnoria.Database;
@@ -80,6 +77,8 @@ namespace Valnoria.Tests
         /// <summary>The administrator that 003's administrator.sql adds, once per database.</summary>
         private void AddAdministrator(DBManager db)
         {
+            // New objects are tracked for a commit only once the model is loaded, as after a login.
+            Valnoria.BusinessObjects.CustomCollection.IsInitialized = true;
             var logins = new BELLATORLogins();
             db.PopulateCollection(logins, " WHERE UserID = '1'");
             if (logins.Count > 0) return;
@@ -90,7 +89,7 @@ namespace Valnoria.Tests
             var roles = new BELLATORRoles();
             roles.Add(new BELLATORRole { ID = "1", RoleTypeID = "1", RoleName = "Administrator", RoleDescription = "Administrator", ParentRoleID = "1" });
             db.CommitCollection(roles.GetChanges());
-            logins.Add(new BELLATORLogin { UserID = "1", UserName = "admin", PassWord = clsCryptography.EncryptedPassword(AdminPassword) });
+            logins.Add(new BELLATORLogin { UserID = "1", UserName = "admin", PassWord = clsCryptography.EncryptedPassword(AdminPassword), LastLogin = DateTime.Now });
             db.CommitCollection(logins.GetChanges());
             var mappings = new BELLATORUserRoleMappings();
             mappings.Add(new BELLATORUserRoleMapping { ID = "1", UID = "1", RoleID = "1" });
@@ -125,6 +124,7 @@ namespace Valnoria.Tests
             BELLATORApp app = StartToLogin(out login);
             var db = new DBManager(app.GetOptions().DataBaseConnectionInfosObj[0]);
             app.DBManagerObj = db;
+            Valnoria.BusinessObjects.CustomCollection.IsInitialized = true;
             string name = "user " + Guid.NewGuid().ToString("N");
 
             var dialog = new NewUserDialog();
@@ -164,4 +164,3 @@ namespace Valnoria.Tests
         }
     }
 }
-#endif
