@@ -1,0 +1,207 @@
+// Writes the resources that the PEAdvisor assembly's forms and classes read at run time (the first commit
+// holds no .resx, images or palettes for them). Each file in embedded/ is named by the manifest name its
+// reader asks for, and holds exactly the keys that the reader's code reads, each in its plainest form:
+// image lists hold as many blank images as the code indexes (sized as the form names them), icons are one
+// plain icon, images a small blank image. Layout streams (DockLayoutStream, BarPositionInfo) are left out:
+// the code takes null for them. Mono cannot serialize an ImageListStreamer, so its "Data" is written in the
+// image list stream layout that the ImageListStreamer deserializer reads ("MSFt", run-length pairs, header,
+// bitmap). Valnoria.LightRidge.en-US.resources is the string file that BELLATORHeaderText and BELLATORMessages
+// read from the startup folder; it holds no strings (a missing key reads as empty or null there). Custom.edp
+// is the empty Custom palette that 009's SymbolsList reads from the startup folder.
+// Run from this folder after building stubs/Syncfusion.Tools:
+//   mcs WriteResources.cs -r:System.Windows.Forms -r:System.Drawing -r:System.Runtime.Serialization.Formatters.Soap \
+//     -r:../../stubs/Syncfusion.Tools/bin/Debug/Syncfusion.Tools.Windows.dll && MONO_PATH=../../stubs/Syncfusion.Tools/bin/Debug mono WriteResources.exe .
+using System; using System.IO; using System.Drawing; using System.Drawing.Imaging; using System.Windows.Forms; using System.Resources;
+using System.Runtime.Serialization; using System.Runtime.Serialization.Formatters.Soap; using System.Collections.Generic;
+[Serializable]
+class StreamerData : ISerializable {
+  byte[] data;
+  public StreamerData(byte[] d) { data = d; }
+  public void GetObjectData(SerializationInfo info, StreamingContext c) { info.SetType(typeof(ImageListStreamer)); info.AddValue("Data", data); }
+}
+class G {
+  static string dir;
+  class Item { public string Key; public int Kind, Count, W, H; }
+  static Item S(string key, int count, int w, int h) { return new Item { Key = key, Kind = 0, Count = count, W = w, H = h }; }
+  static Item I(string key) { return new Item { Key = key, Kind = 1 }; }
+  static Item B(string key) { return new Item { Key = key, Kind = 2 }; }
+
+  static Bitmap Blank(int w, int h) {
+    var bmp = new Bitmap(w, h, PixelFormat.Format24bppRgb);
+    using (var g = Graphics.FromImage(bmp)) g.Clear(Color.White);
+    return bmp;
+  }
+  // n blank w x h images, four to a row, in the image list stream layout.
+  static byte[] Streamer(int n, int w, int h) {
+    int cols = 4, rows = Math.Max(1, (n + cols - 1) / cols);
+    var bms = new MemoryStream(); Blank(cols * w, rows * h).Save(bms, ImageFormat.Bmp);
+    var raw = new MemoryStream(); var bw = new BinaryWriter(raw);
+    bw.Write((ushort)0x4c49); bw.Write((ushort)0x101); bw.Write((ushort)n); bw.Write((ushort)n); bw.Write((ushort)4);
+    bw.Write((ushort)w); bw.Write((ushort)h); bw.Write(0xFFFFFFFFu); bw.Write((ushort)0x18);
+    for (int i = 0; i < 4; i++) bw.Write((short)-1);
+    bw.Write(bms.ToArray()); bw.Flush();
+    byte[] r = raw.ToArray();
+    var o = new MemoryStream(); o.Write(new byte[]{77,83,70,116}, 0, 4);
+    for (int i = 0; i < r.Length; ) {
+      int run = 1;
+      while (i + run < r.Length && run < 255 && r[i + run] == r[i]) run++;
+      o.WriteByte((byte)run); o.WriteByte(r[i]); i += run;
+    }
+    return o.ToArray();
+  }
+  static byte[] Serialized(object o) {
+    var ms = new MemoryStream();
+    new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(ms, o);
+    return ms.ToArray();
+  }
+  // One plain (white) 16x16 32-bit icon in the .ico layout.
+  static byte[] IcoBytes() {
+    var ms = new MemoryStream(); var w = new BinaryWriter(ms);
+    int xor = 16 * 16 * 4, and = 16 * 4;
+    w.Write((ushort)0); w.Write((ushort)1); w.Write((ushort)1);
+    w.Write((byte)16); w.Write((byte)16); w.Write((byte)0); w.Write((byte)0); w.Write((ushort)1); w.Write((ushort)32);
+    w.Write(40 + xor + and); w.Write(22);
+    w.Write(40); w.Write(16); w.Write(32); w.Write((ushort)1); w.Write((ushort)32); w.Write(0); w.Write(xor + and);
+    w.Write(0); w.Write(0); w.Write(0); w.Write(0);
+    for (int i = 0; i < 16 * 16; i++) w.Write(0xFFFFFFFFu);
+    w.Write(new byte[and]); w.Flush();
+    return ms.ToArray();
+  }
+  static void R(string type, params Item[] items) {
+    using (var w = new ResourceWriter(Path.Combine(dir, "embedded", type + ".resources"))) {
+      foreach (var it in items) {
+        if (it.Kind == 0) w.AddResourceData(it.Key, typeof(ImageListStreamer).AssemblyQualifiedName, Serialized(new StreamerData(Streamer(it.Count, it.W, it.H))));
+        else if (it.Kind == 1) w.AddResource(it.Key, new Icon(new MemoryStream(IcoBytes())));
+        else w.AddResource(it.Key, Blank(16, 16));
+      }
+      w.Generate();
+    }
+  }
+  static void File(string name, byte[] data) { System.IO.File.WriteAllBytes(Path.Combine(dir, "embedded", name), data); }
+  static byte[] Image(int w, int h, ImageFormat f) { var ms = new MemoryStream(); Blank(w, h).Save(ms, f); return ms.ToArray(); }
+  static byte[] Palette() {
+    var ms = new MemoryStream();
+    new SoapFormatter().Serialize(ms, new Syncfusion.Windows.Forms.Diagram.SymbolPalette());
+    return ms.ToArray();
+  }
+
+  static void Main(string[] a) {
+    dir = a[0];
+    Directory.CreateDirectory(Path.Combine(dir, "embedded"));
+    // 008 type editors
+    R("Valnoria.LightRidge.BusinessObjects.TypeEditors.ConversionFormulaWindow", I("$this.Icon"));
+    R("Valnoria.LightRidge.BusinessObjects.TypeEditors.CustomFormulaWindow", I("$this.Icon"));
+    R("Valnoria.LightRidge.BusinessObjects.TypeEditors.FormulaWindow", I("$this.Icon"));
+    R("Valnoria.LightRidge.BusinessObjects.TypeEditors.InbuildFormulas", B("pictureBox1.Image"), I("$this.Icon"));
+    R("Valnoria.LightRidge.BusinessObjects.TypeEditors.ListofFormulas", I("$this.Icon"));
+    R("Valnoria.LightRidge.BusinessObjects.TypeEditors.PESteamFunctionWindow", I("$this.Icon"));
+    R("Valnoria.LightRidge.BusinessObjects.TypeEditors.ScriptEditor", I("$this.Icon"));
+    // 009 symbol palette: btnAddSymbol and btnRemoveSymbol use images 4 and 5
+    R("Valnoria.Lightridge.LRRUI.Controls.SymbolsList", S("imgListAdRem.ImageStream", 6, 18, 18));
+    // 020 forms; image list counts: the images the designer names (SetKeyName), else the highest index the code uses plus one
+    R("Valnoria.LightRidge.PEAdvisor.AddIndicesItems", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.AddMasterProperties", S("imageList1.ImageStream", 2, 16, 16), I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.AggregateOfAggregates", S("imageList1.ImageStream", 3, 16, 16), I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.BELLATORToolbar", S("imageList1.ImageStream", 8, 16, 16));
+    R("Valnoria.LightRidge.PEAdvisor.ChangeUOMSetDefinitionForm", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.CommonViews.ResultWindow", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.CommonViews.SavedViewForm", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.CommonViews.SetRecordedTrendedForm", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.CommonViews.UnifiedViewResultForm", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.ComplexEquipment", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.CompositeFileDialog", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.CompositeView", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.ConditionalFormattingDialog", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.DBInfoForm", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.DQLegend", S("imageList1.ImageStream", 0, 16, 16));
+    R("Valnoria.LightRidge.PEAdvisor.DashBoard.AttributeDetailsDialog", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.DashBoard.BindTree", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.DashBoard.ControlPropertyForm", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.DashBoard.DashBoardForm", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.DashBoard.DashBoardViewer", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.DashBoard.ModelTree", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.DashBoard.OpenDashBoardForm", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.DashBoard.WizardMainFrame", S("imageList1.ImageStream", 2, 16, 16), I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.DataHistorianPointOverrides", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.DataHistorianPoints", I("$this.Icon"));
+    // AnalyzeDataQuality.GetDQRangeImageIndex gives 0, 1, 3 or 5
+    R("Valnoria.LightRidge.PEAdvisor.DataQuality", S("imageList1.ImageStream", 6, 16, 16), I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.EditMarkersDialog", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.EffectivePricesMapping", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.EventLogger", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.ExcelMapping", S("imageList1.ImageStream", 5, 16, 16), I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.ExcelView", S("CanvasToolbarImages.ImageStream", 18, 16, 16));
+    R("Valnoria.LightRidge.PEAdvisor.ExportRecordValues", S("imageList1.ImageStream", 5, 16, 16), I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.FileDialog", S("smallImageList.ImageStream", 12, 16, 16), I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.Form1", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.GraphicsMap", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.GroupProperties.GroupedPlantDataArrayView", S("imageList3.ImageStream", 9, 16, 16), S("imageList1.ImageStream", 13, 16, 16), S("imageList2.ImageStream", 14, 16, 16), I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.GroupProperties.GroupedPlantPropertiesResultForm", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.GroupProperties.GroupedPlantPropertiesView", S("imageList3.ImageStream", 9, 16, 16), S("imageList2.ImageStream", 8, 16, 16), S("imageList1.ImageStream", 13, 16, 16), I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.GroupProperties.ResultComponentsWindowGroupProp", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.HistTagUserPermissions", S("imageList1.ImageStream", 4, 16, 16), S("smallImageList.ImageStream", 32, 16, 16), I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.HistdataValidation", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.IOScreen.ResultComponentsWindow", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.IOScreen.ResultForm", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.IOScreen.ResultPropertiesWindow", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.IndicesConfiguration", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.ManualEntryForHistPoints", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.MasterPlantItems", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.MessageSubscriptionDialog", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.ModesDialog", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.MultiTrend", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.MultiTrendForm", I("$this.Icon"));
+    // the options tree's child nodes use images 9 to 23
+    R("Valnoria.LightRidge.PEAdvisor.Options", S("imageList2.ImageStream", 24, 16, 16), I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.OverrideFormulaWindow", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.OverrideHistMapping", S("imageList2.ImageStream", 5, 16, 16), I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.PEMainWindow", S("smallImageList.ImageStream", 111, 16, 16), S("imageList3.ImageStream", 69, 16, 16), S("imageList1.ImageStream", 14, 16, 16), S("imageList2.ImageStream", 11, 16, 16), I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.PlantItemConnectors", S("imageList1.ImageStream", 5, 16, 16), I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.PlantItemSingleView", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.ProjectOptionsForm", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.PropHistorianSiteCompMapping", S("imageList1.ImageStream", 5, 16, 16), I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.PropertiesMap", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.PropertyDetailsDialog", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.ReconnectProgress", B("pictureProgress.Image"), I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.RecordedProperties", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.Reports.BELLATORReportViewer", S("imageList1.ImageStream", 4, 16, 16));
+    R("Valnoria.LightRidge.PEAdvisor.RollUpValues", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.RunControl", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.RunControlPanelDialog", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.RunStatusDialog", S("smallImageList.ImageStream", 83, 16, 16), I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.SaveQueryForm", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.SavedViews.ClearCaseForm", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.SavedViews.DynamicSavedCaseForm", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.SavedViews.DynamicSiteComponentEntry", S("imageList1.ImageStream", 8, 16, 16), I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.SavedViews.OpenCaseForm", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.SavedViews.SaveSetForm", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.ScreenManagement.ScreenListView", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.SharingPermissions.AddUserForm", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.SiteCompPropHistorianMapping", S("imageList1.ImageStream", 5, 16, 16), I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.SiteComponentEntry", S("imageList1.ImageStream", 8, 16, 16), I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.SiteComponentGroupProperty", I("$this.Icon"));
+    // read by Trend and TrendGrouped
+    R("Valnoria.LightRidge.PEAdvisor.Trend", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.TrendedPropertiesDialog", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.TuningToolSettingsDialog", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.UserControls.UserControlConstantHistMapping", S("imageList1.ImageStream", 4, 16, 16));
+    R("Valnoria.LightRidge.PEAdvisor.UserDataHistorianPoints", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.ViewHistoryManualHistPoints", I("$this.Icon"));
+    R("Valnoria.LightRidge.PEAdvisor.WeighedAverageMapping", I("$this.Icon"));
+
+    // Read with GetManifestResourceStream: AnalyzeDataQuality's data quality images, PEMainWindow's
+    // context menu images, 006 ToolBar's default button icons, the splash (its text area is
+    // 8,41 133x68, so the image holds it with the same margin round it) and 009's symbol palettes.
+    foreach (var n in new[]{"NONE","BAD","HIGH","GOOD"}) File("Valnoria.LightRidge.PEAdvisor." + n + ".jpg", Image(16, 16, ImageFormat.Jpeg));
+    foreach (var n in new[]{"Restore","minimize","maximize","close"}) File("Valnoria.BelreRen.PEAdvisor." + n + ".gif", Image(16, 16, ImageFormat.Gif));
+    foreach (var n in new[]{"PricePanel","PriceDetail","OrderEntry","MessagePanel","DealBlotter","OffAll"}) File("Valnoria.CCLibrary.Controls.ToolBar." + n + ".ico", IcoBytes());
+    File("Fenvevel.Utils.BELLATORLogo.JPG", Image(149, 117, ImageFormat.Jpeg));
+    foreach (var n in new[]{"Symbols.Equipment","DashBoardControls.DashBoard","Symbols.Systems","Symbols.SourceSink","Symbols.Lines1","Symbols.ComplexEqp","Symbols.Aggregates","Symbols.Grid"})
+      File("Valnoria.Lightridge.LRRUI.Controls." + n + ".edp", Palette());
+
+    // Read from the startup folder (copied to the output, not embedded): the string file, and the
+    // Custom palette that SymbolsList loads from Custom.edp (and writes back when it closes).
+    using (var w = new ResourceWriter(Path.Combine(dir, "Valnoria.LightRidge.en-US.resources"))) { w.Generate(); }
+    System.IO.File.WriteAllBytes(Path.Combine(dir, "Custom.edp"), Serialized(new Syncfusion.Windows.Forms.Diagram.SymbolPalette()));
+  }
+}

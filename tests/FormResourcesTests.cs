@@ -1,0 +1,32 @@
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using Syncfusion.Windows.Forms.Tools.XPMenus;
+using Valnoria.LightRidge.PEAdvisor;
+using Xunit;
+
+namespace Valnoria.Tests
+{
+    /// <summary>
+    /// The forms read their image lists and icons from the resources embedded in the PEAdvisor
+    /// assembly under their own names (020_…/resources, written by WriteResources.cs).
+    /// </summary>
+    public class FormResourcesTests
+    {
+        [Fact]
+        public void GridToolbarOpensWithAnImageForEveryButton()
+        {
+            using (BELLATORToolbar form = new BELLATORToolbar())
+            {
+                XPToolBar bar = form.Controls.OfType<XPToolBar>().Single();
+                BarItem[] items = bar.Items.Cast<BarItem>().ToArray();
+                Assert.Equal(8, items.Length);
+                foreach (BarItem item in items)
+                {
+                    Assert.NotNull(item.Image);
+                    Assert.Equal(new Size(16, 16), item.Image.Size);
+                }
+            }
+        }
+    }
+}
