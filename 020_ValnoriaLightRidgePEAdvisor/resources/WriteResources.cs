@@ -155,7 +155,8 @@ class G {
     R("Valnoria.LightRidge.PEAdvisor.Options", S("imageList2.ImageStream", 24, 16, 16), I("$this.Icon"));
     R("Valnoria.LightRidge.PEAdvisor.OverrideFormulaWindow", I("$this.Icon"));
     R("Valnoria.LightRidge.PEAdvisor.OverrideHistMapping", S("imageList2.ImageStream", 5, 16, 16), I("$this.Icon"));
-    R("Valnoria.LightRidge.PEAdvisor.PEMainWindow", S("smallImageList.ImageStream", 111, 16, 16), S("imageList3.ImageStream", 69, 16, 16), S("imageList1.ImageStream", 14, 16, 16), S("imageList2.ImageStream", 11, 16, 16), I("$this.Icon"));
+    // imageList3 (MainFrame.ImageList3): the designer names 69 images, ScreenListView's Excel view items use image 72
+    R("Valnoria.LightRidge.PEAdvisor.PEMainWindow", S("smallImageList.ImageStream", 111, 16, 16), S("imageList3.ImageStream", 73, 16, 16), S("imageList1.ImageStream", 14, 16, 16), S("imageList2.ImageStream", 11, 16, 16), I("$this.Icon"));
     R("Valnoria.LightRidge.PEAdvisor.PlantItemConnectors", S("imageList1.ImageStream", 5, 16, 16), I("$this.Icon"));
     R("Valnoria.LightRidge.PEAdvisor.PlantItemSingleView", I("$this.Icon"));
     R("Valnoria.LightRidge.PEAdvisor.ProjectOptionsForm", I("$this.Icon"));
