@@ -141,6 +141,8 @@ class G {
     R("Valnoria.LightRidge.PEAdvisor.GroupProperties.ResultComponentsWindowGroupProp", I("$this.Icon"));
     R("Valnoria.LightRidge.PEAdvisor.HistTagUserPermissions", S("imageList1.ImageStream", 4, 16, 16), S("smallImageList.ImageStream", 32, 16, 16), I("$this.Icon"));
     R("Valnoria.LightRidge.PEAdvisor.HistdataValidation", I("$this.Icon"));
+    // reads only childFrameBarManager1.BarPositionInfo, which is left out (null)
+    R("Valnoria.LightRidge.PEAdvisor.HistTrends");
     R("Valnoria.LightRidge.PEAdvisor.IOScreen.ResultComponentsWindow", I("$this.Icon"));
     R("Valnoria.LightRidge.PEAdvisor.IOScreen.ResultForm", I("$this.Icon"));
     R("Valnoria.LightRidge.PEAdvisor.IOScreen.ResultPropertiesWindow", I("$this.Icon"));
