@@ -1,13 +1,15 @@
 // Writes the resources that the PEAdvisor assembly's forms and classes read at run time (the first commit
-// holds no .resx, images or palettes for them). Each file in embedded/ is named by the manifest name its
-// reader asks for, and holds exactly the keys that the reader's code reads, each in its plainest form:
-// image lists hold as many blank images as the code indexes (sized as the form names them), icons are one
-// plain icon, images a small blank image. Layout streams (DockLayoutStream, BarPositionInfo) are left out:
-// the code takes null for them. Mono cannot serialize an ImageListStreamer, so its "Data" is written in the
-// image list stream layout that the ImageListStreamer deserializer reads ("MSFt", run-length pairs, header,
-// bitmap). Valnoria.LightRidge.en-US.resources is the string file that BELLATORHeaderText and BELLATORMessages
-// read from the startup folder; it holds no strings (a missing key reads as empty or null there). Custom.edp
-// is the empty Custom palette that 009's SymbolsList reads from the startup folder.
+// holds no .resx, images or palettes for them). Each <Namespace>.<Class>.resources (in this folder, embedded
+// under its file name) holds exactly the keys that the class's code reads through its ResourceManager, each in
+// its plainest form: image lists hold as many blank images as the code indexes (sized as the form names them),
+// icons are one plain icon, images a small blank image. Layout streams (DockLayoutStream, BarPositionInfo) are
+// left out: the code takes null for them. Mono cannot serialize an ImageListStreamer, so its "Data" is written
+// in the image list stream layout that the ImageListStreamer deserializer reads ("MSFt", run-length pairs,
+// header, bitmap), as 015's resources/WriteResources.cs does. The files in embedded/ are named by the manifest
+// name their GetManifestResourceStream reader asks for (images, icons, symbol palettes). Custom.edp is the empty
+// Custom palette that 009's SymbolsList reads from the startup folder. It also writes the plain card that
+// BELLATORMessagBox's "saved" notification draws its text on (007, Fenvevel.Utils.BELLATORLogo.JPG): a light
+// panel on the (255,0,255) transparency key. WriteFormResources.cs leaves the classes written here to this file.
 // Run from this folder after building stubs/Syncfusion.Tools:
 //   mcs WriteResources.cs -r:System.Windows.Forms -r:System.Drawing -r:System.Runtime.Serialization.Formatters.Soap \
 //     -r:../../stubs/Syncfusion.Tools/bin/Debug/Syncfusion.Tools.Windows.dll && MONO_PATH=../../stubs/Syncfusion.Tools/bin/Debug mono WriteResources.exe .
@@ -68,7 +70,7 @@ class G {
     return ms.ToArray();
   }
   static void R(string type, params Item[] items) {
-    using (var w = new ResourceWriter(Path.Combine(dir, "embedded", type + ".resources"))) {
+    using (var w = new ResourceWriter(Path.Combine(dir, type + ".resources"))) {
       foreach (var it in items) {
         if (it.Kind == 0) w.AddResourceData(it.Key, typeof(ImageListStreamer).AssemblyQualifiedName, Serialized(new StreamerData(Streamer(it.Count, it.W, it.H))));
         else if (it.Kind == 1) w.AddResource(it.Key, new Icon(new MemoryStream(IcoBytes())));
@@ -193,18 +195,24 @@ class G {
     R("Valnoria.LightRidge.PEAdvisor.WeighedAverageMapping", I("$this.Icon"));
 
     // Read with GetManifestResourceStream: AnalyzeDataQuality's data quality images, PEMainWindow's
-    // context menu images, 006 ToolBar's default button icons, the splash (its text area is
-    // 8,41 133x68, so the image holds it with the same margin round it) and 009's symbol palettes.
+    // context menu images, 006 ToolBar's default button icons and 009's symbol palettes.
     foreach (var n in new[]{"NONE","BAD","HIGH","GOOD"}) File("Valnoria.LightRidge.PEAdvisor." + n + ".jpg", Image(16, 16, ImageFormat.Jpeg));
     foreach (var n in new[]{"Restore","minimize","maximize","close"}) File("Valnoria.BelreRen.PEAdvisor." + n + ".gif", Image(16, 16, ImageFormat.Gif));
     foreach (var n in new[]{"PricePanel","PriceDetail","OrderEntry","MessagePanel","DealBlotter","OffAll"}) File("Valnoria.CCLibrary.Controls.ToolBar." + n + ".ico", IcoBytes());
-    File("Fenvevel.Utils.BELLATORLogo.JPG", Image(149, 117, ImageFormat.Jpeg));
     foreach (var n in new[]{"Symbols.Equipment","DashBoardControls.DashBoard","Symbols.Systems","Symbols.SourceSink","Symbols.Lines1","Symbols.ComplexEqp","Symbols.Aggregates","Symbols.Grid"})
       File("Valnoria.Lightridge.LRRUI.Controls." + n + ".edp", Palette());
 
-    // Read from the startup folder (copied to the output, not embedded): the string file, and the
-    // Custom palette that SymbolsList loads from Custom.edp (and writes back when it closes).
-    using (var w = new ResourceWriter(Path.Combine(dir, "Valnoria.LightRidge.en-US.resources"))) { w.Generate(); }
+    // Read from the startup folder (copied to the output, not embedded): the Custom palette that
+    // SymbolsList loads from Custom.edp (and writes back when it closes).
     System.IO.File.WriteAllBytes(Path.Combine(dir, "Custom.edp"), Serialized(new Syncfusion.Windows.Forms.Diagram.SymbolPalette()));
+
+    var card = new Bitmap(150, 116, PixelFormat.Format24bppRgb);
+    using (var g = Graphics.FromImage(card)) {
+      g.Clear(Color.FromArgb(255, 0, 255));
+      g.FillRectangle(new SolidBrush(Color.FromArgb(232, 238, 244)), 0, 0, 149, 115);
+      g.DrawRectangle(new Pen(Color.FromArgb(90, 110, 140)), 0, 0, 149, 115);
+      g.FillRectangle(new SolidBrush(Color.FromArgb(90, 110, 140)), 1, 1, 148, 32);
+    }
+    card.Save(Path.Combine(dir, "../../007_Valnoria/src/Fenvevel/Utils/BELLATORLogo.JPG"), ImageFormat.Jpeg);
   }
 }

@@ -1,0 +1,103 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Windows.Forms;
+using Valnoria.LightRidge.Options;
+using Valnoria.LightRidge.Options.DBOptions;
+using Valnoria.Utils.Cryptography;
+using Valnoria.Utils.XMLUtils;
+using Valnoria.LightRidge.PEAdvisor;
+using Valnoria.LightRidge.PEAdvisor.UserControls;
+using Xunit;
+
+namespace Valnoria.Tests
+{
+    public class OptionsTests
+    {
+        private const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
+
+        /// <summary>
+        /// The program's options as its start loads them (020's config folder, copied), published
+        /// under "AppObject" for the option pages.
+        /// </summary>
+        private static BELLATORApp LoadProgramOptions()
+        {
+            string root = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "Valnoria.sln"))) root = Path.GetDirectoryName(root);
+            string appPath = Path.Combine(Path.GetTempPath(), "valnoria-options-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(appPath, "config"));
+            foreach (string file in new[] { "options.xml", "version.xml" })
+                File.Copy(Path.Combine(root, "020_ValnoriaLightRidgePEAdvisor", "config", file), Path.Combine(appPath, "config", file));
+
+            var app = (BELLATORApp)FormatterServices.GetUninitializedObject(typeof(BELLATORApp));
+            typeof(BELLATORApp).GetField("optionsFile", Private).SetValue(app, "\\config\\options.xml");
+            typeof(BELLATORApp).GetField("versionFile", Private).SetValue(app, "\\config\\version.xml");
+            app.AppPath = appPath;
+            AppDomain.CurrentDomain.SetData("AppObject", app);
+            Assert.True((bool)typeof(BELLATORApp).GetMethod("LoadOptions", Private).Invoke(app, null));
+            return app;
+        }
+
+        /// <summary>
+        /// The options window as the main window's menu opens it: choosing Preferences in its tree
+        /// shows the loaded options, and saving the window writes the edited preferences back.
+        /// </summary>
+        [Fact]
+        public void ThePreferencesPageShowsTheLoadedOptionsAndSavingTheWindowWritesTheEditsBack()
+        {
+            BELLATOROptions options = LoadProgramOptions().GetOptions();
+            options.ShowRunStatus = true;
+            options.ShowLabels = false;
+
+            using (Options form = new Options(""))
+            {
+                TreeView tree = (TreeView)form.Controls["tvOptions"];
+                OptionsUserControl window = (OptionsUserControl)form.Controls["panel1"].Controls["userControlOptionsMain"];
+                TreeNode preferences = null;
+                foreach (TreeNode group in tree.Nodes)
+                    foreach (TreeNode node in group.Nodes)
+                        if ((string)node.Tag == "SID_PERSISTANCE") preferences = node;
+                form.Show();
+                tree.SelectedNode = preferences;
+                UserControl page = window.GetControl("SID_PERSISTANCE");
+                Assert.NotNull(page);
+                CheckBox showRunStatus = (CheckBox)page.Controls["chkShowRunStatus"];
+                CheckBox showLabels = (CheckBox)page.Controls["chkShowLabels"];
+                Assert.True(showRunStatus.Checked);
+                Assert.False(showLabels.Checked);
+
+                showRunStatus.Checked = false;
+                showLabels.Checked = true;
+                form.Save();
+            }
+
+            Assert.False(options.ShowRunStatus);
+            Assert.True(options.ShowLabels);
+        }
+
+        /// <summary>
+        /// The options window that the start opens on its database page: saving a changed
+        /// connection writes the options file, the password encrypted there and plain in memory.
+        /// </summary>
+        [Fact]
+        public void SavingAChangedConnectionWritesTheOptionsFileWithThePasswordEncrypted()
+        {
+            BELLATORApp app = LoadProgramOptions();
+            DBInfo connection = app.GetOptions().DataBaseConnectionInfosObj[0];
+
+            using (Options form = new Options("Login"))
+            {
+                connection.ServerName = "127.0.0.1,1434";
+                connection.DatabasePWD = "valnoria-pw";
+                form.Save();
+            }
+
+            BELLATOROptions saved = (BELLATOROptions)SGTXmlSerializer.DeserializeXML(app.OptionsFile, typeof(BELLATOROptions));
+            Assert.Equal("127.0.0.1,1434", saved.DataBaseConnectionInfosObj[0].ServerName);
+            Assert.NotEqual("valnoria-pw", saved.DataBaseConnectionInfosObj[0].DatabasePWD);
+            Assert.Equal("valnoria-pw", CryptographyUtils.DecryptPassword(saved.DataBaseConnectionInfosObj[0].DatabasePWD));
+            Assert.Equal("valnoria-pw", connection.DatabasePWD);
+        }
+    }
+}
