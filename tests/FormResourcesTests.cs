@@ -1,7 +1,9 @@
+using System;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Syncfusion.Windows.Forms.Tools.XPMenus;
+using Valnoria.LightRidge.DataQualityConfiguration;
 using Valnoria.LightRidge.PEAdvisor;
 using Xunit;
 
@@ -27,6 +29,18 @@ namespace Valnoria.Tests
                     Assert.Equal(new Size(16, 16), item.Image.Size);
                 }
             }
+        }
+
+        [Fact]
+        public void EveryDataQualitySummaryShowsTheImageTheAssemblyCarriesForIt()
+        {
+            foreach (ImageToApply summary in Enum.GetValues(typeof(ImageToApply)))
+            {
+                Image image = AnalyzeDataQuality.GetDQRangeImage(AnalyzeDataQuality.GetDQRangeImageIndex(summary));
+                Assert.NotNull(image);
+                Assert.Equal(new Size(16, 16), image.Size);
+            }
+            Assert.Null(AnalyzeDataQuality.GetDQRangeImage("4"));
         }
     }
 }
