@@ -15,20 +15,22 @@ namespace Valnoria.Tests
     /// The SQL Server stand-in (stubs/SqlServer) with a database made from the shipped schema: the
     /// one that .ci/run started (VALNORIA_SQLSERVER), or one started here on a free loopback port.
     /// </summary>
-    public sealed class SqlServerFixture : IDisposable
+    public class SqlServerFixture : IDisposable
     {
         public readonly string Root;
         public readonly string Server;
         private readonly Process _process;
         private readonly string _dataDir;
 
-        public SqlServerFixture()
+        public SqlServerFixture() : this(false) { }
+
+        protected SqlServerFixture(bool ownDatabase)
         {
             string dir = AppDomain.CurrentDomain.BaseDirectory;
             while (!File.Exists(Path.Combine(dir, "Valnoria.sln"))) dir = Path.GetDirectoryName(dir);
             Root = dir;
 
-            Server = Environment.GetEnvironmentVariable("VALNORIA_SQLSERVER");
+            Server = ownDatabase ? null : Environment.GetEnvironmentVariable("VALNORIA_SQLSERVER");
             if (!string.IsNullOrEmpty(Server)) return;
 
             _dataDir = Path.Combine(Path.GetTempPath(), "valnoria-sql-" + Guid.NewGuid().ToString("N"));
@@ -68,6 +70,15 @@ namespace Valnoria.Tests
             }
             if (_dataDir != null && Directory.Exists(_dataDir)) Directory.Delete(_dataDir, true);
         }
+    }
+
+    /// <summary>
+    /// A stand-in with a database of its own, for tests whose logins must not meet another test's
+    /// (the access controller asks before letting a user in twice).
+    /// </summary>
+    public sealed class OwnSqlServerFixture : SqlServerFixture
+    {
+        public OwnSqlServerFixture() : base(true) { }
     }
 
     public class DatabaseTests : IClassFixture<SqlServerFixture>

@@ -18,12 +18,12 @@ using Xunit;
 
 namespace Valnoria.Tests
 {
-    public class PEAdvisorStartTests : IClassFixture<SqlServerFixture>
+    public class PEAdvisorStartTests : IClassFixture<OwnSqlServerFixture>
     {
         private static readonly BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
         private readonly SqlServerFixture _server;
 
-        public PEAdvisorStartTests(SqlServerFixture server)
+        public PEAdvisorStartTests(OwnSqlServerFixture server)
         {
             _server = server;
         }
@@ -167,6 +167,9 @@ namespace Valnoria.Tests
             }
             finally
             {
+                // The program's logout: a second login within 30 s of this one would ask to go on.
+                if (login.DialogResult == DialogResult.OK)
+                    typeof(BELLATORApp).GetMethod("TerminateSession", Private).Invoke(app, null);
                 // The model is static: the other tests find it without the project's modes.
                 BELLATORModel.ProjectModes.Clear();
                 BELLATORModel.ProjectModes.ClearCache();
