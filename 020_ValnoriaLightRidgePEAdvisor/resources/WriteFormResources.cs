@@ -7,7 +7,7 @@
 // layout ("MSFt", run-length pairs, header, bitmap), which Mono cannot serialize itself. A form
 // whose resources already stand in this folder (written by WriteResources.cs) is left to them.
 // It also writes the program's string table, Valnoria.LightRidge.en-US.resources, which
-// BELLATORHeaderText reads from the startup folder: every SID_ key that the forms' designer code
+// BELLATORHeaderText reads from the startup folder: every key (SID_ name or index) that the forms' designer code
 // puts in a Tag, with the text the same code gives that control (its Text, else a bar item's ID).
 // Keys the code gives no text stay out; BELLATORHeaderText returns "" for them.
 // Run from this folder: mcs WriteFormResources.cs -r:System.Windows.Forms -r:System.Drawing && mono WriteFormResources.exe . ../..
@@ -106,7 +106,7 @@ class G {
 
   static void HeaderStrings(string dir, string root) {
     var texts = new SortedDictionary<string, string>(StringComparer.Ordinal);
-    var tag = new Regex(@"this\.(\w+)\.Tag = ""(SID_\w+)"";");
+    var tag = new Regex(@"this\.(\w+)\.Tag = ""(\w+)"";");
     var text = new Regex(@"this\.(\w+)\.(Text|ID) = ""((?:[^""\\]|\\.)*)"";");
     var formTag = new Regex(@"this\.Tag = ""(SID_\w+)"";");
     var formText = new Regex(@"this\.Text = ""((?:[^""\\]|\\.)*)"";");
