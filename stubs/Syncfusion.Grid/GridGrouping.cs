@@ -138,6 +138,11 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
     public class GridRelationDescriptorCollection : List<GridRelationDescriptor>
     {
         public GridRelationDescriptor this[string name] => Find(r => r.Name == name);
+        readonly GridTableDescriptor owner;
+        public GridRelationDescriptorCollection() { }
+        internal GridRelationDescriptorCollection(GridTableDescriptor owner) { this.owner = owner; }
+        /// <summary>A relation added to a table's descriptor hands its child table the engine of that table.</summary>
+        public new void Add(GridRelationDescriptor relation) { relation.ParentTableDescriptor = owner; base.Add(relation); }
         public bool Contains(string name) => this[name] != null;
     }
 
@@ -201,9 +206,9 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
 
     public class GridTableDescriptor : TableDescriptor
     {
-        public GridTableDescriptor() { Columns.Changed = () => Engine?.OnDescriptorChanged(this); }
+        public GridTableDescriptor() { Relations = new GridRelationDescriptorCollection(this); Columns.Changed = () => Engine?.OnDescriptorChanged(this); }
         public GridColumnDescriptorCollection Columns { get; } = new GridColumnDescriptorCollection();
-        public GridRelationDescriptorCollection Relations { get; } = new GridRelationDescriptorCollection();
+        public GridRelationDescriptorCollection Relations { get; }
         protected internal override IList<RelationDescriptor> RelationDescriptors => Relations.ConvertAll(r => (RelationDescriptor)r);
         public GridAppearance Appearance { get; } = new GridAppearance();
         public GridGroupOptions TopLevelGroupOptions { get; } = new GridGroupOptions();

@@ -548,6 +548,8 @@ namespace Syncfusion.Grouping
         public string ChildTableName { get; set; }
         public RelationKind RelationKind { get; set; }
         public TableDescriptor ChildTableDescriptor { get; set; }
+        /// <summary>The descriptor whose relations hold this one.</summary>
+        internal TableDescriptor ParentTableDescriptor { get; set; }
         public RelationKeyDescriptorCollection RelationKeys { get; } = new RelationKeyDescriptorCollection();
         protected internal virtual TableDescriptor CreateChildTableDescriptor() => ChildTableDescriptor = new TableDescriptor { Name = ChildTableName ?? Name };
 
@@ -601,7 +603,9 @@ namespace Syncfusion.Grouping
             SortedColumns.Changed = GroupedColumns.Changed = RecordFilters.Changed = () => Engine?.OnDescriptorChanged(this);
         }
         public string MappingName { get; set; }
-        public Engine Engine { get; internal set; }
+        /// <summary>The engine of the table, or for a related child table that of its parent's table.</summary>
+        public Engine Engine { get => engine ?? ParentRelation?.ParentTableDescriptor?.Engine; internal set => engine = value; }
+        Engine engine;
         public FieldDescriptorCollection Fields { get; } = new FieldDescriptorCollection();
         public FieldDescriptorCollection UnboundFields { get; } = new FieldDescriptorCollection();
         public SortColumnDescriptorCollection SortedColumns { get; } = new SortColumnDescriptorCollection();
