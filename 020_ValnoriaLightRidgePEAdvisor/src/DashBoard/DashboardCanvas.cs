@@ -73,11 +73,18 @@ namespace Valnoria.LightRidge.PEAdvisor.DashBoard
 		/// </summary>
 		private void InitializeComponent()
 		{
+            this.diagram1 = new Syncfusion.Windows.Forms.Diagram.Controls.Diagram();
             this.SuspendLayout();
+            // 
+            // diagram1
+            // 
+            this.diagram1.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.diagram1.Name = "diagram1";
             // 
             // DashboardCanvas
             // 
             this.ClientSize = new System.Drawing.Size(749, 425);
+            this.Controls.Add(this.diagram1);
             this.Name = "DashboardCanvas";
             this.ResumeLayout(false);
 
