@@ -91,6 +91,7 @@ namespace Valnoria.Tests
             flow.UIUomID = "";
             pump.Properties.Add(flow);
 
+            BELLATORModel.ProjectModes.Clear(); // the model is static: a project another test loaded goes
             BELLATORModel.ProjectModes.Add(measured);
             BELLATORModel.ProjectModes.Add(simulated);
             BELLATORModel.Model.Add(pumpType);
