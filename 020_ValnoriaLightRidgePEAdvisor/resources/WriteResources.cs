@@ -9,12 +9,15 @@
 // name their GetManifestResourceStream reader asks for (images, icons, symbol palettes). Custom.edp is the empty
 // Custom palette that 009's SymbolsList reads from the startup folder. It also writes the plain card that
 // BELLATORMessagBox's "saved" notification draws its text on (007, Fenvevel.Utils.BELLATORLogo.JPG): a light
-// panel on the (255,0,255) transparency key. WriteFormResources.cs leaves the classes written here to this file.
+// panel on the (255,0,255) transparency key. And it writes strings/Valnoria.LightRidge.en-US.resources, the string
+// table that BELLATORHeaderText reads beside the program: every key (SID_ name or index) that the designer code of
+// the parts puts in a Tag, with the text the same code gives that control (its Text, else a bar item's ID); keys
+// the code gives no text stay out, and BELLATORHeaderText returns "" for them.
 // Run from this folder after building stubs/Syncfusion.Tools:
 //   mcs WriteResources.cs -r:System.Windows.Forms -r:System.Drawing -r:System.Runtime.Serialization.Formatters.Soap \
-//     -r:../../stubs/Syncfusion.Tools/bin/Debug/Syncfusion.Tools.Windows.dll && MONO_PATH=../../stubs/Syncfusion.Tools/bin/Debug mono WriteResources.exe .
+//     -r:../../stubs/Syncfusion.Tools/bin/Debug/Syncfusion.Tools.Windows.dll && MONO_PATH=../../stubs/Syncfusion.Tools/bin/Debug mono WriteResources.exe . ../..
 using System; using System.IO; using System.Drawing; using System.Drawing.Imaging; using System.Windows.Forms; using System.Resources;
-using System.Runtime.Serialization; using System.Runtime.Serialization.Formatters.Soap; using System.Collections.Generic;
+using System.Runtime.Serialization; using System.Runtime.Serialization.Formatters.Soap; using System.Collections.Generic; using System.Text.RegularExpressions;
 [Serializable]
 class StreamerData : ISerializable {
   byte[] data;
@@ -87,8 +90,41 @@ class G {
     return ms.ToArray();
   }
 
+  static IEnumerable<string> Sources(string root) {
+    foreach (string part in Directory.GetDirectories(root, "0*"))
+      foreach (string file in Directory.GetFiles(part, "*.*", SearchOption.AllDirectories))
+        if (file.EndsWith(".cs", StringComparison.OrdinalIgnoreCase) && !file.Contains("/obj/") && !file.Contains("/bin/") && file.Contains("/src/"))
+          yield return file;
+  }
+
+  static void HeaderStrings(string dir, string root) {
+    var texts = new SortedDictionary<string, string>(StringComparer.Ordinal);
+    var tag = new Regex(@"this\.(\w+)\.Tag = ""(\w+)"";");
+    var text = new Regex(@"this\.(\w+)\.(Text|ID) = ""((?:[^""\\]|\\.)*)"";");
+    var formTag = new Regex(@"this\.Tag = ""(SID_\w+)"";");
+    var formText = new Regex(@"this\.Text = ""((?:[^""\\]|\\.)*)"";");
+    foreach (string file in Sources(root)) {
+      string s = System.IO.File.ReadAllText(file);
+      var named = new Dictionary<string, string>();
+      foreach (Match m in text.Matches(s))
+        if (m.Groups[2].Value == "Text" || !named.ContainsKey(m.Groups[1].Value)) named[m.Groups[1].Value] = Regex.Unescape(m.Groups[3].Value);
+      foreach (Match m in tag.Matches(s)) {
+        string t;
+        if (named.TryGetValue(m.Groups[1].Value, out t) && !texts.ContainsKey(m.Groups[2].Value)) texts[m.Groups[2].Value] = t;
+      }
+      Match ft = formTag.Match(s), fx = formText.Match(s);
+      if (ft.Success && fx.Success && !texts.ContainsKey(ft.Groups[1].Value)) texts[ft.Groups[1].Value] = Regex.Unescape(fx.Groups[1].Value);
+    }
+    using (var w = new ResourceWriter(Path.Combine(dir, "Valnoria.LightRidge.en-US.resources"))) {
+      foreach (var e in texts) w.AddResource(e.Key, e.Value);
+      w.Generate();
+    }
+  }
+
   static void Main(string[] a) {
     dir = a[0];
+    Directory.CreateDirectory(Path.Combine(dir, "strings"));
+    HeaderStrings(Path.Combine(dir, "strings"), a[1]);
     Directory.CreateDirectory(Path.Combine(dir, "embedded"));
     // 008 type editors
     R("Valnoria.LightRidge.BusinessObjects.TypeEditors.ConversionFormulaWindow", I("$this.Icon"));
