@@ -45,8 +45,8 @@ namespace Valnoria.LightRidge.ApplicationManager
 		}
 
 		/// <summary>
-		/// Shows the screen for a tree key: "10" users, "60" user role mappings, "90" directions
-		/// and derivations, "120" update, "170" web users.
+		/// Shows the screen for a tree key: "10" users, "60" user role mappings, "70" screens
+		/// assigned to roles, "90" directions and derivations, "120" update, "170" web users.
 		/// </summary>
 		public void ActivateControl(string key, object parameter)
 		{
@@ -61,6 +61,8 @@ namespace Valnoria.LightRidge.ApplicationManager
 					return new UsersUC();
 				case "60":
 					return new UserRoleMappingsUC();
+				case "70":
+					return new AssignScreensUC();
 				case "90":
 					return new SimpleGrpedPptiesUC();
 				case "120":
