@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Syncfusion.Windows.Forms.Tools;
+using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.Lightridge.LRRUI.Controls;
 
@@ -10,7 +11,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 	/// Implementer's graphics window. Each saved view opened here becomes a tab whose only control
 	/// is the view's canvas, bound in implementer mode. A pan-and-zoom panel sits beside the tabs.
 	/// </summary>
-	public class ImplementerScreen : System.Windows.Forms.Form
+	public class ImplementerScreen : System.Windows.Forms.Form, ILRRUIContainer
 	{
 		private System.Windows.Forms.Panel pnlCanvasHeader;
 		private System.Windows.Forms.TabControl tabCanvas;
@@ -21,6 +22,8 @@ namespace Valnoria.LightRidge.PEAdvisor
 		private BELLATORApp _bellatorApp = null;
 		private BELLATORSavedViews bellatorSavedViews = null;
 		private bool _panAndZoomVisible = true;
+		private TabControl _parentTabControl;
+		private TabPage _parentTabPage;
 
 		public ImplementerScreen()
 		{
@@ -123,5 +126,81 @@ namespace Valnoria.LightRidge.PEAdvisor
 			tabCanvas.TabPages.Add(page);
 			tabCanvas.SelectedTab = page;
 		}
+
+		#region ILRRUIContainer Members
+
+		/// <summary>
+		/// ILRRUIContainer: the screen offers none of the toolbar's commands; Refresh is the
+		/// form's own repaint.
+		/// </summary>
+		public bool PerformDirtyChk
+		{
+			get { return false; }
+		}
+
+		public TabControl ParentTabControl
+		{
+			get { return this._parentTabControl; }
+			set { this._parentTabControl = value; }
+		}
+
+		public TabPage ParentTabPage
+		{
+			get { return this._parentTabPage; }
+			set { this._parentTabPage = value; }
+		}
+
+		public void Save() { }
+		public void CopyMasterProperties() { }
+		public void Paste() { }
+		public void Copy() { }
+		public void Print() { }
+		public void PrintPreview() { }
+		public void PageSetup() { }
+		public void Undo() { }
+		public void Delete() { }
+		public void ArrangeColumns() { }
+		public void ClearFilter() { }
+		public void InsertNewRows() { }
+		public void ImportToExcel() { }
+		public void Export() { }
+		public void SelectionPaste() { }
+		public void RightLevel() { }
+		public void LeftLevel() { }
+		public void UpLevel() { }
+		public void DownLevel() { }
+		public void ClearSort() { }
+		public void CopyUOMTypes() { }
+		public void ShowPropertyList() { }
+		public void ShowComponentList() { }
+		public void LeftColMovement() { }
+		public void RightColMovement() { }
+		public void OpenCompositeView() { }
+		public void TransposeView() { }
+		public void OpenQuery() { }
+		public void OpenView() { }
+
+		public bool SupportsMasterPropertiesCopy() { return false; }
+		public bool SupportsCopy() { return false; }
+		public bool SupportsPaste() { return false; }
+		public bool SupportsExport() { return false; }
+		public bool SupportsSave() { return false; }
+		public bool SupportsRefresh() { return false; }
+		public bool SupportsDelete() { return false; }
+		public bool SupportsPrint() { return false; }
+		public bool SupportsArrangeColumns() { return false; }
+		public bool SupportsClearFilter() { return false; }
+		public bool SupportsInsertNewRows() { return false; }
+		public bool SupportsImportToExcel() { return false; }
+		public bool SupportsSelectionPaste() { return false; }
+		public bool SupportsLevel() { return false; }
+		public bool SupportsClearSort() { return false; }
+		public bool SupportsCopyUOMTypes() { return false; }
+		public bool SupportsResultsFilter() { return false; }
+		public bool SupportsCompositeView() { return false; }
+		public bool SupportsPageSetup() { return false; }
+		public bool SupportsUndo() { return false; }
+
+		#endregion
 	}
 }

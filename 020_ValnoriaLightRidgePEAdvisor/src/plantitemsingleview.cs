@@ -22,7 +22,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 	/// <summary>
 	/// Summary description for PlantItemSingleView.
 	/// </summary>
-	public class PlantItemSingleView : System.Windows.Forms.Form
+	public class PlantItemSingleView : System.Windows.Forms.Form, ILRRUIContainer
 	{
 		private System.ComponentModel.IContainer components;
 		private Valnoria.LightRidge.BusinessObjects.BELLATORSiteComponents _siteComponents;
@@ -31,6 +31,8 @@ namespace Valnoria.LightRidge.PEAdvisor
 		private Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl plantItemSingleViewGrid;
 		private BELLATORApp _app;
 		private bool needRefresh = false;
+		private TabControl _parentTabControl;
+		private TabPage _parentTabPage;
 
 		public PlantItemSingleView()
 		{
@@ -226,5 +228,81 @@ namespace Valnoria.LightRidge.PEAdvisor
 		{
 			this.InitializePlantItemSingleViewGrid();
 		}
+
+		#region ILRRUIContainer Members
+
+		/// <summary>
+		/// ILRRUIContainer: the screen offers none of the toolbar's commands; Refresh is the
+		/// form's own repaint.
+		/// </summary>
+		public bool PerformDirtyChk
+		{
+			get { return false; }
+		}
+
+		public TabControl ParentTabControl
+		{
+			get { return this._parentTabControl; }
+			set { this._parentTabControl = value; }
+		}
+
+		public TabPage ParentTabPage
+		{
+			get { return this._parentTabPage; }
+			set { this._parentTabPage = value; }
+		}
+
+		public void Save() { }
+		public void CopyMasterProperties() { }
+		public void Paste() { }
+		public void Copy() { }
+		public void Print() { }
+		public void PrintPreview() { }
+		public void PageSetup() { }
+		public void Undo() { }
+		public void Delete() { }
+		public void ArrangeColumns() { }
+		public void ClearFilter() { }
+		public void InsertNewRows() { }
+		public void ImportToExcel() { }
+		public void Export() { }
+		public void SelectionPaste() { }
+		public void RightLevel() { }
+		public void LeftLevel() { }
+		public void UpLevel() { }
+		public void DownLevel() { }
+		public void ClearSort() { }
+		public void CopyUOMTypes() { }
+		public void ShowPropertyList() { }
+		public void ShowComponentList() { }
+		public void LeftColMovement() { }
+		public void RightColMovement() { }
+		public void OpenCompositeView() { }
+		public void TransposeView() { }
+		public void OpenQuery() { }
+		public void OpenView() { }
+
+		public bool SupportsMasterPropertiesCopy() { return false; }
+		public bool SupportsCopy() { return false; }
+		public bool SupportsPaste() { return false; }
+		public bool SupportsExport() { return false; }
+		public bool SupportsSave() { return false; }
+		public bool SupportsRefresh() { return false; }
+		public bool SupportsDelete() { return false; }
+		public bool SupportsPrint() { return false; }
+		public bool SupportsArrangeColumns() { return false; }
+		public bool SupportsClearFilter() { return false; }
+		public bool SupportsInsertNewRows() { return false; }
+		public bool SupportsImportToExcel() { return false; }
+		public bool SupportsSelectionPaste() { return false; }
+		public bool SupportsLevel() { return false; }
+		public bool SupportsClearSort() { return false; }
+		public bool SupportsCopyUOMTypes() { return false; }
+		public bool SupportsResultsFilter() { return false; }
+		public bool SupportsCompositeView() { return false; }
+		public bool SupportsPageSetup() { return false; }
+		public bool SupportsUndo() { return false; }
+
+		#endregion
 	}
 }
