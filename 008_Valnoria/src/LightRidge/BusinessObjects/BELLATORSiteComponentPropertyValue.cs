@@ -167,7 +167,7 @@ namespace Valnoria.LightRidge.BusinessObjects
 														/// is retrivable, order of column, display type and edit type and Width
 														/// </summary>
 		[SymForeignKeyField("UOM",typeof(LRRUOMs), "Name", "ID", "UOMTypeID", true)]
-		[SymViewField("ModelUOM", "ModelUOM", "SID_MODELUOM", true, 2, Enums.DisplayTypes.Default,Enums.DisplayEditTypes.None,0.4,typeof(LRRUOMs))]
+		[SymViewField("ModelUOM", "ModelUOM", "SID_MODELUOM", true, 2, Enums.DisplayTypes.ComboBox,Enums.DisplayEditTypes.None,0.4,typeof(LRRUOMs))]
 		[SymRelativeData("UOMTypeID", typeof(LRRUOMs), "Name", "ID")]
         public string ModelUOM
 		{
@@ -190,7 +190,7 @@ namespace Valnoria.LightRidge.BusinessObjects
 														/// attributes of column are , column name,tool tip text, static text,
 														/// is retrivable, order of column, display type and edit type and Width
 														/// </summary>
-		[SymDataField("DerivationType", "Derivation", "SID_INPUTSOURCE", true, 3,Enums.DisplayTypes.Default , Enums.DisplayEditTypes.Default ,0.4)]
+		[SymDataField("DerivationType", "Derivation", "SID_INPUTSOURCE", true, 3,Enums.DisplayTypes.ComboBox , Enums.DisplayEditTypes.Default ,0.4)]
 		[SymForeignKeyField("DerivationType",typeof(BELLATORPropertyDerivationTypes),"DerivationType","ID")]
 		public string Derivation
 		{
@@ -223,7 +223,7 @@ namespace Valnoria.LightRidge.BusinessObjects
 														/// is retrivable, order of column, display type and edit type and Width
 														/// </summary>
 		[SymForeignKeyField("ModeID",typeof(BELLATORDefinedModes),"ModeName","ModeId")]
-		[SymDataField("ModeID", "ModeID", "SID_MODE", true, 0,Enums.DisplayTypes.Default, Enums.DisplayEditTypes.None)]
+		[SymDataField("ModeID", "ModeID", "SID_MODE", true, 0,Enums.DisplayTypes.ComboBox, Enums.DisplayEditTypes.None)]
 		public string ModeID
 		{
 			get {return this._modeID;}
@@ -316,7 +316,7 @@ namespace Valnoria.LightRidge.BusinessObjects
 														/// attributes of column are , column name,tool tip text, static text,
 														/// is retrivable, order of column, display type and edit type and Width
 														/// </summary>
-		[SymDataField("DirectionType", "Direction", "SID_I/O", true, 4,Enums.DisplayTypes.Default , Enums.DisplayEditTypes.Default  ,0.4 )]
+		[SymDataField("DirectionType", "Direction", "SID_I/O", true, 4,Enums.DisplayTypes.ComboBox , Enums.DisplayEditTypes.Default  ,0.4 )]
 		[SymForeignKeyField("DirectionType",typeof(BELLATORPropertyDirections),"Direction","ID")]
 		public string Direction
 		{
