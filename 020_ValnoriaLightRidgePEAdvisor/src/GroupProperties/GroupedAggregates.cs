@@ -1007,8 +1007,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
             try
             {
                 this.Cursor = Cursors.WaitCursor;
-                // The progress window opens only for mouse selections, but the finally block
-                // always ends it.
+                // The progress window opens only for mouse selections; the finally block ends it
+                // on the same test.
                 if (e.Action == TreeViewAction.ByMouse)
                     BELLATORWaitWindowUtility.ShowPogressIndicator(e.Node.Text);
 				// Settings are saved before the grid is rebuilt, while they still describe the
@@ -1075,7 +1075,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 			}
             finally
             {
-                BELLATORWaitWindowUtility.EndProgressIndicator();
+                if (e.Action == TreeViewAction.ByMouse)
+                    BELLATORWaitWindowUtility.EndProgressIndicator();
             }
 		}
 

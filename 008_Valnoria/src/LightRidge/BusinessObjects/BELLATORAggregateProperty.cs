@@ -138,7 +138,7 @@ namespace Valnoria.LightRidge.BusinessObjects
 
 
         [SymDataField("UOMType", "UOMTypeID", "SID_UOMTYPE", true, 2,
-            Valnoria.Globals.Enums.DisplayTypes.Text,
+            Valnoria.Globals.Enums.DisplayTypes.ComboBox,
             Valnoria.Globals.Enums.DisplayEditTypes.EditBox, 0.4)]
         [SymForeignKeyField("UOMTypeID", typeof(LRRUOMTypes), "Name", "UOMTypeID")]
         public string UOMTypeID
@@ -192,7 +192,7 @@ namespace Valnoria.LightRidge.BusinessObjects
 
         [SymForeignKeyField("UOM", typeof(LRRUOMs), "Name", "ID","UOMTypeID",true)]
         [SymDataField("UOM", "UOM", "SID_UOMNAME", true, 3,
-            Valnoria.Globals.Enums.DisplayTypes.Text,
+            Valnoria.Globals.Enums.DisplayTypes.ComboBox,
             Valnoria.Globals.Enums.DisplayEditTypes.EditBox,0.4)]
         [SymRelativeData("UOMTypeID", typeof(LRRUOMs), "Name", "ID")]
         public string UOM
@@ -258,7 +258,7 @@ namespace Valnoria.LightRidge.BusinessObjects
         }
 
         [SymDataField("Formula", "Formula", "SID_AGGRULE", true, 2,
-           Valnoria.Globals.Enums.DisplayTypes.Text,
+           Valnoria.Globals.Enums.DisplayTypes.ComboBox,
            Valnoria.Globals.Enums.DisplayEditTypes.ReadOnly, 0.4)]
         [SymForeignKeyField("Formula", typeof(BELLATORGenericFormulas), "Expression", "FormulaID")]
         public string Formula
