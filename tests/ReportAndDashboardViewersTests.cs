@@ -72,6 +72,10 @@ namespace Valnoria.Tests
                     TreeView tree = (TreeView)typeof(BELLATORReportViewer).GetField("trvReportList", Private).GetValue(form);
                     Assert.Equal("Plant", Assert.Single(tree.Nodes.Cast<TreeNode>()).Text);
                     Assert.Equal("Boilers", tree.Nodes[0].Nodes[0].Nodes[0].Text);
+                    // Choosing the report reads its data source from the server.
+                    tree.SelectedNode = tree.Nodes[0].Nodes[0].Nodes[0];
+                    AssertNothingFailed();
+                    Assert.Equal("Valnoria", ((BELLATORReportViewer)form).GetReportDetails("Boilers").DBName);
                 }
                 finally
                 {
