@@ -1,0 +1,249 @@
+// The PEAdvisor (020) views of a model's plant items and their property values, opened from the
+// main window's menus as in ScreensFromMenusTests, over a project that holds a plant item.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Windows.Forms;
+using Syncfusion.Windows.Forms.Grid;
+using Valnoria.BusinessObjects;
+using Valnoria.LightRidge.BusinessObjects;
+using Valnoria.LightRidge.PEAdvisor;
+using Valnoria.LightRidge.PEAdvisor.IOScreen;
+using Xunit;
+
+namespace Valnoria.Tests
+{
+    /// <summary>
+    /// The logged-in program with a plant item in its project: a master plant item of the
+    /// project's plant item type with a simple attribute, an area under the plant, and in that
+    /// area a plant item with the attribute and its value in the project's mode. They are made as
+    /// business objects, put in the model's collections and saved through the program's DBManager
+    /// as the master plant item and plant item screens save theirs; the model is then loaded from
+    /// the database as at the login. At the end they are deleted the same way and the model is
+    /// loaded again.
+    /// </summary>
+    public sealed class PEAdvisorWithAPlantItem : IDisposable
+    {
+        public readonly LoggedInPEAdvisor PE = new LoggedInPEAdvisor();
+        private readonly List<BaseObject> _saved = new List<BaseObject>();
+        private readonly List<CustomCollection> _collections = new List<CustomCollection>();
+        private readonly bool _wasInitialized = CustomCollection.IsInitialized;
+
+        public PEAdvisorWithAPlantItem()
+        {
+            // The program's start sets this just before its message loop: from then on the
+            // business objects mark themselves new or changed for the DBManager to save.
+            CustomCollection.IsInitialized = true;
+            var pump = new BELLATORMasterComponent();
+            pump.ComponentName = "Pump";
+            pump.ComponentID = "1"; // the plant item type of project.sql
+            Save(BELLATORModel.Model, pump);
+            var flow = new BELLATORMasterProperty();
+            flow.Name = "Flow";
+            flow.ComponentID = pump.ID;
+            flow.Type = "1";
+            flow.ModeID = true;
+            flow.Direction = "1";
+            flow.IsExposed = true;
+            Save(BELLATORModel.MasterComponentPropertiesObj, flow);
+            var area = new BELLATORLevel();
+            area.LevelID = Guid.NewGuid().ToString();
+            area.Name = "Area 1";
+            Save(BELLATORModel.ChildModel.Levels, area);
+            var link = new BELLATORLevelLink();
+            link.ParentID = "0";
+            link.ChildID = area.LevelID;
+            Save(new BELLATORLevelLinks(), link);
+            var item = new BELLATORSiteComponent();
+            item.Name = "P-101";
+            item.MasterComponentType = pump.ID;
+            item.PlantUnit = area.LevelID;
+            Save(BELLATORModel.SiteComponentsObj, item);
+            var property = new BELLATORSiteComponentProperty();
+            property.Name = flow.Name;
+            property.PropertyID = flow.PropID;
+            property.ComponentID = item.SiteComponentID;
+            property.Type = flow.Type;
+            property.ModeID = flow.ModeID;
+            Save(BELLATORModel.SiteComponentPropertiesObj, property);
+            var value = new BELLATORSiteComponentPropertyValue();
+            value.SiteComponentPropertyID = property.ID;
+            value.ModeID = "1";
+            value.Direction = flow.Direction;
+            value.PropertyValue = "12.5";
+            Save(BELLATORModel.PropertyValuesObj, value);
+            Assert.True(BELLATORModel.Initialize(PE.App.DBManagerObj));
+        }
+
+        /// <summary>Adds an object to the model's collection and saves that collection's changes.</summary>
+        private void Save(CustomCollection collection, BaseObject item)
+        {
+            collection.Add(item);
+            CustomCollection changes = collection.GetChanges();
+            PE.App.DBManagerObj.CommitCollection(changes);
+            Assert.False(changes.HasError);
+            _saved.Insert(0, item);
+            _collections.Insert(0, (CustomCollection)Activator.CreateInstance(collection.GetType()));
+        }
+
+        public void Dispose()
+        {
+            for (int i = 0; i < _saved.Count; i++)
+            {
+                _saved[i].MarkForDeletion();
+                _collections[i].Add(_saved[i]);
+                PE.App.DBManagerObj.CommitCollection(_collections[i]);
+            }
+            BELLATORModel.Initialize(PE.App.DBManagerObj);
+            CustomCollection.IsInitialized = _wasInitialized;
+            PE.Dispose();
+        }
+    }
+
+    public class ModelViewsTests : IClassFixture<PEAdvisorWithAPlantItem>
+    {
+        private const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
+        private readonly LoggedInPEAdvisor _pe;
+
+        public ModelViewsTests(PEAdvisorWithAPlantItem model)
+        {
+            _pe = model.PE;
+        }
+
+        private static object Field(object target, string name)
+        {
+            return target.GetType().GetField(name, Private).GetValue(target);
+        }
+
+        /// <summary>Opens a window as the menus do; nothing on the way is logged as a fault.</summary>
+        private Form Open(int id)
+        {
+            _pe.Log.Clear();
+            _pe.Errors.Clear();
+            Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(id));
+            return (Form)_pe.App.LRRUIManagerObj._windowStore[id];
+        }
+
+        private void AssertNoFaults()
+        {
+            var faults = new List<string>();
+            foreach (log4net.Core.LoggingEvent e in _pe.Log.GetEvents())
+                if (e.Level >= log4net.Core.Level.Warn) faults.Add(e.LoggerName + ": " + e.RenderedMessage);
+            foreach (Exception e in _pe.Errors) faults.Add(e.ToString());
+            Assert.Empty(faults);
+        }
+
+        /// <summary>The texts of the cells of the grids in a control.</summary>
+        private static List<string> CellTexts(Control control)
+        {
+            var texts = new List<string>();
+            foreach (Control child in control.Controls)
+            {
+                var grid = child as GridControl;
+                if (grid != null)
+                    for (int row = 0; row <= grid.RowCount; row++)
+                        for (int col = 0; col <= grid.ColCount; col++)
+                            texts.Add(grid[row, col].Text);
+                texts.AddRange(CellTexts(child));
+            }
+            return texts;
+        }
+
+        /// <summary>
+        /// The input/output view as the user runs it: the area checked in the plant level tree, the
+        /// plant item and its attribute ticked, and the view run.
+        /// </summary>
+        private InputOutputViews RunTheInputOutputView()
+        {
+            var view = (InputOutputViews)Open(200);
+            ((TreeView)Field(view, "trvLevels")).Nodes[0].Nodes[0].Checked = true;
+            var plantItems = (Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl)Field(view, "gridPlantItems");
+            Assert.Equal(1, plantItems.Table.Records.Count);
+            plantItems.Table.Records[0].SetValue("IsSelected", true);
+            foreach (BELLATORMasterProperty attribute in (BELLATORMasterProperties)Field(view, "_bellatorMasterProperties"))
+                attribute.IsSelected = true;
+            ((Button)Field(view, "btnExec")).PerformClick();
+            AssertNoFaults();
+            return view;
+        }
+
+        private static void AssertShowsTheValue(Control grids)
+        {
+            List<string> texts = CellTexts(grids);
+            Assert.Contains("P-101", texts);
+            Assert.Contains("Flow", texts);
+            Assert.Contains("12.50", texts);
+        }
+
+        [Fact]
+        public void TheInputOutputViewShowsThePlantItemsValue()
+        {
+            InputOutputViews view = RunTheInputOutputView();
+            AssertShowsTheValue((Control)Field(view, "pnlGridContainer"));
+        }
+
+        /// <summary>
+        /// The input/output view's search, saved in a folder of saved views, reopens from the list
+        /// of views (BELLATORViewManager) as a result form whose grid shows the value.
+        /// </summary>
+        [Fact]
+        public void ASavedSearchReopensWithThePlantItemsValue()
+        {
+            InputOutputViews view = RunTheInputOutputView();
+            var folder = new BELLATORSearchGroupLevel();
+            folder.Name = "Pumps";
+            folder.Type = "Level";
+            _pe.App.DBManagerObj.CommitObject(folder);
+            view.SaveQuery("Pump flows", "", folder, false);
+            BELLATORSearchCriteria search = null;
+            foreach (BELLATORSearchCriteria saved in BELLATORModel.ChildModel.SearchCriterias)
+                if (saved.Name == "Pump flows") search = saved;
+            try
+            {
+                // The main window's list of the user's views, as the start restores it from the
+                // user's settings, holds the saved search.
+                var views = new PQueryList();
+                views.arrPQueries = new ArrayList { search.ID };
+                _pe.MainFrame.SetPQueryList(views);
+                _pe.Log.Clear();
+                Valnoria.LightRidge.PEAdvisor.ScreenManagement.BELLATORViewManager.OpenQuery(search);
+                AssertNoFaults();
+                var result = (ResultForm)_pe.App.LRRUIManagerObj._windowStore[search.ID];
+                AssertShowsTheValue(result);
+            }
+            finally
+            {
+                BELLATORModel.ChildModel.SearchCriterias.Remove(search);
+                DeleteSavedSearch(search, folder);
+            }
+        }
+
+        /// <summary>The rows of the saved search and its folder go again.</summary>
+        private void DeleteSavedSearch(BELLATORSearchCriteria search, BELLATORSearchGroupLevel folder)
+        {
+            string[] deletes = {
+                "DELETE FROM [SearchCriteria] WHERE [ID] = @id", "DELETE FROM [UserSettings] WHERE [ID] = @settings",
+                "DELETE FROM [SearchGroupLevels] WHERE [ID] = @id OR [ID] = @folder", "DELETE FROM [SearchGroupLevelLink] WHERE [ChildID] = @id" };
+            var tables = new List<string>(deletes);
+            foreach (string table in new[] { "SearchCriteriaModes", "SearchCriteriaLevels", "SearchCriteriaItems", "SearchCriteriaItemProperties",
+                "SearchCriteriaMasterItems", "SearchCriteriaComponentTypes", "SearchCriteriaAggregateitems" })
+                tables.Add("DELETE FROM [" + table + "] WHERE [SearchCriteriaID] = @id");
+            var adapter = new Valnoria.Database.DataAdapter();
+            var options = _pe.App.GetOptions();
+            adapter.Initialized(options.DataBaseConnectionInfosObj[options.SelectedDBIndex]);
+            using (var connection = new System.Data.SqlClient.SqlConnection(adapter.GetConnectionString()))
+            {
+                connection.Open();
+                foreach (string delete in tables)
+                {
+                    var command = new System.Data.SqlClient.SqlCommand(delete, connection);
+                    command.Parameters.AddWithValue("@id", search.ID);
+                    command.Parameters.AddWithValue("@settings", search.UserSettingsID ?? "");
+                    command.Parameters.AddWithValue("@folder", folder.LevelID);
+                    command.ExecuteNonQuery();
+                }
+            }
+        }
+    }
+}
