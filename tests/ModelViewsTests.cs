@@ -73,16 +73,36 @@ namespace Valnoria.Tests
             value.Direction = flow.Direction;
             value.PropertyValue = "12.5";
             Save(BELLATORModel.PropertyValuesObj, value);
+            // A plant item's own attribute of the data array type: as the plant item screen adds
+            // one, it gets its grouped attributes and their values from the model.
+            var spectrum = new BELLATORSiteComponentProperty();
+            spectrum.Name = "Vibration";
+            spectrum.ComponentID = item.SiteComponentID;
+            spectrum.Type = "3"; // the data array type of project.sql
+            spectrum.ModeID = true;
+            Save(BELLATORModel.SiteComponentPropertiesObj, spectrum);
+            ArrayList grouped, groupedValues;
+            BELLATORModel.CreateGroupedProperties(spectrum, out grouped, out groupedValues);
+            foreach (BELLATORSiteGroupPropertyQualifierValue groupedValue in groupedValues)
+            {
+                groupedValue.PropertyValue = "4.2";
+                Save(BELLATORModel.SiteGroupPropertyQualifierValuesObj, groupedValue);
+            }
+            foreach (BELLATORSiteComponentGroupProperty group in grouped)
+                Save(BELLATORModel.SiteComponentGroupPropertiesObj, group);
             Assert.True(BELLATORModel.Initialize(PE.App.DBManagerObj));
         }
 
-        /// <summary>Adds an object to the model's collection and saves that collection's changes.</summary>
+        /// <summary>
+        /// Adds an object to the model's collection and saves that collection's changes; the
+        /// collection then counts them as saved.
+        /// </summary>
         private void Save(CustomCollection collection, BaseObject item)
         {
             collection.Add(item);
-            CustomCollection changes = collection.GetChanges();
-            PE.App.DBManagerObj.CommitCollection(changes);
-            Assert.False(changes.HasError);
+            PE.App.DBManagerObj.CommitCollection(collection.GetChanges());
+            Assert.False(item.HasError, item.ErrMsg);
+            collection.RefreshCollection();
             _saved.Insert(0, item);
             _collections.Insert(0, (CustomCollection)Activator.CreateInstance(collection.GetType()));
         }
@@ -131,7 +151,7 @@ namespace Valnoria.Tests
             foreach (log4net.Core.LoggingEvent e in _pe.Log.GetEvents())
                 if (e.Level >= log4net.Core.Level.Warn) faults.Add(e.LoggerName + ": " + e.RenderedMessage);
             foreach (Exception e in _pe.Errors) faults.Add(e.ToString());
-            Assert.Empty(faults);
+            Assert.True(faults.Count == 0, string.Join("\n", faults));
         }
 
         /// <summary>The texts of the cells of the grids in a control.</summary>
@@ -181,6 +201,32 @@ namespace Valnoria.Tests
         {
             InputOutputViews view = RunTheInputOutputView();
             AssertShowsTheValue((Control)Field(view, "pnlGridContainer"));
+        }
+
+        /// <summary>
+        /// The grouped data arrays view: the user picks the data array type in its tree; its grid
+        /// lists the plant item with the attribute of that type, its grouped attribute and value.
+        /// </summary>
+        [Fact]
+        public void TheGroupedDataArraysViewShowsThePlantItemsArrayValue()
+        {
+            Form view = Open(420);
+            var tree = (TreeView)Field(view, "trvGroupType");
+            TreeNode type = tree.Nodes[0].Nodes[0];
+            Assert.Equal("Vibration spectrum", type.Text);
+            tree.SelectedNode = type;
+            view.GetType().GetMethod("trvGroupType_AfterSelect", Private).Invoke(view,
+                new object[] { tree, new TreeViewEventArgs(type, TreeViewAction.ByKeyboard) });
+            AssertNoFaults();
+            var grid = (Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl)Field(view, "gridGP");
+            Syncfusion.Grouping.Record item = Assert.Single(grid.Table.Records);
+            Assert.Equal("P-101", item.GetValue("Name"));
+            Syncfusion.Grouping.Record attribute = Assert.Single(item.NestedTables["Properties"].ChildTable.Records);
+            Assert.Equal("Vibration", attribute.GetValue("Name"));
+            Syncfusion.Grouping.Record entry = Assert.Single(attribute.NestedTables["GroupedProperties"].ChildTable.Records);
+            Assert.Equal("1x running speed", entry.GetValue("AttributeName"));
+            Syncfusion.Grouping.Record value = Assert.Single(entry.NestedTables["GroupPropertyValues"].ChildTable.Records);
+            Assert.Equal("4.2", value.GetValue("PropertyValue"));
         }
 
         /// <summary>

@@ -141,7 +141,8 @@ namespace Valnoria.Tests
             RunScriptOnce(adapter.GetConnectionString(), Path.Combine(schema, "administrator.sql"), "Login",
                 "@UserName", "admin", "@Passwd", CryptographyUtils.EncryptedPassword("admin-pw"));
             RunScriptOnce(adapter.GetConnectionString(), Path.Combine(schema, "project.sql"), "ProjectConfigurations",
-                "@ProjectName", "Unit 3", "@PlantName", "Unit 3 plant", "@PlantItemType", "Rotating equipment");
+                "@ProjectName", "Unit 3", "@PlantName", "Unit 3 plant", "@PlantItemType", "Rotating equipment",
+                "@DataArrayType", "Vibration spectrum", "@DataArrayEntry", "1x running speed");
 
             var mainFrame = new PEMainWindow(app);
             Set(app, "_mainframe", mainFrame);

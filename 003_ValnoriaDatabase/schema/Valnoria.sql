@@ -1704,7 +1704,7 @@ CREATE TABLE [SiteGroupPropertyQualifierValue] (
     [ModeID] NVARCHAR(MAX) NULL,
     [DirectionType] NVARCHAR(MAX) NULL,
     [Derivation] NVARCHAR(MAX) NULL,
-    [EffectivePlantTime] DATETIME NULL,
+    [EffectivePlantTime] NVARCHAR(MAX) NULL,
     [Formula] NVARCHAR(MAX) NULL,
     [HistTagID] NVARCHAR(MAX) NULL,
     [UID] NVARCHAR(MAX) NULL,

@@ -251,7 +251,7 @@ namespace Valnoria.LightRidge.BusinessObjects
 			}
 		}
 		[SymForeignKeyField("ModeID", typeof(BELLATORDefinedModes), "ModeName", "ModeId")]
-        [SymDataField("ModeID", "ModeID", "SID_MODE", true, 3, DisplayTypes.Text, DisplayEditTypes.ReadOnly, 0.9)]
+        [SymDataField("ModeID", "ModeID", "SID_MODE", true, 3, DisplayTypes.ComboBox, DisplayEditTypes.ReadOnly, 0.9)]
 		public string ModeID
 		{
 			get{return _modeID;}
@@ -266,7 +266,7 @@ namespace Valnoria.LightRidge.BusinessObjects
 			}
 		}
         [SymForeignKeyField("DirectionType", typeof(BELLATORPropertyDirections), "Direction", "ID")]
-        [SymDataField("DirectionType", "Direction", "SID_I/O", true, 4, DisplayTypes.Text, DisplayEditTypes.Optional, 0.4)]
+        [SymDataField("DirectionType", "Direction", "SID_I/O", true, 4, DisplayTypes.ComboBox, DisplayEditTypes.Optional, 0.4)]
 		public string Direction
 		{
 			get{return _direction;}
@@ -287,7 +287,7 @@ namespace Valnoria.LightRidge.BusinessObjects
 			}
 		}
         [SymForeignKeyField("Derivation", typeof(BELLATORPropertyDerivationTypes), "DerivationType", "ID")]
-        [SymDataField("Derivation", "Derivation", "SID_INPUTSOURCE", true, 5, DisplayTypes.Text, DisplayEditTypes.Optional, 0.4)]
+        [SymDataField("Derivation", "Derivation", "SID_INPUTSOURCE", true, 5, DisplayTypes.ComboBox, DisplayEditTypes.Optional, 0.4)]
 		public string Derivation
 		{
 			get{return _derivation;}
@@ -434,7 +434,7 @@ namespace Valnoria.LightRidge.BusinessObjects
 			set{if(_siteComponentPropID != value){_siteComponentPropID = value;SetDirtyFlag("SiteComponentPropID");}}
 		}
         [SymForeignKeyField("UOM", typeof(LRRUOMs), "Name", "ID", "UOMTypeID", true)]
-        [SymViewField("ModelUOM", "ModelUOM", "SID_MODELUOM", true, 2, DisplayTypes.Text, DisplayEditTypes.ReadOnly, 0.4, typeof(Valnoria.LightRidge.BusinessObjects.LRRUOMs))]
+        [SymViewField("ModelUOM", "ModelUOM", "SID_MODELUOM", true, 2, DisplayTypes.ComboBox, DisplayEditTypes.ReadOnly, 0.4, typeof(Valnoria.LightRidge.BusinessObjects.LRRUOMs))]
         [SymRelativeData("UOMTypeID", typeof(Valnoria.LightRidge.BusinessObjects.LRRUOMs), "Name", "ID")]
         public string ModelUOM
 		{
