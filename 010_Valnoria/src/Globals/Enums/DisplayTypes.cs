@@ -27,7 +27,7 @@ namespace Valnoria.Globals.Enums
 		// The other names the parts use for the same editors.
 		Text = TEXT, TextBox = TEXT, TEXT_BOX = TEXT, Textbox = TEXT, TEXTBOX = TEXT,
 		String = TEXT, STRING = TEXT, ptString = TEXT, StringType = TEXT, DtString = TEXT,
-		Strings = TEXT, VarChar = TEXT, Char = TEXT, LongString = TEXT, PlainText = TEXT,
+		Strings = TEXT, VarChar = TEXT, Char = TEXT, PlainText = TEXT,
 		DisplayText = TEXT, DISPLAY_TEXT = TEXT, Label = TEXT, DTY_LABEL = TEXT, LBL_TXT_BOX = TEXT,
 		BELLATORTextBox = TEXT, ShowInGridTextBox = TEXT, DTY_STRING = TEXT, Numeric = TEXT,
 		NUMERIC = TEXT, Int = TEXT, Guid = TEXT, UniqueIDString = TEXT, Code = TEXT, CodeType = TEXT,
@@ -43,7 +43,7 @@ namespace Valnoria.Globals.Enums
 		DropDownList = COMBOBOX, ptComboBox = COMBOBOX, ShowInGridCombobox = COMBOBOX,
 		DTY_CBOX = COMBOBOX, FKDropDown = COMBOBOX, Hyperlink = COMBOBOX, Lookup = COMBOBOX,
 		ForeignKey = COMBOBOX, Select = COMBOBOX, Choice = COMBOBOX, Image = COMBOBOX,
-		ReadOnly = COMBOBOX, Bold = COMBOBOX,
+		ReadOnly = COMBOBOX, Bold = COMBOBOX, LongString = COMBOBOX,
 		Foreign = FOREIGNKEY, ForeignKeyValue = FOREIGNKEY,
 		FOREIGNKEYREFERENCE = FOREIGNKEY, ReferenceValue = FOREIGNKEY, Linked = FOREIGNKEY,
 		LinkEx = FOREIGNKEY,
