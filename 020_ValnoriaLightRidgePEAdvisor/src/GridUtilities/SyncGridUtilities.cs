@@ -1353,6 +1353,17 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 					if (attribs.Length > 0)
 					{
 						SymDataFieldAttribute attrib = attribs[0];
+						// The short form, a column with its header given by name (BELLATORHistData),
+						// is the property's own column: shown when the header is a string key, a
+						// drop-down where the property has a foreign key, as the long forms of its
+						// twin BELLATORUserHistData give them.
+						if (attrib.PropName == "")
+						{
+							attrib.PropName = pr.Name;
+							attrib.IsVisible = attrib.DisplayName.StartsWith("SID_");
+							if (pr.IsDefined(typeof(SymForeignKeyFieldAttribute), false))
+								attrib.DisplayType = DisplayTypes.COMBOBOX;
+						}
 						if (attrib.IsVisible)
 							columns.Add(attrib);
 					}
@@ -1379,6 +1390,12 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 							attrib.ColWidthPercantage,
 							attrib.PropType);
 
+						// The short form of a view field, as that of a data field above.
+						if (string.IsNullOrEmpty(viewDataAttrib.PropName))
+						{
+							viewDataAttrib.PropName = pr.Name;
+							viewDataAttrib.IsVisible = viewDataAttrib.DisplayName.StartsWith("SID_");
+						}
 						if (viewDataAttrib.IsVisible)
 							columns.Add(viewDataAttrib);
 					}
