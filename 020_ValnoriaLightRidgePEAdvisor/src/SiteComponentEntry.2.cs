@@ -273,12 +273,16 @@ namespace Valnoria.LightRidge.PEAdvisor
 				AddMasterProperties am = new AddMasterProperties(bellatorMasterProperty,equipment.SiteComponentID);
 				am.ShowDialog(this);
 
-				// Only the properties ticked in the dialog are converted and added to the item.
+				// Only the properties ticked in the dialog are converted and added to the item and to
+				// the attributes the screen saves, as CopyMasterProperties adds them.
 				foreach (Valnoria.LightRidge.BusinessObjects.BELLATORMasterProperty property in bellatorMasterProperty)
 				{
 					if (property.IsSelected)
 					{
-						equipment.Properties.Add(ConverMaterPropToSiteCompProp(property));
+						Valnoria.LightRidge.BusinessObjects.BELLATORSiteComponentProperty itemProperty = ConverMaterPropToSiteCompProp(property);
+						itemProperty.ComponentID = equipment.SiteComponentID;
+						_siteCompProperties.Add(itemProperty);
+						equipment.Properties.Add(itemProperty);
 					}
 				}
 

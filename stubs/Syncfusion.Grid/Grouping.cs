@@ -194,9 +194,14 @@ namespace Syncfusion.Grouping
         internal ColumnHeaderElement(Table table) : base(table, DisplayElementKind.ColumnHeader) { }
     }
 
+    /// <summary>The row that adds a record: editing it starts a new item of the table's source (with the keys of
+    /// the parent record in a nested table), and ending the edit adds that item to the source.</summary>
     public class AddNewRecord : Record
     {
         protected internal AddNewRecord(Table table) : base(table, null, DisplayElementKind.AddNewRecord) { }
+        public override bool BeginEdit() { if (Data == null) Data = ParentTable.NewItem(); return Data != null; }
+        public override bool EndEdit() { var item = Data; Data = null; if (item != null) ParentTable.AddItem(item); return true; }
+        public override void CancelEdit() => Data = null;
     }
 
     /// <summary>One item of the data source.</summary>
@@ -204,7 +209,7 @@ namespace Syncfusion.Grouping
     {
         protected internal Record(Table table, object data) : this(table, data, DisplayElementKind.Record) { }
         protected Record(Table table, object data, DisplayElementKind kind) : base(table, kind) { Data = data; }
-        internal object Data { get; }
+        internal object Data { get; set; }
         public override object GetData() => Data;
         public override Record GetRecord() => this;
         public int Index => ParentTable.Records.IndexOf(this);
@@ -228,6 +233,7 @@ namespace Syncfusion.Grouping
         {
             var uf = ParentTable.TableDescriptor.UnboundFields[fieldName];
             if (uf != null) { ParentTable.TableDescriptor.SaveUnbound(uf, this, value); ParentTable.Engine.RaiseRecordValueChanged(this, fieldName); return; }
+            if (Data == null) BeginEdit();
             var p = ParentTable.Property(fieldName);
             if (p == null || Data == null) return;
             if (value != null && !(value is DBNull) && !p.PropertyType.IsInstanceOfType(value))
@@ -244,9 +250,9 @@ namespace Syncfusion.Grouping
             if (selected && !ParentTable.SelectedRecords.Contains(this)) ParentTable.SelectedRecords.Add(this);
             else if (!selected) ParentTable.SelectedRecords.Remove(this);
         }
-        public bool BeginEdit() => true;
-        public bool EndEdit() { (Data as IEditableObject)?.EndEdit(); return true; }
-        public void CancelEdit() => (Data as IEditableObject)?.CancelEdit();
+        public virtual bool BeginEdit() => true;
+        public virtual bool EndEdit() { (Data as IEditableObject)?.EndEdit(); return true; }
+        public virtual void CancelEdit() => (Data as IEditableObject)?.CancelEdit();
         public bool Delete() => ParentTable.DeleteRecord(this);
         public bool IsExpanded { get; set; }
         /// <summary>Expands or collapses this record; with <paramref name="nestedRecords"/> also the records of its
@@ -436,7 +442,7 @@ namespace Syncfusion.Grouping
             if (all != null) return;
             var list = SourceList;
             all = new List<Record>();
-            props = list == null ? null : ListBindingHelper.GetListItemProperties(list);
+            props = list == null ? null : ListBindingHelper.GetListItemProperties(ItemsSource ?? list);
             if (props != null) TableDescriptor.LearnFields(props);
             if (list != null) foreach (var item in list) all.Add(CreateRecord(item));
             Arrange();
@@ -506,6 +512,32 @@ namespace Syncfusion.Grouping
         /// <summary>This table's records as one group (the child table of its parent record, if any).</summary>
         internal ChildTable AsChildTable => asChild ?? (asChild = new ChildTable(this, null));
         protected internal virtual NestedTable CreateNestedTable(Record parent, RelationDescriptor relation) => new NestedTable(parent, relation);
+
+        /// <summary>The whole list this table's items come from: for a nested table the related source list.</summary>
+        IList ItemsSource => OwnerNestedTable == null ? SourceList : Engine.SourceListSet[OwnerNestedTable.Relation.ChildTableName ?? OwnerNestedTable.Relation.Name]?.List ?? fixedList;
+
+        /// <summary>A new item of the source's type; in a nested table it takes the key values of the parent record.</summary>
+        internal object NewItem()
+        {
+            var source = ItemsSource;
+            if (source == null) return null;
+            var item = Activator.CreateInstance(ListBindingHelper.GetListItemType(source));
+            if (OwnerNestedTable != null)
+                foreach (var k in OwnerNestedTable.Relation.RelationKeys)
+                    TypeDescriptor.GetProperties(item).Find(k.ChildKeyFieldName, true)?.SetValue(item, ParentRecord.GetValue(k.ParentKeyFieldName));
+            return item;
+        }
+
+        internal void AddItem(object item)
+        {
+            ItemsSource.Add(item);
+            if (fixedList != null && fixedList != ItemsSource) fixedList.Add(item);
+            Invalidate();
+            Ensure();
+            var added = all.Find(r => r.Data == item);
+            if (added != null) SetCurrentRecord(added);
+            Engine.OnTableChanged(this);
+        }
 
         internal bool SetCurrentRecord(Record r)
         {

@@ -1,0 +1,171 @@
+// The PEAdvisor (020) screens that make a master plant item (100) and plant items (130), driven as a
+// user drives them: rows typed into their grids' add-new rows, their buttons and dialogs, and the
+// main window's Save command; what they save is read back from the database and the model reloaded.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Windows.Forms;
+using Syncfusion.Grouping;
+using Record = Syncfusion.Grouping.Record;
+using Syncfusion.Windows.Forms.Grid.Grouping;
+using Valnoria.BusinessObjects;
+using Valnoria.LightRidge.BusinessObjects;
+using Xunit;
+
+namespace Valnoria.Tests
+{
+    public class PlantItemEntryTests : IClassFixture<LoggedInPEAdvisor>
+    {
+        private const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
+        private readonly LoggedInPEAdvisor _pe;
+
+        public PlantItemEntryTests(LoggedInPEAdvisor pe)
+        {
+            _pe = pe;
+        }
+
+        private static object Field(object target, string name)
+        {
+            return target.GetType().GetField(name, Private).GetValue(target);
+        }
+
+        /// <summary>Opens a window as the menus do, types a row into its grid's add-new row and returns the window.</summary>
+        private Form OpenAndAdd(int id, string grid, params object[] fieldsAndValues)
+        {
+            Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(id));
+            var window = (Form)_pe.App.LRRUIManagerObj._windowStore[id];
+            AddRow(((GridGroupingControl)Field(window, grid)).Table, fieldsAndValues);
+            return window;
+        }
+
+        private static void AddRow(Table table, object[] fieldsAndValues)
+        {
+            Record row = table.AddNewRecord;
+            row.SetCurrent();
+            for (int i = 0; i < fieldsAndValues.Length; i += 2)
+                row.SetValue((string)fieldsAndValues[i], fieldsAndValues[i + 1]);
+            row.EndEdit();
+        }
+
+        /// <summary>The main window's Save command on its active window; nothing is logged as a fault.</summary>
+        private void Save(Form window)
+        {
+            _pe.Log.Clear();
+            _pe.Errors.Clear();
+            window.Activate();
+            _pe.MainFrame.GetType().GetMethod("barSave_Click", Private).Invoke(_pe.MainFrame, new object[] { null, EventArgs.Empty });
+            var faults = new List<string>();
+            foreach (log4net.Core.LoggingEvent e in _pe.Log.GetEvents())
+                if (e.Level >= log4net.Core.Level.Warn) faults.Add(e.LoggerName + ": " + e.RenderedMessage);
+            foreach (Exception e in _pe.Errors) faults.Add(e.ToString());
+            Assert.True(faults.Count == 0, string.Join("\n", faults));
+        }
+
+        private object Scalar(string sql, string value)
+        {
+            var adapter = new Valnoria.Database.DataAdapter();
+            var options = _pe.App.GetOptions();
+            adapter.Initialized(options.DataBaseConnectionInfosObj[options.SelectedDBIndex]);
+            using (var connection = new System.Data.SqlClient.SqlConnection(adapter.GetConnectionString()))
+            {
+                connection.Open();
+                var command = new System.Data.SqlClient.SqlCommand(sql, connection);
+                command.Parameters.AddWithValue("@value", value);
+                return command.ExecuteScalar();
+            }
+        }
+
+        private static T Find<T>(CustomCollection collection, Predicate<T> match) where T : class
+        {
+            foreach (T item in collection)
+                if (match(item)) return item;
+            return null;
+        }
+
+        /// <summary>
+        /// In 100 the user adds the master plant item "Blower" of the project's plant item type and,
+        /// under it, its attribute "Speed", and saves. In 130 the user adds the plant item "B-201" of
+        /// that master item in the plant level, takes the master item's attributes for it in the
+        /// Add Master Properties dialog, and saves. All is in the database and in the reloaded model;
+        /// at the end it is deleted again and the model reloaded.
+        /// </summary>
+        [Fact]
+        public void AMasterPlantItemAndAPlantItemOfItAreSavedFromTheirScreens()
+        {
+            bool wasInitialized = CustomCollection.IsInitialized;
+            CustomCollection.IsInitialized = true;
+            string masterID = null;
+            try
+            {
+                Form masters = OpenAndAdd(100, "gridMasterPlantItems", "ComponentName", "Blower", "ComponentID", "1");
+                Record blowerRow = null;
+                foreach (Record r in ((GridGroupingControl)Field(masters, "gridMasterPlantItems")).Table.Records)
+                    if ((string)r.GetValue("ComponentName") == "Blower") blowerRow = r;
+                AddRow(blowerRow.NestedTables["Properties"].ChildTable.Table, new object[] { "Name", "Speed" });
+                Save(masters);
+                masterID = (string)blowerRow.GetValue("ID");
+                Assert.Equal("Blower", Scalar("SELECT [Name] FROM [MasterComponentTypes] WHERE [ID] = @value", masterID));
+                Assert.Equal("Speed", Scalar("SELECT [Name] FROM [MasterProperties] WHERE [ComponentTypeID] = @value", masterID));
+
+                Form items = OpenAndAdd(130, "gridSiteComponent", "Name", "B-201", "MasterComponentType", masterID, "PlantUnit", "0");
+                Application.Idle += TakeAllMasterProperties;
+                try { ((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)Field(items, "barMasterProperties")).PerformClick(); }
+                finally { Application.Idle -= TakeAllMasterProperties; }
+                Save(items);
+
+                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+                var blower = Find<BELLATORMasterComponent>(BELLATORModel.Model, m => m.ID == masterID);
+                var speed = Find<BELLATORMasterProperty>(BELLATORModel.MasterComponentPropertiesObj, p => p.ComponentID == masterID);
+                var item = Find<BELLATORSiteComponent>(BELLATORModel.SiteComponentsObj, s => s.MasterComponentType == masterID);
+                Assert.Equal("Blower", blower?.ComponentName);
+                Assert.Equal("Speed", speed?.Name);
+                Assert.Equal("B-201", item?.Name);
+                Assert.Equal("0", item?.PlantUnit);
+                var itemSpeed = Find<BELLATORSiteComponentProperty>(BELLATORModel.SiteComponentPropertiesObj, p => p.ComponentID == item.SiteComponentID);
+                Assert.Equal("Speed", itemSpeed?.Name);
+                Assert.Equal(speed.PropID, itemSpeed?.PropertyID);
+            }
+            finally
+            {
+                // What was saved goes again through the DBManager, plant item first, and the model is reloaded.
+                BELLATORModel.Initialize(_pe.App.DBManagerObj);
+                var saved = new List<BaseObject>();
+                foreach (BELLATORSiteComponent item in BELLATORModel.SiteComponentsObj)
+                    if (item.MasterComponentType == masterID) { saved.AddRange(Items(item.Properties)); saved.Add(item); }
+                foreach (BELLATORMasterProperty property in BELLATORModel.MasterComponentPropertiesObj)
+                    if (property.ComponentID == masterID) saved.Add(property);
+                saved.Add(BELLATORModel.Model.GetMasterComponentByID(masterID));
+                foreach (BaseObject item in saved)
+                {
+                    if (item == null) continue;
+                    var collection = (CustomCollection)Activator.CreateInstance(item.Parent.GetType());
+                    item.MarkForDeletion();
+                    collection.Add(item);
+                    _pe.App.DBManagerObj.CommitCollection(collection);
+                }
+                BELLATORModel.Initialize(_pe.App.DBManagerObj);
+                CustomCollection.IsInitialized = wasInitialized;
+            }
+        }
+
+        private static List<BaseObject> Items(CustomCollection collection)
+        {
+            var items = new List<BaseObject>();
+            foreach (BaseObject item in collection) items.Add(item);
+            return items;
+        }
+
+        /// <summary>The user ticks all the attributes in the Add Master Properties dialog and presses OK.</summary>
+        private static void TakeAllMasterProperties(object sender, EventArgs e)
+        {
+            var open = new Form[Application.OpenForms.Count];
+            ((System.Collections.ICollection)Application.OpenForms).CopyTo(open, 0);
+            foreach (Form form in open)
+                if (form is Valnoria.LightRidge.PEAdvisor.AddMasterProperties && form.Visible)
+                {
+                    ((Button)Field(form, "btnCheckAll")).PerformClick();
+                    ((Button)Field(form, "btnOK")).PerformClick();
+                }
+        }
+    }
+}
