@@ -1,11 +1,15 @@
 // The PEAdvisor (020) plant tree (180) and plant item connectors (170) windows doing their work
 // as a user does it, opened from the main window's menus and saved through its toolbar.
 using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
 using System.Reflection;
 using System.Windows.Forms;
 using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.PEAdvisor;
+using Syncfusion.Windows.Forms.Grid;
+using Syncfusion.Windows.Forms.Grid.Grouping;
 using Xunit;
 
 namespace Valnoria.Tests
@@ -82,6 +86,100 @@ namespace Valnoria.Tests
                 }
                 BELLATORModel.Initialize(_pe.App.DBManagerObj);
                 window.Close();
+            }
+        }
+
+        /// <summary>Runs SQL on the program's database, its values as parameters.</summary>
+        private void Sql(string text, params string[] parameters)
+        {
+            var options = _pe.App.GetOptions();
+            var adapter = new Valnoria.Database.DataAdapter();
+            adapter.Initialized(options.DataBaseConnectionInfosObj[options.SelectedDBIndex]);
+            using (var connection = new SqlConnection(adapter.GetConnectionString()))
+            {
+                connection.Open();
+                var command = new SqlCommand(text, connection);
+                for (int i = 0; i < parameters.Length; i += 2) command.Parameters.AddWithValue(parameters[i], parameters[i + 1]);
+                command.ExecuteNonQuery();
+            }
+        }
+
+        /// <summary>
+        /// A plant item of a master plant item of the given plant item type, saved as the fixture
+        /// saves its plant item.
+        /// </summary>
+        private void AddPlantItem(string name, string type, List<BaseObject> saved)
+        {
+            var master = new BELLATORMasterComponent();
+            master.ComponentName = name + " type";
+            master.ComponentID = type;
+            var item = new BELLATORSiteComponent();
+            item.Name = name;
+            item.PlantUnit = "0";
+            item.MasterComponentType = master.ID;
+            foreach (BaseObject each in new BaseObject[] { master, item })
+            {
+                CustomCollection collection = each is BELLATORSiteComponent ? (CustomCollection)new BELLATORSiteComponents() : new BELLATORMasterComponents();
+                collection.Add(each);
+                _pe.App.DBManagerObj.CommitCollection(collection.GetChanges());
+                Assert.False(each.HasError, each.ErrMsg);
+                saved.Insert(0, each);
+            }
+        }
+
+        /// <summary>
+        /// In the plant item connectors window an equipment and a system are selected, the mode
+        /// ticked, the equipment connected to the system and the main window's Save pressed: the
+        /// connection is in the database.
+        /// </summary>
+        [Fact]
+        public void AnEquipmentConnectedToASystemIsSaved()
+        {
+            var saved = new List<BaseObject>();
+            // The window lists the plant items of the plant item types named System and Equipment:
+            // reference data that no screen makes (as project.sql's plant item type).
+            Sql("INSERT INTO [ComponentTypes] ([ID], [Name], [UID]) VALUES (@s, @system, @uid), (@e, @equipment, @uid)",
+                "@s", "test-system", "@system", "System", "@e", "test-equipment", "@equipment", "Equipment", "@uid", "1");
+            Form window = null;
+            try
+            {
+                AddPlantItem("Loop 1", "test-system", saved);
+                AddPlantItem("Pump 2", "test-equipment", saved);
+                _pe.Log.Clear();
+                _pe.Errors.Clear();
+                LRRUIManager ui = _pe.App.LRRUIManagerObj;
+                Assert.True(ui.ShowWindow(LRRUIManager.SITE_COMPONENT_CONNECTORS));
+                window = (Form)ui._windowStore[LRRUIManager.SITE_COMPONENT_CONNECTORS];
+                var modes = (GridGroupingControl)typeof(PlantItemConnectors).GetField("gridModesForConnectors", Private).GetValue(window);
+                modes.Table.Records[0].SetValue("IsSelected", true);
+                foreach (string grid in new[] { "gridConnectorEquipments", "gridSystems" })
+                    ((GridGroupingControl)typeof(PlantItemConnectors).GetField(grid, Private).GetValue(window)).TableControl.Selections.Add(GridRangeInfo.Row(4));
+                Call(window, "btnConnectToSystem_Click", null, EventArgs.Empty);
+                Call(_pe.MainFrame, "barSave_Click", null, EventArgs.Empty);
+                AssertNoFaults();
+                var stored = new BELLATORConnectorGroupItems();
+                _pe.App.DBManagerObj.PopulateCollection(stored, false);
+                var connection = (BELLATORConnectorGroupItem)Assert.Single(stored);
+                saved.Insert(0, connection);
+                Assert.Equal(((BELLATORSiteComponent)saved[1]).SiteComponentID, connection.SourceItemID);
+                Assert.Equal(((BELLATORSiteComponent)saved[3]).SiteComponentID, connection.DestinationItemID);
+                Assert.Equal("1", connection.ModeID);
+                Assert.Equal("Pump 2 - to - Loop 1", connection.Name);
+                var picker = (DateTimePicker)typeof(PlantItemConnectors).GetField("dtPlantEffectiveTime", Private).GetValue(window);
+                Assert.Equal(picker.Value.Date, connection.EffectivePlantTime.Date);
+            }
+            finally
+            {
+                foreach (BELLATORMode mode in BELLATORModel.ProjectModes) mode.IsSelected = false;
+                foreach (BaseObject each in saved)
+                {
+                    var collection = (CustomCollection)Activator.CreateInstance(each.Parent.GetType());
+                    each.MarkForDeletion();
+                    collection.Add(each);
+                    _pe.App.DBManagerObj.CommitCollection(collection);
+                }
+                Sql("DELETE FROM [ComponentTypes] WHERE [ID] IN (@s, @e)", "@s", "test-system", "@e", "test-equipment");
+                if (window != null) window.Close();
             }
         }
     }
