@@ -127,36 +127,42 @@ namespace Valnoria.Tests
             }
         }
 
+        private static GridGroupingControl Grid(Form window, string name)
+        {
+            return (GridGroupingControl)typeof(PlantItemConnectors).GetField(name, Private).GetValue(window);
+        }
+
         /// <summary>
         /// In the plant item connectors window an equipment and a system are selected, the mode
-        /// ticked, the equipment connected to the system and the main window's Save pressed: the
-        /// connection is in the database.
+        /// ticked, an effective time picked, the equipment connected to the system and the main
+        /// window's Save pressed: the connection is in the database, and the window opened again
+        /// lists it with the two plant items and the mode, and its connector type to choose.
         /// </summary>
         [Fact]
-        public void AnEquipmentConnectedToASystemIsSaved()
+        public void AnEquipmentConnectedToASystemIsSavedAndListed()
         {
             var saved = new List<BaseObject>();
             // The window lists the plant items of the plant item types named System and Equipment:
             // reference data that no screen makes (as project.sql's plant item type).
             Sql("INSERT INTO [ComponentTypes] ([ID], [Name], [UID]) VALUES (@s, @system, @uid), (@e, @equipment, @uid)",
                 "@s", "test-system", "@system", "System", "@e", "test-equipment", "@equipment", "Equipment", "@uid", "1");
-            Form window = null;
+            LRRUIManager ui = _pe.App.LRRUIManagerObj;
             try
             {
                 AddPlantItem("Loop 1", "test-system", saved);
                 AddPlantItem("Pump 2", "test-equipment", saved);
                 _pe.Log.Clear();
                 _pe.Errors.Clear();
-                LRRUIManager ui = _pe.App.LRRUIManagerObj;
                 Assert.True(ui.ShowWindow(LRRUIManager.SITE_COMPONENT_CONNECTORS));
-                window = (Form)ui._windowStore[LRRUIManager.SITE_COMPONENT_CONNECTORS];
-                var modes = (GridGroupingControl)typeof(PlantItemConnectors).GetField("gridModesForConnectors", Private).GetValue(window);
-                modes.Table.Records[0].SetValue("IsSelected", true);
+                var window = (Form)ui._windowStore[LRRUIManager.SITE_COMPONENT_CONNECTORS];
+                Grid(window, "gridModesForConnectors").Table.Records[0].SetValue("IsSelected", true);
+                var effective = new DateTime(2026, 12, 1, 16, 30, 0);
+                ((DateTimePicker)typeof(PlantItemConnectors).GetField("dtPlantEffectiveTime", Private).GetValue(window)).Value = effective;
                 foreach (string grid in new[] { "gridConnectorEquipments", "gridSystems" })
-                    ((GridGroupingControl)typeof(PlantItemConnectors).GetField(grid, Private).GetValue(window)).TableControl.Selections.Add(GridRangeInfo.Row(4));
+                    Grid(window, grid).TableControl.Selections.Add(GridRangeInfo.Row(4));
                 Call(window, "btnConnectToSystem_Click", null, EventArgs.Empty);
                 Call(_pe.MainFrame, "barSave_Click", null, EventArgs.Empty);
-                AssertNoFaults();
+                window.Close();
                 var stored = new BELLATORConnectorGroupItems();
                 _pe.App.DBManagerObj.PopulateCollection(stored, false);
                 var connection = (BELLATORConnectorGroupItem)Assert.Single(stored);
@@ -164,9 +170,15 @@ namespace Valnoria.Tests
                 Assert.Equal(((BELLATORSiteComponent)saved[1]).SiteComponentID, connection.SourceItemID);
                 Assert.Equal(((BELLATORSiteComponent)saved[3]).SiteComponentID, connection.DestinationItemID);
                 Assert.Equal("1", connection.ModeID);
-                Assert.Equal("Pump 2 - to - Loop 1", connection.Name);
-                var picker = (DateTimePicker)typeof(PlantItemConnectors).GetField("dtPlantEffectiveTime", Private).GetValue(window);
-                Assert.Equal(picker.Value.Date, connection.EffectivePlantTime.Date);
+                Assert.Equal(effective, connection.EffectivePlantTime);
+                Assert.True(ui.ShowWindow(LRRUIManager.SITE_COMPONENT_CONNECTORS));
+                window = (Form)ui._windowStore[LRRUIManager.SITE_COMPONENT_CONNECTORS];
+                GridGroupingControl connectors = Grid(window, "gridPlantItemConnectors");
+                Assert.Equal("Pump 2 - to - Loop 1", connectors.Table.Records[0].GetValue("Name"));
+                foreach (string shown in new[] { "SourceItemID_Name", "DestinationItemID_Name", "ModeID_ModeName" })
+                    Assert.True(connectors.TableDescriptor.Columns[shown].ReadOnly);
+                Assert.False(connectors.TableDescriptor.Columns["ConnectorType_Name"].ReadOnly);
+                AssertNoFaults();
             }
             finally
             {
@@ -179,7 +191,8 @@ namespace Valnoria.Tests
                     _pe.App.DBManagerObj.CommitCollection(collection);
                 }
                 Sql("DELETE FROM [ComponentTypes] WHERE [ID] IN (@s, @e)", "@s", "test-system", "@e", "test-equipment");
-                if (window != null) window.Close();
+                var open = ui._windowStore[LRRUIManager.SITE_COMPONENT_CONNECTORS] as Form;
+                if (open != null) open.Close();
             }
         }
     }

@@ -252,7 +252,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 			// 
 			// dtPlantEffectiveTime
 			// 
-			this.dtPlantEffectiveTime.CustomFormat = " MM/dd/yyyy hh:mm:ss";
+			this.dtPlantEffectiveTime.CustomFormat = " MM/dd/yyyy HH:mm:ss";
 			this.dtPlantEffectiveTime.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
 			this.dtPlantEffectiveTime.Location = new System.Drawing.Point(192, 24);
 			this.dtPlantEffectiveTime.Name = "dtPlantEffectiveTime";

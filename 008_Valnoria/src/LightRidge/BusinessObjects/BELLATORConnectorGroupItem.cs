@@ -126,7 +126,7 @@ namespace Valnoria.LightRidge.BusinessObjects
         /// <summary>
         /// get and set  SourceItem ID 
         /// </summary>
-        [SymDataField("SourceItemID", "SourceItemID", "SID_CONNECTEDFROM", true, 4, DisplayTypes.NUMERIC, DisplayEditTypes.DISABLED, 0.20)]
+        [SymDataField("SourceItemID", "SourceItemID", "SID_CONNECTEDFROM", true, 4, DisplayTypes.ComboBox, DisplayEditTypes.DISABLED, 0.20)]
         [SymForeignKeyField("SourceItemID", typeof(BELLATORSiteComponents), "Name", "SiteComponentID")]
         public string SourceItemID
         {
@@ -146,7 +146,7 @@ namespace Valnoria.LightRidge.BusinessObjects
         /// <summary>
         /// get and set  Connector Type ID 
         /// </summary>
-        [SymDataField("ConnectorType", "ConnectorType", "SID_CONNECTORTYPE", true, 5, DisplayTypes.NUMERIC, DisplayEditTypes.REQUIRED, 0.20)]
+        [SymDataField("ConnectorType", "ConnectorType", "SID_CONNECTORTYPE", true, 5, DisplayTypes.ComboBox, DisplayEditTypes.REQUIRED, 0.20)]
         [SymForeignKeyField("ConnectorType", typeof(BELLATORConnectorTypes), "Name", "ID")]
         public string ConnectorType
         {
@@ -166,7 +166,7 @@ namespace Valnoria.LightRidge.BusinessObjects
         /// <summary>
         /// get and set  Destination ID 
         /// </summary>
-        [SymDataField("DestinationItemID", "DestinationItemID", "SID_CONNECTEDTO", true, 6, DisplayTypes.NUMERIC, DisplayEditTypes.DISABLED, 0.20)]
+        [SymDataField("DestinationItemID", "DestinationItemID", "SID_CONNECTEDTO", true, 6, DisplayTypes.ComboBox, DisplayEditTypes.DISABLED, 0.20)]
         [SymForeignKeyField("DestinationItemID", typeof(BELLATORSiteComponents), "Name", "SiteComponentID")]
         public string DestinationItemID
         {
@@ -184,7 +184,7 @@ namespace Valnoria.LightRidge.BusinessObjects
         /// <summary>
         /// get and set  Mode ID 
         /// </summary>
-        [SymDataField("ModeID", "ModeID", "SID_MODE", true, 7, DisplayTypes.NUMERIC, DisplayEditTypes.DISABLED)]
+        [SymDataField("ModeID", "ModeID", "SID_MODE", true, 7, DisplayTypes.ComboBox, DisplayEditTypes.DISABLED)]
         [SymForeignKeyField("ModeID", typeof(BELLATORModes), "ModeName", "ModeId")]
         public string ModeID
         {
