@@ -127,6 +127,10 @@ namespace Valnoria.Tests
             }
             finally
             {
+                // The windows are closed as the user closes them: open, they keep handling the model's changes.
+                foreach (int id in new[] { 130, 100 })
+                    if (_pe.App.LRRUIManagerObj._windowStore.ContainsKey(id))
+                        ((Form)_pe.App.LRRUIManagerObj._windowStore[id]).Close();
                 // What was saved goes again through the DBManager, plant item first, and the model is reloaded.
                 BELLATORModel.Initialize(_pe.App.DBManagerObj);
                 var saved = new List<BaseObject>();
