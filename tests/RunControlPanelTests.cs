@@ -1,0 +1,183 @@
+// A run started from the run control panel (window 310), opened as the main window's Run menu
+// opens it, over the project with the plant item P-101 (PEAdvisorWithAPlantItem).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Valnoria.BusinessObjects;
+using Valnoria.LightRidge.BusinessObjects;
+using Valnoria.LightRidge.PEAdvisor;
+using Xunit;
+
+namespace Valnoria.Tests
+{
+    public class RunControlPanelTests : IClassFixture<PEAdvisorWithAPlantItem>
+    {
+        private const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
+        private readonly LoggedInPEAdvisor _pe;
+
+        public RunControlPanelTests(PEAdvisorWithAPlantItem model)
+        {
+            _pe = model.PE;
+        }
+
+        private static object Field(object target, string name)
+        {
+            return target.GetType().GetField(name, Private).GetValue(target);
+        }
+
+        private void Commit(CustomCollection collection, BaseObject item)
+        {
+            collection.Add(item);
+            _pe.App.DBManagerObj.CommitCollection(collection.GetChanges());
+            Assert.False(item.HasError, item.ErrMsg);
+            collection.RefreshCollection();
+        }
+
+        private void Delete(CustomCollection collection, BaseObject item)
+        {
+            item.MarkForDeletion();
+            collection.Add(item);
+            _pe.App.DBManagerObj.CommitCollection(collection);
+        }
+
+        /// <summary>The value the database holds for a property value.</summary>
+        private string StoredValue(string id)
+        {
+            using (var connection = new System.Data.SqlClient.SqlConnection(_pe.App.DBManagerObj.DataAdapterObj.GetConnectionString()))
+            {
+                connection.Open();
+                var read = new System.Data.SqlClient.SqlCommand("SELECT [PropertyValue] FROM [SiteComponentPropertyValue] WHERE [ID] = @id", connection);
+                read.Parameters.AddWithValue("@id", id);
+                return read.ExecuteScalar() as string;
+            }
+        }
+
+        /// <summary>
+        /// An offline run of the panel's entered window calculates the formula of a plant item's
+        /// attribute before the models run, and the end of the run cycle saves the value.
+        /// </summary>
+        [Fact]
+        public void AnOfflineRunFromThePanelWorksOutTheFormulaAttribute()
+        {
+            BELLATORSiteComponentProperty flow = null;
+            foreach (BELLATORSiteComponentProperty p in BELLATORModel.SiteComponentPropertiesObj)
+                if (p.Name == "Flow") flow = p;
+            // P-101's attribute "Head", whose mode 1 value is the formula "A * 2" over its Flow
+            // (12.5), and a historian tag of the model, which the run reads from a data set.
+            var head = new BELLATORSiteComponentProperty();
+            head.Name = "Head";
+            head.ComponentID = flow.ComponentID;
+            head.Type = flow.Type;
+            head.ModeID = true;
+            Commit(BELLATORModel.SiteComponentPropertiesObj, head);
+            var value = new BELLATORSiteComponentPropertyValue();
+            value.SiteComponentPropertyID = head.ID;
+            value.ModeID = "1";
+            value.Direction = "1";
+            var formula = new BELLATORFormula();
+            formula.FormulaName = "Head from flow";
+            formula.Expression = "A * 2";
+            formula.IsFormula = true;
+            formula.PreCalc = true;
+            formula.ModeID = "1";
+            formula.SourceCollectionName = typeof(BELLATORSiteComponentPropertyValue).ToString();
+            formula.SourceObjectID = value.ID;
+            formula.SourcePropertyID = head.ID;
+            var param = new BELLATORFormulaParam();
+            param.FormulaID = formula.ID;
+            param.ParamName = "A";
+            param.ModeID = "1";
+            param.SourceCollectioName = formula.SourceCollectionName;
+            param.SourceOBJID = flow.ID;
+            formula.Params.Add(param);
+            value.FormulaID = formula.ID;
+            Commit(BELLATORModel.PropertyValuesObj, value);
+            Commit(BELLATORModel.FormulasObj, formula);
+            var tag = new BELLATORHistData();
+            tag.HistTag = "FI-101";
+            Commit(BELLATORModel.HistDatas, tag);
+            Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+            var options = _pe.App.GetOptions();
+            var offline = new BELLATOROfflineConnection();
+            var tuning = new BELLATORTuningConnection();
+            var dataSet = new BELLATORHistSavedSet();
+            Valnoria.LightRidge.HistorianConnect.TuningHistorian store = null;
+            // The run starts the script runner from beside the program; under the test host
+            // that is the host's folder, which keeps it as it keeps the fixture's files there.
+            string scriptRunner = Path.Combine(Application.StartupPath, "Valnoria.Elronor.ScriptRunner.dll");
+            if (!File.Exists(scriptRunner))
+                File.Copy(typeof(Valnoria.Elronor.ScriptRunner.BELLATORScriptRunner).Assembly.Location, scriptRunner);
+            try
+            {
+                // The offline and tuning databases (the test database) made active as the
+                // database settings window does, then the run controller and the recording
+                // manager started as at the program's start.
+                foreach (BaseObject profile in new BaseObject[] { offline, tuning })
+                    foreach (var setting in new Dictionary<string, object> { { "DatabaseName", "Valnoria" },
+                        { "DatabaseType", "SQLSERVER" }, { "ServerName", _pe.Server.Server }, { "UserName", "valnoria" }, { "IsActive", true } })
+                        profile.GetType().GetProperty(setting.Key).SetValue(profile, setting.Value, null);
+                options.OfflineConnectionObj.Add(offline);
+                options.TuningConnectionObj.Add(tuning);
+                RunController runner = _pe.App.RunControllerObj;
+                Assert.True(runner.Initialize());
+                foreach (string name in new[] { "ReceivedPoint", "RunCycleCompleted", "RunCompleted", "RunStarted" })
+                {
+                    EventInfo runEvent = runner.GetType().GetEvent(name);
+                    runEvent.AddEventHandler(runner, Delegate.CreateDelegate(runEvent.EventHandlerType, _pe.App, "_runController_" + name));
+                }
+                var recording = new RecordingValuesManager();
+                recording.Initialize();
+                typeof(BELLATORApp).GetField("_recordingValuesManager", Private).SetValue(_pe.App, recording);
+                bool completed = false;
+                runner.RunCompleted += (s, e) => completed = true;
+
+                // The Run menu opens the panel with the run options and the time window; the
+                // user picks the offline source (its second entry).
+                _pe.Errors.Clear();
+                Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(310, new ArrayList { _pe.App.RunOptionsObj, null }));
+                var panel = (Form)_pe.App.LRRUIManagerObj._windowStore[310];
+                ((ComboBox)Field(panel, "cmbDataSourceType")).SelectedIndex = 1;
+                // The data set of the panel's data window, saved as a run saves its data sets.
+                var set = _pe.App.ActiveRunControlSet;
+                dataSet.Name = "Run control panel test";
+                dataSet.StartTime = set.DataWindowObj.StartTime;
+                dataSet.EndTime = dataSet.StartTime.Add(set.GetDataWindowSpan());
+                dataSet.ObjectState = Valnoria.Globals.Enums.DBOperation.Create;
+                store = (Valnoria.LightRidge.HistorianConnect.TuningHistorian)_pe.App.LoadedOffLineHistorianAssemblies[_pe.App.TUNNING];
+                store.CommitObject(dataSet);
+
+                ((Button)Field(panel, "btnRunEnteredWindow")).PerformClick();
+                string stored = null;
+                for (DateTime until = DateTime.Now.AddSeconds(60); stored != "25" && DateTime.Now < until; System.Threading.Thread.Sleep(20))
+                {
+                    Application.DoEvents();
+                    if (completed) stored = StoredValue(value.ID);
+                }
+                Assert.Empty(_pe.Errors);
+                Assert.True(completed);
+                Assert.Equal("Exec Engine Completed", ((Label)Field(panel, "lblStatus")).Text);
+                Assert.Equal("25", BELLATORModel.PropertyValuesObj.FindBySiteComponentPropID(value.ID).PropertyValue);
+                Assert.Equal("25", stored);
+                panel.Close();
+            }
+            finally
+            {
+                options.OfflineConnectionObj.Remove(offline);
+                options.TuningConnectionObj.Remove(tuning);
+                if (store != null)
+                {
+                    dataSet.MarkForDeletion();
+                    store.CommitObject(dataSet);
+                }
+                Delete(new BELLATORHistDatas(), tag);
+                Delete(new BELLATORFormulas(), formula);
+                Delete(new BELLATORSiteComponentPropertyValues(), value);
+                Delete(new BELLATORSiteComponentProperties(), head);
+                BELLATORModel.Initialize(_pe.App.DBManagerObj);
+            }
+        }
+    }
+}
