@@ -1,0 +1,185 @@
+// The PEAdvisor (020) trends of a plant item's attribute (480 → MultiTrend) and the saved views
+// listed in the organize-views list, over the project of PEAdvisorWithAPlantItem.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Text;
+using System.Windows.Forms;
+using System.Xml;
+using System.Xml.Serialization;
+using Syncfusion.Windows.Forms.Tools.XPMenus;
+using Valnoria.BusinessObjects;
+using Valnoria.LightRidge.BusinessObjects;
+using Valnoria.LightRidge.PEAdvisor;
+using Valnoria.LightRidge.PEAdvisor.ScreenManagement;
+using Valnoria.LightRidge.PEAdvisor.UserControls;
+using Xunit;
+
+namespace Valnoria.Tests
+{
+    public class TrendsAndViewsTests : IClassFixture<PEAdvisorWithAPlantItem>
+    {
+        private const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
+        private readonly LoggedInPEAdvisor _pe;
+
+        public TrendsAndViewsTests(PEAdvisorWithAPlantItem model)
+        {
+            _pe = model.PE;
+            // The start makes the recording values manager after the login; the recorded values
+            // are in the test database, the active recording values database.
+            var recording = new BELLATORRecordingValuesConnection();
+            var db = _pe.App.GetOptions().DataBaseConnectionInfosObj[_pe.App.GetOptions().SelectedDBIndex];
+            recording.ServerName = db.ServerName;
+            recording.DatabaseName = db.DatabaseName;
+            recording.DatabaseType = "SQLSERVER";
+            recording.UserName = db.DatabaseUser;
+            recording.Passwd = db.DatabasePWD;
+            recording.IsActive = true;
+            _pe.App.GetOptions().RecordingValuesConnectionObj.Clear();
+            _pe.App.GetOptions().RecordingValuesConnectionObj.Add(recording);
+            _pe.App.RecordingValuesManagerObj = new RecordingValuesManager();
+            _pe.App.RecordingValuesManagerObj.Initialize();
+        }
+
+        private static object Field(object target, string name)
+        {
+            return target.GetType().GetField(name, Private).GetValue(target);
+        }
+
+        private static void Call(object target, string method, params object[] args)
+        {
+            target.GetType().GetMethod(method, Private).Invoke(target, args);
+        }
+
+        private static TreeNode Child(TreeNode node, string text)
+        {
+            foreach (TreeNode child in node.Nodes)
+                if (child.Text == text) return child;
+            throw new Xunit.Sdk.XunitException(text + " is not under " + node.Text);
+        }
+
+        private void AssertNoFaults()
+        {
+            var faults = new List<string>();
+            foreach (log4net.Core.LoggingEvent e in _pe.Log.GetEvents())
+                if (e.Level >= log4net.Core.Level.Warn) faults.Add(e.LoggerName + ": " + e.RenderedMessage);
+            foreach (Exception e in _pe.Errors) faults.Add(e.ToString());
+            Assert.True(faults.Count == 0, string.Join("\n", faults));
+        }
+
+        /// <summary>
+        /// A one-row trend template (as the options' template page saves one); 480 then sets up a
+        /// trend of it: the Flow of P-101 in the project's mode picked in its tree and added to the
+        /// row, the trend named and saved. The caller deletes the returned template and trend.
+        /// </summary>
+        private MultiTrendForm SaveATrend(string name, out BELLATORTrendTemplate template)
+        {
+            var rows = new TemplateRows();
+            rows.TrendSettings = new[] { new TrendSetting() };
+            rows.TrendSettings[0].SchemeName = "1";
+            rows.TrendSettings[0].SeriesType = "Line";
+            rows.TrendSettings[0].SymbolShape = "Circle";
+            rows.TrendSettings[0].SeriesInteriorColor = rows.TrendSettings[0].SymbolColor = "-65536";
+            var bytes = new MemoryStream();
+            new XmlSerializer(typeof(TemplateRows)).Serialize(new XmlTextWriter(bytes, Encoding.UTF8), rows);
+            template = new BELLATORTrendTemplate();
+            template.Name = name + " template";
+            template.NoOfRows = 1;
+            template.RowsInfo = bytes.ToArray();
+            _pe.App.DBManagerObj.CommitObject(template);
+
+            _pe.Log.Clear();
+            _pe.Errors.Clear();
+            Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(480));
+            var form = (MultiTrendForm)_pe.App.LRRUIManagerObj._windowStore[480];
+            form.Refresh();
+            ((ComboBox)Field(form, "comboBoxTemplates")).SelectedItem = template.Name;
+            var tree = (TreeView)Field(form, "trvMasterProps");
+            TreeNode flow = tree.Nodes[0];
+            foreach (string text in new[] { "Rotating equipment", "Pump", "SiteComponents", "P-101", "Master Properties", "Flow" })
+                flow = Child(flow, text);
+            Call(form, "trvMasterProps_AfterSelect", tree, new TreeViewEventArgs(flow.Nodes[0], TreeViewAction.ByMouse));
+            var row = (UserControlMultiTrendSelectionRow)((Panel)Field(form, "panel2")).Controls[0];
+            Call(form, "buttonAdd_Click", row.buttonAdd, EventArgs.Empty);
+            Assert.Equal("P-101:Flow:" + flow.Nodes[0].Text, row.labelRowDetails.Text);
+            ((TextBox)Field(form, "textBoxMultiTrendName")).Text = name;
+            form.Save();
+            AssertNoFaults();
+            return form;
+        }
+
+        /// <summary>The trend's and its template's rows go again.</summary>
+        private void Delete(BELLATORTrendTemplate template, string trendName)
+        {
+            var trends = new BELLATORMultiAttributeTrendInfos();
+            _pe.App.DBManagerObj.PopulateCollection(trends);
+            foreach (BELLATORMultiAttributeTrendInfo trend in trends)
+                if (trend.Name == trendName)
+                {
+                    trend.ObjectState = Valnoria.Globals.Enums.DBOperation.Delete;
+                    _pe.App.DBManagerObj.CommitObject(trend);
+                }
+            template.ObjectState = Valnoria.Globals.Enums.DBOperation.Delete;
+            _pe.App.DBManagerObj.CommitObject(template);
+        }
+
+        /// <summary>
+        /// A trend set up in 480 and executed opens as a MultiTrend window whose chart is the
+        /// trend of P-101's Flow, with its series.
+        /// </summary>
+        [Fact]
+        public void ATrendOfThePlantItemsFlowOpens()
+        {
+            BELLATORTrendTemplate template;
+            MultiTrendForm form = SaveATrend("Pump flow", out template);
+            try
+            {
+                Call(form, "btnExec_Click", null, EventArgs.Empty);
+                AssertNoFaults();
+                var trend = (MultiTrend)_pe.App.LRRUIManagerObj._windowStore["MultiTrend:Pump flow"];
+                var chart = (UserControlTrend)((System.Collections.Hashtable)Field(trend, "_htTrends"))[0];
+                Assert.Contains("P-101: Flow", (string)Field(chart, "_newText"));
+                Assert.Equal(1, ((Syncfusion.Windows.Forms.Chart.ChartControl)Field(chart, "chartControlTrend")).Series.Count);
+            }
+            finally
+            {
+                Delete(template, "Pump flow");
+            }
+        }
+
+        /// <summary>
+        /// A trend saved in 480 is listed in the organize-views list (as the main window's menu
+        /// opens it); ticked there it gets its entry in the views menu, which reopens it.
+        /// </summary>
+        [Fact]
+        public void ASavedTrendReopensFromTheOrganizeViewsList()
+        {
+            BELLATORTrendTemplate template;
+            SaveATrend("Pump trend", out template);
+            try
+            {
+                var menu = (ParentBarItem)Field(_pe.MainFrame, "parentBarItem18");
+                var list = new ScreenListView(menu, (MainFrameBarManager)Field(_pe.MainFrame, "mainFrameBarManager1"));
+                TreeNode node = null;
+                foreach (TreeNode n in list.trvSearchLevels.Nodes[0].Nodes)
+                    if (n.Text == "Pump trend") node = n;
+                Assert.NotNull(node);
+                node.Checked = true;
+                Assert.True(list.PopulateBarItems());
+                BarItem entry = null;
+                foreach (BarItem folder in menu.Items)
+                    if (folder is ParentBarItem)
+                        foreach (BarItem item in ((ParentBarItem)folder).Items)
+                            if (item.Text == "Pump trend") entry = item;
+                entry.PerformClick();
+                AssertNoFaults();
+                Assert.IsType<MultiTrend>(_pe.App.LRRUIManagerObj._windowStore["MultiTrend:Pump trend"]);
+            }
+            finally
+            {
+                Delete(template, "Pump trend");
+            }
+        }
+    }
+}
