@@ -26,8 +26,9 @@ namespace Valnoria.Tests
         public TrendsAndViewsTests(PEAdvisorWithAPlantItem model)
         {
             _pe = model.PE;
-            // The start makes the recording values manager after the login; the recorded values
-            // are in the test database, the active recording values database.
+            // The start makes the recording values manager after the login (the fixture stops
+            // before); its active recording values database, where runs record values, is here the
+            // test database.
             var recording = new BELLATORRecordingValuesConnection();
             var db = _pe.App.GetOptions().DataBaseConnectionInfosObj[_pe.App.GetOptions().SelectedDBIndex];
             recording.ServerName = db.ServerName;
@@ -126,24 +127,37 @@ namespace Valnoria.Tests
 
         /// <summary>
         /// A trend set up in 480 and executed opens as a MultiTrend window whose chart is the
-        /// trend of P-101's Flow, with its series.
+        /// trend of P-101's Flow: its series holds the value recorded for it (a row as a run of
+        /// the run controller records it: its run, the attribute's name and the value's ID).
         /// </summary>
         [Fact]
         public void ATrendOfThePlantItemsFlowOpens()
         {
             BELLATORTrendTemplate template;
             MultiTrendForm form = SaveATrend("Pump flow", out template);
+            var recorded = new BELLATORSiteComponentPropertyValueChangeUserAndTime();
             try
             {
+                foreach (BELLATORSiteComponentPropertyValue value in BELLATORModel.PropertyValuesObj)
+                    if (value.PropertyValue == "12.5") recorded.SiteComponentPropertyValueID = value.ID;
+                recorded.RunID = "1";
+                recorded.SiteComponentPropertyID = "Flow";
+                recorded.PropertyValue = "12.5";
+                recorded.StartTime = DateTime.Now.ToString(SymConverter.Culture);
+                _pe.App.RecordingValuesManagerObj.CommitObject(recorded);
                 Call(form, "btnExec_Click", null, EventArgs.Empty);
                 AssertNoFaults();
                 var trend = (MultiTrend)_pe.App.LRRUIManagerObj._windowStore["MultiTrend:Pump flow"];
                 var chart = (UserControlTrend)((System.Collections.Hashtable)Field(trend, "_htTrends"))[0];
                 Assert.Contains("P-101: Flow", (string)Field(chart, "_newText"));
-                Assert.Equal(1, ((Syncfusion.Windows.Forms.Chart.ChartControl)Field(chart, "chartControlTrend")).Series.Count);
+                var series = ((Syncfusion.Windows.Forms.Chart.ChartControl)Field(chart, "chartControlTrend")).Series[0];
+                Assert.Equal(1, series.Points.Count);
+                Assert.Equal(12.5, series.Points[0].YValues[0]);
             }
             finally
             {
+                recorded.ObjectState = Valnoria.Globals.Enums.DBOperation.Delete;
+                _pe.App.RecordingValuesManagerObj.CommitObject(recorded);
                 Delete(template, "Pump flow");
             }
         }
