@@ -239,7 +239,7 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
                 var res = new GridVisibleColumnList(this);
                 if (Columns.Explicit) { foreach (var c in Columns) if (!HiddenByModel(c)) res.Add(c); }
                 else foreach (var f in Fields) res.Add(auto.TryGetValue(f.Name, out var c) ? c : auto[f.Name] = new GridColumnDescriptor(f.Name) { FieldDescriptor = f });
-                foreach (var c in res) if (c.FieldDescriptor == null) c.FieldDescriptor = Fields[c.MappingName];
+                foreach (var c in res) if (c.FieldDescriptor == null) c.FieldDescriptor = Fields[c.MappingName] ?? UnboundFields[c.MappingName];
                 return res;
             }
         }
@@ -306,6 +306,8 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         /// <summary>The child tables of the current record.</summary>
         public Table[] RelatedTables { get { var res = new List<Table>(); if (CurrentRecord != null) foreach (var n in CurrentRecord.NestedTables) res.Add(n.ChildTable.Table); return res.ToArray(); } }
         public GridColumnDescriptor GetColumnDescriptorAt(int rowIndex, int colIndex) => TableDescriptor.ColIndexToColumn(colIndex);
+        /// <summary>The elements one a row of the grid, the caption and header rows first, so a grid row index finds its element.</summary>
+        public new ElementCollection DisplayElements => new ElementCollection(() => { var rows = new List<Element>(); for (int i = 0; i < TableModel.FirstRecordRow; i++) rows.Add(new ColumnHeaderElement(this)); rows.AddRange(Elements); return rows; });
     }
 
     public class GridRecord : Record
@@ -494,7 +496,7 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
                         column.Appearance.ApplyTo(style, GridTableCellType.AnyCell, GridTableCellType.AnyRecordFieldCell, type);
                         var rec = el.GetRecord();
                         var v = rec?.GetValue(column.MappingName);
-                        style.CellValue = v;
+                        style.CellValue = v ?? ""; // an empty field's cell holds empty text, as the grid's standard style
                         if (column.FieldDescriptor != null) style.CellValueType = column.FieldDescriptor.FieldPropertyType;
                         if (column.ReadOnly || !TableDescriptor.AllowEdit) style.ReadOnly = true;
                     }

@@ -1,0 +1,175 @@
+// The aggregates screens of the PEAdvisor (020) as the main window's menus open them, over the
+// project with a plant item of PEAdvisorWithAPlantItem.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Windows.Forms;
+using Syncfusion.Windows.Forms.Grid.Grouping;
+using Valnoria.BusinessObjects;
+using Valnoria.LightRidge.BusinessObjects;
+using Valnoria.LightRidge.PEAdvisor;
+using Xunit;
+
+namespace Valnoria.Tests
+{
+    public class AggregatesTests : IClassFixture<PEAdvisorWithAPlantItem>
+    {
+        private const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
+        private readonly LoggedInPEAdvisor _pe;
+
+        public AggregatesTests(PEAdvisorWithAPlantItem model)
+        {
+            _pe = model.PE;
+        }
+
+        private static T Field<T>(object target, string name)
+        {
+            return (T)target.GetType().GetField(name, Private).GetValue(target);
+        }
+
+        /// <summary>Opens a window as the menus do; what was logged before is left behind.</summary>
+        private Form Open(int id)
+        {
+            _pe.Log.Clear();
+            _pe.Errors.Clear();
+            Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(id));
+            return (Form)_pe.App.LRRUIManagerObj._windowStore[id];
+        }
+
+        /// <summary>
+        /// The aggregates grid's columns "aggregate of aggregates" and "plant item type" take their
+        /// headers from SID_AGGREGATEOFAGGREGATE and SID_EQUIPTYPE, which the test string table
+        /// (020 resources/WriteResources.cs: designer texts only) holds no text for: both are "",
+        /// and the grid's rebinding after a save, which keys the column widths by header, logs it.
+        /// </summary>
+        private const string NoHeaderTexts = "internalInitializeGridColumns :Item has already been added. Key in dictionary: ''";
+
+        private void AssertNoFaults()
+        {
+            var faults = new List<string>();
+            foreach (log4net.Core.LoggingEvent e in _pe.Log.GetEvents())
+                if (e.Level >= log4net.Core.Level.Warn && !e.RenderedMessage.StartsWith(NoHeaderTexts)) faults.Add(e.LoggerName + ": " + e.RenderedMessage);
+            foreach (Exception e in _pe.Errors) faults.Add(e.ToString());
+            Assert.True(faults.Count == 0, string.Join("\n", faults));
+        }
+
+        /// <summary>A click on the cell of a record in a column, as the grid takes it from the mouse.</summary>
+        private static void Click(GridGroupingControl grid, object item, string column)
+        {
+            int row = -1;
+            for (int r = 0; r <= grid.TableModel.RowCount; r++)
+                if (grid.TableModel.GetDisplayElementAt(r) is Syncfusion.Grouping.Record rec && rec.GetData() == item) row = r;
+            Assert.True(row >= 0, "no row for " + item);
+            int col = grid.TableDescriptor.ColumnToRowColIndex(column);
+            grid.TableControl.CurrentCell.MoveTo(row, col);
+            grid.TableControl.RaiseCellClick(row, col,
+                new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+        }
+
+        /// <summary>Saves an object's change (new or deleted) as the program's DBManager does.</summary>
+        private void Commit(BaseObject item, CustomCollection collection)
+        {
+            collection.Add(item);
+            _pe.App.DBManagerObj.CommitCollection(collection.GetChanges());
+            Assert.False(item.HasError, item.ErrMsg);
+        }
+
+        /// <summary>
+        /// The plant item type has a data array attribute beside the plant item's "Flow", both
+        /// aggregatable (as the master plant items window saves them). The user adds an aggregate
+        /// in the aggregates window (190), picks the plant item type for it, ticks the plant item
+        /// and saves from the main window's toolbar: the aggregate with the type's attributes and
+        /// its link to the plant item are stored, and after the model is loaded again the grouped
+        /// aggregates window (430) lists it under the data array type.
+        /// </summary>
+        [Fact]
+        public void AnAggregateOverThePlantItemIsSavedAndShownInGroupedAggregates()
+        {
+            BELLATORSiteComponent item = BELLATORModel.SiteComponentsObj[0];
+            var spectrum = new BELLATORMasterProperty();
+            spectrum.Name = "Spectrum";
+            spectrum.ComponentID = item.MasterComponentType;
+            spectrum.Type = "3"; // the data array type of project.sql
+            spectrum.ModeID = true;
+            spectrum.Direction = "1";
+            spectrum.IsAggregatable = true;
+            Commit(spectrum, BELLATORModel.MasterComponentPropertiesObj);
+            BELLATORModel.MasterComponentPropertiesObj.RefreshCollection();
+            BELLATORMasterProperty flow = null;
+            foreach (BELLATORMasterProperty property in BELLATORModel.MasterComponentPropertiesObj)
+                if (property.Name == "Flow") flow = property;
+            flow.IsAggregatable = true;
+            var aggregate = new BELLATORAggregate();
+            try
+            {
+                var window = (AggregateDetails)Open(190);
+                var aggregates = Field<GridGroupingControl>(window, "gridAggregates");
+                // The grid's new row adds an aggregate to its list; the user names it and picks
+                // the plant item type in its drop-down.
+                aggregate.Name = "Pumps";
+                BELLATORModel.AggregatesObj.Add(aggregate);
+                aggregates.Refresh();
+                Click(aggregates, aggregate, "EquipmentTypeID_ComponentName");
+                aggregates.TableControl.CurrentCell.BeginEdit();
+                aggregates.TableControl.CurrentCell.Renderer.ControlValue = item.MasterComponentType;
+                aggregates.TableControl.CurrentCell.CloseDropDown(Syncfusion.Windows.Forms.PopupCloseType.Done);
+                aggregate.EquipmentTypeID = item.MasterComponentType; // the drop-down's choice, kept in the record
+                var plantItems = Field<GridGroupingControl>(window, "gridAggregateEqpmnts");
+                Click(plantItems, item, Valnoria.Utils.HeaderDispatcher.BELLATORHeaderText.GetHeaderString("SID_SELECT"));
+                AssertNoFaults();
+                window.Activate();
+                _pe.MainFrame.GetType().GetMethod("barSave_Click", Private).Invoke(_pe.MainFrame, new object[] { null, EventArgs.Empty });
+                AssertNoFaults();
+                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+                BELLATORAggregate saved = BELLATORModel.AggregatesObj.GetAggregateFromID(aggregate.AggregateID);
+                Assert.Equal("Pumps", saved.Name);
+                Assert.Equal(2, saved.AggregateProperties.Count);
+                Assert.Equal(item.SiteComponentID, ((BELLATORAggregateEquipment)Assert.Single(saved.AggregateEquipments)).EquipmentID);
+                Form grouped = Open(430);
+                var types = Field<TreeView>(grouped, "trvGroupType");
+                TreeNode type = types.Nodes[0].Nodes[0];
+                types.SelectedNode = type;
+                grouped.GetType().GetMethod("trvGroupType_AfterSelect", Private).Invoke(grouped,
+                    new object[] { types, new TreeViewEventArgs(type, TreeViewAction.ByKeyboard) });
+                AssertNoFaults();
+                var groupedGrid = Field<GridGroupingControl>(grouped, "gridAggregates");
+                Syncfusion.Grouping.Record shown = Assert.Single(groupedGrid.Table.Records);
+                Assert.Equal("Pumps", shown.GetValue("Name"));
+                Syncfusion.Grouping.Record attribute = Assert.Single(shown.NestedTables["Properties"].ChildTable.Records);
+                Assert.Equal("Spectrum", attribute.GetValue("Name"));
+                Assert.Equal("1x running speed", Assert.Single(attribute.NestedTables["GroupedProperties"].ChildTable.Records).GetValue("AttributeName"));
+            }
+            finally
+            {
+                BELLATORModel.MasterComponentPropertiesObj.RollBackChanges(flow);
+                DeleteAggregate(aggregate.AggregateID, spectrum);
+            }
+        }
+
+        /// <summary>The aggregate, what it holds and the data array attribute go from the database again.</summary>
+        private void DeleteAggregate(string aggregateID, BELLATORMasterProperty spectrum)
+        {
+            Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+            Action<BaseObject, CustomCollection> delete = (each, collection) => { each.MarkForDeletion(); Commit(each, collection); };
+            BELLATORAggregate saved = BELLATORModel.AggregatesObj.GetAggregateFromID(aggregateID);
+            if (saved != null)
+            {
+                foreach (BELLATORAggregateProperty property in saved.AggregateProperties)
+                {
+                    foreach (BELLATORAggregateGroupedProperty group in BELLATORModel.AggregateGroupedPropertiesObj.GetAggregateGroupPropFromSiteCompPropID(property.ID))
+                    {
+                        foreach (BaseObject value in BELLATORModel.AggregateGroupedPropertyValuesObj.GetGroupedValuesFromGroupPropID(group.AggregateGroupedPropertyID))
+                            delete(value, new BELLATORAggregateGroupedPropertyValues());
+                        delete(group, new BELLATORAggregateGroupedProperties());
+                    }
+                    foreach (BaseObject value in property.Values) delete(value, new BELLATORAggregatePropertyValues());
+                    delete(property, new BELLATORAggregateProperties());
+                }
+                foreach (BaseObject link in saved.AggregateEquipments) delete(link, new BELLATORAggregateEquipments());
+                delete(saved, new BELLATORAggregates());
+            }
+            delete(BELLATORModel.MasterComponentPropertiesObj.GetMasterPropertyByID(spectrum.PropID), new BELLATORMasterProperties());
+            Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+        }
+    }
+}
