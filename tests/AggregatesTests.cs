@@ -146,6 +146,59 @@ namespace Valnoria.Tests
             }
         }
 
+        /// <summary>
+        /// A roll-up type "FuelRate" (as the options' roll-up types page saves one) with a stored
+        /// roll-up value of the plant item's area, and the plant item's "Flow" rolled up by that
+        /// type: after a run's completion works out the roll-ups, the roll-up values window (630)
+        /// shows the area's value in its grid when the user ticks the area and executes.
+        /// </summary>
+        [Fact]
+        public void TheRollUpValuesWindowShowsThePlantItemsFlowRolledUpToItsArea()
+        {
+            BELLATORSiteComponent item = BELLATORModel.SiteComponentsObj[0];
+            var type = new BELLATORRollUpType();
+            type.RollUpType = "FuelRate";
+            Commit(type, BELLATORModel.RollUpTypes);
+            var value = new BELLATORRollUpValue();
+            value.LevelID = item.PlantUnit;
+            value.RollUpTypeID = type.ID;
+            value.ModeID = "1";
+            Commit(value, BELLATORModel.RollUpValues);
+            BELLATORMasterProperty flow = null;
+            foreach (BELLATORMasterProperty property in BELLATORModel.MasterComponentPropertiesObj)
+                if (property.Name == "Flow") flow = property;
+            flow.RollUpTypeID = type.ID;
+            try
+            {
+                _pe.App.CalculateRollUpValues();
+                Form window = Open(630);
+                var levels = Field<TreeView>(window, "trvLevels");
+                TreeNode area = null;
+                foreach (TreeNode node in levels.Nodes[0].Nodes)
+                    if (((BELLATORLevel)node.Tag).LevelID == item.PlantUnit) area = node;
+                area.Checked = true;
+                Field<Button>(window, "button1").PerformClick();
+                AssertNoFaults();
+                var grid = (Syncfusion.Windows.Forms.Grid.GridControl)Assert.Single(Field<Panel>(window, "panelMain").Controls);
+                var texts = new List<string>();
+                for (int row = 0; row <= grid.RowCount; row++)
+                    for (int col = 0; col <= grid.ColCount; col++)
+                        texts.Add(grid[row, col].Text);
+                Assert.Contains("Area 1", texts);
+                Assert.Contains("12.5", texts);
+            }
+            finally
+            {
+                BELLATORModel.MasterComponentPropertiesObj.RollBackChanges(flow);
+                BELLATORModel.RollUpValues.Remove(value);
+                BELLATORModel.RollUpTypes.Remove(type);
+                value.MarkForDeletion();
+                Commit(value, new BELLATORRollUPValues());
+                type.MarkForDeletion();
+                Commit(type, new BELLATORRollUpTypes());
+            }
+        }
+
         /// <summary>The aggregate, what it holds and the data array attribute go from the database again.</summary>
         private void DeleteAggregate(string aggregateID, BELLATORMasterProperty spectrum)
         {

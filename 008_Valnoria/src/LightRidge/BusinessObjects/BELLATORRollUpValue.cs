@@ -88,11 +88,17 @@ namespace Valnoria.LightRidge.BusinessObjects
 			get{ return _rollUpValue; }
 			set
 			{
-				// Setters only flag dirty; no old value is recorded, unlike BELLATORRollUpType.
+				// Setters flag dirty (this one also raises RollUpValueChanged); no old value is recorded, unlike BELLATORRollUpType.
 				_rollUpValue = value;
+				if (RollUpValueChanged != null)
+					RollUpValueChanged(this, "RollUpValue");
 				SetDirtyFlag("RollUpValue");
 			}
 		}
+
+		/// <summary>Raised on a new value; the roll-up grid's cell binding follows it.</summary>
+		public event PropertyChanged RollUpValueChanged;
+
         [SymDataField("UOMTypeID", "UOMTypeID", "SID_UOMTYPE", true, 3, DisplayTypes.Hidden, DisplayEditTypes.NTextBox, 0.4)]
         [SymForeignKeyField("UOMTypeID", typeof(LRRUOMTypes), "Name", "UOMTypeID")]
 		public string UOMTypeID
