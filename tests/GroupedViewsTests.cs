@@ -1,0 +1,114 @@
+// The PEAdvisor (020) grouped views of plant item attributes (300, 400), opened from the main
+// window's menus as in ModelViewsTests, over its project with the plant item P-101.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Windows.Forms;
+using Syncfusion.Windows.Forms.Grid;
+using Syncfusion.Windows.Forms.Grid.Grouping;
+using Xunit;
+
+namespace Valnoria.Tests
+{
+    public class GroupedViewsTests : IClassFixture<PEAdvisorWithAPlantItem>
+    {
+        private const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+        private readonly LoggedInPEAdvisor _pe;
+
+        public GroupedViewsTests(PEAdvisorWithAPlantItem model)
+        {
+            _pe = model.PE;
+        }
+
+        private static object Field(object target, string name)
+        {
+            return target.GetType().GetField(name, Private).GetValue(target);
+        }
+
+        /// <summary>Opens a window as the menus do.</summary>
+        private Form Open(int id)
+        {
+            _pe.Log.Clear();
+            _pe.Errors.Clear();
+            Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(id));
+            return (Form)_pe.App.LRRUIManagerObj._windowStore[id];
+        }
+
+        private void AssertNoFaults()
+        {
+            var faults = new List<string>();
+            foreach (log4net.Core.LoggingEvent e in _pe.Log.GetEvents())
+                if (e.Level >= log4net.Core.Level.Warn) faults.Add(e.LoggerName + ": " + e.RenderedMessage);
+            foreach (Exception e in _pe.Errors) faults.Add(e.ToString());
+            Assert.True(faults.Count == 0, string.Join("\n", faults));
+        }
+
+        /// <summary>The texts of the cells of the grids in a control.</summary>
+        private static List<string> CellTexts(Control control)
+        {
+            var texts = new List<string>();
+            foreach (Control child in control.Controls)
+            {
+                var grid = child as GridControl;
+                if (grid != null)
+                    for (int row = 0; row <= grid.RowCount; row++)
+                        for (int col = 0; col <= grid.ColCount; col++)
+                            texts.Add(grid[row, col].Text);
+                texts.AddRange(CellTexts(child));
+            }
+            return texts;
+        }
+
+        /// <summary>Ticks the record of a picking grid whose column has the text, as a user does.</summary>
+        private static void Tick(Form view, string grid, string column, string text)
+        {
+            foreach (Syncfusion.Grouping.Record record in ((GridGroupingControl)Field(view, grid)).Table.Records)
+                if (Convert.ToString(record.GetValue(column)) == text)
+                {
+                    record.SetValue("IsSelected", true);
+                    return;
+                }
+            Assert.True(false, text + " is not listed in " + grid);
+        }
+
+        /// <summary>
+        /// Ticks the check box in the header of a picking grid's IsSelected column, as a user
+        /// does to pick all the items it lists: the view's own handler of the cell's new text.
+        /// </summary>
+        private static void TickAll(Form view, string grid)
+        {
+            var control = (GridGroupingControl)Field(view, grid);
+            int row, col;
+            control.TableDescriptor.ColumnToRowColIndex("IsSelected", out row, out col);
+            for (row = 0; row < control.TableModel.RowCount; row++)
+            {
+                var header = (GridTableCellStyleInfo)control.TableControl.GetViewStyleInfo(row, col + 1);
+                if (header.TableCellIdentity.TableCellType != GridTableCellType.ColumnHeaderCell) continue;
+                view.GetType().GetMethod(grid + "_SaveCellText", Private).Invoke(view,
+                    new object[] { control, new GridCellTextEventArgs("True", header) });
+                return;
+            }
+            Assert.True(false, grid + " shows no header");
+        }
+
+        /// <summary>
+        /// The grouped data arrays view (400): the user ticks the data array type, then all the
+        /// plant items that have an attribute of it, and runs the view; its grid shows P-101's
+        /// array value.
+        /// </summary>
+        [Fact]
+        public void TheDataArrayViewShowsThePlantItemsArrayValue()
+        {
+            Form view = Open(400);
+            Tick(view, "gridGroupedProperties", "PropertyType", "Vibration spectrum");
+            TickAll(view, "gridPlantItems");
+            // The execute button's handler, as its click runs it (its docked panel is hidden here).
+            view.GetType().GetMethod("btnExecute_Click", Private).Invoke(view, new object[] { view, EventArgs.Empty });
+            AssertNoFaults();
+            List<string> texts = CellTexts((Control)Field(view, "pnlGridContainer"));
+            Assert.Contains("P-101", texts);
+            Assert.Contains("Vibration", texts);
+            Assert.Contains("4.20", texts);
+        }
+    }
+}
