@@ -125,41 +125,22 @@ namespace Valnoria.Tests
 
         /// <summary>
         /// The saved view form (410): the user ticks the plant item and its attribute in the tree
-        /// of plant item types and runs the view; its grid shows P-101's Flow value. The tree
-        /// lists simple attributes (type "1") under their property type, so the project gets that
-        /// standard type for the test.
+        /// of plant item types and runs the view; its grid shows P-101's Flow value (a simple
+        /// attribute, listed under the project's standard type "1").
         /// </summary>
         [Fact]
         public void TheSavedViewFormShowsThePlantItemsValue()
         {
-            var simple = new BELLATORPropertyType();
-            simple.ID = "1";
-            simple.PropertyType = "Simple";
-            simple.IsStandard = true;
-            simple.Direction = "1";
-            _pe.App.DBManagerObj.CommitObject(simple);
-            try
-            {
-                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
-                Form view = Open(410);
-                var tree = (TreeView)Field(view, "trvMasterProps");
-                Find(tree.Nodes, "P-101").Checked = true;
-                Find(tree.Nodes, "Flow").Checked = true;
-                view.GetType().GetMethod("btnExec_Click", Private).Invoke(view, new object[] { view, EventArgs.Empty });
-                AssertNoFaults();
-                List<string> texts = CellTexts((Control)Field(view, "pnlGrid"));
-                Assert.Contains("P-101", texts);
-                Assert.Contains("[S] - Flow", texts);
-                Assert.Contains("12.50", texts);
-            }
-            finally
-            {
-                simple.MarkForDeletion();
-                var types = new BELLATORPropertyTypes();
-                types.Add(simple);
-                _pe.App.DBManagerObj.CommitCollection(types);
-                BELLATORModel.Initialize(_pe.App.DBManagerObj);
-            }
+            Form view = Open(410);
+            var tree = (TreeView)Field(view, "trvMasterProps");
+            Find(tree.Nodes, "P-101").Checked = true;
+            Find(tree.Nodes, "Flow").Checked = true;
+            view.GetType().GetMethod("btnExec_Click", Private).Invoke(view, new object[] { view, EventArgs.Empty });
+            AssertNoFaults();
+            List<string> texts = CellTexts((Control)Field(view, "pnlGrid"));
+            Assert.Contains("P-101", texts);
+            Assert.Contains("[S] - Flow", texts);
+            Assert.Contains("12.50", texts);
         }
     }
 }
