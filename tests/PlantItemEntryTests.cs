@@ -135,7 +135,14 @@ namespace Valnoria.Tests
                 BELLATORModel.Initialize(_pe.App.DBManagerObj);
                 var saved = new List<BaseObject>();
                 foreach (BELLATORSiteComponent item in BELLATORModel.SiteComponentsObj)
-                    if (item.MasterComponentType == masterID) { saved.AddRange(Items(item.Properties)); saved.Add(item); }
+                    if (item.MasterComponentType == masterID)
+                    {
+                        // The attributes' values first: left, the model loads them without their attribute.
+                        foreach (BELLATORSiteComponentProperty property in item.Properties)
+                            saved.AddRange(Items(BELLATORModel.PropertyValuesObj.GetPropValuesCollectionByPropID(property.ID)));
+                        saved.AddRange(Items(item.Properties));
+                        saved.Add(item);
+                    }
                 foreach (BELLATORMasterProperty property in BELLATORModel.MasterComponentPropertiesObj)
                     if (property.ComponentID == masterID) saved.Add(property);
                 saved.Add(BELLATORModel.Model.GetMasterComponentByID(masterID));
@@ -155,6 +162,7 @@ namespace Valnoria.Tests
         private static List<BaseObject> Items(CustomCollection collection)
         {
             var items = new List<BaseObject>();
+            if (collection == null) return items;
             foreach (BaseObject item in collection) items.Add(item);
             return items;
         }
