@@ -175,6 +175,8 @@ namespace Valnoria.Tests
                 window = (Form)ui._windowStore[LRRUIManager.SITE_COMPONENT_CONNECTORS];
                 GridGroupingControl connectors = Grid(window, "gridPlantItemConnectors");
                 Assert.Equal("Pump 2 - to - Loop 1", connectors.Table.Records[0].GetValue("Name"));
+                Assert.Equal("Pump 2", connectors.Table.Records[0].GetValue("SourceItemID_Name"));
+                Assert.Equal("Loop 1", connectors.Table.Records[0].GetValue("DestinationItemID_Name"));
                 foreach (string shown in new[] { "SourceItemID_Name", "DestinationItemID_Name", "ModeID_ModeName" })
                     Assert.True(connectors.TableDescriptor.Columns[shown].ReadOnly);
                 Assert.False(connectors.TableDescriptor.Columns["ConnectorType_Name"].ReadOnly);

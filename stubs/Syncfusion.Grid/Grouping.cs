@@ -225,7 +225,11 @@ namespace Syncfusion.Grouping
             var p = ParentTable.Property(fieldName);
             if (p != null) return p.GetValue(Data);
             if (Data is IDictionary d) return d[fieldName];
-            return null;
+            // "<relation>_<field>": the field of the child item that a foreign-key reference relation points at.
+            int u = fieldName.IndexOf('_');
+            var fk = u > 0 ? new List<RelationDescriptor>(ParentTable.TableDescriptor.RelationDescriptors).Find(r => r.RelationKind == RelationKind.ForeignKeyReference && r.Name == fieldName.Substring(0, u)) : null;
+            var child = fk?.ChildList(this);
+            return child == null || child.Count == 0 ? null : TypeDescriptor.GetProperties(child[0]).Find(fieldName.Substring(u + 1), true)?.GetValue(child[0]);
         }
         public object GetValue(FieldDescriptor field) => GetValue(field.MappingName ?? field.Name);
 
