@@ -115,6 +115,10 @@ class G {
       Match ft = formTag.Match(s), fx = formText.Match(s);
       if (ft.Success && fx.Success && !texts.ContainsKey(ft.Groups[1].Value)) texts[ft.Groups[1].Value] = Regex.Unescape(fx.Groups[1].Value);
     }
+    // The texts the code spells out where it compares a run set's data source with these keys' texts
+    // (RunController.2.cs, BELLATORApp.4.cs: "Offline", "PE-Advisor Online Plant Data").
+    texts["SID_OFFLINE"] = "Offline";
+    texts["SID_ONLINE"] = "PE-Advisor Online Plant Data";
     using (var w = new ResourceWriter(Path.Combine(dir, "Valnoria.LightRidge.en-US.resources"))) {
       foreach (var e in texts) w.AddResource(e.Key, e.Value);
       w.Generate();
