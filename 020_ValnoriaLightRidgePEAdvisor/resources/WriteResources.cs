@@ -11,8 +11,9 @@
 // BELLATORMessagBox's "saved" notification draws its text on (007, Fenvevel.Utils.BELLATORLogo.JPG): a light
 // panel on the (255,0,255) transparency key. And it writes strings/Valnoria.LightRidge.en-US.resources, the string
 // table that BELLATORHeaderText reads beside the program: every key (SID_ name or index) that the designer code of
-// the parts puts in a Tag, with the text the same code gives that control (its Text, else a bar item's ID); keys
-// the code gives no text stay out, and BELLATORHeaderText returns "" for them.
+// the parts puts in a Tag, with the text the same code gives that control (its Text, else a bar item's ID), and
+// the offline and online data sources' texts that the run controller spells out; keys the code gives no text stay
+// out, and BELLATORHeaderText returns "" for them.
 // Run from this folder after building stubs/Syncfusion.Tools:
 //   mcs WriteResources.cs -r:System.Windows.Forms -r:System.Drawing -r:System.Runtime.Serialization.Formatters.Soap \
 //     -r:../../stubs/Syncfusion.Tools/bin/Debug/Syncfusion.Tools.Windows.dll && MONO_PATH=../../stubs/Syncfusion.Tools/bin/Debug mono WriteResources.exe . ../..
