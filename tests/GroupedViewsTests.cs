@@ -1,11 +1,13 @@
 // The PEAdvisor (020) grouped views of plant item attributes (300, 400), opened from the main
 // window's menus as in ModelViewsTests, over its project with the plant item P-101.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Windows.Forms;
 using Syncfusion.Windows.Forms.Grid;
 using Syncfusion.Windows.Forms.Grid.Grouping;
+using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects;
 using Xunit;
 
@@ -141,6 +143,86 @@ namespace Valnoria.Tests
             Assert.Contains("P-101", texts);
             Assert.Contains("[S] - Flow", texts);
             Assert.Contains("12.50", texts);
+        }
+
+        /// <summary>Adds an object as the program does: to a collection whose changes the DBManager saves.</summary>
+        private void Save(List<CustomCollection> saved, CustomCollection collection, BaseObject item)
+        {
+            collection.Add(item);
+            _pe.App.DBManagerObj.CommitCollection(collection.GetChanges());
+            Assert.False(item.HasError, item.ErrMsg);
+            collection.RefreshCollection();
+            var deletion = (CustomCollection)Activator.CreateInstance(collection.GetType());
+            deletion.Add(item);
+            saved.Insert(0, deletion);
+        }
+
+        /// <summary>
+        /// The grouped attributes view (300): P-101 gets an attribute of a grouped type (neither
+        /// simple nor a data array) with one lookup qualifier; the user ticks the type, its
+        /// qualifier and the plant items, and runs the view; its grid shows P-101's value.
+        /// </summary>
+        [Fact]
+        public void TheGroupedAttributesViewShowsThePlantItemsValue()
+        {
+            var saved = new List<CustomCollection>();
+            try
+            {
+                var type = new BELLATORPropertyType();
+                type.PropertyType = "Composition";
+                type.Description = "Composition";
+                Save(saved, new BELLATORPropertyTypes(), type);
+                var entry = new BELLATORLookUpProperty();
+                entry.Name = "Stream";
+                entry.PropertyID = type.ID;
+                Save(saved, new BELLATORLookUpProperties(), entry);
+                var qualifier = new BELLATORQualifier();
+                qualifier.Name = "Methane";
+                Save(saved, new BELLATORQualifiers(), qualifier);
+                var lookUp = new BELLATORLookUpQualifier();
+                lookUp.QualifierID = qualifier.QualifierID;
+                lookUp.PropertyID = type.ID;
+                lookUp.Direction = "1";
+                Save(saved, new BELLATORLookUpQualifiers(), lookUp);
+                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+                var attribute = new BELLATORSiteComponentProperty();
+                attribute.Name = "Gas";
+                attribute.ComponentID = BELLATORModel.SiteComponentsObj.GetSiteComponentByName("P-101").SiteComponentID;
+                attribute.Type = type.ID;
+                attribute.ModeID = true;
+                Save(saved, BELLATORModel.SiteComponentPropertiesObj, attribute);
+                ArrayList grouped, groupedValues;
+                BELLATORModel.CreateGroupedProperties(attribute, out grouped, out groupedValues);
+                foreach (BELLATORSiteGroupPropertyQualifierValue groupedValue in groupedValues)
+                {
+                    groupedValue.PropertyValue = "0.75";
+                    Save(saved, BELLATORModel.SiteGroupPropertyQualifierValuesObj, groupedValue);
+                }
+                foreach (BELLATORSiteComponentGroupProperty group in grouped)
+                    Save(saved, BELLATORModel.SiteComponentGroupPropertiesObj, group);
+                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+
+                Form view = Open(300);
+                Tick(view, "gridGroupedProperties", "PropertyType", "Composition");
+                // The qualifier's check box in the nested table of the qualifier grid is bound to its IsSelected.
+                foreach (BELLATORLookUpQualifier listed in (CustomCollection)Field(view, "_bellatorLookUpQualifiers"))
+                    listed.IsSelected = true;
+                TickAll(view, "gridPlantItems");
+                view.GetType().GetMethod("btnExecute_Click", Private).Invoke(view, new object[] { view, EventArgs.Empty });
+                AssertNoFaults();
+                List<string> texts = CellTexts((Control)Field(view, "pnlGridContainer"));
+                Assert.Contains("P-101", texts);
+                Assert.Contains("0.75", texts);
+            }
+            finally
+            {
+                foreach (CustomCollection deletion in saved)
+                {
+                    foreach (BaseObject item in deletion) item.MarkForDeletion();
+                    _pe.App.DBManagerObj.CommitCollection(deletion);
+                }
+                BELLATORModel.Initialize(_pe.App.DBManagerObj);
+            }
         }
     }
 }
