@@ -931,14 +931,14 @@ namespace Valnoria.LightRidge.PEAdvisor
             gridMasterProperties.TableDescriptor.Columns["Name"].ReadOnly = true;
             gridMasterProperties.TableDescriptor.Columns["Description"].ReadOnly = true;
 
-			gridMasterProperties.TableDescriptor.Columns["RollupType"].Appearance.AnyRecordFieldCell.CellType = "ComboBox";
-			(gridMasterProperties.TableDescriptor.Columns["RollupType"].Appearance.AnyRecordFieldCell as GridStyleInfo).ExclusiveChoiceList = false;
-			(gridMasterProperties.TableDescriptor.Columns["RollupType"].Appearance.AnyRecordFieldCell as GridStyleInfo).ShowButtons = GridShowButtons.Show;
-			(gridMasterProperties.TableDescriptor.Columns["RollupType"].Appearance.AnyRecordFieldCell as GridStyleInfo).ExclusiveChoiceList = false;
-			(gridMasterProperties.TableDescriptor.Columns["RollupType"].Appearance.AnyRecordFieldCell as GridStyleInfo).ReadOnly = true;
-			(gridMasterProperties.TableDescriptor.Columns["RollupType"].Appearance.AnyRecordFieldCell as GridStyleInfo).DataSource = BELLATORModel.RollUpTypes;
-			(gridMasterProperties.TableDescriptor.Columns["RollupType"].Appearance.AnyRecordFieldCell as GridStyleInfo).DisplayMember = "RollUpType";
-			(gridMasterProperties.TableDescriptor.Columns["RollupType"].Appearance.AnyRecordFieldCell as GridStyleInfo).ValueMember = "ID";					  
+			gridMasterProperties.TableDescriptor.Columns["RollUpTypeID"].Appearance.AnyRecordFieldCell.CellType = "ComboBox";
+			(gridMasterProperties.TableDescriptor.Columns["RollUpTypeID"].Appearance.AnyRecordFieldCell as GridStyleInfo).ExclusiveChoiceList = false;
+			(gridMasterProperties.TableDescriptor.Columns["RollUpTypeID"].Appearance.AnyRecordFieldCell as GridStyleInfo).ShowButtons = GridShowButtons.Show;
+			(gridMasterProperties.TableDescriptor.Columns["RollUpTypeID"].Appearance.AnyRecordFieldCell as GridStyleInfo).ExclusiveChoiceList = false;
+			(gridMasterProperties.TableDescriptor.Columns["RollUpTypeID"].Appearance.AnyRecordFieldCell as GridStyleInfo).ReadOnly = true;
+			(gridMasterProperties.TableDescriptor.Columns["RollUpTypeID"].Appearance.AnyRecordFieldCell as GridStyleInfo).DataSource = BELLATORModel.RollUpTypes;
+			(gridMasterProperties.TableDescriptor.Columns["RollUpTypeID"].Appearance.AnyRecordFieldCell as GridStyleInfo).DisplayMember = "RollUpType";
+			(gridMasterProperties.TableDescriptor.Columns["RollUpTypeID"].Appearance.AnyRecordFieldCell as GridStyleInfo).ValueMember = "ID";					  
 			this.gridMasterProperties.ResumeLayout(false);
         }
 

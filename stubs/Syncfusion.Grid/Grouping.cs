@@ -200,7 +200,9 @@ namespace Syncfusion.Grouping
     {
         protected internal AddNewRecord(Table table) : base(table, null, DisplayElementKind.AddNewRecord) { }
         public override bool BeginEdit() { if (Data == null) Data = ParentTable.NewItem(); return Data != null; }
-        public override bool EndEdit() { var item = Data; Data = null; if (item != null) ParentTable.AddItem(item); return true; }
+        // The item is the data of the add-new row until it is added, as the currency manager
+        // holds the new item while the row is committed.
+        public override bool EndEdit() { var item = Data; if (item != null) ParentTable.AddItem(item); Data = null; return true; }
         public override void CancelEdit() => Data = null;
     }
 
@@ -478,7 +480,7 @@ namespace Syncfusion.Grouping
             topGroup = new Group(this, null, TableDescriptor.Name, null);
             elements = new List<Element>();
             BuildGroups(topGroup, shown, 0);
-            if (current != null && !records.Contains(current)) current = null;
+            if (current != null && current != addNew && !records.Contains(current)) current = null;
             SelectedRecords.RemoveAll(r => !records.Contains(r));
         }
 
