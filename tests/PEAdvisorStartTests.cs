@@ -35,14 +35,15 @@ namespace Valnoria.Tests
 
         /// <summary>
         /// The program reads some files beside itself; under the test host that is the host's
-        /// folder, which gets the program's own copy (from 020's folder) when it has none.
+        /// folder, which gets the program's own copy (from 020's folder) when it has none or another one.
         /// </summary>
         private void Beside(string name, string source)
         {
             string path = Path.Combine(Application.StartupPath, name);
             Directory.CreateDirectory(Path.GetDirectoryName(path));
-            if (!File.Exists(path))
-                File.Copy(Path.Combine(_server.Root, "020_ValnoriaLightRidgePEAdvisor", source), path);
+            string copy = Path.Combine(_server.Root, "020_ValnoriaLightRidgePEAdvisor", source);
+            if (!File.Exists(path) || new FileInfo(path).Length != new FileInfo(copy).Length)
+                File.Copy(copy, path, true);
         }
 
         private void EnsureHeaderStrings()

@@ -139,7 +139,11 @@ namespace Valnoria.Tests
                 _pe.Errors.Clear();
                 Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(310, new ArrayList { _pe.App.RunOptionsObj, null }));
                 var panel = (Form)_pe.App.LRRUIManagerObj._windowStore[310];
-                ((ComboBox)Field(panel, "cmbDataSourceType")).SelectedIndex = 1;
+                var source = (ComboBox)Field(panel, "cmbDataSourceType");
+                source.SelectedIndex = 1;
+                // Leaving the box writes the choice to the set through its binding (Mono's
+                // ContainerControl.Validate, which the panel calls, does not).
+                source.DataBindings["Text"].WriteValue();
                 // The data set of the panel's data window, saved as a run saves its data sets.
                 var set = _pe.App.ActiveRunControlSet;
                 dataSet.Name = "Run control panel test";

@@ -12,8 +12,8 @@
 // panel on the (255,0,255) transparency key. And it writes strings/Valnoria.LightRidge.en-US.resources, the string
 // table that BELLATORHeaderText reads beside the program: every key (SID_ name or index) that the designer code of
 // the parts puts in a Tag, with the text the same code gives that control (its Text, else a bar item's ID), and
-// the offline and online data sources' texts that the run controller spells out; keys the code gives no text stay
-// out, and BELLATORHeaderText returns "" for them.
+// the offline and online data sources' texts that the run controller spells out; every other key that the code
+// names takes the text a comment beside it gives, else its own words.
 // Run from this folder after building stubs/Syncfusion.Tools:
 //   mcs WriteResources.cs -r:System.Windows.Forms -r:System.Drawing -r:System.Runtime.Serialization.Formatters.Soap \
 //     -r:../../stubs/Syncfusion.Tools/bin/Debug/Syncfusion.Tools.Windows.dll && MONO_PATH=../../stubs/Syncfusion.Tools/bin/Debug mono WriteResources.exe . ../..
@@ -98,6 +98,15 @@ class G {
           yield return file;
   }
 
+  static void Words(IDictionary<string, string> texts, string key) {
+    if (texts.ContainsKey(key)) return;
+    if (!key.StartsWith("SID_", StringComparison.OrdinalIgnoreCase)) { texts[key] = key; return; }
+    var words = new List<string>();
+    foreach (string w in key.Substring(4).Split('_'))
+      if (w.Length > 0) words.Add(char.ToUpper(w[0]) + w.Substring(1).ToLower());
+    texts[key] = string.Join(" ", words);
+  }
+
   static void HeaderStrings(string dir, string root) {
     var texts = new SortedDictionary<string, string>(StringComparer.Ordinal);
     var tag = new Regex(@"this\.(\w+)\.Tag = ""(\w+)"";");
@@ -120,8 +129,23 @@ class G {
     // (RunController.2.cs, BELLATORApp.4.cs: "Offline", "PE-Advisor Online Plant Data").
     texts["SID_OFFLINE"] = "Offline";
     texts["SID_ONLINE"] = "PE-Advisor Online Plant Data";
+    // Keys that the code names and gives no text for (SID_ literals, the business objects' column display names in
+    // SymDataField) take their plainest text: the one a comment beside the key spells out, else the key's own words
+    // (SID_PLANT_ITEM: "Plant Item"), else the display name itself.
+    var given = new Regex(@"""([Ss][Ii][Dd]_\w+)""[^""\n]*(?:,\s*""[^""\n]*""[^""\n]*)*//\s*""([^""\n]+)""");
+    var sid = new Regex(@"""([Ss][Ii][Dd]_\w+)""");
+    var field = new Regex(@"SymDataField\(\s*""[^""]*""\s*,\s*""[^""]*""\s*,\s*""([^""]+)""");
+    foreach (string file in Sources(root))
+      foreach (Match m in given.Matches(System.IO.File.ReadAllText(file)))
+        if (!texts.ContainsKey(m.Groups[1].Value)) texts[m.Groups[1].Value] = Regex.Unescape(m.Groups[2].Value);
+    foreach (string file in Sources(root)) {
+      string s = System.IO.File.ReadAllText(file);
+      foreach (Match m in sid.Matches(s)) Words(texts, m.Groups[1].Value);
+      foreach (Match m in field.Matches(s)) Words(texts, m.Groups[1].Value);
+    }
     using (var w = new ResourceWriter(Path.Combine(dir, "Valnoria.LightRidge.en-US.resources"))) {
-      foreach (var e in texts) w.AddResource(e.Key, e.Value);
+      var written = new HashSet<string>(StringComparer.OrdinalIgnoreCase); // a resources file holds a name once, in any case
+      foreach (var e in texts) if (written.Add(e.Key)) w.AddResource(e.Key, e.Value);
       w.Generate();
     }
   }

@@ -498,9 +498,9 @@ namespace Valnoria.LightRidge.PEAdvisor
             gridHistTagUserPermissions.DataSource = _bellatorHistTagUserPermissions;
             
             gridHistTagUserPermissions.TableDescriptor.AllowEdit = true;
-            // Columns are looked up by their localized header text, so these lookups depend on the
-            // header strings matching the ones used when the columns were added.
-            gridHistTagUserPermissions.TableDescriptor.Columns[BELLATORHeaderText.GetHeaderString("SID_USER_PERMISSION")].ReadOnly = false;  
+            // Columns are looked up by the names they were added with: the first two by their localized
+            // header text, the permission column (added without a name) by its mapping name.
+            gridHistTagUserPermissions.TableDescriptor.Columns["UserPermission"].ReadOnly = false;  
             gridHistTagUserPermissions.TableDescriptor.Columns[BELLATORHeaderText.GetHeaderString("SID_HISTTAG")].ReadOnly = true; ;  
             gridHistTagUserPermissions.TableDescriptor.Columns[BELLATORHeaderText.GetHeaderString("SID_USERNAME")].ReadOnly = true; 
             gridHistTag.TableControl.Selections.Clear();
