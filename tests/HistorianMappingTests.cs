@@ -1,0 +1,137 @@
+// The PEAdvisor (020) historian mapping window (140), opened from the main window's menus
+// as in ModelViewsTests, over its project with the plant item P-101.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Windows.Forms;
+using Syncfusion.Windows.Forms.Grid.Grouping;
+using Syncfusion.Windows.Forms.Tools;
+using Valnoria.BusinessObjects;
+using Valnoria.LightRidge.BusinessObjects;
+using Xunit;
+
+namespace Valnoria.Tests
+{
+    public class HistorianMappingTests : IClassFixture<PEAdvisorWithAPlantItem>
+    {
+        private const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
+        private readonly LoggedInPEAdvisor _pe;
+
+        public HistorianMappingTests(PEAdvisorWithAPlantItem model)
+        {
+            _pe = model.PE;
+        }
+
+        private static object Field(object target, string name)
+        {
+            return target.GetType().GetField(name, Private).GetValue(target);
+        }
+
+        /// <summary>Opens a window as the menus do.</summary>
+        private Form Open(int id)
+        {
+            _pe.Log.Clear();
+            _pe.Errors.Clear();
+            Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(id));
+            return (Form)_pe.App.LRRUIManagerObj._windowStore[id];
+        }
+
+        /// <summary>
+        /// Nothing was logged as a fault, nor anything by the window itself (its Save logs its
+        /// failures at debug level). The binding manager's logs are left out: binding a point
+        /// that had no binding yet, the program first removes its bindings, which logs that none
+        /// are there.
+        /// </summary>
+        private void AssertNoFaults(Form view)
+        {
+            var faults = new List<string>();
+            foreach (log4net.Core.LoggingEvent e in _pe.Log.GetEvents())
+                if ((e.Level >= log4net.Core.Level.Warn && !e.LoggerName.EndsWith(".BELLATORBindingManager")) || e.LoggerName == view.GetType().FullName)
+                    faults.Add(e.LoggerName + ": " + e.RenderedMessage);
+            foreach (Exception e in _pe.Errors) faults.Add(e.ToString());
+            Assert.True(faults.Count == 0, string.Join("\n", faults));
+        }
+
+        /// <summary>Adds, or deletes, a historian point through the program's DBManager.</summary>
+        private void Commit(CustomCollection collection, BaseObject point)
+        {
+            collection.Add(point);
+            _pe.App.DBManagerObj.CommitCollection(collection);
+            Assert.False(point.HasError, point.ErrMsg);
+        }
+
+        /// <summary>The first node of a tree whose text starts with the text.</summary>
+        private static TreeNodeAdv Find(TreeNodeAdvCollection nodes, string text)
+        {
+            foreach (TreeNodeAdv node in nodes)
+            {
+                TreeNodeAdv found = node.Text.StartsWith(text) ? node : Find(node.Nodes, text);
+                if (found != null) return found;
+            }
+            return null;
+        }
+
+        /// <summary>Makes the record of a grid whose column has the text the current one, as a click does.</summary>
+        private static object Pick(Form view, string grid, string column, string text)
+        {
+            foreach (Syncfusion.Grouping.Record record in ((GridGroupingControl)Field(view, grid)).Table.Records)
+                if (Convert.ToString(record.GetValue(column)) == text)
+                {
+                    record.SetCurrent();
+                    return record.GetData();
+                }
+            Assert.True(false, text + " is not listed in " + grid);
+            return null;
+        }
+
+        /// <summary>
+        /// The user picks P-101 in 140's plant item tree, its attribute Flow and a historian point,
+        /// maps them and saves: the mapping is read back from the database.
+        /// </summary>
+        [Fact]
+        public void AnAttributeMappedToAHistorianPointIsSaved()
+        {
+            var point = new BELLATORHistData();
+            point.HistTag = "FI-101";
+            Commit(new BELLATORHistDatas(), point);
+            var saved = new BELLATORHistPropCompPropMappings();
+            try
+            {
+                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+                Form view = Open(140);
+                var tree = (TreeViewAdv)Field(view, "treeViewAdv1");
+                tree.SelectedNode = Find(tree.Nodes, "P-101");
+                var flow = (BELLATORPlantItemProperty)Pick(view, "gridComponentProperties", "Name", "Flow");
+                Pick(view, "gridHistTags", "HistTag", "FI-101");
+                ((ToolStripItem)Field(view, "btnMap")).PerformClick();
+                view.GetType().GetMethod("Save").Invoke(view, null);
+                AssertNoFaults(view);
+                _pe.App.DBManagerObj.PopulateCollection(saved);
+                BELLATORHistPropCompPropMapping mapping = null;
+                foreach (BELLATORHistPropCompPropMapping m in saved)
+                    if (m.HistPropID == point.HistTagUID) mapping = m;
+                Assert.NotNull(mapping);
+                Assert.Equal(flow.ID, mapping.SiteComponentPropID);
+                Assert.Equal(BELLATORModel.SiteComponentsObj.GetSiteComponentByName("P-101").SiteComponentID, mapping.ComponentID);
+                Assert.Equal("FI-101", mapping.HistTag);
+                // The model loaded again, the window refreshed (its Refresh command) lists it for P-101.
+                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+                _pe.Log.Clear();
+                view.GetType().GetMethod("Refresh").Invoke(view, null);
+                tree.SelectedNode = Find(tree.Nodes, "P-101");
+                AssertNoFaults(view);
+                Syncfusion.Grouping.Record listed = Assert.Single(((GridGroupingControl)Field(view, "gridComponentHistMapping")).Table.Records);
+                Assert.Equal(mapping.MappingId, ((BELLATORHistPropCompPropMapping)listed.GetData()).MappingId);
+            }
+            finally
+            {
+                foreach (BELLATORHistPropCompPropMapping m in saved)
+                    if (m.HistPropID == point.HistTagUID) m.MarkForDeletion();
+                _pe.App.DBManagerObj.CommitCollection(saved);
+                point.MarkForDeletion();
+                Commit(new BELLATORHistDatas(), point);
+                BELLATORModel.Initialize(_pe.App.DBManagerObj);
+            }
+        }
+    }
+}
