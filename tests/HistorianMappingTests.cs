@@ -1,4 +1,4 @@
-// The PEAdvisor (020) historian mapping window (140), opened from the main window's menus
+// The PEAdvisor (020) historian mapping windows (140, 530), opened from the main window's menus
 // as in ModelViewsTests, over its project with the plant item P-101.
 using System;
 using System.Collections.Generic;
@@ -130,6 +130,58 @@ namespace Valnoria.Tests
                 _pe.App.DBManagerObj.CommitCollection(saved);
                 point.MarkForDeletion();
                 Commit(new BELLATORHistDatas(), point);
+                BELLATORModel.Initialize(_pe.App.DBManagerObj);
+            }
+        }
+
+        /// <summary>
+        /// 530 maps the other way, an attribute to a historian point that the program writes (a
+        /// point given write access in 520, under the same UID): the user picks P-101, its
+        /// attribute Flow and the point, maps them and saves; the mapping is read back from the
+        /// database and 530 lists it for P-101.
+        /// </summary>
+        [Fact]
+        public void AnAttributeMappedToAWrittenHistorianPointIsSavedAndListed()
+        {
+            var historian = new BELLATORHistData();
+            historian.HistTag = "FO-101";
+            Commit(new BELLATORHistDatas(), historian);
+            var point = new BELLATORUserHistData();
+            point.HistTagUID = historian.HistTagUID;
+            point.HistTag = historian.HistTag;
+            Commit(new BELLATORUserHistDatas(), point);
+            var saved = new BELLATORCompPropHistPropMappings();
+            try
+            {
+                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+                Form view = Open(530);
+                var tree = (TreeViewAdv)Field(view, "treeViewAdv1");
+                tree.SelectedNode = Find(tree.Nodes, "P-101");
+                var flow = (BELLATORPlantItemProperty)Pick(view, "gridComponentProperties", "Name", "Flow");
+                Pick(view, "gridHistTags", "HistTag", "FO-101");
+                ((ToolStripItem)Field(view, "btnMap")).PerformClick();
+                view.GetType().GetMethod("Save").Invoke(view, null);
+                AssertNoFaults(view);
+                _pe.App.DBManagerObj.PopulateCollection(saved);
+                BELLATORCompPropHistPropMapping mapping = null;
+                foreach (BELLATORCompPropHistPropMapping m in saved)
+                    if (m.HistPropID == point.HistTagUID) mapping = m;
+                Assert.NotNull(mapping);
+                Assert.Equal(flow.ID, mapping.SiteComponentPropID);
+                tree.SelectedNode = null;
+                tree.SelectedNode = Find(tree.Nodes, "P-101");
+                Syncfusion.Grouping.Record listed = Assert.Single(((GridGroupingControl)Field(view, "gridComponentHistMapping")).Table.Records);
+                Assert.Equal(mapping.MappingId, ((BELLATORCompPropHistPropMapping)listed.GetData()).MappingId);
+            }
+            finally
+            {
+                foreach (BELLATORCompPropHistPropMapping m in saved)
+                    if (m.HistPropID == point.HistTagUID) m.MarkForDeletion();
+                _pe.App.DBManagerObj.CommitCollection(saved);
+                point.MarkForDeletion();
+                Commit(new BELLATORUserHistDatas(), point);
+                historian.MarkForDeletion();
+                Commit(new BELLATORHistDatas(), historian);
                 BELLATORModel.Initialize(_pe.App.DBManagerObj);
             }
         }
