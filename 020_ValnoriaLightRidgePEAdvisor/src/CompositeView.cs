@@ -184,8 +184,12 @@ namespace Valnoria.LightRidge.PEAdvisor
 				}
 			}
 
-			gmsType1.Dispose();
-			gmsType2.Dispose();
+			// Mono disposes a closed MDI child twice (its MDI client, then WM_CLOSE).
+			if (gmsType1 != null)
+			{
+				gmsType1.Dispose();
+				gmsType2.Dispose();
+			}
 
 			gmsType1 = null;
 			gmsType2 = null;

@@ -1,0 +1,290 @@
+// The PEAdvisor (020) saved views of P-101's values, saved through their screens' own handlers and
+// reopened from the organize-views list: a unified view (410) and a composite view (280) holding a
+// saved search and a unified view, over the project of PEAdvisorWithAPlantItem.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Windows.Forms;
+using Syncfusion.Windows.Forms.Grid;
+using Syncfusion.Windows.Forms.Tools.XPMenus;
+using Valnoria.BusinessObjects;
+using Valnoria.LightRidge.BusinessObjects;
+using Valnoria.LightRidge.PEAdvisor;
+using Valnoria.LightRidge.PEAdvisor.IOScreen;
+using Valnoria.LightRidge.PEAdvisor.ScreenManagement;
+using Xunit;
+
+namespace Valnoria.Tests
+{
+    public class SavedViewsTests : IClassFixture<PEAdvisorWithAPlantItem>
+    {
+        private const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
+        private readonly LoggedInPEAdvisor _pe;
+
+        public SavedViewsTests(PEAdvisorWithAPlantItem model)
+        {
+            _pe = model.PE;
+        }
+
+        private static object Field(object target, string name)
+        {
+            return target.GetType().GetField(name, Private).GetValue(target);
+        }
+
+        private void AssertNoFaults()
+        {
+            var faults = new List<string>();
+            foreach (log4net.Core.LoggingEvent e in _pe.Log.GetEvents())
+                if (e.Level >= log4net.Core.Level.Warn) faults.Add(e.LoggerName + ": " + e.RenderedMessage);
+            foreach (Exception e in _pe.Errors) faults.Add(e.ToString());
+            Assert.True(faults.Count == 0, string.Join("\n", faults));
+        }
+
+        private static TreeNode Find(TreeNodeCollection nodes, string text)
+        {
+            foreach (TreeNode node in nodes)
+            {
+                if (node.Text == text) return node;
+                TreeNode found = Find(node.Nodes, text);
+                if (found != null) return found;
+            }
+            return null;
+        }
+
+        /// <summary>The texts of the cells of the grids in a control.</summary>
+        private static List<string> CellTexts(Control control)
+        {
+            var texts = new List<string>();
+            foreach (Control child in control.Controls)
+            {
+                var grid = child as GridControl;
+                if (grid != null)
+                    for (int row = 0; row <= grid.RowCount; row++)
+                        for (int col = 0; col <= grid.ColCount; col++)
+                            texts.Add(grid[row, col].Text);
+                texts.AddRange(CellTexts(child));
+            }
+            return texts;
+        }
+
+        /// <summary>
+        /// Runs the user's part in the dialog that <paramref name="show"/> opens (modal): what
+        /// <paramref name="answer"/> does to it once it is up; message boxes on the way are closed.
+        /// </summary>
+        private static void InDialog<T>(Action show, Action<T> answer) where T : Form
+        {
+            EventHandler idle = (sender, e) =>
+            {
+                var open = new Form[Application.OpenForms.Count];
+                ((System.Collections.ICollection)Application.OpenForms).CopyTo(open, 0);
+                foreach (Form form in open)
+                    if (form.Visible && form is T) answer((T)form);
+                    else if (form.Visible && form.GetType().Name == "MessageBoxForm") form.Close();
+            };
+            Application.Idle += idle;
+            try { show(); }
+            finally { Application.Idle -= idle; }
+        }
+
+        /// <summary>
+        /// The input/output view's search of P-101's Flow (as ModelViewsTests runs it), saved at
+        /// the root of the saved views.
+        /// </summary>
+        private BELLATORSearchCriteria SaveASearch(string name)
+        {
+            _pe.Log.Clear();
+            _pe.Errors.Clear();
+            Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(200));
+            var view = (InputOutputViews)_pe.App.LRRUIManagerObj._windowStore[200];
+            ((TreeView)Field(view, "trvLevels")).Nodes[0].Nodes[0].Checked = true;
+            ((Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl)Field(view, "gridPlantItems")).Table.Records[0].SetValue("IsSelected", true);
+            foreach (BELLATORMasterProperty attribute in (BELLATORMasterProperties)Field(view, "_bellatorMasterProperties"))
+                attribute.IsSelected = true;
+            ((Button)Field(view, "btnExec")).PerformClick();
+            var root = new BELLATORSearchGroupLevel();
+            root.LevelID = "0";
+            view.SaveQuery(name, "", root, false);
+            AssertNoFaults();
+            foreach (BELLATORSearchCriteria saved in BELLATORModel.ChildModel.SearchCriterias)
+                if (saved.Name == name) return saved;
+            throw new Xunit.Sdk.XunitException(name + " is not saved");
+        }
+
+        /// <summary>
+        /// In the saved view form (410) the user ticks P-101 and its Flow, runs the view and saves
+        /// it as a unified view (its Save View button and dialog: a name at the root folder).
+        /// </summary>
+        private BELLATORUnifiedViewSearchCrtiteria SaveAUnifiedView(string name)
+        {
+            _pe.Log.Clear();
+            _pe.Errors.Clear();
+            Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(410));
+            var view = (Form)_pe.App.LRRUIManagerObj._windowStore[410];
+            var tree = (TreeView)Field(view, "trvMasterProps");
+            Find(tree.Nodes, "P-101").Checked = true;
+            Find(tree.Nodes, "Flow").Checked = true;
+            view.GetType().GetMethod("btnExec_Click", Private).Invoke(view, new object[] { view, EventArgs.Empty });
+            InDialog<SaveQueryForm>(() => view.GetType().GetMethod("btnSaveView_Click", Private).Invoke(view, new object[] { view, EventArgs.Empty }),
+                dialog => SaveAs(dialog, name));
+            AssertNoFaults();
+            foreach (BELLATORUnifiedViewSearchCrtiteria unified in BELLATORModel.ChildModel.UnifiedViewSearchCrtiterias)
+                if (unified.Name == name) return unified;
+            throw new Xunit.Sdk.XunitException(name + " is not saved");
+        }
+
+        /// <summary>In the list of saved views that 280's open commands show, the user picks one.</summary>
+        private static void Pick(ScreenListView list, string name)
+        {
+            list.trvSearchLevels.SelectedNode = Find(list.trvSearchLevels.Nodes, name);
+            ((Button)Field(list, "btnAddQuery")).PerformClick();
+        }
+
+        /// <summary>In the save dialog the user names the view and picks the root folder.</summary>
+        private static void SaveAs(SaveQueryForm dialog, string name)
+        {
+            ((TextBox)Field(dialog, "txtQuery")).Text = name;
+            var folders = (TreeView)Field(dialog, "trvGroups");
+            folders.SelectedNode = folders.Nodes[0];
+            ((Button)Field(dialog, "btnOK")).PerformClick();
+        }
+
+        /// <summary>
+        /// A saved view ticked in the organize-views list (as the main window's menu opens it) gets
+        /// its entry in the views menu; the user clicks it.
+        /// </summary>
+        private void ReopenFromTheOrganizeViewsList(string name)
+        {
+            var menu = (ParentBarItem)Field(_pe.MainFrame, "parentBarItem18");
+            var organize = new ScreenListView(menu, (MainFrameBarManager)Field(_pe.MainFrame, "mainFrameBarManager1"));
+            Find(organize.trvSearchLevels.Nodes, name).Checked = true;
+            Assert.True(organize.PopulateBarItems());
+            BarItem entry = null;
+            foreach (BarItem folder in menu.Items)
+                if (folder is ParentBarItem)
+                    foreach (BarItem item in ((ParentBarItem)folder).Items)
+                        if (item.Text == name) entry = item;
+            entry.PerformClick();
+            AssertNoFaults();
+        }
+
+        /// <summary>The windows still open are closed as the user closes them.</summary>
+        private void Close(params object[] windows)
+        {
+            _pe.Log.Clear();
+            _pe.Errors.Clear();
+            foreach (object key in windows)
+                if (key != null && _pe.App.LRRUIManagerObj._windowStore.ContainsKey(key))
+                    ((Form)_pe.App.LRRUIManagerObj._windowStore[key]).Close();
+        }
+
+        /// <summary>
+        /// A saved view's rows go again: its own (in <paramref name="table"/>), its search items,
+        /// grid settings and place in the saved views' folders.
+        /// </summary>
+        private void Delete(string table, string id, string settings)
+        {
+            var deletes = new List<string> { "DELETE FROM [SearchCriteriaUserSpecificUIUOMs] WHERE [PropertyID] IN"
+                + " (SELECT [ID] FROM [UnifiedViewSearchItems] WHERE [SearchCriteriaID] = @id UNION SELECT [ID] FROM [SearchCriteriaItemProperties] WHERE [SearchCriteriaID] = @id)",
+                "DELETE FROM [" + table + "] WHERE [ID] = @id", "DELETE FROM [UserSettings] WHERE [ID] = @settings",
+                "DELETE FROM [SearchGroupLevels] WHERE [ID] = @id", "DELETE FROM [SearchGroupLevelLink] WHERE [ChildID] = @id" };
+            foreach (string items in new[] { "SearchCriteriaModes", "SearchCriteriaLevels", "SearchCriteriaItems", "SearchCriteriaItemProperties",
+                "SearchCriteriaMasterItems", "SearchCriteriaComponentTypes", "SearchCriteriaAggregateitems", "UnifiedViewSearchItems", "UnifiedViewSearchItemCondition" })
+                deletes.Add("DELETE FROM [" + items + "] WHERE [SearchCriteriaID] = @id");
+            var adapter = new Valnoria.Database.DataAdapter();
+            var options = _pe.App.GetOptions();
+            adapter.Initialized(options.DataBaseConnectionInfosObj[options.SelectedDBIndex]);
+            using (var connection = new System.Data.SqlClient.SqlConnection(adapter.GetConnectionString()))
+            {
+                connection.Open();
+                foreach (string delete in deletes)
+                {
+                    var command = new System.Data.SqlClient.SqlCommand(delete, connection);
+                    command.Parameters.AddWithValue("@id", id);
+                    command.Parameters.AddWithValue("@settings", settings ?? "");
+                    command.ExecuteNonQuery();
+                }
+            }
+        }
+
+        /// <summary>
+        /// In 280 the user opens the saved search of P-101's values on one side (the menus' Open
+        /// Query) and the unified view of them on the other (Open View), saves the composite view
+        /// (the Save command, its dialog: a name at the root folder), ticks it in the organize-views
+        /// list and opens it from its menu entry: the reopened composite view's grids show P-101's
+        /// Flow on both sides.
+        /// </summary>
+        [Fact]
+        public void ACompositeViewReopensFromTheOrganizeViewsList()
+        {
+            BELLATORSearchCriteria search = SaveASearch("Pump values");
+            BELLATORUnifiedViewSearchCrtiteria unifiedView = SaveAUnifiedView("Pump values unified");
+            BELLATORCompositeView saved = null;
+            try
+            {
+                Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(280));
+                var view = (CompositeView)_pe.App.LRRUIManagerObj._windowStore[280];
+                InDialog<ScreenListView>(view.OpenQuery, list => Pick(list, "Pump values"));
+                InDialog<ScreenListView>(view.OpenView, list => Pick(list, "Pump values unified"));
+                InDialog<SaveQueryForm>(view.Save, dialog => SaveAs(dialog, "Pump composite"));
+                AssertNoFaults();
+                foreach (BELLATORCompositeView composite in BELLATORModel.ChildModel.CompositeViews)
+                    if (composite.Name == "Pump composite") saved = composite;
+                Assert.NotNull(saved);
+
+                ReopenFromTheOrganizeViewsList("Pump composite");
+                var reopened = (CompositeView)_pe.App.LRRUIManagerObj._windowStore[saved.ID];
+                List<string> texts = CellTexts(reopened);
+                Assert.Contains("P-101", texts);
+                Assert.Contains("Flow", texts);
+                Assert.Contains("[S] - Flow", texts);
+                Assert.Equal(2, texts.FindAll(text => text == "12.50").Count);
+                Close(200, 280, saved.ID);
+                AssertNoFaults();
+            }
+            finally
+            {
+                Close(200, 280, saved == null ? null : saved.ID);
+                BELLATORModel.ChildModel.UnifiedViewSearchCrtiterias.Remove(unifiedView);
+                Delete("UnifiedViewSearchCriteria", unifiedView.ID, unifiedView.UserSettingsID);
+                if (saved != null)
+                {
+                    BELLATORModel.ChildModel.CompositeViews.Remove(saved);
+                    Delete("CompositeView", saved.ID, saved.UserSettingsID);
+                }
+                BELLATORModel.ChildModel.SearchCriterias.Remove(search);
+                Delete("SearchCriteria", search.ID, search.UserSettingsID);
+            }
+        }
+
+        /// <summary>
+        /// In the saved view form (410) the user ticks P-101 and its Flow, runs the view and saves
+        /// it as a unified view (its Save View button and dialog: a name at the root folder); ticked
+        /// in the organize-views list, its menu entry reopens it as a unified view result form whose
+        /// grids show P-101's Flow.
+        /// </summary>
+        [Fact]
+        public void AUnifiedViewReopensFromTheOrganizeViewsList()
+        {
+            BELLATORUnifiedViewSearchCrtiteria saved = null;
+            try
+            {
+                saved = SaveAUnifiedView("Pump unified");
+                ReopenFromTheOrganizeViewsList("Pump unified");
+                List<string> texts = CellTexts((Form)_pe.App.LRRUIManagerObj._windowStore[saved.ID]);
+                Assert.Contains("P-101", texts);
+                Assert.Contains("12.50", texts);
+                Close(saved.ID);
+                AssertNoFaults();
+            }
+            finally
+            {
+                Close(saved == null ? null : saved.ID);
+                if (saved != null)
+                {
+                    BELLATORModel.ChildModel.UnifiedViewSearchCrtiterias.Remove(saved);
+                    Delete("UnifiedViewSearchCriteria", saved.ID, saved.UserSettingsID);
+                }
+            }
+        }
+    }
+}
