@@ -43,7 +43,11 @@ namespace Valnoria.Tests
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             string copy = Path.Combine(_server.Root, "020_ValnoriaLightRidgePEAdvisor", source);
             if (!File.Exists(path) || new FileInfo(path).Length != new FileInfo(copy).Length)
-                File.Copy(copy, path, true);
+            {
+                // Through a new file, as the one there may be open in another test run.
+                File.Copy(copy, path + ".new", true);
+                if (File.Exists(path)) File.Replace(path + ".new", path, null); else File.Move(path + ".new", path);
+            }
         }
 
         private void EnsureHeaderStrings()

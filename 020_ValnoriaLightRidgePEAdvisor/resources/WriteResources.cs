@@ -129,6 +129,24 @@ class G {
     // (RunController.2.cs, BELLATORApp.4.cs: "Offline", "PE-Advisor Online Plant Data").
     texts["SID_OFFLINE"] = "Offline";
     texts["SID_ONLINE"] = "PE-Advisor Online Plant Data";
+    // The window ids (LRRUIManager.CreateForm stores a window's id in its Tag, and its title is that key's text)
+    // take the title the window's own designer code gives it.
+    string manager = System.IO.File.ReadAllText(Path.Combine(root, "020_ValnoriaLightRidgePEAdvisor", "src", "LRRUIManager.cs"));
+    var ids = new Dictionary<string, string>();
+    foreach (Match m in new Regex(@"const int (\w+)\s*=\s*(\d+);").Matches(manager)) ids[m.Groups[1].Value] = m.Groups[2].Value;
+    var windows = new Dictionary<string, string>();
+    foreach (Match m in new Regex(@"case\s+(\w+)\s*:\s*frm\s*=\s*new\s+([\w.]+)\(\s*(?:""""\s*)?\)").Matches(manager)) {
+      string id = ids.ContainsKey(m.Groups[1].Value) ? ids[m.Groups[1].Value] : m.Groups[1].Value;
+      string type = m.Groups[2].Value.Substring(m.Groups[2].Value.LastIndexOf('.') + 1);
+      if (!windows.ContainsKey(type)) windows[type] = id;
+    }
+    var declared = new Regex(@"\bclass\s+(\w+)");
+    foreach (string file in Sources(root)) {
+      string s = System.IO.File.ReadAllText(file);
+      Match c = declared.Match(s), fx = formText.Match(s);
+      if (c.Success && fx.Success && windows.ContainsKey(c.Groups[1].Value) && !texts.ContainsKey(windows[c.Groups[1].Value]))
+        texts[windows[c.Groups[1].Value]] = Regex.Unescape(fx.Groups[1].Value);
+    }
     // Keys that the code names and gives no text for (SID_ literals, the business objects' column display names in
     // SymDataField) take their plainest text: the one a comment beside the key spells out, else the key's own words
     // (SID_PLANT_ITEM: "Plant Item"), else the display name itself.
