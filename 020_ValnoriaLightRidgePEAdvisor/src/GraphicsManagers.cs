@@ -201,14 +201,13 @@ namespace Valnoria.LightRidge.PEAdvisor
         }
 
         /// <summary>
-        /// The diagram1 handler is added every time a manager is wired, so there is one
-        /// subscription for each wired manager, and UnWireGMEvents removes one each time. ViewTrend
-        /// is wired here but not unwired.
+        /// Each manager's canvas model raises its node-list changes here until UnWireGMEvents
+        /// detaches them. ViewTrend is wired here but not unwired.
         /// </summary>
         private void WireGMEvents(GraphicsManager gm)
         {
             
-                ((EventSink)diagram1.Model.EventSink).NodeCollectionChanged += new CollectionExEventHandler(diagram1_ChildrenChangeComplete);
+                ((EventSink)gm.CanvasObj.Model.EventSink).NodeCollectionChanged += new CollectionExEventHandler(diagram1_ChildrenChangeComplete);
                 gm.MapProperties += new EventHandler(gm_MapProperties);
                 gm.ShowAttributeDetails += new EventHandler(gm_ShowAttributeDetails);
                 gm.SelectedAttributeDetails += new EventHandler(gm_SelectedAttributeDetails);
@@ -277,7 +276,7 @@ namespace Valnoria.LightRidge.PEAdvisor
         {
             // The canvas is terminated before the handlers are detached.
             gm.TerminateCanvas();
-            ((EventSink)diagram1.Model.EventSink).NodeCollectionChanged -= new CollectionExEventHandler(diagram1_ChildrenChangeComplete);
+            ((EventSink)gm.CanvasObj.Model.EventSink).NodeCollectionChanged -= new CollectionExEventHandler(diagram1_ChildrenChangeComplete);
             gm.MapProperties -= new EventHandler(gm_MapProperties);
             gm.ShowAttributeDetails -= new EventHandler(gm_ShowAttributeDetails);
             gm.SelectedAttributeDetails -= new EventHandler(gm_SelectedAttributeDetails);

@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using Syncfusion.Windows.Forms.Tools;
 using Valnoria.BusinessObjects;
@@ -127,10 +129,49 @@ namespace Valnoria.LightRidge.PEAdvisor
 			tabCanvas.SelectedTab = page;
 		}
 
+		/// <summary>
+		/// Starts a new, untitled drawing in its own tab, on the canvas of a new graphics manager.
+		/// </summary>
+		public void NewFile()
+		{
+			gms.CreateGraphicsManager();
+			Canvas canvas = gms.ActiveManager.CanvasObj;
+			canvas.Dock = DockStyle.Fill;
+			TabPageAdv page = new TabPageAdv("");
+			page.Controls.Add(canvas);
+			tabCanvas.TabPages.Add(page);
+			tabCanvas.SelectedTab = page;
+		}
+
+		/// <summary>
+		/// Writes the canvas as its saved view: the view's row (name, description) and its data
+		/// row with the diagram, serialized as the diagram's LoadBinary reads it back.
+		/// </summary>
+		private void SaveFile(Canvas canvas)
+		{
+			MemoryStream ms = new MemoryStream();
+			BinaryFormatter formatter = new BinaryFormatter();
+			formatter.Binder = Syncfusion.Runtime.Serialization.AppStateSerializer.CustomBinder;
+			formatter.AssemblyFormat = System.Runtime.Serialization.Formatters.FormatterAssemblyStyle.Simple;
+			formatter.Serialize(ms, new Syncfusion.Windows.Forms.Diagram.DiagramDocument(canvas.Model, canvas.View));
+			bellatorSavedViews.Clear();
+			_bellatorApp.DBManagerObj.PopulateCollection(bellatorSavedViews);
+			BELLATORSavedView view = bellatorSavedViews.GetSavedViewFromID(canvas.FileID);
+			BELLATORSavedViewData data = (view == null ? null : GraphicsUtilities.GetCanvasData(canvas.FileID)) ?? new BELLATORSavedViewData();
+			if (view == null) view = new BELLATORSavedView();
+			view.ID = data.ID = canvas.FileID;
+			view.SavedViewName = canvas.FileName;
+			view.SavedViewDescription = canvas.FileDescription;
+			data.ViewBlob = ms.ToArray();
+			_bellatorApp.DBManagerObj.CommitObject(view);
+			_bellatorApp.DBManagerObj.CommitObject(data);
+			canvas.Model.Modified = false;
+		}
+
 		#region ILRRUIContainer Members
 
 		/// <summary>
-		/// ILRRUIContainer: the screen offers none of the toolbar's commands; Refresh is the
+		/// ILRRUIContainer: of the toolbar's commands the screen offers Save; Refresh is the
 		/// form's own repaint.
 		/// </summary>
 		public bool PerformDirtyChk
@@ -150,7 +191,24 @@ namespace Valnoria.LightRidge.PEAdvisor
 			set { this._parentTabPage = value; }
 		}
 
-		public void Save() { }
+		/// <summary>
+		/// Saves the drawing of the selected tab; an untitled one is first given a name in the
+		/// save-as dialog, which files it under a level of the saved views.
+		/// </summary>
+		public void Save()
+		{
+			Canvas canvas = tabCanvas.SelectedTab == null ? null : tabCanvas.SelectedTab.Controls[0] as Canvas;
+			if (canvas == null) return;
+			if (canvas.FileID == null)
+			{
+				FileDialog dlg = new FileDialog(GraphicsManagers.FileDialogMode.SaveAs, GraphicsManagers.UserMode.IMPLEMENTOR);
+				if (dlg.ShowDialog(this) != DialogResult.OK) return;
+				canvas.FileID = dlg.FileID;
+				canvas.FileName = tabCanvas.SelectedTab.Text = dlg.FileName;
+				canvas.FileDescription = dlg.FileDescription;
+			}
+			SaveFile(canvas);
+		}
 		public void CopyMasterProperties() { }
 		public void Paste() { }
 		public void Copy() { }
@@ -184,7 +242,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 		public bool SupportsCopy() { return false; }
 		public bool SupportsPaste() { return false; }
 		public bool SupportsExport() { return false; }
-		public bool SupportsSave() { return false; }
+		public bool SupportsSave() { return true; }
 		public bool SupportsRefresh() { return false; }
 		public bool SupportsDelete() { return false; }
 		public bool SupportsPrint() { return false; }
