@@ -378,7 +378,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 				bellatorApp.DBManagerObj.PopulateCollection(persists, " where UserID='" + EscapeSqlValue(uid) + "'", false);
 				persist.UserID = uid;
 				persist.SettingsXml = byteArr;
-				persist.ObjectState = Enums.DBOperation.Modified;
+				persist.ObjectState = Enums.DBOperation.New;
 				bellatorApp.DBManagerObj.CommitObject(persist);
 				// delete remaining persisted objects, this is done to remove multiple copies of
 				// user settings from database
