@@ -63,8 +63,8 @@ namespace Valnoria.Tests
                 _pe.Log.Clear();
                 _pe.Errors.Clear();
                 Assert.True(ui.ShowWindow(160));
+                // The screen opens with a new drawing, as the Create Site Overview menu opens it.
                 ImplementerScreen implementer = ui.GetImplementerScreen();
-                implementer.NewFile();
                 Canvas drawing = (Canvas)implementer.GetTabControl().SelectedTab.Controls[0];
                 var pump = new Syncfusion.Windows.Forms.Diagram.Rectangle(40, 30, 120, 60);
                 pump.Name = "P-101";

@@ -33,6 +33,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 			_bellatorApp = System.AppDomain.CurrentDomain.GetData("AppObject") as BELLATORApp;
 			gms = new GraphicsManagers();
 			bellatorSavedViews = new BELLATORSavedViews();
+			NewFile();
 		}
 
 		private void InitializeComponent()
@@ -130,9 +131,10 @@ namespace Valnoria.LightRidge.PEAdvisor
 		}
 
 		/// <summary>
-		/// Starts a new, untitled drawing in its own tab, on the canvas of a new graphics manager.
+		/// Starts a new, untitled drawing in its own tab, on the canvas of a new graphics manager:
+		/// the screen opens with one (the menu that opens it creates a site overview).
 		/// </summary>
-		public void NewFile()
+		private void NewFile()
 		{
 			gms.CreateGraphicsManager();
 			Canvas canvas = gms.ActiveManager.CanvasObj;
