@@ -8,8 +8,8 @@ using Valnoria.LightRidge.HistorianConnect;
 namespace Valnoria.LightRidge.PEAdvisor
 {
     /// <summary>
-    /// Dialog that lists the recorded run sets for the current app UID and, on OK, loads the run
-    /// records of the selected run set.
+    /// Dialog that lists the recorded run sets for the current app UID and, on OK, writes the values
+    /// recorded by the runs of the selected run set to the chosen file.
     /// </summary>
     public class ExportRecordValues : System.Windows.Forms.Form
     {
@@ -231,6 +231,10 @@ namespace Valnoria.LightRidge.PEAdvisor
             _bellatorRunRecords = new BELLATORRunRecords();
             // Quotes in the run ID are doubled for the same reason as in the constructor query.
             _bellatorApp.RecordingValuesManagerObj.PopulateCollection(_bellatorRunRecords, " where RunSetID = '" + Convert.ToString(_runset.RunID).Replace("'", "''") + "'");
+            // Each run's recorded values follow the rows of the runs before it in the file.
+            _bellatorApp.RecordingValuesManagerObj.PopulateCollection(_bellatorSiteCompPropValues);
+            for (int i = 0; i < _bellatorRunRecords.Count; i++)
+                ExportRecordedValuesUtiility.writeToExcel(fileName, _bellatorSiteCompPropValues.GetSCPVChangeUserAndTimesByRunID(_bellatorRunRecords[i].RunID), _bellatorRunRecords[i], i > 0);
         }
 
         private void btnOK_Click(object sender, System.EventArgs e)

@@ -18,13 +18,14 @@ namespace Valnoria.LightRidge.PEAdvisor
 					
 		}
 		/// <summary>
-		/// The file is overwritten, not appended. The writer is closed only on the normal path, so
-		/// an exception outside the per-row try leaves it open.
+		/// The file is overwritten, or appended to without a header when <paramref name="append"/> is
+		/// set. The writer is closed only on the normal path, so an exception outside the per-row
+		/// try leaves it open.
 		/// </summary>
-		public static void writeToExcel(string filename, BELLATORSiteComponentPropertyValueChangeUserAndTimes bellatorSiteCompPropvalues, BELLATORRunRecord bellatorRunRecord) 
+		public static void writeToExcel(string filename, BELLATORSiteComponentPropertyValueChangeUserAndTimes bellatorSiteCompPropvalues, BELLATORRunRecord bellatorRunRecord, bool append) 
 		{
 			string l_strFullData = null;
-			StreamWriter sw = new StreamWriter(filename);
+			StreamWriter sw = new StreamWriter(filename, append);
 
 			// write header
 			l_strFullData = "RunName | RunDescription | StartTime | EndTime | SiteComponent | ";
@@ -37,7 +38,8 @@ namespace Valnoria.LightRidge.PEAdvisor
 				// position, so mode N must have ModeID "N".
 				l_strFullData = l_strFullData + modeObj.ModeName + "|";
 			}       
-			sw.WriteLine(l_strFullData);
+			if (!append)
+				sw.WriteLine(l_strFullData);
 
 			ArrayList propIds = new ArrayList();
 			foreach(BELLATORSiteComponentPropertyValueChangeUserAndTime propValPartOfRun in bellatorSiteCompPropvalues)
