@@ -75,9 +75,10 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
-        /// A run set with one run that recorded P-101's Flow, as the run controller saves them
-        /// (SaveRunset, RecordRunActivity, SaveRecordingValues: the attribute's name, its plant
-        /// item, its value and the run's window) in the recording values database.
+        /// A run set with one run that recorded P-101's Flow in the recording values database, as
+        /// the run controller saves them (SaveRunset, RecordRunActivity, SaveRecordingValues: the
+        /// attribute's name, its plant item, its value and the run's window), with the value's ID
+        /// that the trends read them by (as TrendsAndViewsTests records one).
         /// </summary>
         private BaseObject[] Record(string name)
         {
