@@ -1,0 +1,245 @@
+// A historian point's values in the PEAdvisor (020): entered in the manual entry window (450) and
+// saved to the manual entry historian store, and plotted by its trend (HistTrends) opened from the
+// historian points window (150), over the project of PEAdvisorWithAPlantItem.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Windows.Forms;
+using Syncfusion.Windows.Forms.Grid.Grouping;
+using Valnoria.BusinessObjects;
+using Valnoria.LightRidge.BusinessObjects;
+using Valnoria.LightRidge.HistorianConnect;
+using Valnoria.LightRidge.PEAdvisor;
+using Valnoria.Utils.HeaderDispatcher;
+using Xunit;
+
+namespace Valnoria.Tests
+{
+    public class HistorianPointsTests : IClassFixture<PEAdvisorWithAPlantItem>
+    {
+        private const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
+        private readonly LoggedInPEAdvisor _pe;
+
+        public HistorianPointsTests(PEAdvisorWithAPlantItem model)
+        {
+            _pe = model.PE;
+        }
+
+        private static object Field(object target, string name)
+        {
+            return target.GetType().GetField(name, Private).GetValue(target);
+        }
+
+        private void AssertNoFaults()
+        {
+            var faults = new List<string>();
+            foreach (log4net.Core.LoggingEvent e in _pe.Log.GetEvents())
+                if (e.Level >= log4net.Core.Level.Warn) faults.Add(e.LoggerName + ": " + e.RenderedMessage);
+            foreach (Exception e in _pe.Errors) faults.Add(e.ToString());
+            Assert.True(faults.Count == 0, string.Join("\n", faults));
+        }
+
+        /// <summary>
+        /// The test database made the active tuning database, as the database settings window does,
+        /// and the run controller started as at the program's start: it loads the tuning historian.
+        /// </summary>
+        private BELLATORTuningConnection UseTheTuningDatabase()
+        {
+            var tuning = new BELLATORTuningConnection();
+            tuning.DatabaseName = "Valnoria";
+            tuning.DatabaseType = "SQLSERVER";
+            tuning.ServerName = _pe.Server.Server;
+            tuning.UserName = "valnoria";
+            tuning.IsActive = true;
+            _pe.App.GetOptions().TuningConnectionObj.Add(tuning);
+            Assert.True(_pe.App.RunControllerObj.Initialize());
+            return tuning;
+        }
+
+        /// <summary>A historian point of the model, added through the DBManager.</summary>
+        private BELLATORHistData AddPoint(string tag)
+        {
+            var point = new BELLATORHistData();
+            point.HistTag = tag;
+            BELLATORModel.HistDatas.Add(point);
+            _pe.App.DBManagerObj.CommitCollection(BELLATORModel.HistDatas.GetChanges());
+            Assert.False(point.HasError, point.ErrMsg);
+            BELLATORModel.HistDatas.RefreshCollection();
+            return point;
+        }
+
+        private void Delete(CustomCollection collection, BaseObject item)
+        {
+            item.MarkForDeletion();
+            collection.Add(item);
+            _pe.App.DBManagerObj.CommitCollection(collection);
+        }
+
+        private static Syncfusion.Grouping.Record RecordOf(GridGroupingControl grid, string tag)
+        {
+            foreach (Syncfusion.Grouping.Record record in grid.Table.Records)
+                if ((string)record.GetValue("HistTag") == tag) return record;
+            throw new Xunit.Sdk.XunitException(tag + " is not in the grid");
+        }
+
+        /// <summary>
+        /// What the user does in a dialog of the given type once a window shows it (modally, so
+        /// from the dialog's message loop).
+        /// </summary>
+        private static Timer InTheDialog<T>(Action<Form> act) where T : Form
+        {
+            var timer = new Timer();
+            timer.Interval = 50;
+            timer.Tick += (sender, e) =>
+            {
+                foreach (Form open in Application.OpenForms)
+                    if (open is T)
+                    {
+                        timer.Stop();
+                        act(open);
+                        return;
+                    }
+            };
+            timer.Start();
+            return timer;
+        }
+
+        /// <summary>
+        /// The manual entry window lists a point the historian has no history of; the value typed
+        /// in its row is saved, with the window's time, to the manual entry store the options name
+        /// (the tuning database); the point's history, asked for from the window's menu, reads it
+        /// back from there.
+        /// </summary>
+        [Fact]
+        public void AValueEnteredInTheManualEntryWindowIsSavedAndReadBack()
+        {
+            string tuningText = BELLATORHeaderText.GetHeaderString("SID_TUNING");
+            var options = _pe.App.GetOptions();
+            BELLATORTuningConnection tuning = UseTheTuningDatabase();
+            options.ManualEntryHistorianDataBaseObj.Type = tuningText;
+            string dataSource = _pe.App.ActiveRunControlSet.DataSourceType;
+            _pe.App.ActiveRunControlSet.DataSourceType = tuningText;
+            BELLATORHistData point = AddPoint("FI-450");
+            var store = (TuningHistorian)_pe.App.LoadedOffLineHistorianAssemblies[_pe.App.TUNNING];
+            BELLATORManualEntryHistorianDataSetDatas saved = null;
+            try
+            {
+                _pe.Log.Clear();
+                _pe.Errors.Clear();
+                Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(450));
+                var form = (ManualEntryForHistPoints)_pe.App.LRRUIManagerObj._windowStore[450];
+                var grid = (GridGroupingControl)Field(form, "gridManualEntryHistPoints");
+                RecordOf(grid, "FI-450").SetValue("InterfaceValue", "42.5");
+                var time = new DateTime(2026, 12, 14, 8, 30, 0);
+                ((DateTimePicker)Field(form, "dtDataSetTime")).Value = time;
+                form.Save();
+                AssertNoFaults();
+
+                RecordOf(grid, "FI-450").SetCurrent();
+                using (InTheDialog<ViewHistoryManualHistPoints>(history =>
+                {
+                    saved = (BELLATORManualEntryHistorianDataSetDatas)((GridGroupingControl)Field(history, "gridViewHistory")).DataSource;
+                    history.Close();
+                }))
+                    grid.ContextMenu.MenuItems[0].PerformClick();
+                AssertNoFaults();
+                Assert.Equal(1, saved.Count);
+                Assert.Equal("42.5", saved[0].InterfaceValue);
+                Assert.Equal(time, saved[0].EffectiveTime);
+            }
+            finally
+            {
+                if (saved != null)
+                    foreach (BELLATORManualEntryHistorianDataSetData data in saved)
+                    {
+                        var set = new BELLATORManualEntryHistorianDataSet();
+                        set.ID = data.DataSetID;
+                        set.ObjectState = Valnoria.Globals.Enums.DBOperation.Delete;
+                        store.CommitObject(set);
+                        data.ObjectState = Valnoria.Globals.Enums.DBOperation.Delete;
+                        store.CommitObject(data);
+                    }
+                Delete(new BELLATORHistDatas(), point);
+                options.TuningConnectionObj.Remove(tuning);
+                options.ManualEntryHistorianDataBaseObj.Type = null;
+                _pe.App.ActiveRunControlSet.DataSourceType = dataSource;
+                BELLATORModel.Initialize(_pe.App.DBManagerObj);
+            }
+        }
+
+        /// <summary>
+        /// A point's trend over a time window, asked for from the menu of the point's row in the
+        /// historian points window (the window's dialog given the time window), opens and plots the
+        /// point's average of each run's data set in the window.
+        /// </summary>
+        [Fact]
+        public void APointsTrendOpensFromTheHistorianPointsWindowAndPlotsItsValues()
+        {
+            BELLATORTuningConnection tuning = UseTheTuningDatabase();
+            BELLATORHistData point = AddPoint("FI-150");
+            var store = (TuningHistorian)_pe.App.LoadedOffLineHistorianAssemblies[_pe.App.TUNNING];
+            var sets = new List<BaseObject>();
+            try
+            {
+                // Two runs' data sets, saved as a run saves them.
+                string[] averages = { "61.5", "64" };
+                for (int day = 0; day < averages.Length; day++)
+                {
+                    var set = new BELLATORHistSavedSet();
+                    set.Name = "Trend test " + day;
+                    set.StartTime = new DateTime(2026, 12, 1).AddDays(day);
+                    set.EndTime = set.StartTime.AddHours(1);
+                    set.ObjectState = Valnoria.Globals.Enums.DBOperation.Create;
+                    var saved = new LordaVexPoint();
+                    saved.HistTag = point.HistTag;
+                    saved.DataSetID = set.ID;
+                    saved.AverageValueForPeriodEntered = averages[day];
+                    saved.ObjectState = Valnoria.Globals.Enums.DBOperation.ADD;
+                    var points = new LordaVexPoints();
+                    points.Add(saved);
+                    store.SetPoints(set, points, null);
+                    sets.Add(set);
+                    sets.Add(saved);
+                }
+
+                _pe.Log.Clear();
+                _pe.Errors.Clear();
+                Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(150));
+                var form = (Form)_pe.App.LRRUIManagerObj._windowStore[150];
+                var grid = (GridGroupingControl)Field(form, "gridHistorianData");
+                RecordOf(grid, "FI-150").SetCurrent();
+                var menu = (ContextMenu)Field(form, "gridContext");
+                typeof(ContextMenu).GetMethod("OnPopup", Private).Invoke(menu, new object[] { EventArgs.Empty });
+                // The user gives the dialog the time window of the runs and presses OK.
+                using (InTheDialog<HistTrendsDialog>(dialog =>
+                {
+                    ((DateTimePicker)Field(dialog, "dateTimePickerStart")).Value = new DateTime(2026, 11, 30);
+                    ((DateTimePicker)Field(dialog, "dateTimePickerEnd")).Value = new DateTime(2026, 12, 3);
+                    ((Button)Field(dialog, "btnOK")).PerformClick();
+                }))
+                    menu.MenuItems[3].PerformClick();
+                AssertNoFaults();
+
+                var trend = (HistTrends)_pe.App.LRRUIManagerObj._windowStore["HistTrend:FI-150"];
+                var chart = (Syncfusion.Windows.Forms.Chart.ChartControl)Field(trend, "chartControlTrends");
+                Assert.Equal(1, chart.Series.Count);
+                var series = chart.Series[0];
+                Assert.Equal(2, series.Points.Count);
+                Assert.Equal(61.5, series.Points[0].YValues[0]);
+                Assert.Equal(64, series.Points[1].YValues[0]);
+                trend.Close();
+            }
+            finally
+            {
+                foreach (BaseObject saved in sets)
+                {
+                    saved.MarkForDeletion();
+                    store.CommitObject(saved);
+                }
+                Delete(new BELLATORHistDatas(), point);
+                _pe.App.GetOptions().TuningConnectionObj.Remove(tuning);
+                BELLATORModel.Initialize(_pe.App.DBManagerObj);
+            }
+        }
+    }
+}
