@@ -550,7 +550,6 @@ namespace Valnoria.LightRidge.ApplicationManager
 			// The mapping name has to match the bound collection's type name, or the grid ignores
 			// this style and shows default columns.
 			ctsTableStyle.MappingName = "AccessControlDBEntities";
-            gridAccessibleDBs.TableStyles.Add(ctsTableStyle);
             clsGridUtilities.SetGridTableStyle(gridAccessibleDBs, "AccessControlDBEntities", ctsTableStyle);
 			// The columns the shared utility may have added are cleared, so only the two columns
 			// defined below appear.
@@ -575,8 +574,6 @@ namespace Valnoria.LightRidge.ApplicationManager
 			colAccessPermisssions.HeaderText = "Access Permissions";
 			colAccessPermisssions.Width = 130;
 			ctsTableStyle.GridColumnStyles.Add(colAccessPermisssions);
-			// add the new style.
-			gridAccessibleDBs.TableStyles.Add(ctsTableStyle);
 		}
         /// <summary>
         /// Binds the grid which contains the list of the UI globals/tables accessiable by the current Role/user
@@ -587,7 +584,6 @@ namespace Valnoria.LightRidge.ApplicationManager
 			DataGridTableStyle ctsTableStyle = new DataGridTableStyle();			
 			gridAccessibleUIs.TableStyles.Clear();			
 			ctsTableStyle.MappingName = "AccessControlUIEntities";
-            gridAccessibleUIs.TableStyles.Add(ctsTableStyle);
             clsGridUtilities.SetGridTableStyle(gridAccessibleUIs, "AccessControlUIEntities", ctsTableStyle);
 			gridAccessibleUIs.TableStyles[ctsTableStyle.MappingName].GridColumnStyles.Clear();
 																				
@@ -609,8 +605,6 @@ namespace Valnoria.LightRidge.ApplicationManager
 			colAccessPermisssions.HeaderText = "Access Permissions";
 			colAccessPermisssions.Width = 130;
 			ctsTableStyle.GridColumnStyles.Add(colAccessPermisssions);
-			// add the new style.
-			gridAccessibleUIs.TableStyles.Add(ctsTableStyle);
 		}
 
         /// <summary>

@@ -1,0 +1,222 @@
+// The ApplicationManager (015) at work on roles and users: a role made through its dialogs and its
+// permissions edited, a user mapped to it in the user role mappings pane, and a user's password
+// changed. The program is taken as after the administrator's login (its database logged in, its
+// main window shown); its modal dialogs are made as its menus make them, filled, and their OK
+// handlers called.
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Windows.Forms;
+using Valnoria.AccessControl.Model;
+using Valnoria.Database;
+using Valnoria.LightRidge.ApplicationManager;
+using Valnoria.LightRidge.BusinessObjects;
+using Valnoria.LightRidge.Options;
+using Xunit;
+
+namespace Valnoria.Tests
+{
+    public class RolesAndUsersTests : IClassFixture<SqlServerFixture>, IDisposable
+    {
+        private const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
+        private readonly BELLATORApp _app;
+        private readonly Valnoria.LightRidge.Options.DBOptions.DBInfo _connection;
+        private readonly object _appObject = AppDomain.CurrentDomain.GetData("AppObject");
+        private readonly bool _tracked = Valnoria.BusinessObjects.CustomCollection.IsInitialized;
+
+        public RolesAndUsersTests(SqlServerFixture server)
+        {
+            _app = (BELLATORApp)FormatterServices.GetUninitializedObject(typeof(BELLATORApp));
+            Set(_app, "optionsFile", "\\config\\options.xml");
+            Set(_app, "versionFile", "\\config\\version.xml");
+            _app.AppPath = Path.Combine(server.Root, "015_ValnoriaLightRidge");
+            AppDomain.CurrentDomain.SetData("AppObject", _app);
+            Assert.True((bool)typeof(BELLATORApp).GetMethod("LoadOptions", Private).Invoke(_app, null));
+            BELLATOROptions options = _app.GetOptions();
+            _connection = options.DataBaseConnectionInfosObj[options.SelectedDBIndex];
+            _connection.ServerName = server.Server;
+            var adapter = new DataAdapter();
+            adapter.Initialized(_connection);
+            PEAdvisorStartTests.RunScriptOnce(adapter.GetConnectionString(), Path.Combine(server.Root, "003_ValnoriaDatabase", "schema", "administrator.sql"), "Login",
+                "@UserName", "admin", "@Passwd", clsCryptography.EncryptedPassword("admin-pw"));
+            // What the login leaves: the login form, the connection and the logged-in database.
+            var login = new frmLogin(options) { UserName = "admin" };
+            Set(_app, "loginForm", login);
+            Set(_app, "_dbinf", _connection);
+            _app.DBManagerObj = new DBManager(_connection);
+            Assert.True(_app.DBManagerObj.Login("admin", "admin-pw"));
+            Valnoria.BusinessObjects.CustomCollection.IsInitialized = true;
+        }
+
+        public void Dispose()
+        {
+            Valnoria.BusinessObjects.CustomCollection.IsInitialized = _tracked;
+            AppDomain.CurrentDomain.SetData("AppObject", _appObject);
+        }
+
+        private static void Set(object target, string field, object value)
+        {
+            target.GetType().GetField(field, Private).SetValue(target, value);
+        }
+
+        private static T Field<T>(object target, string name)
+        {
+            return (T)target.GetType().GetField(name, Private).GetValue(target);
+        }
+
+        private static void Click(object target, string handler)
+        {
+            target.GetType().GetMethod(handler, Private).Invoke(target, new object[] { null, EventArgs.Empty });
+        }
+
+        private static void Select(ListControl list, string text)
+        {
+            int index = list is ComboBox ? ((ComboBox)list).FindStringExact(text) : ((ListBox)list).FindStringExact(text);
+            Assert.True(index >= 0, text);
+            list.SelectedIndex = index;
+        }
+
+        /// <summary>View > New RoleType, then View > New Role of that type under the Administrator.</summary>
+        private BELLATORRole MakeRole()
+        {
+            string name = Guid.NewGuid().ToString("N").Substring(0, 8);
+            var newType = new NewRoleTypeDialog();
+            Field<TextBox>(newType, "txtRoleType").Text = "type " + name;
+            Click(newType, "btnOK_Click");
+            Assert.Equal(DialogResult.OK, newType.DialogResult);
+            var newRole = new RolesDialog();
+            Field<TextBox>(newRole, "txtRoleName").Text = "role " + name;
+            Select(Field<ComboBox>(newRole, "cmbRoleType"), "type " + name);
+            Select(Field<ComboBox>(newRole, "cmbParentRole"), "Administrator");
+            Click(newRole, "btnOK_Click");
+            Assert.Equal(DialogResult.OK, newRole.DialogResult);
+            var roles = new BELLATORRoles();
+            _app.DBManagerObj.PopulateCollection(roles, false);
+            foreach (BELLATORRole role in roles)
+                if (role.RoleName == "role " + name) return role;
+            throw new Xunit.Sdk.XunitException("the role was not saved");
+        }
+
+        /// <summary>View > New User.</summary>
+        private string MakeUser(string password)
+        {
+            string name = "user " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var dialog = new NewUserDialog();
+            Field<TextBox>(dialog, "txtUserName").Text = name;
+            Field<TextBox>(dialog, "txtPassword").Text = password;
+            Field<TextBox>(dialog, "txtConfirmPassword").Text = password;
+            Click(dialog, "btnOK_Click");
+            Assert.Equal(DialogResult.OK, dialog.DialogResult);
+            return name;
+        }
+
+        /// <summary>The main window, shown, with the pane of a tree key selected in its tree.</summary>
+        private MainWindow ShowPane(string key)
+        {
+            var window = new MainWindow();
+            Set(_app, "_mainframe", window);
+            window.Show();
+            TreeView tree = Field<TreeView>(window, "trvMain");
+            foreach (TreeNode group in tree.Nodes[0].Nodes)
+                foreach (TreeNode node in group.Nodes)
+                    if ((string)node.Tag == key) tree.SelectedNode = node;
+            Application.DoEvents();
+            return window;
+        }
+
+        /// <summary>
+        /// A new role is given a screen (Access Permissions > Assign Screens); in its Properties the
+        /// screen's entry gets the letters C and A through Edit Permissions, which the properties
+        /// show after their refresh and the database holds.
+        /// </summary>
+        [Fact]
+        public void ARoleMadeInTheDialogsGetsItsScreenPermissionsEditedAndSaved()
+        {
+            BELLATORRole role = MakeRole();
+            string screen = "screen " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var newScreen = new NewScreensDialog();
+            Field<TextBox>(newScreen, "txtItemName").Text = screen;
+            Click(newScreen, "btnOK_Click");
+            using (MainWindow window = ShowPane("70"))
+            {
+                Control pane = Field<UCContainer>(window, "ucContainer1").ActivePane;
+                Select(Field<ComboBox>(pane, "cmbRoles"), role.RoleName);
+                Select(Field<ListBox>(pane, "lstBoxScreens"), screen);
+                Click(pane, "btnAssign_Click");
+            }
+
+            using (var properties = new RolesPropertiesDialog(role))
+            {
+                DataGrid grid = Field<DataGrid>(properties, "gridAccessibleUIs");
+                var entry = (AccessControlUIEntity)((CurrencyManager)properties.BindingContext[grid.DataSource]).Current;
+                var edit = new ChangePermissionsDialog("Not Assigned", null, entry);
+                ListBox letters = Field<ListBox>(edit, "lstBoxPermissions");
+                letters.SetSelected(letters.FindStringExact("C"), true);
+                letters.SetSelected(letters.FindStringExact("A"), true);
+                Click(edit, "btnApply_Click");
+                Click(properties, "mnuRefreshUIs_Click");
+                entry = (AccessControlUIEntity)((CurrencyManager)properties.BindingContext[grid.DataSource]).Current;
+                Assert.Equal("CA", entry.AccessPermissions);
+                Assert.Equal(role.RoleName, Field<TextBox>(properties, "txtRoleName").Text);
+            }
+            var saved = new AccessControlUIEntities();
+            new DBManager(_connection).PopulateCollection(saved, false);
+            Assert.Contains(saved.Cast<AccessControlUIEntity>(), e => e.RoleID == role.ID && e.AccessPermissions == "CA");
+        }
+
+        /// <summary>
+        /// Access Permissions > Assign Roles To User (60): a new user assigned to a new role is
+        /// mapped to it in the database and the pane says so.
+        /// </summary>
+        [Fact]
+        public void AUserAssignedToARoleInTheMappingsPaneIsMappedToIt()
+        {
+            BELLATORRole role = MakeRole();
+            string user = MakeUser("pw");
+            using (MainWindow window = ShowPane("60"))
+            {
+                Control pane = Field<UCContainer>(window, "ucContainer1").ActivePane;
+                Select(Field<ComboBox>(pane, "cmbUsers"), user);
+                Select(Field<ListBox>(pane, "lstBoxRoles"), role.RoleName);
+                Click(pane, "btnAssign_Click");
+                Application.DoEvents();
+                // The pane reloads its lists after the assignment; the user is chosen again.
+                Select(Field<ComboBox>(pane, "cmbUsers"), user);
+                Assert.Equal(user + " is mapped to " + role.RoleName + ".", Field<Label>(pane, "lblRoleDesc").Text);
+            }
+            var logins = new BELLATORLogins();
+            var mappings = new BELLATORUserRoleMappings();
+            new DBManager(_connection).PopulateCollection(logins, false);
+            new DBManager(_connection).PopulateCollection(mappings, false);
+            BELLATORLogin login = logins.Cast<BELLATORLogin>().Single(l => l.UserName == user);
+            Assert.Equal(role.ID, mappings.GetUserRoleMappingForUserId(login.UserID).RoleID);
+        }
+
+        /// <summary>
+        /// Users (10) > Change Password on a user: the login then takes the new password and
+        /// refuses the old one.
+        /// </summary>
+        [Fact]
+        public void APasswordChangedFromTheUsersPaneIsTheOneTheLoginTakes()
+        {
+            string user = MakeUser("old-pw");
+            using (MainWindow window = ShowPane("10"))
+            {
+                Control pane = Field<UCContainer>(window, "ucContainer1").ActivePane;
+                var logins = (BELLATORLogins)pane.GetType().GetField("_bellatorLogins", Private).GetValue(pane);
+                // Change Password takes the grid's current user.
+                var current = (CurrencyManager)pane.BindingContext[logins];
+                current.Position = logins.IndexOf(logins.Cast<BELLATORLogin>().Single(l => l.UserName == user));
+                var dialog = new ChangePasswordDialog((BELLATORLogin)current.Current);
+                Field<TextBox>(dialog, "txtPassword").Text = "new-pw";
+                Field<TextBox>(dialog, "txtConfirmPassword").Text = "new-pw";
+                Click(dialog, "btnOK_Click");
+                Assert.Equal(DialogResult.OK, dialog.DialogResult);
+            }
+            Assert.True(new DBManager(_connection).Login(user, "new-pw"));
+            Assert.False(new DBManager(_connection).Login(user, "old-pw"));
+        }
+    }
+}
