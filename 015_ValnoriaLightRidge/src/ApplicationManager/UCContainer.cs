@@ -45,8 +45,9 @@ namespace Valnoria.LightRidge.ApplicationManager
 		}
 
 		/// <summary>
-		/// Shows the screen for a tree key: "10" users, "60" user role mappings, "70" screens
-		/// assigned to roles, "90" directions and derivations, "120" update, "170" web users.
+		/// Shows the screen for a tree key: "10" users, "20" roles, "60" user role mappings, "70"
+		/// screens assigned to roles, "80" DB tables assigned to roles, "90" directions and
+		/// derivations, "120" update, "170" web users.
 		/// </summary>
 		public void ActivateControl(string key, object parameter)
 		{
@@ -59,10 +60,14 @@ namespace Valnoria.LightRidge.ApplicationManager
 			{
 				case "10":
 					return new UsersUC();
+				case "20":
+					return new RolesUC();
 				case "60":
 					return new UserRoleMappingsUC();
 				case "70":
 					return new AssignScreensUC();
+				case "80":
+					return new AssignDBTablesUC();
 				case "90":
 					return new SimpleGrpedPptiesUC();
 				case "120":
