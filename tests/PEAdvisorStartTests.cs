@@ -35,14 +35,19 @@ namespace Valnoria.Tests
 
         /// <summary>
         /// The program reads some files beside itself; under the test host that is the host's
-        /// folder, which gets the program's own copy (from 020's folder) when it has none.
+        /// folder, which gets the program's own copy (from 020's folder) when it has none or another one.
         /// </summary>
         private void Beside(string name, string source)
         {
             string path = Path.Combine(Application.StartupPath, name);
             Directory.CreateDirectory(Path.GetDirectoryName(path));
-            if (!File.Exists(path))
-                File.Copy(Path.Combine(_server.Root, "020_ValnoriaLightRidgePEAdvisor", source), path);
+            string copy = Path.Combine(_server.Root, "020_ValnoriaLightRidgePEAdvisor", source);
+            if (!File.Exists(path) || new FileInfo(path).Length != new FileInfo(copy).Length)
+            {
+                // Through a new file, as the one there may be open in another test run.
+                File.Copy(copy, path + ".new", true);
+                if (File.Exists(path)) File.Replace(path + ".new", path, null); else File.Move(path + ".new", path);
+            }
         }
 
         private void EnsureHeaderStrings()
