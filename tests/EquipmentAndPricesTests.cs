@@ -81,10 +81,21 @@ namespace Valnoria.Tests
             return null;
         }
 
+        /// <summary>Closes a window as the user does; the prompt for unsaved changes a failed test leaves is closed too.</summary>
         private void Close(int id)
         {
-            if (_pe.App.LRRUIManagerObj._windowStore.ContainsKey(id))
-                ((Form)_pe.App.LRRUIManagerObj._windowStore[id]).Close();
+            EventHandler idle = (sender, e) =>
+            {
+                foreach (Form form in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
+                    if (form.Visible && form.GetType().Name == "MessageBoxForm") form.Close();
+            };
+            Application.Idle += idle;
+            try
+            {
+                if (_pe.App.LRRUIManagerObj._windowStore.ContainsKey(id))
+                    ((Form)_pe.App.LRRUIManagerObj._windowStore[id]).Close();
+            }
+            finally { Application.Idle -= idle; }
         }
 
         /// <summary>
