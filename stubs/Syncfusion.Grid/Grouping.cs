@@ -435,7 +435,15 @@ namespace Syncfusion.Grouping
             return props.Find(f?.MappingName ?? name, true) ?? props.Find(name, true);
         }
 
-        public CurrencyManager GetCurrencyManager() => null;
+        /// <summary>The currency manager of the source list, at the current record's row.</summary>
+        public CurrencyManager GetCurrencyManager()
+        {
+            if (SourceList == null) return null;
+            var manager = (CurrencyManager)new BindingContext()[SourceList];
+            int i = current == null ? -1 : SourceList.IndexOf(current.GetData());
+            if (i >= 0) manager.Position = i;
+            return manager;
+        }
 
         /// <summary>Reads the data source again and sorts, filters and groups its records.</summary>
         public void Invalidate() { all = null; }
