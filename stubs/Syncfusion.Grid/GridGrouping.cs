@@ -675,6 +675,8 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
 
         void OnCurrentCellActivated()
         {
+            // The record of the current cell's row becomes the current record, as in Syncfusion.
+            (TableModel.GetDisplayElementAt(TableControl.CurrentCell.RowIndex) as Record)?.SetCurrent();
             var e = new GridTableControlEventArgs(TableControl);
             TableControlCurrentCellChanged?.Invoke(this, e);
             TableControlCurrentCellMoved?.Invoke(this, new GridTableControlCurrentCellMovedEventArgs(TableControl));
