@@ -393,17 +393,23 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         public new GridTableModel Model => this;
         public GridTableDescriptor TableDescriptor => Table.TableDescriptor;
         internal List<Element> Rows2 = new List<Element>();
-        /// <summary>The caption row (0) and column header row, -1 when not shown; records start at FirstRecordRow.</summary>
-        internal int CaptionRow = -1, HeaderRow = 0, FirstRecordRow = 1;
+        /// <summary>
+        /// As in the grouping grid, row 0 is a hidden row; the caption, column header and filter bar rows
+        /// (-1 when not shown) follow in that order, and records start at FirstRecordRow: row 3, or 4
+        /// with the filter bar, when caption and headers are shown.
+        /// </summary>
+        internal int CaptionRow = -1, HeaderRow = 1, FilterBarRow = -1, FirstRecordRow = 2;
 
         /// <summary>Lays out the rows and columns from the table's elements.</summary>
         internal void Layout()
         {
             var opts = TableDescriptor.TopLevelGroupOptions;
-            CaptionRow = opts.ShowCaption && !string.IsNullOrEmpty(opts.CaptionText) ? 0 : -1;
-            HeaderRow = opts.ShowColumnHeaders ? CaptionRow + 1 : -1;
-            FirstRecordRow = Math.Max(1, Math.Max(CaptionRow, HeaderRow) + 1);
-            Rows.HeaderCount = Math.Max(CaptionRow, HeaderRow);
+            int next = 1;
+            CaptionRow = opts.ShowCaption && !string.IsNullOrEmpty(opts.CaptionText) ? next++ : -1;
+            HeaderRow = opts.ShowColumnHeaders ? next++ : -1;
+            FilterBarRow = opts.ShowFilterBar ? next++ : -1;
+            FirstRecordRow = next;
+            Rows.HeaderCount = FirstRecordRow - 1;
             Rows2.Clear();
             foreach (var e in Table.Elements) Rows2.Add(e);
             if (!TableDescriptor.Columns.Explicit) { Table.Records.GetEnumerator(); }
@@ -413,10 +419,10 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
             base.RowCount = Rows2.Count + FirstRecordRow - 1;
             ColWidths.SetSize(0, TableDescriptor.TableOptions.ShowRowHeader ? 17 : 0);
             for (int i = 0; i < vis.Count; i++) ColWidths.SetSize(i + 1, vis[i].Width);
-            Properties.ColHeaders = CaptionRow == 0 || HeaderRow == 0;
+            Properties.ColHeaders = false;
             Properties.RowHeaders = TableDescriptor.TableOptions.ShowRowHeader;
             CoveredRanges.Clear();
-            if (CaptionRow == 0 && vis.Count > 0) CoveredRanges.Add(GridRangeInfo.Cells(0, 0, 0, vis.Count));
+            if (CaptionRow > 0 && vis.Count > 0) CoveredRanges.Add(GridRangeInfo.Cells(CaptionRow, 0, CaptionRow, vis.Count));
             for (int i = 0; i < Rows2.Count; i++)
                 if (Rows2[i].Kind == DisplayElementKind.Caption && vis.Count > 1) CoveredRanges.Add(GridRangeInfo.Cells(i + FirstRecordRow, 1, i + FirstRecordRow, vis.Count));
         }
@@ -440,6 +446,7 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
             el = null; column = GetColumnDescriptorAt(col);
             if (row == CaptionRow) return GridTableCellType.CaptionCell;
             if (row == HeaderRow) return col == 0 ? GridTableCellType.TopLeftHeaderCell : GridTableCellType.ColumnHeaderCell;
+            if (row == FilterBarRow) return GridTableCellType.FilterBarCell;
             el = GetDisplayElementAt(row);
             if (el == null) return GridTableCellType.None;
             if (el.Kind == DisplayElementKind.Caption) return GridTableCellType.GroupCaptionCell;
@@ -480,6 +487,11 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
                     style.ReadOnly = true;
                     Apply(style, app, GridTableCellType.GroupCaptionCell);
                     style.CellValue = TableDescriptor.TopLevelGroupOptions.CaptionText.Replace("{RecordCount}", Table.Records.Count.ToString()).Replace("{TableName}", TableDescriptor.Name);
+                    break;
+                case GridTableCellType.FilterBarCell:
+                    style.CellType = "FilterBarCell";
+                    style.ReadOnly = true;
+                    Apply(style, app, GridTableCellType.FilterBarCell);
                     break;
                 case GridTableCellType.GroupCaptionCell:
                     Apply(style, app, GridTableCellType.GroupCaptionCell);
