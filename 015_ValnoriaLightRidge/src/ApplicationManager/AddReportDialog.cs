@@ -9,6 +9,7 @@ using System.Reflection;
 using System.Web.Services.Protocols;
 using System.IO;
 using System.Data;
+using Microsoft.SqlServer.ReportingService2005;
 namespace Valnoria.LightRidge.ApplicationManager
 {
 	/// <summary>
@@ -212,11 +213,10 @@ namespace Valnoria.LightRidge.ApplicationManager
 			int columnCount = ((DataTable)dgReports.DataSource).Columns.Count;
 			for(int i = 0; i< ((DataTable)dgReports.DataSource).Rows.Count;i++)
 			{
-				// Column 0 here is the first grid column, which is the "Select" column, and column
-				// 1 is "ReportName". Reordering the column styles in SelectReports changes what
-				// these reads return.
-				string RptName=Convert.ToString(dgReports[i,0]);
-				ReportPath=Convert.ToString(dgReports[i,1]);
+				// Column 0 is the "Select" column, 1 "ReportName" and 2 "ReportPath". Reordering the
+				// column styles in SelectReports changes what these reads return.
+				string RptName=Convert.ToString(dgReports[i,1]);
+				ReportPath=Convert.ToString(dgReports[i,2]);
 
 				ReportServerURL = "http://"+_serverName+"/ReportServer";
 				DatabaseServer=_serverName;
@@ -287,8 +287,8 @@ namespace Valnoria.LightRidge.ApplicationManager
 			Deploy();
 		}
 		/// <summary>
-		/// Each entry is parsed back into fields, and the file at ReportPath is read into memory.
-		/// The bytes and rptName are not used after this.
+		/// Each entry is parsed back into fields, and the file at ReportPath is read into memory and
+		/// put on the report server under the Folder setting, named by its file name.
 		/// </summary>
 		private void Deploy()
 		{
@@ -303,7 +303,11 @@ namespace Valnoria.LightRidge.ApplicationManager
 					reportDefinition = new Byte[stream.Length];
 					stream.Read(reportDefinition,0,(int) stream.Length);
 					stream.Close();
-					string rptName = ReportPath.Substring(ReportPath.LastIndexOf(@"\")+1);
+					string rptName = Path.GetFileName(ReportPath);
+					ReportingService2005 rs = new ReportingService2005();
+					rs.Url = "http://" + _serverName + "/ReportServer/ReportService2005.asmx";
+					rs.Credentials = System.Net.CredentialCache.DefaultCredentials;
+					rs.CreateReport(rptName, "/" + _folder, true, reportDefinition);
 				}
 			}
 		}
@@ -324,10 +328,10 @@ namespace Valnoria.LightRidge.ApplicationManager
 						int intRowCount = ((DataTable)dgReports.DataSource).Rows.Count;
 						for(int i = 0; i < intRowCount; i++)
 						{
-							string repName = Convert.ToString(dgReports[i,0]);
+							string repName = Convert.ToString(dgReports[i,1]);
 							if(repName == element.GetAttribute("ReportName"))
 							{
-								string rptPath = Convert.ToString(dgReports[i,1]);
+								string rptPath = Convert.ToString(dgReports[i,2]);
 								string conString = ("DBName="+element.GetAttribute("DatabaseName")+";DataSource="+element.GetAttribute("DataSource")+ ";ReportPath=" + rptPath);
 								ConnectionStrings.Add(conString);
 								break;
@@ -444,7 +448,7 @@ namespace Valnoria.LightRidge.ApplicationManager
 				{
 					string filename = selectedList[i];
 					this.dataRow = this.dtReports.NewRow();
-					string[] splitName = filename.Split('\\');
+					string[] splitName = filename.Split('\\', '/');
 					this.dataRow["ReportPath"] = filename;
 					this.dataRow["ReportName"] = splitName[splitName.Length -1];
 					this.dtReports.Rows.Add(this.dataRow);
@@ -479,9 +483,6 @@ namespace Valnoria.LightRidge.ApplicationManager
 			dgColReports.Width = 600;
 			cmStyle.GridColumnStyles.Add(dgColReports);
 			
-			// cmStyle was already added earlier in this method. Adding it again with the same
-			// mapping name throws ArgumentException.
-			dgReports.TableStyles.Add(cmStyle);						
 			dgReports.DataSource = dtReports;
 
 		}

@@ -47,7 +47,7 @@ namespace Valnoria.LightRidge.ApplicationManager
 		/// <summary>
 		/// Shows the screen for a tree key: "10" users, "20" roles, "60" user role mappings, "70"
 		/// screens assigned to roles, "80" DB tables assigned to roles, "90" directions and
-		/// derivations, "120" update, "170" web users.
+		/// derivations, "120" update, "170" web users, "180" the report server (datasource configuration).
 		/// </summary>
 		public void ActivateControl(string key, object parameter)
 		{
@@ -74,6 +74,8 @@ namespace Valnoria.LightRidge.ApplicationManager
 					return new UpdateUC();
 				case "170":
 					return new WebUsersUC();
+				case "180":
+					return new DatasourceConfigurationUC();
 				default:
 					return null;
 			}

@@ -1,6 +1,7 @@
 // The report server proxy's own types (ReportingService2005.cs and .2.cs name them; they are
-// generated from the service description with the proxy): the items and data sources the report
-// window reads, the header and definition types the proxy's signatures name, and the
+// generated from the service description with the proxy): the calls the report window makes and
+// the one ApplicationManager's AddReportDialog deploys with (CreateReport), the items and data
+// sources the report window reads, the header and definition types the proxy's signatures name, and the
 // *CompletedEventArgs its event delegates take. Only what the proxy and its callers use.
 using System;
 using System.ComponentModel;
@@ -25,6 +26,12 @@ namespace Microsoft.SqlServer.ReportingService2005 {
         public DataSource[] GetItemDataSources(string Item) {
             object[] results = this.Invoke("GetItemDataSources", new object[] { Item });
             return (DataSource[])results[0];
+        }
+
+        /// <summary>Puts the report definition <paramref name="Definition"/> on the server as <paramref name="Report"/> under <paramref name="Parent"/>.</summary>
+        [SoapDocumentMethod(ReportingService2005.ServiceNamespace + "/CreateReport", RequestNamespace = ReportingService2005.ServiceNamespace, ResponseNamespace = ReportingService2005.ServiceNamespace, Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+        public void CreateReport(string Report, string Parent, bool Overwrite, [XmlElement(DataType = "base64Binary")] byte[] Definition) {
+            this.Invoke("CreateReport", new object[] { Report, Parent, Overwrite, Definition });
         }
 
         internal const string ServiceNamespace = "http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices";
