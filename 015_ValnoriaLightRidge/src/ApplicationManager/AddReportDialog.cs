@@ -460,7 +460,7 @@ namespace Valnoria.LightRidge.ApplicationManager
 			// The mapping name does not match dtReports' TableName, so this style may not apply to
 			// the bound table.
 			cmStyle.MappingName = "BELLATORReports";
-			dgReports.TableStyles.Add(cmStyle);
+			// SetGridTableStyle adds the style to the grid, once.
 			clsGridUtilities.SetGridTableStyle(this.dgReports, "BELLATORReports", cmStyle);
 			dgReports.TableStyles[cmStyle.MappingName].GridColumnStyles.Clear();
 
