@@ -1,19 +1,21 @@
-// The report window (640) and the dashboard viewer (620) as the program opens them, in the
-// logged-in program of the screens test.
+// The report window (640), with a report deployed from ApplicationManager's Datasource
+// Configuration pane, and the dashboard viewer (620) as the program opens them, in the logged-in
+// program of the screens test.
 using System;
 using System.Collections;
 using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization;
 using System.Windows.Forms;
-using System.Xml;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.PEAdvisor;
 using Valnoria.LightRidge.PEAdvisor.DashBoard;
 using Valnoria.LightRidge.PEAdvisor.Reports;
 using Valnoria.Stubs.Reporting;
 using Xunit;
+using AppManager = Valnoria.LightRidge.ApplicationManager;
 
 namespace Valnoria.Tests
 {
@@ -37,51 +39,110 @@ namespace Valnoria.Tests
             Assert.Empty(_pe.Errors);
         }
 
+        private static T Field<T>(object target, string name)
+        {
+            return (T)target.GetType().GetField(name, Private).GetValue(target);
+        }
+
         /// <summary>
-        /// The report window lists the reports of the report server the database names, here a
-        /// server that serves what the shipped configuration holds with one report added.
+        /// In ApplicationManager's Datasource Configuration pane (tree key 180) the user names the
+        /// report server (the stand-in, serving an empty folder), saves it and deploys a report
+        /// file through Add Reports (Select Reports, the file dialog, Deploy); the report window
+        /// (640) then lists the report under the deploy folder and, chosen, shows its data source.
         /// </summary>
         [Fact]
-        public void ReportWindowListsTheReportsOfTheReportServer()
+        public void AReportDeployedFromTheDatasourceConfigurationPaneIsListedInTheReportWindow()
         {
-            // The window reads the configuration beside the program, here the test host.
+            // Both programs read the report configuration beside them, here the test host.
             string path = Path.Combine(Application.StartupPath, "config", "ReportServerConfig.xml");
-            if (!File.Exists(path))
-                File.Copy(Path.Combine(_pe.App.AppPath, "config", "ReportServerConfig.xml"), path);
-            XmlDocument configuration = new XmlDocument();
-            configuration.Load(path);
-            XmlElement report = configuration.CreateElement("Report");
-            report.SetAttribute("ReportName", "Boilers");
-            report.SetAttribute("ReportPath", "/Plant/Daily/Boilers");
-            report.SetAttribute("DatabaseServer", "localhost");
-            report.SetAttribute("DatabaseName", "Valnoria");
-            report.SetAttribute("DataSource", "PlantDB");
-            configuration.SelectSingleNode("//ReportDetails").AppendChild(report);
-            using (ReportServer server = new ReportServer(configuration))
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.Copy(Path.Combine(_pe.Server.Root, "015_ValnoriaLightRidge", "config", "ReportServerConfig.xml"), path, true);
+            string report = Path.Combine(_pe.Server.Root, "tests", "data", "reports", "Boilers.rdl");
+            string reports = Path.Combine(Path.GetTempPath(), "reports-" + Guid.NewGuid().ToString("N"));
+            var manager = (AppManager.BELLATORApp)FormatterServices.GetUninitializedObject(typeof(AppManager.BELLATORApp));
+            manager.DBManagerObj = _pe.App.DBManagerObj;
+            bool selected = false, chosen = false, deployed = false;
+            EventHandler idle = null;
+            try
             {
-                BELLATORDefaultRSInfo rsInfo = new BELLATORDefaultRSInfo();
-                rsInfo.ReportServerName = server.Name;
-                _pe.App.DBManagerObj.CommitObject(rsInfo);
-                try
+                using (ReportServer server = new ReportServer(0, reports))
                 {
+                    AppDomain.CurrentDomain.SetData("AppObject", manager);
+                    try
+                    {
+                        using (var window = new Form())
+                        {
+                            var container = new AppManager.UCContainer();
+                            window.Controls.Add(container);
+                            container.ActivateControl("180", null);
+                            window.Show();
+                            Field<TextBox>(container.ActivePane, "txtServerName").Text = server.Name;
+                            Field<Button>(container.ActivePane, "btnSave").PerformClick();
+                            idle = (sender, e) =>
+                            {
+                                foreach (Form open in Application.OpenForms.Cast<Form>().ToArray())
+                                {
+                                    if (!open.Visible) continue;
+                                    if (open.GetType().Name == "MessageBoxForm") { deployed = true; open.Close(); }
+                                    else if (open.GetType().Name == "DialogForm" && !chosen)
+                                    {
+                                        // The file dialog: the file's name typed, then Open.
+                                        chosen = true;
+                                        Controls(open).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = report;
+                                        Controls(open).OfType<Button>().First(b => b.Text == "Open").PerformClick();
+                                    }
+                                    else if (open is AppManager.AddReportDialog && !selected)
+                                    {
+                                        selected = true;
+                                        Field<Button>(open, "btnFileDialog").PerformClick();
+                                        Field<Button>(open, "btnDeploy").PerformClick();
+                                    }
+                                }
+                            };
+                            // The message boxes are closed throughout, so a failing step fails the test.
+                            Application.Idle += idle;
+                            Field<Button>(container.ActivePane, "btnAddReports").PerformClick();
+                            Assert.True(deployed);
+                        }
+                    }
+                    finally
+                    {
+                        AppDomain.CurrentDomain.SetData("AppObject", _pe.App);
+                    }
                     _pe.Log.Clear();
                     _pe.Errors.Clear();
                     Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(640));
                     AssertNothingFailed();
                     Form form = (Form)_pe.App.LRRUIManagerObj._windowStore[640];
-                    TreeView tree = (TreeView)typeof(BELLATORReportViewer).GetField("trvReportList", Private).GetValue(form);
-                    Assert.Equal("Plant", Assert.Single(tree.Nodes.Cast<TreeNode>()).Text);
-                    Assert.Equal("Boilers", tree.Nodes[0].Nodes[0].Nodes[0].Text);
-                    // Choosing the report reads its data source from the server.
-                    tree.SelectedNode = tree.Nodes[0].Nodes[0].Nodes[0];
+                    TreeView tree = Field<TreeView>(form, "trvReportList");
+                    TreeNode folder = Assert.Single(tree.Nodes.Cast<TreeNode>());
+                    Assert.Equal("LightRidge Reports", folder.Text);
+                    Assert.Equal("Boilers.rdl", folder.Nodes[0].Text);
+                    // Choosing the report shows its data source, asked of the server.
+                    tree.SelectedNode = folder.Nodes[0];
                     AssertNothingFailed();
-                    Assert.Equal("Valnoria", ((BELLATORReportViewer)form).GetReportDetails("Boilers").DBName);
+                    ListView shown = Field<ListView>(Field<Microsoft.Reporting.WinForms.ReportViewer>(form, "rvReportDisplay"), "_list");
+                    Assert.Equal("PlantDB", shown.Items[1].Text);
+                    form.Close();
                 }
-                finally
-                {
-                    rsInfo.MarkForDeletion();
-                    _pe.App.DBManagerObj.CommitObject(rsInfo);
-                }
+            }
+            finally
+            {
+                Application.Idle -= idle;
+                BELLATORDefaultRSInfo rsInfo = new BELLATORDefaultRSInfo();
+                _pe.App.DBManagerObj.PopulateObject(rsInfo, typeof(BELLATORDefaultRSInfo), "");
+                rsInfo.MarkForDeletion();
+                _pe.App.DBManagerObj.CommitObject(rsInfo);
+                Directory.Delete(reports, true);
+            }
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> Controls(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                yield return child;
+                foreach (Control grandchild in Controls(child)) yield return grandchild;
             }
         }
 
