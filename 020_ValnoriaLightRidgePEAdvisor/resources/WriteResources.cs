@@ -85,10 +85,38 @@ class G {
   }
   static void File(string name, byte[] data) { System.IO.File.WriteAllBytes(Path.Combine(dir, "embedded", name), data); }
   static byte[] Image(int w, int h, ImageFormat f) { var ms = new MemoryStream(); Blank(w, h).Save(ms, f); return ms.ToArray(); }
-  static byte[] Palette() {
+  // A symbol palette of the nodes given, as 009's SymbolsList reads it (SOAP).
+  static byte[] Palette(params Syncfusion.Windows.Forms.Diagram.Node[] nodes) {
+    var palette = new Syncfusion.Windows.Forms.Diagram.SymbolPalette();
+    foreach (var n in nodes) palette.AppendChild(n);
     var ms = new MemoryStream();
-    new SoapFormatter().Serialize(ms, new Syncfusion.Windows.Forms.Diagram.SymbolPalette());
+    new SoapFormatter { AssemblyFormat = System.Runtime.Serialization.Formatters.FormatterAssemblyStyle.Simple }.Serialize(ms, palette);
     return ms.ToArray();
+  }
+  // The built dashboard controls (020 bin/Debug: build Valnoria.sln first), which the dashboard palettes host.
+  static System.Reflection.Assembly Built(string root, string name) {
+    string bin = Path.Combine(root, "020_ValnoriaLightRidgePEAdvisor", "bin", "Debug");
+    AppDomain.CurrentDomain.AssemblyResolve += (s, e) => {
+      string f = Path.Combine(bin, new System.Reflection.AssemblyName(e.Name).Name + ".dll");
+      return System.IO.File.Exists(f) ? System.Reflection.Assembly.LoadFrom(f) : null;
+    };
+    return System.Reflection.Assembly.LoadFrom(Path.Combine(bin, name));
+  }
+  // A plain symbol (a 60 by 40 box), named for its palette's list.
+  static Syncfusion.Windows.Forms.Diagram.Node Symbol(string name) {
+    var box = new Syncfusion.Windows.Forms.Diagram.Rectangle(0, 0, 60, 40);
+    box.FillStyle.Color = Color.LightSteelBlue;
+    var n = new Syncfusion.Windows.Forms.Diagram.Symbol { Name = name, Size = new SizeF(60, 40) };
+    n.AppendChild(box);
+    return n;
+  }
+  // A dashboard control's palette: its control hosted by a node named "ControlNode".
+  static Syncfusion.Windows.Forms.Diagram.Node Dashboard(System.Reflection.Assembly controls, string type, string name) {
+    var c = (Control)Activator.CreateInstance(controls.GetType("Valnoria.LightRidge.DashBoardControlsLibrary." + type, true));
+    var node = new Syncfusion.Windows.Forms.Diagram.ControlNode(c) { Name = "ControlNode", Size = c.Size };
+    var palette = new Syncfusion.Windows.Forms.Diagram.SymbolPalette { Name = name, Size = c.Size };
+    palette.AppendChild(node);
+    return palette;
   }
 
   static IEnumerable<string> Sources(string root) {
@@ -282,8 +310,17 @@ class G {
     foreach (var n in new[]{"NONE","BAD","HIGH","GOOD"}) File("Valnoria.LightRidge.PEAdvisor." + n + ".jpg", Image(16, 16, ImageFormat.Jpeg));
     foreach (var n in new[]{"Restore","minimize","maximize","close"}) File("Valnoria.BelreRen.PEAdvisor." + n + ".gif", Image(16, 16, ImageFormat.Gif));
     foreach (var n in new[]{"PricePanel","PriceDetail","OrderEntry","MessagePanel","DealBlotter","OffAll"}) File("Valnoria.CCLibrary.Controls.ToolBar." + n + ".ico", IcoBytes());
-    foreach (var n in new[]{"Symbols.Equipment","DashBoardControls.DashBoard","Symbols.Systems","Symbols.SourceSink","Symbols.Lines1","Symbols.ComplexEqp","Symbols.Aggregates","Symbols.Grid"})
-      File("Valnoria.Lightridge.LRRUI.Controls." + n + ".edp", Palette());
+    // Each palette holds a plain symbol; DashBoard.edp one palette per dashboard control of 005.
+    var dc = Built(a[1], "Valnoria.LightRidge.DashBoardControlsLibrary.dll");
+    File("Valnoria.Lightridge.LRRUI.Controls.Symbols.Equipment.edp", Palette(Symbol("Equipment")));
+    File("Valnoria.Lightridge.LRRUI.Controls.Symbols.Systems.edp", Palette(Symbol("Header")));
+    File("Valnoria.Lightridge.LRRUI.Controls.Symbols.SourceSink.edp", Palette(Symbol("Source")));
+    File("Valnoria.Lightridge.LRRUI.Controls.Symbols.Lines1.edp", Palette(Symbol("Line")));
+    File("Valnoria.Lightridge.LRRUI.Controls.Symbols.ComplexEqp.edp", Palette(Symbol("Complex Equipment")));
+    File("Valnoria.Lightridge.LRRUI.Controls.Symbols.Aggregates.edp", Palette(Symbol("Aggregate")));
+    File("Valnoria.Lightridge.LRRUI.Controls.Symbols.Grid.edp", Palette(Symbol("Grid")));
+    File("Valnoria.Lightridge.LRRUI.Controls.DashBoardControls.DashBoard.edp", Palette(Dashboard(dc, "DialControl", "Dial"), Dashboard(dc, "GaugeControl", "Gauge"),
+      Dashboard(dc, "MeterControl", "Meter"), Dashboard(dc, "SmallMeterControl", "Small Meter"), Dashboard(dc, "ThermometerControl", "Thermometer"), Dashboard(dc, "LineChartControl", "Line Chart")));
 
     // Read from the startup folder (copied to the output, not embedded): the Custom palette that
     // SymbolsList loads from Custom.edp (and writes back when it closes).

@@ -11,7 +11,8 @@ namespace Valnoria.LightRidge.PEAdvisor
 {
 	/// <summary>
 	/// Implementer's graphics window. Each saved view opened here becomes a tab whose only control
-	/// is the view's canvas, bound in implementer mode. A pan-and-zoom panel sits beside the tabs.
+	/// is the view's canvas, bound in implementer mode. The symbol palettes (009's SymbolsList) sit on the
+	/// left, their symbols dragged onto the selected tab's canvas; a pan-and-zoom panel sits on the right.
 	/// </summary>
 	public class ImplementerScreen : System.Windows.Forms.Form, ILRRUIContainer
 	{
@@ -19,6 +20,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 		private System.Windows.Forms.TabControl tabCanvas;
 		private System.Windows.Forms.Panel pnlPanAndZoom;
 		private Syncfusion.Windows.Forms.Diagram.Controls.OverviewControl overviewControl1;
+		private SymbolsList symbolsList;
 
 		private GraphicsManagers gms = null;
 		private BELLATORApp _bellatorApp = null;
@@ -42,6 +44,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 			this.tabCanvas = new System.Windows.Forms.TabControl();
 			this.pnlPanAndZoom = new System.Windows.Forms.Panel();
 			this.overviewControl1 = new Syncfusion.Windows.Forms.Diagram.Controls.OverviewControl();
+			this.symbolsList = new SymbolsList();
 			this.pnlPanAndZoom.SuspendLayout();
 			this.SuspendLayout();
 			// 
@@ -55,6 +58,12 @@ namespace Valnoria.LightRidge.PEAdvisor
 			// 
 			this.tabCanvas.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.tabCanvas.Name = "tabCanvas";
+			this.tabCanvas.SelectedIndexChanged += new System.EventHandler(this.tabCanvas_SelectedIndexChanged);
+			// 
+			// symbolsList
+			// 
+			this.symbolsList.Dock = System.Windows.Forms.DockStyle.Left;
+			this.symbolsList.Size = new System.Drawing.Size(160, 600);
 			// 
 			// overviewControl1
 			// 
@@ -73,12 +82,19 @@ namespace Valnoria.LightRidge.PEAdvisor
 			// 
 			this.ClientSize = new System.Drawing.Size(800, 600);
 			this.Controls.Add(this.tabCanvas);
+			this.Controls.Add(this.symbolsList);
 			this.Controls.Add(this.pnlPanAndZoom);
 			this.Controls.Add(this.pnlCanvasHeader);
 			this.Name = "ImplementerScreen";
 			this.Text = "Implementer's Screen";
 			this.pnlPanAndZoom.ResumeLayout(false);
 			this.ResumeLayout(false);
+		}
+
+		/// <summary>The palettes drop onto the canvas of the selected tab.</summary>
+		private void tabCanvas_SelectedIndexChanged(object sender, EventArgs e)
+		{
+			symbolsList.Canvas = tabCanvas.SelectedTab == null ? null : tabCanvas.SelectedTab.Controls[0] as Canvas;
 		}
 
 		public System.Windows.Forms.TabControl GetTabControl()
@@ -128,6 +144,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 			page.Controls.Add(canvas);
 			tabCanvas.TabPages.Add(page);
 			tabCanvas.SelectedTab = page;
+			symbolsList.Canvas = canvas;
 		}
 
 		/// <summary>
@@ -143,6 +160,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 			page.Controls.Add(canvas);
 			tabCanvas.TabPages.Add(page);
 			tabCanvas.SelectedTab = page;
+			symbolsList.Canvas = canvas;
 		}
 
 		/// <summary>
@@ -167,6 +185,8 @@ namespace Valnoria.LightRidge.PEAdvisor
 			data.ViewBlob = ms.ToArray();
 			_bellatorApp.DBManagerObj.CommitObject(view);
 			_bellatorApp.DBManagerObj.CommitObject(data);
+			if (BELLATORModel.SavedViews.GetSavedViewFromID(view.ID) == null)
+				BELLATORModel.SavedViews.Add(view);
 			canvas.Model.Modified = false;
 		}
 
@@ -205,8 +225,9 @@ namespace Valnoria.LightRidge.PEAdvisor
 			{
 				FileDialog dlg = new FileDialog(GraphicsManagers.FileDialogMode.SaveAs, GraphicsManagers.UserMode.IMPLEMENTOR);
 				if (dlg.ShowDialog(this) != DialogResult.OK) return;
-				canvas.FileID = dlg.FileID;
+				// The name first: setting it makes a new FileID, and the drawing is filed under the dialog's.
 				canvas.FileName = tabCanvas.SelectedTab.Text = dlg.FileName;
+				canvas.FileID = dlg.FileID;
 				canvas.FileDescription = dlg.FileDescription;
 			}
 			SaveFile(canvas);

@@ -1,7 +1,8 @@
 // Stand-in for Syncfusion's diagram package (Syncfusion.Windows.Forms.Diagram and .Controls): the control
 // that draws a model's nodes and links over its background and grid, selects nodes with the mouse, moves
-// them by dragging or nudging, copies and pastes them, and saves and loads the diagram with the binary
-// formatter. The palette and overview controls list and show what the diagram holds.
+// them by dragging or nudging, copies and pastes them, takes a copy of a palette node dropped on it, and
+// saves and loads the diagram with the binary formatter. The palette view lists a palette's symbols and
+// starts a drag of the one the mouse drags; the overview control shows what the diagram holds.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -205,6 +206,7 @@ namespace Syncfusion.Windows.Forms.Diagram.Controls
             EventSink = new EventSink();
             Model = new Model();
             View = new View();
+            AllowDrop = true;
         }
 
         public Model Model
@@ -488,6 +490,49 @@ namespace Syncfusion.Windows.Forms.Diagram.Controls
             dragging = false;
         }
 
+        /// <summary>The node a drag from a palette carries, else null.</summary>
+        private static Node DraggedNode(IDataObject data)
+        {
+            if (data == null)
+                return null;
+            foreach (string format in data.GetFormats())
+                if (data.GetData(format) is Node node)
+                    return node;
+            return null;
+        }
+
+        protected override void OnDragEnter(DragEventArgs e)
+        {
+            base.OnDragEnter(e);
+            if (DraggedNode(e.Data) != null)
+                e.Effect = DragDropEffects.Copy;
+        }
+
+        protected override void OnDragOver(DragEventArgs e)
+        {
+            base.OnDragOver(e);
+            if (DraggedNode(e.Data) != null)
+                e.Effect = DragDropEffects.Copy;
+        }
+
+        /// <summary>Adds a copy of the dropped palette node, centred on the drop point, and selects it.</summary>
+        protected override void OnDragDrop(DragEventArgs e)
+        {
+            base.OnDragDrop(e);
+            Node node = DraggedNode(e.Data);
+            if (node == null)
+                return;
+            Node copy = (Node)node.Clone();
+            PointF at = ToDiagram(PointToClient(new Point(e.X, e.Y)));
+            PointF pin = copy.PinPoint;
+            copy.MoveBy(at.X - pin.X, at.Y - pin.Y);
+            Model.Nodes.Add(copy);
+            View.SelectionList.Clear();
+            View.SelectionList.Add(copy);
+            ActiveTool = "SelectTool";
+            Invalidate();
+        }
+
         protected override void OnMouseDoubleClick(MouseEventArgs e)
         {
             base.OnMouseDoubleClick(e);
@@ -507,10 +552,32 @@ namespace Syncfusion.Windows.Forms.Diagram.Controls
     {
     }
 
-    /// <summary>Lists the symbols of a palette by name.</summary>
+    /// <summary>Lists the symbols of a palette by name; dragging one starts a drag of its node.</summary>
     public class PaletteGroupView : ListBox
     {
         private SymbolPalette palette;
+        private Point pressedAt;
+        private int pressedIndex = -1;
+
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            base.OnMouseDown(e);
+            pressedAt = e.Location;
+            pressedIndex = e.Button == MouseButtons.Left ? IndexFromPoint(e.Location) : -1;
+        }
+
+        protected override void OnMouseMove(MouseEventArgs e)
+        {
+            base.OnMouseMove(e);
+            if (pressedIndex < 0 || palette == null || e.Button != MouseButtons.Left)
+                return;
+            Size drag = SystemInformation.DragSize;
+            if (Math.Abs(e.X - pressedAt.X) < drag.Width && Math.Abs(e.Y - pressedAt.Y) < drag.Height)
+                return;
+            Node node = palette.Nodes[pressedIndex];
+            pressedIndex = -1;
+            DoDragDrop(node, DragDropEffects.Copy);
+        }
 
         public SymbolPalette Palette
         {

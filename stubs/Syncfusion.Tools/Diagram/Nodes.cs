@@ -463,7 +463,8 @@ namespace Syncfusion.Windows.Forms.Diagram
         }
     }
 
-    /// <summary>A node that shows a Windows Forms control; the diagram puts the control over the node.</summary>
+    /// <summary>A node that shows a Windows Forms control; the diagram puts the control over the node.
+    /// A serializable control is saved with the node, and a copy of the node hosts a copy of the control.</summary>
     [Serializable]
     public class ControlNode : Node
     {
@@ -481,19 +482,43 @@ namespace Syncfusion.Windows.Forms.Diagram
 
         public ControlNode(ControlNode src) : base(src)
         {
-            hostingControl = src.hostingControl;
+            hostingControl = CopyOf(src.hostingControl);
             ActivateStyle = src.ActivateStyle;
         }
 
         protected ControlNode(SerializationInfo info, StreamingContext context) : base(info, context)
         {
             ActivateStyle = (ActivateStyle)info.GetInt32("ActivateStyle");
+            foreach (SerializationEntry entry in info)
+                if (entry.Name == "HostingControl")
+                    hostingControl = entry.Value as System.Windows.Forms.Control;
         }
 
         protected override void GetObjectData(SerializationInfo info, StreamingContext context)
         {
             base.GetObjectData(info, context);
             info.AddValue("ActivateStyle", (int)ActivateStyle);
+            if (hostingControl != null && hostingControl.GetType().IsSerializable)
+                info.AddValue("HostingControl", hostingControl);
+        }
+
+        /// <summary>A new control of the same kind: a serializable one read back from its saved state.</summary>
+        private static System.Windows.Forms.Control CopyOf(System.Windows.Forms.Control control)
+        {
+            if (control == null)
+                return null;
+            if (!control.GetType().IsSerializable)
+                return (System.Windows.Forms.Control)Activator.CreateInstance(control.GetType());
+            using (MemoryStream ms = new MemoryStream())
+            {
+                System.Runtime.Serialization.Formatters.Binary.BinaryFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                formatter.Binder = Syncfusion.Runtime.Serialization.AppStateSerializer.CustomBinder;
+                formatter.Serialize(ms, control);
+                ms.Position = 0;
+                System.Windows.Forms.Control copy = (System.Windows.Forms.Control)formatter.Deserialize(ms);
+                copy.Size = control.Size;
+                return copy;
+            }
         }
 
         public override object Clone()
