@@ -145,7 +145,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 		{
 			if(txtName.Text.Trim()=="")
 			{
-				MessageDispatcher.BELLATORMessagBox.ShowMessage("SID_VALID_RUNCONTROLSET", "SID_LABEL", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				MessageDispatcher.BELLATORMessagBox.ShowMessage("SID_NAME_NULL_ERROR", "SID_LABEL", MessageBoxButtons.OK, MessageBoxIcon.Error);
 				txtName.Focus();
 				this.DialogResult = DialogResult.None;
 			}

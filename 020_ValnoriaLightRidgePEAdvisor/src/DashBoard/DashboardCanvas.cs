@@ -73,19 +73,81 @@ namespace Valnoria.LightRidge.PEAdvisor.DashBoard
 		/// </summary>
 		private void InitializeComponent()
 		{
+            this.components = new System.ComponentModel.Container();
+            this.dockingManager1 = new Syncfusion.Windows.Forms.Tools.DockingManager(this.components);
+            this.dockingClientPanel1 = new Syncfusion.Windows.Forms.Tools.DockingClientPanel();
             this.diagram1 = new Syncfusion.Windows.Forms.Diagram.Controls.Diagram();
+            this.paletteGroupView1 = new Syncfusion.Windows.Forms.Diagram.Controls.PaletteGroupView();
+            this.propertyGrid = new PropertyEditor();
+            this.xpToolBar1 = new Syncfusion.Windows.Forms.Tools.XPMenus.XPToolBar();
+            this.barItem1 = new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem();
+            this.openButton = new System.Windows.Forms.Button();
+            this.dockingClientPanel1.SuspendLayout();
             this.SuspendLayout();
+            // 
+            // dockingManager1
+            // 
+            this.dockingManager1.HostControl = this;
+            this.dockingManager1.SetEnableDocking(this.paletteGroupView1, true);
+            this.dockingManager1.SetDockLabel(this.paletteGroupView1, "DashBoard Controls");
+            this.dockingManager1.SetEnableDocking(this.propertyGrid, true);
+            this.dockingManager1.SetDockLabel(this.propertyGrid, "Properties");
             // 
             // diagram1
             // 
+            this.diagram1.AllowDrop = true;
             this.diagram1.Dock = System.Windows.Forms.DockStyle.Fill;
             this.diagram1.Name = "diagram1";
+            // 
+            // dockingClientPanel1
+            // 
+            this.dockingClientPanel1.Controls.Add(this.diagram1);
+            this.dockingClientPanel1.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.dockingClientPanel1.Name = "dockingClientPanel1";
+            // 
+            // paletteGroupView1: the dashboard controls' palette, whose items are dragged onto diagram1
+            // 
+            this.paletteGroupView1.Dock = System.Windows.Forms.DockStyle.Left;
+            this.paletteGroupView1.Name = "paletteGroupView1";
+            this.paletteGroupView1.Width = 150;
+            this.paletteGroupView1.Palette = (SymbolPalette)new System.Runtime.Serialization.Formatters.Soap.SoapFormatter().Deserialize(
+                typeof(DashboardCanvas).Assembly.GetManifestResourceStream("Valnoria.Lightridge.LRRUI.Controls.DashBoardControls.DashBoard.edp"));
+            // 
+            // propertyGrid: the properties of the node selected on diagram1
+            // 
+            this.propertyGrid.Canvas = this.diagram1;
+            this.propertyGrid.Dock = System.Windows.Forms.DockStyle.Right;
+            this.propertyGrid.Name = "propertyGrid";
+            this.propertyGrid.Width = 220;
+            // 
+            // barItem1
+            // 
+            this.barItem1.Text = "Open";
+            this.barItem1.Click += new System.EventHandler(this.barItem1_Click);
+            // 
+            // xpToolBar1
+            // 
+            this.xpToolBar1.Dock = System.Windows.Forms.DockStyle.Top;
+            this.xpToolBar1.Items.Add(this.barItem1);
+            this.xpToolBar1.Name = "xpToolBar1";
+            // 
+            // openButton
+            // 
+            this.openButton.Dock = System.Windows.Forms.DockStyle.Bottom;
+            this.openButton.Name = "openButton";
+            this.openButton.Text = "Open";
+            this.openButton.Click += new System.EventHandler(this.barItem1_Click);
             // 
             // DashboardCanvas
             // 
             this.ClientSize = new System.Drawing.Size(749, 425);
-            this.Controls.Add(this.diagram1);
+            this.Controls.Add(this.dockingClientPanel1);
+            this.Controls.Add(this.paletteGroupView1);
+            this.Controls.Add(this.propertyGrid);
+            this.Controls.Add(this.openButton);
+            this.Controls.Add(this.xpToolBar1);
             this.Name = "DashboardCanvas";
+            this.dockingClientPanel1.ResumeLayout(false);
             this.ResumeLayout(false);
 
 		}
@@ -151,9 +213,11 @@ namespace Valnoria.LightRidge.PEAdvisor.DashBoard
                     case CollectionExChangeType.Insert:
                         {
                             ControlNode cn;
-                            // Expects every inserted node to be a ControlNode; any other node type
-                            // makes cn null and the next line throws.
+                            // A control dropped from the palette comes as its palette, whose
+                            // first node is the ControlNode.
                             cn = n as ControlNode;
+                            if (cn == null && n is Group)
+                                cn = ((Group)n).Nodes.First as ControlNode;
                             // The hosting control is reached through reflection, so it must expose
                             // public events named AddBindingCalled, AttributeDetailsCalled and
                             // DoubleClick; if one is missing, GetEvent returns null and the call

@@ -408,12 +408,23 @@ namespace Syncfusion.Windows.Forms.Diagram.Controls
             }
         }
 
+        /// <summary>The control nodes of the model and of its groups.</summary>
+        private static IEnumerable<ControlNode> ControlNodes(Group group)
+        {
+            foreach (INode node in group.Nodes)
+                if (node is ControlNode cn)
+                    yield return cn;
+                else if (node is Group g)
+                    foreach (ControlNode inner in ControlNodes(g))
+                        yield return inner;
+        }
+
         /// <summary>Puts each control node's control over the node, and takes away those of removed nodes.</summary>
         private void PlaceHostedControls()
         {
             HashSet<ControlNode> present = new HashSet<ControlNode>();
-            foreach (INode node in Model.Nodes)
-                if (node is ControlNode cn && cn.HostingControl != null)
+            foreach (ControlNode cn in ControlNodes(Model))
+                if (cn.HostingControl != null)
                 {
                     present.Add(cn);
                     Control control = cn.HostingControl;
@@ -421,6 +432,7 @@ namespace Syncfusion.Windows.Forms.Diagram.Controls
                     {
                         Controls.Add(control);
                         hosted[cn] = control;
+                        SelectOnClick(control, cn);
                     }
                     RectangleF b = cn.BoundingRectangle;
                     control.Bounds = System.Drawing.Rectangle.Round(new RectangleF((b.X - View.Origin.X) * Scale, (b.Y - View.Origin.Y) * Scale, b.Width * Scale, b.Height * Scale));
@@ -432,6 +444,20 @@ namespace Syncfusion.Windows.Forms.Diagram.Controls
                     Controls.Remove(hosted[gone]);
                     hosted.Remove(gone);
                 }
+        }
+
+        /// <summary>A press on a hosted control (or a control in it) selects its node.</summary>
+        private void SelectOnClick(Control control, ControlNode node)
+        {
+            control.MouseDown += (s, e) =>
+            {
+                if (View.SelectionList.Count == 1 && View.SelectionList.Contains(node))
+                    return;
+                View.SelectionList.Clear();
+                View.SelectionList.Add(node);
+            };
+            foreach (Control child in control.Controls)
+                SelectOnClick(child, node);
         }
 
         protected override void OnMouseDown(MouseEventArgs e)
