@@ -105,6 +105,14 @@ namespace PerpetuumSoft.Instrumentation.Model
 
     public class Instrument : Element
     {
+        /// <summary>Raised when a value or a text changes, so the widget showing it draws it again.</summary>
+        internal event EventHandler Changed;
+
+        internal void OnChanged()
+        {
+            Changed?.Invoke(this, EventArgs.Empty);
+        }
+
         internal override void Draw(Graphics g, Font font)
         {
             foreach (Element child in Children) DrawTree(child, g, font);
@@ -132,7 +140,7 @@ namespace PerpetuumSoft.Instrumentation.Model
     {
         private string _text = "";
         private ContentAlignment _textAlign = ContentAlignment.MiddleCenter;
-        public string Text { get { return _text; } set { _text = value; } }
+        public string Text { get { return _text; } set { _text = value; Instrument?.OnChanged(); } }
         public ContentAlignment TextAlign { get { return _textAlign; } set { _textAlign = value; } }
 
         internal override void Draw(Graphics g, Font font)
@@ -169,7 +177,7 @@ namespace PerpetuumSoft.Instrumentation.Model
     public class Slider : Element
     {
         private double _value;
-        public double Value { get { return _value; } set { _value = value; } }
+        public double Value { get { return _value; } set { _value = value; Instrument?.OnChanged(); } }
 
         [Browsable(false)]
         public Scale Scale
@@ -311,6 +319,7 @@ namespace PerpetuumSoft.Instrumentation.Windows.Forms
             set
             {
                 _instrument = InstrumentStream.Read(value);
+                _instrument.Changed += (s, e) => Invalidate();
                 Invalidate();
             }
         }

@@ -228,6 +228,15 @@ namespace Syncfusion.Windows.Forms.Diagram
         {
         }
 
+        public SymbolPalette(SymbolPalette src) : base(src)
+        {
+        }
+
+        public override object Clone()
+        {
+            return new SymbolPalette(this);
+        }
+
         protected SymbolPalette(SerializationInfo info, StreamingContext context) : base(info, context)
         {
         }

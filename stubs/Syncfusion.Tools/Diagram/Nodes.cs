@@ -464,7 +464,7 @@ namespace Syncfusion.Windows.Forms.Diagram
     }
 
     /// <summary>A node that shows a Windows Forms control; the diagram puts the control over the node.
-    /// A serializable control is saved with the node, and a copy of the node hosts a copy of the control.</summary>
+    /// A serializable control is saved with the node, and a copy of the node hosts a new control of its kind.</summary>
     [Serializable]
     public class ControlNode : Node
     {
@@ -502,23 +502,14 @@ namespace Syncfusion.Windows.Forms.Diagram
                 info.AddValue("HostingControl", hostingControl);
         }
 
-        /// <summary>A new control of the same kind: a serializable one read back from its saved state.</summary>
+        /// <summary>A new control of the same kind and size.</summary>
         private static System.Windows.Forms.Control CopyOf(System.Windows.Forms.Control control)
         {
             if (control == null)
                 return null;
-            if (!control.GetType().IsSerializable)
-                return (System.Windows.Forms.Control)Activator.CreateInstance(control.GetType());
-            using (MemoryStream ms = new MemoryStream())
-            {
-                System.Runtime.Serialization.Formatters.Binary.BinaryFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-                formatter.Binder = Syncfusion.Runtime.Serialization.AppStateSerializer.CustomBinder;
-                formatter.Serialize(ms, control);
-                ms.Position = 0;
-                System.Windows.Forms.Control copy = (System.Windows.Forms.Control)formatter.Deserialize(ms);
-                copy.Size = control.Size;
-                return copy;
-            }
+            System.Windows.Forms.Control copy = (System.Windows.Forms.Control)Activator.CreateInstance(control.GetType());
+            copy.Size = control.Size;
+            return copy;
         }
 
         public override object Clone()
