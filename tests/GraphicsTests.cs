@@ -1,14 +1,20 @@
-// The graphics windows of the PEAdvisor (020): a drawing saved in the implementer's screen (160)
-// opens in the operator's screen (270), in the logged-in program of the screens test.
+// The graphics windows of the PEAdvisor (020): a drawing made from the implementer's screen's (160)
+// palette and saved opens in the operator's screen (270); a gauge dropped from the dashboard
+// designer's (610) palette is saved, reopened and shown in the dashboard viewer (620). In the
+// logged-in program of the screens test.
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Syncfusion.Windows.Forms.Diagram;
 using Valnoria.BusinessObjects;
 using Valnoria.Globals.Enums;
 using Valnoria.LightRidge.BusinessObjects;
+using Valnoria.LightRidge.DashBoardControlsLibrary;
 using Valnoria.LightRidge.PEAdvisor;
+using Valnoria.LightRidge.PEAdvisor.DashBoard;
 using Valnoria.LightRidge.PEAdvisor.ScreenManagement;
 using Valnoria.Lightridge.LRRUI.Controls;
 using Xunit;
@@ -17,12 +23,18 @@ namespace Valnoria.Tests
 {
     public class GraphicsTests : IClassFixture<LoggedInPEAdvisor>
     {
+        private const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
         private readonly LoggedInPEAdvisor _pe;
         private readonly string _name = "Pump overview " + Guid.NewGuid().ToString("N");
 
         public GraphicsTests(LoggedInPEAdvisor pe)
         {
             _pe = pe;
+            // The implementer's screen's palettes read the Custom palette beside the program;
+            // under the test host that is the host's folder.
+            string custom = System.IO.Path.Combine(Application.StartupPath, "Custom.edp");
+            if (!System.IO.File.Exists(custom))
+                System.IO.File.Copy(System.IO.Path.Combine(_pe.App.AppPath, "Custom.edp"), custom);
         }
 
         private void AssertNoFaults()
@@ -47,9 +59,23 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
-        /// A shape drawn on a new drawing of the implementer's screen, saved with the screen's
-        /// Save (the toolbar's), shows in the operator's screen when the saved view is opened from
-        /// the list of views.
+        /// Drops a palette's node on a diagram as a drag from the palette ends there: the diagram's
+        /// own drag-enter and drop handling, at a point of the diagram.
+        /// </summary>
+        private static void Drop(Control diagram, Node node, Point at)
+        {
+            Point screen = diagram.PointToScreen(at);
+            var args = new DragEventArgs(new DataObject(node), 1, screen.X, screen.Y, DragDropEffects.Copy, DragDropEffects.None);
+            typeof(Control).GetMethod("OnDragEnter", Private).Invoke(diagram, new object[] { args });
+            Assert.Equal(DragDropEffects.Copy, args.Effect);
+            typeof(Control).GetMethod("OnDragDrop", Private).Invoke(diagram, new object[] { args });
+        }
+
+        /// <summary>
+        /// The Equipment symbol of the implementer's screen's palette, dropped on a new drawing,
+        /// saved with the screen's Save (the toolbar's), is filed under the level of its saved
+        /// view, joins the model's saved views at once and shows in the operator's screen when the
+        /// saved view is opened from the list of views.
         /// </summary>
         [Fact]
         public void ADrawingSavedInTheImplementersScreenShowsInTheOperatorsScreen()
@@ -66,9 +92,12 @@ namespace Valnoria.Tests
                 // The screen opens with a new drawing, as the Create Site Overview menu opens it.
                 ImplementerScreen implementer = ui.GetImplementerScreen();
                 Canvas drawing = (Canvas)implementer.GetTabControl().SelectedTab.Controls[0];
-                var pump = new Syncfusion.Windows.Forms.Diagram.Rectangle(40, 30, 120, 60);
-                pump.Name = "P-101";
-                drawing.Model.AppendChild(pump);
+                SymbolsList palettes = (SymbolsList)typeof(ImplementerScreen).GetField("symbolsList", Private).GetValue(implementer);
+                Assert.Same(drawing, palettes.Canvas);
+                SymbolPalette equipment = (SymbolPalette)palettes.GroupBarItems[0].Tag;
+                Drop(drawing, equipment.Nodes["Equipment"], new Point(120, 90));
+                Node dropped = Assert.Single(drawing.Model.Nodes.Cast<Node>());
+                Assert.Equal(new PointF(120, 90), dropped.PinPoint);
                 Application.Idle += NameTheDrawing;
                 try { implementer.Save(); }
                 finally { Application.Idle -= NameTheDrawing; }
@@ -79,18 +108,118 @@ namespace Valnoria.Tests
                 _pe.App.DBManagerObj.PopulateCollection(views);
                 BELLATORSavedView saved = views.GetSavedViewFromID(fileID);
                 Assert.Equal(_name, saved?.SavedViewName);
+                // The views list finds the drawing by its level's id; the model has it at once.
+                var levels = new BELLATORSearchGroupLevels();
+                _pe.App.DBManagerObj.PopulateCollection(levels);
+                Assert.Contains(levels.Cast<BELLATORSearchGroupLevel>(), level => level.LevelID == fileID);
+                Assert.Equal(_name, BELLATORModel.SavedViews.GetSavedViewFromID(fileID)?.SavedViewName);
                 BELLATORViewManager.OpenGraphics(saved);
                 AssertNoFaults();
                 Canvas shown = (Canvas)ui.GetOperatorScreen().GetTabControl().SelectedTab.Controls[0];
                 Assert.Equal(fileID, shown.FileID);
                 var node = Assert.Single(shown.Model.Nodes.Cast<object>());
-                Assert.Equal("P-101", ((Syncfusion.Windows.Forms.Diagram.Node)node).Name);
+                Assert.Equal("Equipment", ((Node)node).Name);
             }
             finally
             {
                 foreach (int id in new[] { 270, 160 })
                     if (ui._windowStore.ContainsKey(id)) ((Form)ui._windowStore[id]).Close();
                 if (fileID != null) Delete(fileID);
+                CustomCollection.IsInitialized = wasInitialized;
+            }
+        }
+
+        /// <summary>The user names the dashboard in the save dialog and presses OK.</summary>
+        private void NameTheDashboard(object sender, EventArgs e)
+        {
+            foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                if (form is SaveDataSetForm dialog && dialog.Visible)
+                {
+                    ((TextBox)typeof(SaveDataSetForm).GetField("txtName", Private).GetValue(dialog)).Text = _name;
+                    ((Button)typeof(SaveDataSetForm).GetField("btnOK", Private).GetValue(dialog)).PerformClick();
+                }
+        }
+
+        /// <summary>The user picks the dashboard in the open-dashboard dialog (its row's click) and presses OK.</summary>
+        private void PickTheDashboard(object sender, EventArgs e)
+        {
+            foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                if (form is OpenDashBoardForm dialog && dialog.Visible)
+                {
+                    foreach (BELLATORDashBoardView view in (BELLATORDashBoardViews)typeof(OpenDashBoardForm).GetField("_bellatorDashBoardViews", Private).GetValue(dialog))
+                        if (view.SavedViewName == _name)
+                            dialog.SelectedDashBoardView = view;
+                    ((Button)typeof(OpenDashBoardForm).GetField("btnOk", Private).GetValue(dialog)).PerformClick();
+                }
+        }
+
+        /// <summary>
+        /// A gauge dragged from the dashboard designer's palette onto its diagram shows there with
+        /// its properties in the property editor; saved with the screen's Save, it comes back with
+        /// the designer's Open and in the dashboard viewer opened from the main window's menu.
+        /// </summary>
+        [Fact]
+        public void AGaugeDroppedInTheDashboardDesignerIsSavedReopenedAndViewed()
+        {
+            bool wasInitialized = CustomCollection.IsInitialized;
+            CustomCollection.IsInitialized = true;
+            LRRUIManager ui = _pe.App.LRRUIManagerObj;
+            BELLATORDashBoardView saved = null;
+            try
+            {
+                _pe.Log.Clear();
+                _pe.Errors.Clear();
+                Assert.True(ui.ShowWindow(610));
+                DashboardCanvas designer = (DashboardCanvas)ui._windowStore[610];
+                var diagram = (Syncfusion.Windows.Forms.Diagram.Controls.Diagram)typeof(DashboardCanvas).GetField("diagram1", Private).GetValue(designer);
+                var palette = (Syncfusion.Windows.Forms.Diagram.Controls.PaletteGroupView)typeof(DashboardCanvas).GetField("paletteGroupView1", Private).GetValue(designer);
+                Drop(diagram, palette.Palette.Nodes["Gauge"], new Point(150, 120));
+                diagram.Refresh();
+                var gauge = (ControlNode)((SymbolPalette)Assert.Single(diagram.Model.Nodes.Cast<Node>())).Nodes.First;
+                Assert.IsType<GaugeControl>(gauge.HostingControl);
+                Assert.Same(diagram, gauge.HostingControl.Parent);
+                // A press on the gauge selects it; the property editor shows its properties.
+                typeof(Control).GetMethod("OnMouseDown", Private).Invoke(gauge.HostingControl, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
+                var editor = (Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag.PropertyEditor)typeof(DashboardCanvas).GetField("propertyGrid", Private).GetValue(designer);
+                Assert.Same(((GaugeControl)gauge.HostingControl).PT, editor.PropertyGrid.SelectedObject);
+
+                Application.Idle += NameTheDashboard;
+                try { designer.Save(); }
+                finally { Application.Idle -= NameTheDashboard; }
+                var views = new BELLATORDashBoardViews();
+                _pe.App.DBManagerObj.PopulateCollection(views);
+                saved = views.Cast<BELLATORDashBoardView>().Single(v => v.SavedViewName == _name);
+
+                diagram.Model.Nodes.Clear();
+                Application.Idle += PickTheDashboard;
+                try { ((Button)typeof(DashboardCanvas).GetField("openButton", Private).GetValue(designer)).PerformClick(); }
+                finally { Application.Idle -= PickTheDashboard; }
+                var reopened = (SymbolPalette)Assert.Single(diagram.Model.Nodes.Cast<Node>());
+                Assert.IsType<GaugeControl>(((ControlNode)reopened.Nodes.First).HostingControl);
+
+                Application.Idle += PickTheDashboard;
+                try { typeof(PEMainWindow).GetMethod("barItemDashBoardViewer_Click", Private).Invoke(_pe.MainFrame, new object[] { null, EventArgs.Empty }); }
+                finally { Application.Idle -= PickTheDashboard; }
+                Form viewer = (Form)ui._windowStore[620 + _name];
+                var shown = (Syncfusion.Windows.Forms.Diagram.Controls.Diagram)typeof(DashBoardViewer).GetField("diagram1", Private).GetValue(viewer);
+                var viewed = (SymbolPalette)Assert.Single(shown.Model.Nodes.Cast<Node>());
+                Assert.IsType<GaugeControl>(((ControlNode)viewed.Nodes.First).HostingControl);
+                AssertNoFaults();
+            }
+            finally
+            {
+                foreach (object id in new object[] { 620 + _name, 610 })
+                    if (ui._windowStore.ContainsKey(id)) ((Form)ui._windowStore[id]).Close();
+                if (saved != null)
+                {
+                    var data = new BELLATORDashBoardViewData();
+                    data.ID = saved.ID;
+                    foreach (BaseObject item in new BaseObject[] { data, saved })
+                    {
+                        item.ObjectState = DBOperation.DELETE;
+                        _pe.App.DBManagerObj.CommitObject(item);
+                    }
+                }
                 CustomCollection.IsInitialized = wasInitialized;
             }
         }
@@ -113,6 +242,7 @@ namespace Valnoria.Tests
             var views = new BELLATORSavedViews();
             _pe.App.DBManagerObj.PopulateCollection(views);
             doomed.Add(views.GetSavedViewFromID(fileID));
+            BELLATORModel.SavedViews.Remove(BELLATORModel.SavedViews.GetSavedViewFromID(fileID));
             foreach (BaseObject item in doomed)
                 if (item != null)
                 {
