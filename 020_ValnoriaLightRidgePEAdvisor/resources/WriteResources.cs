@@ -110,7 +110,8 @@ class G {
     n.AppendChild(box);
     return n;
   }
-  // A dashboard control's palette: its control hosted by a node named "ControlNode".
+  // A dashboard control's palette: its control hosted by a node named "ControlNode". The controls are made
+  // under a display and read their not-bound caption from the string table beside WriteResources.exe.
   static Syncfusion.Windows.Forms.Diagram.Node Dashboard(System.Reflection.Assembly controls, string type, string name) {
     var c = (Control)Activator.CreateInstance(controls.GetType("Valnoria.LightRidge.DashBoardControlsLibrary." + type, true));
     var node = new Syncfusion.Windows.Forms.Diagram.ControlNode(c) { Name = "ControlNode", Size = c.Size };
