@@ -103,7 +103,6 @@ namespace Valnoria.LightRidge.PEAdvisor
 			// 
 			// btnOK
 			// 
-			this.btnOK.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.btnOK.Location = new System.Drawing.Point(256, 64);
 			this.btnOK.Name = "btnOK";
 			this.btnOK.TabIndex = 4;
@@ -153,6 +152,9 @@ namespace Valnoria.LightRidge.PEAdvisor
 			{
 				name = txtName.Text.Trim();
 				desc = txtDescription.Text;
+				// Set here, not by the button: under Mono a button's result closes the dialog even
+				// when the click then sets None.
+				this.DialogResult = DialogResult.OK;
 			}
 		}
 	}
