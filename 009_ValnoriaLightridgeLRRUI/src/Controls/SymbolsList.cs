@@ -294,6 +294,9 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 			int i=0;
 			foreach(INode n in sourceSinkPalette.Nodes)
 			{
+				ListViewItem item = new System.Windows.Forms.ListViewItem(n.Name);
+				item.ImageIndex=i;
+				listViewSourceSink.Items.Add(item);
 				i+=1;
 			}
 
@@ -326,6 +329,9 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 			{
 				foreach(INode n in customPallette.Nodes)
 				{
+					ListViewItem item = new System.Windows.Forms.ListViewItem(n.Name);
+					item.ImageIndex=i;
+					listViewCustom.Items.Add(item);
 					i+=1;
 				}
 			}
@@ -355,6 +361,9 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 			{
 				foreach(INode n in miscPalette.Nodes)
 				{
+					ListViewItem item = new System.Windows.Forms.ListViewItem(n.Name);
+					item.ImageIndex=i;
+					listViewMisc.Items.Add(item);
 					i+=1;
 				}
 			}
@@ -383,6 +392,9 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 			{
 				foreach(INode n in cmplxEquipmentPalette.Nodes)
 				{
+					ListViewItem item = new System.Windows.Forms.ListViewItem(n.Name);
+					item.ImageIndex=i;
+					listViewCmplxEquip.Items.Add(item);
 					i+=1;
 				}
 			}
@@ -411,6 +423,9 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 			{
 				foreach(INode n in agregatesPalette.Nodes)
 				{
+					ListViewItem item = new System.Windows.Forms.ListViewItem(n.Name);
+					item.ImageIndex=i;
+					listViewAgregates.Items.Add(item);
 					i+=1;
 				}
 			}
@@ -439,6 +454,9 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 			{
 				foreach(INode n in gridsPallette.Nodes)
 				{
+					ListViewItem item = new System.Windows.Forms.ListViewItem(n.Name);
+					item.ImageIndex=i;
+					listViewGrid.Items.Add(item);
 					i+=1;
 				}
 			}
