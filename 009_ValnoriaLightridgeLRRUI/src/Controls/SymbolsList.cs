@@ -294,6 +294,9 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 			int i=0;
 			foreach(INode n in sourceSinkPalette.Nodes)
 			{
+				ListViewItem item = new System.Windows.Forms.ListViewItem(n.Name);
+				item.ImageIndex=i;
+				listViewSourceSink.Items.Add(item);
 				i+=1;
 			}
 
@@ -326,6 +329,9 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 			{
 				foreach(INode n in customPallette.Nodes)
 				{
+					ListViewItem item = new System.Windows.Forms.ListViewItem(n.Name);
+					item.ImageIndex=i;
+					listViewCustom.Items.Add(item);
 					i+=1;
 				}
 			}
@@ -355,6 +361,9 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 			{
 				foreach(INode n in miscPalette.Nodes)
 				{
+					ListViewItem item = new System.Windows.Forms.ListViewItem(n.Name);
+					item.ImageIndex=i;
+					listViewMisc.Items.Add(item);
 					i+=1;
 				}
 			}
@@ -383,6 +392,9 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 			{
 				foreach(INode n in cmplxEquipmentPalette.Nodes)
 				{
+					ListViewItem item = new System.Windows.Forms.ListViewItem(n.Name);
+					item.ImageIndex=i;
+					listViewCmplxEquip.Items.Add(item);
 					i+=1;
 				}
 			}
@@ -411,6 +423,9 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 			{
 				foreach(INode n in agregatesPalette.Nodes)
 				{
+					ListViewItem item = new System.Windows.Forms.ListViewItem(n.Name);
+					item.ImageIndex=i;
+					listViewAgregates.Items.Add(item);
 					i+=1;
 				}
 			}
@@ -439,6 +454,9 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 			{
 				foreach(INode n in gridsPallette.Nodes)
 				{
+					ListViewItem item = new System.Windows.Forms.ListViewItem(n.Name);
+					item.ImageIndex=i;
+					listViewGrid.Items.Add(item);
 					i+=1;
 				}
 			}
@@ -534,56 +552,65 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 				try
 				{
 					ListViewItem item = e.Item as ListViewItem;
+					// Puts the canvas into its insert tool for the drop that follows the drag.
+					this.canvas.ActivateTool("InsertItem");
 					switch(SelectedItem)
 					{
                         case 0:
                             {
                                 INode node = plantEquipmentsPallette.Nodes[item.Text];
+                                ((ListView)sender).DoDragDrop(node, DragDropEffects.Copy);
                             }
                             break;
                         case 1:
                             {
-                                INode node = plantEquipmentsPallette.Nodes[item.Text];
+                                INode node = headersPallette.Nodes[item.Text];
+                                ((ListView)sender).DoDragDrop(node, DragDropEffects.Copy);
                             }
                             break;
                         case 2:
                             {
-                                INode node = plantEquipmentsPallette.Nodes[item.Text];
+                                INode node = sourceSinkPalette.Nodes[item.Text];
+                                ((ListView)sender).DoDragDrop(node, DragDropEffects.Copy);
                             }
                             break;
                         case 3:
                             {
-                                INode node = plantEquipmentsPallette.Nodes[item.Text];
+                                INode node = customPallette.Nodes[item.Text];
+                                ((ListView)sender).DoDragDrop(node, DragDropEffects.Copy);
                             }
                             break;
                         case 4:
                             {
-                                INode node = plantEquipmentsPallette.Nodes[item.Text];
+                                INode node = miscPalette.Nodes[item.Text];
+                                ((ListView)sender).DoDragDrop(node, DragDropEffects.Copy);
                             }
                             break;
                         case 5:
                             {
-                                INode node = plantEquipmentsPallette.Nodes[item.Text];
+                                INode node = cmplxEquipmentPalette.Nodes[item.Text];
+                                ((ListView)sender).DoDragDrop(node, DragDropEffects.Copy);
                             }
                             break;
                         case 6:
                             {
-                               INode node = plantEquipmentsPallette.Nodes[item.Text];
+                               INode node = agregatesPalette.Nodes[item.Text];
+                                ((ListView)sender).DoDragDrop(node, DragDropEffects.Copy);
                             }
                             break;
                         case 7:
                             {
-                                INode node = plantEquipmentsPallette.Nodes[item.Text];
+                                INode node = gridsPallette.Nodes[item.Text];
+                                ((ListView)sender).DoDragDrop(node, DragDropEffects.Copy);
                             }
                             break;
                         case 8:
                             {
-                               INode node = plantEquipmentsPallette.Nodes[item.Text];
+                               INode node = dashBoardControlsPallette.Nodes[item.Text];
+                                ((ListView)sender).DoDragDrop(node, DragDropEffects.Copy);
                             }
                             break;
 					}
-					// Puts the canvas into its insert tool for the drop that follows the drag.
-					this.canvas.ActivateTool("InsertItem");
 				}
 				catch(Exception)
 				{
