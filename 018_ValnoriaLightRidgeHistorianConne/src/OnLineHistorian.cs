@@ -470,6 +470,14 @@ namespace Valnoria.LightRidge.HistorianConnect
                     }
                     else if (histConnectionType.ConnectionType == "Remote")
                     {
+                        // The remote service is the one this connection names: tcp://ServerName:PortNumber/DatabaseName.
+                        HistorianConnectionObj = new LordaVexConnection();
+                        HistorianConnectionObj.UseSimulator = false;
+                        HistorianConnectionObj.IsRemote = true;
+                        HistorianConnectionObj.Protocol = "tcp";
+                        HistorianConnectionObj.ServerName = onlineConnectionObj.ServerName;
+                        HistorianConnectionObj.Port = onlineConnectionObj.PortNumber;
+                        HistorianConnectionObj.ServiceName = onlineConnectionObj.DatabaseName;
                         try
                         {
                             BinaryServerFormatterSinkProvider bF = new BinaryServerFormatterSinkProvider();
