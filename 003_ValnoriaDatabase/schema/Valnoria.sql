@@ -144,6 +144,9 @@ CREATE TABLE [ConnectionType] (
     [TID] NVARCHAR(MAX) NULL,
     PRIMARY KEY ([ID])
 );
+-- The connection types that OnLineHistorian compares with (the administrator's rows, UID 1).
+INSERT INTO [ConnectionType] ([ID], [ConnectionType], [Description], [UID]) VALUES ('1', 'Local', 'Local', '1');
+INSERT INTO [ConnectionType] ([ID], [ConnectionType], [Description], [UID]) VALUES ('2', 'Remote', 'Remote', '1');
 
 CREATE TABLE [ConstantSource] (
     [ID] NVARCHAR(255) NOT NULL,
@@ -1177,6 +1180,15 @@ CREATE TABLE [HistTagSourceInfo] (
     [TID] NVARCHAR(MAX) NULL,
     PRIMARY KEY ([ID])
 );
+-- The historian adapters beside the program, which the loaders create by TypeName from AssemblyName
+-- (the PI historian, 018's OnLineHistorian, builds into the PEAdvisor program; the administrator's rows, UID 1).
+INSERT INTO [HistTagSourceInfo] ([ID], [TypeName], [AssemblyName], [UID]) VALUES ('1', 'Valnoria.LightRidge.HistorianConnect.OnLineHistorian', 'Valnoria.LightRidge.PEAdvisor.exe', '1');
+INSERT INTO [HistTagSourceInfo] ([ID], [TypeName], [AssemblyName], [UID]) VALUES ('2', 'Valnoria.LightRidge.SquareDAdapter', 'Valnoria.LightRidge.SquareDAdapter.dll', '1');
+INSERT INTO [HistTagSourceInfo] ([ID], [TypeName], [AssemblyName], [UID]) VALUES ('3', 'Valnoria.LightRidge.SiteDataAdaptor', 'Valnoria.LightRidge.SiteDataAdaptor.dll', '1');
+INSERT INTO [HistTagSourceInfo] ([ID], [TypeName], [AssemblyName], [UID]) VALUES ('4', 'Valnoria.LightRidge.ContractDataAdaptor', 'Valnoria.LightRidge.SiteDataAdaptor.dll', '1');
+INSERT INTO [HistTagSourceInfo] ([ID], [TypeName], [AssemblyName], [UID]) VALUES ('5', 'Valnoria.LightRidge.BravoTixAdapter', 'Valnoria.LightRidge.BravoTixAdapter.dll', '1');
+INSERT INTO [HistTagSourceInfo] ([ID], [TypeName], [AssemblyName], [UID]) VALUES ('6', 'Valnoria.LightRidge.OnlineBravoTixAdapter', 'Valnoria.LightRidge.BravoTixAdapter.dll', '1');
+INSERT INTO [HistTagSourceInfo] ([ID], [TypeName], [AssemblyName], [UID]) VALUES ('7', 'Valnoria.LightRidge.OvationAdaptor', 'Valnoria.LightRidge.OvationAdaptor.dll', '1');
 
 CREATE TABLE [HistTagUserPermissions] (
     [ID] NVARCHAR(255) NOT NULL,
