@@ -1,6 +1,7 @@
 // Stands in for the remote LordaVex historian service (the PI historian server that
 // OnLineHistorian reaches over .NET remoting at tcp://ServerName:Port/ServiceName).
-// It serves the points that a test gives it; it keeps no data of its own.
+// It serves the points that a test, or the command line of its program (Program.cs), gives it;
+// it keeps no data of its own.
 using System;
 using System.Collections;
 using System.Collections.Generic;
