@@ -302,7 +302,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 		{
 			// The new process is built and configured first, but started only after this window
 			// has closed.
-			string cmd = bellatorApp.AppPath +@"\Valnoria.LightRidge.PEAdvisor.exe";
+			string cmd = System.IO.Path.Combine(bellatorApp.AppPath, "Valnoria.LightRidge.PEAdvisor.exe");
 			Process pr = new System.Diagnostics.Process();
 			pr.StartInfo.FileName = cmd;
 			// The argument is passed through unchanged to the started executable.

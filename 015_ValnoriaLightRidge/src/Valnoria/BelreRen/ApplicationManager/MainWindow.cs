@@ -919,7 +919,7 @@ namespace Valnoria.LightRidge.ApplicationManager
 				// Logout starts a fresh copy of this executable from the startup folder, which
 				// brings the login back, and then kills the current process. Kill ends the process
 				// at once, so FormClosing and _app.Terminate are not run on this path.
-				string path = System.Windows.Forms.Application.StartupPath + "\\Valnoria.LightRidge.ApplicationManager.exe";
+				string path = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Valnoria.LightRidge.ApplicationManager.exe");
 				Process newProcess = new Process();
 				newProcess.StartInfo.FileName = path;
 				newProcess.Start();
@@ -1015,7 +1015,7 @@ namespace Valnoria.LightRidge.ApplicationManager
 		{
 			//Logout implementation
 			Process currentProcess = Process.GetCurrentProcess(); 
-			string path = System.Windows.Forms.Application.StartupPath + "\\Valnoria.LightRidge.ApplicationManager.exe";
+			string path = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Valnoria.LightRidge.ApplicationManager.exe");
 			Process newProcess = new Process();
 			newProcess.StartInfo.FileName = path;
 			newProcess.Start();
