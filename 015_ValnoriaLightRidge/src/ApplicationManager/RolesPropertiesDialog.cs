@@ -542,19 +542,8 @@ namespace Valnoria.LightRidge.ApplicationManager
         /// </summary>
         /// <param name="objAccessControlDBEntities">list of entities which user has access to</param>
         private void bindAccessibleDBs(AccessControlDBEntities objAccessControlDBEntities) {			
-			// The data source is set first, so the table style added next can be matched against
-			// the bound list by its mapping name.
-			gridAccessibleDBs.DataSource = objAccessControlDBEntities;
+			// The style gets its two columns first, then joins the grid, and the data is bound last.
 			DataGridTableStyle ctsTableStyle = new DataGridTableStyle();			
-			gridAccessibleDBs.TableStyles.Clear();			
-			// The mapping name has to match the bound collection's type name, or the grid ignores
-			// this style and shows default columns.
-			ctsTableStyle.MappingName = "AccessControlDBEntities";
-            clsGridUtilities.SetGridTableStyle(gridAccessibleDBs, "AccessControlDBEntities", ctsTableStyle);
-			// The columns the shared utility may have added are cleared, so only the two columns
-			// defined below appear.
-			gridAccessibleDBs.TableStyles[ctsTableStyle.MappingName].GridColumnStyles.Clear();
-																				
 			DataGridComboBoxColumn cboGrdCol = new DataGridComboBoxColumn();
 			cboGrdCol.comboBox.Parent = this;
 			cboGrdCol.comboBox.DataSource = _dbEntities;
@@ -574,19 +563,19 @@ namespace Valnoria.LightRidge.ApplicationManager
 			colAccessPermisssions.HeaderText = "Access Permissions";
 			colAccessPermisssions.Width = 130;
 			ctsTableStyle.GridColumnStyles.Add(colAccessPermisssions);
+			gridAccessibleDBs.TableStyles.Clear();			
+			// The mapping name has to match the bound collection's type name, or the grid ignores
+			// this style and shows default columns.
+			ctsTableStyle.MappingName = "AccessControlDBEntities";
+            clsGridUtilities.SetGridTableStyle(gridAccessibleDBs, "AccessControlDBEntities", ctsTableStyle);
+			gridAccessibleDBs.DataSource = objAccessControlDBEntities;
 		}
         /// <summary>
         /// Binds the grid which contains the list of the UI globals/tables accessiable by the current Role/user
         /// </summary>
         /// <param name="objAccessControlUIEntities">list of entities which user has access to</param>
         private void bindAccessibleUIs(AccessControlUIEntities objAccessControlUIEntities) {			
-			gridAccessibleUIs.DataSource = objAccessControlUIEntities;
 			DataGridTableStyle ctsTableStyle = new DataGridTableStyle();			
-			gridAccessibleUIs.TableStyles.Clear();			
-			ctsTableStyle.MappingName = "AccessControlUIEntities";
-            clsGridUtilities.SetGridTableStyle(gridAccessibleUIs, "AccessControlUIEntities", ctsTableStyle);
-			gridAccessibleUIs.TableStyles[ctsTableStyle.MappingName].GridColumnStyles.Clear();
-																				
 			DataGridComboBoxColumn cboGrdCol = new DataGridComboBoxColumn();
 			cboGrdCol.comboBox.Parent = this;
 			cboGrdCol.comboBox.DataSource = _uiEntities;
@@ -605,6 +594,10 @@ namespace Valnoria.LightRidge.ApplicationManager
 			colAccessPermisssions.HeaderText = "Access Permissions";
 			colAccessPermisssions.Width = 130;
 			ctsTableStyle.GridColumnStyles.Add(colAccessPermisssions);
+			gridAccessibleUIs.TableStyles.Clear();			
+			ctsTableStyle.MappingName = "AccessControlUIEntities";
+            clsGridUtilities.SetGridTableStyle(gridAccessibleUIs, "AccessControlUIEntities", ctsTableStyle);
+			gridAccessibleUIs.DataSource = objAccessControlUIEntities;
 		}
 
         /// <summary>
