@@ -154,9 +154,10 @@ namespace Valnoria.LightRidge.PEAdvisor
 			BELLATORLevel parent = (BELLATORLevel)parentNode.Tag;
 
 			BELLATORLevel level = new BELLATORLevel();
-			level.Name = "New Level";
 			level.ObjectState = DBOperation.INSERT;
+			// Named once in the list: a level added with a name is keyed by it, and the keys stay unique.
 			_levels.Add(level);
+			level.Name = "New Level";
 
 			BELLATORLevelLink link = new BELLATORLevelLink();
 			link.ParentID = parent.LevelID;
