@@ -449,6 +449,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 				// that is 960 pixels.
 				pnlGraphics.Width = (int)(System.Windows.Forms.SystemInformation.WorkingArea.Width*0.5);				
 				splitter1.Dock= System.Windows.Forms.DockStyle.Right;		
+				splitter1.Width = 3;
 				pnlIO.Dock = System.Windows.Forms.DockStyle.Fill;				
 				SetPanelHeight(pnlIO);
 				SetPanelHeight(pnlGraphics);
@@ -459,6 +460,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 				pnlGraphics.Dock =System.Windows.Forms.DockStyle.Bottom;
 				pnlGraphics.Height = (int)(System.Windows.Forms.SystemInformation.WorkingArea.Height*0.5);
 				splitter1.Dock =System.Windows.Forms.DockStyle.Bottom;					
+				splitter1.Height = 3;
 				pnlIO.Dock = System.Windows.Forms.DockStyle.Fill;				
 				SetPanelHeight(pnlIO);
 				SetPanelHeight(pnlGraphics);
@@ -476,6 +478,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 			{
 				pnlGraphics.Dock =System.Windows.Forms.DockStyle.Right;				
 				splitter1.Dock= System.Windows.Forms.DockStyle.Right;		
+				splitter1.Width = 3;
 				pnlIO.Dock = System.Windows.Forms.DockStyle.Fill;				
 				SetPanelHeight(pnlIO);
 				SetPanelHeight(pnlGraphics);
@@ -485,6 +488,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 			{
 				pnlGraphics.Dock =System.Windows.Forms.DockStyle.Bottom;				
 				splitter1.Dock =System.Windows.Forms.DockStyle.Bottom;					
+				splitter1.Height = 3;
 				pnlIO.Dock = System.Windows.Forms.DockStyle.Fill;				
 				SetPanelHeight(pnlIO);
 				SetPanelHeight(pnlGraphics);
@@ -1818,6 +1822,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 				pnlGraphics.Dock =System.Windows.Forms.DockStyle.Right;
 				pnlGraphics.Width = (int)(System.Windows.Forms.SystemInformation.WorkingArea.Width*0.5);
 				splitter1.Dock= System.Windows.Forms.DockStyle.Right;
+				splitter1.Width = 3;
 				pnlIO.Dock = System.Windows.Forms.DockStyle.Fill;
 				SetPanelHeight(pnlIO);
 				_bTransposeFlag = false;
@@ -1827,6 +1832,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 				pnlGraphics.Dock =System.Windows.Forms.DockStyle.Bottom;
 				pnlGraphics.Height = (int)(System.Windows.Forms.SystemInformation.WorkingArea.Height*0.5);
 				splitter1.Dock =System.Windows.Forms.DockStyle.Bottom;
+				splitter1.Height = 3;
 				pnlIO.Dock = System.Windows.Forms.DockStyle.Fill;
 				SetPanelHeight(pnlIO);
 				_bTransposeFlag = true;
