@@ -404,6 +404,7 @@ namespace Valnoria.BusinessObjects
                         input.Value = stringValue;
                     else
                         input.Value = boolValue;
+                    input.ObjectState = ObjectState;
                     input.ColomnName = ColName;
                     input.PropertyName = PropName;
                     input.BsObject = this;
@@ -447,6 +448,7 @@ namespace Valnoria.BusinessObjects
             if (!found)
             {
                 input.Value = colorObj;
+                input.ObjectState = ObjectState;
                 input.PropertyName = PropName;
                 input.BsObject = this;
                 input.Tick = Tick;

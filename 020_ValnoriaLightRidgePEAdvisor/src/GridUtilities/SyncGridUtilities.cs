@@ -1199,7 +1199,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 				UpdatedObject u = baseObjects[0] as UpdatedObject;
 				BaseObject changedObject = u.BsObject;
 
-				if (changedObject.ObjectState == DBOperation.UPDATE || changedObject.ObjectState == DBOperation.INSERT)
+				if (u.ObjectState == DBOperation.INSERT)
 				{
 					CustomCollection o = (CustomCollection) u.Collection;
 					o.RollBackChanges(changedObject);
@@ -1288,15 +1288,15 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 				{
 					BaseObject changedObject = u.BsObject;
 
-					if (changedObject.ObjectState == DBOperation.UPDATE || changedObject.ObjectState == DBOperation.INSERT)
+					if (u.ObjectState == DBOperation.INSERT)
 					{
 						CustomCollection o = (CustomCollection) u.Collection;
 						o.RollBackChanges(changedObject);
 					}
 					else
 					{
-						// isRollBackAll is passed only to objects not in UPDATE or INSERT state.
-						// Collection-level rollbacks ignore it.
+						// Value changes take isRollBackAll; collection-level rollbacks of inserts
+						// ignore it.
 						changedObject.RollBackChanges(isRollBackAll);
 					}
 				}
