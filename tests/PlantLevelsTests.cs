@@ -39,12 +39,13 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
-        /// In the plant tree the plant is selected, a level added under it and named, and the
-        /// main window's Save pressed: the level and its link to the plant are in the database and,
-        /// with the model loaded again, in the model. The level is then deleted as it was saved.
+        /// In the plant tree the plant is selected, a level added under it and named, then a second
+        /// one likewise, and the main window's Save pressed: the levels and their links to the plant
+        /// are in the database and, with the model loaded again, in the model. The levels are then
+        /// deleted as they were saved.
         /// </summary>
         [Fact]
-        public void AnAreaAddedUnderThePlantIsSavedAndInTheReloadedModel()
+        public void TwoAreasAddedUnderThePlantAreSavedAndInTheReloadedModel()
         {
             _pe.Log.Clear();
             _pe.Errors.Clear();
@@ -52,31 +53,38 @@ namespace Valnoria.Tests
             Assert.True(ui.ShowWindow(LRRUIManager.SITE_LEVELS));
             var window = (PlantLevels)ui._windowStore[LRRUIManager.SITE_LEVELS];
             var tree = (TreeView)typeof(PlantLevels).GetField("trvLevels", Private).GetValue(window);
-            tree.SelectedNode = tree.Nodes[0];
-            Call(window, "btnAdd_Click", null, EventArgs.Empty);
-            TreeNode node = tree.SelectedNode;
-            Call(window, "trvLevels_AfterLabelEdit", tree, new NodeLabelEditEventArgs(node, "Area 2"));
-            Assert.Same(window, _pe.MainFrame.ActiveMdiChild);
-            Call(_pe.MainFrame, "barSave_Click", null, EventArgs.Empty);
-            var level = (BELLATORLevel)node.Tag;
-            BELLATORLevelLink link = null;
+            var added = new List<BaseObject>();
             try
             {
+                foreach (string name in new[] { "Area 2", "Area 3" })
+                {
+                    tree.SelectedNode = tree.Nodes[0];
+                    Call(window, "btnAdd_Click", null, EventArgs.Empty);
+                    TreeNode node = tree.SelectedNode;
+                    Call(window, "trvLevels_AfterLabelEdit", tree, new NodeLabelEditEventArgs(node, name));
+                    added.Add((BELLATORLevel)node.Tag);
+                }
+                Assert.Same(window, _pe.MainFrame.ActiveMdiChild);
+                Call(_pe.MainFrame, "barSave_Click", null, EventArgs.Empty);
                 AssertNoFaults();
                 var stored = new BELLATORLevels();
                 _pe.App.DBManagerObj.PopulateCollection(stored, false);
-                Assert.Equal("Area 2", stored.getLevelByLevelID(level.LevelID).Name);
                 var links = new BELLATORLevelLinks();
                 _pe.App.DBManagerObj.PopulateCollection(links, false);
-                foreach (BELLATORLevelLink each in links)
-                    if (each.ChildID == level.LevelID) link = each;
-                Assert.Equal("0", link.ParentID);
                 Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
-                Assert.Equal("Area 2", BELLATORModel.ChildModel.Levels.getLevelByLevelID(level.LevelID).Name);
+                foreach (BELLATORLevel level in added.ToArray())
+                {
+                    Assert.Equal(level.Name, stored.getLevelByLevelID(level.LevelID).Name);
+                    foreach (BELLATORLevelLink each in links)
+                        if (each.ChildID == level.LevelID) { Assert.Equal("0", each.ParentID); added.Add(each); }
+                    Assert.Equal(level.Name, BELLATORModel.ChildModel.Levels.getLevelByLevelID(level.LevelID).Name);
+                }
+                Assert.Equal(4, added.Count);
             }
             finally
             {
-                foreach (BaseObject saved in new BaseObject[] { link, level })
+                added.Reverse();
+                foreach (BaseObject saved in added)
                 {
                     if (saved == null) continue;
                     CustomCollection collection = saved is BELLATORLevel ? (CustomCollection)new BELLATORLevels() : new BELLATORLevelLinks();

@@ -8,6 +8,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
+using System.Drawing;
 using System.Windows.Forms;
 using Valnoria.AccessControl.Model;
 using Valnoria.Database;
@@ -127,43 +128,70 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
-        /// A new role is given a screen (Access Permissions > Assign Screens); in its Properties the
-        /// screen's entry gets the letters C and A through Edit Permissions, which the properties
-        /// show after their refresh and the database holds.
+        /// A new role is given two screens (Access Permissions > Assign Screens); its Properties,
+        /// shown, list both in Accessible Screens, the second is clicked there and Edit Permissions
+        /// gives it the letters C and A: the database holds them for that screen alone, and the
+        /// properties, still open, show them.
         /// </summary>
         [Fact]
         public void ARoleMadeInTheDialogsGetsItsScreenPermissionsEditedAndSaved()
         {
             BELLATORRole role = MakeRole();
-            string screen = "screen " + Guid.NewGuid().ToString("N").Substring(0, 8);
-            var newScreen = new NewScreensDialog();
-            Field<TextBox>(newScreen, "txtItemName").Text = screen;
-            Click(newScreen, "btnOK_Click");
+            string[] screens = { "screen " + Guid.NewGuid().ToString("N").Substring(0, 8), "screen " + Guid.NewGuid().ToString("N").Substring(0, 8) };
+            foreach (string screen in screens)
+            {
+                var newScreen = new NewScreensDialog();
+                Field<TextBox>(newScreen, "txtItemName").Text = screen;
+                Click(newScreen, "btnOK_Click");
+            }
             using (MainWindow window = ShowPane("70"))
             {
                 Control pane = Field<UCContainer>(window, "ucContainer1").ActivePane;
                 Select(Field<ComboBox>(pane, "cmbRoles"), role.RoleName);
-                Select(Field<ListBox>(pane, "lstBoxScreens"), screen);
+                ListBox list = Field<ListBox>(pane, "lstBoxScreens");
+                foreach (string screen in screens) list.SetSelected(list.FindStringExact(screen), true);
                 Click(pane, "btnAssign_Click");
             }
 
             using (var properties = new RolesPropertiesDialog(role))
             {
+                properties.Show();
+                Field<TabControl>(properties, "tabControl1").SelectedIndex = 2;
+                Application.DoEvents();
                 DataGrid grid = Field<DataGrid>(properties, "gridAccessibleUIs");
-                var entry = (AccessControlUIEntity)((CurrencyManager)properties.BindingContext[grid.DataSource]).Current;
-                var edit = new ChangePermissionsDialog("Not Assigned", null, entry);
-                ListBox letters = Field<ListBox>(edit, "lstBoxPermissions");
-                letters.SetSelected(letters.FindStringExact("C"), true);
-                letters.SetSelected(letters.FindStringExact("A"), true);
-                Click(edit, "btnApply_Click");
-                Click(properties, "mnuRefreshUIs_Click");
-                entry = (AccessControlUIEntity)((CurrencyManager)properties.BindingContext[grid.DataSource]).Current;
-                Assert.Equal("CA", entry.AccessPermissions);
-                Assert.Equal(role.RoleName, Field<TextBox>(properties, "txtRoleName").Text);
+                Assert.Equal(2, grid.VisibleRowCount);
+                Rectangle row = grid.GetCellBounds(1, 0);
+                typeof(Control).GetMethod("OnMouseDown", Private).Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, row.X + 5, row.Y + 5, 0) });
+                typeof(Control).GetMethod("OnMouseUp", Private).Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, row.X + 5, row.Y + 5, 0) });
+                var chosen = (AccessControlUIEntity)((CurrencyManager)properties.BindingContext[grid.DataSource]).Current;
+                var timer = new Timer { Interval = 50 };
+                timer.Tick += (sender, e) =>
+                {
+                    foreach (Form open in Application.OpenForms.Cast<Form>().ToArray())
+                        if (open is ChangePermissionsDialog && open.Visible)
+                        {
+                            timer.Stop();
+                            ListBox letters = Field<ListBox>(open, "lstBoxPermissions");
+                            letters.SetSelected(letters.FindStringExact("C"), true);
+                            letters.SetSelected(letters.FindStringExact("A"), true);
+                            Click(open, "btnApply_Click");
+                        }
+                };
+                timer.Start();
+                Click(properties, "mnuEditPermissionsUI_Click");
+                timer.Dispose();
+                Application.DoEvents();
+                Assert.True(properties.Visible);
+                grid = Field<DataGrid>(properties, "gridAccessibleUIs");
+                Assert.Equal(2, grid.VisibleRowCount);
+                Assert.Equal("CA", grid[1, 1]);
+                properties.Close();
+                var saved = new AccessControlUIEntities();
+                new DBManager(_connection).PopulateCollection(saved, false);
+                AccessControlUIEntity[] entries = saved.Cast<AccessControlUIEntity>().Where(e => e.RoleID == role.ID).ToArray();
+                Assert.Equal("CA", entries.Single(e => e.UIEntitiesID == chosen.UIEntitiesID).AccessPermissions);
+                Assert.Null(entries.Single(e => e.UIEntitiesID != chosen.UIEntitiesID).AccessPermissions);
             }
-            var saved = new AccessControlUIEntities();
-            new DBManager(_connection).PopulateCollection(saved, false);
-            Assert.Contains(saved.Cast<AccessControlUIEntity>(), e => e.RoleID == role.ID && e.AccessPermissions == "CA");
         }
 
         /// <summary>

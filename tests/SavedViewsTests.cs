@@ -257,6 +257,35 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// In 280 the main window's Transpose View puts the two panes side by side, the splitter
+        /// between them covering neither, and a second Transpose View puts them one above the other.
+        /// </summary>
+        [Fact]
+        public void TransposeViewPutsTheCompositeViewsPanesSideBySide()
+        {
+            Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(280));
+            try
+            {
+                var view = (CompositeView)_pe.App.LRRUIManagerObj._windowStore[280];
+                Assert.Same(view, _pe.MainFrame.ActiveMdiChild);
+                var io = (Control)Field(view, "pnlIO");
+                var splitter = (Control)Field(view, "splitter1");
+                var graphics = (Control)Field(view, "pnlGraphics");
+                MethodInfo transpose = _pe.MainFrame.GetType().GetMethod("barItemTransposeView_Click", Private);
+                transpose.Invoke(_pe.MainFrame, new object[] { null, EventArgs.Empty });
+                Application.DoEvents();
+                Assert.True(splitter.Left - io.Left > io.Width / 2 && splitter.Right <= graphics.Left && io.Top == graphics.Top, io.Bounds + " " + splitter.Bounds + " " + graphics.Bounds);
+                transpose.Invoke(_pe.MainFrame, new object[] { null, EventArgs.Empty });
+                Application.DoEvents();
+                Assert.True(splitter.Top - io.Top > io.Height / 2 && splitter.Bottom <= graphics.Top && io.Left == graphics.Left, io.Bounds + " " + splitter.Bounds + " " + graphics.Bounds);
+            }
+            finally
+            {
+                Close(280);
+            }
+        }
+
+        /// <summary>
         /// In the saved view form (410) the user ticks P-101 and its Flow, runs the view and saves
         /// it as a unified view (its Save View button and dialog: a name at the root folder); ticked
         /// in the organize-views list, its menu entry reopens it as a unified view result form whose

@@ -133,6 +133,46 @@ namespace Valnoria.Tests
             }
         }
 
+        /// <summary>
+        /// In the master plant items window (100) the user types a new name into Pump's cell; the
+        /// tool bar's Undo gives Pump its name back.
+        /// </summary>
+        [Fact]
+        public void UndoGivesBackANameTypedInAGridCell()
+        {
+            Form form = Open(100);
+            try
+            {
+                var grid = (GridGroupingControl)Field(form, "gridMasterPlantItems");
+                Syncfusion.Grouping.Record record = RecordOf(grid, "ComponentName", "Pump");
+                grid.TableControl.CurrentCell.MoveTo(grid.Table.DisplayElements.IndexOf(record), grid.TableDescriptor.ColumnToRowColIndex("ComponentName"));
+                foreach (char key in "Fan")
+                    typeof(Control).GetMethod("OnKeyPress", Private).Invoke(grid.TableControl, new object[] { new KeyPressEventArgs(key) });
+                typeof(Control).GetMethod("OnKeyDown", Private).Invoke(grid.TableControl, new object[] { new KeyEventArgs(Keys.Enter) });
+                Assert.Equal("Fan", ((BELLATORMasterComponent)record.GetData()).ComponentName);
+                Command<Form>("tlbUndo_Click", f => { });
+                Assert.Equal("Pump", ((BELLATORMasterComponent)record.GetData()).ComponentName);
+                RecordOf(grid, "ComponentName", "Pump");
+            }
+            finally
+            {
+                // A change left unsaved is given up, as the user answers No when the window closes.
+                EventHandler no = (sender, e) =>
+                {
+                    var open = new Form[Application.OpenForms.Count];
+                    ((System.Collections.ICollection)Application.OpenForms).CopyTo(open, 0);
+                    foreach (Form box in open)
+                        if (box.Visible && box.GetType().Name == "MessageBoxForm")
+                            foreach (Control button in box.Controls)
+                                if (button.Text == "No") ((Button)button).PerformClick();
+                };
+                Application.Idle += no;
+                try { form.Close(); }
+                finally { Application.Idle -= no; }
+                BELLATORModel.Initialize(_pe.App.DBManagerObj);
+            }
+        }
+
         /// <summary>Export in the plant items window (130) writes its rows to the workbook the user names.</summary>
         [Fact]
         public void ExportWritesTheGridsRowsToAWorkbook()
