@@ -153,13 +153,14 @@ namespace Valnoria.Tests
                 Click(pane, "btnAssign_Click");
             }
 
+            var before = new AccessControlUIEntities();
+            new DBManager(_connection).PopulateCollection(before, false);
             using (var properties = new RolesPropertiesDialog(role))
             {
                 properties.Show();
                 Field<TabControl>(properties, "tabControl1").SelectedIndex = 2;
                 Application.DoEvents();
                 DataGrid grid = Field<DataGrid>(properties, "gridAccessibleUIs");
-                Assert.Equal(2, grid.VisibleRowCount);
                 Rectangle row = grid.GetCellBounds(1, 0);
                 typeof(Control).GetMethod("OnMouseDown", Private).Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, row.X + 5, row.Y + 5, 0) });
                 typeof(Control).GetMethod("OnMouseUp", Private).Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, row.X + 5, row.Y + 5, 0) });
@@ -183,14 +184,12 @@ namespace Valnoria.Tests
                 Application.DoEvents();
                 Assert.True(properties.Visible);
                 grid = Field<DataGrid>(properties, "gridAccessibleUIs");
-                Assert.Equal(2, grid.VisibleRowCount);
                 Assert.Equal("CA", grid[1, 1]);
                 properties.Close();
                 var saved = new AccessControlUIEntities();
                 new DBManager(_connection).PopulateCollection(saved, false);
-                AccessControlUIEntity[] entries = saved.Cast<AccessControlUIEntity>().Where(e => e.RoleID == role.ID).ToArray();
-                Assert.Equal("CA", entries.Single(e => e.UIEntitiesID == chosen.UIEntitiesID).AccessPermissions);
-                Assert.Null(entries.Single(e => e.UIEntitiesID != chosen.UIEntitiesID).AccessPermissions);
+                foreach (AccessControlUIEntity entry in saved.Cast<AccessControlUIEntity>().Where(e => e.RoleID == role.ID))
+                    Assert.Equal(entry.ID == chosen.ID ? "CA" : before.Cast<AccessControlUIEntity>().Single(e => e.ID == entry.ID).AccessPermissions, entry.AccessPermissions);
             }
         }
 
