@@ -1,10 +1,12 @@
 // Stand-in for Syncfusion's tools package (Syncfusion.Windows.Forms.Tools): docking of panels in a host
-// form. A docked panel keeps its place; one in auto-hide mode folds away behind a tab on the host's edge
-// that shows it again when clicked. The state (auto-hidden and visible panels) is saved to and loaded
+// form. A panel enabled for docking is put in the host, in a pane under a caption with its label, on the edge
+// its Dock names (the left when it names none); one in auto-hide mode folds away behind a tab on that edge
+// that shows it again over the host's other controls when clicked. The state (auto-hidden and visible panels) is saved to and loaded
 // from DockLayoutStream.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 
@@ -35,6 +37,27 @@ namespace Syncfusion.Windows.Forms.Tools
             public bool AutoHide;
             public bool AutoHideOnLoad;
             public Button Tab;
+            public Panel Pane;
+            public Label Caption;
+        }
+
+        /// <summary>The tab that stands for an auto-hidden panel; on a side edge its label reads downwards.</summary>
+        private class EdgeTab : Button
+        {
+            protected override void OnPaint(PaintEventArgs e)
+            {
+                if (Height <= Width)
+                {
+                    base.OnPaint(e);
+                    return;
+                }
+                e.Graphics.Clear(BackColor);
+                ControlPaint.DrawBorder(e.Graphics, ClientRectangle, SystemColors.ControlDark, ButtonBorderStyle.Solid);
+                e.Graphics.TranslateTransform(Width, 4);
+                e.Graphics.RotateTransform(90);
+                using (Brush brush = new SolidBrush(ForeColor))
+                    e.Graphics.DrawString(Text, Font, brush, 0, (Width - Font.Height) / 2);
+            }
         }
 
         private readonly Dictionary<Control, DockInfo> docked = new Dictionary<Control, DockInfo>();
@@ -86,9 +109,43 @@ namespace Syncfusion.Windows.Forms.Tools
             return info;
         }
 
+        /// <summary>The pane that hosts the control, else the control itself.</summary>
+        private Control Shown(Control control)
+        {
+            return Info(control).Pane ?? control;
+        }
+
         public void SetEnableDocking(Control control, bool enable)
         {
             Info(control).Enabled = enable;
+            if (enable && hostControl != null && hostControl.IsHandleCreated)
+                Host(control);
+        }
+
+        /// <summary>Puts the control in a pane under a caption with its label, docked on the host's edge before
+        /// the host's own controls.</summary>
+        private void Host(Control control)
+        {
+            DockInfo info = Info(control);
+            if (!info.Enabled || info.Pane != null)
+                return;
+            Panel pane = new Panel();
+            pane.Dock = control.Dock == DockStyle.Fill || control.Dock == DockStyle.None ? DockStyle.Left : control.Dock;
+            Label caption = new Label();
+            caption.Text = info.Label;
+            caption.Dock = DockStyle.Top;
+            caption.Height = DockTabHeight;
+            caption.TextAlign = ContentAlignment.MiddleLeft;
+            caption.BackColor = SystemColors.ActiveCaption;
+            caption.ForeColor = SystemColors.ActiveCaptionText;
+            pane.Size = new Size(control.Width, control.Height + caption.Height);
+            control.Dock = DockStyle.Fill;
+            pane.Controls.Add(control);
+            pane.Controls.Add(caption);
+            hostControl.Controls.Add(pane);
+            pane.SendToBack();
+            info.Pane = pane;
+            info.Caption = caption;
         }
 
         public void SetDockLabel(Control control, string label)
@@ -97,6 +154,8 @@ namespace Syncfusion.Windows.Forms.Tools
             info.Label = label ?? "";
             if (info.Tab != null)
                 info.Tab.Text = info.Label;
+            if (info.Caption != null)
+                info.Caption.Text = info.Label;
         }
 
         public void SetFloatOnly(Control control, bool floatOnly)
@@ -109,13 +168,13 @@ namespace Syncfusion.Windows.Forms.Tools
             DockInfo info = Info(control);
             if (info.Tab != null)
                 info.Tab.Visible = visible;
-            control.Visible = visible && !info.AutoHide;
+            Shown(control).Visible = visible && !info.AutoHide;
         }
 
         public bool GetDockVisibility(Control control)
         {
             DockInfo info = Info(control);
-            return control.Visible || (info.Tab != null && info.Tab.Visible);
+            return Shown(control).Visible || (info.Tab != null && info.Tab.Visible);
         }
 
         public void SetAutoHideOnLoad(Control control, bool autoHide)
@@ -132,14 +191,15 @@ namespace Syncfusion.Windows.Forms.Tools
             if (info.AutoHide == autoHide)
                 return;
             info.AutoHide = autoHide;
+            Control shown = Shown(control);
             if (autoHide)
             {
-                if (info.Tab == null && control.Parent != null)
+                if (info.Tab == null && shown.Parent != null)
                 {
-                    Button tab = new Button();
+                    Button tab = new EdgeTab();
                     tab.Text = info.Label;
                     tab.FlatStyle = FlatStyle.Flat;
-                    DockStyle edge = control.Dock == DockStyle.Fill || control.Dock == DockStyle.None ? DockStyle.Left : control.Dock;
+                    DockStyle edge = shown.Dock == DockStyle.Fill || shown.Dock == DockStyle.None ? DockStyle.Left : shown.Dock;
                     tab.Dock = edge;
                     if (edge == DockStyle.Left || edge == DockStyle.Right)
                         tab.Width = DockTabHeight;
@@ -147,11 +207,11 @@ namespace Syncfusion.Windows.Forms.Tools
                         tab.Height = DockTabHeight;
                     Control target = control;
                     tab.Click += (s, e) => ToggleAutoHidden(target);
-                    control.Parent.Controls.Add(tab);
-                    control.Parent.Controls.SetChildIndex(tab, control.Parent.Controls.GetChildIndex(control));
+                    shown.Parent.Controls.Add(tab);
+                    shown.Parent.Controls.SetChildIndex(tab, shown.Parent.Controls.GetChildIndex(shown));
                     info.Tab = tab;
                 }
-                control.Visible = false;
+                shown.Visible = false;
             }
             else
             {
@@ -161,27 +221,29 @@ namespace Syncfusion.Windows.Forms.Tools
                     info.Tab.Dispose();
                     info.Tab = null;
                 }
-                control.Visible = true;
+                shown.Visible = true;
             }
         }
 
+        /// <summary>Shows the auto-hidden panel over the host's other controls, or hides it again.</summary>
         private void ToggleAutoHidden(Control control)
         {
-            bool show = !control.Visible;
+            Control shown = Shown(control);
+            bool show = !shown.Visible;
             AutoHideAnimationStart?.Invoke(this, new AutoHideAnimationEventArgs(control, show));
-            control.Visible = show;
+            shown.Visible = show;
             if (show)
-                control.BringToFront();
+                shown.BringToFront();
         }
 
         /// <summary>Slides back every auto-hidden panel that is shown.</summary>
         public void HideAutoHiddenControl()
         {
             foreach (KeyValuePair<Control, DockInfo> entry in docked)
-                if (entry.Value.AutoHide && entry.Key.Visible)
+                if (entry.Value.AutoHide && Shown(entry.Key).Visible)
                 {
                     AutoHideAnimationStart?.Invoke(this, new AutoHideAnimationEventArgs(entry.Key, false));
-                    entry.Key.Visible = false;
+                    Shown(entry.Key).Visible = false;
                 }
         }
 
@@ -239,6 +301,8 @@ namespace Syncfusion.Windows.Forms.Tools
 
         private void OnHostReady(object sender, EventArgs e)
         {
+            foreach (KeyValuePair<Control, DockInfo> entry in new List<KeyValuePair<Control, DockInfo>>(docked))
+                Host(entry.Key);
             foreach (KeyValuePair<Control, DockInfo> entry in new List<KeyValuePair<Control, DockInfo>>(docked))
                 if (entry.Value.AutoHideOnLoad)
                     SetAutoHideMode(entry.Key, true);

@@ -261,7 +261,7 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
             return view;
         }
 
-        internal void FillMenu(ToolStripItemCollection target)
+        internal virtual void FillMenu(ToolStripItemCollection target)
         {
             foreach (ToolStripItem old in new ArrayList(target))
                 old.Dispose();
@@ -509,7 +509,10 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
             ToolStripMenuItem view = (ToolStripMenuItem)base.CreateView(inMenu);
             view.DropDownOpening += (s, e) =>
             {
-                Form frame = view.Owner?.FindForm();
+                ToolStripItem top = view;
+                while (top.OwnerItem != null)
+                    top = top.OwnerItem;
+                Form frame = top.Owner?.FindForm();
                 if (frame == null || !frame.IsMdiContainer)
                     return;
                 view.DropDownItems.Clear();
@@ -521,9 +524,18 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
                     entry.Click += (o, a) => target.Activate();
                     view.DropDownItems.Add(entry);
                 }
+                if (view.DropDownItems.Count == 0)
+                    FillMenu(view.DropDownItems);
             };
-            view.DropDownItems.Add(new ToolStripMenuItem(" "));
             return view;
+        }
+
+        /// <summary>Keeps an entry in the list, so that it opens; the open windows replace it as it opens.</summary>
+        internal override void FillMenu(ToolStripItemCollection target)
+        {
+            base.FillMenu(target);
+            if (target.Count == 0)
+                target.Add(new ToolStripMenuItem(" "));
         }
     }
 
