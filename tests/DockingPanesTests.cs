@@ -149,5 +149,47 @@ namespace Valnoria.Tests
                 _pe.App.LRRUIManagerObj.HideModesDialog();
             }
         }
+
+        /// <summary>The item of a menu whose text, without its mnemonic marker, is the one given.</summary>
+        private static ToolStripMenuItem Item(ToolStripItemCollection items, string text)
+        {
+            foreach (ToolStripItem item in items)
+                if (item is ToolStripMenuItem menuItem && (item.Text ?? "").Replace("&", "") == text) return menuItem;
+            var texts = new List<string>();
+            foreach (ToolStripItem item in items) texts.Add(item.Text);
+            Assert.True(false, text + " is not in the menu: " + string.Join("|", texts));
+            return null;
+        }
+
+        /// <summary>
+        /// Window > Window List lists the open windows; the one chosen becomes the active window
+        /// and its tab the selected one.
+        /// </summary>
+        [Fact]
+        public void TheWindowListSwitchesToTheChosenWindow()
+        {
+            Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(300));
+            Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(400));
+            var grouped = (Form)_pe.App.LRRUIManagerObj._windowStore[300];
+            var arrays = (Form)_pe.App.LRRUIManagerObj._windowStore[400];
+            try
+            {
+                ToolStripMenuItem window = Item(_pe.MainFrame.MainMenuStrip.Items, "Window");
+                window.ShowDropDown();
+                ToolStripMenuItem list = Item(window.DropDownItems, "Window List");
+                list.ShowDropDown();
+                Assert.Equal(2, list.DropDownItems.Count);
+                Item(list.DropDownItems, arrays.Text);
+                Item(list.DropDownItems, grouped.Text).PerformClick();
+                window.HideDropDown();
+                Assert.Same(grouped, _pe.MainFrame.ActiveMdiChild);
+                Assert.Equal(grouped.Text, _pe.MainFrame.TabbedMDIChildList.SelectedTab.Text);
+            }
+            finally
+            {
+                arrays.Close();
+                grouped.Close();
+            }
+        }
     }
 }

@@ -75,6 +75,22 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// Shows the view's "View Criteria" pane, docked and auto-hidden, as a user does: a click
+        /// on its tab at the window's edge.
+        /// </summary>
+        private static Control ShowCriteria(Form view)
+        {
+            var pane = (Control)Field(view, "pnlGroupedPropMain");
+            Assert.False(pane.Visible);
+            Button tab = null;
+            foreach (Control control in view.Controls)
+                if (control is Button && control.Text == "View Criteria") tab = (Button)control;
+            tab.PerformClick();
+            Assert.True(pane.Visible);
+            return pane;
+        }
+
+        /// <summary>
         /// Ticks the check box in the header of a picking grid's IsSelected column, as a user
         /// does to pick all the items it lists: the view's own handler of the cell's new text.
         /// </summary>
@@ -95,19 +111,20 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
-        /// The grouped data arrays view (400): the user ticks the data array type, then all the
-        /// plant items that have an attribute of it, and runs the view; its grid shows P-101's
-        /// array value.
+        /// The grouped data arrays view (400): in its View Criteria pane, shown from its tab, the
+        /// user ticks the data array type, then all the plant items that have an attribute of it,
+        /// and runs the view; the pane hides and the view's grid shows P-101's array value.
         /// </summary>
         [Fact]
         public void TheDataArrayViewShowsThePlantItemsArrayValue()
         {
             Form view = Open(400);
+            Control pane = ShowCriteria(view);
             Tick(view, "gridGroupedProperties", "PropertyType", "Vibration spectrum");
             TickAll(view, "gridPlantItems");
-            // The execute button's handler, as its click runs it (its docked panel is hidden here).
-            view.GetType().GetMethod("btnExecute_Click", Private).Invoke(view, new object[] { view, EventArgs.Empty });
+            ((Button)Field(view, "btnExecute")).PerformClick();
             AssertNoFaults();
+            Assert.False(pane.Visible);
             List<string> texts = CellTexts((Control)Field(view, "pnlGridContainer"));
             Assert.Contains("P-101", texts);
             Assert.Contains("Vibration", texts);
@@ -159,8 +176,9 @@ namespace Valnoria.Tests
 
         /// <summary>
         /// The grouped attributes view (300): P-101 gets an attribute of a grouped type (neither
-        /// simple nor a data array) with one lookup qualifier; the user ticks the type, its
-        /// qualifier and the plant items, and runs the view; its grid shows P-101's value.
+        /// simple nor a data array) with one lookup qualifier; in the View Criteria pane, shown
+        /// from its tab, the user ticks the type, its qualifier and the plant items, and runs the
+        /// view; the pane hides and the view's grid shows P-101's value.
         /// </summary>
         [Fact]
         public void TheGroupedAttributesViewShowsThePlantItemsValue()
@@ -203,13 +221,15 @@ namespace Valnoria.Tests
                 Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
 
                 Form view = Open(300);
+                Control pane = ShowCriteria(view);
                 Tick(view, "gridGroupedProperties", "PropertyType", "Composition");
                 // The qualifier's check box in the nested table of the qualifier grid is bound to its IsSelected.
                 foreach (BELLATORLookUpQualifier listed in (CustomCollection)Field(view, "_bellatorLookUpQualifiers"))
                     listed.IsSelected = true;
                 TickAll(view, "gridPlantItems");
-                view.GetType().GetMethod("btnExecute_Click", Private).Invoke(view, new object[] { view, EventArgs.Empty });
+                ((Button)Field(view, "btnExecute")).PerformClick();
                 AssertNoFaults();
+                Assert.False(pane.Visible);
                 List<string> texts = CellTexts((Control)Field(view, "pnlGridContainer"));
                 Assert.Contains("P-101", texts);
                 Assert.Contains("0.75", texts);
