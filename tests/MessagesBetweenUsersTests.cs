@@ -1,0 +1,144 @@
+// Messages between users (issue 26): the message server stand-in (stubs/MessageServer) started as
+// the README says, PEAdvisor's Msg Server options page pointed at it, and MessagingClient joined
+// to it as the program's start joins it.
+using System;
+using System.Collections;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Runtime.Remoting.Activation;
+using System.Windows.Forms;
+using Valnoria.LightRidge.BusinessObjects;
+using Valnoria.LightRidge.MessageService;
+using Valnoria.LightRidge.PEAdvisor;
+using Valnoria.LightRidge.PEAdvisor.UserControls;
+using Xunit;
+
+namespace Valnoria.Tests
+{
+    public class MessagesBetweenUsersTests : IClassFixture<PEAdvisorWithAPlantItem>
+    {
+        private const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
+        private readonly LoggedInPEAdvisor _pe;
+
+        public MessagesBetweenUsersTests(PEAdvisorWithAPlantItem model)
+        {
+            _pe = model.PE;
+        }
+
+        private static object Field(object target, string name)
+        {
+            return target.GetType().GetField(name, Private).GetValue(target);
+        }
+
+        /// <summary>Runs the program's message loop until the condition holds (at most 10 s).</summary>
+        private static bool Until(Func<bool> condition)
+        {
+            var clock = Stopwatch.StartNew();
+            while (!condition() && clock.ElapsedMilliseconds < 10000)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+            return condition();
+        }
+
+        private string SavedFlowValue(string id)
+        {
+            var values = new BELLATORSiteComponentPropertyValues();
+            _pe.App.DBManagerObj.PopulateCollection(values, "", false, true);
+            return values.Cast<BELLATORSiteComponentPropertyValue>().First(v => v.ID == id).PropertyValue;
+        }
+
+        /// <summary>
+        /// This program's user subscribes in Tools > Message Subscriptions to another user of the
+        /// message server; that user's program then sends a property value update and the commit
+        /// that follows it (what its MessagingClient sends after a run cycle), and this program
+        /// changes the value in its model and saves it.
+        /// </summary>
+        [Fact]
+        public void ASubscriberGetsAndSavesTheValuesOfTheUserItSubscribedTo()
+        {
+            string root = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "Valnoria.sln"))) root = Path.GetDirectoryName(root);
+            var free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            string exe = Path.Combine(root, "stubs", "MessageServer", "bin", "Debug", "Valnoria.Stubs.MessageServer.exe");
+            Process server = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + port + " MessageServer")
+                { UseShellExecute = false, RedirectStandardOutput = true });
+            // MessagingClient takes the program and its user once per process; here they are this program's.
+            typeof(MessagingClient).GetField("_app", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, _pe.App);
+            typeof(MessagingClient).GetField("_userID", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, _pe.App.DBManagerObj.AccessControlModel.UserID);
+            BELLATORMessagingServerInfo info = _pe.App.GetOptions().MessagingServerInfoObj;
+            MessageSubscriptionDialog dialog = null;
+            MessageComponent first = null;
+            try
+            {
+                Assert.StartsWith("listening on tcp://127.0.0.1:" + port + "/MessageServer", server.StandardOutput.ReadLine());
+
+                // Tools > Options > Msg Server: address, port and application name, saved.
+                using (Options form = new Options(""))
+                {
+                    TreeView tree = (TreeView)form.Controls["tvOptions"];
+                    OptionsUserControl window = (OptionsUserControl)form.Controls["panel1"].Controls["userControlOptionsMain"];
+                    form.Show();
+                    foreach (TreeNode group in tree.Nodes)
+                        foreach (TreeNode node in group.Nodes)
+                            if ((string)node.Tag == "SID_MSG_SERVER") tree.SelectedNode = node;
+                    UserControl page = window.GetControl("SID_MSG_SERVER");
+                    page.Controls["txtServerIP"].Text = "127.0.0.1";
+                    page.Controls["txtServerPort"].Text = port.ToString();
+                    page.Controls["txtApplicationName"].Text = "MessageServer";
+                    form.Save();
+                }
+                MessagingClient.InitializeClient();
+                Assert.True(MessagingClient.IsInitialized);
+
+                // The other user's program, joined to the server as MessagingClient joins.
+                first = (MessageComponent)Activator.CreateInstance(typeof(MessageComponent), null,
+                    new object[] { new UrlAttribute("tcp://127.0.0.1:" + port + "/MessageServer") });
+                first.RegisterClient("first-user", "First User");
+
+                typeof(PEMainWindow).GetMethod("barItemMsgSubscriptions_Click", Private).Invoke(_pe.MainFrame, new object[] { null, EventArgs.Empty });
+                dialog = (MessageSubscriptionDialog)Field(_pe.App.LRRUIManagerObj, "_messageSubscriptionDialog");
+                var users = (ListBox)Field(dialog, "lstAvailableUsers");
+                Assert.Equal(new[] { "First User" }, users.Items.Cast<UserMap>().Select(u => u.UserName).ToArray());
+                users.SelectedIndex = 0;
+                ((ListView)Field(dialog, "lstModes")).Items[0].Checked = true;
+                ((Button)Field(dialog, "btnConnect")).PerformClick();
+
+                BELLATORSiteComponentPropertyValue flow = BELLATORModel.PropertyValuesObj.Cast<BELLATORSiteComponentPropertyValue>()
+                    .First(v => v.PropertyValue == "12.5");
+                first.BroadcastPropertyValueChanged(flow.SiteComponentPropertyID, "20", flow.ModeID);
+                Assert.True(Until(() => flow.PropertyValue == "20"), "value in the model");
+                // The commit reaches the subscribers of the user alone.
+                first.BroadcastCommitUpdates("first-user");
+                Assert.True(Until(() => BELLATORModel.PropertyValuesObj.GetChanges().Count == 0), "value saved");
+                Assert.Equal("20", SavedFlowValue(flow.ID));
+                Assert.Empty(_pe.Errors);
+            }
+            finally
+            {
+                if (dialog != null)
+                {
+                    ((Button)Field(dialog, "btnUnsubscribe")).PerformClick();
+                    dialog.Dispose();
+                }
+                if (first != null) first.Release();
+                MessagingClient.Terminate();
+                if (!server.HasExited) server.Kill();
+                server.WaitForExit();
+                server.Dispose();
+                var infos = new BELLATORMessagingServerInfos();
+                info.MarkForDeletion();
+                infos.Add(info);
+                _pe.App.DBManagerObj.CommitCollection(infos);
+            }
+        }
+    }
+}
