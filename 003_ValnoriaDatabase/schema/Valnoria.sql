@@ -515,6 +515,7 @@ CREATE TABLE [PropertyDerivations] (
     [TID] NVARCHAR(MAX) NULL,
     PRIMARY KEY ([ID])
 );
+INSERT INTO [PropertyDerivations] ([ID], [DerivationType]) VALUES ('1', 'NotMeasured'), ('2', 'MeasuredDirect'), ('3', 'MeasuredDerived'), ('4', 'UserSupplied'), ('5', 'Manual'), ('7', 'Not Available'), ('11', 'MeasurementSupplied'), ('22', 'SystemStatusSupplied');
 
 CREATE TABLE [PropertyDirections] (
     [ID] NVARCHAR(255) NOT NULL,
@@ -524,6 +525,7 @@ CREATE TABLE [PropertyDirections] (
     [TID] NVARCHAR(MAX) NULL,
     PRIMARY KEY ([ID])
 );
+INSERT INTO [PropertyDirections] ([ID], [DirectionType]) VALUES ('1', 'Input'), ('2', 'Output'), ('3', 'Input/Output');
 
 CREATE TABLE [PropertyTypes] (
     [ID] NVARCHAR(255) NOT NULL,
