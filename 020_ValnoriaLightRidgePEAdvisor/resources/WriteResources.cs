@@ -11,9 +11,10 @@
 // BELLATORMessagBox's "saved" notification draws its text on (007, Fenvevel.Utils.BELLATORLogo.JPG): a light
 // panel on the (255,0,255) transparency key. And it writes strings/Valnoria.LightRidge.en-US.resources, the string
 // table that BELLATORHeaderText reads beside the program: every key (SID_ name or index) that the designer code of
-// the parts puts in a Tag, with the text the same code gives that control (its Text, else a bar item's ID), and
-// the offline and online data sources' texts that the run controller spells out; every other key that the code
-// names takes the text a comment beside it gives, else its own words.
+// the parts puts in a Tag, with the text the same code gives that control (its Text, else a bar item's ID), the
+// name that the options tree (Options.cs AddChildNode) gives beside a node's key, and the offline and online data
+// sources' texts that the run controller spells out; every other key that the code names (a Tag given no text
+// among them) takes the text a comment beside it gives, else its own words.
 // Run from this folder after building stubs/Syncfusion.Tools:
 //   mcs WriteResources.cs -r:System.Windows.Forms -r:System.Drawing -r:System.Runtime.Serialization.Formatters.Soap \
 //     -r:../../stubs/Syncfusion.Tools/bin/Debug/Syncfusion.Tools.Windows.dll && MONO_PATH=../../stubs/Syncfusion.Tools/bin/Debug mono WriteResources.exe . ../..
@@ -98,11 +99,12 @@ class G {
           yield return file;
   }
 
-  static void Words(IDictionary<string, string> texts, string key) {
+  static void Words(IDictionary<string, string> texts, string key, bool tag = false) {
     if (texts.ContainsKey(key)) return;
-    if (!key.StartsWith("SID_", StringComparison.OrdinalIgnoreCase)) { texts[key] = key; return; }
+    bool sid = key.StartsWith("SID_", StringComparison.OrdinalIgnoreCase);
+    if (!sid && !tag) { texts[key] = key; return; }
     var words = new List<string>();
-    foreach (string w in key.Substring(4).Split('_'))
+    foreach (string w in key.Substring(sid ? 4 : 0).Split('_'))
       if (w.Length > 0) words.Add(char.ToUpper(w[0]) + w.Substring(1).ToLower());
     texts[key] = string.Join(" ", words);
   }
@@ -113,6 +115,8 @@ class G {
     var text = new Regex(@"this\.(\w+)\.(Text|ID) = ""((?:[^""\\]|\\.)*)"";");
     var formTag = new Regex(@"this\.Tag = ""(SID_\w+)"";");
     var formText = new Regex(@"this\.Text = ""((?:[^""\\]|\\.)*)"";");
+    var node = new Regex(@"AddChildNode\(\s*\w+\s*,\s*""((?:[^""\\]|\\.)*)""\s*,\s*""(\w+)""");
+    var untexted = new List<string>();
     foreach (string file in Sources(root)) {
       string s = System.IO.File.ReadAllText(file);
       var named = new Dictionary<string, string>();
@@ -121,7 +125,11 @@ class G {
       foreach (Match m in tag.Matches(s)) {
         string t;
         if (named.TryGetValue(m.Groups[1].Value, out t) && !texts.ContainsKey(m.Groups[2].Value)) texts[m.Groups[2].Value] = t;
+        else if (t == null) untexted.Add(m.Groups[2].Value);
       }
+      if (Path.GetFileName(file) == "Options.cs")
+        foreach (Match m in node.Matches(s))
+          if (!texts.ContainsKey(m.Groups[2].Value)) texts[m.Groups[2].Value] = Regex.Unescape(m.Groups[1].Value);
       Match ft = formTag.Match(s), fx = formText.Match(s);
       if (ft.Success && fx.Success && !texts.ContainsKey(ft.Groups[1].Value)) texts[ft.Groups[1].Value] = Regex.Unescape(fx.Groups[1].Value);
     }
@@ -161,6 +169,7 @@ class G {
       foreach (Match m in sid.Matches(s)) Words(texts, m.Groups[1].Value);
       foreach (Match m in field.Matches(s)) Words(texts, m.Groups[1].Value);
     }
+    foreach (string key in untexted) Words(texts, key, true);
     using (var w = new ResourceWriter(Path.Combine(dir, "Valnoria.LightRidge.en-US.resources"))) {
       var written = new HashSet<string>(StringComparer.OrdinalIgnoreCase); // a resources file holds a name once, in any case
       foreach (var e in texts) if (written.Add(e.Key)) w.AddResource(e.Key, e.Value);

@@ -29,6 +29,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 		public UserControlMessagingServer()
 		{
 			InitializeComponent();
+			InternationalizationUtils.GetControlText(this, null);
 			_app = System.AppDomain.CurrentDomain.GetData("AppObject") as BELLATORApp;
 			LoadData();
 		}

@@ -29,6 +29,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 		public UserControlPersistance()
 		{
 			InitializeComponent();
+			InternationalizationUtils.GetControlText(this, null);
 			BELLATORApp app = System.AppDomain.CurrentDomain.GetData("AppObject") as BELLATORApp;
 			_bellatorOptionsObj = app.GetOptions();
 			cmbToolTipOptions.Items.AddRange(new object[] { ToolTipOptions.DETAIL, ToolTipOptions.SUMMARY, ToolTipOptions.OFF });
