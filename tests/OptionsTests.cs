@@ -100,4 +100,54 @@ namespace Valnoria.Tests
             Assert.Equal("valnoria-pw", connection.DatabasePWD);
         }
     }
+
+    /// <summary>The options window as Tools > Options opens it in the logged-in program.</summary>
+    public class OptionsPagesTests : IClassFixture<LoggedInPEAdvisor>
+    {
+        private readonly LoggedInPEAdvisor _pe;
+
+        public OptionsPagesTests(LoggedInPEAdvisor pe)
+        {
+            _pe = pe;
+        }
+
+        /// <summary>
+        /// The pages that did not open (UOM type definition, data arrays, the historian text
+        /// collection of the shipped options) open from the tree, which shows their names; the
+        /// messaging server page, built after the window's text fill, has its labels.
+        /// </summary>
+        [Fact]
+        public void ThePagesOfTheTreeOpenWithTheirNamesAndLabels()
+        {
+            _pe.Log.Clear();
+            Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(260));
+            Form form = (Form)_pe.App.LRRUIManagerObj._windowStore[260];
+            try
+            {
+                TreeView tree = (TreeView)form.Controls["tvOptions"];
+                OptionsUserControl window = (OptionsUserControl)form.Controls["panel1"].Controls["userControlOptionsMain"];
+                var names = new System.Collections.Generic.Dictionary<string, string>();
+                foreach (TreeNode group in tree.Nodes)
+                    foreach (TreeNode node in group.Nodes)
+                    {
+                        names[(string)node.Tag] = node.Text;
+                        if (Array.IndexOf(new[] { "SID_UOM_TYPE_DEF", "SID_DATA_ARRAYS", "SID_HIST_TEXT_COLLECTION", "SID_MSG_SERVER" }, node.Tag) >= 0)
+                        {
+                            tree.SelectedNode = node;
+                            Assert.True(window.GetControl((string)node.Tag) != null, node.Text);
+                        }
+                    }
+                Assert.Equal("Tuning Information", names["SID_13"]);
+                var texts = (Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl)window.GetControl("SID_HIST_TEXT_COLLECTION").Controls["gridHistTexts"];
+                Assert.Equal("ON", texts.Table.Records[0].GetValue("HistText"));
+                Assert.Equal("Server Ip", window.GetControl("SID_MSG_SERVER").Controls["lblServerIP"].Text);
+                foreach (log4net.Core.LoggingEvent e in _pe.Log.GetEvents())
+                    Assert.True(e.Level < log4net.Core.Level.Warn, e.RenderedMessage);
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+    }
 }
