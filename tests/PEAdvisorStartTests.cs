@@ -163,7 +163,7 @@ namespace Valnoria.Tests
             {
                 Assert.True(login.DialogResult == DialogResult.OK, login.ErrorMessage);
                 Assert.Equal("Unit 3", BELLATORModel.ChildModel.BELLATORProjConfigObj.Name);
-                Assert.Contains(BELLATORModel.ProjectModes.Cast<BELLATORMode>(), mode => mode.ModeId == "1" && mode.ModeName == "Current");
+                Assert.Contains(BELLATORModel.ProjectModes.Cast<BELLATORMode>(), mode => mode.ModeId == "1" && mode.ModeName == "Measurement");
 
                 mainFrame.Show();
                 typeof(PEMainWindow).GetMethod("barLevel_Click", Private).Invoke(mainFrame, new object[] { null, EventArgs.Empty });

@@ -139,7 +139,7 @@ namespace Valnoria.Tests
                 });
                 AssertNoFaults();
                 string[] lines = File.ReadAllLines(file);
-                Assert.StartsWith("RunName | RunDescription | StartTime | EndTime | SiteComponent | SiteComponentProperty | Current|", lines[0]);
+                Assert.StartsWith("RunName | RunDescription | StartTime | EndTime | SiteComponent | SiteComponentProperty | Measurement|", lines[0]);
                 Assert.Contains(run.RunName + "||" + run.StartTime + "|" + run.EndTime + "|12.5|", lines);
             }
             finally

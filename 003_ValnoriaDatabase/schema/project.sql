@@ -6,7 +6,8 @@
 -- type gets a grouped attribute; the root (0) of the folders of saved views, under which the
 -- organize-views list and the views menu put the user's views; and the mode that the PEAdvisor
 -- start binds the historian values to (mode 1, of mode type 1, the first compare slot; types 2
--- and 3 are the reference and second compare slots that ModeSlots.GetModeSlot knows).
+-- and 3 are the reference and second compare slots that ModeSlots.GetModeSlot knows), named
+-- "Measurement", the mode whose values the run controller records.
 -- BELLATORModel reads the first project configuration and the measurement system marked ModelUOM,
 -- BELLATORApp.SetPropertyHistorianBinding mode 1, the plant levels window level 0. The rows belong
 -- to the administrator (UID 1, see administrator.sql): DBManager reads only the rows of the user
@@ -17,7 +18,7 @@ INSERT INTO [ProjectConfigurations] ([ID], [Name], [MeasurementSystemID], [Measu
 INSERT INTO [ModeType] ([ID], [Name], [UID]) VALUES ('1', 'Compare1', '1');
 INSERT INTO [ModeType] ([ID], [Name], [UID]) VALUES ('2', 'Reference', '1');
 INSERT INTO [ModeType] ([ID], [Name], [UID]) VALUES ('3', 'Compare2', '1');
-INSERT INTO [Mode] ([ModeId], [ModeName], [IsDefault], [Selected], [ViewSelection], [Type], [UID]) VALUES ('1', 'Current', 1, 1, 1, '1', '1');
+INSERT INTO [Mode] ([ModeId], [ModeName], [IsDefault], [Selected], [ViewSelection], [Type], [UID]) VALUES ('1', 'Measurement', 1, 1, 1, '1', '1');
 INSERT INTO [Levels] ([ID], [Name], [Description], [UID]) VALUES ('0', @PlantName, @PlantName, '1');
 INSERT INTO [ComponentTypes] ([ID], [Name], [Description], [UID]) VALUES ('1', @PlantItemType, @PlantItemType, '1');
 INSERT INTO [PropertyTypes] ([ID], [PropertyType], [Description], [IsDataArray], [IsStandard], [ModeID], [DirectionType], [UID]) VALUES ('1', 'Simple', 'Simple', 0, 1, 1, '1', '1');

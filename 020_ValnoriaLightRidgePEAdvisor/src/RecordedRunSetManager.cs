@@ -138,7 +138,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                     if (s != null)
                     {
                         BELLATORSiteComponentProperties tempcollection = BELLATORModel.SiteComponentPropertiesObj.GetAllSiteComponentPropertiesByComponentID(s.SiteComponentID);
-                        BELLATORSiteComponentProperty sp = tempcollection.GetSiteCompPropFromName(d.SiteComponentPropertyID);
+                        BELLATORSiteComponentProperty sp = tempcollection.GetSiteCompPropFromID(d.SiteComponentPropertyID);
                         // This branch also runs when the property was already recorded. In that
                         // case break stops scanning the rest of this run's change records.
                         if (sp != null && !compPropIDs.Contains(sp.ID))
@@ -207,7 +207,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                                 // lookup returns null, s.Name throws here.
                                 dbCommand1.Parameters.AddWithValue("@EquipmentTag", s.Name ?? string.Empty);
                                 dbCommand1.Parameters.AddWithValue("@RunID", r.RunID ?? string.Empty);
-                                dbCommand1.Parameters.AddWithValue("@SiteComponentPropertyID", cp.Name ?? string.Empty);
+                                dbCommand1.Parameters.AddWithValue("@SiteComponentPropertyID", cp.ID ?? string.Empty);
                                 reader2 = dbCommand1.ExecuteReader();
                                 // Each matching row adds the ID again. One hit is enough to flag
                                 // the property, but duplicate rows leave duplicate entries in the

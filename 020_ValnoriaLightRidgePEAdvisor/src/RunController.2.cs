@@ -425,13 +425,13 @@ namespace Valnoria.LightRidge.PEAdvisor
                 }
                 else
                 {
-                    // Offline runs read from the tuning store using the plant window as given,
+                    // Offline runs read from the offline store using the plant window as given,
                     // with no time-zone conversion and no lag.
                     if (_runControlSet.DataSourceType == "Offline")
                     {
-                        if (_app.LoadedOffLineHistorianAssemblies.ContainsKey(_app.TUNNING))
+                        if (_app.LoadedOffLineHistorianAssemblies.ContainsKey(_app.OFFLINE))
                         {
-                            IHistorian histObj = _app.LoadedOffLineHistorianAssemblies[_app.TUNNING];
+                            IHistorian histObj = _app.LoadedOffLineHistorianAssemblies[_app.OFFLINE];
                             pointObj = histObj.GetPoint(HistDataEntry.HistTag, startTime, endTime, HistDataEntry.ServerID, HistDataEntry.MeasType, CurrentDataSetID, _currentRunMsg.RunType.ToString(), _runControlSet.DataWindowObj.DataWindowSize, _runControlSet.DataWindowObj.DataWindowUnits);
                         }
                     }

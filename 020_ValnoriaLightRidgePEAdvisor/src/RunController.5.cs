@@ -305,11 +305,10 @@ namespace Valnoria.LightRidge.PEAdvisor
              {
                  BELLATORSiteComponentPropertyValueChangeUserAndTime propVal = new BELLATORSiteComponentPropertyValueChangeUserAndTime();
 
-                 // Each row uses the property's name, not its ID, in SiteComponentPropertyID.
                  BELLATORSiteComponentProperty siteCompProp = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromID(prop.SiteComponentPropertyID);
 
                  propVal.RunID = _runID;
-                 propVal.SiteComponentPropertyID = siteCompProp.Name;
+                 propVal.SiteComponentPropertyID = siteCompProp.ID;
 
                  BELLATORSiteComponent siteComponent = BELLATORModel.SiteComponentsObj.GetSiteComponentByID(siteCompProp.ComponentID);
                  if (siteComponent != null)
@@ -328,6 +327,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                              if (projMode.ModeName == "Measurement")
                              {
                                  propVal.PropertyValue = propValue.ActualPropertyValue;
+                                 propVal.SiteComponentPropertyValueID = propValue.ID;
                              }
                              if (projMode.ModeName == "SystemStatus")
                              {
@@ -456,8 +456,8 @@ namespace Valnoria.LightRidge.PEAdvisor
 
                     BELLATORSiteComponentProperty siteCompProp = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromID(prop.SiteComponentPropertyID);
 
-                    propVal.RunID = _runID;
-                    propVal.SiteComponentPropertyID = siteCompProp.Name;
+                    propVal.RunID = _runTrendID;
+                    propVal.SiteComponentPropertyID = siteCompProp.ID;
 
                     BELLATORSiteComponent siteComponent = BELLATORModel.SiteComponentsObj.GetSiteComponentByID(siteCompProp.ComponentID);
                     if (siteComponent != null)
@@ -474,6 +474,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                                 if (projMode.ModeName == "Measurement")
                                 {
                                     propVal.PropertyValue = propValue.ActualPropertyValue;
+                                    propVal.SiteComponentPropertyValueID = propValue.ID;
                                 }
                                 if (projMode.ModeName == "SystemStatus")
                                 {

@@ -790,6 +790,12 @@ namespace Valnoria.LightRidge.PEAdvisor
 								}
 							}
 						}
+						else
+						{
+							// A tag or attribute without a UOM type has nothing to convert: the
+							// calibrated value is passed on as it is.
+							histData.InterfaceValue = valueToBeSaved;
+						}
 					}
 				}
 			}

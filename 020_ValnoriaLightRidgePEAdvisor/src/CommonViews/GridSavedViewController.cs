@@ -2941,9 +2941,7 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
                         else if (iPropValue is BELLATORSiteComponentPropertyValue)
                         {
                             BELLATORSiteComponentPropertyValue siteValue = (BELLATORSiteComponentPropertyValue)iPropValue;
-                            BELLATORSiteComponentProperty siteComponentProperty =
-                                BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromID(siteValue.SiteComponentPropertyID);
-                            menuItem.Enabled = siteComponentProperty.IsTrended;
+                            menuItem.Enabled = BELLATORModel.UserSpecificTrendedProperties.GetUserSpecificTrendedPropertyByUIDAndSCPID(_bellatorApp.UID, siteValue.SiteComponentPropertyID) != null;
                         }
                         else
                         {

@@ -1,0 +1,258 @@
+// What an offline run from the run control panel (310) takes, records, trends, overrides and rolls
+// up, over the project of PEAdvisorWithAPlantItem with P-101's Head worked out from its Flow, the
+// Flow mapped to historian tag FI-101 in 140 and a data set of the panel's window holding FI-101.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Syncfusion.Windows.Forms.Grid.Grouping;
+using Syncfusion.Windows.Forms.Tools;
+using Valnoria.BusinessObjects;
+using Valnoria.LightRidge.BusinessObjects;
+using Valnoria.LightRidge.PEAdvisor;
+using Xunit;
+
+namespace Valnoria.Tests
+{
+    public class RunResultsTests : IClassFixture<PEAdvisorWithAPlantItem>, IDisposable
+    {
+        private const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
+        private readonly LoggedInPEAdvisor _pe;
+        private readonly List<Action> _undo = new List<Action>();
+        private BELLATORSiteComponentProperty _flow, _head;
+
+        public RunResultsTests(PEAdvisorWithAPlantItem model)
+        {
+            _pe = model.PE;
+            // The recording values, offline and tuning databases (the test database) made active as
+            // the database settings window does.
+            var options = _pe.App.GetOptions();
+            var db = options.DataBaseConnectionInfosObj[options.SelectedDBIndex];
+            var recording = new BELLATORRecordingValuesConnection();
+            var offline = new BELLATOROfflineConnection();
+            var tuning = new BELLATORTuningConnection();
+            foreach (BaseObject profile in new BaseObject[] { recording, offline, tuning })
+                foreach (var setting in new Dictionary<string, object> { { "DatabaseName", db.DatabaseName },
+                    { "DatabaseType", "SQLSERVER" }, { "ServerName", db.ServerName }, { "UserName", db.DatabaseUser }, { "IsActive", true } })
+                    profile.GetType().GetProperty(setting.Key).SetValue(profile, setting.Value, null);
+            recording.Passwd = db.DatabasePWD;
+            options.RecordingValuesConnectionObj.Clear();
+            options.RecordingValuesConnectionObj.Add(recording);
+            options.OfflineConnectionObj.Add(offline);
+            options.TuningConnectionObj.Add(tuning);
+            _undo.Add(() => { options.OfflineConnectionObj.Remove(offline); options.TuningConnectionObj.Remove(tuning); });
+            string scriptRunner = Path.Combine(Application.StartupPath, "Valnoria.Elronor.ScriptRunner.dll");
+            if (!File.Exists(scriptRunner))
+                File.Copy(typeof(Valnoria.Elronor.ScriptRunner.BELLATORScriptRunner).Assembly.Location, scriptRunner);
+            // The run controller and the recording values manager started as at the program's start.
+            RunController runner = _pe.App.RunControllerObj;
+            Assert.True(runner.Initialize());
+            foreach (string name in new[] { "ReceivedPoint", "RunCycleCompleted", "RunCompleted", "RunStarted" })
+            {
+                EventInfo runEvent = runner.GetType().GetEvent(name);
+                Delegate handler = Delegate.CreateDelegate(runEvent.EventHandlerType, _pe.App, "_runController_" + name);
+                runEvent.AddEventHandler(runner, handler);
+                _undo.Add(() => runEvent.RemoveEventHandler(runner, handler));
+            }
+            _pe.App.RecordingValuesManagerObj = new RecordingValuesManager();
+            _pe.App.RecordingValuesManagerObj.Initialize();
+            MakeModel();
+        }
+
+        public void Dispose()
+        {
+            for (int i = _undo.Count - 1; i >= 0; i--) _undo[i]();
+            BELLATORModel.Initialize(_pe.App.DBManagerObj);
+        }
+
+        private static object Field(object target, string name)
+        {
+            return target.GetType().GetField(name, Private | BindingFlags.Public).GetValue(target);
+        }
+
+        private void Save(CustomCollection collection, BaseObject item)
+        {
+            collection.Add(item);
+            _pe.App.DBManagerObj.CommitCollection(collection.GetChanges());
+            Assert.False(item.HasError, item.ErrMsg);
+            collection.RefreshCollection();
+            var owner = (CustomCollection)Activator.CreateInstance(collection.GetType());
+            _undo.Add(() => { item.MarkForDeletion(); owner.Add(item); _pe.App.DBManagerObj.CommitCollection(owner); });
+        }
+
+        private static BELLATORSiteComponentProperty Attribute(string item, string name)
+        {
+            string id = BELLATORModel.SiteComponentsObj.GetSiteComponentByName(item).SiteComponentID;
+            foreach (BELLATORSiteComponentProperty p in BELLATORModel.SiteComponentPropertiesObj)
+                if (p.Name == name && p.ComponentID == id) return p;
+            return null;
+        }
+
+        private void AssertNoFaults()
+        {
+            var faults = new List<string>();
+            foreach (log4net.Core.LoggingEvent e in _pe.Log.GetEvents())
+                // The run controller logs each step of the run as an error ("... Called").
+                if (e.Level >= log4net.Core.Level.Warn && !e.LoggerName.EndsWith(".BELLATORBindingManager") && !e.RenderedMessage.EndsWith(" Called"))
+                    faults.Add(e.LoggerName + ": " + e.RenderedMessage);
+            foreach (Exception e in _pe.Errors) faults.Add(e.ToString());
+            Assert.True(faults.Count == 0, string.Join("\n", faults));
+        }
+
+        /// <summary>
+        /// P-101's Head, worked out as 2 × its Flow before the models run; the historian tag FI-101,
+        /// which the user maps to P-101's Flow in 140 (its plant item tree, attribute, tag, Map and
+        /// Save).
+        /// </summary>
+        private void MakeModel()
+        {
+            _flow = Attribute("P-101", "Flow");
+            var head = new BELLATORSiteComponentProperty();
+            head.Name = "Head";
+            head.ComponentID = _flow.ComponentID;
+            head.Type = _flow.Type;
+            head.ModeID = true;
+            Save(BELLATORModel.SiteComponentPropertiesObj, head);
+            var value = new BELLATORSiteComponentPropertyValue();
+            value.SiteComponentPropertyID = head.ID;
+            value.ModeID = "1";
+            value.Direction = "1";
+            var formula = new BELLATORFormula();
+            formula.FormulaName = "Head from flow";
+            formula.Expression = "A * 2";
+            formula.IsFormula = true;
+            formula.PreCalc = true;
+            formula.ModeID = "1";
+            formula.SourceCollectionName = typeof(BELLATORSiteComponentPropertyValue).ToString();
+            formula.SourceObjectID = value.ID;
+            formula.SourcePropertyID = head.ID;
+            var param = new BELLATORFormulaParam();
+            param.FormulaID = formula.ID;
+            param.ParamName = "A";
+            param.ModeID = "1";
+            param.SourceCollectioName = formula.SourceCollectionName;
+            param.SourceOBJID = _flow.ID;
+            formula.Params.Add(param);
+            value.FormulaID = formula.ID;
+            Save(BELLATORModel.PropertyValuesObj, value);
+            Save(BELLATORModel.FormulasObj, formula);
+            var tag = new BELLATORHistData();
+            tag.HistTag = "FI-101";
+            // What 150 asks of a point before it saves it.
+            tag.MeasType = "I";
+            tag.CalibrationFactor = "1";
+            tag.OffConditionSubstituteValue = tag.OnOffThresholdLowerLimit = tag.ValidRangeLowerLimit = "0";
+            tag.OnOffThresholdUpperLimit = tag.ValidRangeUpperLimit = "100";
+            Save(BELLATORModel.HistDatas, tag);
+            Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+
+            Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(140));
+            var mapping = (Form)_pe.App.LRRUIManagerObj._windowStore[140];
+            var tree = (TreeViewAdv)Field(mapping, "treeViewAdv1");
+            tree.SelectedNode = Find(tree.Nodes, "P-101");
+            Pick(mapping, "gridComponentProperties", "Name", "Flow");
+            Pick(mapping, "gridHistTags", "HistTag", "FI-101");
+            ((ToolStripItem)Field(mapping, "btnMap")).PerformClick();
+            mapping.GetType().GetMethod("Save").Invoke(mapping, null);
+            mapping.Close();
+            _undo.Add(() =>
+            {
+                var saved = new BELLATORHistPropCompPropMappings();
+                _pe.App.DBManagerObj.PopulateCollection(saved);
+                foreach (BELLATORHistPropCompPropMapping m in saved)
+                    if (m.HistPropID == tag.HistTagUID) m.MarkForDeletion();
+                _pe.App.DBManagerObj.CommitCollection(saved);
+            });
+            Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+            _flow = Attribute("P-101", "Flow");
+            _head = Attribute("P-101", "Head");
+        }
+
+        private static TreeNodeAdv Find(TreeNodeAdvCollection nodes, string text)
+        {
+            foreach (TreeNodeAdv node in nodes)
+            {
+                TreeNodeAdv found = node.Text.StartsWith(text) ? node : Find(node.Nodes, text);
+                if (found != null) return found;
+            }
+            return null;
+        }
+
+        private static void Pick(Form view, string grid, string column, string text)
+        {
+            foreach (Syncfusion.Grouping.Record record in ((GridGroupingControl)Field(view, grid)).Table.Records)
+                if (Convert.ToString(record.GetValue(column)) == text) { record.SetCurrent(); return; }
+            Assert.True(false, text + " is not listed in " + grid);
+        }
+
+        /// <summary>
+        /// The Run menu opens the panel; the user picks the offline source, optionally ticks Record
+        /// Run with a run's name, and runs the entered window, whose data set holds FI-101 at 13.
+        /// </summary>
+        private void RunOffline(string recordAs)
+        {
+            _pe.Log.Clear();
+            _pe.Errors.Clear();
+            bool completed = false;
+            EventHandler done = (s, e) => completed = true;
+            _pe.App.RunControllerObj.RunCompleted += done;
+            Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(310, new ArrayList { _pe.App.RunOptionsObj, null }));
+            var panel = (Form)_pe.App.LRRUIManagerObj._windowStore[310];
+            try
+            {
+                var source = (ComboBox)Field(panel, "cmbDataSourceType");
+                source.SelectedIndex = 1;
+                // Leaving a box writes it to the set through its binding (Mono's
+                // ContainerControl.Validate, which the panel calls, does not).
+                source.DataBindings["Text"].WriteValue();
+                if (recordAs != null)
+                {
+                    var record = (CheckBox)Field(panel, "chkRecordValues");
+                    record.Checked = true;
+                    record.DataBindings["Checked"].WriteValue();
+                    ((ComboBox)Field(panel, "cmbRecordRun")).Text = recordAs;
+                }
+                var set = _pe.App.ActiveRunControlSet;
+                var dataSet = new BELLATORHistSavedSet();
+                dataSet.Name = "Run results test";
+                dataSet.StartTime = set.DataWindowObj.StartTime;
+                dataSet.EndTime = dataSet.StartTime.Add(set.GetDataWindowSpan());
+                dataSet.ObjectState = Valnoria.Globals.Enums.DBOperation.Create;
+                var point = new LordaVexPoint();
+                point.DataSetID = dataSet.ID;
+                point.HistTag = "FI-101";
+                point.StartOfPeriodValue = point.EndOfPeriodValue = point.SpotValue = point.AverageValueForPeriodEntered = "13";
+                point.ObjectState = Valnoria.Globals.Enums.DBOperation.Create;
+                var store = (Valnoria.LightRidge.HistorianConnect.TuningHistorian)_pe.App.LoadedOffLineHistorianAssemblies[_pe.App.TUNNING];
+                store.CommitObject(dataSet);
+                store.CommitObject(point);
+                _undo.Add(() => { point.MarkForDeletion(); store.CommitObject(point); dataSet.MarkForDeletion(); store.CommitObject(dataSet); });
+
+                ((Button)Field(panel, "btnRunEnteredWindow")).PerformClick();
+                for (DateTime until = DateTime.Now.AddSeconds(60); !completed && DateTime.Now < until; System.Threading.Thread.Sleep(20))
+                    Application.DoEvents();
+                for (DateTime until = DateTime.Now.AddSeconds(2); DateTime.Now < until; System.Threading.Thread.Sleep(20))
+                    Application.DoEvents();
+                Assert.True(completed);
+                Assert.Equal("Exec Engine Completed", ((Label)Field(panel, "lblStatus")).Text);
+            }
+            finally
+            {
+                _pe.App.RunControllerObj.RunCompleted -= done;
+                panel.Close();
+            }
+        }
+
+        /// <summary>An offline run takes the data set's value of FI-101 for P-101's Flow and works out the Head from it.</summary>
+        [Fact]
+        public void AnOfflineRunTakesTheMappedTagsValue()
+        {
+            RunOffline(null);
+            Assert.Equal("13", _flow.GetValueObjectForPropertyMode("1").PropertyValue);
+            Assert.Equal("26", _head.GetValueObjectForPropertyMode("1").PropertyValue);
+            AssertNoFaults();
+        }
+    }
+}
