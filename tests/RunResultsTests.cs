@@ -5,6 +5,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Syncfusion.Windows.Forms.Grid.Grouping;
@@ -63,8 +64,12 @@ namespace Valnoria.Tests
 
         public void Dispose()
         {
-            for (int i = _undo.Count - 1; i >= 0; i--) _undo[i]();
+            var failed = new List<string>();
+            for (int i = _undo.Count - 1; i >= 0; i--)
+                try { _undo[i](); }
+                catch (Exception e) { failed.Add(e.ToString()); }
             BELLATORModel.Initialize(_pe.App.DBManagerObj);
+            Assert.True(failed.Count == 0, string.Join("\n", failed));
         }
 
         private static object Field(object target, string name)
@@ -79,7 +84,7 @@ namespace Valnoria.Tests
             Assert.False(item.HasError, item.ErrMsg);
             collection.RefreshCollection();
             var owner = (CustomCollection)Activator.CreateInstance(collection.GetType());
-            _undo.Add(() => { item.MarkForDeletion(); owner.Add(item); _pe.App.DBManagerObj.CommitCollection(owner); });
+            _undo.Add(() => { if (collection.Contains(item)) collection.Remove(item); item.MarkForDeletion(); owner.Add(item); _pe.App.DBManagerObj.CommitCollection(owner); });
         }
 
         private static BELLATORSiteComponentProperty Attribute(string item, string name)
@@ -138,6 +143,7 @@ namespace Valnoria.Tests
             value.FormulaID = formula.ID;
             Save(BELLATORModel.PropertyValuesObj, value);
             Save(BELLATORModel.FormulasObj, formula);
+            _undo.Add(() => { param.MarkForDeletion(); var saved = new BELLATORFormulaParams(); saved.Add(param); _pe.App.DBManagerObj.CommitCollection(saved); });
             var tag = new BELLATORHistData();
             tag.HistTag = "FI-101";
             // What 150 asks of a point before it saves it.
@@ -212,7 +218,10 @@ namespace Valnoria.Tests
                     var record = (CheckBox)Field(panel, "chkRecordValues");
                     record.Checked = true;
                     record.DataBindings["Checked"].WriteValue();
-                    ((ComboBox)Field(panel, "cmbRecordRun")).Text = recordAs;
+                    _undo.Add(() => _pe.App.ActiveRunControlSet.RecordValues = false);
+                    var name = (ComboBox)Field(panel, "cmbRecordRun");
+                    name.Text = recordAs;
+                    Assert.Equal(recordAs, name.Text);
                 }
                 var set = _pe.App.ActiveRunControlSet;
                 var dataSet = new BELLATORHistSavedSet();
@@ -252,6 +261,131 @@ namespace Valnoria.Tests
             RunOffline(null);
             Assert.Equal("13", _flow.GetValueObjectForPropertyMode("1").PropertyValue);
             Assert.Equal("26", _head.GetValueObjectForPropertyMode("1").PropertyValue);
+            AssertNoFaults();
+        }
+
+        /// <summary>
+        /// P-101's Flow and Head marked recorded (as the unified view's Record Property Value
+        /// dialog saves them) and the tool bar's Toggle Recording on; a run recorded as "Run A".
+        /// Returns the rows the run recorded.
+        /// </summary>
+        private BELLATORSiteComponentPropertyValueChangeUserAndTimes RecordARun(out BELLATORRunRecord run)
+        {
+            foreach (BELLATORSiteComponentProperty attribute in new[] { _flow, _head })
+            {
+                var marked = new BELLATORUserSpecificRecordedProperty();
+                marked.UID = _pe.App.UID;
+                marked.SiteComponentPropertyID = attribute.ID;
+                marked.SiteComponentID = attribute.ComponentID;
+                marked.Name = attribute.Name;
+                Save(BELLATORModel.UserSpecificRecordedProperties, marked);
+            }
+            MethodInfo toggle = typeof(PEMainWindow).GetMethod("tlbToggleRecording_Click", Private);
+            toggle.Invoke(_pe.MainFrame, new object[] { null, EventArgs.Empty });
+            _undo.Add(() => toggle.Invoke(_pe.MainFrame, new object[] { null, EventArgs.Empty }));
+            RunOffline("Run A");
+            RecordingValuesManager recording = _pe.App.RecordingValuesManagerObj;
+            var sets = new BELLATORRunSets();
+            recording.PopulateCollection(sets);
+            var runs = new BELLATORRunRecords();
+            recording.PopulateCollection(runs);
+            var rows = new BELLATORSiteComponentPropertyValueChangeUserAndTimes();
+            recording.PopulateCollection(rows);
+            run = null;
+            foreach (BELLATORRunSet set in sets)
+                if (set.RunName == "Run A")
+                {
+                    foreach (BELLATORRunRecord r in runs) if (r.RunSetID == set.RunID) run = r;
+                    _undo.Add(() => { set.ObjectState = Valnoria.Globals.Enums.DBOperation.Delete; recording.CommitObject(set); });
+                }
+            Assert.NotNull(run);
+            BELLATORRunRecord made = run;
+            BELLATORSiteComponentPropertyValueChangeUserAndTimes recorded = rows.GetSCPVChangeUserAndTimesByRunID(run.RunID);
+            _undo.Add(() =>
+            {
+                foreach (BaseObject row in recorded) { row.ObjectState = Valnoria.Globals.Enums.DBOperation.Delete; recording.CommitObject(row); }
+                made.ObjectState = Valnoria.Globals.Enums.DBOperation.Delete;
+                recording.CommitObject(made);
+            });
+            return recorded;
+        }
+
+        /// <summary>A recorded run's rows hold the run's values of the recorded attributes.</summary>
+        [Fact]
+        public void ARecordedRunHoldsTheRunsValues()
+        {
+            BELLATORRunRecord run;
+            var values = new Dictionary<string, string>();
+            foreach (BELLATORSiteComponentPropertyValueChangeUserAndTime row in RecordARun(out run))
+                values[row.EquipmentTag + " " + BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromID(row.SiteComponentPropertyID).Name] = row.PropertyValue;
+            Assert.Equal(new[] { "P-101 Flow 13", "P-101 Head 26" }, values.Select(v => v.Key + " " + v.Value).OrderBy(v => v));
+            AssertNoFaults();
+        }
+
+        /// <summary>
+        /// Export Recorded Values: the user picks the recorded set and a file and presses OK; the
+        /// file holds a row for each recorded attribute with its plant item and value.
+        /// </summary>
+        [Fact]
+        public void ExportRecordedValuesWritesARowForEachRecordedAttribute()
+        {
+            BELLATORRunRecord run;
+            RecordARun(out run);
+            string file = Path.Combine(Path.GetTempPath(), "recorded-" + Guid.NewGuid() + ".xls");
+            _undo.Add(() => File.Delete(file));
+            bool answered = false;
+            EventHandler idle = (sender, e) =>
+            {
+                foreach (Form form in new List<Form>(Application.OpenForms.Cast<Form>()))
+                    if (form.Visible && form is ExportRecordValues && !answered)
+                    {
+                        answered = true;
+                        ((ComboBox)Field(form, "cmbRun")).SelectedValue = run.RunSetID;
+                        form.GetType().GetField("fname", Private).SetValue(form, file);
+                        ((Button)Field(form, "btnOK")).PerformClick();
+                    }
+                    else if (form.Visible && form.GetType().Name == "MessageBoxForm") form.Close();
+            };
+            Application.Idle += idle;
+            try { typeof(PEMainWindow).GetMethod("barItemExpRecordedValues_Click", Private).Invoke(_pe.MainFrame, new object[] { null, EventArgs.Empty }); }
+            finally { Application.Idle -= idle; }
+            Assert.True(answered);
+            string[] lines = File.ReadAllLines(file);
+            string prefix = run.RunName + "||" + run.StartTime + "|" + run.EndTime + "|P-101|";
+            Assert.Contains(prefix + "Flow|13|", lines);
+            Assert.Contains(prefix + "Head|26|", lines);
+            Assert.Equal(3, lines.Length);
+            AssertNoFaults();
+        }
+
+        /// <summary>
+        /// A FuelRate roll-up of P-101's area (its row as the roll-up values window lists it) over
+        /// the Pump's Flow is worked out by the run from the run's Flow.
+        /// </summary>
+        [Fact]
+        public void TheRunWorksOutARollUpValue()
+        {
+            var type = new BELLATORRollUpType();
+            type.RollUpType = "FuelRate";
+            Save(BELLATORModel.RollUpTypes, type);
+            var value = new BELLATORRollUpValue();
+            value.LevelID = BELLATORModel.SiteComponentsObj.GetSiteComponentByName("P-101").PlantUnit;
+            value.RollUpTypeID = type.ID;
+            value.ModeID = "1";
+            Save(BELLATORModel.RollUpValues, value);
+            BELLATORMasterProperty flow = BELLATORModel.MasterComponentPropertiesObj.GetMasterPropertyByID(_flow.PropertyID);
+            flow.RollUpTypeID = type.ID;
+            _pe.App.DBManagerObj.CommitCollection(BELLATORModel.MasterComponentPropertiesObj.GetChanges());
+            _undo.Add(() => { flow.RollUpTypeID = ""; _pe.App.DBManagerObj.CommitCollection(BELLATORModel.MasterComponentPropertiesObj.GetChanges()); });
+            Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+            _flow = Attribute("P-101", "Flow");
+            _head = Attribute("P-101", "Head");
+            RunOffline(null);
+            var saved = new BELLATORRollUPValues();
+            _pe.App.DBManagerObj.PopulateCollection(saved);
+            BELLATORRollUpValue worked = null;
+            foreach (BELLATORRollUpValue v in saved) if (v.ID == value.ID) worked = v;
+            Assert.Equal("13", worked.RollUpValue);
             AssertNoFaults();
         }
     }
