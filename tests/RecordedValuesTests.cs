@@ -77,7 +77,7 @@ namespace Valnoria.Tests
         /// <summary>
         /// A run set with one run that recorded P-101's Flow in the recording values database, as
         /// the run controller saves them (SaveRunset, RecordRunActivity, SaveRecordingValues: the
-        /// attribute's name, its plant item, its value and the run's window), with the value's ID
+        /// attribute's ID, its plant item, its value and the run's window), with the value's ID
         /// that the trends read them by (as TrendsAndViewsTests records one).
         /// </summary>
         private BaseObject[] Record(string name)
@@ -93,9 +93,12 @@ namespace Valnoria.Tests
             run.UserID = _pe.App.UID;
             var recorded = new BELLATORSiteComponentPropertyValueChangeUserAndTime();
             foreach (BELLATORSiteComponentPropertyValue value in BELLATORModel.PropertyValuesObj)
-                if (value.PropertyValue == "12.5") recorded.SiteComponentPropertyValueID = value.ID;
+                if (value.PropertyValue == "12.5")
+                {
+                    recorded.SiteComponentPropertyValueID = value.ID;
+                    recorded.SiteComponentPropertyID = value.SiteComponentPropertyID;
+                }
             recorded.RunID = run.RunID;
-            recorded.SiteComponentPropertyID = "Flow";
             recorded.EquipmentTag = "P-101";
             recorded.PropertyValue = "12.5";
             recorded.StartTime = run.StartTime;
@@ -140,7 +143,7 @@ namespace Valnoria.Tests
                 AssertNoFaults();
                 string[] lines = File.ReadAllLines(file);
                 Assert.StartsWith("RunName | RunDescription | StartTime | EndTime | SiteComponent | SiteComponentProperty | Measurement|", lines[0]);
-                Assert.Contains(run.RunName + "||" + run.StartTime + "|" + run.EndTime + "|12.5|", lines);
+                Assert.Contains(run.RunName + "||" + run.StartTime + "|" + run.EndTime + "|P-101|Flow|12.5|", lines);
             }
             finally
             {
