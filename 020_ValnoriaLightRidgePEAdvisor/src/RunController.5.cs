@@ -457,7 +457,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                     BELLATORSiteComponentProperty siteCompProp = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromID(prop.SiteComponentPropertyID);
 
                     propVal.RunID = _runTrendID;
-                    propVal.SiteComponentPropertyID = siteCompProp.ID;
+                    propVal.SiteComponentPropertyID = siteCompProp.Name;
 
                     BELLATORSiteComponent siteComponent = BELLATORModel.SiteComponentsObj.GetSiteComponentByID(siteCompProp.ComponentID);
                     if (siteComponent != null)
