@@ -30,21 +30,63 @@ namespace Valnoria.Tests
         }
 
         /// <summary>Opens a window as the menus do, types a row into its grid's add-new row and returns the window.</summary>
-        private Form OpenAndAdd(int id, string grid, params object[] fieldsAndValues)
+        private Form OpenAndAdd(int id, string grid, params string[] columnsAndTexts)
         {
             Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(id));
             var window = (Form)_pe.App.LRRUIManagerObj._windowStore[id];
-            AddRow(((GridGroupingControl)Field(window, grid)).Table, fieldsAndValues);
+            var control = (GridGroupingControl)Field(window, grid);
+            AddRow(control, control.Table, columnsAndTexts);
             return window;
         }
 
-        private static void AddRow(Table table, object[] fieldsAndValues)
+        private static void User(Control control, string handler, EventArgs e)
         {
-            Record row = table.AddNewRecord;
-            row.SetCurrent();
-            for (int i = 0; i < fieldsAndValues.Length; i += 2)
-                row.SetValue((string)fieldsAndValues[i], fieldsAndValues[i + 1]);
-            row.EndEdit();
+            typeof(Control).GetMethod(handler, Private).Invoke(control, new object[] { e });
+        }
+
+        /// <summary>The grid row that shows the element.</summary>
+        internal static int RowOf(GridGroupingControl grid, Predicate<Element> element)
+        {
+            for (int row = 1; row <= grid.TableModel.RowCount; row++)
+                if (grid.TableModel.GetDisplayElementAt(row) is Element e && element(e)) return row;
+            return -1;
+        }
+
+        /// <summary>The user clicks a cell of the grid (at its right edge: a drop-down cell's button).</summary>
+        internal static void Click(GridGroupingControl grid, int row, int col, bool atRightEdge = false)
+        {
+            var cell = grid.TableControl.RangeInfoToRectangle(Syncfusion.Windows.Forms.Grid.GridRangeInfo.Cell(row, col));
+            var at = new MouseEventArgs(MouseButtons.Left, 1, atRightEdge ? cell.Right - 3 : cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0);
+            User(grid.TableControl, "OnMouseDown", at);
+            User(grid.TableControl, "OnMouseUp", at);
+        }
+
+        /// <summary>
+        /// The user types a row into a table's add-new row: clicks each of its cells and types the text (a drop-down
+        /// cell's text is picked from its list), then presses Enter. A column is named by its field or, for a
+        /// foreign key, by the key field whose related name it shows.
+        /// </summary>
+        internal static void AddRow(GridGroupingControl grid, Table table, params string[] columnsAndTexts)
+        {
+            var model = grid.TableModel;
+            int row = RowOf(grid, e => e.Kind == DisplayElementKind.AddNewRecord && e.ParentTable == table);
+            for (int i = 0; i < columnsAndTexts.Length; i += 2)
+            {
+                var td = (GridTableDescriptor)table.TableDescriptor;
+                var column = td.VisibleColumns.Find(c => c.MappingName == columnsAndTexts[i] || c.MappingName.StartsWith(columnsAndTexts[i] + "_"));
+                int col = td.ColumnToRowColIndex(column.Name);
+                Click(grid, row, col);
+                if (model[row, col].CellType == "ComboBox")
+                {
+                    Click(grid, row, col, true);
+                    var list = ((Syncfusion.Windows.Forms.Grid.GridComboBoxCellRenderer)grid.TableControl.CurrentCell.Renderer).ListBoxPart;
+                    list.SelectedIndex = list.FindStringExact(columnsAndTexts[i + 1]);
+                    User(list, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0));
+                }
+                else
+                    foreach (char c in columnsAndTexts[i + 1]) User(grid.TableControl, "OnKeyPress", new KeyPressEventArgs(c));
+            }
+            User(grid.TableControl, "OnKeyDown", new KeyEventArgs(Keys.Enter));
         }
 
         /// <summary>The main window's Save command on its active window; nothing is logged as a fault.</summary>
@@ -97,17 +139,23 @@ namespace Valnoria.Tests
             string masterID = null;
             try
             {
-                Form masters = OpenAndAdd(100, "gridMasterPlantItems", "ComponentName", "Blower", "ComponentID", "1");
+                Form masters = OpenAndAdd(100, "gridMasterPlantItems", "ComponentName", "Blower", "ComponentID", "Rotating equipment");
+                var mastersGrid = (GridGroupingControl)Field(masters, "gridMasterPlantItems");
                 Record blowerRow = null;
-                foreach (Record r in ((GridGroupingControl)Field(masters, "gridMasterPlantItems")).Table.Records)
+                foreach (Record r in mastersGrid.Table.Records)
                     if ((string)r.GetValue("ComponentName") == "Blower") blowerRow = r;
-                AddRow(blowerRow.NestedTables["Properties"].ChildTable.Table, new object[] { "Name", "Speed" });
+                // The user opens the master's attributes with its row header's plus and types one into their add-new row.
+                Click(mastersGrid, RowOf(mastersGrid, e => e == blowerRow), 0);
+                AddRow(mastersGrid, blowerRow.NestedTables["Properties"].ChildTable.Table, "Name", "Speed");
                 Save(masters);
                 masterID = (string)blowerRow.GetValue("ID");
                 Assert.Equal("Blower", Scalar("SELECT [Name] FROM [MasterComponentTypes] WHERE [ID] = @value", masterID));
                 Assert.Equal("Speed", Scalar("SELECT [Name] FROM [MasterProperties] WHERE [ComponentTypeID] = @value", masterID));
 
-                Form items = OpenAndAdd(130, "gridSiteComponent", "Name", "B-201", "MasterComponentType", masterID, "PlantUnit", "0");
+                Form items = OpenAndAdd(130, "gridSiteComponent", "Name", "B-201", "MasterComponentType", "Blower", "PlantUnit", "Unit 3 plant");
+                // The user selects the new plant item's row for the tool bar's Master Properties.
+                var itemsGrid = (GridGroupingControl)Field(items, "gridSiteComponent");
+                Click(itemsGrid, RowOf(itemsGrid, e => e.GetData() is BELLATORSiteComponent s && s.Name == "B-201"), 1);
                 Application.Idle += TakeAllMasterProperties;
                 try { ((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)Field(items, "barMasterProperties")).PerformClick(); }
                 finally { Application.Idle -= TakeAllMasterProperties; }

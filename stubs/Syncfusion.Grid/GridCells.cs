@@ -59,6 +59,18 @@ namespace Syncfusion.Windows.Forms.Grid
     {
         public GridComboBoxCellModel(GridModel grid) : base(grid) { }
         public override GridCellRendererBase CreateRenderer(GridControlBase control) => new GridComboBoxCellRenderer(control, this);
+        /// <summary>A cell bound to a list shows the display member of the item whose value member is the cell's value.</summary>
+        public override string GetActiveText(GridStyleInfo style)
+        {
+            if (style.DataSource is System.Collections.IEnumerable items && style.DisplayMember != "" && style.ValueMember != "")
+                foreach (var item in items)
+                {
+                    var props = TypeDescriptor.GetProperties(item);
+                    if (Equals(Convert.ToString(props.Find(style.ValueMember, true)?.GetValue(item)), style.Text))
+                        return Convert.ToString(props.Find(style.DisplayMember, true)?.GetValue(item));
+                }
+            return base.GetActiveText(style);
+        }
     }
 
     public class GridDropDownGridCellModel : GridDropDownCellModel
@@ -97,6 +109,7 @@ namespace Syncfusion.Windows.Forms.Grid
                 switch ((name ?? "").ToLowerInvariant())
                 {
                     case "combobox": m = new GridComboBoxCellModel(model); break;
+                    case "filterbarcell": m = new Grouping.GridTableFilterBarCellModel(model); break;
                     case "monthcalendar": m = new GridDropDownMonthCalendarCellModel(model); break;
                     case "static": case "header": case "columnheadercell": case "rowheadercell": m = new GridStaticCellModel(model); break;
                     default: m = new GridTextBoxCellModel(model); break;
@@ -161,6 +174,8 @@ namespace Syncfusion.Windows.Forms.Grid
         public string ControlText { get => controlValue == null ? "" : Convert.ToString(controlValue); set => ControlValue = value; }
 
         internal void Initialize(int rowIndex, int colIndex) => OnInitialize(rowIndex, colIndex);
+        internal virtual void ShowDropDown() => Grid.RaiseShowingDropDown(new GridCurrentCellShowingDropDownEventArgs());
+        internal virtual void ClosePopup() { }
 
         protected virtual void OnInitialize(int rowIndex, int colIndex)
         {
@@ -228,11 +243,76 @@ namespace Syncfusion.Windows.Forms.Grid
         public bool DisableTextBox { get; set; }
     }
 
+    /// <summary>A cell with a drop-down button: the button (or Alt+Down, F4) opens the list of its choices, and the
+    /// choice clicked becomes the cell's value.</summary>
     public class GridComboBoxCellRenderer : GridTextBoxCellRenderer
     {
-        public GridComboBoxCellRenderer(GridControlBase grid, GridCellModelBase cellModel) : base(grid, cellModel) { }
-        public ListBox ListBoxPart { get; } = new ListBox();
-        protected virtual void ListBoxMouseUp(object sender, MouseEventArgs e) { }
+        const int ButtonWidth = 16;
+        Form popup;
+        public GridComboBoxCellRenderer(GridControlBase grid, GridCellModelBase cellModel) : base(grid, cellModel) { ListBoxPart.MouseUp += (s, e) => ListBoxMouseUp(s, e); }
+        public ListBox ListBoxPart { get; } = new ListBox { IntegralHeight = false, Dock = DockStyle.Fill };
+
+        /// <summary>The clicked choice (a bound list's value member) goes into the cell and the cell is saved.</summary>
+        protected virtual void ListBoxMouseUp(object sender, MouseEventArgs e)
+        {
+            if (ListBoxPart.SelectedIndex < 0) return;
+            object value = ListBoxPart.DataSource != null && ListBoxPart.ValueMember != "" ? ListBoxPart.SelectedValue : ListBoxPart.GetItemText(ListBoxPart.SelectedItem);
+            if (!CurrentCell.IsEditing && !CurrentCell.BeginEdit()) { CurrentCell.CloseDropDown(PopupCloseType.Canceled); return; }
+            ControlValue = value;
+            CurrentCell.CloseDropDown(PopupCloseType.Done);
+            CurrentCell.EndEdit();
+        }
+
+        internal override void ShowDropDown()
+        {
+            var style = CurrentStyle;
+            if (style == null || popup != null) return;
+            ListBoxPart.DataSource = null;
+            ListBoxPart.Items.Clear();
+            var e = new GridCurrentCellShowingDropDownEventArgs();
+            Grid.RaiseShowingDropDown(e);
+            if (e.Cancel) return;
+            if (ListBoxPart.DataSource == null && ListBoxPart.Items.Count == 0)
+            {
+                if (style.DataSource is System.Collections.IList list)
+                {
+                    ListBoxPart.DataSource = list;
+                    ListBoxPart.DisplayMember = style.DisplayMember;
+                    ListBoxPart.ValueMember = style.ValueMember;
+                }
+                else { bool exclusive; Model.FillWithChoices(ListBoxPart, style, out exclusive); }
+            }
+            var cell = Grid.RangeInfoToRectangle(GridRangeInfo.Cell(RowIndex, ColIndex));
+            popup = new Form { FormBorderStyle = FormBorderStyle.None, ShowInTaskbar = false, StartPosition = FormStartPosition.Manual, TopMost = true };
+            popup.Controls.Add(ListBoxPart);
+            popup.Location = Grid.PointToScreen(new Point(cell.Left, cell.Bottom));
+            popup.Size = new Size(Math.Max(cell.Width, 120), Math.Min(240, ListBoxPart.ItemHeight * Math.Max(1, ListBoxPart.Items.Count) + 6));
+            popup.Deactivate += (s, a) => { if (popup != null) CurrentCell.CloseDropDown(PopupCloseType.Deactivated); };
+            popup.Show(Grid.FindForm());
+        }
+
+        internal override void ClosePopup()
+        {
+            var p = popup;
+            popup = null;
+            if (p == null) return;
+            p.Controls.Remove(ListBoxPart);
+            p.Close();
+        }
+
+        protected override void OnDraw(Graphics g, Rectangle clientRectangle, int rowIndex, int colIndex, GridStyleInfo style)
+        {
+            bool button = style.ShowButtons != GridShowButtons.Hide && !style.ReadOnly;
+            var text = new Rectangle(clientRectangle.X, clientRectangle.Y, Math.Max(0, clientRectangle.Width - (button ? ButtonWidth : 0)), clientRectangle.Height);
+            base.OnDraw(g, text, rowIndex, colIndex, style);
+            if (button) ControlPaint.DrawComboButton(g, new Rectangle(text.Right, clientRectangle.Y + 1, clientRectangle.Right - text.Right - 1, clientRectangle.Height - 2), ButtonState.Normal);
+        }
+
+        protected override void OnClick(int rowIndex, int colIndex, MouseEventArgs e)
+        {
+            var bounds = Grid.RangeInfoToRectangle(GridRangeInfo.Cell(rowIndex, colIndex));
+            if (e.X >= bounds.Right - ButtonWidth && Grid.CurrentCell.RowIndex == rowIndex && Grid.CurrentCell.ColIndex == colIndex) ShowDropDown();
+        }
     }
 
     public class GridDropDownGridCellRenderer : GridTextBoxCellRenderer

@@ -87,8 +87,8 @@ namespace Syncfusion.Windows.Forms.Grid
         }
         public void ResetCurrentCellWithoutDeactivate() { IsEditing = false; if (renderer != null && IsActive) renderer.Initialize(RowIndex, ColIndex); }
         public void Refresh() { if (renderer != null && IsActive && !IsEditing) renderer.Initialize(RowIndex, ColIndex); grid.Invalidate(); }
-        public void CloseDropDown(PopupCloseType how) { grid.RaiseCloseDropDown(how); }
-        public void ShowDropDown() { var e = new GridCurrentCellShowingDropDownEventArgs(); grid.RaiseShowingDropDown(e); }
+        public void CloseDropDown(PopupCloseType how) { Renderer?.ClosePopup(); grid.RaiseCloseDropDown(how); }
+        public void ShowDropDown() { if (Renderer != null) Renderer.ShowDropDown(); else grid.RaiseShowingDropDown(new GridCurrentCellShowingDropDownEventArgs()); }
         public bool Lock() => true;
         public void Unlock() { }
     }
@@ -433,6 +433,8 @@ namespace Syncfusion.Windows.Forms.Grid
         }
 
         protected override bool IsInputKey(Keys keyData) => (keyData & Keys.KeyCode) is Keys.Up or Keys.Down or Keys.Left or Keys.Right or Keys.Tab || base.IsInputKey(keyData);
+        /// <summary>The characters typed into the current cell are the grid's, as a text box's are (no menu mnemonic takes them).</summary>
+        protected override bool IsInputChar(char charCode) => CurrentCell.IsActive && !char.IsControl(charCode) || base.IsInputChar(charCode);
 
         protected override void OnKeyDown(KeyEventArgs e)
         {
@@ -449,6 +451,7 @@ namespace Syncfusion.Windows.Forms.Grid
                 case Keys.Right: case Keys.Tab: if (!CurrentCell.IsEditing && c < Model.ColCount) CurrentCell.MoveTo(r, c + 1); break;
                 case Keys.Escape: CurrentCell.RejectChanges(); break;
                 case Keys.F2: CurrentCell.BeginEdit(); break;
+                case Keys.F4: CurrentCell.ShowDropDown(); break;
                 case Keys.Back: if (CurrentCell.IsEditing && CurrentCell.Renderer.ControlText.Length > 0) { var t = CurrentCell.Renderer.ControlText; CurrentCell.Renderer.ControlText = t.Substring(0, t.Length - 1); Invalidate(); } break;
                 case Keys.V: if (e.Control) Model.RaiseClipboardPaste(); break;
             }

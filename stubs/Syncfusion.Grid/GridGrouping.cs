@@ -300,7 +300,8 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         protected internal override NestedTable CreateNestedTable(Record parent, RelationDescriptor relation) => new GridNestedTable(parent, relation);
         public new GridTableDescriptor TableDescriptor => (GridTableDescriptor)base.TableDescriptor;
         GridTableModel tableModel;
-        public GridTableModel TableModel { get => tableModel ?? new GridTableModel(this); internal set => tableModel = value; }
+        /// <summary>The model of the grid: a nested table's rows are in the model of its top table.</summary>
+        public GridTableModel TableModel { get => tableModel ?? (ParentRecord?.ParentTable as GridTable)?.TableModel ?? new GridTableModel(this); internal set => tableModel = value; }
         public new GridEngine Engine => (GridEngine)base.Engine;
         public new GridTableDescriptor ParentTableDescriptor => (GridTableDescriptor)base.ParentTableDescriptor;
         /// <summary>The child tables of the current record.</summary>
@@ -380,13 +381,15 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         public static implicit operator GridVisibleColumnDescriptor(GridColumnDescriptor c) => new GridVisibleColumnDescriptor(c);
     }
 
-    /// <summary>The rows the grouping grid shows: column headers, group captions and records.</summary>
+    /// <summary>The rows the grouping grid shows: column headers, group captions, records, the add-new row and,
+    /// under an expanded record, the caption, column headers, records and add-new row of its nested tables.</summary>
     public class GridTableModel : GridModel
     {
         internal GridTableModel(GridTable table) { Table = table; table.TableModel = this; }
         public GridTableModel() : this(new GridEngine().Table) { }
         public new GridTableCellStyleInfo this[int row, int col] => BuildStyle(row, col);
-        public GridColumnDescriptor GetColumnDescriptorAt(int rowIndex, int colIndex) => GetColumnDescriptorAt(colIndex);
+        protected internal override GridStyleInfo CellStyle(int row, int col) => BuildStyle(row, col);
+        public GridColumnDescriptor GetColumnDescriptorAt(int rowIndex, int colIndex) => RowDescriptor(rowIndex).ColIndexToColumn(colIndex);
         public void ScrollCellInView(int row, int col) => ActiveGridView?.ScrollCellInView(row, col);
         public void ScrollCellInView(GridRangeInfo range, GridScrollCurrentCellReason reason) => ActiveGridView?.ScrollCellInView(range);
         public GridTable Table { get; }
@@ -411,31 +414,65 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
             FirstRecordRow = next;
             Rows.HeaderCount = FirstRecordRow - 1;
             Rows2.Clear();
-            foreach (var e in Table.Elements) Rows2.Add(e);
             if (!TableDescriptor.Columns.Explicit) { Table.Records.GetEnumerator(); }
             TableDescriptor.HiddenByModel = c => HideCols[c.MappingName] || HideCols[c.Name];
             var vis = TableDescriptor.VisibleColumns;
-            base.ColCount = vis.Count;
+            int cols = vis.Count;
+            AddRows(Table, true, ref cols);
+            base.ColCount = cols;
             base.RowCount = Rows2.Count + FirstRecordRow - 1;
             ColWidths.SetSize(0, TableDescriptor.TableOptions.ShowRowHeader ? 17 : 0);
-            for (int i = 0; i < vis.Count; i++) ColWidths.SetSize(i + 1, vis[i].Width);
+            for (int i = 0; i < cols; i++) ColWidths.SetSize(i + 1, i < vis.Count ? vis[i].Width : TableDescriptor.TableOptions.DefaultColumnWidth);
             Properties.ColHeaders = false;
             Properties.RowHeaders = TableDescriptor.TableOptions.ShowRowHeader;
             CoveredRanges.Clear();
-            if (CaptionRow > 0 && vis.Count > 0) CoveredRanges.Add(GridRangeInfo.Cells(CaptionRow, 0, CaptionRow, vis.Count));
+            if (CaptionRow > 0 && cols > 0) CoveredRanges.Add(GridRangeInfo.Cells(CaptionRow, 0, CaptionRow, cols));
             for (int i = 0; i < Rows2.Count; i++)
-                if (Rows2[i].Kind == DisplayElementKind.Caption && vis.Count > 1) CoveredRanges.Add(GridRangeInfo.Cells(i + FirstRecordRow, 1, i + FirstRecordRow, vis.Count));
+                if (Rows2[i].Kind == DisplayElementKind.Caption && cols > 1) CoveredRanges.Add(GridRangeInfo.Cells(i + FirstRecordRow, 1, i + FirstRecordRow, cols));
         }
+
+        /// <summary>The rows of one table: a nested one's caption and headers first, the add-new row before or after
+        /// its records as its options ask, and the nested tables of its expanded records under them.</summary>
+        void AddRows(GridTable t, bool top, ref int cols)
+        {
+            var td = t.TableDescriptor;
+            var nested = Table.Engine.NestedTableGroupOptions;
+            if (!top)
+            {
+                td.HiddenByModel = TableDescriptor.HiddenByModel;
+                cols = Math.Max(cols, td.VisibleColumns.Count);
+                Rows2.Add(new CaptionElement(t, null));
+                if (nested.ShowColumnHeaders) Rows2.Add(new ColumnHeaderElement(t));
+            }
+            var list = t.SourceList;
+            bool canAdd = td.AllowNew && list != null && !list.IsReadOnly && !list.IsFixedSize;
+            // A nested table's rows follow the grid's nested table options.
+            var opts = top ? td.TopLevelGroupOptions : nested;
+            if (canAdd && opts.ShowAddNewRecordBeforeDetails) Rows2.Add(t.AddNewRecord);
+            foreach (var e in t.Elements)
+            {
+                Rows2.Add(e);
+                if (e is Record r && r.IsExpanded)
+                    foreach (NestedTable nt in r.NestedTables)
+                        if (ShowsNested(nt.Relation) && nt.Table is GridTable child) AddRows(child, false, ref cols);
+            }
+            if (canAdd && opts.ShowAddNewRecordAfterDetails) Rows2.Add(t.AddNewRecord);
+        }
+
+        /// <summary>Related tables show under their parent record; a foreign-key lookup shows in its column instead.</summary>
+        internal static bool ShowsNested(RelationDescriptor r) => r.RelationKind != RelationKind.ForeignKeyReference && r.RelationKind != RelationKind.ForeignKey;
 
         public Element GetDisplayElementAt(int rowIndex)
         {
             int i = rowIndex - FirstRecordRow;
             return i >= 0 && i < Rows2.Count ? Rows2[i] : null;
         }
+        /// <summary>The descriptor of the table that a row belongs to (a nested table's own for its rows).</summary>
+        internal GridTableDescriptor RowDescriptor(int rowIndex) => GetDisplayElementAt(rowIndex)?.ParentTable?.TableDescriptor as GridTableDescriptor ?? TableDescriptor;
         public GridColumnDescriptor GetColumnDescriptorAt(int colIndex) => TableDescriptor.ColIndexToColumn(colIndex);
-        public GridColumnDescriptor GetHeaderColumnDescriptorAt(int rowIndex, int colIndex) => TableDescriptor.ColIndexToColumn(colIndex);
+        public GridColumnDescriptor GetHeaderColumnDescriptorAt(int rowIndex, int colIndex) => RowDescriptor(rowIndex).ColIndexToColumn(colIndex);
         public GridColumnDescriptor GetHeaderColumnDescriptorAt(int colIndex) => TableDescriptor.ColIndexToColumn(colIndex);
-        public bool ConfirmPendingChanges() { ActiveGridView?.CurrentCell.EndEdit(); return true; }
+        public bool ConfirmPendingChanges() { ActiveGridView?.CurrentCell.EndEdit(); Table.EndEdit(); return true; }
         public GridCellRendererBase CurrentCellRenderer => ActiveGridView?.CurrentCell.Renderer;
         public void ScrollCellInView(GridRangeInfo range) => ActiveGridView?.ScrollCellInView(range);
         public void BeginUpdate() => ActiveGridView?.BeginUpdate();
@@ -449,9 +486,15 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
             if (row == FilterBarRow) return GridTableCellType.FilterBarCell;
             el = GetDisplayElementAt(row);
             if (el == null) return GridTableCellType.None;
-            if (el.Kind == DisplayElementKind.Caption) return GridTableCellType.GroupCaptionCell;
+            column = RowDescriptor(row).ColIndexToColumn(col);
+            switch (el.Kind)
+            {
+                case DisplayElementKind.Caption: return el.ParentGroup == null ? GridTableCellType.CaptionCell : GridTableCellType.GroupCaptionCell;
+                case DisplayElementKind.ColumnHeader: return col == 0 ? GridTableCellType.TopLeftHeaderCell : GridTableCellType.ColumnHeaderCell;
+                case DisplayElementKind.AddNewRecord: return col == 0 ? GridTableCellType.AddNewRecordRowHeaderCell : GridTableCellType.AddNewRecordFieldCell;
+            }
             if (col == 0) return GridTableCellType.RecordRowHeaderCell;
-            int recIdx = Table.Records.IndexOf(el as Record);
+            int recIdx = el.ParentTable.Records.IndexOf(el as Record);
             return recIdx % 2 == 1 ? GridTableCellType.AlternateRecordFieldCell : GridTableCellType.RecordFieldCell;
         }
 
@@ -460,16 +503,19 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         {
             Element el; GridColumnDescriptor column;
             var type = CellTypeAt(row, col, out el, out column);
+            var table = el?.ParentTable as GridTable ?? Table;
+            var td = table.TableDescriptor;
             var style = new GridTableCellStyleInfo { Model = this };
-            style.TableCellIdentity = new GridTableCellStyleInfoIdentity(Table, row, col, type, el, column);
+            style.TableCellIdentity = new GridTableCellStyleInfoIdentity(table, row, col, type, el, column);
             style.CellIdentity = style.TableCellIdentity;
-            var app = TableDescriptor.Appearance;
+            var app = td.Appearance;
             Apply(style, app, GridTableCellType.AnyCell);
             switch (type)
             {
                 case GridTableCellType.ColumnHeaderCell:
                 case GridTableCellType.TopLeftHeaderCell:
                 case GridTableCellType.RecordRowHeaderCell:
+                case GridTableCellType.AddNewRecordRowHeaderCell:
                     style.BackColor = SystemColors.Control;
                     style.CellType = "Header";
                     style.ReadOnly = true;
@@ -481,12 +527,15 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
                         style.CellValue = column.HeaderText;
                         style.HorizontalAlignment = GridHorizontalAlignment.Center;
                     }
+                    // The row header marks the add-new row, and whether a record's nested tables are shown (-) or not (+).
+                    if (type == GridTableCellType.AddNewRecordRowHeaderCell) style.CellValue = "*";
+                    if (type == GridTableCellType.RecordRowHeaderCell && el is Record rr && HasNested(rr)) style.CellValue = rr.IsExpanded ? "-" : "+";
                     break;
                 case GridTableCellType.CaptionCell:
                     style.BackColor = SystemColors.ControlLight;
                     style.ReadOnly = true;
                     Apply(style, app, GridTableCellType.GroupCaptionCell);
-                    style.CellValue = TableDescriptor.TopLevelGroupOptions.CaptionText.Replace("{RecordCount}", Table.Records.Count.ToString()).Replace("{TableName}", TableDescriptor.Name);
+                    style.CellValue = (td.TopLevelGroupOptions.CaptionText ?? td.Name).Replace("{RecordCount}", table.Records.Count.ToString()).Replace("{TableName}", td.Name);
                     break;
                 case GridTableCellType.FilterBarCell:
                     style.CellType = "FilterBarCell";
@@ -501,6 +550,7 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
                     break;
                 case GridTableCellType.RecordFieldCell:
                 case GridTableCellType.AlternateRecordFieldCell:
+                case GridTableCellType.AddNewRecordFieldCell:
                     Apply(style, app, GridTableCellType.AnyRecordFieldCell);
                     Apply(style, app, type);
                     if (column != null)
@@ -510,14 +560,29 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
                         var v = rec?.GetValue(column.MappingName);
                         style.CellValue = v ?? ""; // an empty field's cell holds empty text, as the grid's standard style
                         if (column.FieldDescriptor != null) style.CellValueType = column.FieldDescriptor.FieldPropertyType;
-                        if (column.ReadOnly || !TableDescriptor.AllowEdit) style.ReadOnly = true;
+                        if (column.ReadOnly || !td.AllowEdit && type != GridTableCellType.AddNewRecordFieldCell) style.ReadOnly = true;
+                        // A foreign-key reference column drops down the related items' names.
+                        var fk = td.ForeignKey(column.MappingName);
+                        var related = fk == null ? null : table.Engine.SourceListSet[fk.ChildTableName ?? fk.Name]?.List;
+                        if (related != null)
+                        {
+                            var shown = ListBindingHelper.GetListItemProperties(related).Find(column.MappingName.Substring(fk.Name.Length + 1), true);
+                            var names = new System.Collections.Specialized.StringCollection();
+                            foreach (var item in related) { var n = Convert.ToString(shown?.GetValue(item)); if (!names.Contains(n)) names.Add(n); }
+                            style.CellType = "ComboBox";
+                            style.ChoiceList = names;
+                            style.ExclusiveChoiceList = true;
+                        }
                     }
-                    var stored = base[row, col];
+                    if (type == GridTableCellType.AddNewRecordFieldCell) break;
+                    var stored = Stored(row, col);
                     if (!stored.IsEmpty) style.ModifyStyle(stored, Syncfusion.Styles.StyleModifyType.Override);
                     break;
             }
             return style;
         }
+
+        internal static bool HasNested(Record r) => r.ParentTable.TableDescriptor.RelationDescriptors.Count > 0 && new List<RelationDescriptor>(r.ParentTable.TableDescriptor.RelationDescriptors).Exists(ShowsNested);
 
         static void Apply(GridStyleInfo style, GridAppearance app, GridTableCellType t)
         {
@@ -579,6 +644,7 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
             TableControl.CurrentCellCloseDropDown += (s, e) => TableControlCurrentCellCloseDropDown?.Invoke(this, new GridTableControlPopupClosedEventArgs(TableControl, e));
             TableControl.CurrentCellShowingDropDown += (s, e) => TableControlCurrentCellShowingDropDown?.Invoke(this, new GridTableControlCurrentCellShowingDropDownEventArgs(TableControl, e));
             TableControl.KeyUp += (s, e) => TableControlKeyUp?.Invoke(this, new GridTableControlKeyEventArgs(TableControl, e));
+            TableControl.CurrentCellKeyDown += (s, e) => { if (!e.Handled && e.KeyCode == Keys.Enter) e.Handled = CommitAddNew(); };
             Controls.Add(TableControl);
             RelayOut();
         }
@@ -668,17 +734,34 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
             var args = new GridTableControlCellClickEventArgs(TableControl, e);
             TableControlCellClick?.Invoke(this, args);
             if (rec != null && TableModel[e.RowIndex, e.ColIndex].CellType == "CheckBox") TableControlCheckBoxClick?.Invoke(this, args);
-            if (e.RowIndex == TableModel.HeaderRow && e.RowIndex >= 0 && e.ColIndex > 0) SortByHeader(e.ColIndex);
+            // A click on the row header of a record with nested tables shows or hides them.
+            if (rec != null && rec.Kind == DisplayElementKind.Record && e.ColIndex == 0 && GridTableModel.HasNested(rec)) rec.SetExpanded(!rec.IsExpanded);
+            bool header = e.RowIndex == TableModel.HeaderRow || TableModel.GetDisplayElementAt(e.RowIndex)?.Kind == DisplayElementKind.ColumnHeader;
+            if (header && e.RowIndex >= 0 && e.ColIndex > 0) SortByHeader(e.RowIndex, e.ColIndex);
         }
 
-        void SortByHeader(int col)
+        /// <summary>Enter in the add-new row adds its record and moves to the add-new row again.</summary>
+        bool CommitAddNew()
         {
-            var column = TableModel.GetColumnDescriptorAt(col);
+            var cc = TableControl.CurrentCell;
+            var addNew = TableModel.GetDisplayElementAt(cc.RowIndex) as AddNewRecord;
+            if (addNew == null) return false;
+            int col = cc.ColIndex;
+            if (!cc.EndEdit()) return true;
+            addNew.EndEdit();
+            int row = TableModel.Rows2.IndexOf(addNew);
+            if (row >= 0) cc.MoveTo(row + TableModel.FirstRecordRow, col);
+            return true;
+        }
+
+        void SortByHeader(int row, int col)
+        {
+            var column = TableModel.GetColumnDescriptorAt(row, col);
             if (column == null || !TableOptions.AllowSortColumns || !column.AllowSort) return;
             var q = new GridQueryAllowSortColumnEventArgs(TableControl, column);
             TableControlQueryAllowSortColumn?.Invoke(this, q);
             if (!q.AllowSort) return;
-            var sc = TableDescriptor.SortedColumns;
+            var sc = TableModel.RowDescriptor(row).SortedColumns;
             var existing = sc[column.MappingName];
             var dir = existing != null && existing.SortDirection == ListSortDirection.Ascending ? ListSortDirection.Descending : ListSortDirection.Ascending;
             sc.Clear();
@@ -697,7 +780,7 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         void SaveRecordValue(object sender, GridSaveCellInfoEventArgs e)
         {
             var rec = TableModel.GetDisplayElementAt(e.RowIndex) as Record;
-            var column = TableModel.GetColumnDescriptorAt(e.ColIndex);
+            var column = TableModel.GetColumnDescriptorAt(e.RowIndex, e.ColIndex);
             if (rec == null || column == null) return;
             if (!Engine.RaiseRecordValueChanging(rec, column.MappingName)) { e.Handled = true; return; }
             rec.SetValue(column.MappingName, e.Style.CellValue);

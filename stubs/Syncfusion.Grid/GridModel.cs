@@ -260,20 +260,21 @@ namespace Syncfusion.Windows.Forms.Grid
             return s;
         }
 
+        /// <summary>The cell's style; a grid that makes its cells' styles (the grouping grid) gives them here.</summary>
+        public GridStyleInfo this[int row, int col] => CellStyle(row, col);
+        protected internal virtual GridStyleInfo CellStyle(int row, int col) => Stored(row, col);
+
         /// <summary>The cell's own style: the values stored for it, falling back to its column, row and table styles.</summary>
-        public GridStyleInfo this[int row, int col]
+        internal GridStyleInfo Stored(int row, int col)
         {
-            get
+            GridStyleInfo s;
+            if (!cells.TryGetValue(Key(row, col), out s))
             {
-                GridStyleInfo s;
-                if (!cells.TryGetValue(Key(row, col), out s))
-                {
-                    s = new GridStyleInfo { Model = this, CellIdentity = new GridStyleInfoIdentity(this, row, col) };
-                    cells[Key(row, col)] = s;
-                }
-                if (s.BaseStyleInfo == null) s.BaseStyleInfo = HeaderStyle(row, col);
-                return s;
+                s = new GridStyleInfo { Model = this, CellIdentity = new GridStyleInfoIdentity(this, row, col) };
+                cells[Key(row, col)] = s;
             }
+            if (s.BaseStyleInfo == null) s.BaseStyleInfo = HeaderStyle(row, col);
+            return s;
         }
 
         GridStyleInfo HeaderStyle(int row, int col)
@@ -307,7 +308,7 @@ namespace Syncfusion.Windows.Forms.Grid
         {
             var e = new GridSaveCellInfoEventArgs(row, col, style);
             SaveCellInfo?.Invoke(this, e);
-            if (!e.Handled) this[row, col].ModifyStyle(style, StyleModifyType.Override);
+            if (!e.Handled) Stored(row, col).ModifyStyle(style, StyleModifyType.Override);
             OnChanged();
         }
 
@@ -317,7 +318,7 @@ namespace Syncfusion.Windows.Forms.Grid
             var r = range.ExpandRange(0, 0, RowCount, ColCount);
             for (int i = r.Top; i <= r.Bottom; i++)
                 for (int j = r.Left; j <= r.Right; j++)
-                    this[i, j].ModifyStyle(style, mt);
+                    Stored(i, j).ModifyStyle(style, mt);
             OnChanged();
         }
 

@@ -199,10 +199,17 @@ namespace Syncfusion.Grouping
     public class AddNewRecord : Record
     {
         protected internal AddNewRecord(Table table) : base(table, null, DisplayElementKind.AddNewRecord) { }
-        public override bool BeginEdit() { if (Data == null) Data = ParentTable.NewItem(); return Data != null; }
+        public override bool BeginEdit()
+        {
+            if (Data != null) return true;
+            ParentTable.Engine.RaiseCurrentRecordContextChange(ParentTable, this, CurrentRecordAction.BeginAdd);
+            Data = ParentTable.NewItem();
+            ParentTable.Engine.RaiseCurrentRecordContextChange(ParentTable, this, CurrentRecordAction.BeginEditComplete);
+            return Data != null;
+        }
         // The item is the data of the add-new row until it is added, as the currency manager
         // holds the new item while the row is committed.
-        public override bool EndEdit() { var item = Data; if (item != null) ParentTable.AddItem(item); Data = null; return true; }
+        public override bool EndEdit() { var item = Data; Data = null; Edited = false; if (item != null) ParentTable.AddItem(item, this); return true; }
         public override void CancelEdit() => Data = null;
     }
 
@@ -228,10 +235,27 @@ namespace Syncfusion.Grouping
             if (p != null) return p.GetValue(Data);
             if (Data is IDictionary d) return d[fieldName];
             // "<relation>_<field>": the field of the child item that a foreign-key reference relation points at.
-            int u = fieldName.IndexOf('_');
-            var fk = u > 0 ? new List<RelationDescriptor>(ParentTable.TableDescriptor.RelationDescriptors).Find(r => r.RelationKind == RelationKind.ForeignKeyReference && r.Name == fieldName.Substring(0, u)) : null;
+            var fk = ParentTable.TableDescriptor.ForeignKey(fieldName);
             var child = fk?.ChildList(this);
-            return child == null || child.Count == 0 ? null : TypeDescriptor.GetProperties(child[0]).Find(fieldName.Substring(u + 1), true)?.GetValue(child[0]);
+            return child == null || child.Count == 0 ? null : TypeDescriptor.GetProperties(child[0]).Find(fieldName.Substring(fk.Name.Length + 1), true)?.GetValue(child[0]);
+        }
+
+        /// <summary>Sets a foreign-key reference field ("relation_field") by the related item that shows that value:
+        /// the keys of that item go into this record's key fields.</summary>
+        bool SetForeignKey(string fieldName, object value)
+        {
+            var fk = ParentTable.TableDescriptor.ForeignKey(fieldName);
+            var source = fk == null ? null : ParentTable.Engine.SourceListSet[fk.ChildTableName ?? fk.Name]?.List;
+            if (source == null) return false;
+            var props = ListBindingHelper.GetListItemProperties(source);
+            var shown = props.Find(fieldName.Substring(fk.Name.Length + 1), true);
+            foreach (var item in source)
+                if (shown != null && Convert.ToString(shown.GetValue(item)) == Convert.ToString(value))
+                {
+                    foreach (var k in fk.RelationKeys) SetValue(k.ParentKeyFieldName, props.Find(k.ChildKeyFieldName, true)?.GetValue(item));
+                    return true;
+                }
+            return false;
         }
         public object GetValue(FieldDescriptor field) => GetValue(field.MappingName ?? field.Name);
 
@@ -241,10 +265,16 @@ namespace Syncfusion.Grouping
             if (uf != null) { ParentTable.TableDescriptor.SaveUnbound(uf, this, value); ParentTable.Engine.RaiseRecordValueChanged(this, fieldName); return; }
             if (Data == null) BeginEdit();
             var p = ParentTable.Property(fieldName);
+            if (p == null && Data != null && SetForeignKey(fieldName, value)) ParentTable.Engine.RaiseRecordValueChanged(this, fieldName);
             if (p == null || Data == null) return;
+            var type = Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType;
+            if (value is string text && text == "" && type != typeof(string)) value = null;
+            if (value == null && p.PropertyType.IsValueType && Nullable.GetUnderlyingType(p.PropertyType) == null) return;
             if (value != null && !(value is DBNull) && !p.PropertyType.IsInstanceOfType(value))
-                value = Convert.ChangeType(value, Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType);
+                try { value = type.IsEnum ? Enum.Parse(type, Convert.ToString(value)) : Convert.ChangeType(value, type); }
+                catch (FormatException) { return; }
             p.SetValue(Data, value);
+            Edited = true;
             ParentTable.Engine.RaiseRecordValueChanged(this, fieldName);
         }
         public void SetValue(FieldDescriptor field, object value) => SetValue(field.MappingName ?? field.Name, value);
@@ -257,7 +287,17 @@ namespace Syncfusion.Grouping
             else if (!selected) ParentTable.SelectedRecords.Remove(this);
         }
         public virtual bool BeginEdit() => true;
-        public virtual bool EndEdit() { (Data as IEditableObject)?.EndEdit(); return true; }
+        /// <summary>Set when a field was changed since the record was entered; leaving it ends its edit.</summary>
+        internal bool Edited { get; set; }
+        public virtual bool EndEdit()
+        {
+            if (!Edited) return true;
+            ParentTable.Engine.RaiseCurrentRecordContextChange(ParentTable, this, CurrentRecordAction.EndEditCalled);
+            (Data as IEditableObject)?.EndEdit();
+            Edited = false;
+            ParentTable.Engine.RaiseCurrentRecordContextChange(ParentTable, this, CurrentRecordAction.EndEditComplete);
+            return true;
+        }
         public virtual void CancelEdit() => (Data as IEditableObject)?.CancelEdit();
         public bool Delete() => ParentTable.DeleteRecord(this);
         public bool IsExpanded { get; set; }
@@ -274,10 +314,13 @@ namespace Syncfusion.Grouping
         public void SetExpanded(bool expanded)
         {
             if (expanded == IsExpanded) return;
-            if (ParentTable.Engine.RaiseRecordEvent(expanded ? ParentTable.Engine.recordExpanding : ParentTable.Engine.recordCollapsing, this)) IsExpanded = expanded;
+            if (!ParentTable.Engine.RaiseRecordEvent(expanded ? ParentTable.Engine.recordExpanding : ParentTable.Engine.recordCollapsing, this)) return;
+            IsExpanded = expanded;
+            ParentTable.Engine.OnTableChanged(ParentTable);
         }
 
         NestedTableCollection nested;
+        internal void InvalidateNested() { if (nested != null) foreach (var n in nested) n.Table.Invalidate(); }
         /// <summary>The child tables of this record, one per relation of its table.</summary>
         public NestedTableCollection NestedTables
         {
@@ -414,7 +457,8 @@ namespace Syncfusion.Grouping
         /// <summary>The descriptor of the table that holds this one's parent record; its own at the top.</summary>
         public TableDescriptor ParentTableDescriptor => ParentRecord?.ParentTable.TableDescriptor ?? TableDescriptor;
         public Group TopLevelGroup { get { Ensure(); return topGroup; } }
-        public IList SourceList => fixedList ?? Engine?.SourceList(TableDescriptor);
+        /// <summary>The items shown: for a nested table the parent record's related items, read anew.</summary>
+        public IList SourceList => OwnerNestedTable != null ? OwnerNestedTable.Relation.ChildList(ParentRecord) : fixedList ?? Engine?.SourceList(TableDescriptor);
         public RecordsInTableCollection Records => new RecordsInTableCollection(() => { Ensure(); return records; });
         public RecordsInTableCollection FilteredRecords => Records;
         public RecordsInTableCollection UnsortedRecords => new RecordsInTableCollection(() => { Ensure(); return all; });
@@ -425,8 +469,11 @@ namespace Syncfusion.Grouping
         public AddNewRecord AddNewRecord => addNew ?? (addNew = CreateAddNewRecord());
         protected virtual AddNewRecord CreateAddNewRecord() => new AddNewRecord(this);
         public Record CurrentRecord => current;
-        public Element CurrentElement => current;
-        public Element GetInnerMostCurrentElement() => current;
+        /// <summary>The current record, or the nested table that holds the current record further down.</summary>
+        public Element CurrentElement => (Element)current ?? currentNested;
+        NestedTable currentNested;
+        public Element GetInnerMostCurrentElement() => current ?? (Element)(currentNested?.Table.GetInnerMostCurrentElement()) ?? currentNested;
+        Table Root => ParentRecord == null ? this : ParentRecord.ParentTable.Root;
         public Record CurrentRecordManager => current;
 
         internal PropertyDescriptor Property(string name)
@@ -448,7 +495,13 @@ namespace Syncfusion.Grouping
         }
 
         /// <summary>Reads the data source again and sorts, filters and groups its records.</summary>
-        public void Invalidate() { all = null; }
+        public void Invalidate()
+        {
+            if (all != null) kept = all;
+            all = null;
+            if (kept != null) foreach (var r in kept) r.InvalidateNested();
+        }
+        List<Record> kept;
         public void Reload() => Invalidate();
 
         internal void Ensure()
@@ -458,7 +511,9 @@ namespace Syncfusion.Grouping
             all = new List<Record>();
             props = list == null ? null : ListBindingHelper.GetListItemProperties(ItemsSource ?? list);
             if (props != null) TableDescriptor.LearnFields(props);
-            if (list != null) foreach (var item in list) all.Add(CreateRecord(item));
+            // The records of items shown before are kept, with their expanded state and nested tables.
+            if (list != null) foreach (var item in list) all.Add(kept?.Find(r => ReferenceEquals(r.Data, item)) ?? CreateRecord(item));
+            kept = null;
             Arrange();
         }
 
@@ -542,23 +597,41 @@ namespace Syncfusion.Grouping
             return item;
         }
 
-        internal void AddItem(object item)
+        /// <summary>Adds the new item of the add-new row to the source and makes its record current, raising the
+        /// add events.</summary>
+        internal void AddItem(object item, Record addNew)
         {
+            Engine.RaiseCurrentRecordContextChange(this, addNew, CurrentRecordAction.EndEditCalled);
             ItemsSource.Add(item);
-            if (fixedList != null && fixedList != ItemsSource) fixedList.Add(item);
             Invalidate();
             Ensure();
             var added = all.Find(r => r.Data == item);
-            if (added != null) SetCurrentRecord(added);
+            if (added != null)
+            {
+                if (current == addNew) current = added;
+                Engine.RaiseCurrentRecordContextChange(this, added, CurrentRecordAction.Added);
+                Engine.RaiseCurrentRecordContextChange(this, added, CurrentRecordAction.EndAddNew);
+                Engine.RaiseCurrentRecordContextChange(this, added, CurrentRecordAction.EndEditComplete);
+            }
             Engine.OnTableChanged(this);
         }
 
+        /// <summary>Makes a record current: the record left ends its edit (an add-new row adds its item), and
+        /// the tables above a nested one hold the nested table as their current element.</summary>
         internal bool SetCurrentRecord(Record r)
         {
-            if (r == current) return true;
+            if (r == current && (r == null || Root.GetInnerMostCurrentElement() == r)) return true;
+            var left = Root.GetInnerMostCurrentElement() as Record;
+            if (left != null && left != r) { if (!Engine.RaiseCurrentRecordContextChange(left.ParentTable, left, CurrentRecordAction.LeaveRecordCalled)) return false; left.EndEdit(); }
             if (!Engine.RaiseCurrentRecordContextChange(this, r, CurrentRecordAction.EnterRecordCalled)) return false;
-            current = r;
+            current = r; currentNested = null;
+            for (var t = this; t.ParentRecord != null; t = t.ParentRecord.ParentTable)
+            {
+                var above = t.ParentRecord.ParentTable;
+                above.current = null; above.currentNested = t.OwnerNestedTable;
+            }
             Engine.RaiseCurrentRecordContextChange(this, r, CurrentRecordAction.EnterRecordComplete);
+            Engine.RaiseCurrentRecordContextChange(this, r, CurrentRecordAction.RecordContextChanged);
             Engine.OnTableChanged(this);
             return true;
         }
@@ -577,7 +650,7 @@ namespace Syncfusion.Grouping
             return true;
         }
 
-        public bool EndEdit() { current?.EndEdit(); return true; }
+        public bool EndEdit() { (GetInnerMostCurrentElement() as Record)?.EndEdit(); return true; }
         public void BeginEdit() { }
         public void CancelEdit() => current?.CancelEdit();
         public void ExpandAllRecords() { }
@@ -679,6 +752,12 @@ namespace Syncfusion.Grouping
         }
         readonly Dictionary<(object, string), object> unbound = new Dictionary<(object, string), object>();
         public void ResetSortedColumns() => SortedColumns.Clear();
+        /// <summary>The foreign-key reference relation that a "relation_field" name reads through, if any.</summary>
+        internal RelationDescriptor ForeignKey(string fieldName)
+        {
+            int u = fieldName == null ? -1 : fieldName.IndexOf('_');
+            return u <= 0 ? null : new List<RelationDescriptor>(RelationDescriptors).Find(r => r.RelationKind == RelationKind.ForeignKeyReference && r.Name == fieldName.Substring(0, u));
+        }
         public event DescriptorPropertyChangedEventHandler PropertyChanged;
         internal void RaisePropertyChanged(string name) => PropertyChanged?.Invoke(this, new DescriptorPropertyChangedEventArgs(name));
 
@@ -801,7 +880,7 @@ namespace Syncfusion.Grouping
         static IEnumerable<object> Enum(IEnumerable e) { foreach (var o in e) yield return o; }
 
         public void InvalidateAll() { table?.Invalidate(); OnTableChanged(table); }
-        internal void OnDescriptorChanged(TableDescriptor td) { if (table != null && td == TableDescriptor) table.Arrange(); td.RaisePropertyChanged(""); OnTableChanged(table); }
+        internal void OnDescriptorChanged(TableDescriptor td) { if (table != null && td == TableDescriptor) table.Arrange(); else table?.Invalidate(); td.RaisePropertyChanged(""); OnTableChanged(table); }
         internal virtual void OnTableChanged(Table t) => TableChanged?.Invoke(this, EventArgs.Empty);
         public event EventHandler TableChanged;
 

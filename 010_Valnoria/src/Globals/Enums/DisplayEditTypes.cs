@@ -17,10 +17,12 @@ namespace Valnoria.Globals.Enums
 		NonEditable = READONLY, NotEditable = READONLY, NON_EDITABLE = READONLY,
 		DET_UNEDITABLE = READONLY, DE_NOEDIT = READONLY, Fixed = READONLY, Readable = READONLY,
 		Read = READONLY, Label = READONLY, Display = READONLY, DisplayOnly = READONLY, View = READONLY,
-		Disabled = READONLY, DISABLED = READONLY, Disable = READONLY, NoControl = READONLY,
+		NoControl = READONLY,
 		Invisible = READONLY, Hidden = READONLY, EditModeOff = READONLY, Default = READONLY,
 		None = READONLY, NONE = READONLY,
 		CreateOnly = CREATEONLY, START_ONLY = CREATEONLY, EditControlToCreateRecordAndViewOnly = CREATEONLY,
+		// Disabled marks no edit mode of its own: the grids check for READONLY alone (master plant items are typed).
+		Disabled = ALLOWEDIT, DISABLED = ALLOWEDIT, Disable = ALLOWEDIT,
 		Editable = ALLOWEDIT, editable = ALLOWEDIT, EDITABLE = ALLOWEDIT, Edit = ALLOWEDIT,
 		Edited = ALLOWEDIT, EditBox = ALLOWEDIT, EditText = ALLOWEDIT, ReadWrite = ALLOWEDIT,
 		Readwrite = ALLOWEDIT, DE_EDIT = ALLOWEDIT, DET_EDITABLE = ALLOWEDIT, EditModeOn = ALLOWEDIT,
