@@ -80,6 +80,12 @@ namespace Syncfusion.Windows.Forms.Grid
         public override GridCellRendererBase CreateRenderer(GridControlBase control) => new GridDropDownGridCellRenderer(control, this);
     }
 
+    public class GridCheckBoxCellModel : GridCellModelBase
+    {
+        public GridCheckBoxCellModel(GridModel grid) : base(grid) { }
+        public override GridCellRendererBase CreateRenderer(GridControlBase control) => new GridCheckBoxCellRenderer(control, this);
+    }
+
     public class GridHeaderCellModel : GridStaticCellModel
     {
         public GridHeaderCellModel(GridModel grid) : base(grid) { }
@@ -110,6 +116,7 @@ namespace Syncfusion.Windows.Forms.Grid
                 {
                     case "combobox": m = new GridComboBoxCellModel(model); break;
                     case "filterbarcell": m = new Grouping.GridTableFilterBarCellModel(model); break;
+                    case "checkbox": m = new GridCheckBoxCellModel(model); break;
                     case "monthcalendar": m = new GridDropDownMonthCalendarCellModel(model); break;
                     case "static": case "header": case "columnheadercell": case "rowheadercell": m = new GridStaticCellModel(model); break;
                     default: m = new GridTextBoxCellModel(model); break;
@@ -192,7 +199,7 @@ namespace Syncfusion.Windows.Forms.Grid
             if (!IsModified || RowIndex < 0) return true;
             var st = new GridStyleInfo();
             st.CellValue = controlValue;
-            if (controlValue is string text && Grid.RaiseSaveCellText(text, Grid.Model[RowIndex, ColIndex])) { IsModified = false; return true; }
+            if (controlValue is string text && Grid.RaiseSaveCellText(text, CurrentStyle)) { IsModified = false; return true; }
             Grid.Model.SaveCell(RowIndex, ColIndex, st);
             IsModified = false;
             return true;
@@ -228,6 +235,33 @@ namespace Syncfusion.Windows.Forms.Grid
             using (var b = new SolidBrush(color))
             using (var f = style.GdipFont)
                 g.DrawString(text, f, b, new RectangleF(clientRectangle.X + 2, clientRectangle.Y, clientRectangle.Width - 4, clientRectangle.Height), fmt);
+        }
+    }
+
+    /// <summary>A check box that shows a bool value; a click turns it over and saves the cell (its handlers get the
+    /// text "True" or "False" first).</summary>
+    public class GridCheckBoxCellRenderer : GridCellRendererBase
+    {
+        public GridCheckBoxCellRenderer(GridControlBase grid, GridCellModelBase cellModel) : base(grid, cellModel) { }
+        static bool Checked(GridStyleInfo style) { bool b; return style.CellValue is bool v ? v : bool.TryParse(style.Text, out b) && b || style.Text == "1"; }
+
+        protected override void OnDraw(Graphics g, Rectangle clientRectangle, int rowIndex, int colIndex, GridStyleInfo style)
+        {
+            var interior = style.Interior;
+            if (interior != null && !interior.IsEmpty)
+                using (var b = interior.CreateBrush(clientRectangle)) g.FillRectangle(b, clientRectangle);
+            var box = new Rectangle(clientRectangle.X + (clientRectangle.Width - 13) / 2, clientRectangle.Y + (clientRectangle.Height - 13) / 2, 13, 13);
+            ControlPaint.DrawCheckBox(g, box, (Checked(style) ? ButtonState.Checked : ButtonState.Normal) | (style.Enabled && !style.ReadOnly ? 0 : ButtonState.Inactive));
+        }
+
+        protected override void OnClick(int rowIndex, int colIndex, MouseEventArgs e)
+        {
+            var style = Grid.GetViewStyleInfo(rowIndex, colIndex);
+            if (style.ReadOnly && !Grid.Model.IgnoreReadOnly || !style.Enabled) return;
+            string text = (!Checked(style)).ToString();
+            if (Grid.RaiseSaveCellText(text, style)) { Grid.Invalidate(); return; }
+            Grid.Model.SaveCell(rowIndex, colIndex, new GridStyleInfo { CellValue = !Checked(style) });
+            Grid.Invalidate();
         }
     }
 

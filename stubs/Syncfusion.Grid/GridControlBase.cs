@@ -130,6 +130,10 @@ namespace Syncfusion.Windows.Forms.Grid
                 model.ActiveGridView = this;
                 model.ModelChanged += ModelChanged;
                 model.Selections.SelectionChanged += OnSelectionChanged;
+                model.RowsMoving += (s, e) => { if (model == s) RowsMoving?.Invoke(this, e); };
+                model.ColsMoving += (s, e) => { if (model == s) ColsMoving?.Invoke(this, e); };
+                model.RowsMoved += (s, e) => { if (model == s) RowsMoved?.Invoke(this, e); };
+                model.ColsMoved += (s, e) => { if (model == s) ColsMoved?.Invoke(this, e); };
                 renderers.Clear();
                 Invalidate();
             }
@@ -215,10 +219,9 @@ namespace Syncfusion.Windows.Forms.Grid
         public event EventHandler CurrentCellChanged { add => currentCellChanged += value; remove => currentCellChanged -= value; }
         public event GridQueryCellInfoEventHandler QueryCellInfo { add => Model.QueryCellInfo += value; remove => Model.QueryCellInfo -= value; }
         public event GridSaveCellInfoEventHandler SaveCellInfo { add => Model.SaveCellInfo += value; remove => Model.SaveCellInfo -= value; }
-        public event GridRangeMovingEventHandler RowsMoving { add => Model.RowsMoving += value; remove => Model.RowsMoving -= value; }
-        public event GridRangeMovingEventHandler ColsMoving { add => Model.ColsMoving += value; remove => Model.ColsMoving -= value; }
-        public event GridRangeMovedEventHandler RowsMoved { add => Model.RowsMoved += value; remove => Model.RowsMoved -= value; }
-        public event GridRangeMovedEventHandler ColsMoved { add => Model.ColsMoved += value; remove => Model.ColsMoved -= value; }
+        /// <summary>The model's moves, raised with the control as sender, as the grid raises them.</summary>
+        public event GridRangeMovingEventHandler RowsMoving, ColsMoving;
+        public event GridRangeMovedEventHandler RowsMoved, ColsMoved;
         public event GridCutPasteEventHandler ClipboardPaste { add => Model.ClipboardPaste += value; remove => Model.ClipboardPaste -= value; }
 
         internal bool RaiseCancel(CancelEventHandler h) { if (h == null) return false; var e = new CancelEventArgs(); h(this, e); return e.Cancel; }

@@ -255,7 +255,8 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
             return i < 0 ? -1 : i + GetColumnIndentCount();
         }
         public int FieldToColIndex(string name) => ColumnToRowColIndex(name);
-        public void ColumnToRowColIndex(string name, out int row, out int col) { col = ColumnToRowColIndex(name); row = TopLevelGroupOptions.ShowColumnHeaders ? 0 : -1; }
+        /// <summary>The place of the named column in a record's fields: its field index (the grid column less the indent).</summary>
+        public void ColumnToRowColIndex(string name, out int row, out int col) { col = ColumnToRowColIndex(name); if (col >= 0) col -= GetColumnIndentCount(); row = TopLevelGroupOptions.ShowColumnHeaders ? 0 : -1; }
         public GridColumnDescriptor ColIndexToColumn(int col)
         {
             var vis = VisibleColumns;
@@ -560,6 +561,8 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
                         var v = rec?.GetValue(column.MappingName);
                         style.CellValue = v ?? ""; // an empty field's cell holds empty text, as the grid's standard style
                         if (column.FieldDescriptor != null) style.CellValueType = column.FieldDescriptor.FieldPropertyType;
+                        // A bool field shows as a check box, as the grouping grid shows it.
+                        if (column.FieldDescriptor?.FieldPropertyType == typeof(bool) && !style.HasValue("CellType")) style.CellType = "CheckBox";
                         if (column.ReadOnly || !td.AllowEdit && type != GridTableCellType.AddNewRecordFieldCell) style.ReadOnly = true;
                         // A foreign-key reference column drops down the related items' names.
                         var fk = td.ForeignKey(column.MappingName);
@@ -603,6 +606,12 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         public bool Updating => IsUpdateLocked;
         public void CancelUpdate() => EndUpdate(false);
 
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            if (Table.FollowList()) Model.Layout();
+            base.OnPaint(e);
+        }
+
         public override GridStyleInfo GetViewStyleInfo(int row, int col)
         {
             var style = Model.BuildStyle(row, col);
@@ -622,6 +631,7 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
             Engine.TableChanged += (s, e) => { if (TableControl != null && !TableControl.IsUpdateLocked) { RelayOut(); } };
             Engine.RecordValueChanged += (s, e) => RecordValueChanged?.Invoke(this, e);
             Engine.RecordValueChanging += (s, e) => RecordValueChanging?.Invoke(this, e);
+            Engine.CurrentRecordContextChange += (s, e) => { if (e.Action == CurrentRecordAction.EnterRecordComplete && e.Table == Table) MovePosition(e.Record); };
             Engine.CurrentRecordContextChange += (s, e) => CurrentRecordContextChange?.Invoke(this, e);
             Engine.RecordDeleting += (s, e) => RecordDeleting?.Invoke(this, e);
             Engine.RecordDeleted += (s, e) => RecordDeleted?.Invoke(this, e);
@@ -697,6 +707,15 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
 
         void RelayOut() { TableModel.Layout(); TableControl.Invalidate(); }
 
+        /// <summary>The bound grid moves the position of its data source's currency manager to the current record.</summary>
+        void MovePosition(Element record)
+        {
+            if (DataSource == null || record?.GetData() == null || BindingContext == null) return;
+            var manager = BindingContext[DataSource, DataMember] as CurrencyManager;
+            int i = manager == null ? -1 : manager.List.IndexOf(record.GetData());
+            if (i >= 0) manager.Position = i;
+        }
+
         public event GridTableCellStyleInfoEventHandler QueryCellStyleInfo;
         public event GridTableControlPrepareViewStyleInfoEventHandler TableControlPrepareViewStyleInfo;
         public event GridTableControlCellClickEventHandler TableControlCellClick, TableControlCheckBoxClick, TableControlCellDoubleClick;
@@ -733,11 +752,11 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
             if (rec != null && e.ColIndex >= 0) rec.SetCurrent();
             var args = new GridTableControlCellClickEventArgs(TableControl, e);
             TableControlCellClick?.Invoke(this, args);
-            if (rec != null && TableModel[e.RowIndex, e.ColIndex].CellType == "CheckBox") TableControlCheckBoxClick?.Invoke(this, args);
+            if (TableControl.GetViewStyleInfo(e.RowIndex, e.ColIndex).CellType == "CheckBox") TableControlCheckBoxClick?.Invoke(this, args);
             // A click on the row header of a record with nested tables shows or hides them.
             if (rec != null && rec.Kind == DisplayElementKind.Record && e.ColIndex == 0 && GridTableModel.HasNested(rec)) rec.SetExpanded(!rec.IsExpanded);
             bool header = e.RowIndex == TableModel.HeaderRow || TableModel.GetDisplayElementAt(e.RowIndex)?.Kind == DisplayElementKind.ColumnHeader;
-            if (header && e.RowIndex >= 0 && e.ColIndex > 0) SortByHeader(e.RowIndex, e.ColIndex);
+            if (header && e.RowIndex >= 0 && e.ColIndex > 0 && TableControl.GetViewStyleInfo(e.RowIndex, e.ColIndex).CellType != "CheckBox") SortByHeader(e.RowIndex, e.ColIndex);
         }
 
         /// <summary>Enter in the add-new row adds its record and moves to the add-new row again.</summary>
@@ -788,15 +807,17 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         }
     }
 
+    /// <summary>The position in the records, as a currency manager keeps it: at the current record, else at the record
+    /// current last (or the first), so it has a current item while there are records.</summary>
     public class GridCurrencyManager
     {
         readonly Table table;
         internal GridCurrencyManager(Table table) { this.table = table; }
-        public object Current => table.CurrentRecord?.GetData();
+        public object Current => table.CurrentRecord is AddNewRecord a && a.GetData() != null ? a.GetData() : Position >= 0 ? table.Records[Position].GetData() : null;
         public int Count => table.Records.Count;
         public int Position
         {
-            get => table.CurrentRecord == null ? -1 : table.Records.IndexOf(table.CurrentRecord);
+            get { int i = table.Records.IndexOf(table.PositionRecord); return i >= 0 ? i : Count > 0 ? 0 : -1; }
             set { if (value >= 0 && value < table.Records.Count) table.Records[value].SetCurrent(); }
         }
         public IList List => table.SourceList;

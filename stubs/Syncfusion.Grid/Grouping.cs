@@ -475,6 +475,9 @@ namespace Syncfusion.Grouping
         public Element GetInnerMostCurrentElement() => current ?? (Element)(currentNested?.Table.GetInnerMostCurrentElement()) ?? currentNested;
         Table Root => ParentRecord == null ? this : ParentRecord.ParentTable.Root;
         public Record CurrentRecordManager => current;
+        /// <summary>The record the currency manager is at: the record current last.</summary>
+        internal Record PositionRecord => current != null && !(current is AddNewRecord) ? current : positionRecord;
+        Record positionRecord;
 
         internal PropertyDescriptor Property(string name)
         {
@@ -503,6 +506,15 @@ namespace Syncfusion.Grouping
         }
         List<Record> kept;
         public void Reload() => Invalidate();
+
+        /// <summary>True (and the records to be read again) when items were added to or removed from the list behind the
+        /// table's back, as a list that raises no change events is changed.</summary>
+        internal bool FollowList()
+        {
+            if (all == null || OwnerNestedTable != null || !(SourceList is ICollection c) || c.Count == all.Count) return false;
+            Invalidate();
+            return true;
+        }
 
         internal void Ensure()
         {
@@ -609,6 +621,7 @@ namespace Syncfusion.Grouping
             if (added != null)
             {
                 if (current == addNew) current = added;
+                positionRecord = added;
                 Engine.RaiseCurrentRecordContextChange(this, added, CurrentRecordAction.Added);
                 Engine.RaiseCurrentRecordContextChange(this, added, CurrentRecordAction.EndAddNew);
                 Engine.RaiseCurrentRecordContextChange(this, added, CurrentRecordAction.EndEditComplete);
@@ -624,6 +637,7 @@ namespace Syncfusion.Grouping
             var left = Root.GetInnerMostCurrentElement() as Record;
             if (left != null && left != r) { if (!Engine.RaiseCurrentRecordContextChange(left.ParentTable, left, CurrentRecordAction.LeaveRecordCalled)) return false; left.EndEdit(); }
             if (!Engine.RaiseCurrentRecordContextChange(this, r, CurrentRecordAction.EnterRecordCalled)) return false;
+            if (current != null && !(current is AddNewRecord)) positionRecord = current;
             current = r; currentNested = null;
             for (var t = this; t.ParentRecord != null; t = t.ParentRecord.ParentTable)
             {
