@@ -1,5 +1,6 @@
 // Stand-in for Syncfusion's grid family (Syncfusion.Windows.Forms.Grid.Grouping): the grouping grid, which shows the
-// records of its engine's table as rows (group captions, column headers, records) and raises its table events.
+// records of its engine's table as rows (group captions, column headers, records, the add-new row and the nested
+// tables of expanded records) and raises its table events.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -460,6 +461,17 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
             if (canAdd && opts.ShowAddNewRecordAfterDetails) Rows2.Add(t.AddNewRecord);
         }
 
+        /// <summary>True when the lists of the table or of the nested tables shown were changed behind their backs.</summary>
+        internal bool FollowLists(Table t)
+        {
+            bool changed = t.FollowList();
+            foreach (var e in t.Elements)
+                if (e is Record r && r.IsExpanded)
+                    foreach (NestedTable nt in r.NestedTables)
+                        if (ShowsNested(nt.Relation)) changed |= FollowLists(nt.Table);
+            return changed;
+        }
+
         /// <summary>Related tables show under their parent record; a foreign-key lookup shows in its column instead.</summary>
         internal static bool ShowsNested(RelationDescriptor r) => r.RelationKind != RelationKind.ForeignKeyReference && r.RelationKind != RelationKind.ForeignKey;
 
@@ -608,7 +620,7 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            if (Table.FollowList()) Model.Layout();
+            if (Model.FollowLists(Table)) Model.Layout();
             base.OnPaint(e);
         }
 

@@ -511,7 +511,7 @@ namespace Syncfusion.Grouping
         /// table's back, as a list that raises no change events is changed.</summary>
         internal bool FollowList()
         {
-            if (all == null || OwnerNestedTable != null || !(SourceList is ICollection c) || c.Count == all.Count) return false;
+            if (all == null || !(SourceList is ICollection c) || c.Count == all.Count) return false;
             Invalidate();
             return true;
         }
