@@ -456,8 +456,57 @@ namespace Syncfusion.Windows.Forms.Grid
                 case Keys.F2: CurrentCell.BeginEdit(); break;
                 case Keys.F4: CurrentCell.ShowDropDown(); break;
                 case Keys.Back: if (CurrentCell.IsEditing && CurrentCell.Renderer.ControlText.Length > 0) { var t = CurrentCell.Renderer.ControlText; CurrentCell.Renderer.ControlText = t.Substring(0, t.Length - 1); Invalidate(); } break;
-                case Keys.V: if (e.Control) Model.RaiseClipboardPaste(); break;
+                case Keys.C: if (e.Control) CopyCells(false); break;
+                case Keys.X: if (e.Control) CopyCells(true); break;
+                case Keys.V: if (e.Control && !Model.RaiseClipboardPaste()) PasteCells(); break;
             }
+        }
+
+        /// <summary>The selected cells (else the current cell) as text, a tab between cells and a line per row.</summary>
+        GridRangeInfo CopyRange()
+        {
+            GridRangeInfoList ranges;
+            Model.Selections.GetSelectedRanges(out ranges, true);
+            return ranges.Count == 0 ? null : ranges.ActiveRange.ExpandRange(Model.Rows.HeaderCount + 1, Model.Cols.HeaderCount + 1, Model.RowCount, Model.ColCount);
+        }
+
+        /// <summary>Ctrl+C (Edit > Copy): the cells' text to the clipboard; Ctrl+X also empties them.</summary>
+        void CopyCells(bool cut)
+        {
+            CurrentCell.EndEdit();
+            var range = CopyRange();
+            if (range == null) return;
+            var text = new System.Text.StringBuilder();
+            for (int r = range.Top; r <= range.Bottom; r++)
+            {
+                for (int c = range.Left; c <= range.Right; c++) text.Append(c > range.Left ? "\t" : "").Append(GetViewStyleInfo(r, c).CellModel?.GetActiveText(GetViewStyleInfo(r, c)));
+                if (r < range.Bottom) text.Append("\r\n");
+            }
+            Clipboard.SetText(text.Length == 0 ? " " : text.ToString());
+            if (cut) for (int r = range.Top; r <= range.Bottom; r++) for (int c = range.Left; c <= range.Right; c++) SaveText(r, c, "");
+        }
+
+        /// <summary>Ctrl+V (Edit > Paste) the handlers leave: the clipboard's rows and cells from the current cell on.</summary>
+        void PasteCells()
+        {
+            if (!Clipboard.ContainsText() || !CurrentCell.IsActive) return;
+            CurrentCell.EndEdit();
+            int top = CurrentCell.RowIndex, left = CurrentCell.ColIndex;
+            var lines = Clipboard.GetText().Replace("\r\n", "\n").TrimEnd('\n').Split('\n');
+            for (int i = 0; i < lines.Length && top + i <= Model.RowCount; i++)
+            {
+                var cells = lines[i].Split('\t');
+                for (int j = 0; j < cells.Length && left + j <= Model.ColCount; j++) SaveText(top + i, left + j, cells[j]);
+            }
+            CurrentCell.Refresh();
+        }
+
+        /// <summary>Saves text into a cell that can be edited, as the cell's editing saves it.</summary>
+        void SaveText(int row, int col, string text)
+        {
+            var style = GetViewStyleInfo(row, col);
+            if ((style.ReadOnly || Model.ReadOnly) && !Model.IgnoreReadOnly) return;
+            if (!RaiseSaveCellText(text, style)) Model.SaveCell(row, col, new GridStyleInfo { CellValue = text });
         }
 
         protected override void OnKeyPress(KeyPressEventArgs e)

@@ -32,8 +32,9 @@ namespace Syncfusion.Windows.Forms.Grid
         public bool IsRows => RangeType == GridRangeInfoType.Rows;
         public bool IsCols => RangeType == GridRangeInfoType.Cols;
         public bool IsTable => RangeType == GridRangeInfoType.Table;
-        public int Height => Bottom - Top + 1;
-        public int Width => Right - Left + 1;
+        /// <summary>The rows (columns) the range spans: none for the empty range.</summary>
+        public int Height => IsEmpty ? 0 : Bottom - Top + 1;
+        public int Width => IsEmpty ? 0 : Right - Left + 1;
 
         /// <summary>The same range as cells of a grid with this many rows and columns.</summary>
         public GridRangeInfo ExpandRange(int minRow, int minCol, int maxRow, int maxCol)
