@@ -290,7 +290,7 @@ namespace Syncfusion.Windows.Forms.Grid
         protected virtual void ListBoxMouseUp(object sender, MouseEventArgs e)
         {
             if (ListBoxPart.SelectedIndex < 0) return;
-            object value = ListBoxPart.DataSource != null && ListBoxPart.ValueMember != "" ? ListBoxPart.SelectedValue : ListBoxPart.GetItemText(ListBoxPart.SelectedItem);
+            object value = values != null && ListBoxPart.SelectedIndex < values.Count ? values[ListBoxPart.SelectedIndex] : ListBoxPart.GetItemText(ListBoxPart.SelectedItem);
             if (!CurrentCell.IsEditing && !CurrentCell.BeginEdit()) { CurrentCell.CloseDropDown(PopupCloseType.Canceled); return; }
             ControlValue = value;
             CurrentCell.CloseDropDown(PopupCloseType.Done);
@@ -306,14 +306,12 @@ namespace Syncfusion.Windows.Forms.Grid
             var e = new GridCurrentCellShowingDropDownEventArgs();
             Grid.RaiseShowingDropDown(e);
             if (e.Cancel) return;
-            if (ListBoxPart.DataSource == null && ListBoxPart.Items.Count == 0)
+            values = null;
+            // A bound list (the handlers' or the cell's) is listed by its display member; a choice gives its value member.
+            if (ListBoxPart.DataSource is System.Collections.IList bound) Fill(bound, ListBoxPart.DisplayMember, ListBoxPart.ValueMember);
+            else if (ListBoxPart.Items.Count == 0)
             {
-                if (style.DataSource is System.Collections.IList list)
-                {
-                    ListBoxPart.DataSource = list;
-                    ListBoxPart.DisplayMember = style.DisplayMember;
-                    ListBoxPart.ValueMember = style.ValueMember;
-                }
+                if (style.DataSource is System.Collections.IList list) Fill(list, style.DisplayMember, style.ValueMember);
                 else { bool exclusive; Model.FillWithChoices(ListBoxPart, style, out exclusive); }
             }
             var cell = Grid.RangeInfoToRectangle(GridRangeInfo.Cell(RowIndex, ColIndex));
@@ -323,6 +321,20 @@ namespace Syncfusion.Windows.Forms.Grid
             popup.Size = new Size(Math.Max(cell.Width, 120), Math.Min(240, ListBoxPart.ItemHeight * Math.Max(1, ListBoxPart.Items.Count) + 6));
             popup.Deactivate += (s, a) => { if (popup != null) CurrentCell.CloseDropDown(PopupCloseType.Deactivated); };
             popup.Show(Grid.FindForm());
+        }
+
+        System.Collections.Generic.List<object> values;
+        void Fill(System.Collections.IList list, string display, string value)
+        {
+            ListBoxPart.DataSource = null;
+            ListBoxPart.Items.Clear();
+            values = new System.Collections.Generic.List<object>();
+            foreach (var item in list)
+            {
+                var props = TypeDescriptor.GetProperties(item);
+                ListBoxPart.Items.Add(Convert.ToString(string.IsNullOrEmpty(display) ? item : props.Find(display, true)?.GetValue(item)));
+                values.Add(string.IsNullOrEmpty(value) ? (string.IsNullOrEmpty(display) ? item : props.Find(display, true)?.GetValue(item)) : props.Find(value, true)?.GetValue(item));
+            }
         }
 
         internal override void ClosePopup()
