@@ -87,8 +87,8 @@ namespace Syncfusion.Windows.Forms.Grid
         }
         public void ResetCurrentCellWithoutDeactivate() { IsEditing = false; if (renderer != null && IsActive) renderer.Initialize(RowIndex, ColIndex); }
         public void Refresh() { if (renderer != null && IsActive && !IsEditing) renderer.Initialize(RowIndex, ColIndex); grid.Invalidate(); }
-        public void CloseDropDown(PopupCloseType how) { grid.RaiseCloseDropDown(how); }
-        public void ShowDropDown() { var e = new GridCurrentCellShowingDropDownEventArgs(); grid.RaiseShowingDropDown(e); }
+        public void CloseDropDown(PopupCloseType how) { Renderer?.ClosePopup(); grid.RaiseCloseDropDown(how); }
+        public void ShowDropDown() { if (Renderer != null) Renderer.ShowDropDown(); else grid.RaiseShowingDropDown(new GridCurrentCellShowingDropDownEventArgs()); }
         public bool Lock() => true;
         public void Unlock() { }
     }
@@ -130,6 +130,10 @@ namespace Syncfusion.Windows.Forms.Grid
                 model.ActiveGridView = this;
                 model.ModelChanged += ModelChanged;
                 model.Selections.SelectionChanged += OnSelectionChanged;
+                model.RowsMoving += (s, e) => { if (model == s) RowsMoving?.Invoke(this, e); };
+                model.ColsMoving += (s, e) => { if (model == s) ColsMoving?.Invoke(this, e); };
+                model.RowsMoved += (s, e) => { if (model == s) RowsMoved?.Invoke(this, e); };
+                model.ColsMoved += (s, e) => { if (model == s) ColsMoved?.Invoke(this, e); };
                 renderers.Clear();
                 Invalidate();
             }
@@ -215,10 +219,9 @@ namespace Syncfusion.Windows.Forms.Grid
         public event EventHandler CurrentCellChanged { add => currentCellChanged += value; remove => currentCellChanged -= value; }
         public event GridQueryCellInfoEventHandler QueryCellInfo { add => Model.QueryCellInfo += value; remove => Model.QueryCellInfo -= value; }
         public event GridSaveCellInfoEventHandler SaveCellInfo { add => Model.SaveCellInfo += value; remove => Model.SaveCellInfo -= value; }
-        public event GridRangeMovingEventHandler RowsMoving { add => Model.RowsMoving += value; remove => Model.RowsMoving -= value; }
-        public event GridRangeMovingEventHandler ColsMoving { add => Model.ColsMoving += value; remove => Model.ColsMoving -= value; }
-        public event GridRangeMovedEventHandler RowsMoved { add => Model.RowsMoved += value; remove => Model.RowsMoved -= value; }
-        public event GridRangeMovedEventHandler ColsMoved { add => Model.ColsMoved += value; remove => Model.ColsMoved -= value; }
+        /// <summary>The model's moves, raised with the control as sender, as the grid raises them.</summary>
+        public event GridRangeMovingEventHandler RowsMoving, ColsMoving;
+        public event GridRangeMovedEventHandler RowsMoved, ColsMoved;
         public event GridCutPasteEventHandler ClipboardPaste { add => Model.ClipboardPaste += value; remove => Model.ClipboardPaste -= value; }
 
         internal bool RaiseCancel(CancelEventHandler h) { if (h == null) return false; var e = new CancelEventArgs(); h(this, e); return e.Cancel; }
@@ -433,6 +436,8 @@ namespace Syncfusion.Windows.Forms.Grid
         }
 
         protected override bool IsInputKey(Keys keyData) => (keyData & Keys.KeyCode) is Keys.Up or Keys.Down or Keys.Left or Keys.Right or Keys.Tab || base.IsInputKey(keyData);
+        /// <summary>The characters typed into the current cell are the grid's, as a text box's are (no menu mnemonic takes them).</summary>
+        protected override bool IsInputChar(char charCode) => CurrentCell.IsActive && !char.IsControl(charCode) || base.IsInputChar(charCode);
 
         protected override void OnKeyDown(KeyEventArgs e)
         {
@@ -449,9 +454,59 @@ namespace Syncfusion.Windows.Forms.Grid
                 case Keys.Right: case Keys.Tab: if (!CurrentCell.IsEditing && c < Model.ColCount) CurrentCell.MoveTo(r, c + 1); break;
                 case Keys.Escape: CurrentCell.RejectChanges(); break;
                 case Keys.F2: CurrentCell.BeginEdit(); break;
+                case Keys.F4: CurrentCell.ShowDropDown(); break;
                 case Keys.Back: if (CurrentCell.IsEditing && CurrentCell.Renderer.ControlText.Length > 0) { var t = CurrentCell.Renderer.ControlText; CurrentCell.Renderer.ControlText = t.Substring(0, t.Length - 1); Invalidate(); } break;
-                case Keys.V: if (e.Control) Model.RaiseClipboardPaste(); break;
+                case Keys.C: if (e.Control) CopyCells(false); break;
+                case Keys.X: if (e.Control) CopyCells(true); break;
+                case Keys.V: if (e.Control && !Model.RaiseClipboardPaste()) PasteCells(); break;
             }
+        }
+
+        /// <summary>The selected cells (else the current cell) as text, a tab between cells and a line per row.</summary>
+        GridRangeInfo CopyRange()
+        {
+            GridRangeInfoList ranges;
+            Model.Selections.GetSelectedRanges(out ranges, true);
+            return ranges.Count == 0 ? null : ranges.ActiveRange.ExpandRange(Model.Rows.HeaderCount + 1, Model.Cols.HeaderCount + 1, Model.RowCount, Model.ColCount);
+        }
+
+        /// <summary>Ctrl+C (Edit > Copy): the cells' text to the clipboard; Ctrl+X also empties them.</summary>
+        void CopyCells(bool cut)
+        {
+            CurrentCell.EndEdit();
+            var range = CopyRange();
+            if (range == null) return;
+            var text = new System.Text.StringBuilder();
+            for (int r = range.Top; r <= range.Bottom; r++)
+            {
+                for (int c = range.Left; c <= range.Right; c++) text.Append(c > range.Left ? "\t" : "").Append(GetViewStyleInfo(r, c).CellModel?.GetActiveText(GetViewStyleInfo(r, c)));
+                if (r < range.Bottom) text.Append("\r\n");
+            }
+            Clipboard.SetText(text.Length == 0 ? " " : text.ToString());
+            if (cut) for (int r = range.Top; r <= range.Bottom; r++) for (int c = range.Left; c <= range.Right; c++) SaveText(r, c, "");
+        }
+
+        /// <summary>Ctrl+V (Edit > Paste) the handlers leave: the clipboard's rows and cells from the current cell on.</summary>
+        void PasteCells()
+        {
+            if (!Clipboard.ContainsText() || !CurrentCell.IsActive) return;
+            CurrentCell.EndEdit();
+            int top = CurrentCell.RowIndex, left = CurrentCell.ColIndex;
+            var lines = Clipboard.GetText().Replace("\r\n", "\n").TrimEnd('\n').Split('\n');
+            for (int i = 0; i < lines.Length && top + i <= Model.RowCount; i++)
+            {
+                var cells = lines[i].Split('\t');
+                for (int j = 0; j < cells.Length && left + j <= Model.ColCount; j++) SaveText(top + i, left + j, cells[j]);
+            }
+            CurrentCell.Refresh();
+        }
+
+        /// <summary>Saves text into a cell that can be edited, as the cell's editing saves it.</summary>
+        void SaveText(int row, int col, string text)
+        {
+            var style = GetViewStyleInfo(row, col);
+            if ((style.ReadOnly || Model.ReadOnly) && !Model.IgnoreReadOnly) return;
+            if (!RaiseSaveCellText(text, style)) Model.SaveCell(row, col, new GridStyleInfo { CellValue = text });
         }
 
         protected override void OnKeyPress(KeyPressEventArgs e)
