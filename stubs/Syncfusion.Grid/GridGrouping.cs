@@ -120,7 +120,8 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         public void Clear() { list.Clear(); Changed?.Invoke(); }
         public void Move(int from, int to) { var c = list[from]; list.RemoveAt(from); list.Insert(Math.Min(to, list.Count), c); Changed?.Invoke(); }
         public void LoadDefault() { }
-        public IEnumerator<GridColumnDescriptor> GetEnumerator() => list.GetEnumerator();
+        // Enumerates a copy: the screens remove columns while they go through them (UserControlDataArrays.BindGridUserDefined).
+        public IEnumerator<GridColumnDescriptor> GetEnumerator() => ((IEnumerable<GridColumnDescriptor>)list.ToArray()).GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
