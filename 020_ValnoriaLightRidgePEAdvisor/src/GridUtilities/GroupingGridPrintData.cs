@@ -112,7 +112,17 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 				if (columnWidth[j] > 0)
 				{
 					string text = row == null ? TheTable.Columns[startColIndex + j].ColumnName : row[startColIndex + j].ToString();
-					g.DrawString(text, TheGrid.Font, brush, new RectangleF(left, top, columnWidth[j], rowHeight), format);
+					// On a printer the page unit is a hundredth of an inch; Mono's printer graphics lay a text
+					// rectangle out in points whatever the page unit, so there the cell is given in points.
+					if (ThePrintDocument.PrintController.IsPreview)
+						g.DrawString(text, TheGrid.Font, brush, new RectangleF(left, top, columnWidth[j], rowHeight), format);
+					else
+					{
+						GraphicsUnit unit = g.PageUnit;
+						g.PageUnit = GraphicsUnit.Point;
+						g.DrawString(text, TheGrid.Font, brush, new RectangleF(left * 0.72f, top * 0.72f, columnWidth[j] * 0.72f, rowHeight * 0.72f), format);
+						g.PageUnit = unit;
+					}
 				}
 				left += columnWidth[j];
 			}
