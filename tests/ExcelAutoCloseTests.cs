@@ -5,8 +5,8 @@ using Xunit;
 
 namespace Valnoria.Tests
 {
-    // ExcelAutoClose finds processes by name, so each test starts copies of `sleep` under the
-    // names it looks for: EXCEL, and the PEAdvisor host.
+    // ExcelAutoClose finds processes by name: EXCEL is a copy of `sleep` under that name, the host
+    // is the real ApplicationManager started as the README says, through the runtime named after it.
     public class ExcelAutoCloseTests : IDisposable
     {
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "eac-" + Guid.NewGuid().ToString("N"));
@@ -30,15 +30,28 @@ namespace Valnoria.Tests
             return Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + excelPid) { UseShellExecute = false });
         }
 
+        private static Process StartApplicationManager()
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(dir, "Valnoria.sln"))) dir = Path.GetDirectoryName(dir);
+            dir = Path.Combine(dir, "015_ValnoriaLightRidge", "bin", "Debug");
+            return Process.Start(new ProcessStartInfo(Path.Combine(dir, "Valnoria.LightRidge.ApplicationManager"),
+                "Valnoria.LightRidge.ApplicationManager.exe") { UseShellExecute = false, WorkingDirectory = dir });
+        }
+
         [Fact]
         public void WaitsForTheHostAndThenEndsExcel()
         {
-            Process host = StartNamed("Valnoria.LightRidge.PEAdvisor");
+            Process host = StartApplicationManager();
             Process excel = StartNamed("EXCEL");
-            Process autoClose = StartAutoClose(excel.Id);
+            Process autoClose = null;
             try
             {
-                Assert.False(autoClose.WaitForExit(3000));
+                for (int i = 0; i < 100 && !host.HasExited && !Array.Exists(Process.GetProcessesByName("Valnoria.LightRidge.ApplicationManager"), p => p.Id == host.Id); i++)
+                    System.Threading.Thread.Sleep(100);
+                Assert.False(host.HasExited);
+                autoClose = StartAutoClose(excel.Id);
+                Assert.False(autoClose.WaitForExit(8000));
                 Assert.False(excel.HasExited);
 
                 host.Kill();
@@ -47,7 +60,7 @@ namespace Valnoria.Tests
             }
             finally
             {
-                foreach (Process p in new[] { host, excel, autoClose }) { try { if (!p.HasExited) p.Kill(); } catch { } }
+                foreach (Process p in new[] { host, excel, autoClose }) { try { if (p != null && !p.HasExited) p.Kill(); } catch { } }
             }
         }
 
