@@ -229,5 +229,66 @@ namespace Valnoria.Tests
                 BELLATORModel.Initialize(_pe.App.DBManagerObj);
             }
         }
+
+        /// <summary>
+        /// Print in the master plant items window (100), answered with the print dialog's OK, prints
+        /// the rows with their text to the default printer (cups-pdf's, which .ci/run sets up; the PDF
+        /// lands in ~/PDF).
+        /// </summary>
+        [Fact]
+        public void PrintWritesTheGridsRowsToThePrinter()
+        {
+            // The app's field initializers make its shared print dialogs; the fixture's app skips them.
+            if (_pe.App.PrintDialogObj == null)
+            {
+                _pe.App.PrintDialogObj = new PrintDialog();
+                _pe.App.PrintPreviewDialogObj = new PrintPreviewDialog();
+                _pe.App.PageSetupDialogObj = new PageSetupDialog();
+            }
+            Form form = Open(100);
+            string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
+            var before = new HashSet<string>(Directory.Exists(folder) ? Directory.GetFiles(folder) : new string[0]);
+            string printed = null;
+            try
+            {
+                var grid = (GridGroupingControl)Field(form, "gridMasterPlantItems");
+                Select(grid, RecordOf(grid, "ComponentName", "Pump"));
+                Command<Form>("tlbPrint_Click", f => FindButton(f, "OK").PerformClick());
+                for (int i = 0; i < 100 && printed == null; i++)
+                {
+                    System.Threading.Thread.Sleep(200);
+                    if (Directory.Exists(folder))
+                        foreach (string file in Directory.GetFiles(folder))
+                            if (!before.Contains(file) && PdfText(file).Contains("Pump")) printed = file;
+                }
+                Assert.NotNull(printed);
+            }
+            finally
+            {
+                form.Close();
+                if (printed != null) File.Delete(printed);
+            }
+        }
+
+        private static Button FindButton(Control parent, string text)
+        {
+            foreach (Control control in parent.Controls)
+            {
+                Button button = control as Button ?? FindButton(control, text);
+                if (button != null && button.Text == text) return button;
+            }
+            return null;
+        }
+
+        private static string PdfText(string file)
+        {
+            var start = new System.Diagnostics.ProcessStartInfo("pdftotext", "\"" + file + "\" -") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+            using (var process = System.Diagnostics.Process.Start(start))
+            {
+                string text = process.StandardOutput.ReadToEnd();
+                process.WaitForExit();
+                return text;
+            }
+        }
     }
 }
