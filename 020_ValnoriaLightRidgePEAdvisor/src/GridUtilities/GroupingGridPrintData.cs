@@ -37,6 +37,10 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 			TheTableDescriptor = aTableDescriptor;
 			ThePrintDocument = aPrintDocument;
 			TheTable = aTable;
+			// The page setup dialog has no settings before its first use; .NET's PrintDocument takes
+			// that null as new default settings, Mono's keeps it.
+			if (ThePrintDocument.DefaultPageSettings == null)
+				ThePrintDocument.DefaultPageSettings = new PageSettings();
 			PageHeight = ThePrintDocument.DefaultPageSettings.PaperSize.Height;
 			TopMargin = ThePrintDocument.DefaultPageSettings.Margins.Top;
 			BottomMargin = ThePrintDocument.DefaultPageSettings.Margins.Bottom;
@@ -112,7 +116,17 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 				if (columnWidth[j] > 0)
 				{
 					string text = row == null ? TheTable.Columns[startColIndex + j].ColumnName : row[startColIndex + j].ToString();
-					g.DrawString(text, TheGrid.Font, brush, new RectangleF(left, top, columnWidth[j], rowHeight), format);
+					// On a printer the page unit is a hundredth of an inch; Mono's printer graphics lay a text
+					// rectangle out in points whatever the page unit, so there the cell is given in points.
+					if (ThePrintDocument.PrintController.IsPreview)
+						g.DrawString(text, TheGrid.Font, brush, new RectangleF(left, top, columnWidth[j], rowHeight), format);
+					else
+					{
+						GraphicsUnit unit = g.PageUnit;
+						g.PageUnit = GraphicsUnit.Point;
+						g.DrawString(text, TheGrid.Font, brush, new RectangleF(left * 0.72f, top * 0.72f, columnWidth[j] * 0.72f, rowHeight * 0.72f), format);
+						g.PageUnit = unit;
+					}
 				}
 				left += columnWidth[j];
 			}
