@@ -102,11 +102,12 @@ class G {
     };
     return System.Reflection.Assembly.LoadFrom(Path.Combine(bin, name));
   }
-  // A plain symbol (a 60 by 40 box), named for its palette's list.
-  static Syncfusion.Windows.Forms.Diagram.Node Symbol(string name) {
+  // A plain symbol (a 60 by 40 box), named for its palette's list; of the symbol class given (009's), else a Symbol.
+  static Syncfusion.Windows.Forms.Diagram.Node Symbol(string name, Type type = null) {
     var box = new Syncfusion.Windows.Forms.Diagram.Rectangle(0, 0, 60, 40);
     box.FillStyle.Color = Color.LightSteelBlue;
-    var n = new Syncfusion.Windows.Forms.Diagram.Symbol { Name = name, Size = new SizeF(60, 40) };
+    var n = type == null ? new Syncfusion.Windows.Forms.Diagram.Symbol() : (Syncfusion.Windows.Forms.Diagram.Symbol)Activator.CreateInstance(type);
+    n.Name = name; n.Size = new SizeF(60, 40);
     n.AppendChild(box);
     return n;
   }
@@ -311,9 +312,11 @@ class G {
     foreach (var n in new[]{"NONE","BAD","HIGH","GOOD"}) File("Valnoria.LightRidge.PEAdvisor." + n + ".jpg", Image(16, 16, ImageFormat.Jpeg));
     foreach (var n in new[]{"Restore","minimize","maximize","close"}) File("Valnoria.BelreRen.PEAdvisor." + n + ".gif", Image(16, 16, ImageFormat.Gif));
     foreach (var n in new[]{"PricePanel","PriceDetail","OrderEntry","MessagePanel","DealBlotter","OffAll"}) File("Valnoria.CCLibrary.Controls.ToolBar." + n + ".ico", IcoBytes());
-    // Each palette holds a plain symbol; DashBoard.edp one palette per dashboard control of 005.
+    // Each palette holds a plain symbol (the plant equipment one of 009's EquipmentProperties, which the
+    // node menu binds); DashBoard.edp one palette per dashboard control of 005.
     var dc = Built(a[1], "Valnoria.LightRidge.DashBoardControlsLibrary.dll");
-    File("Valnoria.Lightridge.LRRUI.Controls.Symbols.Equipment.edp", Palette(Symbol("Equipment")));
+    var pe = Built(a[1], "Valnoria.LightRidge.PEAdvisor.exe");
+    File("Valnoria.Lightridge.LRRUI.Controls.Symbols.Equipment.edp", Palette(Symbol("Equipment", pe.GetType("Valnoria.Lightridge.LRRUI.Controls.EquipmentProperties", true))));
     File("Valnoria.Lightridge.LRRUI.Controls.Symbols.Systems.edp", Palette(Symbol("Header")));
     File("Valnoria.Lightridge.LRRUI.Controls.Symbols.SourceSink.edp", Palette(Symbol("Source")));
     File("Valnoria.Lightridge.LRRUI.Controls.Symbols.Lines1.edp", Palette(Symbol("Line")));

@@ -880,6 +880,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                                     _defaultVisibilityList.Add(_app.GetOptions().GraphicsLblsVisibility[index]);
                                 }
                             }
+                            ActiveManager.UpdateLabels(targetSymbol, SelectedModes, propertiesMap.SelectedProperties, mode, userMode, propertiesMap.SetEquipmentName);
                             ActiveManager.LabelControllerObj.BusinessObjectCollection[targetSymbol.GetPropertyContainerByName("ID")] = targetSymbol;
                     }
                     

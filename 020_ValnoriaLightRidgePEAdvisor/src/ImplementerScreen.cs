@@ -21,6 +21,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 		private System.Windows.Forms.Panel pnlPanAndZoom;
 		private Syncfusion.Windows.Forms.Diagram.Controls.OverviewControl overviewControl1;
 		private SymbolsList symbolsList;
+		private PropertyEditor propertyEditor;
 
 		private GraphicsManagers gms = null;
 		private BELLATORApp _bellatorApp = null;
@@ -34,6 +35,8 @@ namespace Valnoria.LightRidge.PEAdvisor
 			InitializeComponent();
 			_bellatorApp = System.AppDomain.CurrentDomain.GetData("AppObject") as BELLATORApp;
 			gms = new GraphicsManagers();
+			gms.ApplyModes();
+			gms.MapProperties += new EventHandler(gms_MapProperties);
 			bellatorSavedViews = new BELLATORSavedViews();
 			NewFile();
 		}
@@ -45,6 +48,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 			this.pnlPanAndZoom = new System.Windows.Forms.Panel();
 			this.overviewControl1 = new Syncfusion.Windows.Forms.Diagram.Controls.OverviewControl();
 			this.symbolsList = new SymbolsList();
+			this.propertyEditor = new PropertyEditor();
 			this.pnlPanAndZoom.SuspendLayout();
 			this.SuspendLayout();
 			// 
@@ -71,9 +75,15 @@ namespace Valnoria.LightRidge.PEAdvisor
 			this.overviewControl1.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.overviewControl1.Name = "overviewControl1";
 			// 
+			// propertyEditor
+			// 
+			this.propertyEditor.Dock = System.Windows.Forms.DockStyle.Top;
+			this.propertyEditor.Size = new System.Drawing.Size(165, 360);
+			// 
 			// pnlPanAndZoom
 			// 
 			this.pnlPanAndZoom.Controls.Add(this.overviewControl1);
+			this.pnlPanAndZoom.Controls.Add(this.propertyEditor);
 			this.pnlPanAndZoom.Dock = System.Windows.Forms.DockStyle.Right;
 			this.pnlPanAndZoom.Name = "pnlPanAndZoom";
 			this.pnlPanAndZoom.Size = new System.Drawing.Size(165, 127);
@@ -91,10 +101,18 @@ namespace Valnoria.LightRidge.PEAdvisor
 			this.ResumeLayout(false);
 		}
 
-		/// <summary>The palettes drop onto the canvas of the selected tab.</summary>
+		/// <summary>The palettes drop onto the canvas of the selected tab, whose selected symbol the property editor shows.</summary>
 		private void tabCanvas_SelectedIndexChanged(object sender, EventArgs e)
 		{
 			symbolsList.Canvas = tabCanvas.SelectedTab == null ? null : tabCanvas.SelectedTab.Controls[0] as Canvas;
+			if (symbolsList.Canvas != null)
+				propertyEditor.Canvas = symbolsList.Canvas;
+		}
+
+		/// <summary>The node menu's Select display attribute binds the selected symbol to its plant item's attributes.</summary>
+		private void gms_MapProperties(object sender, EventArgs e)
+		{
+			gms.OnMapProperties(GraphicsManagers.UserMode.IMPLEMENTOR);
 		}
 
 		public System.Windows.Forms.TabControl GetTabControl()
@@ -145,6 +163,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 			tabCanvas.TabPages.Add(page);
 			tabCanvas.SelectedTab = page;
 			symbolsList.Canvas = canvas;
+			propertyEditor.Canvas = canvas;
 		}
 
 		/// <summary>
@@ -161,6 +180,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 			tabCanvas.TabPages.Add(page);
 			tabCanvas.SelectedTab = page;
 			symbolsList.Canvas = canvas;
+			propertyEditor.Canvas = canvas;
 		}
 
 		/// <summary>

@@ -30,6 +30,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 			InitializeComponent();
 			_bellatorApp = System.AppDomain.CurrentDomain.GetData("AppObject") as BELLATORApp;
 			gms = new GraphicsManagers();
+			gms.ApplyModes();
 			bellatorSavedViews = new BELLATORSavedViews();
 		}
 

@@ -759,7 +759,9 @@ namespace Valnoria.Lightridge.LRRUI.Controls
                         for (int index = 0; index < this.canvas.View.SelectionList.Count; index++)
                         {
                             // Only direct subclasses of Node are shown through the hosting
-                            // control's PT. All other selected items go to the grid as they are.
+                            // control's PT. A symbol shows its own PT, as SetSelectedObject shows
+                            // it; all other selected items go to the grid as they are.
+                            System.Reflection.PropertyInfo pt = this.canvas.View.SelectionList[index].GetType().GetProperty("PT");
                             if (this.canvas.View.SelectionList[index].GetType().BaseType == typeof(Node))
                             {
                                 Node dashBoardControlProperties = this.canvas.View.SelectionList[index] as Node;
@@ -768,7 +770,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
                             }
                             else
                             {
-                                nodes[index] = this.canvas.View.SelectionList[index];
+                                nodes[index] = pt != null ? pt.GetValue(this.canvas.View.SelectionList[index], null) : this.canvas.View.SelectionList[index];
                             }
                         }
                        

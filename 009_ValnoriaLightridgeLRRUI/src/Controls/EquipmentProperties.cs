@@ -12,6 +12,7 @@ using Syncfusion.Windows.Forms.Diagram;
 using Valnoria;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects.TypeConverters;
+using Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag;
 
 namespace Valnoria.Lightridge.LRRUI.Controls
 {
@@ -21,7 +22,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 	/// </summary>
 	[Serializable]
 
-	public class EquipmentProperties : Node
+	public class EquipmentProperties : Symbol
 	{
 		/// <summary>
 		/// Builds a fresh symbol with four indexed-property slots, each holding the string "Null",
@@ -125,12 +126,14 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 		{
 			get
 			{
-				return null;
+				return GetPropertyContainerByName("Link") as GraphicalLink;
 			}
 			set 
 			{
+				SetPropertyContainer("Link", value);
 				//Attaching Text to the Label
-				this.Labels["Link"].Text = Link.Name;
+				if (value != null)
+					this.Labels["Link"].Text = value.Name;
 			}
 		}
 		/// <summary>
@@ -228,25 +231,26 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 		{
 			get
 			{
-				return null;
+				return GetPropertyContainerByName("LinkID") as string;
 			}
 			set 
 			{
+				SetPropertyContainer("LinkID", value);
 			}
 		}
 		/// <summary>
-		/// Both binding properties show under "Binding Information" through their own converters
-		/// and are skipped when the property table is built.
+		/// Both binding properties show under "Binding Information" through their own converters.
 		/// </summary>
 		[Browsable(true),Category("Binding Information") , TypeConverter(typeof(SymbolTypeConverter))]
 		public MasterPlantItem MasterPlantItem
 		{
 			get
 			{
-				return null;
+				return GetPropertyContainerByName("MasterPlantItem") as MasterPlantItem;
 			}
 			set 
 			{
+				SetPropertyContainer("MasterPlantItem", value);
 			}
 		}
 		[Browsable(false),Category("Binding Information"), TypeConverter(typeof(SymbolTypeConverter))]
@@ -254,10 +258,11 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 		{
 			get
 			{
-				return null;
+				return GetPropertyContainerByName("ItemType") as string;
 			}
 			set 
 			{
+				SetPropertyContainer("ItemType", value);
 			}
 		}
 
@@ -266,10 +271,11 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 		{
 			get
 			{
-				return null;
+				return GetPropertyContainerByName("PlantItem") as SiteItem;
 			}
 			set 
 			{
+				SetPropertyContainer("PlantItem", value);
 			}
 		}
 		[Browsable(false),Category("Binding Information"), TypeConverter(typeof(ObjectNameConverter))]
@@ -277,10 +283,11 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 		{
 			get
 			{
-				return null;
+				return GetPropertyContainerByName("SiteItem") as string;
 			}
 			set 
 			{
+				SetPropertyContainer("SiteItem", value);
 			}
 		}
 		/// <summary>
@@ -299,11 +306,11 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 		{
 			get
 			{
-				PT = new PropertyTable();
-				return null;
+				return GetPropertyContainerByName("PT") as PropertyTable;
 			}
 			set
 			{
+				SetPropertyContainer("PT", value);
 			}
 
 		}
@@ -313,10 +320,12 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 		{
 			get
 			{
-				return "Test";
+				object value = GetPropertyContainerByName("SymbolName");
+				return value != null ? (string)value : "Test";
 			}
 			set 
 			{
+				SetPropertyContainer("SymbolName", value);
 			}
 		}
 		[Browsable(false)]
@@ -325,10 +334,11 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 		{
 			get
 			{
-				return null;
+				return GetPropertyContainerByName("ID") as string;
 			}
 			set
 			{
+				SetPropertyContainer("ID", value);
 			}
 		}
 		[Browsable(false)]
@@ -337,17 +347,16 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 		{
 			get
 			{
-				return null;
+				return GetPropertyContainerByName("ArryIndexedProps") as System.Collections.ArrayList;
 			}
 			set
 			{
-				;
+				SetPropertyContainer("ArryIndexedProps", value);
 			}
 		}
 		/// <summary>
-		/// Walks the public properties this class declares and skips those marked non-browsable and
-		/// the three binding properties. The walk only runs when PT is null, and any reflection
-		/// failure is ignored.
+		/// Walks the public properties this class declares into a new PT, skipping those marked
+		/// non-browsable. The walk only runs when PT is null, and any reflection failure is ignored.
 		/// </summary>
 		private void SetPropertyTable()
 		{
@@ -355,6 +364,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 			{
 				try
 				{
+					PT = new PropertyTable();
 					PropertyInfo[] PI = this.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly);
 					foreach(PropertyInfo p in PI)
 					{
@@ -364,8 +374,11 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 						if(bAttribs.Length > 0 && !bAttribs[0].Browsable) // checking whether property is browsable
 							continue;
 						string propName = p.Name;
-						if(propName == "MasterPlantItem" || propName == "PlantItem" || propName == "Link")
-							continue;
+						// The binding properties under their category, through their own converters.
+						CategoryAttribute[] category = (CategoryAttribute[])p.GetCustomAttributes(typeof(CategoryAttribute), false);
+						TypeConverterAttribute[] converter = (TypeConverterAttribute[])p.GetCustomAttributes(typeof(TypeConverterAttribute), false);
+						PT.Properties.Add(new PropertySpec(propName, p.PropertyType, category.Length > 0 ? category[0].Category : "General\tProperties", "Sets the " + propName + " property of selected symbol",
+							this.GetPropertyContainerByName(propName), "", converter.Length > 0 ? converter[0].ConverterTypeName : "", this));
 					}
 				}
 				catch(Exception)

@@ -27,6 +27,8 @@ namespace Syncfusion.Windows.Forms.Diagram
         private SizeF size = new SizeF(50, 50);
         private LabelCollection labels;
         private PortCollection ports;
+        // The symbol's own properties (its property containers other than the styles), by name.
+        private Hashtable properties = new Hashtable();
 
         public Node()
         {
@@ -48,6 +50,7 @@ namespace Syncfusion.Windows.Forms.Diagram
                 Labels.Add((Label)label.Clone());
             foreach (Port port in src.Ports)
                 Ports.Add(port.Copy());
+            properties = (Hashtable)src.properties.Clone();
         }
 
         protected Node(SerializationInfo info, StreamingContext context)
@@ -65,6 +68,9 @@ namespace Syncfusion.Windows.Forms.Diagram
             // The formatter fills the arrays only once the whole graph is read; see OnDeserialization.
             pendingLabels = (Label[])info.GetValue("Labels", typeof(Label[]));
             pendingPorts = (Port[])info.GetValue("Ports", typeof(Port[]));
+            foreach (SerializationEntry entry in info)
+                if (entry.Name == "Properties")
+                    properties = (Hashtable)entry.Value;
         }
 
         void IDeserializationCallback.OnDeserialization(object sender)
@@ -114,6 +120,7 @@ namespace Syncfusion.Windows.Forms.Diagram
             Port[] portArray = new Port[ports.Count];
             ports.CopyTo(portArray);
             info.AddValue("Ports", portArray);
+            info.AddValue("Properties", properties);
         }
 
         void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
@@ -231,9 +238,14 @@ namespace Syncfusion.Windows.Forms.Diagram
                 case "EditStyle": return EditStyle;
                 case "ShadowStyle": return ShadowStyle;
             }
-            // Only the style containers are held; the symbols' own properties read through here
-            // with their own names, so going back through those properties would never end.
-            return null;
+            // Else the symbol's own property of that name (read here by its own getters), or null.
+            return properties[name];
+        }
+
+        /// <summary>Sets the symbol's own property of that name, which GetPropertyContainerByName reads.</summary>
+        public void SetPropertyContainer(string name, object value)
+        {
+            properties[name] = value;
         }
 
         /// <summary>The outline of the node in diagram coordinates.</summary>
@@ -533,7 +545,7 @@ namespace Syncfusion.Windows.Forms.Diagram
 
     /// <summary>A node made of other nodes.</summary>
     [Serializable]
-    public class Group : PathNode
+    public class Group : FilledPath
     {
         private readonly NodeCollection nodes;
 
