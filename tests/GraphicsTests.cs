@@ -1,7 +1,7 @@
 // The graphics windows of the PEAdvisor (020): a drawing made from the implementer's screen's (160)
-// palette and saved opens in the operator's screen (270); a gauge dropped from the dashboard
-// designer's (610) palette is saved, reopened and shown in the dashboard viewer (620). In the
-// logged-in program of the screens test.
+// palette, its symbol bound to P-101's Flow, and saved opens in the operator's screen (270) with the
+// value; a gauge dropped from the dashboard designer's (610) palette is saved, reopened and shown in
+// the dashboard viewer (620). In the logged-in program with a plant item of ModelViewsTests.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -21,15 +21,15 @@ using Xunit;
 
 namespace Valnoria.Tests
 {
-    public class GraphicsTests : IClassFixture<LoggedInPEAdvisor>
+    public class GraphicsTests : IClassFixture<PEAdvisorWithAPlantItem>
     {
         private const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
         private readonly LoggedInPEAdvisor _pe;
         private readonly string _name = "Pump overview " + Guid.NewGuid().ToString("N");
 
-        public GraphicsTests(LoggedInPEAdvisor pe)
+        public GraphicsTests(PEAdvisorWithAPlantItem model)
         {
-            _pe = pe;
+            _pe = model.PE;
             // The implementer's screen's palettes read the Custom palette beside the program;
             // under the test host that is the host's folder.
             string custom = System.IO.Path.Combine(Application.StartupPath, "Custom.edp");
@@ -71,11 +71,58 @@ namespace Valnoria.Tests
             typeof(Control).GetMethod("OnDragDrop", Private).Invoke(diagram, new object[] { args });
         }
 
+        /// <summary>A mouse button pressed and let go on a diagram at a point.</summary>
+        private static void Click(Control diagram, MouseButtons button, PointF at)
+        {
+            var args = new MouseEventArgs(button, 1, (int)at.X, (int)at.Y, 0);
+            typeof(Control).GetMethod("OnMouseDown", Private).Invoke(diagram, new object[] { args });
+            typeof(Control).GetMethod("OnMouseUp", Private).Invoke(diagram, new object[] { args });
+        }
+
+        /// <summary>
+        /// The user picks a value from the drop-down list of a row of the property grid: the list's
+        /// text of the value whose text starts so, converted back as the grid converts it.
+        /// </summary>
+        private static void Pick(PropertyGrid grid, string row, string text)
+        {
+            GridItem item = grid.SelectedGridItem;
+            while (item.Parent != null) item = item.Parent;
+            item = Find(item, row);
+            var context = (System.ComponentModel.ITypeDescriptorContext)item;
+            var converter = item.PropertyDescriptor.Converter;
+            string shown = converter.GetStandardValues(context).Cast<object>().Select(v => converter.ConvertToString(context, v)).First(v => v.StartsWith(text));
+            item.PropertyDescriptor.SetValue(grid.SelectedObjects[0], converter.ConvertFrom(context, System.Globalization.CultureInfo.CurrentCulture, shown));
+            grid.Refresh();
+        }
+
+        private static GridItem Find(GridItem item, string label)
+        {
+            if (item.Label == label) return item;
+            foreach (GridItem child in item.GridItems)
+                if (Find(child, label) is GridItem found) return found;
+            return null;
+        }
+
+        /// <summary>The user ticks Flow in the binding dialog (a click on its Select cell) and presses OK.</summary>
+        private void TickFlow(object sender, EventArgs e)
+        {
+            foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                if (form is PropertiesMap dialog && dialog.Visible)
+                {
+                    var grid = (Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl)typeof(PropertiesMap).GetField("gridSiteCompProps", Private).GetValue(dialog);
+                    for (int r = 0; r <= grid.TableModel.RowCount; r++)
+                        if (grid.TableModel.GetDisplayElementAt(r) is Syncfusion.Grouping.Record rec && ((BELLATORPlantItemProperty)rec.GetData()).Name == "Flow")
+                            grid.TableControl.CurrentCell.MoveTo(r, grid.TableDescriptor.ColumnToRowColIndex("Select"));
+                    ((Button)typeof(PropertiesMap).GetField("btnOk", Private).GetValue(dialog)).PerformClick();
+                }
+        }
+
         /// <summary>
         /// The Equipment symbol of the implementer's screen's palette, dropped on a new drawing,
-        /// saved with the screen's Save (the toolbar's), is filed under the level of its saved
-        /// view, joins the model's saved views at once and shows in the operator's screen when the
-        /// saved view is opened from the list of views.
+        /// given P-101 in the property editor and bound to its Flow through the node menu's Select
+        /// display attribute, saved with the screen's Save (the toolbar's), is filed under the
+        /// level of its saved view, joins the model's saved views at once and shows P-101's Flow
+        /// in the operator's screen when the saved view is opened from the list of views.
         /// </summary>
         [Fact]
         public void ADrawingSavedInTheImplementersScreenShowsInTheOperatorsScreen()
@@ -98,6 +145,21 @@ namespace Valnoria.Tests
                 Drop(drawing, equipment.Nodes["Equipment"], new Point(120, 90));
                 Node dropped = Assert.Single(drawing.Model.Nodes.Cast<Node>());
                 Assert.Equal(new PointF(120, 90), dropped.PinPoint);
+                // A click on the symbol shows its properties; the user picks Pump, then P-101.
+                Click(drawing, MouseButtons.Left, dropped.PinPoint);
+                var editor = (PropertyEditor)typeof(ImplementerScreen).GetField("propertyEditor", Private).GetValue(implementer);
+                var symbol = Assert.IsType<EquipmentProperties>(dropped);
+                Assert.Same(symbol.PT, editor.PropertyGrid.SelectedObjects.Single());
+                Pick(editor.PropertyGrid, "MasterPlantItem", "Pump");
+                Click(drawing, MouseButtons.Left, new PointF(400, 300));
+                Click(drawing, MouseButtons.Left, dropped.PinPoint);
+                Pick(editor.PropertyGrid, "PlantItem", "P-101");
+                Assert.Equal(BELLATORModel.SiteComponentsObj.GetSiteComponentByName("P-101").SiteComponentID, symbol.PlantItem.ID);
+                // The node menu's Select display attribute (as its click raises it) opens the binding dialog.
+                Application.Idle += TickFlow;
+                try { ((MenuItem)typeof(Canvas).GetField("mapProps", Private).GetValue(drawing)).PerformClick(); }
+                finally { Application.Idle -= TickFlow; }
+                Assert.Contains("12.50", symbol.Labels.Cast<Syncfusion.Windows.Forms.Diagram.Label>().Select(l => l.Text));
                 Application.Idle += NameTheDrawing;
                 try { implementer.Save(); }
                 finally { Application.Idle -= NameTheDrawing; }
@@ -119,6 +181,7 @@ namespace Valnoria.Tests
                 Assert.Equal(fileID, shown.FileID);
                 var node = Assert.Single(shown.Model.Nodes.Cast<object>());
                 Assert.Equal("Equipment", ((Node)node).Name);
+                Assert.Contains("12.50", ((Node)node).Labels.Cast<Syncfusion.Windows.Forms.Diagram.Label>().Select(l => l.Text));
             }
             finally
             {

@@ -236,14 +236,17 @@ namespace Valnoria.LightRidge.PEAdvisor
 
                 // Null entries are skipped. A property that is not exposed is placed only for
                 // IMPLEMENTOR users, but the row and column counters still advance for it.
+                int lblVsbltyIdx = 0;
                 foreach (BELLATORPlantItemProperty lrcp in mySelectedProperties)
                 {
                     if (lrcp != null)
                     {
+                        InitializeLabels(lrcp, myRow, mySymbol, lstModes, gm, propertiesMappingMode, mySelectedProperties, userMode, offsetXPropName, offsetXPropValue, offsetXUOM, ref lblVsbltyIdx);
                         if (lrcp.IsExposed || userMode == GraphicsManagers.UserMode.IMPLEMENTOR)
                             AddtoPropertyGrid(lrcp, lstModes, gm, mySymbol);
                         myRow++;
                         myCol++;
+                        lblVsbltyIdx++;
                     }
                 }
             }
@@ -403,14 +406,17 @@ namespace Valnoria.LightRidge.PEAdvisor
 
                 // Only exposed properties, or any property for IMPLEMENTOR users, are added to the
                 // property grid.
+                int lblVsbltyIdx = 0;
                 foreach (BELLATORPlantItemProperty lrcp in mySelectedProperties)
                 {
                     if (lrcp != null)
                     {
+                        InitializeLabels(lrcp, myRow, mySymbol, lstModes, gm, propertiesMappingMode, mySelectedProperties, userMode, offsetXPropName, offsetXPropValue, offsetXUOM, ref lblVsbltyIdx);
                         if (lrcp.IsExposed || userMode == GraphicsManagers.UserMode.IMPLEMENTOR)
                             AddtoPropertyGrid(lrcp, lstModes, gm, mySymbol);
                         myRow++;
                         myCol++;
+                        lblVsbltyIdx++;
                     }
                 }
             }
@@ -1056,8 +1062,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                             // mapping of the same property and mode only adds a symbol binding.
                             if (propValue != null && (!labCon.SymbolsCollection.ContainsKey(lll)))
                             {
-                                // k stays -1 when there is no UOM label, and the pt.Properties[k]
-                                // access below then throws into the catch.
+                                // With no UOM label the value is listed as it is.
                                 int k = -1;
                                 if (uomLbl != null)
                                 {
@@ -1083,6 +1088,9 @@ namespace Valnoria.LightRidge.PEAdvisor
                                           myProp.GetName(), evvValue, typeof(EVVTypeEditor), "", lrcp.SerializedID));
                                     }
                                 }
+                                else
+                                    k = pt.Properties.Add(new PropertySpec(lrcp.Name + "(" + mode.ModeName + ")", typeof(string), "Bound Properties",
+                                      myProp.GetName(), propValue.GetPropertyValue(), "", typeof(string), lrcp.SerializedID));
 
                                 Attribute[] lstAttr = new Attribute[1];
                                 // A value that cannot be edited is shown read-only in the grid.

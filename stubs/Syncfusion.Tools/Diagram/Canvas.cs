@@ -207,6 +207,8 @@ namespace Syncfusion.Windows.Forms.Diagram.Controls
             Model = new Model();
             View = new View();
             AllowDrop = true;
+            // The select tool's arrow, which the project's menus compare with (Cursors.Arrow).
+            Cursor = Cursors.Arrow;
         }
 
         public Model Model

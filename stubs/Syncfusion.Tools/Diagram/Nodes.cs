@@ -373,7 +373,10 @@ namespace Syncfusion.Windows.Forms.Diagram
 
         protected FilledPath(SerializationInfo info, StreamingContext context) : base(info, context)
         {
-            points = (PointF[])info.GetValue("Points", typeof(PointF[]));
+            // A group (a FilledPath too) written before it was one has no points.
+            foreach (SerializationEntry entry in info)
+                if (entry.Name == "Points")
+                    points = (PointF[])entry.Value;
         }
 
         protected override void GetObjectData(SerializationInfo info, StreamingContext context)

@@ -19,6 +19,8 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag
 		private string _editorTypeName;
 		private string _converterTypeName;
 		private object _objectRef;
+		// Attributes are not serializable; a saved drawing's bindings give them again when bound.
+		[NonSerialized]
 		private Attribute[] _attributesNew;
 
 		public PropertySpec(string name, string typeName, string category, string description, object defaultValue, string editorTypeName, string converterTypeName, object objectRef)
