@@ -254,6 +254,77 @@ namespace Valnoria.Tests
             }
         }
 
+        /// <summary>
+        /// FI-101's source the PI historian's online connection (remote, at the stand-in, which serves
+        /// FI-101 up to now): a run of the panel's online source (its first entry) advanced to now
+        /// takes the served value for P-101's Flow.
+        /// </summary>
+        [Fact]
+        public void AnOnlineRunTakesThePIHistoriansValue()
+        {
+            using (var host = new Valnoria.Stubs.Historians.HistorianServerDomain("LordaVexService"))
+            {
+                host.Archive.AddValue("127.0.0.1", "FI-101", new DateTime(2020, 1, 1), "41.5");
+                host.Archive.AddValue("127.0.0.1", "FI-101", DateTime.Now.AddSeconds(-30), "41.5");
+                var source = BELLATORModel.ChildModel.TagSourceInfos.GetSourceInfoByTypeName("Valnoria.LightRidge.HistorianConnect.OnLineHistorian");
+                string program = Path.Combine(Application.StartupPath, source.AssemblyName);
+                if (!File.Exists(program))
+                    File.Copy(typeof(Valnoria.LightRidge.HistorianConnect.OnLineHistorian).Assembly.Location, program);
+                var connection = new BELLATOROnlineAdaptorConnection();
+                connection.SourceType = source.ID;
+                foreach (BELLATORConnectionType type in BELLATORModel.ChildModel.ConnectionTypes)
+                    if (type.ConnectionType == "Remote") connection.ConnectionType = type.ID;
+                connection.AdaptorName = "PI";
+                connection.ServerName = "127.0.0.1";
+                connection.PortNumber = host.Port.ToString();
+                connection.DatabaseName = "LordaVexService";
+                connection.IsActive = true;
+                connection.UseSimulator = false;
+                Save(BELLATORModel.ChildModel.OnlineAdaptorConnections, connection);
+                _undo.Add(() => _pe.App.LoadedOnLineHistorianAssemblies.Remove(connection.ConnectID));
+                var tag = BELLATORModel.HistDatas.Cast<BELLATORHistData>().First(t => t.HistTag == "FI-101");
+                tag.SourceType = connection.ConnectID;
+                tag.ServerID = "127.0.0.1";
+                _pe.App.DBManagerObj.CommitCollection(BELLATORModel.HistDatas.GetChanges());
+                BELLATORModel.HistDatas.RefreshCollection();
+                // The program's start connects the online historians.
+                Assert.True(_pe.App.RunControllerObj.Initialize());
+
+                _pe.Errors.Clear();
+                bool completed = false;
+                EventHandler done = (s, e) => completed = true;
+                _pe.App.RunControllerObj.RunCompleted += done;
+                Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(310, new ArrayList { _pe.App.RunOptionsObj, null }));
+                var panel = (Form)_pe.App.LRRUIManagerObj._windowStore[310];
+                try
+                {
+                    var dataSource = (ComboBox)Field(panel, "cmbDataSourceType");
+                    dataSource.SelectedIndex = 0;
+                    dataSource.DataBindings["Text"].WriteValue();
+                    // A data window of 5 minutes, up to now.
+                    var window = _pe.App.ActiveRunControlSet.DataWindowObj;
+                    int oldSize = window.DataWindowSize; string oldUnits = window.DataWindowUnits;
+                    _undo.Add(() => { window.DataWindowSize = oldSize; window.DataWindowUnits = oldUnits; });
+                    var size = (TextBox)Field(panel, "txtDataWindowSize");
+                    size.Text = "5";
+                    size.DataBindings["Text"].WriteValue();
+                    var units = (ComboBox)Field(panel, "cmbDataWindowUnits");
+                    units.SelectedItem = "Min";
+                    units.DataBindings["Text"].WriteValue();
+                    ((Button)Field(panel, "btnRunAdvance")).PerformClick();
+                    for (DateTime until = DateTime.Now.AddSeconds(60); !completed && DateTime.Now < until; System.Threading.Thread.Sleep(20))
+                        Application.DoEvents();
+                    Assert.True(completed);
+                }
+                finally
+                {
+                    _pe.App.RunControllerObj.RunCompleted -= done;
+                    panel.Close();
+                }
+                Assert.Equal("41.5", _flow.GetValueObjectForPropertyMode("1").PropertyValue);
+            }
+        }
+
         /// <summary>An offline run takes the data set's value of FI-101 for P-101's Flow and works out the Head from it.</summary>
         [Fact]
         public void AnOfflineRunTakesTheMappedTagsValue()
