@@ -59,6 +59,18 @@ namespace Syncfusion.Windows.Forms.Grid
     {
         public GridComboBoxCellModel(GridModel grid) : base(grid) { }
         public override GridCellRendererBase CreateRenderer(GridControlBase control) => new GridComboBoxCellRenderer(control, this);
+        /// <summary>A cell bound to a list shows the display member of the item whose value member is the cell's value.</summary>
+        public override string GetActiveText(GridStyleInfo style)
+        {
+            if (style.DataSource is System.Collections.IEnumerable items && style.DisplayMember != "" && style.ValueMember != "")
+                foreach (var item in items)
+                {
+                    var props = TypeDescriptor.GetProperties(item);
+                    if (Equals(Convert.ToString(props.Find(style.ValueMember, true)?.GetValue(item)), style.Text))
+                        return Convert.ToString(props.Find(style.DisplayMember, true)?.GetValue(item));
+                }
+            return base.GetActiveText(style);
+        }
     }
 
     public class GridDropDownGridCellModel : GridDropDownCellModel
@@ -66,6 +78,12 @@ namespace Syncfusion.Windows.Forms.Grid
         public GridDropDownGridCellModel(GridModel grid) : base(grid) { }
         protected GridDropDownGridCellModel(SerializationInfo info, StreamingContext context) : base(info, context) { }
         public override GridCellRendererBase CreateRenderer(GridControlBase control) => new GridDropDownGridCellRenderer(control, this);
+    }
+
+    public class GridCheckBoxCellModel : GridCellModelBase
+    {
+        public GridCheckBoxCellModel(GridModel grid) : base(grid) { }
+        public override GridCellRendererBase CreateRenderer(GridControlBase control) => new GridCheckBoxCellRenderer(control, this);
     }
 
     public class GridHeaderCellModel : GridStaticCellModel
@@ -97,6 +115,8 @@ namespace Syncfusion.Windows.Forms.Grid
                 switch ((name ?? "").ToLowerInvariant())
                 {
                     case "combobox": m = new GridComboBoxCellModel(model); break;
+                    case "filterbarcell": m = new Grouping.GridTableFilterBarCellModel(model); break;
+                    case "checkbox": m = new GridCheckBoxCellModel(model); break;
                     case "monthcalendar": m = new GridDropDownMonthCalendarCellModel(model); break;
                     case "static": case "header": case "columnheadercell": case "rowheadercell": m = new GridStaticCellModel(model); break;
                     default: m = new GridTextBoxCellModel(model); break;
@@ -161,6 +181,8 @@ namespace Syncfusion.Windows.Forms.Grid
         public string ControlText { get => controlValue == null ? "" : Convert.ToString(controlValue); set => ControlValue = value; }
 
         internal void Initialize(int rowIndex, int colIndex) => OnInitialize(rowIndex, colIndex);
+        internal virtual void ShowDropDown() => Grid.RaiseShowingDropDown(new GridCurrentCellShowingDropDownEventArgs());
+        internal virtual void ClosePopup() { }
 
         protected virtual void OnInitialize(int rowIndex, int colIndex)
         {
@@ -177,7 +199,7 @@ namespace Syncfusion.Windows.Forms.Grid
             if (!IsModified || RowIndex < 0) return true;
             var st = new GridStyleInfo();
             st.CellValue = controlValue;
-            if (controlValue is string text && Grid.RaiseSaveCellText(text, Grid.Model[RowIndex, ColIndex])) { IsModified = false; return true; }
+            if (controlValue is string text && Grid.RaiseSaveCellText(text, CurrentStyle)) { IsModified = false; return true; }
             Grid.Model.SaveCell(RowIndex, ColIndex, st);
             IsModified = false;
             return true;
@@ -216,6 +238,33 @@ namespace Syncfusion.Windows.Forms.Grid
         }
     }
 
+    /// <summary>A check box that shows a bool value; a click turns it over and saves the cell (its handlers get the
+    /// text "True" or "False" first).</summary>
+    public class GridCheckBoxCellRenderer : GridCellRendererBase
+    {
+        public GridCheckBoxCellRenderer(GridControlBase grid, GridCellModelBase cellModel) : base(grid, cellModel) { }
+        static bool Checked(GridStyleInfo style) { bool b; return style.CellValue is bool v ? v : bool.TryParse(style.Text, out b) && b || style.Text == "1"; }
+
+        protected override void OnDraw(Graphics g, Rectangle clientRectangle, int rowIndex, int colIndex, GridStyleInfo style)
+        {
+            var interior = style.Interior;
+            if (interior != null && !interior.IsEmpty)
+                using (var b = interior.CreateBrush(clientRectangle)) g.FillRectangle(b, clientRectangle);
+            var box = new Rectangle(clientRectangle.X + (clientRectangle.Width - 13) / 2, clientRectangle.Y + (clientRectangle.Height - 13) / 2, 13, 13);
+            ControlPaint.DrawCheckBox(g, box, (Checked(style) ? ButtonState.Checked : ButtonState.Normal) | (style.Enabled && !style.ReadOnly ? 0 : ButtonState.Inactive));
+        }
+
+        protected override void OnClick(int rowIndex, int colIndex, MouseEventArgs e)
+        {
+            var style = Grid.GetViewStyleInfo(rowIndex, colIndex);
+            if (style.ReadOnly && !Grid.Model.IgnoreReadOnly || !style.Enabled) return;
+            string text = (!Checked(style)).ToString();
+            if (Grid.RaiseSaveCellText(text, style)) { Grid.Invalidate(); return; }
+            Grid.Model.SaveCell(rowIndex, colIndex, new GridStyleInfo { CellValue = !Checked(style) });
+            Grid.Invalidate();
+        }
+    }
+
     public class GridStaticCellRenderer : GridCellRendererBase
     {
         public GridStaticCellRenderer(GridControlBase grid, GridCellModelBase cellModel) : base(grid, cellModel) { }
@@ -228,11 +277,88 @@ namespace Syncfusion.Windows.Forms.Grid
         public bool DisableTextBox { get; set; }
     }
 
+    /// <summary>A cell with a drop-down button: the button (or Alt+Down, F4) opens the list of its choices, and the
+    /// choice clicked becomes the cell's value.</summary>
     public class GridComboBoxCellRenderer : GridTextBoxCellRenderer
     {
-        public GridComboBoxCellRenderer(GridControlBase grid, GridCellModelBase cellModel) : base(grid, cellModel) { }
-        public ListBox ListBoxPart { get; } = new ListBox();
-        protected virtual void ListBoxMouseUp(object sender, MouseEventArgs e) { }
+        const int ButtonWidth = 16;
+        Form popup;
+        public GridComboBoxCellRenderer(GridControlBase grid, GridCellModelBase cellModel) : base(grid, cellModel) { ListBoxPart.MouseUp += (s, e) => ListBoxMouseUp(s, e); }
+        public ListBox ListBoxPart { get; } = new ListBox { IntegralHeight = false, Dock = DockStyle.Fill };
+
+        /// <summary>The clicked choice (a bound list's value member) goes into the cell and the cell is saved.</summary>
+        protected virtual void ListBoxMouseUp(object sender, MouseEventArgs e)
+        {
+            if (ListBoxPart.SelectedIndex < 0) return;
+            object value = values != null && ListBoxPart.SelectedIndex < values.Count ? values[ListBoxPart.SelectedIndex] : ListBoxPart.GetItemText(ListBoxPart.SelectedItem);
+            if (!CurrentCell.IsEditing && !CurrentCell.BeginEdit()) { CurrentCell.CloseDropDown(PopupCloseType.Canceled); return; }
+            ControlValue = value;
+            CurrentCell.CloseDropDown(PopupCloseType.Done);
+            CurrentCell.EndEdit();
+        }
+
+        internal override void ShowDropDown()
+        {
+            var style = CurrentStyle;
+            if (style == null || popup != null) return;
+            ListBoxPart.DataSource = null;
+            ListBoxPart.Items.Clear();
+            var e = new GridCurrentCellShowingDropDownEventArgs();
+            Grid.RaiseShowingDropDown(e);
+            if (e.Cancel) return;
+            values = null;
+            // A bound list (the handlers' or the cell's) is listed by its display member; a choice gives its value member.
+            if (ListBoxPart.DataSource is System.Collections.IList bound) Fill(bound, ListBoxPart.DisplayMember, ListBoxPart.ValueMember);
+            else if (ListBoxPart.Items.Count == 0)
+            {
+                if (style.DataSource is System.Collections.IList list) Fill(list, style.DisplayMember, style.ValueMember);
+                else { bool exclusive; Model.FillWithChoices(ListBoxPart, style, out exclusive); }
+            }
+            var cell = Grid.RangeInfoToRectangle(GridRangeInfo.Cell(RowIndex, ColIndex));
+            popup = new Form { FormBorderStyle = FormBorderStyle.None, ShowInTaskbar = false, StartPosition = FormStartPosition.Manual, TopMost = true };
+            popup.Controls.Add(ListBoxPart);
+            popup.Location = Grid.PointToScreen(new Point(cell.Left, cell.Bottom));
+            popup.Size = new Size(Math.Max(cell.Width, 120), Math.Min(240, ListBoxPart.ItemHeight * Math.Max(1, ListBoxPart.Items.Count) + 6));
+            popup.Deactivate += (s, a) => { if (popup != null) CurrentCell.CloseDropDown(PopupCloseType.Deactivated); };
+            popup.Show(Grid.FindForm());
+        }
+
+        System.Collections.Generic.List<object> values;
+        void Fill(System.Collections.IList list, string display, string value)
+        {
+            ListBoxPart.DataSource = null;
+            ListBoxPart.Items.Clear();
+            values = new System.Collections.Generic.List<object>();
+            foreach (var item in list)
+            {
+                var props = TypeDescriptor.GetProperties(item);
+                ListBoxPart.Items.Add(Convert.ToString(string.IsNullOrEmpty(display) ? item : props.Find(display, true)?.GetValue(item)));
+                values.Add(string.IsNullOrEmpty(value) ? (string.IsNullOrEmpty(display) ? item : props.Find(display, true)?.GetValue(item)) : props.Find(value, true)?.GetValue(item));
+            }
+        }
+
+        internal override void ClosePopup()
+        {
+            var p = popup;
+            popup = null;
+            if (p == null) return;
+            p.Controls.Remove(ListBoxPart);
+            p.Close();
+        }
+
+        protected override void OnDraw(Graphics g, Rectangle clientRectangle, int rowIndex, int colIndex, GridStyleInfo style)
+        {
+            bool button = style.ShowButtons != GridShowButtons.Hide && !style.ReadOnly;
+            var text = new Rectangle(clientRectangle.X, clientRectangle.Y, Math.Max(0, clientRectangle.Width - (button ? ButtonWidth : 0)), clientRectangle.Height);
+            base.OnDraw(g, text, rowIndex, colIndex, style);
+            if (button) ControlPaint.DrawComboButton(g, new Rectangle(text.Right, clientRectangle.Y + 1, clientRectangle.Right - text.Right - 1, clientRectangle.Height - 2), ButtonState.Normal);
+        }
+
+        protected override void OnClick(int rowIndex, int colIndex, MouseEventArgs e)
+        {
+            var bounds = Grid.RangeInfoToRectangle(GridRangeInfo.Cell(rowIndex, colIndex));
+            if (e.X >= bounds.Right - ButtonWidth && Grid.CurrentCell.RowIndex == rowIndex && Grid.CurrentCell.ColIndex == colIndex) ShowDropDown();
+        }
     }
 
     public class GridDropDownGridCellRenderer : GridTextBoxCellRenderer
