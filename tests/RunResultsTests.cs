@@ -176,6 +176,13 @@ namespace Valnoria.Tests
             _head = Attribute("P-101", "Head");
         }
 
+        private static TreeNode Find(TreeView tree, string text)
+        {
+            var nodes = new List<TreeNode>(tree.Nodes.Cast<TreeNode>());
+            for (int i = 0; i < nodes.Count; i++) nodes.AddRange(nodes[i].Nodes.Cast<TreeNode>());
+            return nodes.First(n => n.Text == text);
+        }
+
         private static TreeNodeAdv Find(TreeNodeAdvCollection nodes, string text)
         {
             foreach (TreeNodeAdv node in nodes)
@@ -386,6 +393,54 @@ namespace Valnoria.Tests
             BELLATORRollUpValue worked = null;
             foreach (BELLATORRollUpValue v in saved) if (v.ID == value.ID) worked = v;
             Assert.Equal("13", worked.RollUpValue);
+            AssertNoFaults();
+        }
+
+        /// <summary>
+        /// In the saved view form (410) the user ticks P-101 and its Flow, runs the view, types 15
+        /// over the Flow's 12.5 and saves; the override is in the database, in the model loaded
+        /// again (which the Overrides window lists) and applied at the next run (Head 30).
+        /// </summary>
+        [Fact]
+        public void AnOverrideTypedInTheUnifiedViewIsSavedAndApplied()
+        {
+            Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(410));
+            var view = (Form)_pe.App.LRRUIManagerObj._windowStore[410];
+            _undo.Add(() => view.Close());
+            Find((TreeView)Field(view, "trvMasterProps"), "P-101").Checked = true;
+            Find((TreeView)Field(view, "trvMasterProps"), "Flow").Checked = true;
+            view.GetType().GetMethod("btnExec_Click", Private).Invoke(view, new object[] { view, EventArgs.Empty });
+            var grids = new List<Control> { view };
+            for (int i = 0; i < grids.Count; i++) grids.AddRange(grids[i].Controls.Cast<Control>());
+            var grid = grids.OfType<Syncfusion.Windows.Forms.Grid.GridControl>().Single();
+            int row = 0, col = 0;
+            for (int r = 1; r <= grid.RowCount; r++)
+                for (int c = 1; c <= grid.ColCount; c++)
+                    if (grid[r, 1].Text.EndsWith("Flow") && grid[1, c].Text == "P-101") { row = r; col = c; }
+            // The program's own start fills the application's public rollback tables too.
+            foreach (FieldInfo table in typeof(BELLATORApp).GetFields(BindingFlags.Instance | BindingFlags.Public))
+                if (table.FieldType == typeof(Hashtable) && table.GetValue(_pe.App) == null) table.SetValue(_pe.App, new Hashtable());
+            Assert.True(grid.CurrentCell.MoveTo(row, col));
+            MethodInfo press = typeof(Control).GetMethod("OnKeyPress", Private);
+            foreach (char key in "15") press.Invoke(grid, new object[] { new KeyPressEventArgs(key) });
+            Assert.True(grid.CurrentCell.EndEdit());
+            ((Valnoria.BusinessObjects.ILRRUIContainer)view).Save();
+            _undo.Add(() =>
+            {
+                var saved = new BELLATOROverrides();
+                _pe.App.DBManagerObj.PopulateCollection(saved);
+                foreach (BELLATOROverride o in saved) if (o.SiteComponentPropertyID == _flow.ID) o.MarkForDeletion();
+                _pe.App.DBManagerObj.CommitCollection(saved);
+            });
+            Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+            BELLATOROverride made = BELLATORModel.ChildModel.Overrides.GetOverrideObjectByPropertyAndModeID(_flow.ID, "1");
+            Assert.Equal("15", made.PostOverrideValue);
+            _flow = Attribute("P-101", "Flow");
+            _head = Attribute("P-101", "Head");
+            _pe.App.ApplyOverrides();
+            RunOffline(null);
+            Assert.Equal("15", _flow.GetValueObjectForPropertyMode("1").PropertyValue);
+            Assert.Equal("30", _head.GetValueObjectForPropertyMode("1").PropertyValue);
             AssertNoFaults();
         }
     }

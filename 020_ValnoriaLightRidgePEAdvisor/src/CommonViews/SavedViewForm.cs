@@ -1095,6 +1095,9 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
                     _bellatorApp.DBManagerObj.CommitCollection(changesQulifier);
                     BELLATORModel.SiteGroupPropertyQualifierValuesObj.RefreshCollection();
                 }
+                // The overrides typed in the grid (its controller adds them to the model).
+                _bellatorApp.DBManagerObj.CommitCollection(BELLATORModel.ChildModel.Overrides.GetChanges());
+                BELLATORModel.ChildModel.Overrides.RefreshCollection();
                 // A message is shown in both cases, so the user always learns whether anything was
                 // written.
                 BELLATORMessagBox.ShowMessage("SID_SAVEDINFO", true);
