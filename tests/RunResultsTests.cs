@@ -404,23 +404,8 @@ namespace Valnoria.Tests
         [Fact]
         public void AnOverrideTypedInTheUnifiedViewIsSavedAndApplied()
         {
-            Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(410));
-            var view = (Form)_pe.App.LRRUIManagerObj._windowStore[410];
-            _undo.Add(() => view.Close());
-            Find((TreeView)Field(view, "trvMasterProps"), "P-101").Checked = true;
-            Find((TreeView)Field(view, "trvMasterProps"), "Flow").Checked = true;
-            view.GetType().GetMethod("btnExec_Click", Private).Invoke(view, new object[] { view, EventArgs.Empty });
-            var grids = new List<Control> { view };
-            for (int i = 0; i < grids.Count; i++) grids.AddRange(grids[i].Controls.Cast<Control>());
-            var grid = grids.OfType<Syncfusion.Windows.Forms.Grid.GridControl>().Single();
-            int row = 0, col = 0;
-            for (int r = 1; r <= grid.RowCount; r++)
-                for (int c = 1; c <= grid.ColCount; c++)
-                    if (grid[r, 1].Text.EndsWith("Flow") && grid[1, c].Text == "P-101") { row = r; col = c; }
-            // The program's own start fills the application's public rollback tables too.
-            foreach (FieldInfo table in typeof(BELLATORApp).GetFields(BindingFlags.Instance | BindingFlags.Public))
-                if (table.FieldType == typeof(Hashtable) && table.GetValue(_pe.App) == null) table.SetValue(_pe.App, new Hashtable());
-            Assert.True(grid.CurrentCell.MoveTo(row, col));
+            Form view;
+            var grid = ShowFlowInTheUnifiedView(out view);
             MethodInfo press = typeof(Control).GetMethod("OnKeyPress", Private);
             foreach (char key in "15") press.Invoke(grid, new object[] { new KeyPressEventArgs(key) });
             Assert.True(grid.CurrentCell.EndEdit());
@@ -441,6 +426,87 @@ namespace Valnoria.Tests
             RunOffline(null);
             Assert.Equal("15", _flow.GetValueObjectForPropertyMode("1").PropertyValue);
             Assert.Equal("30", _head.GetValueObjectForPropertyMode("1").PropertyValue);
+            AssertNoFaults();
+        }
+
+        /// <summary>
+        /// In the saved view form (410) the user ticks P-101 and its Flow, runs the view and clicks
+        /// P-101's Flow cell.
+        /// </summary>
+        private Syncfusion.Windows.Forms.Grid.GridControl ShowFlowInTheUnifiedView(out Form view)
+        {
+            Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(410));
+            view = (Form)_pe.App.LRRUIManagerObj._windowStore[410];
+            Form shown = view;
+            _undo.Add(() => shown.Close());
+            Find((TreeView)Field(view, "trvMasterProps"), "P-101").Checked = true;
+            Find((TreeView)Field(view, "trvMasterProps"), "Flow").Checked = true;
+            view.GetType().GetMethod("btnExec_Click", Private).Invoke(view, new object[] { view, EventArgs.Empty });
+            var grids = new List<Control> { view };
+            for (int i = 0; i < grids.Count; i++) grids.AddRange(grids[i].Controls.Cast<Control>());
+            var grid = grids.OfType<Syncfusion.Windows.Forms.Grid.GridControl>().Single();
+            int row = 0, col = 0;
+            for (int r = 1; r <= grid.RowCount; r++)
+                for (int c = 1; c <= grid.ColCount; c++)
+                    if (grid[r, 1].Text.EndsWith("Flow") && grid[1, c].Text == "P-101") { row = r; col = c; }
+            // The program's own start fills the application's public rollback tables too.
+            foreach (FieldInfo table in typeof(BELLATORApp).GetFields(BindingFlags.Instance | BindingFlags.Public))
+                if (table.FieldType == typeof(Hashtable) && table.GetValue(_pe.App) == null) table.SetValue(_pe.App, new Hashtable());
+            Assert.True(grid.CurrentCell.MoveTo(row, col));
+            return grid;
+        }
+
+        /// <summary>
+        /// P-101's Flow marked trended (as the unified view's Trend Property Value dialog saves it)
+        /// and the tool bar's Toggle Trending on; after a run the user right-clicks the Flow's cell in
+        /// the unified view and picks a scheme under View Trend: the chart plots the run's 13.
+        /// </summary>
+        [Fact(Skip = "The SQL Server stand-in compares the BIT column IsRecorded with 'False' as text (SQL Server converts it to 0), so the chart's query finds no row")]
+        public void ViewTrendPlotsTheTrendedValuesOfARun()
+        {
+            var marked = new BELLATORUserSpecificTrendedProperty();
+            marked.UID = _pe.App.UID;
+            marked.SiteComponentPropertyID = _flow.ID;
+            marked.SiteComponentID = _flow.ComponentID;
+            marked.Name = _flow.Name;
+            Save(BELLATORModel.UserSpecificTrendedProperties, marked);
+            MethodInfo toggle = typeof(PEMainWindow).GetMethod("tlbToggleTrending_Click", Private);
+            toggle.Invoke(_pe.MainFrame, new object[] { null, EventArgs.Empty });
+            _undo.Add(() => toggle.Invoke(_pe.MainFrame, new object[] { null, EventArgs.Empty }));
+            Assert.True(_pe.App.ToggleTrending);
+            RunOffline(null);
+            RecordingValuesManager recording = _pe.App.RecordingValuesManagerObj;
+            _undo.Add(() =>
+            {
+                var rows = new BELLATORSiteComponentPropertyValueChangeUserAndTimes();
+                recording.PopulateCollection(rows, " WHERE EquipmentTag = 'P-101'");
+                foreach (BaseObject row in rows) { row.ObjectState = Valnoria.Globals.Enums.DBOperation.Delete; recording.CommitObject(row); }
+            });
+            // A trend scheme of the user's settings, as the program's start loads it (LoadTrendSettings).
+            Valnoria.LightRidge.PEAdvisor.UserControls.UserControlTrendOptions.HtSchemes.Add("Run trend", "Line|Circle|-16744448|-16744448");
+            _undo.Add(() => Valnoria.LightRidge.PEAdvisor.UserControls.UserControlTrendOptions.HtSchemes.Remove("Run trend"));
+            Form view;
+            var grid = ShowFlowInTheUnifiedView(out view);
+            // A right click on the cell pops its context menu up over the grid.
+            ContextMenu menu = grid.ContextMenu;
+            typeof(ContextMenu).GetField("src_control", Private).SetValue(menu, grid);
+            typeof(Menu).Assembly.GetType("System.Windows.Forms.ContextMenu").GetMethod("OnPopup", Private).Invoke(menu, new object[] { EventArgs.Empty });
+            MenuItem viewTrend = menu.MenuItems[0];
+            Assert.True(viewTrend.Enabled);
+            string message = null;
+            EventHandler idle = (sender, e) =>
+            {
+                foreach (Form form in new List<Form>(Application.OpenForms.Cast<Form>()))
+                    if (form.Visible && form.GetType().Name.Contains("MessageBox")) { message = form.Text + " " + string.Join(" ", form.Controls.Cast<Control>().Select(c => c.Text)); form.Close(); }
+            };
+            Application.Idle += idle;
+            try { viewTrend.MenuItems[0].PerformClick(); }
+            finally { Application.Idle -= idle; }
+            Assert.Null(message);
+            var trend = Application.OpenForms.OfType<Trend>().Single();
+            _undo.Add(() => trend.Close());
+            var chart = (Syncfusion.Windows.Forms.Chart.ChartControl)Field(Field(trend, "_ucTrend"), "chartControlTrend");
+            Assert.Contains(13.0, chart.Series.Cast<Syncfusion.Windows.Forms.Chart.ChartSeries>().SelectMany(series => series.Points.Cast<Syncfusion.Windows.Forms.Chart.ChartPoint>()).Select(point => point.YValues[0]));
             AssertNoFaults();
         }
     }

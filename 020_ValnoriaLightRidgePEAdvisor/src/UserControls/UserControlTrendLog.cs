@@ -881,7 +881,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
             {
                 this.chartControlTrend.SuspendLayout();
                 BELLATORSiteComponentPropertyValueChangeUserAndTimes collection = new BELLATORSiteComponentPropertyValueChangeUserAndTimes();
-                _bellatorApp.RecordingValuesManagerObj.PopulateCollection(collection, " WHERE SiteComponentPropertyValueID='" + EscapeSqlValue(_siteCompPropValueID) + "' AND SiteComponentPropertyID='" + EscapeSqlValue(_siteCompPropID) + "' AND IsRecorded='False'");
+                _bellatorApp.RecordingValuesManagerObj.PopulateCollection(collection, " WHERE SiteComponentPropertyValueID='" + EscapeSqlValue(_siteCompPropValueID) + "' AND SiteComponentPropertyID='" + EscapeSqlValue(_iProp.GetName()) + "' AND IsRecorded='False'");
                 // No 11-hour padding is applied here. The range is exactly EndTime minus
                 // StartTime.
                 _ts = _endTime - _startTime;
