@@ -1,6 +1,7 @@
 // Stand-in for Microsoft SQL Server: turns the T-SQL that the project's SQL uses into SQLite's form
 // (N'' literals, GETDATE/GETUTCDATE, TOP n, ISNULL, LEN, string +, CAST/CONVERT to datetime, dbo.,
-// (MAX) lengths, case-insensitive text columns as in SQL Server's default collation).
+// (MAX) lengths, case-insensitive text columns as in SQL Server's default collation, 'True'/'False'
+// compared with a bit column as 1/0).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -174,11 +175,26 @@ namespace Valnoria.Stubs.SqlServer
                 createTable = a < t.Count && b < t.Count && t[a].Is("CREATE") && t[b].Is("TABLE");
             }
             string limit = null;
+            bool assigning = false; // inside an UPDATE's SET list, where = assigns
 
             for (int i = 0; i < t.Count; i++)
             {
                 var tok = t[i];
-                if (tok.Kind == TokenKind.Word)
+                if (tok.Is("SET")) assigning = PrevSolid(t, i) >= 0;
+                else if (tok.Is("WHERE") || tok.Is("FROM")) assigning = false;
+                if (tok.Kind == TokenKind.String && !assigning && (string.Equals(tok.Text, "'True'", StringComparison.OrdinalIgnoreCase) || string.Equals(tok.Text, "'False'", StringComparison.OrdinalIgnoreCase)))
+                {
+                    // SQL Server compares a bit column with 'True'/'False' as with 1/0; a text column
+                    // still compares with the text.
+                    int p = PrevSolid(t, i);
+                    if (p >= 0 && (t[p].IsPunct("=") || t[p].IsPunct("<>") || t[p].IsPunct("!=")))
+                    {
+                        string bit = string.Equals(tok.Text, "'True'", StringComparison.OrdinalIgnoreCase) ? "1" : "0";
+                        t[p] = new Token(TokenKind.Word, t[p].IsPunct("=") ? " IN " : " NOT IN ");
+                        t[i] = new Token(TokenKind.Word, "(" + tok.Text + ", " + bit + ")");
+                    }
+                }
+                else if (tok.Kind == TokenKind.Word)
                 {
                     int n = NextSolid(t, i);
                     bool call = n < t.Count && t[n].IsPunct("(");
