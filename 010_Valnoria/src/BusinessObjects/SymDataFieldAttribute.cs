@@ -342,13 +342,10 @@ namespace Valnoria.BusinessObjects
         }
 
         /// <summary>
-        /// The edit mode, set by name on the attribute; the same as DisplayEdit.
+        /// The edit type named on the attribute (historian points); the grids read DisplayEdit, and 150
+        /// sets its read-only columns itself, so its key and lists are typed.
         /// </summary>
-        public Valnoria.Globals.Enums.DisplayEditTypes EditType
-        {
-            get { return _displayEdit; }
-            set { _displayEdit = value; }
-        }
+        public Valnoria.Globals.Enums.DisplayEditTypes EditType { get; set; }
 
         /// <summary>
         /// The column width as a share of the grid, set by name; the same as ColWidthPercantage.
