@@ -407,6 +407,8 @@ namespace Syncfusion.Windows.Forms.Grid
                 CurrentCell.MoveTo(r, c);
             if (r > Model.Rows.HeaderCount && (Model.Options.AllowSelection & GridSelectionFlags.Row) != 0 && c <= Model.Cols.HeaderCount)
             {
+                // The current cell goes to the row whose header is clicked (the commands on selected rows ask for one).
+                if (CurrentCell.RowIndex != r) CurrentCell.MoveTo(r, Math.Max(CurrentCell.ColIndex, Model.Cols.HeaderCount + 1));
                 if ((ModifierKeys & Keys.Control) == 0) Model.Selections.Ranges.Clear();
                 Model.Selections.Add(GridRangeInfo.Row(r));
             }
