@@ -223,9 +223,19 @@ namespace Valnoria.Tests
                 Form view = Open(300);
                 Control pane = ShowCriteria(view);
                 Tick(view, "gridGroupedProperties", "PropertyType", "Composition");
-                // The qualifier's check box in the nested table of the qualifier grid is bound to its IsSelected.
+                // The user ticks the qualifier's check box in the type's nested table of the qualifier grid.
+                var qualifiers = (GridGroupingControl)Field(view, "gridQualifiers");
+                Application.DoEvents();
+                int typeRow = PlantItemEntryTests.RowOf(qualifiers, e => e.Kind == Syncfusion.Grouping.DisplayElementKind.Record && e.ParentTable == qualifiers.Table);
+                Assert.True(typeRow > 0, "the qualifier grid shows no type");
+                if (!((Syncfusion.Grouping.Record)qualifiers.TableModel.GetDisplayElementAt(typeRow)).IsExpanded) PlantItemEntryTests.Click(qualifiers, typeRow, 0);
+                Application.DoEvents();
+                int row = PlantItemEntryTests.RowOf(qualifiers, e => e.Kind == Syncfusion.Grouping.DisplayElementKind.Record && e.ParentTable != qualifiers.Table);
+                Assert.True(row > 0, "the qualifier grid shows no qualifier");
+                var nested = (GridTableDescriptor)qualifiers.TableModel.GetDisplayElementAt(row).ParentTable.TableDescriptor;
+                PlantItemEntryTests.Click(qualifiers, row, nested.ColumnToRowColIndex(nested.VisibleColumns.Find(c => c.MappingName == "IsSelected").Name));
                 foreach (BELLATORLookUpQualifier listed in (CustomCollection)Field(view, "_bellatorLookUpQualifiers"))
-                    listed.IsSelected = true;
+                    Assert.True(listed.IsSelected);
                 TickAll(view, "gridPlantItems");
                 ((Button)Field(view, "btnExecute")).PerformClick();
                 AssertNoFaults();
