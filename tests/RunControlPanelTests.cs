@@ -56,6 +56,31 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// A click on a mode's check box in the panel's Select Mod Run grid ticks it: the click
+        /// makes the mode's record current before the grid's current cell events, which the panel
+        /// reads the clicked mode from.
+        /// </summary>
+        [Fact]
+        public void AClickOnAModesCheckBoxTicksIt()
+        {
+            Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(310, new ArrayList { _pe.App.RunOptionsObj, null }));
+            var panel = (Form)_pe.App.LRRUIManagerObj._windowStore[310];
+            try
+            {
+                var modes = (Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl)Field(panel, "gridModes");
+                var selection = (Valnoria.LightRidge.PEAdvisor.GridUtilities.GridUnBoundColumn)Field(panel, "_unBoundModes");
+                int before = selection.GetSelectedRecords().Length;
+                int row = PlantItemEntryTests.RowOf(modes, e => e.Kind == Syncfusion.Grouping.DisplayElementKind.Record);
+                PlantItemEntryTests.Click(modes, row, modes.TableDescriptor.ColumnToRowColIndex(modes.TableDescriptor.Columns[0].Name));
+                Assert.NotEqual(before, selection.GetSelectedRecords().Length);
+            }
+            finally
+            {
+                panel.Close();
+            }
+        }
+
+        /// <summary>
         /// An offline run of the panel's entered window calculates the formula of a plant item's
         /// attribute before the models run, and the end of the run cycle saves the value.
         /// </summary>
