@@ -140,5 +140,48 @@ namespace Valnoria.Tests
                 _pe.App.DBManagerObj.CommitCollection(infos);
             }
         }
+        /// <summary>
+        /// The value a user changes in the plant items window (130) before its Save sends it to the
+        /// subscribers: P-101's Flow value cell takes the typed text.
+        /// </summary>
+        [Fact]
+        public void ThePlantItemsWindowTakesAValueTypedIntoItsValueCell()
+        {
+            Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(130));
+            var form = (Form)_pe.App.LRRUIManagerObj._windowStore[130];
+            try
+            {
+                var grid = (Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl)Field(form, "gridSiteComponent");
+                Syncfusion.Grouping.Record item = grid.Table.Records[0];
+                item.IsExpanded = true;
+                item.NestedTables["Properties"].IsExpanded = true;
+                Syncfusion.Grouping.Record flow = item.NestedTables["Properties"].ChildTable.Records.Cast<Syncfusion.Grouping.Record>().First(r => (string)r.GetValue("Name") == "Flow");
+                flow.IsExpanded = true;
+                flow.NestedTables["PropertyValues"].IsExpanded = true;
+                grid.Refresh();
+                var value = (BELLATORSiteComponentPropertyValue)flow.NestedTables["PropertyValues"].ChildTable.Records[0].GetData();
+                int row = Enumerable.Range(0, 40).First(r => grid.TableModel[r, 2].TableCellIdentity.DisplayElement?.GetData() == value);
+                grid.TableControl.CurrentCell.MoveTo(row, 2);
+                foreach (char key in "20")
+                    typeof(Control).GetMethod("OnKeyPress", Private).Invoke(grid.TableControl, new object[] { new KeyPressEventArgs(key) });
+                typeof(Control).GetMethod("OnKeyDown", Private).Invoke(grid.TableControl, new object[] { new KeyEventArgs(Keys.Enter) });
+                Assert.Equal("20", value.PropertyValue);
+            }
+            finally
+            {
+                // The change is given up unsaved, as the user answers No when the window closes.
+                EventHandler no = (sender, e) =>
+                {
+                    foreach (Form box in Application.OpenForms.Cast<Form>().ToArray())
+                        if (box.Visible && box.GetType().Name == "MessageBoxForm")
+                            foreach (Control button in box.Controls)
+                                if (button.Text == "No") ((Button)button).PerformClick();
+                };
+                Application.Idle += no;
+                try { form.Close(); }
+                finally { Application.Idle -= no; }
+                BELLATORModel.Initialize(_pe.App.DBManagerObj);
+            }
+        }
     }
 }
