@@ -733,7 +733,7 @@ CREATE TABLE [Charts] (
     [DataType] NVARCHAR(MAX) NULL,
     PRIMARY KEY ([ID])
 );
-INSERT INTO [Charts] ([ID]) VALUES ('0');
+INSERT INTO [Charts] ([ID], [DisplayName]) VALUES ('0', '');
 
 CREATE TABLE [ChartDefinitions] (
     [ID] NVARCHAR(255) NOT NULL,

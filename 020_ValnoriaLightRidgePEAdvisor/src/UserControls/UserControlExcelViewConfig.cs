@@ -172,6 +172,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
                 // deletes are committed.
                 BELLATORModel.ChildModel.ExcelViews.Remove(objBELLATORExcelView);
                 BELLATORModel.ChildModel.ExcelCharts.Remove(objBELLATORChart);
+                ((CurrencyManager)comboBoxExcelViews.BindingContext[comboBoxExcelViews.DataSource]).Refresh();
                 
                 // ObjectState tells CommitObject which operation to run; Delete removes the row.
                 objBELLATORChart.ObjectState=DBOperation.Delete;
@@ -357,8 +358,10 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
                         objBELLATORChart = _userControlExcelNamedRangeConfig1.AddNewExcelView();
                         _app.MainFrame.AddMiscMenuItem(objBELLATORChart);
                     }
+                    // The list is not told of the added chart, so the combo's binding re-reads it.
                     // Selecting the new chart runs the selection handler. That enables Delete and
                     // locks the type buttons for the view just made.
+                    ((CurrencyManager)comboBoxExcelViews.BindingContext[comboBoxExcelViews.DataSource]).Refresh();
                     comboBoxExcelViews.SelectedItem = objBELLATORChart;
                 }
                 else
