@@ -149,5 +149,59 @@ namespace Valnoria.Tests
                 form.Close();
             }
         }
+
+        /// <summary>
+        /// The Excel Views page, saved through the window as the tool bar's Save does, keeps a
+        /// view typed into its fields: the view is in the database and selected in the page's list.
+        /// </summary>
+        [Fact]
+        public void TheExcelViewsPageSavesAViewTypedIntoItsFields()
+        {
+            _pe.Log.Clear();
+            Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(260));
+            Options form = (Options)_pe.App.LRRUIManagerObj._windowStore[260];
+            Valnoria.LightRidge.BusinessObjects.BELLATORChart chart = null;
+            try
+            {
+                TreeView tree = (TreeView)form.Controls["tvOptions"];
+                OptionsUserControl window = (OptionsUserControl)form.Controls["panel1"].Controls["userControlOptionsMain"];
+                foreach (TreeNode group in tree.Nodes)
+                    foreach (TreeNode node in group.Nodes)
+                        if ((string)node.Tag == "SID_EXCEL_VIEWS") tree.SelectedNode = node;
+                UserControl page = window.GetControl("SID_EXCEL_VIEWS");
+                foreach (string[] field in new[] { new[] { "textBoxWorkBookName", "Book1.xlsx" }, new[] { "textBoxSheetName", "Sheet1" },
+                    new[] { "textBoxChartName", "Chart1" }, new[] { "textBoxDisplayName", "Flow chart" }, new[] { "textBoxDescription", "Flow of P-101" } })
+                    page.Controls.Find(field[0], true)[0].Text = field[1];
+                form.Save();
+
+                chart = ((ComboBox)page.Controls.Find("comboBoxExcelViews", true)[0]).SelectedItem as Valnoria.LightRidge.BusinessObjects.BELLATORChart;
+                Assert.True(chart != null && chart.DisplayName == "Flow chart");
+                Assert.Equal("Sheet1", Sql("SELECT [SheetName] FROM [Charts] WHERE [DisplayName] = @value", "Flow chart"));
+                Assert.Equal("Chart", Sql("SELECT [ViewType] FROM [ExcelViews] WHERE [ViewID] = @value", chart.ID));
+                foreach (log4net.Core.LoggingEvent e in _pe.Log.GetEvents())
+                    Assert.True(e.Level < log4net.Core.Level.Warn, e.RenderedMessage);
+            }
+            finally
+            {
+                Sql("DELETE FROM [ExcelViews] WHERE [ViewID] = @value", chart == null ? "" : chart.ID);
+                Sql("DELETE FROM [Charts] WHERE [DisplayName] = @value", "Flow chart");
+                form.Close();
+            }
+        }
+
+        /// <summary>Runs SQL with @value; returns the first column of the first row.</summary>
+        private object Sql(string sql, string value)
+        {
+            var adapter = new Valnoria.Database.DataAdapter();
+            var options = _pe.App.GetOptions();
+            adapter.Initialized(options.DataBaseConnectionInfosObj[options.SelectedDBIndex]);
+            using (var connection = new System.Data.SqlClient.SqlConnection(adapter.GetConnectionString()))
+            {
+                connection.Open();
+                var command = new System.Data.SqlClient.SqlCommand(sql, connection);
+                command.Parameters.AddWithValue("@value", value);
+                return command.ExecuteScalar();
+            }
+        }
     }
 }
