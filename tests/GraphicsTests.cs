@@ -217,9 +217,34 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// The user picks P-101's Flow in its SystemStatus mode in the binding tree (a click on the
+        /// mode's node; the tree lists the project's modes after the first) and presses OK.
+        /// </summary>
+        private void PickTheFlow(object sender, EventArgs e)
+        {
+            foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                if (form is BindTree dialog && dialog.Visible)
+                {
+                    var tree = (TreeView)typeof(BindTree).GetField("trvView", Private).GetValue(dialog);
+                    tree.SelectedNode = Nodes(tree.Nodes).First(n => n.Text == "SystemStatus" && n.Parent.Text == "Flow" && n.Parent.Parent.Text == "P-101");
+                    ((Button)typeof(BindTree).GetField("btnOk", Private).GetValue(dialog)).PerformClick();
+                }
+        }
+
+        private static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes)
+        {
+            foreach (TreeNode node in nodes)
+            {
+                yield return node;
+                foreach (TreeNode child in Nodes(node.Nodes)) yield return child;
+            }
+        }
+
+        /// <summary>
         /// A gauge dragged from the dashboard designer's palette onto its diagram shows there with
-        /// its properties in the property editor; saved with the screen's Save, it comes back with
-        /// the designer's Open and in the dashboard viewer opened from the main window's menu.
+        /// its properties in the property editor, is bound to P-101's Flow through its menu's Add
+        /// Binding; saved with the screen's Save, it comes back with the designer's Open and in the
+        /// dashboard viewer opened from the main window's menu, showing the value.
         /// </summary>
         [Fact]
         public void AGaugeDroppedInTheDashboardDesignerIsSavedReopenedAndViewed()
@@ -228,6 +253,18 @@ namespace Valnoria.Tests
             CustomCollection.IsInitialized = true;
             LRRUIManager ui = _pe.App.LRRUIManagerObj;
             BELLATORDashBoardView saved = null;
+            // P-101's Flow in the project's second mode, as the plant items window (130) keeps it.
+            BELLATORSiteComponentProperty flow = BELLATORModel.SiteComponentPropertiesObj.GetAllSiteComponentPropertiesByComponentID(
+                BELLATORModel.SiteComponentsObj.GetSiteComponentByName("P-101").SiteComponentID).Cast<BELLATORSiteComponentProperty>().Single(p => p.Name == "Flow");
+            var status = new BELLATORSiteComponentPropertyValue();
+            status.SiteComponentPropertyID = flow.ID;
+            status.ModeID = "2";
+            status.Direction = "1";
+            status.PropertyValue = "40";
+            BELLATORModel.PropertyValuesObj.Add(status);
+            flow.Values.Add(status);
+            _pe.App.DBManagerObj.CommitCollection(BELLATORModel.PropertyValuesObj.GetChanges());
+            BELLATORModel.PropertyValuesObj.RefreshCollection();
             try
             {
                 _pe.Log.Clear();
@@ -245,6 +282,13 @@ namespace Valnoria.Tests
                 typeof(Control).GetMethod("OnMouseDown", Private).Invoke(gauge.HostingControl, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
                 var editor = (Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag.PropertyEditor)typeof(DashboardCanvas).GetField("propertyGrid", Private).GetValue(designer);
                 Assert.Same(((GaugeControl)gauge.HostingControl).PT, editor.PropertyGrid.SelectedObject);
+                // Its menu's Add Binding (as a right-click pops it up) binds it to P-101's Flow.
+                ContextMenu menu = gauge.HostingControl.ContextMenu;
+                typeof(ContextMenu).GetMethod("OnPopup", Private).Invoke(menu, new object[] { EventArgs.Empty });
+                Application.Idle += PickTheFlow;
+                try { menu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "Add Binding").PerformClick(); }
+                finally { Application.Idle -= PickTheFlow; }
+                Assert.Equal(40, double.Parse(((GaugeControl)gauge.HostingControl).TargetValue));
 
                 Application.Idle += NameTheDashboard;
                 try { designer.Save(); }
@@ -266,7 +310,7 @@ namespace Valnoria.Tests
                 Form viewer = (Form)ui._windowStore[620 + _name];
                 var shown = (Syncfusion.Windows.Forms.Diagram.Controls.Diagram)typeof(DashBoardViewer).GetField("diagram1", Private).GetValue(viewer);
                 var viewed = (SymbolPalette)Assert.Single(shown.Model.Nodes.Cast<Node>());
-                Assert.IsType<GaugeControl>(((ControlNode)viewed.Nodes.First).HostingControl);
+                Assert.Equal(40, double.Parse(Assert.IsType<GaugeControl>(((ControlNode)viewed.Nodes.First).HostingControl).TargetValue));
                 AssertNoFaults();
             }
             finally
@@ -283,6 +327,10 @@ namespace Valnoria.Tests
                         _pe.App.DBManagerObj.CommitObject(item);
                     }
                 }
+                flow.Values.Remove(status);
+                BELLATORModel.PropertyValuesObj.Remove(status);
+                status.ObjectState = DBOperation.DELETE;
+                _pe.App.DBManagerObj.CommitObject(status);
                 CustomCollection.IsInitialized = wasInitialized;
             }
         }

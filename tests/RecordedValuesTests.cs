@@ -143,7 +143,7 @@ namespace Valnoria.Tests
                 AssertNoFaults();
                 string[] lines = File.ReadAllLines(file);
                 Assert.StartsWith("RunName | RunDescription | StartTime | EndTime | SiteComponent | SiteComponentProperty | Measurement|", lines[0]);
-                Assert.Contains(run.RunName + "||" + run.StartTime + "|" + run.EndTime + "|P-101|Flow|12.5|", lines);
+                Assert.Contains(run.RunName + "||" + run.StartTime + "|" + run.EndTime + "|P-101|Flow|12.5||", lines);
             }
             finally
             {

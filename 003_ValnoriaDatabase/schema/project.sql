@@ -7,7 +7,10 @@
 -- organize-views list and the views menu put the user's views; and the mode that the PEAdvisor
 -- start binds the historian values to (mode 1, of mode type 1, the first compare slot; types 2
 -- and 3 are the reference and second compare slots that ModeSlots.GetModeSlot knows), named
--- "Measurement", the mode whose values the run controller records.
+-- "Measurement", the mode whose values the run controller records; and mode 2, "SystemStatus", the
+-- second mode the run controller records by name (no screen makes modes: the options' Mode
+-- Definition page only lists them), which the dashboard's binding tree offers, as it lists the
+-- project's modes after the first.
 -- BELLATORModel reads the first project configuration and the measurement system marked ModelUOM,
 -- BELLATORApp.SetPropertyHistorianBinding mode 1, the plant levels window level 0. The rows belong
 -- to the administrator (UID 1, see administrator.sql): DBManager reads only the rows of the user
@@ -19,6 +22,7 @@ INSERT INTO [ModeType] ([ID], [Name], [UID]) VALUES ('1', 'Compare1', '1');
 INSERT INTO [ModeType] ([ID], [Name], [UID]) VALUES ('2', 'Reference', '1');
 INSERT INTO [ModeType] ([ID], [Name], [UID]) VALUES ('3', 'Compare2', '1');
 INSERT INTO [Mode] ([ModeId], [ModeName], [IsDefault], [Selected], [ViewSelection], [Type], [UID]) VALUES ('1', 'Measurement', 1, 1, 1, '1', '1');
+INSERT INTO [Mode] ([ModeId], [ModeName], [IsDefault], [Selected], [ViewSelection], [UID]) VALUES ('2', 'SystemStatus', 0, 1, 0, '1');
 INSERT INTO [Levels] ([ID], [Name], [Description], [UID]) VALUES ('0', @PlantName, @PlantName, '1');
 INSERT INTO [ComponentTypes] ([ID], [Name], [Description], [UID]) VALUES ('1', @PlantItemType, @PlantItemType, '1');
 INSERT INTO [PropertyTypes] ([ID], [PropertyType], [Description], [IsDataArray], [IsStandard], [ModeID], [DirectionType], [UID]) VALUES ('1', 'Simple', 'Simple', 0, 1, 1, '1', '1');
