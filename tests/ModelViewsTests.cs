@@ -225,7 +225,8 @@ namespace Valnoria.Tests
             Assert.Equal("Vibration", attribute.GetValue("Name"));
             Syncfusion.Grouping.Record entry = Assert.Single(attribute.NestedTables["GroupedProperties"].ChildTable.Records);
             Assert.Equal("1x running speed", entry.GetValue("AttributeName"));
-            Syncfusion.Grouping.Record value = Assert.Single(entry.NestedTables["GroupPropertyValues"].ChildTable.Records);
+            // One value per project mode (Measurement, SystemStatus); the first is Measurement's.
+            Syncfusion.Grouping.Record value = entry.NestedTables["GroupPropertyValues"].ChildTable.Records[0];
             Assert.Equal("4.2", value.GetValue("PropertyValue"));
         }
 

@@ -430,8 +430,8 @@ namespace Valnoria.Tests
             Assert.True(answered);
             string[] lines = File.ReadAllLines(file);
             string prefix = run.RunName + "||" + run.StartTime + "|" + run.EndTime + "|P-101|";
-            Assert.Contains(prefix + "Flow|13|", lines);
-            Assert.Contains(prefix + "Head|26|", lines);
+            Assert.Contains(prefix + "Flow|13||", lines);
+            Assert.Contains(prefix + "Head|26||", lines);
             Assert.Equal(3, lines.Length);
             AssertNoFaults();
         }
