@@ -226,7 +226,8 @@ namespace Valnoria.Tests
                 if (form is BindTree dialog && dialog.Visible)
                 {
                     var tree = (TreeView)typeof(BindTree).GetField("trvView", Private).GetValue(dialog);
-                    tree.SelectedNode = Nodes(tree.Nodes).First(n => n.Text == "SystemStatus" && n.Parent.Text == "Flow" && n.Parent.Parent.Text == "P-101");
+                    TreeNode mode = Nodes(tree.Nodes).FirstOrDefault(n => n.Text == "SystemStatus" && n.Parent.Text == "Flow" && n.Parent.Parent.Text == "P-101");
+                    if (mode != null) tree.SelectedNode = mode;
                     ((Button)typeof(BindTree).GetField("btnOk", Private).GetValue(dialog)).PerformClick();
                 }
         }
