@@ -266,7 +266,7 @@ namespace Valnoria.Tests
         /// FI-101 up to now): a run of the panel's online source (its first entry) advanced to now
         /// takes the served value for P-101's Flow.
         /// </summary>
-        [Fact(Skip = "Passes only on a database where an earlier run left an online connection row; on a fresh database (as CI's) the run reads 0 for FI-101: not yet traced")]
+        [Fact]
         public void AnOnlineRunTakesThePIHistoriansValue()
         {
             using (var host = new Valnoria.Stubs.Historians.HistorianServerDomain("LordaVexService"))
@@ -308,16 +308,17 @@ namespace Valnoria.Tests
                     var dataSource = (ComboBox)Field(panel, "cmbDataSourceType");
                     dataSource.SelectedIndex = 0;
                     dataSource.DataBindings["Text"].WriteValue();
-                    // A data window of 5 minutes, up to now.
+                    // A data window of 5 minutes, up to now: the units first, as a size typed
+                    // with no units picked (a new database's run set has none) is read back as 0.
                     var window = _pe.App.ActiveRunControlSet.DataWindowObj;
                     int oldSize = window.DataWindowSize; string oldUnits = window.DataWindowUnits;
                     _undo.Add(() => { window.DataWindowSize = oldSize; window.DataWindowUnits = oldUnits; });
-                    var size = (TextBox)Field(panel, "txtDataWindowSize");
-                    size.Text = "5";
-                    size.DataBindings["Text"].WriteValue();
                     var units = (ComboBox)Field(panel, "cmbDataWindowUnits");
                     units.SelectedItem = "Min";
                     units.DataBindings["Text"].WriteValue();
+                    var size = (TextBox)Field(panel, "txtDataWindowSize");
+                    size.Text = "5";
+                    size.DataBindings["Text"].WriteValue();
                     ((Button)Field(panel, "btnRunAdvance")).PerformClick();
                     for (DateTime until = DateTime.Now.AddSeconds(60); !completed && DateTime.Now < until; System.Threading.Thread.Sleep(20))
                         Application.DoEvents();
