@@ -481,7 +481,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 							return true;
 						}
 					}
-					else if(runControlSet.DataSourceType.ToUpper()==BELLATORHeaderText.GetHeaderString("SID_OFFLINE").ToUpper())
+					else if(runControlSet.DataSourceType.ToUpper()==BELLATORHeaderText.GetHeaderString("SID_OFFLINE").ToUpper() || runControlSet.DataSourceType.ToUpper()==BELLATORHeaderText.GetHeaderString("SID_OFFLINE_FEEDBACK_ONLINE").ToUpper())
 					{
 						if(!_offLineHistorian.Initialized)
 						{
