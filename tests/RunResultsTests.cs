@@ -263,8 +263,8 @@ namespace Valnoria.Tests
 
         /// <summary>
         /// FI-101's source the PI historian's online connection (remote, at the stand-in, which serves
-        /// FI-101 up to now): a run of the panel's online source (its first entry) advanced to now
-        /// takes the served value for P-101's Flow.
+        /// FI-101 up to now), no tuning database: a run of the panel's online source (its first entry)
+        /// advanced to now takes the served value for P-101's Flow.
         /// </summary>
         [Fact]
         public void AnOnlineRunTakesThePIHistoriansValue()
@@ -294,6 +294,12 @@ namespace Valnoria.Tests
                 tag.ServerID = "127.0.0.1";
                 _pe.App.DBManagerObj.CommitCollection(BELLATORModel.HistDatas.GetChanges());
                 BELLATORModel.HistDatas.RefreshCollection();
+                // No tuning database, as on a new database (the manual entry store, Tuning, is then not loaded).
+                var options = _pe.App.GetOptions();
+                var tunings = options.TuningConnectionObj.Cast<BELLATORTuningConnection>().ToList();
+                options.TuningConnectionObj.Clear();
+                _undo.Add(() => tunings.ForEach(t => options.TuningConnectionObj.Add(t)));
+                _pe.App.LoadedOffLineHistorianAssemblies.Remove(_pe.App.TUNNING);
                 // The program's start connects the online historians.
                 Assert.True(_pe.App.RunControllerObj.Initialize());
 

@@ -160,7 +160,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                     }
                 }
 
-                if (tunningHistObj.Initialized)
+                if (tunningHistObj != null && tunningHistObj.Initialized)
                 {
                     manualDataSetObj = tunningHistObj.GetManualEntryHistDataSet(startTime, endTime);
                     //because this is a fake set created in the process so no point set here so no point asking
