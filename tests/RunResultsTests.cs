@@ -339,6 +339,44 @@ namespace Valnoria.Tests
             }
         }
 
+        /// <summary>
+        /// The panel's PE-Advisor Online Plant Data source (its third entry) passes the run settings
+        /// check: a run advanced to now completes, with no message box.
+        /// </summary>
+        [Fact]
+        public void APlantDataRunPassesTheRunSettingsCheck()
+        {
+            var shown = new List<string>();
+            EventHandler idle = (s, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                    if (form.Visible && form.GetType().FullName.StartsWith("System.Windows.Forms.MessageBox")) { shown.Add(form.Controls.Cast<Control>().Select(c => c.Text).FirstOrDefault(t => t != "OK")); form.Close(); }
+            };
+            bool completed = false;
+            EventHandler done = (s, e) => completed = true;
+            _pe.App.RunControllerObj.RunCompleted += done;
+            Application.Idle += idle;
+            Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(310, new ArrayList { _pe.App.RunOptionsObj, null }));
+            var panel = (Form)_pe.App.LRRUIManagerObj._windowStore[310];
+            try
+            {
+                var dataSource = (ComboBox)Field(panel, "cmbDataSourceType");
+                dataSource.SelectedIndex = 2;
+                dataSource.DataBindings["Text"].WriteValue();
+                ((Button)Field(panel, "btnRunAdvance")).PerformClick();
+                for (DateTime until = DateTime.Now.AddSeconds(60); !completed && DateTime.Now < until; System.Threading.Thread.Sleep(20))
+                    Application.DoEvents();
+            }
+            finally
+            {
+                Application.Idle -= idle;
+                _pe.App.RunControllerObj.RunCompleted -= done;
+                panel.Close();
+            }
+            Assert.Empty(shown);
+            Assert.True(completed);
+        }
+
         /// <summary>An offline run takes the data set's value of FI-101 for P-101's Flow and works out the Head from it.</summary>
         [Fact]
         public void AnOfflineRunTakesTheMappedTagsValue()
