@@ -263,10 +263,10 @@ namespace Valnoria.Tests
 
         /// <summary>
         /// FI-101's source the PI historian's online connection (remote, at the stand-in, which serves
-        /// FI-101 up to now): a run of the panel's online source (its first entry) advanced to now
-        /// takes the served value for P-101's Flow.
+        /// FI-101 up to now), no tuning database: a run of the panel's online source (its first entry)
+        /// advanced to now takes the served value for P-101's Flow.
         /// </summary>
-        [Fact(Skip = "Passes only on a database where an earlier run left an online connection row; on a fresh database (as CI's) the run reads 0 for FI-101: not yet traced")]
+        [Fact]
         public void AnOnlineRunTakesThePIHistoriansValue()
         {
             using (var host = new Valnoria.Stubs.Historians.HistorianServerDomain("LordaVexService"))
@@ -294,6 +294,12 @@ namespace Valnoria.Tests
                 tag.ServerID = "127.0.0.1";
                 _pe.App.DBManagerObj.CommitCollection(BELLATORModel.HistDatas.GetChanges());
                 BELLATORModel.HistDatas.RefreshCollection();
+                // No tuning database, as on a new database (the manual entry store, Tuning, is then not loaded).
+                var options = _pe.App.GetOptions();
+                var tunings = options.TuningConnectionObj.Cast<BELLATORTuningConnection>().ToList();
+                options.TuningConnectionObj.Clear();
+                _undo.Add(() => tunings.ForEach(t => options.TuningConnectionObj.Add(t)));
+                _pe.App.LoadedOffLineHistorianAssemblies.Remove(_pe.App.TUNNING);
                 // The program's start connects the online historians.
                 Assert.True(_pe.App.RunControllerObj.Initialize());
 
@@ -308,16 +314,17 @@ namespace Valnoria.Tests
                     var dataSource = (ComboBox)Field(panel, "cmbDataSourceType");
                     dataSource.SelectedIndex = 0;
                     dataSource.DataBindings["Text"].WriteValue();
-                    // A data window of 5 minutes, up to now.
+                    // A data window of 5 minutes, up to now: the units first, as a size typed
+                    // with no units picked (a new database's run set has none) is read back as 0.
                     var window = _pe.App.ActiveRunControlSet.DataWindowObj;
                     int oldSize = window.DataWindowSize; string oldUnits = window.DataWindowUnits;
                     _undo.Add(() => { window.DataWindowSize = oldSize; window.DataWindowUnits = oldUnits; });
-                    var size = (TextBox)Field(panel, "txtDataWindowSize");
-                    size.Text = "5";
-                    size.DataBindings["Text"].WriteValue();
                     var units = (ComboBox)Field(panel, "cmbDataWindowUnits");
                     units.SelectedItem = "Min";
                     units.DataBindings["Text"].WriteValue();
+                    var size = (TextBox)Field(panel, "txtDataWindowSize");
+                    size.Text = "5";
+                    size.DataBindings["Text"].WriteValue();
                     ((Button)Field(panel, "btnRunAdvance")).PerformClick();
                     for (DateTime until = DateTime.Now.AddSeconds(60); !completed && DateTime.Now < until; System.Threading.Thread.Sleep(20))
                         Application.DoEvents();
@@ -330,6 +337,44 @@ namespace Valnoria.Tests
                 }
                 Assert.Equal("41.5", _flow.GetValueObjectForPropertyMode("1").PropertyValue);
             }
+        }
+
+        /// <summary>
+        /// The panel's PE-Advisor Online Plant Data source (its third entry) passes the run settings
+        /// check: a run advanced to now completes, with no message box.
+        /// </summary>
+        [Fact]
+        public void APlantDataRunPassesTheRunSettingsCheck()
+        {
+            var shown = new List<string>();
+            EventHandler idle = (s, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                    if (form.Visible && form.GetType().FullName.StartsWith("System.Windows.Forms.MessageBox")) { shown.Add(form.Controls.Cast<Control>().Select(c => c.Text).FirstOrDefault(t => t != "OK")); form.Close(); }
+            };
+            bool completed = false;
+            EventHandler done = (s, e) => completed = true;
+            _pe.App.RunControllerObj.RunCompleted += done;
+            Application.Idle += idle;
+            Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(310, new ArrayList { _pe.App.RunOptionsObj, null }));
+            var panel = (Form)_pe.App.LRRUIManagerObj._windowStore[310];
+            try
+            {
+                var dataSource = (ComboBox)Field(panel, "cmbDataSourceType");
+                dataSource.SelectedIndex = 2;
+                dataSource.DataBindings["Text"].WriteValue();
+                ((Button)Field(panel, "btnRunAdvance")).PerformClick();
+                for (DateTime until = DateTime.Now.AddSeconds(60); !completed && DateTime.Now < until; System.Threading.Thread.Sleep(20))
+                    Application.DoEvents();
+            }
+            finally
+            {
+                Application.Idle -= idle;
+                _pe.App.RunControllerObj.RunCompleted -= done;
+                panel.Close();
+            }
+            Assert.Empty(shown);
+            Assert.True(completed);
         }
 
         /// <summary>An offline run takes the data set's value of FI-101 for P-101's Flow and works out the Head from it.</summary>
