@@ -118,6 +118,25 @@ namespace Syncfusion.Windows.Forms.Grid
             BackColor = SystemColors.Window;
             CurrentCell = new GridCurrentCell(this);
             Model = model;
+            hScroll.ValueChanged += (s, e) => LeftColIndex = Model.Cols.FrozenCount + 1 + hScroll.Value;
+            Controls.Add(hScroll);
+        }
+
+        // Shown when the columns are wider than the grid: its value is the number of columns scrolled out on the left.
+        readonly HScrollBar hScroll = new HScrollBar { Dock = DockStyle.Bottom, Visible = false, Minimum = 0, SmallChange = 1, LargeChange = 1 };
+
+        /// <summary>Shows the horizontal scroll bar while the columns overflow, scrolling up to the last column's showing whole.</summary>
+        void UpdateHScroll()
+        {
+            int first = Model.Cols.FrozenCount + 1, width = ClientSize.Width;
+            for (int c = 0; c < first && c <= Model.ColCount; c++) if (ShowCol(c)) width -= Model.ColWidths.GetSize(c);
+            int last = Model.ColCount;
+            for (int w = 0; last >= first && w + Model.ColWidths.GetSize(last) <= width; last--) w += Model.ColWidths.GetSize(last);
+            int max = Math.Max(0, last + 1 - first);
+            if (hScroll.Maximum != max) hScroll.Maximum = max;
+            if (hScroll.Value > max) hScroll.Value = max;
+            if (hScroll.Visible != max > 0) hScroll.Visible = max > 0;
+            if (max == 0 && leftCol != first) leftCol = first;
         }
 
         public GridModel Model
@@ -355,6 +374,7 @@ namespace Syncfusion.Windows.Forms.Grid
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
+            UpdateHScroll();
             var g = e.Graphics;
             using (var bg = new SolidBrush(Model.Properties.BackgroundColor)) g.FillRectangle(bg, ClientRectangle);
             using (var pen = new Pen(Model.Properties.GridLineColor))
@@ -384,9 +404,10 @@ namespace Syncfusion.Windows.Forms.Grid
                         var style = GetViewStyleInfo(r, c);
                         bool header = r <= Model.Rows.HeaderCount || c <= Model.Cols.HeaderCount;
                         using (var cellBg = new SolidBrush(header ? SystemColors.Control : SystemColors.Window)) g.FillRectangle(cellBg, rect);
-                        if (!header && Model.Selections.Ranges.AnyRangeIntersects(GridRangeInfo.Cell(r, c)))
-                            using (var sel = new SolidBrush(SystemColors.Highlight)) g.FillRectangle(sel, rect);
                         GetCellRenderer(r, c).Draw(g, rect, r, c, style);
+                        // The selected cells are shaded over their own colour, as the grid's alpha-blended selection.
+                        if (!header && Model.Selections.Ranges.AnyRangeIntersects(GridRangeInfo.Cell(r, c)))
+                            using (var sel = new SolidBrush(Color.FromArgb(112, SystemColors.Highlight))) g.FillRectangle(sel, rect);
                         g.DrawRectangle(pen, rect.X, rect.Y, rect.Width - 1, rect.Height - 1);
                         if (CurrentCell.RowIndex == r && CurrentCell.ColIndex == c)
                             using (var cur = new Pen(SystemColors.WindowText, 2)) g.DrawRectangle(cur, rect.X + 1, rect.Y + 1, rect.Width - 3, rect.Height - 3);
@@ -397,21 +418,68 @@ namespace Syncfusion.Windows.Forms.Grid
             }
         }
 
+        /// <summary>What the user may select here (the grouping grid's table options say it for its table).</summary>
+        protected virtual GridSelectionFlags SelectionFlags => Model.Options.AllowSelection;
+        /// <summary>Whether a press on a column header selects the column (the grouping grid's sorts instead).</summary>
+        protected virtual bool HeaderSelectsColumn => true;
+        // The cell (row 0 for a column header) where the left button went down, and the range the drag selects so far.
+        int anchorRow = -1, anchorCol;
+        GridRangeInfo dragRange;
+
         protected override void OnMouseDown(MouseEventArgs e)
         {
             base.OnMouseDown(e);
             Focus();
+            anchorRow = -1;
+            dragRange = null;
             int r, c;
             if (!PointToRowCol(e.Location, out r, out c)) return;
-            if (r > Model.Rows.HeaderCount && c > Model.Cols.HeaderCount && (CurrentCell.RowIndex != r || CurrentCell.ColIndex != c))
+            var flags = SelectionFlags;
+            bool left = e.Button == MouseButtons.Left, keep = (ModifierKeys & Keys.Control) != 0 && (flags & GridSelectionFlags.Multiple) != 0;
+            bool cells = r > Model.Rows.HeaderCount && c > Model.Cols.HeaderCount;
+            // Shift and a press on a cell select the cells from the current cell to it.
+            if (cells && left && (ModifierKeys & Keys.Shift) != 0 && (flags & (GridSelectionFlags.Cell | GridSelectionFlags.Shift)) == (GridSelectionFlags.Cell | GridSelectionFlags.Shift) && CurrentCell.IsActive)
+            {
+                Model.Selections.SelectByUser(null, GridRangeInfo.Cells(CurrentCell.RowIndex, CurrentCell.ColIndex, r, c), keep, GridSelectionReason.SelectRange);
+                return;
+            }
+            if (cells && (CurrentCell.RowIndex != r || CurrentCell.ColIndex != c))
                 CurrentCell.MoveTo(r, c);
-            if (r > Model.Rows.HeaderCount && (Model.Options.AllowSelection & GridSelectionFlags.Row) != 0 && c <= Model.Cols.HeaderCount)
+            if (cells && left)
+            {
+                // A press on a cell clears the selection; dragging from it selects cells.
+                if (!keep && Model.Selections.Ranges.Count > 0) Model.Selections.Clear();
+                if ((flags & GridSelectionFlags.Cell) != 0) { anchorRow = r; anchorCol = c; }
+            }
+            if (r > Model.Rows.HeaderCount && (flags & GridSelectionFlags.Row) != 0 && c <= Model.Cols.HeaderCount)
             {
                 // The current cell goes to the row whose header is clicked (the commands on selected rows ask for one).
                 if (CurrentCell.RowIndex != r) CurrentCell.MoveTo(r, Math.Max(CurrentCell.ColIndex, Model.Cols.HeaderCount + 1));
                 if ((ModifierKeys & Keys.Control) == 0) Model.Selections.Ranges.Clear();
                 Model.Selections.Add(GridRangeInfo.Row(r));
             }
+            // A press on a column header selects the column, the current cell moving into it; dragging selects more columns.
+            if (r <= Model.Rows.HeaderCount && c > Model.Cols.HeaderCount && left && HeaderSelectsColumn && (flags & GridSelectionFlags.Column) != 0)
+            {
+                if (Model.RowCount > Model.Rows.HeaderCount && (CurrentCell.ColIndex != c || !CurrentCell.IsActive)) CurrentCell.MoveTo(Model.Rows.HeaderCount + 1, c);
+                anchorRow = 0; anchorCol = c;
+                dragRange = GridRangeInfo.Col(c);
+                Model.Selections.SelectByUser(null, dragRange, keep, GridSelectionReason.CurrentCellChanged);
+            }
+        }
+
+        protected override void OnMouseMove(MouseEventArgs e)
+        {
+            base.OnMouseMove(e);
+            int r, c;
+            if (anchorRow < 0 || (e.Button & MouseButtons.Left) == 0 || !PointToRowCol(e.Location, out r, out c) || c <= Model.Cols.HeaderCount) return;
+            GridRangeInfo range;
+            if (anchorRow == 0) range = GridRangeInfo.Cols(anchorCol, c);
+            else if (r > Model.Rows.HeaderCount && (dragRange != null || r != anchorRow || c != anchorCol)) range = GridRangeInfo.Cells(anchorRow, anchorCol, r, c);
+            else return;
+            if (range.Equals(dragRange)) return;
+            Model.Selections.SelectByUser(dragRange, range, (ModifierKeys & Keys.Control) != 0, GridSelectionReason.MouseMove);
+            dragRange = range;
         }
 
         protected override void OnMouseUp(MouseEventArgs e)
@@ -419,6 +487,9 @@ namespace Syncfusion.Windows.Forms.Grid
             base.OnMouseUp(e);
             int r, c;
             if (PointToRowCol(e.Location, out r, out c)) RaiseCellClick(r, c, e);
+            if (dragRange != null && Model.Selections.Ranges.Count > 0) Model.Selections.Raise(Model.Selections.Ranges.ActiveRange, GridSelectionReason.MouseUp);
+            anchorRow = -1;
+            dragRange = null;
         }
 
         protected override void OnMouseDoubleClick(MouseEventArgs e)
@@ -461,7 +532,21 @@ namespace Syncfusion.Windows.Forms.Grid
                 case Keys.C: if (e.Control) CopyCells(false); break;
                 case Keys.X: if (e.Control) CopyCells(true); break;
                 case Keys.V: if (e.Control && !Model.RaiseClipboardPaste()) PasteCells(); break;
+                case Keys.Delete: if (!CurrentCell.IsEditing) ClearCells(); break;
             }
+        }
+
+        /// <summary>Delete: empties the selected cells (else the current cell) that can be edited.</summary>
+        void ClearCells()
+        {
+            GridRangeInfoList ranges;
+            Model.Selections.GetSelectedRanges(out ranges, true);
+            foreach (var range in ranges)
+                if (range.IsCells)
+                    for (int r = range.Top; r <= range.Bottom; r++)
+                        for (int c = range.Left; c <= range.Right; c++)
+                            if (r > Model.Rows.HeaderCount && c > Model.Cols.HeaderCount) SaveText(r, c, "");
+            CurrentCell.Refresh();
         }
 
         /// <summary>The selected cells (else the current cell) as text, a tab between cells and a line per row.</summary>

@@ -416,12 +416,17 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
             FilterBarRow = opts.ShowFilterBar ? next++ : -1;
             FirstRecordRow = next;
             Rows.HeaderCount = FirstRecordRow - 1;
+            var before = new List<Element>(Rows2);
             Rows2.Clear();
             if (!TableDescriptor.Columns.Explicit) { Table.Records.GetEnumerator(); }
             TableDescriptor.HiddenByModel = c => HideCols[c.MappingName] || HideCols[c.Name];
             var vis = TableDescriptor.VisibleColumns;
             int cols = vis.Count;
             AddRows(Table, true, ref cols);
+            // The selected cells are cells of rows that now show other elements: the selection goes.
+            bool same = before.Count == Rows2.Count;
+            for (int i = 0; same && i < before.Count; i++) same = before[i] == Rows2[i] || !(before[i] is Record) && before[i].Kind == Rows2[i].Kind && before[i].ParentTable == Rows2[i].ParentTable;
+            if (!same) Selections.Ranges.Clear();
             base.ColCount = cols;
             base.RowCount = Rows2.Count + FirstRecordRow - 1;
             ColWidths.SetSize(0, TableDescriptor.TableOptions.ShowRowHeader ? 17 : 0);
@@ -553,8 +558,11 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
                     break;
                 case GridTableCellType.FilterBarCell:
                     style.CellType = "FilterBarCell";
-                    style.ReadOnly = true;
+                    // A column that may be filtered drops down its values and shows the one it is filtered to.
+                    style.ReadOnly = column == null || !column.AllowFilter;
                     Apply(style, app, GridTableCellType.FilterBarCell);
+                    var filter = column == null ? null : td.RecordFilters[column.MappingName];
+                    if (filter != null && filter.Conditions.Count > 0) style.CellValue = filter.Conditions[0].CompareValue;
                     break;
                 case GridTableCellType.GroupCaptionCell:
                     Apply(style, app, GridTableCellType.GroupCaptionCell);
@@ -623,6 +631,17 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         {
             if (Model.FollowLists(Table)) Model.Layout();
             base.OnPaint(e);
+        }
+
+        protected override GridSelectionFlags SelectionFlags => TableDescriptor.TableOptions.AllowSelection;
+        protected override bool HeaderSelectsColumn => false;
+
+        /// <summary>A press on a filter bar cell makes it the current cell (its button then drops down the values).</summary>
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            int r, c;
+            if (PointToRowCol(e.Location, out r, out c) && r == Model.FilterBarRow && c > 0 && (CurrentCell.RowIndex != r || CurrentCell.ColIndex != c)) CurrentCell.MoveTo(r, c);
+            base.OnMouseDown(e);
         }
 
         public override GridStyleInfo GetViewStyleInfo(int row, int col)

@@ -478,6 +478,7 @@ namespace Syncfusion.Windows.Forms.Grid
         public void ChangeSelection(GridRangeInfo oldRange, GridRangeInfo newRange) => ChangeSelection(oldRange, newRange, false);
         public void ChangeSelection(GridRangeInfo oldRange, GridRangeInfo newRange, bool keepOld)
         {
+            if (!keepOld && newRange.Equals(oldRange) && Ranges.Contains(newRange)) return; // nothing changes, nothing is raised
             if (!keepOld && oldRange != null) Ranges.Remove(oldRange);
             Ranges.Add(newRange);
             Raise(newRange, GridSelectionReason.SelectRange);
@@ -491,7 +492,15 @@ namespace Syncfusion.Windows.Forms.Grid
                 ranges.Add(GridRangeInfo.Cell(cc.RowIndex, cc.ColIndex));
             return ranges.Count > 0;
         }
-        void Raise(GridRangeInfo r, GridSelectionReason reason) { SelectionChanged?.Invoke(model, new GridSelectionChangedEventArgs(r, reason)); model.OnChanged(); }
+        /// <summary>The range the user's mouse gesture selects: it takes the place of the gesture's range so far (of all
+        /// ranges unless <paramref name="keepOthers"/>), raised with the gesture's reason.</summary>
+        internal void SelectByUser(GridRangeInfo old, GridRangeInfo r, bool keepOthers, GridSelectionReason reason)
+        {
+            if (keepOthers) Ranges.Remove(old); else Ranges.Clear();
+            Ranges.Add(r);
+            Raise(r, reason);
+        }
+        internal void Raise(GridRangeInfo r, GridSelectionReason reason) { SelectionChanged?.Invoke(model, new GridSelectionChangedEventArgs(r, reason)); model.OnChanged(); }
     }
 
     public class GridCurrentCellInfo

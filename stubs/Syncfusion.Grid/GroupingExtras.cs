@@ -77,6 +77,17 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
             return values;
         }
 
+        /// <summary>The list of the filter bar: (All), then the column's distinct values.</summary>
+        public override void FillWithChoices(System.Windows.Forms.ListBox listBox, GridStyleInfo style, out bool exclusive)
+        {
+            exclusive = true;
+            listBox.Items.Clear();
+            listBox.Items.Add(SelectAllText);
+            var identity = (style as GridTableCellStyleInfo)?.TableCellIdentity;
+            if (identity?.Column != null)
+                foreach (var v in GetDistinctValues(identity)) listBox.Items.Add(Convert.ToString(v));
+        }
+
         /// <summary>Shows all records again: drops the column's filter.</summary>
         public void ResetFilterBar(GridTableCellStyleInfoIdentity identity)
         {
@@ -96,8 +107,20 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
 
     public class GridTableFilterBarCellRenderer : GridComboBoxCellRenderer
     {
-        public GridTableFilterBarCellRenderer(GridControlBase grid, GridCellModelBase cellModel) : base(grid, cellModel) { }
+        public GridTableFilterBarCellRenderer(GridControlBase grid, GridCellModelBase cellModel) : base(grid, cellModel) { DisableTextBox = true; }
         public new GridTableControl Grid => (GridTableControl)base.Grid;
+
+        /// <summary>(All) shows every record again; a value shows the records that hold it in the column.</summary>
+        protected override void ListBoxMouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
+        {
+            int index = ListBoxPart.SelectedIndex;
+            var identity = (StyleInfo as GridTableCellStyleInfo)?.TableCellIdentity;
+            CurrentCell.CloseDropDown(PopupCloseType.Done);
+            var model = Model as GridTableFilterBarCellModel;
+            if (index < 0 || identity?.Column == null || model == null) return;
+            if (index == 0) model.ResetFilterBar(identity);
+            else model.SelectItem(identity, index - 1);
+        }
     }
 }
 
