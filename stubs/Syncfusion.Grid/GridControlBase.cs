@@ -395,13 +395,15 @@ namespace Syncfusion.Windows.Forms.Grid
                         if (x > ClientSize.Width) break;
                         var rect = new Rectangle(x, y, w, h);
                         var covered = Model.CoveredRanges.FindRange(r, c);
-                        if (!covered.IsEmpty && (covered.Top != r || covered.Left != c)) { x += w; continue; }
+                        // A covered range scrolled partly out on the left shows from its first column in view.
+                        int first = covered.Left > Model.Cols.FrozenCount && covered.Left < leftCol ? leftCol : covered.Left;
+                        if (!covered.IsEmpty && (covered.Top != r || first != c)) { x += w; continue; }
                         if (!covered.IsEmpty)
                         {
                             for (int cc = c + 1; cc <= covered.Right; cc++) rect.Width += Model.ColWidths.GetSize(cc);
                             for (int rr = r + 1; rr <= covered.Bottom; rr++) rect.Height += Model.RowHeights.GetSize(rr);
                         }
-                        var style = GetViewStyleInfo(r, c);
+                        var style = GetViewStyleInfo(r, covered.IsEmpty ? c : covered.Left);
                         bool header = r <= Model.Rows.HeaderCount || c <= Model.Cols.HeaderCount;
                         using (var cellBg = new SolidBrush(header ? SystemColors.Control : SystemColors.Window)) g.FillRectangle(cellBg, rect);
                         GetCellRenderer(r, c).Draw(g, rect, r, c, style);
