@@ -199,7 +199,7 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
-        /// In 130 the user, on P-101's row, drops down the filter bar's list of the plant item column and picks P-102:
+        /// In 130 the user drops down the filter bar's list of the plant item column and picks P-102:
         /// only P-102's row shows; the tool bar's Clear Filter shows P-101's again.
         /// </summary>
         [Fact]
@@ -210,8 +210,6 @@ namespace Valnoria.Tests
                 var window = Open(130);
                 var grid = (GridGroupingControl)Field(window, "gridSiteComponent");
                 int col = grid.TableDescriptor.ColumnToRowColIndex("Name");
-                // The user is on P-101's row (the window's drop-down handler reads the current record).
-                PlantItemEntryTests.Click(grid, RowOf(grid, "P-101"), col);
                 int filterRow = -1;
                 for (int row = 1; row <= grid.TableModel.RowCount; row++)
                     if (grid.TableModel[row, col].TableCellIdentity.TableCellType == GridTableCellType.FilterBarCell) filterRow = row;

@@ -636,11 +636,16 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         protected override GridSelectionFlags SelectionFlags => TableDescriptor.TableOptions.AllowSelection;
         protected override bool HeaderSelectsColumn => false;
 
-        /// <summary>A press on a filter bar cell makes it the current cell (its button then drops down the values).</summary>
+        /// <summary>A press on a filter bar cell makes it the current cell (its button then drops down the values); the
+        /// table keeps a current record meanwhile, the first one when none was entered yet, as the grouping grid starts at it.</summary>
         protected override void OnMouseDown(MouseEventArgs e)
         {
             int r, c;
-            if (PointToRowCol(e.Location, out r, out c) && r == Model.FilterBarRow && c > 0 && (CurrentCell.RowIndex != r || CurrentCell.ColIndex != c)) CurrentCell.MoveTo(r, c);
+            if (PointToRowCol(e.Location, out r, out c) && r == Model.FilterBarRow && c > 0 && (CurrentCell.RowIndex != r || CurrentCell.ColIndex != c))
+            {
+                if (Table.CurrentRecord == null && Table.Records.Count > 0) Table.Records[0].SetCurrent();
+                CurrentCell.MoveTo(r, c);
+            }
             base.OnMouseDown(e);
         }
 
