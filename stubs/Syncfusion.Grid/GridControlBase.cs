@@ -134,7 +134,8 @@ namespace Syncfusion.Windows.Forms.Grid
             for (int w = 0; last >= first && w + Model.ColWidths.GetSize(last) <= width; last--) w += Model.ColWidths.GetSize(last);
             int max = Math.Max(0, last + 1 - first);
             if (hScroll.Maximum != max) hScroll.Maximum = max;
-            if (hScroll.Value > max) hScroll.Value = max;
+            int value = Math.Max(0, Math.Min(max, leftCol - first));
+            if (hScroll.Value != value) hScroll.Value = value;
             if (hScroll.Visible != max > 0) hScroll.Visible = max > 0;
             if (max == 0 && leftCol != first) leftCol = first;
         }
@@ -259,7 +260,19 @@ namespace Syncfusion.Windows.Forms.Grid
         public void RefreshRange(GridRangeInfo range) { Invalidate(); }
         public void RefreshRange(GridRangeInfo range, bool flag) { Invalidate(); }
         public void InvalidateRange(GridRangeInfo range) { Invalidate(); }
-        public void ScrollCellInView(int row, int col) { if (row > Model.Rows.FrozenCount && row < topRow) TopRowIndex = row; }
+        public void ScrollCellInView(int row, int col)
+        {
+            if (row > Model.Rows.FrozenCount && row < topRow) TopRowIndex = row;
+            // A column left of the view, or past its right edge, scrolls in.
+            if (col > Model.Cols.FrozenCount && col < leftCol) LeftColIndex = col;
+            while (col > leftCol && ColRight(col) > ClientSize.Width) LeftColIndex = leftCol + 1;
+        }
+        int ColRight(int col)
+        {
+            int right = 0;
+            foreach (var c in VisibleCols()) { if (!ShowCol(c)) continue; right += Model.ColWidths.GetSize(c); if (c == col) break; }
+            return right;
+        }
         public void ScrollCellInView(GridRangeInfo range) => ScrollCellInView(range.Top, range.Left);
 
         /// <summary>The renderer for the type of the given cell (one per type and grid).</summary>
@@ -536,6 +549,7 @@ namespace Syncfusion.Windows.Forms.Grid
                 case Keys.V: if (e.Control && !Model.RaiseClipboardPaste()) PasteCells(); break;
                 case Keys.Delete: if (!CurrentCell.IsEditing) ClearCells(); break;
             }
+            if (CurrentCell.IsActive) ScrollCellInView(CurrentCell.RowIndex, CurrentCell.ColIndex);
         }
 
         /// <summary>Delete: empties the selected cells (else the current cell) that can be edited.</summary>
