@@ -554,7 +554,7 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
                     style.BackColor = SystemColors.ControlLight;
                     style.ReadOnly = true;
                     Apply(style, app, GridTableCellType.GroupCaptionCell);
-                    style.CellValue = (td.TopLevelGroupOptions.CaptionText ?? td.Name).Replace("{RecordCount}", table.Records.Count.ToString()).Replace("{TableName}", td.Name);
+                    style.CellValue = System.Text.RegularExpressions.Regex.Replace(td.TopLevelGroupOptions.CaptionText ?? td.Name, @"\{\s*(RecordCount|TableName)\s*\}", m => m.Groups[1].Value == "RecordCount" ? table.Records.Count.ToString() : td.Name);
                     break;
                 case GridTableCellType.FilterBarCell:
                     style.CellType = "FilterBarCell";
