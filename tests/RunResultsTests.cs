@@ -220,6 +220,12 @@ namespace Valnoria.Tests
                 // Leaving a box writes it to the set through its binding (Mono's
                 // ContainerControl.Validate, which the panel calls, does not).
                 source.DataBindings["Text"].WriteValue();
+                // A data window of 1 Hr, picked and typed as the user does.
+                var window = _pe.App.ActiveRunControlSet.DataWindowObj;
+                int oldSize = window.DataWindowSize; string oldUnits = window.DataWindowUnits;
+                _undo.Add(() => { window.DataWindowSize = oldSize; window.DataWindowUnits = oldUnits; });
+                ((ComboBox)Field(panel, "cmbDataWindowUnits")).SelectedItem = "Hr";
+                ((TextBox)Field(panel, "txtDataWindowSize")).Text = "1";
                 if (recordAs != null)
                 {
                     var record = (CheckBox)Field(panel, "chkRecordValues");
@@ -234,7 +240,7 @@ namespace Valnoria.Tests
                 var dataSet = new BELLATORHistSavedSet();
                 dataSet.Name = "Run results test";
                 dataSet.StartTime = set.DataWindowObj.StartTime;
-                dataSet.EndTime = dataSet.StartTime.Add(set.GetDataWindowSpan());
+                dataSet.EndTime = dataSet.StartTime.AddHours(1);
                 dataSet.ObjectState = Valnoria.Globals.Enums.DBOperation.Create;
                 var point = new LordaVexPoint();
                 point.DataSetID = dataSet.ID;

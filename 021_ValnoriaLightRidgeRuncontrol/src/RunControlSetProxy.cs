@@ -555,7 +555,8 @@ namespace Valnoria.LightRidge.Runcontrol
 		}
 
 		/// <summary>
-		/// Unit matching is exact and case-sensitive. Any other text, including an empty string,
+		/// Unit matching is exact and case-sensitive ("Hr"/"Hrs", "Min", "Sec", "Day"/"Days", as the
+		/// run control panel's unit lists name them). Any other text, including an empty string,
 		/// gives a zero span. The three-argument constructors normalise overflow, for example "Hrs"
 		/// with 30 gives 1.06:00:00 and "Min" with 90 gives 01:30:00. Negative sizes give negative
 		/// spans. Very large sizes in "Hrs" or "Days" exceed the TimeSpan range and throw
@@ -567,6 +568,7 @@ namespace Valnoria.LightRidge.Runcontrol
 			switch (Units)
 			{
 				case "Hrs":
+				case "Hr":
 					timeSpan = new TimeSpan(size,0,0);
 					break;
 				case "Min":
@@ -576,6 +578,7 @@ namespace Valnoria.LightRidge.Runcontrol
 					timeSpan = new TimeSpan(0,0,size);
 					break;
 				case "Days":
+				case "Day":
 					timeSpan = new TimeSpan(size,0,0,0);
 					break;
 			}
