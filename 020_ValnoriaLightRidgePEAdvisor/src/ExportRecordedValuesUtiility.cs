@@ -61,9 +61,10 @@ namespace Valnoria.LightRidge.PEAdvisor
 					l_strFullData = l_strFullData + propValPartOfRun.StartTime + "|" + propValPartOfRun.EndTime + "|";
 
 					BELLATORSiteComponentProperty siteComPropObj = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromID(propValPartOfRun.SiteComponentPropertyID);
-					// With no matching property, the component and property columns are left out
-					// and the later columns shift left on that row.
-					if (siteComPropObj != null)
+					// A row whose attribute ID names no attribute is none of the recorded ones (the
+					// trend rows of a trending run in the same set hold the attribute's name).
+					if (siteComPropObj == null)
+						continue;
 					{
 
 						BELLATORSiteComponent siteCompObj = BELLATORModel.SiteComponentsObj.GetSiteComponentByID(siteComPropObj.ComponentID);
