@@ -407,12 +407,39 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// P-101's Flow marked trended (as the unified view's Trend Property Value dialog saves it)
+        /// and the tool bar's Toggle Trending on; the rows the runs write for it are deleted after.
+        /// </summary>
+        private void TrendFlow()
+        {
+            var marked = new BELLATORUserSpecificTrendedProperty();
+            marked.UID = _pe.App.UID;
+            marked.SiteComponentPropertyID = _flow.ID;
+            marked.SiteComponentID = _flow.ComponentID;
+            marked.Name = _flow.Name;
+            Save(BELLATORModel.UserSpecificTrendedProperties, marked);
+            MethodInfo toggle = typeof(PEMainWindow).GetMethod("tlbToggleTrending_Click", Private);
+            toggle.Invoke(_pe.MainFrame, new object[] { null, EventArgs.Empty });
+            _undo.Add(() => toggle.Invoke(_pe.MainFrame, new object[] { null, EventArgs.Empty }));
+            Assert.True(_pe.App.ToggleTrending);
+            RecordingValuesManager recording = _pe.App.RecordingValuesManagerObj;
+            _undo.Add(() =>
+            {
+                var rows = new BELLATORSiteComponentPropertyValueChangeUserAndTimes();
+                recording.PopulateCollection(rows, " WHERE EquipmentTag = 'P-101'");
+                foreach (BaseObject row in rows) { row.ObjectState = Valnoria.Globals.Enums.DBOperation.Delete; recording.CommitObject(row); }
+            });
+        }
+
+        /// <summary>
         /// Export Recorded Values: the user picks the recorded set and a file and presses OK; the
         /// file holds a row for each recorded attribute with its plant item and value.
         /// </summary>
         [Fact]
         public void ExportRecordedValuesWritesARowForEachRecordedAttribute()
         {
+            // Trending on too: its rows go to the same run set.
+            TrendFlow();
             BELLATORRunRecord run;
             RecordARun(out run);
             string file = Path.Combine(Path.GetTempPath(), "recorded-" + Guid.NewGuid() + ".xls");
@@ -541,24 +568,8 @@ namespace Valnoria.Tests
         [Fact]
         public void ViewTrendPlotsTheTrendedValuesOfARun()
         {
-            var marked = new BELLATORUserSpecificTrendedProperty();
-            marked.UID = _pe.App.UID;
-            marked.SiteComponentPropertyID = _flow.ID;
-            marked.SiteComponentID = _flow.ComponentID;
-            marked.Name = _flow.Name;
-            Save(BELLATORModel.UserSpecificTrendedProperties, marked);
-            MethodInfo toggle = typeof(PEMainWindow).GetMethod("tlbToggleTrending_Click", Private);
-            toggle.Invoke(_pe.MainFrame, new object[] { null, EventArgs.Empty });
-            _undo.Add(() => toggle.Invoke(_pe.MainFrame, new object[] { null, EventArgs.Empty }));
-            Assert.True(_pe.App.ToggleTrending);
+            TrendFlow();
             RunOffline(null);
-            RecordingValuesManager recording = _pe.App.RecordingValuesManagerObj;
-            _undo.Add(() =>
-            {
-                var rows = new BELLATORSiteComponentPropertyValueChangeUserAndTimes();
-                recording.PopulateCollection(rows, " WHERE EquipmentTag = 'P-101'");
-                foreach (BaseObject row in rows) { row.ObjectState = Valnoria.Globals.Enums.DBOperation.Delete; recording.CommitObject(row); }
-            });
             // A trend scheme of the user's settings, as the program's start loads it (LoadTrendSettings).
             Valnoria.LightRidge.PEAdvisor.UserControls.UserControlTrendOptions.HtSchemes.Add("Run trend", "Line|Circle|-16744448|-16744448");
             _undo.Add(() => Valnoria.LightRidge.PEAdvisor.UserControls.UserControlTrendOptions.HtSchemes.Remove("Run trend"));
