@@ -528,7 +528,7 @@ CREATE TABLE [PropertyDirections] (
     [TID] NVARCHAR(MAX) NULL,
     PRIMARY KEY ([ID])
 );
-INSERT INTO [PropertyDirections] ([ID], [DirectionType]) VALUES ('1', 'Input'), ('2', 'Output'), ('3', 'Input/Output');
+INSERT INTO [PropertyDirections] ([ID], [DirectionType], [UID]) VALUES ('1', 'Input', '1'), ('2', 'Output', '1'), ('3', 'Input/Output', '1');
 
 CREATE TABLE [PropertyTypes] (
     [ID] NVARCHAR(255) NOT NULL,

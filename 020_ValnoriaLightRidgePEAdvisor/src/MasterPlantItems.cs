@@ -1264,7 +1264,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 
                 if (headerText.StartsWith(HeaderDispatcher.BELLATORHeaderText.GetHeaderString("SID_AGGREGATABLE")))
                 {
-                    BELLATORMasterProperty bellatorMasterProp = gridMasterPlantItems.TableControl.Table.CurrentRecord.GetData() as BELLATORMasterProperty;
+                    BELLATORMasterProperty bellatorMasterProp = gchildTable.ParentTable.CurrentRecord.GetData() as BELLATORMasterProperty;
                     if (bellatorMasterProp != null)
                     {
                         string strMasterPropType = (bellatorMasterProp.Type == null ? "" : bellatorMasterProp.Type);
@@ -1294,7 +1294,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                     strValue = gridMasterPlantItems.TableControl.CurrentCell.Renderer.ControlText.ToString(SymConverter.Culture);
                     string strValueDisp = gridTM[iRowIndex, iColumnIndex].FormattedText;
                     string strValue1 = gridMasterPlantItems.TableControl.CurrentCell.Renderer.ControlValue.ToString();
-                    BELLATORMasterProperty bellatorMasterProp = gridMasterPlantItems.TableControl.Table.CurrentRecord.GetData() as BELLATORMasterProperty;
+                    BELLATORMasterProperty bellatorMasterProp = gchildTable.ParentTable.CurrentRecord.GetData() as BELLATORMasterProperty;
                     // A type change is refused when the attribute already has historical tag
                     // mappings, because those mappings are tied to the current structure.
                     bool isMapping = CheckForMapping(bellatorMasterProp);
@@ -1311,22 +1311,22 @@ namespace Valnoria.LightRidge.PEAdvisor
                                 // below returns with the flag still true, so a later Save still
                                 // runs the type-change cascade for updated properties.
                                 _isPropertyTypeChanged = true;
-                                if (gridMasterPlantItems.TableControl.Table.CurrentRecord.NestedTables.Count > 0)
+                                if (gchildTable.ParentTable.CurrentRecord.NestedTables.Count > 0)
                                 {
-                                    if (gridMasterPlantItems.TableControl.Table.CurrentRecord.NestedTables["GroupedProperties"] != null)
+                                    if (gchildTable.ParentTable.CurrentRecord.NestedTables["GroupedProperties"] != null)
                                     {
-                                        if (gridMasterPlantItems.TableControl.Table.CurrentRecord.NestedTables["GroupedProperties"].ChildTable != null)
+                                        if (gchildTable.ParentTable.CurrentRecord.NestedTables["GroupedProperties"].ChildTable != null)
                                         {
-                                            if (gridMasterPlantItems.TableControl.Table.CurrentRecord.NestedTables["GroupedProperties"].ChildTable.Records.Count > 0)
+                                            if (gchildTable.ParentTable.CurrentRecord.NestedTables["GroupedProperties"].ChildTable.Records.Count > 0)
                                             {
                                                 DialogResult result = Valnoria.Utils.MessageDispatcher.BELLATORMessagBox.ShowMessage("SID_LOSE_PROPERTYVALUE", "SID_LABEL", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                                                 if (result == DialogResult.Yes)
                                                 {
                                                     // Iterates backwards because each Remove drops a
                                                     // record from the child table that is being indexed.
-                                                    for (int index = gridMasterPlantItems.TableControl.Table.CurrentRecord.NestedTables["GroupedProperties"].ChildTable.Records.Count - 1; index >= 0; index--)
+                                                    for (int index = gchildTable.ParentTable.CurrentRecord.NestedTables["GroupedProperties"].ChildTable.Records.Count - 1; index >= 0; index--)
                                                     {
-                                                        Object objGroupProp = gridMasterPlantItems.TableControl.Table.CurrentRecord.NestedTables["GroupedProperties"].ChildTable.Records[index].GetData();
+                                                        Object objGroupProp = gchildTable.ParentTable.CurrentRecord.NestedTables["GroupedProperties"].ChildTable.Records[index].GetData();
                                                         this._masterGroupedProperties.Remove(objGroupProp);
                                                     }
                                                 }
@@ -1347,8 +1347,8 @@ namespace Valnoria.LightRidge.PEAdvisor
                                 if (strValue.Equals("Simple"))
                                 {
                                     gridMasterPlantItems.TableControl.Table.GetInnerMostCurrentElement().GetRecord().IsExpanded = false;
-                                    gridMasterPlantItems.TableControl.Table.CurrentRecord.NestedTables["GroupedProperties"].ChildTable.ParentTableDescriptor.AllowEdit = false;
-                                    GridTableDescriptor tblDesc = gridMasterPlantItems.TableControl.Table.CurrentRecord.NestedTables["GroupedProperties"].ChildTable.ParentTableDescriptor as GridTableDescriptor;
+                                    gchildTable.ParentTable.CurrentRecord.NestedTables["GroupedProperties"].ChildTable.ParentTableDescriptor.AllowEdit = false;
+                                    GridTableDescriptor tblDesc = gchildTable.ParentTable.CurrentRecord.NestedTables["GroupedProperties"].ChildTable.ParentTableDescriptor as GridTableDescriptor;
                                     tblDesc.Appearance.AnyCell.ShowButtons = GridShowButtons.Hide;
 
                                     _isNewPropTypeSimple = true;
@@ -1356,15 +1356,15 @@ namespace Valnoria.LightRidge.PEAdvisor
 
                                 else if (strValue.StartsWith("Standard Group"))
                                 {
-                                    gridMasterPlantItems.TableControl.Table.CurrentRecord.NestedTables["GroupedProperties"].ChildTable.ParentTableDescriptor.AllowEdit = true;
+                                    gchildTable.ParentTable.CurrentRecord.NestedTables["GroupedProperties"].ChildTable.ParentTableDescriptor.AllowEdit = true;
                                     gridMasterPlantItems.TableControl.Table.GetInnerMostCurrentElement().GetRecord().IsExpanded = true;
-                                    GridTableDescriptor tblDesc = gridMasterPlantItems.TableControl.Table.CurrentRecord.NestedTables["GroupedProperties"].ChildTable.ParentTableDescriptor as GridTableDescriptor;
+                                    GridTableDescriptor tblDesc = gchildTable.ParentTable.CurrentRecord.NestedTables["GroupedProperties"].ChildTable.ParentTableDescriptor as GridTableDescriptor;
                                     tblDesc.Appearance.AnyCell.ShowButtons = GridShowButtons.Show;
                                 }
                                 
                                 else
                                 {
-                                    BELLATORMasterProperty bellatorMastProp = gridMasterPlantItems.TableControl.Table.CurrentRecord.GetData() as BELLATORMasterProperty;
+                                    BELLATORMasterProperty bellatorMastProp = gchildTable.ParentTable.CurrentRecord.GetData() as BELLATORMasterProperty;
                                     if (bellatorMastProp.MasterPropertyUOMTypeID != null)
                                     {
                                         // A lookup group has no UOM type of its own, so it is
@@ -1382,7 +1382,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                                     _bellatorLookUpProperties = BELLATORModel.LookUpProperties.getLookUpPropertiesForPropTypeID(lookUpTypeID);
                                     AddToGroupGrid(_bellatorLookUpProperties);
 
-                                    GridTableDescriptor tblDesc = gridMasterPlantItems.TableControl.Table.CurrentRecord.NestedTables["GroupedProperties"].ChildTable.ParentTableDescriptor as GridTableDescriptor;
+                                    GridTableDescriptor tblDesc = gchildTable.ParentTable.CurrentRecord.NestedTables["GroupedProperties"].ChildTable.ParentTableDescriptor as GridTableDescriptor;
                                     tblDesc.Appearance.AnyCell.ShowButtons = GridShowButtons.Show;
                                     gridMasterPlantItems.TableControl.Table.GetInnerMostCurrentElement().GetRecord().IsExpanded = true;
                                     tblDesc.AllowEdit = true;
@@ -1409,7 +1409,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                 {
                     if (gridMasterPlantItems.TableControl.CurrentCell.Renderer == null)
                         return;
-                    BELLATORMasterProperty bellatorMastProp = gridMasterPlantItems.TableControl.Table.CurrentRecord.GetData() as BELLATORMasterProperty;
+                    BELLATORMasterProperty bellatorMastProp = gchildTable.ParentTable.CurrentRecord.GetData() as BELLATORMasterProperty;
                     //Check for Mapping if Present, cannot change Mode
                     bool isMapping = CheckForMapping(bellatorMastProp);
                     if (!isMapping)
@@ -1478,7 +1478,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                     // attributes of the same master component.
                     if (strValue=="6") // Weighted Average
                     {
-                        BELLATORMasterProperty bellatorMastProp = gridMasterPlantItems.TableControl.Table.CurrentRecord.GetData() as BELLATORMasterProperty;
+                        BELLATORMasterProperty bellatorMastProp = gchildTable.ParentTable.CurrentRecord.GetData() as BELLATORMasterProperty;
                         BELLATORMasterProperties masterPropsByType = _bellatorMasterProperties.GetMasterPropertiesByType(bellatorMastProp.ComponentID);
                         WeighedAverageMapping wavgMapping = new WeighedAverageMapping(masterPropsByType, bellatorMastProp);
                         wavgMapping.ShowDialog();
@@ -1487,7 +1487,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                     // If user changes the value from weighedaverage to something else then delete the weighedfactormapping
                     if (strValueDisp == "6"&& strValueDisp != strValue)
                     {
-                        BELLATORMasterProperty bellatorMastProp = gridMasterPlantItems.TableControl.Table.CurrentRecord.GetData() as BELLATORMasterProperty;
+                        BELLATORMasterProperty bellatorMastProp = gchildTable.ParentTable.CurrentRecord.GetData() as BELLATORMasterProperty;
                         BELLATORWeightedFacterMapping wightedFactor = BELLATORModel.WeightedFacterMappings.GetWeightedFacterFromPropID(bellatorMastProp.PropID);
                         BELLATORModel.WeightedFacterMappings.Remove(wightedFactor);
                         _app.DBManagerObj.CommitCollection(BELLATORModel.WeightedFacterMappings.GetChanges());
@@ -1501,7 +1501,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                         return;
                     strValue = gridMasterPlantItems.TableControl.CurrentCell.Renderer.ControlValue.ToString();
                     string strValueDisp = ((GridStyleInfo)gridTM[iRowIndex, iColumnIndex]).CellValue.ToString();
-                    BELLATORMasterProperty bellatorMastProp = gridMasterPlantItems.TableControl.Table.CurrentRecord.GetData() as BELLATORMasterProperty;
+                    BELLATORMasterProperty bellatorMastProp = gchildTable.ParentTable.CurrentRecord.GetData() as BELLATORMasterProperty;
                     if (strValueDisp != strValue)
                     {
                         // When a UOM type was already set, the change is confirmed and committed
