@@ -122,6 +122,12 @@ namespace Valnoria.Tests
                 AssertNoFaults(view);
                 Syncfusion.Grouping.Record listed = Assert.Single(((GridGroupingControl)Field(view, "gridComponentHistMapping")).Table.Records);
                 Assert.Equal(mapping.MappingId, ((BELLATORHistPropCompPropMapping)listed.GetData()).MappingId);
+                // Its row shows the attribute's and the point's names, not their ids.
+                var mappings = (GridGroupingControl)Field(view, "gridComponentHistMapping");
+                int row = PlantItemEntryTests.RowOf(mappings, e => e == listed);
+                Func<int, string> shown = col => mappings.TableControl.GetCellRenderer(row, col).Model.GetActiveText(mappings.TableControl.GetViewStyleInfo(row, col));
+                Assert.Equal("Flow", shown(1));
+                Assert.Equal("FI-101", shown(2));
             }
             finally
             {
