@@ -188,6 +188,85 @@ namespace Valnoria.Tests
             return view;
         }
 
+        private static IEnumerable<Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl> Grids(Control control)
+        {
+            foreach (Control child in control.Controls)
+            {
+                if (child is Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl grid) yield return grid;
+                foreach (var inner in Grids(child)) yield return inner;
+            }
+        }
+
+        /// <summary>The user clicks the IsSelected check box of a record's row.</summary>
+        private static void Tick(Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl grid, Syncfusion.Grouping.Record record)
+        {
+            var td = (Syncfusion.Windows.Forms.Grid.Grouping.GridTableDescriptor)record.ParentTable.TableDescriptor;
+            PlantItemEntryTests.Click(grid, PlantItemEntryTests.RowOf(grid, e => e == record), td.ColumnToRowColIndex("IsSelected"));
+        }
+
+        /// <summary>
+        /// Search / Result(s) as the user runs it by clicks: the area checked in the level tree, the
+        /// plant item's and then its attribute's check boxes clicked (the attribute under its master
+        /// item's plus), Execute; the view shows the value. The plant items' select-all header,
+        /// clicked, ticks the plant item again after the user unticks it.
+        /// </summary>
+        [Fact]
+        public void TheInputOutputViewRunsThePlantItemAndAttributeTheUserTicks()
+        {
+            var view = (InputOutputViews)Open(200);
+            ((TreeView)Field(view, "trvLevels")).Nodes[0].Nodes[0].Checked = true;
+            var plantItems = (Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl)Field(view, "gridPlantItems");
+            var item = plantItems.Table.Records[0];
+            Tick(plantItems, item);
+            Assert.True(((BELLATORSiteComponent)item.GetData()).IsSelected);
+            Application.DoEvents();
+            Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl attributes = null;
+            Syncfusion.Grouping.Record flow = null;
+            foreach (var grid in Grids(view))
+                foreach (Syncfusion.Grouping.Record master in grid.Table.Records)
+                {
+                    if (master.GetData() is BELLATORMasterProperty a && a.Name == "Flow") { attributes = grid; flow = master; }
+                    foreach (Syncfusion.Grouping.NestedTable nested in master.NestedTables)
+                        foreach (Syncfusion.Grouping.Record r in nested.ChildTable.Records)
+                            if (r.GetData() is BELLATORMasterProperty p && p.Name == "Flow")
+                            {
+                                attributes = grid;
+                                if (!master.IsExpanded) PlantItemEntryTests.Click(grid, PlantItemEntryTests.RowOf(grid, e => e == master), 0);
+                                flow = r;
+                            }
+                }
+
+            Assert.NotNull(flow);
+            Tick(attributes, flow);
+            Assert.True(((BELLATORMasterProperty)flow.GetData()).IsSelected);
+            ((Button)Field(view, "btnExec")).PerformClick();
+            AssertNoFaults();
+            AssertShowsTheValue((Control)Field(view, "pnlGridContainer"));
+
+            Tick(plantItems, item);
+            Assert.False(((BELLATORSiteComponent)item.GetData()).IsSelected);
+            int row, col;
+            plantItems.TableDescriptor.ColumnToRowColIndex("IsSelected", out row, out col);
+            for (row = 1; row < plantItems.TableModel.RowCount; row++)
+                if (plantItems.TableModel[row, col + 1].TableCellIdentity.TableCellType == Syncfusion.Windows.Forms.Grid.Grouping.GridTableCellType.ColumnHeaderCell) break;
+            PlantItemEntryTests.Click(plantItems, row, col + 1);
+            Assert.True(((BELLATORSiteComponent)item.GetData()).IsSelected);
+            // Closed, the window asks whether to save the search: the user answers No.
+            Application.Idle += AnswerNo;
+            try { view.Close(); }
+            finally { Application.Idle -= AnswerNo; }
+        }
+
+        private static void AnswerNo(object sender, EventArgs e)
+        {
+            var open = new Form[Application.OpenForms.Count];
+            ((ICollection)Application.OpenForms).CopyTo(open, 0);
+            foreach (Form form in open)
+                if (form.Visible && form.Modal)
+                    foreach (Control control in form.Controls)
+                        if (control is Button button && button.Text == "No") button.PerformClick();
+        }
+
         private static void AssertShowsTheValue(Control grids)
         {
             List<string> texts = CellTexts(grids);

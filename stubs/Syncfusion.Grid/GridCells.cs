@@ -215,8 +215,11 @@ namespace Syncfusion.Windows.Forms.Grid
         protected virtual void OnClick(int rowIndex, int colIndex, MouseEventArgs e) { }
         protected virtual void OnMouseUp(int rowIndex, int colIndex, MouseEventArgs e) { }
         public void RaiseMouseUp(int rowIndex, int colIndex, MouseEventArgs e) => OnMouseUp(rowIndex, colIndex, e);
-        internal void RaiseClick(int rowIndex, int colIndex, MouseEventArgs e) => OnClick(rowIndex, colIndex, e);
-        internal void Draw(Graphics g, Rectangle bounds, int rowIndex, int colIndex, GridStyleInfo style) => OnDraw(g, bounds, rowIndex, colIndex, style);
+        internal void RaiseClick(int rowIndex, int colIndex, MouseEventArgs e) => Shown(Grid.GetViewStyleInfo(rowIndex, colIndex)).OnClick(rowIndex, colIndex, e);
+        internal void Draw(Graphics g, Rectangle bounds, int rowIndex, int colIndex, GridStyleInfo style) => Shown(style).OnDraw(g, bounds, rowIndex, colIndex, style);
+        /// <summary>A cell that the style handlers make a check box (a select-all column header) draws and ticks as one.</summary>
+        GridCellRendererBase Shown(GridStyleInfo style) => !(this is GridCheckBoxCellRenderer) && style.CellType != null && Grid.Model.CellModels[style.CellType] is GridCheckBoxCellModel m ? checkBox ?? (checkBox = m.CreateRenderer(Grid)) : this;
+        GridCellRendererBase checkBox;
 
         /// <summary>Fills the cell with its interior and writes its text in the text colour and alignment.</summary>
         protected virtual void OnDraw(Graphics g, Rectangle clientRectangle, int rowIndex, int colIndex, GridStyleInfo style)

@@ -516,9 +516,33 @@ namespace Syncfusion.Grouping
             return true;
         }
 
+        /// <summary>The top tables shown, looked at whenever the program is idle: one whose list was changed behind its
+        /// back is shown again, as a bound grid follows its list.</summary>
+        static readonly List<WeakReference<Table>> watched = new List<WeakReference<Table>>();
+        bool isWatched;
+        static bool idleHooked;
+        static void FollowWatchedLists(object sender, EventArgs e)
+        {
+            foreach (var w in watched.ToArray())
+                if (!w.TryGetTarget(out var t)) watched.Remove(w);
+                else if (t.FollowList()) t.Engine?.OnTableChanged(t);
+        }
+
         internal void Ensure()
         {
-            if (all != null) return;
+            if (ParentRecord == null && !isWatched)
+            {
+                isWatched = true;
+                if (!idleHooked) { idleHooked = true; Application.Idle += FollowWatchedLists; }
+                watched.Add(new WeakReference<Table>(this));
+            }
+            if (all != null)
+            {
+                // A top table follows items added to or removed from its list behind its back (the screens refill lists
+                // that raise no change events), and is shown again once the work at hand (maybe a layout) is done.
+                if (OwnerNestedTable != null || !FollowList()) return;
+                System.Threading.SynchronizationContext.Current?.Post(_ => Engine?.OnTableChanged(this), null);
+            }
             var list = SourceList;
             all = new List<Record>();
             props = list == null ? null : ListBindingHelper.GetListItemProperties(ItemsSource ?? list);
