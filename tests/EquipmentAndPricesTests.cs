@@ -109,18 +109,20 @@ namespace Valnoria.Tests
             string id = null;
             try
             {
+                // Typed into the definitions' add-new row, the new definition's row clicked, P-101's Select box clicked.
                 var equipment = (GridGroupingControl)Field(window, "gridComplexEquipment");
-                Record row = equipment.Table.AddNewRecord;
-                row.SetCurrent();
-                row.SetValue("Name", "Pump train");
-                row.EndEdit();
+                PlantItemEntryTests.AddRow(equipment, equipment.Table, "Name", "Pump train");
                 AssertNoFaults();
                 foreach (Record r in equipment.Table.Records)
-                    if ((string)r.GetValue("Name") == "Pump train") { r.SetCurrent(); id = (string)r.GetValue("ComplexEquipID"); }
+                    if ((string)r.GetValue("Name") == "Pump train")
+                    {
+                        PlantItemEntryTests.Click(equipment, PlantItemEntryTests.RowOf(equipment, e => e == r), 1);
+                        id = (string)r.GetValue("ComplexEquipID");
+                    }
                 var items = (GridGroupingControl)Field(window, "gridSiteComponents");
                 string select = items.TableDescriptor.UnboundFields[0].Name;
                 foreach (Record r in items.Table.Records)
-                    if ((string)r.GetValue("Name") == "P-101") { r.SetValue(select, true); r.EndEdit(); }
+                    if ((string)r.GetValue("Name") == "P-101") PlantItemEntryTests.Click(items, PlantItemEntryTests.RowOf(items, e => e == r), items.TableDescriptor.ColumnToRowColIndex(select));
                 AssertNoFaults();
                 Save(window);
                 Assert.Equal("Pump train", Sql("SELECT [Name] FROM [ComplexEquipment] WHERE [ComplexEquipID] = @value", id));
