@@ -160,8 +160,8 @@ namespace Valnoria.Tests
                 var properties = (GridGroupingControl)Field(window, "gridMasterProperties");
                 string select = properties.TableDescriptor.UnboundFields[0].Name;
                 Record flow = Assert.Single(properties.Table.Records);
-                flow.SetValue(select, true);
-                flow.EndEdit();
+                // The user clicks Flow's Select box.
+                PlantItemEntryTests.Click(properties, PlantItemEntryTests.RowOf(properties, e => e == flow), properties.TableDescriptor.ColumnToRowColIndex(select));
                 ((Button)Field(window, "button3")).PerformClick();
                 AssertNoFaults();
                 Save(window);
