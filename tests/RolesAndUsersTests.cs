@@ -222,8 +222,8 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
-        /// Users (10) > Change Password on a user: the login then takes the new password and
-        /// refuses the old one.
+        /// Users (10) > Change Password on the user whose row the user clicked: the login then takes
+        /// the new password and refuses the old one.
         /// </summary>
         [Fact]
         public void APasswordChangedFromTheUsersPaneIsTheOneTheLoginTakes()
@@ -232,15 +232,28 @@ namespace Valnoria.Tests
             using (MainWindow window = ShowPane("10"))
             {
                 Control pane = Field<UCContainer>(window, "ucContainer1").ActivePane;
-                var logins = (BELLATORLogins)pane.GetType().GetField("_bellatorLogins", Private).GetValue(pane);
-                // Change Password takes the grid's current user.
-                var current = (CurrencyManager)pane.BindingContext[logins];
-                current.Position = logins.IndexOf(logins.Cast<BELLATORLogin>().Single(l => l.UserName == user));
-                var dialog = new ChangePasswordDialog((BELLATORLogin)current.Current);
-                Field<TextBox>(dialog, "txtPassword").Text = "new-pw";
-                Field<TextBox>(dialog, "txtConfirmPassword").Text = "new-pw";
-                Click(dialog, "btnOK_Click");
-                Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                // The user clicks the user's row (not the first) and its menu's Change Password; the dialog, for that
+                // user, takes the new password twice and OK.
+                var grid = Field<Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl>(pane, "gridUsers");
+                var row = grid.Table.Records.Single(r => ((BELLATORLogin)r.GetData()).UserName == user);
+                Assert.NotEqual(0, row.Index);
+                PlantItemEntryTests.Click(grid, PlantItemEntryTests.RowOf(grid, e => e == row), 1);
+                string shownFor = null;
+                EventHandler answer = (s, e) =>
+                {
+                    foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+                        if (form is ChangePasswordDialog dialog && form.Visible)
+                        {
+                            shownFor = Field<TextBox>(dialog, "txtUserName").Text;
+                            Field<TextBox>(dialog, "txtPassword").Text = "new-pw";
+                            Field<TextBox>(dialog, "txtConfirmPassword").Text = "new-pw";
+                            Click(dialog, "btnOK_Click");
+                        }
+                };
+                Application.Idle += answer;
+                try { Click(pane, "ctxtmnuChangePassword_Click"); }
+                finally { Application.Idle -= answer; }
+                Assert.Equal(user, shownFor);
             }
             Assert.True(new DBManager(_connection).Login(user, "new-pw"));
             Assert.False(new DBManager(_connection).Login(user, "old-pw"));
