@@ -169,6 +169,10 @@ namespace Valnoria.Tests
                 // Leaving the box writes the choice to the set through its binding (Mono's
                 // ContainerControl.Validate, which the panel calls, does not).
                 source.DataBindings["Text"].WriteValue();
+                // The user ticks the project's mode in the Select Mod Run grid.
+                var modes = (Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl)Field(panel, "gridModes");
+                PlantItemEntryTests.Click(modes, PlantItemEntryTests.RowOf(modes, e => e.Kind == Syncfusion.Grouping.DisplayElementKind.Record), modes.TableDescriptor.ColumnToRowColIndex(modes.TableDescriptor.Columns[0].Name));
+                Assert.Single(((Valnoria.LightRidge.PEAdvisor.GridUtilities.GridUnBoundColumn)Field(panel, "_unBoundModes")).GetSelectedRecords());
                 // The data set of the panel's data window, saved as a run saves its data sets.
                 var set = _pe.App.ActiveRunControlSet;
                 dataSet.Name = "Run control panel test";
