@@ -285,6 +285,59 @@ namespace Valnoria.Tests
             }
         }
 
+        /// <summary>The texts of the rows the view's grids show (hidden rows left out).</summary>
+        private static List<string> ShownTexts(Control control)
+        {
+            var texts = new List<string>();
+            foreach (Control child in control.Controls)
+            {
+                if (child is Syncfusion.Windows.Forms.Grid.GridControl grid)
+                    for (int row = 0; row <= grid.RowCount; row++)
+                        if (!grid.Model.IsRowHidden(row))
+                            for (int col = 0; col <= grid.ColCount; col++) texts.Add(grid[row, col].Text);
+                texts.AddRange(ShownTexts(child));
+            }
+            return texts;
+        }
+
+        /// <summary>
+        /// In the saved view form (410) run for P-101's Flow, the user opens the Properties List
+        /// (Result Attributes Window), clicks Flow's Select box off and Applies: the view no longer
+        /// shows Flow's row.
+        /// </summary>
+        [Fact]
+        public void AnAttributeUntickedInTheResultAttributesWindowLeavesTheView()
+        {
+            _pe.Log.Clear();
+            _pe.Errors.Clear();
+            Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(410));
+            var view = (Form)_pe.App.LRRUIManagerObj._windowStore[410];
+            try
+            {
+                var tree = (TreeView)Field(view, "trvMasterProps");
+                Find(tree.Nodes, "P-101").Checked = true;
+                Find(tree.Nodes, "Flow").Checked = true;
+                view.GetType().GetMethod("btnExec_Click", Private).Invoke(view, new object[] { view, EventArgs.Empty });
+                Assert.Contains(ShownTexts(view), t => t.EndsWith("Flow")); // "[S] - Flow": the attribute's row
+                view.GetType().GetMethod("ShowPropertyList").Invoke(view, null);
+                var list = (Form)Field(view, "_resultPropertiesWindow");
+                var grid = (Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl)Field(list, "gridResultProperties");
+                Syncfusion.Grouping.Record flow = null;
+                foreach (Syncfusion.Grouping.Record r in grid.Table.Records)
+                    if (Convert.ToString(r.GetValue("Name")).EndsWith("Flow")) flow = r;
+                Assert.NotNull(flow);
+                PlantItemEntryTests.Click(grid, PlantItemEntryTests.RowOf(grid, e => e == flow), grid.TableDescriptor.ColumnToRowColIndex(grid.TableDescriptor.Columns[0].Name));
+                Assert.Single(((Valnoria.LightRidge.PEAdvisor.GridUtilities.GridUnBoundColumn)Field(list, "_unBound")).GetUnSelectedRecords());
+                ((Button)Field(list, "btnApply")).PerformClick();
+                AssertNoFaults();
+                Assert.DoesNotContain(ShownTexts(view), t => t.EndsWith("Flow"));
+            }
+            finally
+            {
+                Close(410);
+            }
+        }
+
         /// <summary>
         /// In the saved view form (410) the user ticks P-101 and its Flow, runs the view and saves
         /// it as a unified view (its Save View button and dialog: a name at the root folder); ticked
