@@ -120,8 +120,18 @@ namespace Valnoria.Tests
         {
             Form view = Open(400);
             Control pane = ShowCriteria(view);
-            Tick(view, "gridGroupedProperties", "PropertyType", "Vibration spectrum");
-            TickAll(view, "gridPlantItems");
+            // The user clicks the type's check box, then the plant items' select-all header box.
+            var types = (GridGroupingControl)Field(view, "gridGroupedProperties");
+            Syncfusion.Grouping.Record type = null;
+            foreach (Syncfusion.Grouping.Record r in types.Table.Records)
+                if (Convert.ToString(r.GetValue("PropertyType")) == "Vibration spectrum") type = r;
+            PlantItemEntryTests.Click(types, PlantItemEntryTests.RowOf(types, e => e == type), types.TableDescriptor.ColumnToRowColIndex("IsSelected"));
+            Assert.True((bool)type.GetValue("IsSelected"));
+            var items = (GridGroupingControl)Field(view, "gridPlantItems");
+            int row, col;
+            items.TableDescriptor.ColumnToRowColIndex("IsSelected", out row, out col);
+            for (row = 1; items.TableModel[row, col + 1].TableCellIdentity.TableCellType != GridTableCellType.ColumnHeaderCell; row++) { }
+            PlantItemEntryTests.Click(items, row, col + 1);
             ((Button)Field(view, "btnExecute")).PerformClick();
             AssertNoFaults();
             Assert.False(pane.Visible);
