@@ -146,11 +146,13 @@ namespace Valnoria.Tests
                     if ((string)r.GetValue("ComponentName") == "Blower") blowerRow = r;
                 // The user opens the master's attributes with its row header's plus and types one into their add-new row.
                 Click(mastersGrid, RowOf(mastersGrid, e => e == blowerRow), 0);
-                AddRow(mastersGrid, blowerRow.NestedTables["Properties"].ChildTable.Table, "Name", "Speed");
+                AddRow(mastersGrid, blowerRow.NestedTables["Properties"].ChildTable.Table, "Name", "Speed", "Direction", "Output");
                 Save(masters);
                 masterID = (string)blowerRow.GetValue("ID");
                 Assert.Equal("Blower", Scalar("SELECT [Name] FROM [MasterComponentTypes] WHERE [ID] = @value", masterID));
                 Assert.Equal("Speed", Scalar("SELECT [Name] FROM [MasterProperties] WHERE [ComponentTypeID] = @value", masterID));
+                // Its I/o, picked from the nested drop-down of the directions: Output.
+                Assert.Equal("2", Scalar("SELECT [DirectionType] FROM [MasterProperties] WHERE [ComponentTypeID] = @value", masterID));
 
                 Form items = OpenAndAdd(130, "gridSiteComponent", "Name", "B-201", "MasterComponentType", "Blower", "PlantUnit", "Unit 3 plant");
                 // The user selects the new plant item's row for the tool bar's Master Properties.
