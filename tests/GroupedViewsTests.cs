@@ -62,16 +62,17 @@ namespace Valnoria.Tests
             return texts;
         }
 
-        /// <summary>Ticks the record of a picking grid whose column has the text, as a user does.</summary>
+        /// <summary>Ticks the check box of the record of a picking grid whose column has the text, as a user does: a click on it.</summary>
         private static void Tick(Form view, string grid, string column, string text)
         {
-            foreach (Syncfusion.Grouping.Record record in ((GridGroupingControl)Field(view, grid)).Table.Records)
+            var control = (GridGroupingControl)Field(view, grid);
+            Application.DoEvents();
+            int row = PlantItemEntryTests.RowOf(control, e => e.Kind == Syncfusion.Grouping.DisplayElementKind.Record && Convert.ToString(((Syncfusion.Grouping.Record)e).GetValue(column)) == text);
+            Assert.True(row > 0, text + " is not listed in " + grid);
+            PlantItemEntryTests.Click(control, row, control.TableDescriptor.ColumnToRowColIndex("IsSelected"));
+            foreach (Syncfusion.Grouping.Record record in control.Table.Records)
                 if (Convert.ToString(record.GetValue(column)) == text)
-                {
-                    record.SetValue("IsSelected", true);
-                    return;
-                }
-            Assert.True(false, text + " is not listed in " + grid);
+                    Assert.True(((BaseObject)record.GetData()).IsSelected, text + " is not ticked in " + grid);
         }
 
         /// <summary>
@@ -92,7 +93,7 @@ namespace Valnoria.Tests
 
         /// <summary>
         /// Ticks the check box in the header of a picking grid's IsSelected column, as a user
-        /// does to pick all the items it lists: the view's own handler of the cell's new text.
+        /// does to pick all the items it lists: a click on it.
         /// </summary>
         private static void TickAll(Form view, string grid)
         {
@@ -103,8 +104,9 @@ namespace Valnoria.Tests
             {
                 var header = (GridTableCellStyleInfo)control.TableControl.GetViewStyleInfo(row, col + 1);
                 if (header.TableCellIdentity.TableCellType != GridTableCellType.ColumnHeaderCell) continue;
-                view.GetType().GetMethod(grid + "_SaveCellText", Private).Invoke(view,
-                    new object[] { control, new GridCellTextEventArgs("True", header) });
+                PlantItemEntryTests.Click(control, row, col + 1);
+                foreach (Syncfusion.Grouping.Record record in control.Table.Records)
+                    Assert.True(((BaseObject)record.GetData()).IsSelected, grid + " has an item the header's check box did not tick");
                 return;
             }
             Assert.True(false, grid + " shows no header");
