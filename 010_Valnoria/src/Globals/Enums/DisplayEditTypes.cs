@@ -15,14 +15,14 @@ namespace Valnoria.Globals.Enums
 		// The other names the parts use for the same edit modes.
 		ReadOnly = READONLY, READ_ONLY = READONLY, Readonly = READONLY, eReadOnly = READONLY,
 		NonEditable = READONLY, NotEditable = READONLY, NON_EDITABLE = READONLY,
-		DET_UNEDITABLE = READONLY, DE_NOEDIT = READONLY, Fixed = READONLY, Readable = READONLY,
+		DET_UNEDITABLE = READONLY, DE_NOEDIT = READONLY, Fixed = READONLY,
 		Read = READONLY, Label = READONLY, Display = READONLY, DisplayOnly = READONLY, View = READONLY,
 		NoControl = READONLY,
 		Invisible = READONLY, Hidden = READONLY, EditModeOff = READONLY,
 		None = READONLY, NONE = READONLY,
 		CreateOnly = CREATEONLY, START_ONLY = CREATEONLY, EditControlToCreateRecordAndViewOnly = CREATEONLY,
-		// Disabled marks no edit mode of its own: the grids check for READONLY alone (master plant items are typed).
-		Disabled = ALLOWEDIT, DISABLED = ALLOWEDIT, Disable = ALLOWEDIT,
+		// Disabled and Readable mark no edit mode of their own: the grids check for READONLY alone (master plant items, the recording database, remoting server and refrigerant rows are typed).
+		Disabled = ALLOWEDIT, DISABLED = ALLOWEDIT, Disable = ALLOWEDIT, Readable = ALLOWEDIT,
 		Default = ALLOWEDIT, Editable = ALLOWEDIT, editable = ALLOWEDIT, EDITABLE = ALLOWEDIT, Edit = ALLOWEDIT,
 		Edited = ALLOWEDIT, EditBox = ALLOWEDIT, EditText = ALLOWEDIT, ReadWrite = ALLOWEDIT,
 		Readwrite = ALLOWEDIT, DE_EDIT = ALLOWEDIT, DET_EDITABLE = ALLOWEDIT, EditModeOn = ALLOWEDIT,
