@@ -189,6 +189,42 @@ namespace Valnoria.Tests
             }
         }
 
+        /// <summary>
+        /// The Recording Values Information page: the recording database typed into its grid's
+        /// add-new row and saved through the window is the RecordingValuesDBConnectionInfos row.
+        /// </summary>
+        [Fact]
+        public void TheRecordingValuesPageSavesADatabaseTypedIntoItsGrid()
+        {
+            // The program's start marks the collections initialized before its message loop.
+            bool wasInitialized = Valnoria.BusinessObjects.CustomCollection.IsInitialized;
+            Valnoria.BusinessObjects.CustomCollection.IsInitialized = true;
+            Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(260));
+            Options form = (Options)_pe.App.LRRUIManagerObj._windowStore[260];
+            var connections = _pe.App.GetOptions().RecordingValuesConnectionObj;
+            try
+            {
+                TreeView tree = (TreeView)form.Controls["tvOptions"];
+                OptionsUserControl window = (OptionsUserControl)form.Controls["panel1"].Controls["userControlOptionsMain"];
+                foreach (TreeNode group in tree.Nodes)
+                    foreach (TreeNode node in group.Nodes)
+                        if ((string)node.Tag == "SID_15") tree.SelectedNode = node;
+                var grid = (Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl)window.GetControl("SID_15").Controls.Find("gridInfo", true)[0];
+                PlantItemEntryTests.AddRow(grid, grid.Table, "DatabaseName", "RecordedValues", "DatabaseType", "SQLSERVER", "ServerName", "127.0.0.1");
+                form.Save();
+
+                Assert.Equal("127.0.0.1", Sql("SELECT [ServerName] FROM [RecordingValuesDBConnectionInfos] WHERE [DatabaseName] = @value", "RecordedValues"));
+            }
+            finally
+            {
+                Sql("DELETE FROM [RecordingValuesDBConnectionInfos] WHERE [DatabaseName] = @value", "RecordedValues");
+                for (int i = connections.Count - 1; i >= 0; i--)
+                    if (connections[i].DatabaseName == "RecordedValues") connections.RemoveAt(i);
+                form.Close();
+                Valnoria.BusinessObjects.CustomCollection.IsInitialized = wasInitialized;
+            }
+        }
+
         /// <summary>Runs SQL with @value; returns the first column of the first row.</summary>
         private object Sql(string sql, string value)
         {
