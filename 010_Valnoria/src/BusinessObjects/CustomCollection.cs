@@ -258,7 +258,9 @@ namespace Valnoria.BusinessObjects
         }
 
         /// <summary>
-        /// Marks every item as saved and unchanged and forgets the removed items.
+        /// Marks the items just committed (changed ones) as saved, every item as unchanged, and forgets the
+        /// removed items; an item made in memory and never changed (a default value the model made at its
+        /// load) stays unsaved, so a later edit inserts it.
         /// </summary>
         public virtual void RefreshCollection()
         {
@@ -267,7 +269,7 @@ namespace Valnoria.BusinessObjects
                 BaseObject bo = item as BaseObject;
                 if (bo != null)
                 {
-                    bo.IsPersistent = true;
+                    if (bo.ObjectState != DBOperation.UNCHANGED) bo.IsPersistent = true;
                     bo.ResetObjectState();
                 }
             }
