@@ -175,6 +175,82 @@ namespace Valnoria.Tests
             }
             finally
             {
+                DeleteSaved(masterID, wasInitialized);
+            }
+        }
+
+        /// <summary>
+        /// In 100 the user adds the master plant item "Pump" with its attribute "Flow" and saves; in 130 the plant
+        /// item "P-101" of it with the master's attributes, and saves. At the next start (the model loaded again)
+        /// Flow has the value rows the model makes; under P-101's Flow the user types 41.5 into the first mode's
+        /// value cell and saves. The value is in the database.
+        /// </summary>
+        [Fact]
+        public void AValueTypedIntoAPlantItemsAttributeIsSaved()
+        {
+            bool wasInitialized = CustomCollection.IsInitialized;
+            CustomCollection.IsInitialized = true;
+            string masterID = null;
+            try
+            {
+                Form masters = OpenAndAdd(100, "gridMasterPlantItems", "ComponentName", "Pump", "ComponentID", "Rotating equipment");
+                var mastersGrid = (GridGroupingControl)Field(masters, "gridMasterPlantItems");
+                Record pump = null;
+                foreach (Record r in mastersGrid.Table.Records)
+                    if ((string)r.GetValue("ComponentName") == "Pump") pump = r;
+                Click(mastersGrid, RowOf(mastersGrid, e => e == pump), 0);
+                AddRow(mastersGrid, pump.NestedTables["Properties"].ChildTable.Table, "Name", "Flow");
+                Save(masters);
+                masterID = (string)pump.GetValue("ID");
+
+                Form items = OpenAndAdd(130, "gridSiteComponent", "Name", "P-101", "MasterComponentType", "Pump", "PlantUnit", "Unit 3 plant");
+                var grid = (GridGroupingControl)Field(items, "gridSiteComponent");
+                Record p101 = null;
+                foreach (Record r in grid.Table.Records)
+                    if ((string)r.GetValue("Name") == "P-101") p101 = r;
+                Click(grid, RowOf(grid, e => e == p101), 1);
+                Application.Idle += TakeAllMasterProperties;
+                try { ((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)Field(items, "barMasterProperties")).PerformClick(); }
+                finally { Application.Idle -= TakeAllMasterProperties; }
+                Save(items);
+                items.Close();
+                // The model loaded as at the program's start, before objects track their changes.
+                CustomCollection.IsInitialized = false;
+                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+                CustomCollection.IsInitialized = true;
+                Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(130));
+                items = (Form)_pe.App.LRRUIManagerObj._windowStore[130];
+                grid = (GridGroupingControl)Field(items, "gridSiteComponent");
+                foreach (Record r in grid.Table.Records)
+                    if ((string)r.GetValue("Name") == "P-101") p101 = r;
+                // The user opens P-101's attributes and Flow's values with their pluses and types into the first value.
+                Click(grid, RowOf(grid, e => e == p101), 0);
+                Record flow = (Record)p101.NestedTables["Properties"].ChildTable.Records[0];
+                Click(grid, RowOf(grid, e => e == flow), 0);
+                Record value = (Record)flow.NestedTables["PropertyValues"].ChildTable.Records[0];
+                var td = (GridTableDescriptor)value.ParentTableDescriptor;
+                int row = RowOf(grid, e => e == value), col = td.ColumnToRowColIndex(td.VisibleColumns.Find(c => c.MappingName == "PropertyValue").Name);
+                Click(grid, row, col);
+                foreach (char c in "41.5")
+                {
+                    User(grid.TableControl, "OnKeyDown", new KeyEventArgs(c == '.' ? Keys.OemPeriod : (Keys)c));
+                    User(grid.TableControl, "OnKeyPress", new KeyPressEventArgs(c));
+                }
+                User(grid.TableControl, "OnKeyDown", new KeyEventArgs(Keys.Enter));
+                Save(items);
+                string id = ((BELLATORSiteComponentPropertyValue)value.GetData()).SiteComponentPropertyID;
+                Assert.Equal("41.5", Scalar("SELECT MAX([PropertyValue]) FROM [SiteComponentPropertyValue] WHERE [SiteComponentPropertyID] = @value", id));
+            }
+            finally
+            {
+                DeleteSaved(masterID, wasInitialized);
+            }
+        }
+
+        /// <summary>Closes 130 and 100 and deletes the master plant item, its plant items and what hangs on them.</summary>
+        private void DeleteSaved(string masterID, bool wasInitialized)
+        {
+            {
                 // The windows are closed as the user closes them: open, they keep handling the model's changes.
                 foreach (int id in new[] { 130, 100 })
                     if (_pe.App.LRRUIManagerObj._windowStore.ContainsKey(id))
