@@ -273,7 +273,9 @@ namespace Valnoria.Tests
                 Assert.True(_pe.MainFrame.BarItemRightColMovement.Enabled);
                 _pe.MainFrame.BarItemRightColMovement.PerformClick();
                 Assert.Equal("P-102", grid[1, col].Text);
-                Assert.Equal("P-101", grid[1, col + 1].Text);
+                int next = col + 1;
+                while (grid[1, next].Text == "") next++; // the plant item's other modes' columns
+                Assert.Equal("P-101", grid[1, next].Text);
                 AssertNoFaults();
             }
             finally { Close(410); }
