@@ -237,7 +237,8 @@ namespace Valnoria.Tests
                 Tick(view, "gridGroupedProperties", "PropertyType", "Composition");
                 // The user ticks the qualifier's check box in the type's nested table of the qualifier grid.
                 var qualifiers = (GridGroupingControl)Field(view, "gridQualifiers");
-                Application.DoEvents();
+                // The program goes idle after the click, as its message loop does (Mono's DoEvents raises no Idle).
+                Application.RaiseIdle(EventArgs.Empty);
                 int typeRow = PlantItemEntryTests.RowOf(qualifiers, e => e.Kind == Syncfusion.Grouping.DisplayElementKind.Record && e.ParentTable == qualifiers.Table);
                 Assert.True(typeRow > 0, "the qualifier grid shows no type");
                 if (!((Syncfusion.Grouping.Record)qualifiers.TableModel.GetDisplayElementAt(typeRow)).IsExpanded) PlantItemEntryTests.Click(qualifiers, typeRow, 0);

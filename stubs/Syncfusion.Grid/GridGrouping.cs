@@ -148,15 +148,20 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         public bool Contains(string name) => this[name] != null;
     }
 
+    /// <summary>The rows a table shows; a change to the caption, headers, filter bar or add-new rows lays the grid out again.</summary>
     public class GridGroupOptions
     {
-        public string CaptionText { get; set; }
-        public bool ShowCaption { get; set; } = true;
+        internal Action Changed;
+        T Set<T>(ref T field, T value) { if (!Equals(field, value)) { field = value; Changed?.Invoke(); } return value; }
+        string captionText;
+        bool showCaption = true, showColumnHeaders = true, addNewBefore, addNewAfter, showFilterBar;
+        public string CaptionText { get => captionText; set => Set(ref captionText, value); }
+        public bool ShowCaption { get => showCaption; set => Set(ref showCaption, value); }
         public bool ShowCaptionPlusMinus { get; set; } = true;
-        public bool ShowColumnHeaders { get; set; } = true;
-        public bool ShowAddNewRecordBeforeDetails { get; set; }
-        public bool ShowAddNewRecordAfterDetails { get; set; }
-        public bool ShowFilterBar { get; set; }
+        public bool ShowColumnHeaders { get => showColumnHeaders; set => Set(ref showColumnHeaders, value); }
+        public bool ShowAddNewRecordBeforeDetails { get => addNewBefore; set => Set(ref addNewBefore, value); }
+        public bool ShowAddNewRecordAfterDetails { get => addNewAfter; set => Set(ref addNewAfter, value); }
+        public bool ShowFilterBar { get => showFilterBar; set => Set(ref showFilterBar, value); }
         public bool ShowGroupHeader { get; set; }
         public bool ShowSummaries { get; set; } = true;
         public bool IsExpandedInitialValue { get; set; } = true;
@@ -208,7 +213,12 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
 
     public class GridTableDescriptor : TableDescriptor
     {
-        public GridTableDescriptor() { Relations = new GridRelationDescriptorCollection(this); Columns.Changed = () => Engine?.OnDescriptorChanged(this); }
+        public GridTableDescriptor()
+        {
+            Relations = new GridRelationDescriptorCollection(this);
+            Columns.Changed = () => Engine?.OnDescriptorChanged(this);
+            TopLevelGroupOptions.Changed = () => Engine?.OnTableChanged(Engine.Table);
+        }
         public GridColumnDescriptorCollection Columns { get; } = new GridColumnDescriptorCollection();
         public GridRelationDescriptorCollection Relations { get; }
         protected internal override IList<RelationDescriptor> RelationDescriptors => Relations.ConvertAll(r => (RelationDescriptor)r);
@@ -219,7 +229,8 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         readonly GridTableOptions tableOptions = new GridTableOptions();
         public GridSummaryRowDescriptorCollection SummaryRows { get; } = new GridSummaryRowDescriptorCollection();
         public bool AllowEdit { get; set; } = true;
-        public bool AllowNew { get; set; } = true;
+        public bool AllowNew { get => allowNew; set { if (allowNew != value) { allowNew = value; Engine?.OnTableChanged(Engine.Table); } } }
+        bool allowNew = true;
         public bool AllowRemove { get; set; } = true;
         public bool IsForeignKeyRelationChildTableDescriptor() => ParentRelation != null && ParentRelation.RelationKind == RelationKind.ForeignKey;
         public new GridRelationDescriptor ParentRelation { get => base.ParentRelation as GridRelationDescriptor; set => base.ParentRelation = value; }
@@ -285,6 +296,7 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
     {
         public GridTableOptions TableOptions { get; } = new GridTableOptions();
         public GridGroupOptions NestedTableGroupOptions { get; } = new GridGroupOptions();
+        public GridEngine() { NestedTableGroupOptions.Changed = () => OnTableChanged(Table); }
         protected override TableDescriptor CreateTableDescriptor() => new GridTableDescriptor();
         protected override Table CreateTable(TableDescriptor td) => new GridTable(this, (GridTableDescriptor)td);
         public new GridTableDescriptor TableDescriptor => (GridTableDescriptor)base.TableDescriptor;
@@ -857,7 +869,31 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
             get { int i = table.Records.IndexOf(table.PositionRecord); return i >= 0 ? i : Count > 0 ? 0 : -1; }
             set { if (value >= 0 && value < table.Records.Count) table.Records[value].SetCurrent(); }
         }
-        public IList List => table.SourceList;
+        public IList List => table.SourceList == null ? null : new FollowedList(table);
+    }
+
+    /// <summary>A table's source list as its currency manager hands it: items added or removed through it show at once.</summary>
+    class FollowedList : IList
+    {
+        readonly Table table;
+        readonly IList list;
+        internal FollowedList(Table table) { this.table = table; list = table.SourceList; }
+        T Changed<T>(T result) { table.Invalidate(); table.Engine?.OnTableChanged(table); return result; }
+        public int Add(object value) => Changed(list.Add(value));
+        public void Clear() { list.Clear(); Changed(0); }
+        public void Insert(int index, object value) { list.Insert(index, value); Changed(0); }
+        public void Remove(object value) { list.Remove(value); Changed(0); }
+        public void RemoveAt(int index) { list.RemoveAt(index); Changed(0); }
+        public object this[int index] { get => list[index]; set { list[index] = value; Changed(0); } }
+        public bool Contains(object value) => list.Contains(value);
+        public int IndexOf(object value) => list.IndexOf(value);
+        public bool IsFixedSize => list.IsFixedSize;
+        public bool IsReadOnly => list.IsReadOnly;
+        public int Count => list.Count;
+        public bool IsSynchronized => list.IsSynchronized;
+        public object SyncRoot => list.SyncRoot;
+        public void CopyTo(Array array, int index) => list.CopyTo(array, index);
+        public IEnumerator GetEnumerator() => list.GetEnumerator();
     }
 
     public class GridTableControlEventArgs : EventArgs
