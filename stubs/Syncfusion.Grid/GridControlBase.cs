@@ -280,7 +280,12 @@ namespace Syncfusion.Windows.Forms.Grid
         {
             string type = Model[rowIndex, colIndex].CellType ?? "TextBox";
             GridCellRendererBase r;
-            if (!renderers.TryGetValue(type, out r)) renderers[type] = r = Model.CellModels[type].CreateRenderer(this);
+            if (!renderers.TryGetValue(type, out r))
+            {
+                renderers[type] = r = Model.CellModels[type].CreateRenderer(this);
+                // Escape in the open drop-down's list closes it, as in the grid's combo box.
+                if (r is GridComboBoxCellRenderer cb) cb.ListBoxPart.KeyDown += (s, e) => { if (e.KeyCode == Keys.Escape) CurrentCell.CloseDropDown(PopupCloseType.Canceled); };
+            }
             return r;
         }
 
@@ -540,7 +545,7 @@ namespace Syncfusion.Windows.Forms.Grid
                 case Keys.Down: case Keys.Enter: if (r < Model.RowCount) CurrentCell.MoveTo(r + 1, c); else CurrentCell.EndEdit(); break;
                 case Keys.Left: if (!CurrentCell.IsEditing && c > Model.Cols.HeaderCount + 1) CurrentCell.MoveTo(r, c - 1); break;
                 case Keys.Right: case Keys.Tab: if (!CurrentCell.IsEditing && c < Model.ColCount) CurrentCell.MoveTo(r, c + 1); break;
-                case Keys.Escape: CurrentCell.RejectChanges(); break;
+                case Keys.Escape: if (CurrentCell.Renderer is GridComboBoxCellRenderer cb && cb.ListBoxPart.Parent != null) CurrentCell.CloseDropDown(PopupCloseType.Canceled); else CurrentCell.RejectChanges(); break;
                 case Keys.F2: CurrentCell.BeginEdit(); break;
                 case Keys.F4: CurrentCell.ShowDropDown(); break;
                 case Keys.Back: if (CurrentCell.IsEditing && CurrentCell.Renderer.ControlText.Length > 0) { var t = CurrentCell.Renderer.ControlText; CurrentCell.Renderer.ControlText = t.Substring(0, t.Length - 1); Invalidate(); } break;
