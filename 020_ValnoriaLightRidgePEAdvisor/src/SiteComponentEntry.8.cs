@@ -354,7 +354,8 @@ namespace Valnoria.LightRidge.PEAdvisor
 			// collapsed.
 			if (recordType != "0" && recordType != "1" && recordType != "2" && recordType != "")
 			{
-				((Element)e.Record).GetRecord().NestedTables["GroupedProperties"].IsExpanded= false;
+				if (((Element)e.Record).GetRecord().NestedTables["GroupedProperties"] != null)
+					((Element)e.Record).GetRecord().NestedTables["GroupedProperties"].IsExpanded= false;
 			}
 		}
 
