@@ -512,7 +512,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                                 // The values are removed from the in-memory model first and then
                                 // batch-deleted in the database, so the two stay aligned if the
                                 // delete succeeds.
-                                _app.DBManagerObj.ExecuteBatchDelete(tmpSiteCompPropValues);
+                                _app.DBManagerObj.ExecuteBatchDelete(siteCompPropValues);
                             }
                             else
                             {
