@@ -578,6 +578,8 @@ namespace Syncfusion.Grouping
             records = shown;
             topGroup = new Group(this, null, TableDescriptor.Name, null);
             elements = new List<Element>();
+            // A nested table's elements begin with its caption and column header rows, as the grouping grid's do.
+            if (OwnerNestedTable != null) { elements.Add(new CaptionElement(this, null)); elements.Add(new ColumnHeaderElement(this)); }
             BuildGroups(topGroup, shown, 0);
             if (current != null && current != addNew && !records.Contains(current)) current = null;
             SelectedRecords.RemoveAll(r => !records.Contains(r));
