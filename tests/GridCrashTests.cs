@@ -1,9 +1,12 @@
 // Crashes of PEAdvisor found on the grid screens, each driven as the user met it.
+using System;
+using System.Collections.Generic;
 using System.Reflection;
 using System.Windows.Forms;
 using Syncfusion.Grouping;
 using Record = Syncfusion.Grouping.Record;
 using Syncfusion.Windows.Forms.Grid.Grouping;
+using Valnoria.BusinessObjects;
 using Valnoria.LightRidge.BusinessObjects;
 using Xunit;
 
@@ -16,6 +19,92 @@ namespace Valnoria.Tests
         public GridCrashTests(PEAdvisorWithAPlantItem model)
         {
             _pe = model.PE;
+        }
+
+        private const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
+
+        private int Sql(string sql, string value)
+        {
+            var adapter = new Valnoria.Database.DataAdapter();
+            var options = _pe.App.GetOptions();
+            adapter.Initialized(options.DataBaseConnectionInfosObj[options.SelectedDBIndex]);
+            using (var connection = new System.Data.SqlClient.SqlConnection(adapter.GetConnectionString()))
+            {
+                connection.Open();
+                var command = new System.Data.SqlClient.SqlCommand(sql, connection);
+                command.Parameters.AddWithValue("@value", value);
+                return Convert.ToInt32(command.ExecuteScalar() ?? 0);
+            }
+        }
+
+        /// <summary>
+        /// 100: a saved attribute of P-101's master, simple with a value on P-101, is given a data array
+        /// type in the Simplegroup drop-down and saved; the old values go (Save threw NullReferenceException
+        /// in DBManager.ExecuteBatchDelete).
+        /// </summary>
+        [Fact]
+        public void ASavedAttributesTypeChangeIsSavedIn100()
+        {
+            BELLATORSiteComponent item = null;
+            foreach (BELLATORSiteComponent s in BELLATORModel.SiteComponentsObj)
+                if (s.Name == "P-101") item = s;
+            var head = new BELLATORMasterProperty();
+            head.Name = "Head";
+            head.ComponentID = item.MasterComponentType;
+            head.Type = "1";
+            head.ModeID = true;
+            head.Direction = "1";
+            BELLATORModel.MasterComponentPropertiesObj.Add(head);
+            _pe.App.DBManagerObj.CommitCollection(BELLATORModel.MasterComponentPropertiesObj.GetChanges());
+            var property = new BELLATORSiteComponentProperty();
+            property.Name = head.Name;
+            property.PropertyID = head.PropID;
+            property.ComponentID = item.SiteComponentID;
+            property.Type = "1";
+            property.ModeID = true;
+            BELLATORModel.SiteComponentPropertiesObj.Add(property);
+            _pe.App.DBManagerObj.CommitCollection(BELLATORModel.SiteComponentPropertiesObj.GetChanges());
+            var value = new BELLATORSiteComponentPropertyValue();
+            value.SiteComponentPropertyID = property.ID;
+            value.ModeID = "1";
+            value.Direction = "1";
+            value.PropertyValue = "30";
+            BELLATORModel.PropertyValuesObj.Add(value);
+            _pe.App.DBManagerObj.CommitCollection(BELLATORModel.PropertyValuesObj.GetChanges());
+            BELLATORModel.Initialize(_pe.App.DBManagerObj);
+            Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(100));
+            var window = (Form)_pe.App.LRRUIManagerObj._windowStore[100];
+            try
+            {
+                var grid = (GridGroupingControl)window.GetType().GetField("gridMasterPlantItems", Private).GetValue(window);
+                PlantItemEntryTests.Click(grid, PlantItemEntryTests.RowOf(grid, e => e.IsRecord() && e.GetData() is BELLATORMasterComponent m && m.ID == item.MasterComponentType), 0);
+                int row = PlantItemEntryTests.RowOf(grid, e => e.IsRecord() && e.GetData() is BELLATORMasterProperty p && p.PropID == head.PropID);
+                var td = (GridTableDescriptor)grid.TableModel.GetDisplayElementAt(row).ParentTable.TableDescriptor;
+                int col = td.ColumnToRowColIndex(td.VisibleColumns.Find(c => c.MappingName == "Type" || c.MappingName.StartsWith("Type_")).Name);
+                PlantItemEntryTests.Click(grid, row, col);
+                PlantItemEntryTests.Click(grid, row, col, true);
+                var list = ((Syncfusion.Windows.Forms.Grid.GridComboBoxCellRenderer)grid.TableControl.CurrentCell.Renderer).ListBoxPart;
+                list.SelectedIndex = list.FindStringExact("Vibration spectrum");
+                typeof(Control).GetMethod("OnMouseUp", Private).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0) });
+                PlantItemEntryTests.Click(grid, PlantItemEntryTests.RowOf(grid, e => e.IsRecord() && e.GetData() is BELLATORMasterComponent m && m.ID == item.MasterComponentType), 1);
+                _pe.Errors.Clear();
+                window.Activate();
+                _pe.MainFrame.GetType().GetMethod("barSave_Click", Private).Invoke(_pe.MainFrame, new object[] { null, EventArgs.Empty });
+                Assert.Empty(_pe.Errors);
+                Assert.Equal(0, Sql("SELECT COUNT(*) FROM [SiteComponentPropertyValue] WHERE [SiteComponentPropertyID] = @value", property.ID));
+                Assert.Equal(1, Sql("SELECT COUNT(*) FROM [SiteComponentProperties] WHERE [SiteComponentPropID] = @value AND [Type] = '3'", property.ID));
+            }
+            finally
+            {
+                window.Close();
+                Sql("DELETE FROM [SiteGroupPropertyQualifierValue] WHERE [GroupPropertyID] IN (SELECT [GroupPropertyID] FROM [SiteComponentGroupedProperties] WHERE [SiteComponentPropID] = @value)", property.ID);
+                Sql("DELETE FROM [SiteComponentGroupedProperties] WHERE [SiteComponentPropID] = @value", property.ID);
+                Sql("DELETE FROM [SiteComponentPropertyValue] WHERE [SiteComponentPropertyID] = @value", property.ID);
+                Sql("DELETE FROM [SiteComponentProperties] WHERE [SiteComponentPropID] = @value", property.ID);
+                Sql("DELETE FROM [GroupedProperties] WHERE [MasterPropertyID] = @value", head.PropID);
+                Sql("DELETE FROM [MasterProperties] WHERE [PropertyID] = @value", head.PropID);
+                BELLATORModel.Initialize(_pe.App.DBManagerObj);
+            }
         }
 
         /// <summary>
