@@ -471,6 +471,7 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
             if (canAdd && opts.ShowAddNewRecordBeforeDetails) Rows2.Add(t.AddNewRecord);
             foreach (var e in t.Elements)
             {
+                if (e.Kind == DisplayElementKind.ColumnHeader || e is CaptionElement c && c.ParentGroup == null) continue; // added above
                 Rows2.Add(e);
                 if (e is Record r && r.IsExpanded)
                     foreach (NestedTable nt in r.NestedTables)
