@@ -131,6 +131,7 @@ namespace Valnoria.Tests
             CustomCollection.IsInitialized = true;
             LRRUIManager ui = _pe.App.LRRUIManagerObj;
             string fileID = null;
+            BELLATORSiteComponentPropertyValue flowValue = null;
             try
             {
                 _pe.Log.Clear();
@@ -175,16 +176,23 @@ namespace Valnoria.Tests
                 _pe.App.DBManagerObj.PopulateCollection(levels);
                 Assert.Contains(levels.Cast<BELLATORSearchGroupLevel>(), level => level.LevelID == fileID);
                 Assert.Equal(_name, BELLATORModel.SavedViews.GetSavedViewFromID(fileID)?.SavedViewName);
+                // P-101's Flow changes after the save (as 130 changes it); 270 shows the value it has now.
+                flowValue = BELLATORModel.PropertyValuesObj.GetPropValueBysiteCompAndModeID(symbol.Labels.Cast<BELLATORLabel>().Single(l => l.IsParent).ID, "1");
+                flowValue.PropertyValue = "13.5";
                 BELLATORViewManager.OpenGraphics(saved);
                 AssertNoFaults();
                 Canvas shown = (Canvas)ui.GetOperatorScreen().GetTabControl().SelectedTab.Controls[0];
                 Assert.Equal(fileID, shown.FileID);
                 var node = Assert.Single(shown.Model.Nodes.Cast<object>());
                 Assert.Equal("Equipment", ((Node)node).Name);
-                Assert.Contains("12.50", ((Node)node).Labels.Cast<Syncfusion.Windows.Forms.Diagram.Label>().Select(l => l.Text));
+                var value = ((Node)node).Labels.Cast<Syncfusion.Windows.Forms.Diagram.Label>().Single(l => l.Text == "13.50");
+                // Drawn in the value's fore colour over its graphics back colour: readable.
+                Assert.Equal(flowValue.GetForeColor().ToArgb(), value.FontStyle.Color.ToArgb());
+                Assert.NotEqual(value.FontStyle.Color.ToArgb(), value.BackgroundStyle.Color.ToArgb());
             }
             finally
             {
+                if (flowValue != null) flowValue.PropertyValue = "12.5";
                 foreach (int id in new[] { 270, 160 })
                     if (ui._windowStore.ContainsKey(id)) ((Form)ui._windowStore[id]).Close();
                 if (fileID != null) Delete(fileID);

@@ -1287,9 +1287,9 @@ namespace Valnoria.LightRidge.PEAdvisor
                 BELLATORLabel uomLbl = null;
                 if (propertiesMappingMode == GraphicsManagers.PropertiesMappingMode.OPEN || propertiesMappingMode == GraphicsManagers.PropertiesMappingMode.NONE)
                 {
-                    // uomTypeObj and uomLbl are used here before any null check.
+                    // uomLbl is used here before any null check.
                     uomLbl = GraphicsUtilities.GetUOMLabel(mySymbol.Labels[_labelindex] as BELLATORLabel);
-                    LRRUOMs uoms = BELLATORModel.ChildModel.GetUOMsFromUOMTypeID(uomTypeObj.UOMTypeID);
+                    LRRUOMs uoms = BELLATORModel.ChildModel.GetUOMsFromUOMTypeID(uomTypeObj == null ? null : uomTypeObj.UOMTypeID);
                     bool addUOMLbl = true;
                     // The default UOM is written only when the label's current unit does not
                     // belong to this UOM type, so a unit the user chose is kept.

@@ -824,9 +824,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 			}
 			if (!isEVVColor)
 				lbl.BackgroundStyle.Color = lrrscpv.GetGraphicsBackColor();
-			// This assignment overwrites whichever background colour was set above with the fore
-			// colour.
-			lbl.BackgroundStyle.Color = lrrscpv.GetForeColor(); ;
+			lbl.FontStyle.Color = lrrscpv.GetForeColor(); ;
 			Color border = lrrscpv.GetBorderColor();
 			int borderthickness = lrrscpv.GetBorderThickness();
 			lbl.FontStyle.Underline = lrrscpv.GetUnderLine();
