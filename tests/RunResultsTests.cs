@@ -202,9 +202,10 @@ namespace Valnoria.Tests
 
         /// <summary>
         /// The Run menu opens the panel; the user picks the offline source, optionally ticks Record
-        /// Run with a run's name, and runs the entered window, whose data set holds FI-101 at 13.
+        /// Run with a run's name, and runs the entered window, whose data set holds FI-101 at 13
+        /// (or, with a window's units and size given, the set an earlier run saved for it).
         /// </summary>
-        private void RunOffline(string recordAs)
+        private void RunOffline(string recordAs, string units = null, string size = null)
         {
             _pe.Log.Clear();
             _pe.Errors.Clear();
@@ -224,8 +225,8 @@ namespace Valnoria.Tests
                 var window = _pe.App.ActiveRunControlSet.DataWindowObj;
                 int oldSize = window.DataWindowSize; string oldUnits = window.DataWindowUnits;
                 _undo.Add(() => { window.DataWindowSize = oldSize; window.DataWindowUnits = oldUnits; });
-                ((ComboBox)Field(panel, "cmbDataWindowUnits")).SelectedItem = "Hr";
-                ((TextBox)Field(panel, "txtDataWindowSize")).Text = "1";
+                ((ComboBox)Field(panel, "cmbDataWindowUnits")).SelectedItem = units ?? "Hr";
+                ((TextBox)Field(panel, "txtDataWindowSize")).Text = size ?? "1";
                 if (recordAs != null)
                 {
                     var record = (CheckBox)Field(panel, "chkRecordValues");
@@ -237,20 +238,7 @@ namespace Valnoria.Tests
                     Assert.Equal(recordAs, name.Text);
                 }
                 var set = _pe.App.ActiveRunControlSet;
-                var dataSet = new BELLATORHistSavedSet();
-                dataSet.Name = "Run results test";
-                dataSet.StartTime = set.DataWindowObj.StartTime;
-                dataSet.EndTime = dataSet.StartTime.AddHours(1);
-                dataSet.ObjectState = Valnoria.Globals.Enums.DBOperation.Create;
-                var point = new LordaVexPoint();
-                point.DataSetID = dataSet.ID;
-                point.HistTag = "FI-101";
-                point.StartOfPeriodValue = point.EndOfPeriodValue = point.SpotValue = point.AverageValueForPeriodEntered = "13";
-                point.ObjectState = Valnoria.Globals.Enums.DBOperation.Create;
-                var store = (Valnoria.LightRidge.HistorianConnect.TuningHistorian)_pe.App.LoadedOffLineHistorianAssemblies[_pe.App.TUNNING];
-                store.CommitObject(dataSet);
-                store.CommitObject(point);
-                _undo.Add(() => { point.MarkForDeletion(); store.CommitObject(point); dataSet.MarkForDeletion(); store.CommitObject(dataSet); });
+                if (units == null) MakeDataSet(set.DataWindowObj.StartTime);
 
                 ((Button)Field(panel, "btnRunEnteredWindow")).PerformClick();
                 for (DateTime until = DateTime.Now.AddSeconds(60); !completed && DateTime.Now < until; System.Threading.Thread.Sleep(20))
@@ -267,12 +255,32 @@ namespace Valnoria.Tests
             }
         }
 
+        /// <summary>A data set of the hour from the given start holding FI-101 at 13.</summary>
+        private void MakeDataSet(DateTime start)
+        {
+            var dataSet = new BELLATORHistSavedSet();
+            dataSet.Name = "Run results test";
+            dataSet.StartTime = start;
+            dataSet.EndTime = dataSet.StartTime.AddHours(1);
+            dataSet.ObjectState = Valnoria.Globals.Enums.DBOperation.Create;
+            var point = new LordaVexPoint();
+            point.DataSetID = dataSet.ID;
+            point.HistTag = "FI-101";
+            point.StartOfPeriodValue = point.EndOfPeriodValue = point.SpotValue = point.AverageValueForPeriodEntered = "13";
+            point.ObjectState = Valnoria.Globals.Enums.DBOperation.Create;
+            var store = (Valnoria.LightRidge.HistorianConnect.TuningHistorian)_pe.App.LoadedOffLineHistorianAssemblies[_pe.App.TUNNING];
+            store.CommitObject(dataSet);
+            store.CommitObject(point);
+            _undo.Add(() => { point.MarkForDeletion(); store.CommitObject(point); dataSet.MarkForDeletion(); store.CommitObject(dataSet); });
+        }
+
         /// <summary>
         /// FI-101's source the PI historian's online connection (remote, at the stand-in, which serves
         /// FI-101 up to now), no tuning database: a run of the panel's online source (its first entry)
-        /// advanced to now takes the served value for P-101's Flow.
+        /// advanced to now, with Save data in PE-Advisor Online Plant Database ticked, takes the served
+        /// value for P-101's Flow and saves it; an offline run of its window takes the saved value.
         /// </summary>
-        [Fact(Skip = "Passes alone, but its online run keeps cycling after the panel closes and holds the next test (ViewTrendPlotsTheTrendedValuesOfARun): not yet traced")]
+        [Fact]
         public void AnOnlineRunTakesThePIHistoriansValue()
         {
             using (var host = new Valnoria.Stubs.Historians.HistorianServerDomain("LordaVexService"))
@@ -304,7 +312,7 @@ namespace Valnoria.Tests
                 var options = _pe.App.GetOptions();
                 var tunings = options.TuningConnectionObj.Cast<BELLATORTuningConnection>().ToList();
                 options.TuningConnectionObj.Clear();
-                _undo.Add(() => tunings.ForEach(t => options.TuningConnectionObj.Add(t)));
+                _undo.Add(() => tunings.ForEach(t => { if (!options.TuningConnectionObj.Contains(t)) options.TuningConnectionObj.Add(t); }));
                 _pe.App.LoadedOffLineHistorianAssemblies.Remove(_pe.App.TUNNING);
                 // The program's start connects the online historians.
                 Assert.True(_pe.App.RunControllerObj.Initialize());
@@ -324,23 +332,50 @@ namespace Valnoria.Tests
                     // with no units picked (a new database's run set has none) is read back as 0.
                     var window = _pe.App.ActiveRunControlSet.DataWindowObj;
                     int oldSize = window.DataWindowSize; string oldUnits = window.DataWindowUnits;
-                    _undo.Add(() => { window.DataWindowSize = oldSize; window.DataWindowUnits = oldUnits; });
+                    // The run moves the window up to now: put back, or the next test's hour from
+                    // its start would end in the future and its run wait for it.
+                    DateTime oldStart = window.StartTime, oldEnd = window.EndTime;
+                    _undo.Add(() => { window.DataWindowSize = oldSize; window.DataWindowUnits = oldUnits; window.StartTime = oldStart; window.EndTime = oldEnd; });
                     var units = (ComboBox)Field(panel, "cmbDataWindowUnits");
                     units.SelectedItem = "Min";
                     units.DataBindings["Text"].WriteValue();
                     var size = (TextBox)Field(panel, "txtDataWindowSize");
                     size.Text = "5";
                     size.DataBindings["Text"].WriteValue();
+                    var save = (CheckBox)Field(panel, "chkSaveOfflinehistorian");
+                    save.Checked = true;
+                    save.DataBindings["Checked"].WriteValue();
+                    _undo.Add(() =>
+                    {
+                        _pe.App.ActiveRunControlSet.SaveToOfflineHistorian = false;
+                        var sets = new BELLATORHistSavedSets();
+                        _pe.App.DBManagerObj.PopulateCollection(sets);
+                        var points = new LordaVexPoints();
+                        _pe.App.DBManagerObj.PopulateCollection(points);
+                        foreach (LordaVexPoint point in points) if (point.HistTag == "FI-101") point.MarkForDeletion();
+                        foreach (BELLATORHistSavedSet set in sets) if (set.Name.StartsWith("DataSet ")) set.MarkForDeletion();
+                        _pe.App.DBManagerObj.CommitCollection(points);
+                        _pe.App.DBManagerObj.CommitCollection(sets);
+                    });
                     ((Button)Field(panel, "btnRunAdvance")).PerformClick();
                     for (DateTime until = DateTime.Now.AddSeconds(60); !completed && DateTime.Now < until; System.Threading.Thread.Sleep(20))
                         Application.DoEvents();
                     Assert.True(completed);
+                    save.Checked = false;
+                    save.DataBindings["Checked"].WriteValue();
                 }
                 finally
                 {
                     _pe.App.RunControllerObj.RunCompleted -= done;
                     panel.Close();
                 }
+                Assert.Equal("41.5", _flow.GetValueObjectForPropertyMode("1").PropertyValue);
+                // The tuning database named again in the options (the offline source checks it) and
+                // the value typed over in the meantime; the offline run of the online run's window.
+                tunings.ForEach(t => options.TuningConnectionObj.Add(t));
+                Assert.True(_pe.App.RunControllerObj.Initialize());
+                _flow.GetValueObjectForPropertyMode("1").PropertyValue = "12.5";
+                RunOffline(null, "Min", "5");
                 Assert.Equal("41.5", _flow.GetValueObjectForPropertyMode("1").PropertyValue);
             }
         }
