@@ -783,8 +783,16 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 
 				// GetChanges is called again so the committed set includes the ModeID updates made
 				// above.
-				_app.DBManagerObj.CommitCollection(_bellatorPropertyTypes.GetChanges()) ;
+				BELLATORPropertyTypes committedTypes = _bellatorPropertyTypes.GetChanges();
+				_app.DBManagerObj.CommitCollection(committedTypes) ;
 				OptionsUserControl.saved = true;
+				// New groups are added to the shared model so their components and qualifiers,
+				// and the other screens, find them without a reload.
+				foreach (BELLATORPropertyType committedType in committedTypes)
+				{
+					if (committedType.ObjectState == Valnoria.Globals.Enums.DBOperation.New && !committedType.HasError)
+						Valnoria.LightRidge.BusinessObjects.BELLATORModel.ChildModel.PropertyTypes.Add(committedType);
+				}
 			}
 
 			if(_bellatorPropertyTypes.HasError)
