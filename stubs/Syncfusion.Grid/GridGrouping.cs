@@ -699,6 +699,9 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
             TableControl.CurrentCellKeyDown += (s, e) => TableControlCurrentCellKeyDown?.Invoke(this, new GridTableControlKeyEventArgs(TableControl, e));
             TableControl.CurrentCellKeyPress += (s, e) => TableControlCurrentCellKeyPress?.Invoke(this, new GridTableControlKeyPressEventArgs(TableControl, e));
             TableControl.CurrentCellStartEditing += (s, e) => { var a = new GridTableControlCancelEventArgs(TableControl, e); TableControlCurrentCellStartEditing?.Invoke(this, a); };
+            // Editing a cell of the add-new row begins its record, so the new item is there while the cell is edited
+            // (a drop-down's close handler reads it, as 100's Simplegroup does before anything is typed).
+            TableControl.CurrentCellStartEditing += (s, e) => { if (!e.Cancel) (TableModel.GetDisplayElementAt(TableControl.CurrentCell.RowIndex) as AddNewRecord)?.BeginEdit(); };
             TableControl.CurrentCellChanging += (s, e) => { var a = new GridTableControlCancelEventArgs(TableControl, e); TableControlCurrentCellChanging?.Invoke(this, a); };
             TableControl.CurrentCellValidating += (s, e) => { var a = new GridTableControlCancelEventArgs(TableControl, e); TableControlCurrentCellValidating?.Invoke(this, a); };
             TableControl.CurrentCellCloseDropDown += (s, e) => TableControlCurrentCellCloseDropDown?.Invoke(this, new GridTableControlPopupClosedEventArgs(TableControl, e));
