@@ -598,16 +598,17 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
                         // A bool field shows as a check box, as the grouping grid shows it.
                         if (column.FieldDescriptor?.FieldPropertyType == typeof(bool) && !style.HasValue("CellType")) style.CellType = "CheckBox";
                         if (column.ReadOnly || !td.AllowEdit && type != GridTableCellType.AddNewRecordFieldCell) style.ReadOnly = true;
-                        // A foreign-key reference column drops down the related items' names.
+                        // A foreign-key reference column drops down the related items' names; a choice gives the
+                        // related item's key (100's and 130's Simplegroup handlers read the type's ID from it).
                         var fk = td.ForeignKey(column.MappingName);
                         var related = fk == null ? null : table.Engine.SourceListSet[fk.ChildTableName ?? fk.Name]?.List;
                         if (related != null)
                         {
                             var shown = ListBindingHelper.GetListItemProperties(related).Find(column.MappingName.Substring(fk.Name.Length + 1), true);
-                            var names = new System.Collections.Specialized.StringCollection();
-                            foreach (var item in related) { var n = Convert.ToString(shown?.GetValue(item)); if (!names.Contains(n)) names.Add(n); }
                             style.CellType = "ComboBox";
-                            style.ChoiceList = names;
+                            style.DataSource = related;
+                            style.DisplayMember = shown?.Name ?? "";
+                            style.ValueMember = fk.RelationKeys.Count > 0 ? fk.RelationKeys[0].ChildKeyFieldName : style.DisplayMember;
                             style.ExclusiveChoiceList = true;
                         }
                     }

@@ -240,8 +240,8 @@ namespace Syncfusion.Grouping
             return child == null || child.Count == 0 ? null : TypeDescriptor.GetProperties(child[0]).Find(fieldName.Substring(fk.Name.Length + 1), true)?.GetValue(child[0]);
         }
 
-        /// <summary>Sets a foreign-key reference field ("relation_field") by the related item that shows that value:
-        /// the keys of that item go into this record's key fields.</summary>
+        /// <summary>Sets a foreign-key reference field ("relation_field") by the related item that shows that value (or
+        /// has it as its key, as the field's drop-down gives it): the keys of that item go into this record's key fields.</summary>
         bool SetForeignKey(string fieldName, object value)
         {
             var fk = ParentTable.TableDescriptor.ForeignKey(fieldName);
@@ -250,7 +250,8 @@ namespace Syncfusion.Grouping
             var props = ListBindingHelper.GetListItemProperties(source);
             var shown = props.Find(fieldName.Substring(fk.Name.Length + 1), true);
             foreach (var item in source)
-                if (shown != null && Convert.ToString(shown.GetValue(item)) == Convert.ToString(value))
+                if (shown != null && Convert.ToString(shown.GetValue(item)) == Convert.ToString(value)
+                    || fk.RelationKeys.Count > 0 && Convert.ToString(props.Find(fk.RelationKeys[0].ChildKeyFieldName, true)?.GetValue(item)) == Convert.ToString(value))
                 {
                     foreach (var k in fk.RelationKeys) SetValue(k.ParentKeyFieldName, props.Find(k.ChildKeyFieldName, true)?.GetValue(item));
                     return true;
@@ -671,6 +672,8 @@ namespace Syncfusion.Grouping
                 above.current = null; above.currentNested = t.OwnerNestedTable;
             }
             Engine.RaiseCurrentRecordContextChange(this, r, CurrentRecordAction.EnterRecordComplete);
+            // The position in the records moved (the Chemical Components page lists the chosen group's rows on it).
+            if (r != null) Engine.RaiseCurrentRecordContextChange(this, r, CurrentRecordAction.FlatItemChanged);
             Engine.RaiseCurrentRecordContextChange(this, r, CurrentRecordAction.RecordContextChanged);
             Engine.OnTableChanged(this);
             return true;
