@@ -143,6 +143,149 @@ namespace Valnoria.Tests
             Assert.Contains("4.20", texts);
         }
 
+        /// <summary>The main window's Save command on a window, as its tool bar button does; nothing is logged as a fault.</summary>
+        private void SaveWindow(Form window)
+        {
+            _pe.Log.Clear();
+            _pe.Errors.Clear();
+            window.Activate();
+            _pe.MainFrame.GetType().GetMethod("barSave_Click", Private).Invoke(_pe.MainFrame, new object[] { null, EventArgs.Empty });
+            AssertNoFaults();
+        }
+
+        /// <summary>The grouping grid's record of the item that matches.</summary>
+        private static Syncfusion.Grouping.Record RecordOf(GridGroupingControl grid, Predicate<object> item)
+        {
+            foreach (Syncfusion.Grouping.Record r in grid.Table.Records)
+                if (item(r.GetData())) return r;
+            return null;
+        }
+
+        /// <summary>The user ticks the master attribute "Spectrum" in the Add Master Properties dialog and presses OK.</summary>
+        private static void TakeSpectrum(object sender, EventArgs e)
+        {
+            foreach (Form form in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
+                if (form is Valnoria.LightRidge.PEAdvisor.AddMasterProperties && form.Visible)
+                {
+                    var grid = (GridGroupingControl)Field(form, "gridMasterProperties");
+                    var spectrum = RecordOf(grid, o => ((BELLATORMasterProperty)o).Name == "Spectrum");
+                    PlantItemEntryTests.Click(grid, PlantItemEntryTests.RowOf(grid, el => el == spectrum), grid.TableDescriptor.ColumnToRowColIndex("IsSelected"));
+                    ((Button)Field(form, "btnOK")).PerformClick();
+                }
+        }
+
+        /// <summary>
+        /// 100, 130 and 400: under the master Pump the user types the data array attribute "Spectrum", its
+        /// Simplegroup picked from the drop-down (the data array type), and saves: it gets the type's entry. In 130
+        /// P-101 takes it (Add Master Properties) and is saved. In 400's View Criteria the user ticks the type and
+        /// P-101 and runs the view: P-101's Spectrum shows its entry row, and a value typed there is saved.
+        /// </summary>
+        [Fact]
+        public void ADataArrayAttributeTypedIn100ShowsItsEntryIn400()
+        {
+            string masterPropID = null;
+            try
+            {
+                Form masters = Open(100);
+                var grid = (GridGroupingControl)Field(masters, "gridMasterPlantItems");
+                var pump = RecordOf(grid, o => ((BELLATORMasterComponent)o).ComponentName == "Pump");
+                PlantItemEntryTests.Click(grid, PlantItemEntryTests.RowOf(grid, e => e == pump), 0);
+                PlantItemEntryTests.AddRow(grid, pump.NestedTables["Properties"].ChildTable.Table, "Type", "Vibration spectrum", "Name", "Spectrum", "Direction", "Input");
+                SaveWindow(masters);
+                masters.Close();
+                var spectrum = Find<BELLATORMasterProperty>(BELLATORModel.MasterComponentPropertiesObj, m => m.Name == "Spectrum");
+                masterPropID = spectrum.PropID;
+                Assert.Equal("3", spectrum.Type);
+                Assert.Equal(1, BELLATORModel.MasterGroupPropertiesObj.GetGroupPropertiesForPropTypeAndPropertyID("3", masterPropID).Count);
+
+                Form items = Open(130);
+                var itemsGrid = (GridGroupingControl)Field(items, "gridSiteComponent");
+                var p101 = RecordOf(itemsGrid, o => ((BELLATORSiteComponent)o).Name == "P-101");
+                PlantItemEntryTests.Click(itemsGrid, PlantItemEntryTests.RowOf(itemsGrid, e => e == p101), 1);
+                Application.Idle += TakeSpectrum;
+                try { ((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)Field(items, "barMasterProperties")).PerformClick(); }
+                finally { Application.Idle -= TakeSpectrum; }
+                SaveWindow(items);
+                items.Close();
+
+                Form view = Open(400);
+                Control pane = ShowCriteria(view);
+                // The user ticks the type and P-101 where they are not ticked yet (400 may be open from before).
+                foreach (var pick in new[] { new[] { "gridGroupedProperties", "PropertyType", "Vibration spectrum" }, new[] { "gridPlantItems", "Name", "P-101" } })
+                {
+                    var picking = (GridGroupingControl)Field(view, pick[0]);
+                    if (!((BaseObject)RecordOf(picking, o => Convert.ToString(TypeDescriptor(o, pick[1])) == pick[2]).GetData()).IsSelected) Tick(view, pick[0], pick[1], pick[2]);
+                }
+                ((Button)Field(view, "btnExecute")).PerformClick();
+                AssertNoFaults();
+                List<string> texts = CellTexts((Control)Field(view, "pnlGridContainer"));
+                Assert.Contains("Spectrum", texts);
+                Assert.Contains("1x running speed", texts);
+                // Spectrum's cell in the entry's row holds P-101's value (a cell with none is grey).
+                GridControl values = null;
+                foreach (Control c in AllControls((Control)Field(view, "pnlGridContainer"))) if (c is GridControl g && values == null) values = g;
+                int row = 1, col = 1;
+                while (values[row, 1].Text != "1x running speed") row++;
+                while (values[2, col].Text != "Spectrum") col++;
+                Assert.NotEqual(System.Drawing.Color.LightGray, values[row, col].BackColor);
+            }
+            finally
+            {
+                foreach (int id in new[] { 130, 100 })
+                    if (_pe.App.LRRUIManagerObj._windowStore.ContainsKey(id)) ((Form)_pe.App.LRRUIManagerObj._windowStore[id]).Close();
+                DeleteSpectrum(masterPropID);
+            }
+        }
+
+        private static object TypeDescriptor(object item, string property)
+        {
+            return System.ComponentModel.TypeDescriptor.GetProperties(item).Find(property, true).GetValue(item);
+        }
+
+        private static T Find<T>(CustomCollection collection, Predicate<T> match) where T : class
+        {
+            foreach (T item in collection)
+                if (match(item)) return item;
+            return null;
+        }
+
+        private static IEnumerable<Control> AllControls(Control control)
+        {
+            foreach (Control child in control.Controls)
+            {
+                yield return child;
+                foreach (Control inner in AllControls(child)) yield return inner;
+            }
+        }
+
+        /// <summary>Deletes the master attribute, P-101's copy of it and their grouped attributes and values.</summary>
+        private void DeleteSpectrum(string masterPropID)
+        {
+            if (masterPropID == null) return;
+            var saved = new List<BaseObject>();
+            foreach (BELLATORSiteComponentProperty property in BELLATORModel.SiteComponentPropertiesObj)
+                if (property.PropertyID == masterPropID)
+                {
+                    foreach (BELLATORSiteGroupPropertyQualifierValue value in BELLATORModel.SiteGroupPropertyQualifierValuesObj)
+                        if (value.SiteComponentPropID == property.ID) saved.Add(value);
+                    foreach (BELLATORSiteComponentGroupProperty group in BELLATORModel.SiteComponentGroupPropertiesObj)
+                        if (group.SiteComponentPropID == property.ID) saved.Add(group);
+                    saved.Add(property);
+                }
+            foreach (BELLATORGroupProperty group in BELLATORModel.MasterGroupPropertiesObj)
+                if (group.MasterPropertyID == masterPropID) saved.Add(group);
+            saved.Add(BELLATORModel.MasterComponentPropertiesObj.GetMasterPropertyByID(masterPropID));
+            foreach (BaseObject item in saved)
+            {
+                if (item == null) continue;
+                var collection = (CustomCollection)Activator.CreateInstance(item.Parent.GetType());
+                item.MarkForDeletion();
+                collection.Add(item);
+                _pe.App.DBManagerObj.CommitCollection(collection);
+            }
+            BELLATORModel.Initialize(_pe.App.DBManagerObj);
+        }
+
         /// <summary>The first node of a tree with the text.</summary>
         private static TreeNode Find(TreeNodeCollection nodes, string text)
         {

@@ -274,7 +274,8 @@ namespace Valnoria.LightRidge.PEAdvisor
 				am.ShowDialog(this);
 
 				// Only the properties ticked in the dialog are converted and added to the item and to
-				// the attributes the screen saves, as CopyMasterProperties adds them.
+				// the attributes the screen saves, with their values or grouped attributes, as
+				// CopyMasterProperties adds them.
 				foreach (Valnoria.LightRidge.BusinessObjects.BELLATORMasterProperty property in bellatorMasterProperty)
 				{
 					if (property.IsSelected)
@@ -283,6 +284,10 @@ namespace Valnoria.LightRidge.PEAdvisor
 						itemProperty.ComponentID = equipment.SiteComponentID;
 						_siteCompProperties.Add(itemProperty);
 						equipment.Properties.Add(itemProperty);
+						if (itemProperty.Type == "1")
+							CreatePropertyValues(itemProperty.ModeID, itemProperty.ID);
+						else
+							ConvertMasterGrpPropertiesToSiteGroupProperties(itemProperty, false);
 					}
 				}
 
