@@ -598,16 +598,17 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
                         // A bool field shows as a check box, as the grouping grid shows it.
                         if (column.FieldDescriptor?.FieldPropertyType == typeof(bool) && !style.HasValue("CellType")) style.CellType = "CheckBox";
                         if (column.ReadOnly || !td.AllowEdit && type != GridTableCellType.AddNewRecordFieldCell) style.ReadOnly = true;
-                        // A foreign-key reference column drops down the related items' names.
+                        // A foreign-key reference column drops down the related items' names; a choice gives the
+                        // related item's key (100's and 130's Simplegroup handlers read the type's ID from it).
                         var fk = td.ForeignKey(column.MappingName);
                         var related = fk == null ? null : table.Engine.SourceListSet[fk.ChildTableName ?? fk.Name]?.List;
                         if (related != null)
                         {
                             var shown = ListBindingHelper.GetListItemProperties(related).Find(column.MappingName.Substring(fk.Name.Length + 1), true);
-                            var names = new System.Collections.Specialized.StringCollection();
-                            foreach (var item in related) { var n = Convert.ToString(shown?.GetValue(item)); if (!names.Contains(n)) names.Add(n); }
                             style.CellType = "ComboBox";
-                            style.ChoiceList = names;
+                            style.DataSource = related;
+                            style.DisplayMember = shown?.Name ?? "";
+                            style.ValueMember = fk.RelationKeys.Count > 0 ? fk.RelationKeys[0].ChildKeyFieldName : style.DisplayMember;
                             style.ExclusiveChoiceList = true;
                         }
                     }
@@ -699,6 +700,9 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
             TableControl.CurrentCellKeyDown += (s, e) => TableControlCurrentCellKeyDown?.Invoke(this, new GridTableControlKeyEventArgs(TableControl, e));
             TableControl.CurrentCellKeyPress += (s, e) => TableControlCurrentCellKeyPress?.Invoke(this, new GridTableControlKeyPressEventArgs(TableControl, e));
             TableControl.CurrentCellStartEditing += (s, e) => { var a = new GridTableControlCancelEventArgs(TableControl, e); TableControlCurrentCellStartEditing?.Invoke(this, a); };
+            // Editing a cell of the add-new row begins its record, so the new item is there while the cell is edited
+            // (a drop-down's close handler reads it, as 100's Simplegroup does before anything is typed).
+            TableControl.CurrentCellStartEditing += (s, e) => { if (!e.Cancel) (TableModel.GetDisplayElementAt(TableControl.CurrentCell.RowIndex) as AddNewRecord)?.BeginEdit(); };
             TableControl.CurrentCellChanging += (s, e) => { var a = new GridTableControlCancelEventArgs(TableControl, e); TableControlCurrentCellChanging?.Invoke(this, a); };
             TableControl.CurrentCellValidating += (s, e) => { var a = new GridTableControlCancelEventArgs(TableControl, e); TableControlCurrentCellValidating?.Invoke(this, a); };
             TableControl.CurrentCellCloseDropDown += (s, e) => TableControlCurrentCellCloseDropDown?.Invoke(this, new GridTableControlPopupClosedEventArgs(TableControl, e));
