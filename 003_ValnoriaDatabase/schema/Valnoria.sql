@@ -1445,6 +1445,17 @@ CREATE TABLE [RollUpValues] (
     PRIMARY KEY ([ID])
 );
 
+-- A level's value of a roll-up type in a mode, which the run works out and 630 shows, is a row
+-- that no screen adds: the database adds one for each level and mode when a roll-up type is
+-- added, and for each roll-up type and mode when a level is added.
+CREATE TRIGGER [RollUpTypeRollUpValues] ON [RollUpType] AFTER INSERT AS
+INSERT INTO [RollUpValues] ([ID], [LevelID], [RollUpTypeID], [ModeID], [UID], [TID])
+SELECT NEWID(), [Levels].[ID], inserted.[ID], [Mode].[ModeId], inserted.[UID], inserted.[TID] FROM inserted CROSS JOIN [Levels] CROSS JOIN [Mode];
+
+CREATE TRIGGER [LevelRollUpValues] ON [Levels] AFTER INSERT AS
+INSERT INTO [RollUpValues] ([ID], [LevelID], [RollUpTypeID], [ModeID], [UID], [TID])
+SELECT NEWID(), inserted.[ID], [RollUpType].[ID], [Mode].[ModeId], inserted.[UID], inserted.[TID] FROM inserted CROSS JOIN [RollUpType] CROSS JOIN [Mode];
+
 CREATE TABLE [RunRecords] (
     [RunID] NVARCHAR(255) NOT NULL,
     [RunName] NVARCHAR(MAX) NULL,

@@ -1,7 +1,7 @@
 // Stand-in for Microsoft SQL Server: turns the T-SQL that the project's SQL uses into SQLite's form
 // (N'' literals, GETDATE/GETUTCDATE, TOP n, ISNULL, LEN, string +, CAST/CONVERT to datetime, dbo.,
 // (MAX) lengths, case-insensitive text columns as in SQL Server's default collation, 'True'/'False'
-// compared with a bit column as 1/0).
+// compared with a bit column as 1/0, CREATE TRIGGER ... AFTER INSERT AS over the inserted rows).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -174,6 +174,23 @@ namespace Valnoria.Stubs.SqlServer
                 int a = NextSolid(t, -1), b = a < t.Count ? NextSolid(t, a) : t.Count;
                 createTable = a < t.Count && b < t.Count && t[a].Is("CREATE") && t[b].Is("TABLE");
             }
+            bool trigger = false;
+            {
+                // CREATE TRIGGER name ON table AFTER INSERT AS statement: SQLite's form is
+                // CREATE TRIGGER name AFTER INSERT ON table FOR EACH ROW BEGIN statement; END.
+                int a = NextSolid(t, -1), b = a < t.Count ? NextSolid(t, a) : t.Count;
+                if (b < t.Count && t[a].Is("CREATE") && t[b].Is("TRIGGER"))
+                {
+                    int name = NextSolid(t, b), on = NextSolid(t, name), table = NextSolid(t, on), asAt = table;
+                    while (asAt < t.Count && !t[asAt].Is("AS")) asAt++;
+                    string events = string.Concat(t.Skip(table + 1).Take(asAt - table - 1)).Trim();
+                    string head = "CREATE TRIGGER " + t[name].Text + " " + events + " ON " + t[table].Text + " FOR EACH ROW BEGIN ";
+                    t.RemoveRange(a, asAt - a + 1);
+                    t.Insert(a, new Token(TokenKind.Word, head));
+                    t.Add(new Token(TokenKind.Word, "; END"));
+                    trigger = true;
+                }
+            }
             string limit = null;
             bool assigning = false; // inside an UPDATE's SET list, where = assigns
 
@@ -214,6 +231,11 @@ namespace Valnoria.Stubs.SqlServer
                     {
                         int close = MatchParen(t, n);
                         if (close > 0) RewriteDateCast(t, i, n, close);
+                    }
+                    else if (trigger && tok.Is("inserted"))
+                    {
+                        // The inserted rows: the row the trigger fires for, its columns NEW.column.
+                        t[i] = new Token(TokenKind.Word, n < t.Count && t[n].IsPunct(".") ? "NEW" : "(SELECT 1)");
                     }
                     else if (tok.Is("dbo") && n < t.Count && t[n].IsPunct("."))
                     {
