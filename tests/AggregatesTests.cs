@@ -192,8 +192,11 @@ namespace Valnoria.Tests
                 BELLATORModel.MasterComponentPropertiesObj.RollBackChanges(flow);
                 BELLATORModel.RollUpValues.Remove(value);
                 BELLATORModel.RollUpTypes.Remove(type);
-                value.MarkForDeletion();
-                Commit(value, new BELLATORRollUPValues());
+                // The value and the rows the database added for the type.
+                var values = new BELLATORRollUPValues();
+                _pe.App.DBManagerObj.PopulateCollection(values);
+                foreach (BELLATORRollUpValue each in values) if (each.RollUpTypeID == type.ID) each.MarkForDeletion();
+                _pe.App.DBManagerObj.CommitCollection(values);
                 type.MarkForDeletion();
                 Commit(type, new BELLATORRollUpTypes());
             }

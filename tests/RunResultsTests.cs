@@ -550,8 +550,9 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
-        /// A FuelRate roll-up of P-101's area (its row as the roll-up values window lists it) over
-        /// the Pump's Flow is worked out by the run from the run's Flow.
+        /// A FuelRate roll-up of P-101's area over the Pump's Flow (the area's row the database adds
+        /// for the new roll-up type, which the roll-up values window lists) is worked out by the run
+        /// from the run's Flow.
         /// </summary>
         [Fact]
         public void TheRunWorksOutARollUpValue()
@@ -559,11 +560,14 @@ namespace Valnoria.Tests
             var type = new BELLATORRollUpType();
             type.RollUpType = "FuelRate";
             Save(BELLATORModel.RollUpTypes, type);
-            var value = new BELLATORRollUpValue();
-            value.LevelID = BELLATORModel.SiteComponentsObj.GetSiteComponentByName("P-101").PlantUnit;
-            value.RollUpTypeID = type.ID;
-            value.ModeID = "1";
-            Save(BELLATORModel.RollUpValues, value);
+            _undo.Add(() =>
+            {
+                var added = new BELLATORRollUPValues();
+                _pe.App.DBManagerObj.PopulateCollection(added);
+                foreach (BELLATORRollUpValue v in added) if (v.RollUpTypeID == type.ID) v.MarkForDeletion();
+                _pe.App.DBManagerObj.CommitCollection(added);
+            });
+            string area = BELLATORModel.SiteComponentsObj.GetSiteComponentByName("P-101").PlantUnit;
             BELLATORMasterProperty flow = BELLATORModel.MasterComponentPropertiesObj.GetMasterPropertyByID(_flow.PropertyID);
             flow.RollUpTypeID = type.ID;
             _pe.App.DBManagerObj.CommitCollection(BELLATORModel.MasterComponentPropertiesObj.GetChanges());
@@ -575,7 +579,7 @@ namespace Valnoria.Tests
             var saved = new BELLATORRollUPValues();
             _pe.App.DBManagerObj.PopulateCollection(saved);
             BELLATORRollUpValue worked = null;
-            foreach (BELLATORRollUpValue v in saved) if (v.ID == value.ID) worked = v;
+            foreach (BELLATORRollUpValue v in saved) if (v.LevelID == area && v.RollUpTypeID == type.ID && v.ModeID == "1") worked = v;
             Assert.Equal("13", worked.RollUpValue);
             AssertNoFaults();
         }
