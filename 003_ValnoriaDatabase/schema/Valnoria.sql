@@ -1062,6 +1062,9 @@ CREATE TABLE [FormulaPriority] (
     [TID] NVARCHAR(MAX) NULL,
     PRIMARY KEY ([ID])
 );
+-- The priorities that the formula window offers (a formula must take one; the runs work out the
+-- highest first; the aggregates' formulas take 2 to 4) (the administrator's rows, UID 1).
+INSERT INTO [FormulaPriority] ([ID], [Priority], [UID]) VALUES ('1', '1', '1'), ('2', '2', '1'), ('3', '3', '1'), ('4', '4', '1'), ('5', '5', '1');
 
 CREATE TABLE [GenericFormula] (
     [FormulaID] NVARCHAR(255) NOT NULL,

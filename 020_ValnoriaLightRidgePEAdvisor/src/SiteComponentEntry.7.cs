@@ -553,7 +553,7 @@ namespace Valnoria.LightRidge.PEAdvisor
             //Check Access Control to update
             bool writeAccess = false;
             editFlag = false;
-            if (e.Action == CurrentRecordAction.CurrentFocusChange)
+            if (e.Action == CurrentRecordAction.CurrentFocusChange || e.Action == CurrentRecordAction.CurrentRecordChange)
             {
                 LRRUIEntity uiEntity = BELLATORModel.UIEntities.GetUIEntityByName("Plant Items Attributes");
                 if (uiEntity != null)
@@ -573,7 +573,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                     }
                 }
 
-                if (gridSiteComponent.TableControl.Table.CurrentRecord == null && writeAccess)
+                if (gridSiteComponent.TableControl.Table.CurrentRecord == null && writeAccess && e.Action == CurrentRecordAction.CurrentFocusChange)
                 {
                     Syncfusion.Grouping.Element curEx = gridSiteComponent.TableControl.Table.CurrentElement;
                     GridNestedTable gridNestedtable = curEx as GridNestedTable;
@@ -620,8 +620,6 @@ namespace Valnoria.LightRidge.PEAdvisor
                 }
             }
             // Record changes are handled only when write access was granted in this same call.
-            // That check runs only for focus changes, so a bare record change never reaches this
-            // block.
             if (e.Action == CurrentRecordAction.CurrentRecordChange && writeAccess)
             {
                 if (gridSiteComponent.TableControl.Table.CurrentRecord == null)

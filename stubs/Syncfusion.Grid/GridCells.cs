@@ -117,6 +117,7 @@ namespace Syncfusion.Windows.Forms.Grid
                     case "combobox": m = new GridComboBoxCellModel(model); break;
                     case "filterbarcell": m = new Grouping.GridTableFilterBarCellModel(model); break;
                     case "checkbox": m = new GridCheckBoxCellModel(model); break;
+                    case "ellipsistext": m = new EllipsisCellModel(model); break;
                     case "monthcalendar": m = new GridDropDownMonthCalendarCellModel(model); break;
                     case "static": case "header": case "columnheadercell": case "rowheadercell": m = new GridStaticCellModel(model); break;
                     default: m = new GridTextBoxCellModel(model); break;
@@ -382,6 +383,14 @@ namespace Syncfusion.Windows.Forms.Grid
         const int ButtonWidth = 18;
         public EllipsisCellRenderer(GridControlBase grid, GridCellModelBase cellModel) : base(grid, cellModel) { }
 
+        /// <summary>The modal editor (its [Editor], as a formula's) of a bound record's field, which its "..." button opens.</summary>
+        internal static System.Drawing.Design.UITypeEditor ModalEditor(object data, string field)
+        {
+            var property = data == null || field == null ? null : TypeDescriptor.GetProperties(data)[field];
+            var editor = property?.GetEditor(typeof(System.Drawing.Design.UITypeEditor)) as System.Drawing.Design.UITypeEditor;
+            return editor != null && editor.GetEditStyle() == System.Drawing.Design.UITypeEditorEditStyle.Modal ? editor : null;
+        }
+
         protected override void OnDraw(Graphics g, Rectangle clientRectangle, int rowIndex, int colIndex, GridStyleInfo style)
         {
             var text = new Rectangle(clientRectangle.X, clientRectangle.Y, Math.Max(0, clientRectangle.Width - ButtonWidth), clientRectangle.Height);
@@ -390,11 +399,19 @@ namespace Syncfusion.Windows.Forms.Grid
             ButtonRenderer.DrawButton(g, button, "...", style.GdipFont, false, System.Windows.Forms.VisualStyles.PushButtonState.Normal);
         }
 
-        /// <summary>A click on the button part raises the button click for the cell.</summary>
+        /// <summary>A click on the button part raises the button click for the cell; unless a handler cancels it, the
+        /// editor of a grouping grid's record field opens on its value (a value it gives back anew is saved in the cell).</summary>
         protected override void OnClick(int rowIndex, int colIndex, MouseEventArgs e)
         {
             var bounds = Grid.RangeInfoToRectangle(GridRangeInfo.Cell(rowIndex, colIndex));
-            if (e.X >= bounds.Right - ButtonWidth) Grid.RaiseCellButtonClicked(rowIndex, colIndex);
+            if (e.X < bounds.Right - ButtonWidth || Grid.RaiseCellButtonClicked(rowIndex, colIndex) || !(Grid is Grouping.GridTableControl table)) return;
+            var record = table.Model.GetDisplayElementAt(rowIndex)?.GetRecord();
+            var field = table.Model.GetColumnDescriptorAt(rowIndex, colIndex)?.MappingName;
+            var editor = ModalEditor(record?.GetData(), field);
+            if (editor == null) return;
+            object value = record.GetValue(field), edited = editor.EditValue(null, null, value);
+            if (edited != value) record.SetValue(field, edited);
+            Grid.Invalidate();
         }
     }
 

@@ -384,10 +384,17 @@ namespace Syncfusion.Windows.Forms.Grid
         {
             var args = new GridCellClickEventArgs(rowIndex, colIndex, e);
             CellClick?.Invoke(this, args);
-            if (args.Cancel) return;
-            if (rowIndex >= 0 && colIndex >= 0) GetCellRenderer(rowIndex, colIndex).RaiseClick(rowIndex, colIndex, e);
+            // A cancelled click keeps the cell's text from editing; a "..." button still takes its press.
+            if (rowIndex < 0 || colIndex < 0 || args.Cancel && !(GetCellRenderer(rowIndex, colIndex) is EllipsisCellRenderer)) return;
+            GetCellRenderer(rowIndex, colIndex).RaiseClick(rowIndex, colIndex, e);
         }
-        protected internal void RaiseCellButtonClicked(int rowIndex, int colIndex) => CellButtonClicked?.Invoke(this, new GridCellButtonClickedEventArgs(rowIndex, colIndex));
+        /// <summary>Raises CellButtonClicked; true when a handler cancels it.</summary>
+        protected internal bool RaiseCellButtonClicked(int rowIndex, int colIndex)
+        {
+            var e = new GridCellButtonClickedEventArgs(rowIndex, colIndex);
+            CellButtonClicked?.Invoke(this, e);
+            return e.Cancel;
+        }
 
         protected override void OnPaint(PaintEventArgs e)
         {

@@ -597,6 +597,8 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
                         if (column.FieldDescriptor != null) style.CellValueType = column.FieldDescriptor.FieldPropertyType;
                         // A bool field shows as a check box, as the grouping grid shows it.
                         if (column.FieldDescriptor?.FieldPropertyType == typeof(bool) && !style.HasValue("CellType")) style.CellType = "CheckBox";
+                        // A field with a modal editor (a formula) shows a "..." button that opens it.
+                        if (!style.HasValue("CellType") && EllipsisCellRenderer.ModalEditor(rec?.GetData(), column.MappingName) != null) style.CellType = "EllipsisText";
                         if (column.ReadOnly || !td.AllowEdit && type != GridTableCellType.AddNewRecordFieldCell) style.ReadOnly = true;
                         // A foreign-key reference column drops down the related items' names.
                         var fk = td.ForeignKey(column.MappingName);

@@ -672,6 +672,7 @@ namespace Syncfusion.Grouping
             }
             Engine.RaiseCurrentRecordContextChange(this, r, CurrentRecordAction.EnterRecordComplete);
             Engine.RaiseCurrentRecordContextChange(this, r, CurrentRecordAction.RecordContextChanged);
+            if (r != null) Engine.RaiseCurrentRecordContextChange(this, r, CurrentRecordAction.CurrentRecordChange);
             Engine.OnTableChanged(this);
             return true;
         }
