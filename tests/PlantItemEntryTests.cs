@@ -249,6 +249,121 @@ namespace Valnoria.Tests
             }
         }
 
+        /// <summary>
+        /// The master plant item "Feed pump" with its simple attribute Flow (saved as 100 saves them). In 130
+        /// the user types the plant items P-101 and P-102 of it, takes Edit > Copy Master Properties on
+        /// P-101 with Copytoallplant ticked, which gives both their Flow and its value rows, types each its
+        /// own Flow value and saves; then copies P-101's value cell (Ctrl+C, as Edit > Copy sends it),
+        /// pastes it into P-102's (Ctrl+V) and saves. The database has each value in turn.
+        /// </summary>
+        [Fact]
+        public void TwoPlantItemsTakeTheirFlowValuesAndACopiedValueIsPasted()
+        {
+            bool wasInitialized = CustomCollection.IsInitialized;
+            CustomCollection.IsInitialized = true;
+            var pump = new BELLATORMasterComponent();
+            var screen = new LRRUIEntity();
+            var access = new BELLATORAccessControlUIEntity();
+            try
+            {
+                pump.ComponentName = "Feed pump";
+                pump.ComponentID = "1";
+                BELLATORModel.Model.Add(pump);
+                _pe.App.DBManagerObj.CommitCollection(BELLATORModel.Model.GetChanges());
+                var flow = new BELLATORMasterProperty();
+                flow.Name = "Flow";
+                flow.ComponentID = pump.ID;
+                flow.Type = "1";
+                flow.ModeID = true;
+                BELLATORModel.MasterComponentPropertiesObj.Add(flow);
+                _pe.App.DBManagerObj.CommitCollection(BELLATORModel.MasterComponentPropertiesObj.GetChanges());
+                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+                // The role may create and update in the screen, as ApplicationManager's permissions give it (Copy Master Properties asks).
+                screen.UIEntitiesID = access.ID = access.UIEntitiesID = "create-plant-items";
+                screen.ItemName = "Plant Items Attributes";
+                access.RoleID = BELLATORModel.CurrentRoleID;
+                access.AccessPermissions = "ACU";
+                BELLATORModel.UIEntities.Add(screen);
+                BELLATORModel.AccessControlUIEntities.Add(access);
+
+                Form items = OpenAndAdd(130, "gridSiteComponent", "Name", "P-101", "MasterComponentType", "Feed pump", "PlantUnit", "Unit 3 plant");
+                var grid = (GridGroupingControl)Field(items, "gridSiteComponent");
+                AddRow(grid, grid.Table, "Name", "P-102", "MasterComponentType", "Feed pump", "PlantUnit", "Unit 3 plant");
+                Click(grid, RowOf(grid, e => e.GetData() is BELLATORSiteComponent s && s.Name == "P-101"), 1);
+                Application.Idle += TakeAllMasterPropertiesForAll;
+                try { Command(items, "barCopyMasterProperties_Click"); }
+                finally { Application.Idle -= TakeAllMasterPropertiesForAll; }
+                // The program goes idle after the command, as its message loop does (Mono's DoEvents raises no Idle).
+                Application.RaiseIdle(EventArgs.Empty);
+                int[] cell101 = FlowValueCell(grid, "P-101"), cell102 = FlowValueCell(grid, "P-102");
+                TypeInto(grid, cell101, "41.5");
+                cell102 = FlowValueCell(grid, "P-102");
+                TypeInto(grid, cell102, "38.2");
+                Save(items);
+                string sql = "SELECT v.[PropertyValue] FROM [SiteComponentPropertyValue] v JOIN [SiteComponentProperties] p ON p.[SiteComponentPropID] = v.[SiteComponentPropertyID]"
+                    + " JOIN [SiteComponents] s ON s.[SiteComponentID] = p.[ComponentID] WHERE s.[Name] = @value AND v.[ModeID] = '1'";
+                Assert.Equal("41.5", Scalar(sql, "P-101"));
+                Assert.Equal("38.2", Scalar(sql, "P-102"));
+
+                Click(grid, FlowValueCell(grid, "P-101")[0], FlowValueCell(grid, "P-101")[1]);
+                User(grid.TableControl, "OnKeyDown", new KeyEventArgs(Keys.Control | Keys.C));
+                Click(grid, FlowValueCell(grid, "P-102")[0], FlowValueCell(grid, "P-102")[1]);
+                User(grid.TableControl, "OnKeyDown", new KeyEventArgs(Keys.Control | Keys.V));
+                Save(items);
+                Assert.Equal("41.5", Scalar(sql, "P-102"));
+            }
+            finally
+            {
+                BELLATORModel.UIEntities.Remove(screen);
+                BELLATORModel.AccessControlUIEntities.Remove(access);
+                DeleteSaved(pump.ID, wasInitialized);
+            }
+        }
+
+        /// <summary>The grid row and column of the first mode's value of a plant item's Flow, its rows opened with their pluses.</summary>
+        private static int[] FlowValueCell(GridGroupingControl grid, string plantItem)
+        {
+            Record item = null;
+            foreach (Record r in grid.Table.Records)
+                if ((string)r.GetValue("Name") == plantItem) item = r;
+            if (!item.IsExpanded) Click(grid, RowOf(grid, e => e == item), 0);
+            Record flow = (Record)item.NestedTables["Properties"].ChildTable.Records[0];
+            if (!flow.IsExpanded) Click(grid, RowOf(grid, e => e == flow), 0);
+            Record value = null;
+            foreach (Record r in flow.NestedTables["PropertyValues"].ChildTable.Records)
+                if ((string)r.GetValue("ModeID") == "1") value = r;
+            var td = (GridTableDescriptor)value.ParentTableDescriptor;
+            return new[] { RowOf(grid, e => e == value), td.ColumnToRowColIndex(td.VisibleColumns.Find(c => c.MappingName == "PropertyValue").Name) };
+        }
+
+        /// <summary>The user clicks a cell, types the text and presses Enter.</summary>
+        private static void TypeInto(GridGroupingControl grid, int[] cell, string text)
+        {
+            Click(grid, cell[0], cell[1]);
+            foreach (char c in text)
+            {
+                User(grid.TableControl, "OnKeyDown", new KeyEventArgs(c == '.' ? Keys.OemPeriod : (Keys)c));
+                User(grid.TableControl, "OnKeyPress", new KeyPressEventArgs(c));
+            }
+            User(grid.TableControl, "OnKeyDown", new KeyEventArgs(Keys.Enter));
+        }
+
+        /// <summary>A main window command (its menu item's handler) on the window, made active.</summary>
+        private void Command(Form window, string handler)
+        {
+            window.Activate();
+            _pe.MainFrame.GetType().GetMethod(handler, Private).Invoke(_pe.MainFrame, new object[] { null, EventArgs.Empty });
+        }
+
+        /// <summary>In the Add Master Properties dialog the user ticks Copytoallplant and all the attributes and presses OK.</summary>
+        private static void TakeAllMasterPropertiesForAll(object sender, EventArgs e)
+        {
+            foreach (Form form in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
+                if (form is Valnoria.LightRidge.PEAdvisor.AddMasterProperties && form.Visible)
+                    User((Control)Field(form, "chkCopyToAll"), "OnClick", EventArgs.Empty);
+            TakeAllMasterProperties(sender, e);
+        }
+
         /// <summary>Closes 130 and 100 and deletes the master plant item, its plant items and what hangs on them.</summary>
         private void DeleteSaved(string masterID, bool wasInitialized)
         {

@@ -321,6 +321,8 @@ namespace Syncfusion.Grouping
 
         NestedTableCollection nested;
         internal void InvalidateNested() { if (nested != null) foreach (var n in nested) n.Table.Invalidate(); }
+        /// <summary>True when a nested table shown under this record (or further down) had items of its list added or removed behind its back.</summary>
+        internal bool FollowNested() { bool changed = false; if (nested != null) foreach (var n in nested) changed |= n.Table.FollowList() | n.Table.FollowNestedLists(); return changed; }
         /// <summary>The child tables of this record, one per relation of its table.</summary>
         public NestedTableCollection NestedTables
         {
@@ -353,7 +355,8 @@ namespace Syncfusion.Grouping
         public RelationDescriptor Relation { get; }
         /// <summary>The child rows as a table of their own.</summary>
         internal Table Table { get; }
-        public ChildTable ChildTable => childTable ?? (childTable = CreateChildTable(Table));
+        /// <summary>The child rows as one group, with the records the table holds now.</summary>
+        public ChildTable ChildTable { get { var c = childTable ?? (childTable = CreateChildTable(Table)); c.Records.Clear(); c.Records.AddRange(Table.Records); return c; } }
         protected virtual ChildTable CreateChildTable(Table table) => new ChildTable(table, this);
         public string Name => Relation.Name;
         public bool IsExpanded { get; set; }
@@ -516,8 +519,10 @@ namespace Syncfusion.Grouping
             return true;
         }
 
-        /// <summary>The top tables shown, looked at whenever the program is idle: one whose list was changed behind its
-        /// back is shown again, as a bound grid follows its list.</summary>
+        internal bool FollowNestedLists() { bool changed = false; if (all != null) foreach (var r in all) changed |= r.FollowNested(); return changed; }
+
+        /// <summary>The top tables shown, looked at whenever the program is idle: one whose list (or a nested table's) was
+        /// changed behind its back is shown again, as a bound grid follows its list.</summary>
         static readonly List<WeakReference<Table>> watched = new List<WeakReference<Table>>();
         bool isWatched;
         static bool idleHooked;
@@ -525,7 +530,7 @@ namespace Syncfusion.Grouping
         {
             foreach (var w in watched.ToArray())
                 if (!w.TryGetTarget(out var t)) watched.Remove(w);
-                else if (t.FollowList()) t.Engine?.OnTableChanged(t);
+                else if (t.FollowList() | t.FollowNestedLists()) t.Engine?.OnTableChanged(t);
         }
 
         internal void Ensure()
