@@ -328,5 +328,93 @@ namespace Valnoria.Tests
             }
             finally { Close(100); }
         }
+
+        /// <summary>
+        /// In the plant items window (130) the user opens P-101's Flow values and clicks the "..." button of the first
+        /// mode's Formula cell: the formula window opens on that value. There the user picks P-102's Flow in the tree as
+        /// the parameter A, types the name and the expression "2 * A", presses OK and then Save: the formula is in the
+        /// database for that value, as the run looks it up.
+        /// </summary>
+        [Fact]
+        public void TheFormulaCellsButtonOpensTheFormulaWindowAndItsFormulaIsSaved()
+        {
+            var screen = new LRRUIEntity();
+            var access = new BELLATORAccessControlUIEntity();
+            string value = null;
+            try
+            {
+                // The role may update in the screen, as ApplicationManager's permissions give it (its record change asks).
+                screen.UIEntitiesID = access.ID = access.UIEntitiesID = "update-plant-items";
+                screen.ItemName = "Plant Items Attributes";
+                access.RoleID = BELLATORModel.CurrentRoleID;
+                access.AccessPermissions = "AU";
+                BELLATORModel.UIEntities.Add(screen);
+                BELLATORModel.AccessControlUIEntities.Add(access);
+                var window = Open(130);
+                var grid = (GridGroupingControl)Field(window, "gridSiteComponent");
+                var item = (Syncfusion.Grouping.Record)grid.TableModel.GetDisplayElementAt(RowOf(grid, "P-101"));
+                PlantItemEntryTests.Click(grid, RowOf(grid, "P-101"), 0);
+                Syncfusion.Grouping.Record flow = null;
+                foreach (Syncfusion.Grouping.Record r in item.NestedTables["Properties"].ChildTable.Records)
+                    if ((string)r.GetValue("Name") == "Flow") flow = r;
+                PlantItemEntryTests.Click(grid, PlantItemEntryTests.RowOf(grid, e => e == flow), 0);
+                var first = flow.NestedTables["PropertyValues"].ChildTable.Records[0];
+                value = ((BELLATORSiteComponentPropertyValue)first.GetData()).ID;
+                var td = (GridTableDescriptor)first.ParentTableDescriptor;
+                int col = td.ColumnToRowColIndex(td.VisibleColumns.Find(c => c.MappingName == "FormulaObj").Name);
+                Application.Idle += TypeFormula;
+                try { PlantItemEntryTests.Click(grid, PlantItemEntryTests.RowOf(grid, e => e == first), col, true); }
+                finally { Application.Idle -= TypeFormula; }
+                Assert.True(paramsTaken == 1, "params " + paramsTaken + ": " + string.Join("\n", System.Linq.Enumerable.Select(_pe.Log.GetEvents(), ev => ev.RenderedMessage)));
+                _pe.Log.Clear();
+                Command("barSave_Click");
+                AssertNoFaults();
+                Assert.Equal("2 * A", Scalar("SELECT [Expression] FROM [Formulas] WHERE [SourceObjectID] = @value", value));
+            }
+            finally
+            {
+                Execute("DELETE FROM [FormulaParams] WHERE [FormulaID] IN (SELECT [ID] FROM [Formulas] WHERE [SourceObjectID] = @value)", value);
+                Execute("DELETE FROM [Formulas] WHERE [SourceObjectID] = @value", value);
+                BELLATORModel.UIEntities.Remove(screen);
+                BELLATORModel.AccessControlUIEntities.Remove(access);
+                Close(130);
+            }
+        }
+
+        static int paramsTaken;
+
+        /// <summary>In the formula window the user picks P-102's Flow as the parameter A, types the name and the expression and presses OK.</summary>
+        private static void TypeFormula(object sender, EventArgs e)
+        {
+            foreach (Form form in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
+            {
+                if (!(form is Valnoria.LightRidge.BusinessObjects.TypeEditors.FormulaWindow) || !form.Visible) continue;
+                var tree = (TreeView)Field(form, "trvModel");
+                foreach (TreeNode plant in tree.Nodes[0].Nodes)
+                    foreach (TreeNode node in plant.Nodes)
+                        if (plant.Text == "P-102" && node.Text.StartsWith("Flow")) tree.SelectedNode = node;
+                Application.Idle -= TypeFormula;
+                ((TextBox)Field(form, "txtCode")).Text = "A";
+                ((Button)Field(form, "btnSelectObj")).PerformClick();
+                ((TextBox)Field(form, "txtFormulaName")).Text = "Flow from P-102";
+                ((TextBox)Field(form, "synTaxBox")).Text = "2 * A";
+                paramsTaken = ((Valnoria.LightRidge.BusinessObjects.TypeEditors.FormulaWindow)form).localCopyOfParams.Count;
+                ((Button)Field(form, paramsTaken == 1 ? "btnOK" : "btnCancel")).PerformClick();
+            }
+        }
+
+        private void Execute(string sql, string value)
+        {
+            var adapter = new Valnoria.Database.DataAdapter();
+            var options = _pe.App.GetOptions();
+            adapter.Initialized(options.DataBaseConnectionInfosObj[options.SelectedDBIndex]);
+            using (var connection = new System.Data.SqlClient.SqlConnection(adapter.GetConnectionString()))
+            {
+                connection.Open();
+                var command = new System.Data.SqlClient.SqlCommand(sql, connection);
+                command.Parameters.AddWithValue("@value", (object)value ?? DBNull.Value);
+                command.ExecuteNonQuery();
+            }
+        }
     }
 }

@@ -114,7 +114,7 @@ namespace Syncfusion.Windows.Forms.Grid
                 if (name != null && models.TryGetValue(name, out m)) return m;
                 switch ((name ?? "").ToLowerInvariant())
                 {
-                    case "combobox": m = new GridComboBoxCellModel(model); break;
+                    case "combobox": case "gridlistcontrol": m = new GridComboBoxCellModel(model); break;
                     case "filterbarcell": m = new Grouping.GridTableFilterBarCellModel(model); break;
                     case "checkbox": m = new GridCheckBoxCellModel(model); break;
                     case "ellipsistext": m = new EllipsisCellModel(model); break;
