@@ -338,18 +338,10 @@ namespace Valnoria.Tests
         [Fact]
         public void TheFormulaCellsButtonOpensTheFormulaWindowAndItsFormulaIsSaved()
         {
-            var screen = new LRRUIEntity();
-            var access = new BELLATORAccessControlUIEntity();
             string value = null;
+            Action unpermit = PlantItemEntryTests.Permit("ACU"); // the record change publishes the formula context to updating roles
             try
             {
-                // The role may update in the screen, as ApplicationManager's permissions give it (its record change asks).
-                screen.UIEntitiesID = access.ID = access.UIEntitiesID = "update-plant-items";
-                screen.ItemName = "Plant Items Attributes";
-                access.RoleID = BELLATORModel.CurrentRoleID;
-                access.AccessPermissions = "AU";
-                BELLATORModel.UIEntities.Add(screen);
-                BELLATORModel.AccessControlUIEntities.Add(access);
                 var window = Open(130);
                 var grid = (GridGroupingControl)Field(window, "gridSiteComponent");
                 var item = (Syncfusion.Grouping.Record)grid.TableModel.GetDisplayElementAt(RowOf(grid, "P-101"));
@@ -375,8 +367,7 @@ namespace Valnoria.Tests
             {
                 Execute("DELETE FROM [FormulaParams] WHERE [FormulaID] IN (SELECT [ID] FROM [Formulas] WHERE [SourceObjectID] = @value)", value);
                 Execute("DELETE FROM [Formulas] WHERE [SourceObjectID] = @value", value);
-                BELLATORModel.UIEntities.Remove(screen);
-                BELLATORModel.AccessControlUIEntities.Remove(access);
+                unpermit();
                 Close(130);
             }
         }

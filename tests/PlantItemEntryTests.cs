@@ -262,8 +262,7 @@ namespace Valnoria.Tests
             bool wasInitialized = CustomCollection.IsInitialized;
             CustomCollection.IsInitialized = true;
             var pump = new BELLATORMasterComponent();
-            var screen = new LRRUIEntity();
-            var access = new BELLATORAccessControlUIEntity();
+            Action unpermit = null;
             try
             {
                 pump.ComponentName = "Feed pump";
@@ -278,13 +277,7 @@ namespace Valnoria.Tests
                 BELLATORModel.MasterComponentPropertiesObj.Add(flow);
                 _pe.App.DBManagerObj.CommitCollection(BELLATORModel.MasterComponentPropertiesObj.GetChanges());
                 Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
-                // The role may create and update in the screen, as ApplicationManager's permissions give it (Copy Master Properties asks).
-                screen.UIEntitiesID = access.ID = access.UIEntitiesID = "create-plant-items";
-                screen.ItemName = "Plant Items Attributes";
-                access.RoleID = BELLATORModel.CurrentRoleID;
-                access.AccessPermissions = "ACU";
-                BELLATORModel.UIEntities.Add(screen);
-                BELLATORModel.AccessControlUIEntities.Add(access);
+                unpermit = Permit("ACU"); // Copy Master Properties asks for the creating permission, a record change for the updating one
 
                 Form items = OpenAndAdd(130, "gridSiteComponent", "Name", "P-101", "MasterComponentType", "Feed pump", "PlantUnit", "Unit 3 plant");
                 var grid = (GridGroupingControl)Field(items, "gridSiteComponent");
@@ -314,10 +307,45 @@ namespace Valnoria.Tests
             }
             finally
             {
-                BELLATORModel.UIEntities.Remove(screen);
-                BELLATORModel.AccessControlUIEntities.Remove(access);
+                unpermit?.Invoke();
                 DeleteSaved(pump.ID, wasInitialized);
             }
+        }
+
+        /// <summary>
+        /// Gives the role these permission letters on the attributes screen (130), as ApplicationManager's Screens,
+        /// Assign Screens and Edit Permissions give them (the screen and the role's entry made if the model has none);
+        /// the action returned takes them back.
+        /// </summary>
+        internal static Action Permit(string letters)
+        {
+            var screen = BELLATORModel.UIEntities.GetUIEntityByName("Plant Items Attributes");
+            bool newScreen = screen == null;
+            if (newScreen)
+            {
+                screen = new LRRUIEntity();
+                screen.UIEntitiesID = Guid.NewGuid().ToString();
+                screen.ItemName = "Plant Items Attributes";
+                BELLATORModel.UIEntities.Add(screen);
+            }
+            var access = BELLATORModel.AccessControlUIEntities.GetUIAccessControlByRoleIDandEntityID(BELLATORModel.CurrentRoleID, screen.UIEntitiesID);
+            bool newAccess = access == null;
+            if (newAccess)
+            {
+                access = new BELLATORAccessControlUIEntity();
+                access.RoleID = BELLATORModel.CurrentRoleID;
+                access.UIEntitiesID = screen.UIEntitiesID;
+                BELLATORModel.AccessControlUIEntities.Add(access);
+            }
+            string before = access.AccessPermissions;
+            access.AccessPermissions = letters;
+            // The model's lookups keep what was added until the next login, so a new entry keeps its letters when removed.
+            return () =>
+            {
+                if (!newAccess) access.AccessPermissions = before;
+                if (newAccess) BELLATORModel.AccessControlUIEntities.Remove(access);
+                if (newScreen) BELLATORModel.UIEntities.Remove(screen);
+            };
         }
 
         /// <summary>The grid row and column of the first mode's value of a plant item's Flow, its rows opened with their pluses.</summary>

@@ -563,8 +563,12 @@ namespace Valnoria.LightRidge.PEAdvisor
                     {
                         if (!accessEntity.AccessPermissions.Contains("U"))
                         {
-                            MessageBox.Show(" User " + _app.LoggedUser + " does not have the updating previlages for this screen", "PE-Advisor", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                            e.Cancel = true;
+                            // A record change only publishes the formula context; the refusal is told on a focus change.
+                            if (e.Action == CurrentRecordAction.CurrentFocusChange)
+                            {
+                                MessageBox.Show(" User " + _app.LoggedUser + " does not have the updating previlages for this screen", "PE-Advisor", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                                e.Cancel = true;
+                            }
                         }
                         else
                         {
