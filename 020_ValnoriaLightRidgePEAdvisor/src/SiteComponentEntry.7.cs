@@ -553,7 +553,7 @@ namespace Valnoria.LightRidge.PEAdvisor
             //Check Access Control to update
             bool writeAccess = false;
             editFlag = false;
-            if (e.Action == CurrentRecordAction.CurrentFocusChange)
+            if (e.Action == CurrentRecordAction.CurrentFocusChange || e.Action == CurrentRecordAction.CurrentRecordChange)
             {
                 LRRUIEntity uiEntity = BELLATORModel.UIEntities.GetUIEntityByName("Plant Items Attributes");
                 if (uiEntity != null)
@@ -563,8 +563,12 @@ namespace Valnoria.LightRidge.PEAdvisor
                     {
                         if (!accessEntity.AccessPermissions.Contains("U"))
                         {
-                            MessageBox.Show(" User " + _app.LoggedUser + " does not have the updating previlages for this screen", "PE-Advisor", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                            e.Cancel = true;
+                            // A record change only publishes the formula context; the refusal is told on a focus change.
+                            if (e.Action == CurrentRecordAction.CurrentFocusChange)
+                            {
+                                MessageBox.Show(" User " + _app.LoggedUser + " does not have the updating previlages for this screen", "PE-Advisor", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                                e.Cancel = true;
+                            }
                         }
                         else
                         {
@@ -573,7 +577,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                     }
                 }
 
-                if (gridSiteComponent.TableControl.Table.CurrentRecord == null && writeAccess)
+                if (gridSiteComponent.TableControl.Table.CurrentRecord == null && writeAccess && e.Action == CurrentRecordAction.CurrentFocusChange)
                 {
                     Syncfusion.Grouping.Element curEx = gridSiteComponent.TableControl.Table.CurrentElement;
                     GridNestedTable gridNestedtable = curEx as GridNestedTable;
@@ -620,8 +624,6 @@ namespace Valnoria.LightRidge.PEAdvisor
                 }
             }
             // Record changes are handled only when write access was granted in this same call.
-            // That check runs only for focus changes, so a bare record change never reaches this
-            // block.
             if (e.Action == CurrentRecordAction.CurrentRecordChange && writeAccess)
             {
                 if (gridSiteComponent.TableControl.Table.CurrentRecord == null)
