@@ -179,7 +179,7 @@ namespace Syncfusion.Windows.Forms.Grid
         public string GetDisplayText() => controlValue == null ? "" : Model.GetFormattedText(CurrentStyle ?? new GridStyleInfo(), controlValue, 0);
         public GridDropDownContainer DropDownContainer { get; protected set; }
         public object ControlValue { get => controlValue; set { controlValue = value; IsModified = true; } }
-        public string ControlText { get => controlValue == null ? "" : Convert.ToString(controlValue); set => ControlValue = value; }
+        public virtual string ControlText { get => controlValue == null ? "" : Convert.ToString(controlValue); set => ControlValue = value; }
 
         internal void Initialize(int rowIndex, int colIndex) => OnInitialize(rowIndex, colIndex);
         internal virtual void ShowDropDown() => Grid.RaiseShowingDropDown(new GridCurrentCellShowingDropDownEventArgs());
@@ -296,6 +296,8 @@ namespace Syncfusion.Windows.Forms.Grid
             if (ListBoxPart.SelectedIndex < 0) return;
             object value = values != null && ListBoxPart.SelectedIndex < values.Count ? values[ListBoxPart.SelectedIndex] : ListBoxPart.GetItemText(ListBoxPart.SelectedItem);
             if (!CurrentCell.IsEditing && !CurrentCell.BeginEdit()) { CurrentCell.CloseDropDown(PopupCloseType.Canceled); return; }
+            chosenText = ListBoxPart.GetItemText(ListBoxPart.SelectedItem);
+            chosenValue = value;
             ControlValue = value;
             CurrentCell.CloseDropDown(PopupCloseType.Done);
             CurrentCell.EndEdit();
@@ -328,6 +330,10 @@ namespace Syncfusion.Windows.Forms.Grid
         }
 
         System.Collections.Generic.List<object> values;
+        string chosenText;
+        object chosenValue;
+        /// <summary>The text of the choice picked from the list (its display member), while its value is the cell's.</summary>
+        public override string ControlText { get => chosenText != null && Equals(ControlValue, chosenValue) ? chosenText : base.ControlText; set => base.ControlText = value; }
         void Fill(System.Collections.IList list, string display, string value)
         {
             ListBoxPart.DataSource = null;
