@@ -228,6 +228,35 @@ namespace Valnoria.Tests
                 while (values[row, 1].Text != "1x running speed") row++;
                 while (values[2, col].Text != "Spectrum") col++;
                 Assert.NotEqual(System.Drawing.Color.LightGray, values[row, col].BackColor);
+                // The user clicks the cell, types 7.5, presses Enter and saves (OK on the message): P-101's value is in the database.
+                void PressOK(object sender, EventArgs e)
+                {
+                    foreach (Form box in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
+                        if (box.Visible && box.GetType().Name.Contains("MessageBox"))
+                            foreach (Control button in box.Controls) if (button.Text == "OK") ((Button)button).PerformClick();
+                }
+                var cell = values.RangeInfoToRectangle(GridRangeInfo.Cell(row, col));
+                var at = new MouseEventArgs(MouseButtons.Left, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0);
+                void User(string handler, EventArgs e) => typeof(Control).GetMethod(handler, Private).Invoke(values, new object[] { e });
+                User("OnMouseDown", at);
+                User("OnMouseUp", at);
+                foreach (char c in "7.5")
+                {
+                    User("OnKeyDown", new KeyEventArgs(c == '.' ? Keys.OemPeriod : (Keys)c));
+                    User("OnKeyPress", new KeyPressEventArgs(c));
+                }
+                User("OnKeyDown", new KeyEventArgs(Keys.Enter));
+                Application.Idle += PressOK;
+                try { SaveWindow(view); }
+                finally { Application.Idle -= PressOK; }
+                string propID = Find<BELLATORSiteComponentProperty>(BELLATORModel.SiteComponentPropertiesObj, p => p.PropertyID == masterPropID).ID;
+                using (var connection = new System.Data.SqlClient.SqlConnection(_pe.App.DBManagerObj.DataAdapterObj.GetConnectionString()))
+                {
+                    connection.Open();
+                    var read = new System.Data.SqlClient.SqlCommand("SELECT PropertyValue FROM SiteGroupPropertyQualifierValue WHERE SiteComponentPropID = @id AND PropertyValue <> ''", connection);
+                    read.Parameters.AddWithValue("@id", propID);
+                    Assert.Equal(7.5, Convert.ToDouble(read.ExecuteScalar(), System.Globalization.CultureInfo.InvariantCulture));
+                }
             }
             finally
             {

@@ -421,15 +421,9 @@ namespace Syncfusion.Windows.Forms.Grid
         }
     }
 
+    /// <summary>A click sorts nothing: the program sorts the rows in its CellClick handler (Data.SortByColumn).</summary>
     public class GridSortColumnHeaderCellRenderer : GridStaticCellRenderer
     {
         public GridSortColumnHeaderCellRenderer(GridControlBase grid, GridCellModelBase cellModel) : base(grid, cellModel) { }
-        ListSortDirection last = ListSortDirection.Descending;
-        protected override void OnClick(int rowIndex, int colIndex, MouseEventArgs e)
-        {
-            last = last == ListSortDirection.Ascending ? ListSortDirection.Descending : ListSortDirection.Ascending;
-            Grid.Model.Data.SortByColumn(colIndex, last, rowIndex);
-            Grid.Refresh();
-        }
     }
 }
