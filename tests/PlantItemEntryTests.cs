@@ -63,7 +63,7 @@ namespace Valnoria.Tests
 
         /// <summary>
         /// The user types a row into a table's add-new row: clicks each of its cells and types the text (a drop-down
-        /// cell's text is picked from its list), then presses Enter. A column is named by its field or, for a
+        /// cell's text is picked from its list; the last one's with Enter), then presses Enter. A column is named by its field or, for a
         /// foreign key, by the key field whose related name it shows.
         /// </summary>
         internal static void AddRow(GridGroupingControl grid, Table table, params string[] columnsAndTexts)
@@ -81,6 +81,7 @@ namespace Valnoria.Tests
                     Click(grid, row, col, true);
                     var list = ((Syncfusion.Windows.Forms.Grid.GridComboBoxCellRenderer)grid.TableControl.CurrentCell.Renderer).ListBoxPart;
                     list.SelectedIndex = list.FindStringExact(columnsAndTexts[i + 1]);
+                    if (i + 2 == columnsAndTexts.Length) { User(list, "OnKeyDown", new KeyEventArgs(Keys.Enter)); return; } // the last choice taken with Enter adds the row
                     User(list, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0));
                 }
                 else
@@ -233,13 +234,16 @@ namespace Valnoria.Tests
                 var td = (GridTableDescriptor)value.ParentTableDescriptor;
                 int row = RowOf(grid, e => e == value), col = td.ColumnToRowColIndex(td.VisibleColumns.Find(c => c.MappingName == "PropertyValue").Name);
                 Click(grid, row, col);
+                _pe.Log.Clear();
                 foreach (char c in "41.5")
                 {
                     User(grid.TableControl, "OnKeyDown", new KeyEventArgs(c == '.' ? Keys.OemPeriod : (Keys)c));
                     User(grid.TableControl, "OnKeyPress", new KeyPressEventArgs(c));
                 }
                 User(grid.TableControl, "OnKeyDown", new KeyEventArgs(Keys.Enter));
+                var typed = _pe.Log.GetEvents(); // the keys typed into the nested table's cell log no fault
                 Save(items);
+                Assert.DoesNotContain(typed, e => e.Level >= log4net.Core.Level.Warn);
                 string id = ((BELLATORSiteComponentPropertyValue)value.GetData()).SiteComponentPropertyID;
                 Assert.Equal("41.5", Scalar("SELECT MAX([PropertyValue]) FROM [SiteComponentPropertyValue] WHERE [SiteComponentPropertyID] = @value", id));
             }

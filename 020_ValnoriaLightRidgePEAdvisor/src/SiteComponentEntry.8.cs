@@ -339,8 +339,9 @@ namespace Valnoria.LightRidge.PEAdvisor
 				int colIndex = e.TableControl.CurrentCell.ColIndex - e.TableControl.TableDescriptor.GetColumnIndentCount();
 				if (colIndex > 0)
 				{
-					// Related (lookup) fields take no key input.
-					if (e.TableControl.TableDescriptor.Columns[colIndex].FieldDescriptor.IsRelatedField())
+					// Related (lookup) fields take no key input. The column is the current row's (a nested
+					// table's own for its rows), as the grid's column index counts it.
+					if (e.TableControl.Table.TableModel.GetColumnDescriptorAt(e.TableControl.CurrentCell.RowIndex, e.TableControl.CurrentCell.ColIndex).FieldDescriptor.IsRelatedField())
 						e.Inner.Handled = true;
 				}
 			}

@@ -283,8 +283,16 @@ namespace Syncfusion.Windows.Forms.Grid
             if (!renderers.TryGetValue(type, out r))
             {
                 renderers[type] = r = Model.CellModels[type].CreateRenderer(this);
-                // Escape in the open drop-down's list closes it, as in the grid's combo box.
-                if (r is GridComboBoxCellRenderer cb) cb.ListBoxPart.KeyDown += (s, e) => { if (e.KeyCode == Keys.Escape) CurrentCell.CloseDropDown(PopupCloseType.Canceled); };
+                // Escape in the open drop-down's list closes it, as in the grid's combo box; Enter takes the highlighted
+                // choice as its click does and then ends the edit as Enter in a text cell does (an add-new row adds its record).
+                if (r is GridComboBoxCellRenderer cb) cb.ListBoxPart.KeyDown += (s, e) =>
+                {
+                    if (e.KeyCode == Keys.Escape) CurrentCell.CloseDropDown(PopupCloseType.Canceled);
+                    if (e.KeyCode != Keys.Enter) return;
+                    if (cb.ListBoxPart.SelectedIndex < 0) CurrentCell.CloseDropDown(PopupCloseType.Canceled);
+                    else typeof(GridComboBoxCellRenderer).GetMethod("ListBoxMouseUp", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(cb, new object[] { s, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+                    OnKeyDown(e);
+                };
             }
             return r;
         }
