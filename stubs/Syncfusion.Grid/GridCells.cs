@@ -291,7 +291,7 @@ namespace Syncfusion.Windows.Forms.Grid
         public ListBox ListBoxPart { get; } = new ListBox { IntegralHeight = false, Dock = DockStyle.Fill };
 
         /// <summary>The clicked choice (a bound list's value member) goes into the cell and the cell is saved.</summary>
-        protected virtual void ListBoxMouseUp(object sender, MouseEventArgs e)
+        protected internal virtual void ListBoxMouseUp(object sender, MouseEventArgs e)
         {
             if (ListBoxPart.SelectedIndex < 0) return;
             object value = values != null && ListBoxPart.SelectedIndex < values.Count ? values[ListBoxPart.SelectedIndex] : ListBoxPart.GetItemText(ListBoxPart.SelectedItem);

@@ -111,7 +111,7 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         public new GridTableControl Grid => (GridTableControl)base.Grid;
 
         /// <summary>(All) shows every record again; a value shows the records that hold it in the column.</summary>
-        protected override void ListBoxMouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
+        protected internal override void ListBoxMouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
         {
             int index = ListBoxPart.SelectedIndex;
             var identity = (StyleInfo as GridTableCellStyleInfo)?.TableCellIdentity;
