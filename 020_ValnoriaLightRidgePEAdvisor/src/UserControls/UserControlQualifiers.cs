@@ -260,6 +260,10 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 					if(qualifier.ObjectState == DBOperation.Add)
 					{
 						MessagingClient.RaiseAlert("Qualifier: " + qualifier.Name + " added.");
+						// The shared model takes the new qualifier, as the Chemical Components page
+						// gives it its groups, so its lookup qualifiers show and the grouped views
+						// find it without a reload.
+						BELLATORModel.Qualifiers.Add(qualifier);
 						// A newly added name is recorded before the checks below, so it counts as
 						// known in later rounds.
 						if(!_arrQualifiers.Contains(qualifier.Name))
