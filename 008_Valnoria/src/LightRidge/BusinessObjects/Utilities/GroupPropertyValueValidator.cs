@@ -24,6 +24,8 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
 			{
 				grpPropValueValidator = new GroupPropertyValueValidator();
             	 _colorScheme = Schemes.GetActiveColorScheme(Application.StartupPath+"\\config"+@"\"+"ColorSchemes.xml");
+				// ColourCodes colours the values from PropertyValueValidator's scheme, which is not loaded yet where no plain attribute value was validated first.
+				if (PropertyValueValidator.ClScheme == null) PropertyValueValidator.ClScheme = _colorScheme;
 			}
 
 			return grpPropValueValidator;
