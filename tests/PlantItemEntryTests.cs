@@ -184,7 +184,7 @@ namespace Valnoria.Tests
 
         /// <summary>
         /// In 100 the user adds the master plant item "Pump" with its attribute "Flow" and saves; in 130 the plant
-        /// item "P-101" of it with the master's attributes, and saves. At the next start (the model loaded again)
+        /// item "P-101" of it (its master picked first) with the master's attributes, and saves. At the next start (the model loaded again)
         /// Flow has the value rows the model makes; under P-101's Flow the user types 41.5 into the first mode's
         /// value cell and saves. The value is in the database.
         /// </summary>
@@ -206,7 +206,10 @@ namespace Valnoria.Tests
                 Save(masters);
                 masterID = (string)pump.GetValue("ID");
 
-                Form items = OpenAndAdd(130, "gridSiteComponent", "Name", "P-101", "MasterComponentType", "Pump", "PlantUnit", "Unit 3 plant");
+                // The master is picked first, with the drop-down button of the empty add-new row; no fault is logged.
+                _pe.Log.Clear();
+                Form items = OpenAndAdd(130, "gridSiteComponent", "MasterComponentType", "Pump", "Name", "P-101", "PlantUnit", "Unit 3 plant");
+                var picked = _pe.Log.GetEvents();
                 var grid = (GridGroupingControl)Field(items, "gridSiteComponent");
                 Record p101 = null;
                 foreach (Record r in grid.Table.Records)
@@ -216,6 +219,7 @@ namespace Valnoria.Tests
                 try { ((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)Field(items, "barMasterProperties")).PerformClick(); }
                 finally { Application.Idle -= TakeAllMasterProperties; }
                 Save(items);
+                Assert.DoesNotContain(picked, e => e.Level >= log4net.Core.Level.Warn);
                 items.Close();
                 // The model loaded as at the program's start, before objects track their changes.
                 CustomCollection.IsInitialized = false;

@@ -2104,7 +2104,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                     {
                         try
                         {
-                            BELLATORMasterProperty bellatorMasterProp = (e.TableControl.Table.CurrentRecord).GetData() as BELLATORMasterProperty;
+                            BELLATORMasterProperty bellatorMasterProp = gchildTable.ParentTable.CurrentRecord.GetData() as BELLATORMasterProperty;
                             // This condition blocks any non-simple type, but lets a null Type
                             // through. The "== string.Empty" test adds nothing, since an empty
                             // string is already non-null.

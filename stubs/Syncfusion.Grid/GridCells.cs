@@ -307,6 +307,8 @@ namespace Syncfusion.Windows.Forms.Grid
         {
             var style = CurrentStyle;
             if (style == null || popup != null) return;
+            // The list opens in the cell's edit, as the grid's drop-down does (an add-new row's record begins with it).
+            if (!CurrentCell.IsEditing && !CurrentCell.BeginEdit()) return;
             ListBoxPart.DataSource = null;
             ListBoxPart.Items.Clear();
             var e = new GridCurrentCellShowingDropDownEventArgs();

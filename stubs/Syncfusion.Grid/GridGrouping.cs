@@ -252,10 +252,12 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
                 var res = new GridVisibleColumnList(this);
                 if (Columns.Explicit) { foreach (var c in Columns) if (!HiddenByModel(c)) res.Add(c); }
                 else foreach (var f in Fields) res.Add(auto.TryGetValue(f.Name, out var c) ? c : auto[f.Name] = new GridColumnDescriptor(f.Name) { FieldDescriptor = f });
-                foreach (var c in res) if (c.FieldDescriptor == null) c.FieldDescriptor = Fields[c.MappingName] ?? UnboundFields[c.MappingName];
+                foreach (var c in res) if (c.FieldDescriptor == null) c.FieldDescriptor = Fields[c.MappingName] ?? UnboundFields[c.MappingName] ?? RelatedField(c.MappingName);
                 return res;
             }
         }
+        /// <summary>The field of a foreign-key reference column ("relation_field"): a related field, read through its relation.</summary>
+        FieldDescriptor RelatedField(string name) { var fk = ForeignKey(name); return fk == null ? null : new FieldDescriptor(name, fk.Name + "." + name.Substring(fk.Name.Length + 1), typeof(object)); }
         readonly Dictionary<string, GridColumnDescriptor> auto = new Dictionary<string, GridColumnDescriptor>();
         internal Func<GridColumnDescriptor, bool> HiddenByModel = c => false;
 
