@@ -147,6 +147,51 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// 190: the user types a new aggregate's name in the add-new row and presses Enter; the aggregate stays
+        /// current, so after its plant item type is picked a click on P-101's Select ticks the box and links P-101 to
+        /// it once, and the "+" on the aggregate opens its attributes.
+        /// </summary>
+        [Fact]
+        public void ANewAggregateEnteredTakesTheTickedPlantItemAndOpensOnItsPlus()
+        {
+            BELLATORSiteComponent item = BELLATORModel.SiteComponentsObj[0];
+            try
+            {
+                var window = (AggregateDetails)Open(190);
+                var aggregates = Field<GridGroupingControl>(window, "gridAggregates");
+                PlantItemEntryTests.AddRow(aggregates, aggregates.Table, "Name", "Pumps");
+                var aggregate = (BELLATORAggregate)aggregates.Table.CurrentRecord.GetData();
+                Assert.Equal("Pumps", aggregate.Name);
+                int row = PlantItemEntryTests.RowOf(aggregates, e => e.GetData() == aggregate);
+                int col = aggregates.TableDescriptor.ColumnToRowColIndex("EquipmentTypeID_ComponentName");
+                PlantItemEntryTests.Click(aggregates, row, col);
+                PlantItemEntryTests.Click(aggregates, row, col, true);
+                var list = ((Syncfusion.Windows.Forms.Grid.GridComboBoxCellRenderer)aggregates.TableControl.CurrentCell.Renderer).ListBoxPart;
+                list.SelectedIndex = list.FindStringExact("Pump");
+                typeof(Control).GetMethod("OnMouseUp", Private).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0) });
+                var plantItems = Field<GridGroupingControl>(window, "gridAggregateEqpmnts");
+                string select = Valnoria.Utils.HeaderDispatcher.BELLATORHeaderText.GetHeaderString("SID_SELECT");
+                Click(plantItems, item, select);
+                int itemRow = PlantItemEntryTests.RowOf(plantItems, e => e.GetData() == item);
+                Assert.Equal(true, plantItems.TableModel[itemRow, plantItems.TableDescriptor.ColumnToRowColIndex(select)].CellValue);
+                Assert.Single(aggregate.AggregateEquipments);
+                var record = (Syncfusion.Grouping.Record)aggregates.TableModel.GetDisplayElementAt(PlantItemEntryTests.RowOf(aggregates, e => e.GetData() == aggregate));
+                PlantItemEntryTests.Click(aggregates, PlantItemEntryTests.RowOf(aggregates, e => e == record), 0);
+                Assert.True(record.IsExpanded);
+                AssertNoFaults();
+            }
+            finally
+            {
+                // The window closed unsaved (No on its question), as a user leaves it.
+                EventHandler no = (s, e) => { foreach (Form box in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms))) if (box.Visible && box.GetType().Name.Contains("MessageBox")) foreach (Control b in box.Controls) if (b.Text == "No") ((Button)b).PerformClick(); };
+                Application.Idle += no;
+                try { ((Form)_pe.App.LRRUIManagerObj._windowStore[190]).Close(); }
+                finally { Application.Idle -= no; }
+                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+            }
+        }
+
+        /// <summary>
         /// A roll-up type "FuelRate" (as the options' roll-up types page saves one) with a stored
         /// roll-up value of the plant item's area, and the plant item's "Flow" rolled up by that
         /// type: after a run's completion works out the roll-ups, the roll-up values window (630)

@@ -257,6 +257,16 @@ namespace Valnoria.Tests
                     read.Parameters.AddWithValue("@id", propID);
                     Assert.Equal(7.5, Convert.ToDouble(read.ExecuteScalar(), System.Globalization.CultureInfo.InvariantCulture));
                 }
+                // 420 lists P-101 under the type; the user opens P-101, its Spectrum and the entry by their "+": the value shows.
+                Form arrays = Open(420);
+                var types = (TreeView)Field(arrays, "trvGroupType");
+                types.SelectedNode = types.Nodes[0].Nodes[0];
+                arrays.GetType().GetMethod("trvGroupType_AfterSelect", Private).Invoke(arrays, new object[] { types, new TreeViewEventArgs(types.SelectedNode, TreeViewAction.ByMouse) });
+                var gp = (GridGroupingControl)Field(arrays, "gridGP");
+                foreach (var open in new[] { new[] { "Name", "P-101" }, new[] { "Name", "Spectrum" }, new[] { "AttributeName", "1x running speed" } })
+                    PlantItemEntryTests.Click(gp, PlantItemEntryTests.RowOf(gp, e => e is Syncfusion.Grouping.Record r && Convert.ToString(r.GetValue(open[0])) == open[1]), 0);
+                Assert.True(PlantItemEntryTests.RowOf(gp, e => e is Syncfusion.Grouping.Record r && Convert.ToString(r.GetValue("PropertyValue")) == "7.5") > 0);
+                AssertNoFaults();
             }
             finally
             {

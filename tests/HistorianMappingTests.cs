@@ -141,6 +141,35 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// 150 and 140 move one position over the model's historian points (the main window's children share its
+        /// binding context). FI-102 picked in 150 and deleted there (its Delete takes it out of the list), a click on
+        /// FI-101 in 140 leaves PEAdvisor running.
+        /// </summary>
+        [Fact]
+        public void APointClickedIn140AfterTheLastPointWasDeletedIn150LeavesThePEAdvisorRunning()
+        {
+            var points = new[] { new BELLATORHistData(), new BELLATORHistData() };
+            points[0].HistTag = "FI-101";
+            points[1].HistTag = "FI-102";
+            foreach (var point in points) Commit(new BELLATORHistDatas(), point);
+            try
+            {
+                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+                Form historianPoints = Open(150);
+                Form mapping = Open(140);
+                BELLATORModel.HistDatas.Remove(Pick(historianPoints, "gridHistorianData", "HistTag", "FI-102"));
+                Pick(mapping, "gridHistTags", "HistTag", "FI-101");
+                AssertNoFaults(mapping);
+            }
+            finally
+            {
+                foreach (int id in new[] { 140, 150 }) ((Form)_pe.App.LRRUIManagerObj._windowStore[id]).Close();
+                foreach (var point in points) { point.MarkForDeletion(); Commit(new BELLATORHistDatas(), point); }
+                BELLATORModel.Initialize(_pe.App.DBManagerObj);
+            }
+        }
+
+        /// <summary>
         /// 530 maps the other way, an attribute to a historian point that the program writes (a
         /// point given write access in 520, under the same UID): the user picks P-101, its
         /// attribute Flow and the point, maps them and saves; the mapping is read back from the

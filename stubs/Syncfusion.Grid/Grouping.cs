@@ -785,21 +785,14 @@ namespace Syncfusion.Grouping
         public bool AllowNew { get; set; } = true;
         public bool AllowRemove { get; set; } = true;
         public event FieldValueEventHandler QueryValue, SaveValue;
+        /// <summary>An unbound field holds no value of its own: QueryValue gives it and SaveValue keeps it, as in the grouping grid.</summary>
         internal object QueryUnbound(FieldDescriptor f, Record r)
         {
-            object v;
-            unbound.TryGetValue((r.GetData() ?? r, f.Name), out v);
-            var e = new FieldValueEventArgs(f, r, v);
+            var e = new FieldValueEventArgs(f, r, null);
             QueryValue?.Invoke(this, e);
             return e.Value;
         }
-        internal void SaveUnbound(FieldDescriptor f, Record r, object value)
-        {
-            var e = new FieldValueEventArgs(f, r, value);
-            SaveValue?.Invoke(this, e);
-            unbound[(r.GetData() ?? r, f.Name)] = e.Value;
-        }
-        readonly Dictionary<(object, string), object> unbound = new Dictionary<(object, string), object>();
+        internal void SaveUnbound(FieldDescriptor f, Record r, object value) => SaveValue?.Invoke(this, new FieldValueEventArgs(f, r, value));
         public void ResetSortedColumns() => SortedColumns.Clear();
         /// <summary>The foreign-key reference relation that a "relation_field" name reads through, if any.</summary>
         internal RelationDescriptor ForeignKey(string fieldName)
