@@ -228,7 +228,6 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         public GridTableOptions TableOptions => Engine is GridEngine ge ? ge.TableOptions : tableOptions;
         readonly GridTableOptions tableOptions = new GridTableOptions();
         public GridSummaryRowDescriptorCollection SummaryRows { get; } = new GridSummaryRowDescriptorCollection();
-        public bool AllowEdit { get; set; } = true;
         public bool AllowNew { get => allowNew; set { if (allowNew != value) { allowNew = value; Engine?.OnTableChanged(Engine.Table); } } }
         bool allowNew = true;
         public bool AllowRemove { get; set; } = true;
@@ -236,8 +235,11 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         public new GridRelationDescriptor ParentRelation { get => base.ParentRelation as GridRelationDescriptor; set => base.ParentRelation = value; }
         public List<string> RelationChildColumns { get; } = new List<string>();
         public event RecordEventHandler RecordDeleting { add => Engine.RecordDeleting += value; remove => Engine.RecordDeleting -= value; }
-        public event RecordEventHandler RecordExpanding { add => Engine.RecordExpanding += value; remove => Engine.RecordExpanding -= value; }
-        public event RecordEventHandler RecordCollapsing { add => Engine.RecordCollapsing += value; remove => Engine.RecordCollapsing -= value; }
+        /// <summary>Raised for the records of this descriptor's table only, as the grouping grid raises a table descriptor's record events.</summary>
+        public event RecordEventHandler RecordExpanding { add => Engine.RecordExpanding += Own(value); remove => Engine.RecordExpanding -= Own(value); }
+        public event RecordEventHandler RecordCollapsing { add => Engine.RecordCollapsing += Own(value); remove => Engine.RecordCollapsing -= Own(value); }
+        RecordEventHandler Own(RecordEventHandler h) => own.TryGetValue(h, out var o) ? o : own[h] = (s, e) => { if (e.Record.ParentTable.TableDescriptor == this) h(s, e); };
+        readonly Dictionary<RecordEventHandler, RecordEventHandler> own = new Dictionary<RecordEventHandler, RecordEventHandler>();
         public event RecordValueChangedEventHandler RecordValueChanged { add => Engine.RecordValueChanged += value; remove => Engine.RecordValueChanged -= value; }
         public event GroupEventHandler GroupExpanding { add => Engine.GroupExpanding += value; remove => Engine.GroupExpanding -= value; }
         public event CurrentRecordContextChangeEventHandler CurrentRecordContextChange { add => Engine.CurrentRecordContextChange += value; remove => Engine.CurrentRecordContextChange -= value; }
@@ -493,8 +495,8 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
             return changed;
         }
 
-        /// <summary>Related tables show under their parent record; a foreign-key lookup shows in its column instead.</summary>
-        internal static bool ShowsNested(RelationDescriptor r) => r.RelationKind != RelationKind.ForeignKeyReference && r.RelationKind != RelationKind.ForeignKey;
+        /// <summary>Related tables (a foreign-key relation's too) show under their parent record; a foreign-key reference lookup shows in its column instead.</summary>
+        internal static bool ShowsNested(RelationDescriptor r) => r.RelationKind != RelationKind.ForeignKeyReference;
 
         public Element GetDisplayElementAt(int rowIndex)
         {
@@ -771,6 +773,8 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
             if (DataSource == null || record?.GetData() == null || BindingContext == null) return;
             var manager = BindingContext[DataSource, DataMember] as CurrencyManager;
             int i = manager == null ? -1 : manager.List.IndexOf(record.GetData());
+            // A position left past the end by items removed behind the manager's back is brought back into the list first.
+            if (i >= 0 && manager.Position >= manager.Count) manager.Refresh();
             if (i >= 0) manager.Position = i;
         }
 
@@ -817,7 +821,7 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
             if (header && e.RowIndex >= 0 && e.ColIndex > 0 && TableControl.GetViewStyleInfo(e.RowIndex, e.ColIndex).CellType != "CheckBox") SortByHeader(e.RowIndex, e.ColIndex);
         }
 
-        /// <summary>Enter in the add-new row adds its record and moves to the add-new row again.</summary>
+        /// <summary>Enter in the add-new row adds its record, which stays current, as the grouping grid leaves it.</summary>
         bool CommitAddNew()
         {
             var cc = TableControl.CurrentCell;
@@ -826,7 +830,7 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
             int col = cc.ColIndex;
             if (!cc.EndEdit()) return true;
             addNew.EndEdit();
-            int row = TableModel.Rows2.IndexOf(addNew);
+            int row = TableModel.Rows2.IndexOf((Element)addNew.ParentTable.CurrentRecord ?? addNew);
             if (row >= 0) cc.MoveTo(row + TableModel.FirstRecordRow, col);
             return true;
         }
