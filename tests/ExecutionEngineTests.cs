@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq;
 using NPOI.SS.UserModel;
 using NPOI.XSSF.UserModel;
 using Valnoria.LightRidge.BusinessObjects;
@@ -74,6 +75,105 @@ namespace Valnoria.Tests
             transfers = new ArrayList();
             engine.ReadSingleCellValues(ref transfers);
             Assert.Empty(transfers);
+        }
+    }
+}
+
+namespace Valnoria.Tests
+{
+    /// <summary>
+    /// A run through an engine model registered as the README says (003's model.sql) over P-101
+    /// (PEAdvisorWithAPlantItem): the model's load, as at a login with "Reset named ranges", reads
+    /// the workbook's names, the run's write cycle puts P-101's Flow into B2, and the read cycle
+    /// brings B3 = 2*B2, worked out anew, back for P-101's Head.
+    /// </summary>
+    public class EngineModelRunTests : IClassFixture<PEAdvisorWithAPlantItem>
+    {
+        private readonly LoggedInPEAdvisor _pe;
+
+        public EngineModelRunTests(PEAdvisorWithAPlantItem model)
+        {
+            _pe = model.PE;
+        }
+
+        private void Commit(Valnoria.BusinessObjects.CustomCollection collection, Valnoria.BusinessObjects.BaseObject item)
+        {
+            collection.Add(item);
+            _pe.App.DBManagerObj.CommitCollection(collection.GetChanges());
+            collection.RefreshCollection();
+        }
+
+        [Fact]
+        public void ARunThroughTheRegisteredModelPutsFlowInAndBringsTheWorkedOutHeadBack()
+        {
+            BELLATORSiteComponentProperty flow = null;
+            foreach (BELLATORSiteComponentProperty p in BELLATORModel.SiteComponentPropertiesObj)
+                if (p.Name == "Flow") flow = p;
+            var head = new BELLATORSiteComponentProperty();
+            head.Name = "Head";
+            head.ComponentID = flow.ComponentID;
+            head.Type = flow.Type;
+            head.ModeID = true;
+            Commit(BELLATORModel.SiteComponentPropertiesObj, head);
+            var value = new BELLATORSiteComponentPropertyValue();
+            value.SiteComponentPropertyID = head.ID;
+            value.ModeID = "1";
+            value.Direction = "2";
+            Commit(BELLATORModel.PropertyValuesObj, value);
+            Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+
+            // The engine workbook: B2 Flow's input, B3 = 2*B2 (its cached value 0) Head's output.
+            string folder = Path.Combine(Path.GetTempPath(), "model-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            IWorkbook book = new XSSFWorkbook();
+            ISheet sheet = book.CreateSheet("Model");
+            sheet.CreateRow(1).CreateCell(1).SetCellValue(0.0);
+            sheet.CreateRow(2).CreateCell(1).SetCellFormula("2*B2");
+            foreach (string[] cell in new[] { new[] { "I", flow.ID, "$B$2" }, new[] { "O", head.ID, "$B$3" } })
+            {
+                IName name = book.CreateName();
+                name.NameName = "__CELLREF.1." + cell[0] + ".x.M1." + cell[1].Replace("-", "_");
+                name.RefersToFormula = "Model!" + cell[2];
+            }
+            using (FileStream fs = new FileStream(Path.Combine(folder, "Pump.xlsb"), FileMode.Create))
+                book.Write(fs);
+            string connection = _pe.App.DBManagerObj.DataAdapterObj.GetConnectionString();
+            PEAdvisorStartTests.RunScriptOnce(connection, Path.Combine(_pe.Server.Root, "003_ValnoriaDatabase", "schema", "model.sql"), "Models",
+                "@ModelFolder", folder, "@ModelID", "1", "@ModelName", "Pump", "@WorkBookName", "Pump.xlsb", "@WorkSheetName", "Model");
+            var excel = new SymExcelWrapper(folder);
+            try
+            {
+                foreach (string cache in Directory.GetFiles(System.Windows.Forms.Application.StartupPath, "*.temp")) File.Delete(cache);
+                LRREEModel.Initialize(_pe.App.DBManagerObj, excel);
+                BELLATORExecutionEngineModel model = Assert.Single(LRREEModel.EEModel.Cast<BELLATORExecutionEngineModel>(), m => m.ID == "1");
+                Assert.Single(model.InputCellRanges.Keys);
+
+                var engine = new BELLATORExecutionEngine(excel, _pe.App.GetOptions(), _pe.App.ActiveRunControlSet);
+                engine.internalExecuteWriteCycle();
+                ArrayList transfers, grouped;
+                engine.internalExecuteReadCycle(out transfers, out grouped);
+                Assert.Equal("12.5", excel.GetDataFromCell("Pump.xlsb", "Model!B2"));
+                PropertyValueTransfer pvt = Assert.Single(transfers.Cast<PropertyValueTransfer>());
+                Assert.Equal(value.ID, pvt.PropValueID);
+                Assert.Equal("25", pvt.PropertyValue);
+            }
+            finally
+            {
+                excel.Terminate();
+                foreach (BELLATORExecutionEngineModel m in LRREEModel.EEModel.Cast<BELLATORExecutionEngineModel>().Where(m => m.ID == "1").ToArray()) LRREEModel.EEModel.Remove(m);
+                foreach (string cache in Directory.GetFiles(System.Windows.Forms.Application.StartupPath, "*.temp")) File.Delete(cache);
+                using (var sql = new System.Data.SqlClient.SqlConnection(connection))
+                {
+                    sql.Open();
+                    var delete = new System.Data.SqlClient.SqlCommand("DELETE FROM [Models]; DELETE FROM [BELLATORModelConfigurations]; " +
+                        "DELETE FROM [SiteComponentPropertyValue] WHERE [ID] = @value; DELETE FROM [SiteComponentProperties] WHERE [SiteComponentPropID] = @head", sql);
+                    delete.Parameters.AddWithValue("@value", value.ID);
+                    delete.Parameters.AddWithValue("@head", head.ID);
+                    delete.ExecuteNonQuery();
+                }
+                Directory.Delete(folder, true);
+                BELLATORModel.Initialize(_pe.App.DBManagerObj);
+            }
         }
     }
 }

@@ -954,7 +954,7 @@ namespace Valnoria.LightRidge.ExcelWrapper
 				_excelApp.Quit();
 				// The COM reference is released and the field cleared, so a second call to
 				// Terminate or Dispose does nothing.
-				Marshal.ReleaseComObject( _excelApp );
+				if ( Marshal.IsComObject( _excelApp ) ) Marshal.ReleaseComObject( _excelApp );
 				_excelApp = null;
 				// Collecting, waiting for finalizers and collecting again releases the runtime
 				// wrappers still holding Excel objects, which would otherwise keep the EXCEL

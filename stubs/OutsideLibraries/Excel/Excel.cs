@@ -1,9 +1,10 @@
 // Stand-in for Microsoft.Office.Interop.Excel, the object model of the Excel host program
 // (Application, Workbooks, Workbook, Sheets, Worksheet, Names, Range, ...). Only the members the
 // Excel wrapper calls. Workbooks are real .xls/.xlsx files read, edited and saved through NPOI;
-// a range is a named range or a cell address, optionally qualified as 'Book.xlsx'!Name. There is
-// no calculation engine, no macro language (of the Excel 4 macros only SET.NAME is run) and no
-// picture rendering: Run, other macros, RegisterXLL and CopyPicture throw NotSupportedException.
+// a range is a named range or a cell address, optionally qualified as 'Book.xlsx'!Name. A formula
+// cell is worked out by NPOI's formula evaluator when read. There is no macro language (of the
+// Excel 4 macros only SET.NAME is run) and no picture rendering: Run, other macros, RegisterXLL
+// and CopyPicture throw NotSupportedException.
 using System;
 using System.Collections;
 using System.IO;
@@ -354,7 +355,7 @@ namespace Microsoft.Office.Interop.Excel
             IRow r = _sheet.GetRow(row);
             ICell cell = r == null ? null : r.GetCell(col);
             if (cell == null) return null;
-            CellType type = cell.CellType == CellType.Formula ? cell.CachedFormulaResultType : cell.CellType;
+            CellType type = cell.CellType == CellType.Formula ? _sheet.Workbook.GetCreationHelper().CreateFormulaEvaluator().EvaluateFormulaCell(cell) : cell.CellType;
             switch (type)
             {
                 case CellType.Numeric: return cell.NumericCellValue;

@@ -236,7 +236,7 @@ namespace Valnoria.LightRidge.ExecutionEngine.Model
                 }
 
                 StreamReader rr = new StreamReader(fileName);
-                string[] splitString = { "\r\n" };
+                string[] splitString = { "\r\n", "\n" };
 
                 string allText = rr.ReadToEnd();
                 rr.Close();
