@@ -124,6 +124,38 @@ namespace Valnoria.Tests
         /// level of its saved view, joins the model's saved views at once and shows P-101's Flow
         /// in the operator's screen when the saved view is opened from the list of views.
         /// </summary>
+        /// <summary>
+        /// The palettes of the implementer's screen (160) head each group with its caption, drawn
+        /// on screen, and the headers of the closed groups below the open one stack in their order.
+        /// </summary>
+        [Fact]
+        public void ThePalettesHeadersShowTheirCaptionsInOrder()
+        {
+            LRRUIManager ui = _pe.App.LRRUIManagerObj;
+            try
+            {
+                Assert.True(ui.ShowWindow(160));
+                ImplementerScreen implementer = ui.GetImplementerScreen();
+                SymbolsList palettes = (SymbolsList)typeof(ImplementerScreen).GetField("symbolsList", Private).GetValue(implementer);
+                var below = palettes.Controls.Cast<Control>().Where(c => c.Dock == DockStyle.Bottom).OrderBy(c => c.Top).ToList();
+                var closed = palettes.GroupBarItems.Cast<Syncfusion.Windows.Forms.Tools.GroupBarItem>().Skip(palettes.SelectedItem + 1).Select(i => i.Text);
+                Assert.Equal(closed, below.Select(c => c.Text));
+                using (var shot = new Bitmap(below[0].Width, below[0].Height))
+                {
+                    below[0].DrawToBitmap(shot, new System.Drawing.Rectangle(0, 0, shot.Width, shot.Height));
+                    int dark = 0;
+                    for (int x = 2; x < shot.Width - 2; x++)
+                        for (int y = 2; y < shot.Height - 2; y++)
+                            if (shot.GetPixel(x, y).GetBrightness() < 0.3f) dark++;
+                    Assert.True(dark > 10, "no caption drawn on " + below[0].Text);
+                }
+            }
+            finally
+            {
+                if (ui._windowStore.ContainsKey(160)) ((Form)ui._windowStore[160]).Close();
+            }
+        }
+
         [Fact]
         public void ADrawingSavedInTheImplementersScreenShowsInTheOperatorsScreen()
         {
@@ -146,14 +178,22 @@ namespace Valnoria.Tests
                 Drop(drawing, equipment.Nodes["Equipment"], new Point(120, 90));
                 Node dropped = Assert.Single(drawing.Model.Nodes.Cast<Node>());
                 Assert.Equal(new PointF(120, 90), dropped.PinPoint);
-                // A click on the symbol shows its properties; the user picks Pump, then P-101.
+                // A click on the symbol shows its properties; the user picks Pump, then at once P-101.
                 Click(drawing, MouseButtons.Left, dropped.PinPoint);
                 var editor = (PropertyEditor)typeof(ImplementerScreen).GetField("propertyEditor", Private).GetValue(implementer);
                 var symbol = Assert.IsType<EquipmentProperties>(dropped);
                 Assert.Same(symbol.PT, editor.PropertyGrid.SelectedObjects.Single());
+                // A new session's PlantItem list is empty while no master is picked; the row's
+                // drop-down lists P-101 as soon as Pump is picked.
+                Valnoria.LightRidge.BusinessObjects.TypeConverters.BELLATORTypeConverter.MasterID = "";
+                GridItem root = editor.PropertyGrid.SelectedGridItem;
+                while (root.Parent != null) root = root.Parent;
+                GridItem plantItem = Find(root, "PlantItem");
+                var context = (System.ComponentModel.ITypeDescriptorContext)plantItem;
+                Func<IEnumerable<string>> listed = () => plantItem.PropertyDescriptor.Converter.GetStandardValues(context).Cast<object>().Select(v => plantItem.PropertyDescriptor.Converter.ConvertToString(context, v));
+                Assert.Empty(listed());
                 Pick(editor.PropertyGrid, "MasterPlantItem", "Pump");
-                Click(drawing, MouseButtons.Left, new PointF(400, 300));
-                Click(drawing, MouseButtons.Left, dropped.PinPoint);
+                Assert.Contains(listed(), v => v.StartsWith("P-101"));
                 Pick(editor.PropertyGrid, "PlantItem", "P-101");
                 Assert.Equal(BELLATORModel.SiteComponentsObj.GetSiteComponentByName("P-101").SiteComponentID, symbol.PlantItem.ID);
                 // The node menu's Select display attribute (as its click raises it) opens the binding dialog.
@@ -311,7 +351,15 @@ namespace Valnoria.Tests
                 try { ((Button)typeof(DashboardCanvas).GetField("openButton", Private).GetValue(designer)).PerformClick(); }
                 finally { Application.Idle -= PickTheDashboard; }
                 var reopened = (SymbolPalette)Assert.Single(diagram.Model.Nodes.Cast<Node>());
-                Assert.IsType<GaugeControl>(((ControlNode)reopened.Nodes.First).HostingControl);
+                var loaded = Assert.IsType<GaugeControl>(((ControlNode)reopened.Nodes.First).HostingControl);
+                // The reopened gauge shows its properties when pressed and follows P-101's Flow.
+                diagram.Refresh();
+                typeof(Control).GetMethod("OnMouseDown", Private).Invoke(loaded, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
+                Assert.Same(loaded.PT, editor.PropertyGrid.SelectedObject);
+                Assert.NotEmpty(loaded.PT.Properties);
+                status.PropertyValue = "55";
+                Assert.Equal(55, double.Parse(loaded.TargetValue));
+                status.PropertyValue = "40";
 
                 Application.Idle += PickTheDashboard;
                 try { typeof(PEMainWindow).GetMethod("barItemDashBoardViewer_Click", Private).Invoke(_pe.MainFrame, new object[] { null, EventArgs.Empty }); }

@@ -227,6 +227,15 @@ namespace Valnoria.Tests
                 Assert.Equal(2, series.Points.Count);
                 Assert.Equal(61.5, series.Points[0].YValues[0]);
                 Assert.Equal(64, series.Points[1].YValues[0]);
+                // Drawn, the time axis is labelled with dates and the value axis with values.
+                var labels = new List<Syncfusion.Windows.Forms.Chart.ChartFormatAxisLabelEventArgs>();
+                chart.ChartFormatAxisLabel += (sender, args) => labels.Add(args);
+                using (var shot = new System.Drawing.Bitmap(chart.Width, chart.Height))
+                using (var g = System.Drawing.Graphics.FromImage(shot))
+                    typeof(Control).GetMethod("OnPaint", Private).Invoke(chart, new object[] { new PaintEventArgs(g, chart.ClientRectangle) });
+                Assert.Contains(labels, l => l.Axis == chart.PrimaryXAxis && l.Label.Contains("/"));
+                Assert.All(labels.FindAll(l => l.Axis == chart.PrimaryYAxis), l => Assert.Equal(l.Value, double.Parse(l.Label), 3));
+                Assert.NotEmpty(labels.FindAll(l => l.Axis == chart.PrimaryYAxis));
                 trend.Close();
             }
             finally

@@ -235,6 +235,17 @@ namespace Valnoria.LightRidge.PEAdvisor.DashBoard
 
                             cn.HostingControl.GetType().GetEvent("DoubleClick").AddEventHandler(cn.HostingControl,
                             new System.EventHandler(this.DoubleClickHandler));
+
+                            // A control loaded by Open is bound again to its saved source, as Add Binding bound it.
+                            object source = GetSourceObject(cn.HostingControl.GetType().GetProperty("SourceObjectName").GetValue(cn.HostingControl, null) as string,
+                                cn.HostingControl.GetType().GetProperty("SourceObjectID").GetValue(cn.HostingControl, null) as string);
+                            if (source != null)
+                            {
+                                _bellatorBindingManager.BindingCalled -= new BELLATORBindingManager.BindingCallDel(_bellatorBindingManager_BindingCalled);
+                                _bellatorBindingManager.BindingCalled += new BELLATORBindingManager.BindingCallDel(_bellatorBindingManager_BindingCalled);
+                                _bellatorBindingManager.AddBinding(source, cn.HostingControl.GetType().GetProperty("SourceProperty").GetValue(cn.HostingControl, null) as string, cn.HostingControl, "TargetValue", true);
+                                ChangePropertyValue(cn.HostingControl);
+                            }
                         }
                         break;
                     default:

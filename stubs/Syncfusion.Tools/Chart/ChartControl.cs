@@ -647,7 +647,7 @@ namespace Syncfusion.Windows.Forms.Chart
         {
             string label = isDate ? DateTime.FromOADate(value).ToString(axis.SmartDateZoomDayLevelLabelFormat)
                                   : value.ToString("G5");
-            ChartFormatAxisLabelEventArgs args = new ChartFormatAxisLabelEventArgs(axis, value, label, axis == PrimaryXAxis || axis == PrimaryYAxis);
+            ChartFormatAxisLabelEventArgs args = new ChartFormatAxisLabelEventArgs(axis, value, label, axis == PrimaryXAxis);
             ChartFormatAxisLabel?.Invoke(this, args);
             return args.Label;
         }

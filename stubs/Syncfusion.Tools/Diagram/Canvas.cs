@@ -284,7 +284,15 @@ namespace Syncfusion.Windows.Forms.Diagram.Controls
             formatter.Binder = Syncfusion.Runtime.Serialization.AppStateSerializer.CustomBinder;
             formatter.AssemblyFormat = System.Runtime.Serialization.Formatters.FormatterAssemblyStyle.Simple;
             DiagramDocument document = (DiagramDocument)formatter.Deserialize(stream);
-            Model = document.Model;
+            // The nodes read go into the model shown, so the handlers on its event sink see them inserted.
+            Model.Nodes.Clear();
+            foreach (Node node in new ArrayList(document.Model.Nodes))
+            {
+                document.Model.Nodes.Remove(node);
+                Model.Nodes.Add(node);
+            }
+            Model.BackgroundStyle.Color = document.Model.BackgroundStyle.Color;
+            Model.AttachDeserialized();
             View = document.View ?? new View();
         }
 

@@ -76,7 +76,7 @@ namespace Syncfusion.Windows.Forms.Tools
 
     public class GroupBar : Panel
     {
-        private readonly List<Button> headers = new List<Button>();
+        private readonly List<Label> headers = new List<Label>();
         private int selectedItem = -1;
         private int groupBarItemHeight = 22;
 
@@ -120,7 +120,7 @@ namespace Syncfusion.Windows.Forms.Tools
         {
             if (selectedItem < 0 && GroupBarItems.Count > 0)
                 selectedItem = 0;
-            foreach (Button header in headers)
+            foreach (Label header in headers)
             {
                 Controls.Remove(header);
                 header.Dispose();
@@ -130,13 +130,16 @@ namespace Syncfusion.Windows.Forms.Tools
             for (int i = GroupBarItems.Count - 1; i >= 0; i--)
             {
                 GroupBarItem item = GroupBarItems[i];
-                Button header = new Button();
+                // A label, as Mono draws no text in a button as low as the 20 pixels SymbolsList sets.
+                Label header = new Label();
+                header.BorderStyle = BorderStyle.FixedSingle;
+                header.TextAlign = ContentAlignment.MiddleCenter;
                 header.Text = item.Text;
                 header.Height = groupBarItemHeight;
                 header.Dock = i <= selectedItem ? DockStyle.Top : DockStyle.Bottom;
                 int index = i;
                 header.Click += (s, e) => SelectedItem = index;
-                headers.Add(header);
+                headers.Insert(i <= selectedItem ? headers.Count : 0, header);
                 if (item.Client != null)
                 {
                     item.Client.Visible = i == selectedItem;
@@ -144,8 +147,8 @@ namespace Syncfusion.Windows.Forms.Tools
                         item.Client.Dock = DockStyle.Fill;
                 }
             }
-            // Top headers are added so that the first one docks outermost; bottom ones likewise.
-            foreach (Button header in headers)
+            // The last control added docks first: top headers go last to first, bottom ones first to last.
+            foreach (Label header in headers)
                 Controls.Add(header);
             if (selectedItem >= 0 && GroupBarItems[selectedItem].Client != null)
                 GroupBarItems[selectedItem].Client.BringToFront();

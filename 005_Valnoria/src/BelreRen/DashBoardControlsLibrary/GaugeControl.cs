@@ -53,7 +53,7 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
 
         /// <summary>
         /// Restores a saved gauge. This path shows only the details menu item, so a reloaded gauge
-        /// offers no "Add Binding". It also does not call SetTargetValue or SetPropertyTable.
+        /// offers no "Add Binding". It also does not call SetTargetValue; its property table is built last.
         /// </summary>
         public GaugeControl(SerializationInfo info, StreamingContext context)
         {
@@ -97,6 +97,7 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
             HotValue = info.GetDouble("HotValue");
 
             Link = info.GetValue("Link", typeof(DashboardLink)) as DashboardLink;
+            SetPropertyTable();
         }
 
         private const int DefaultGuage = 13;

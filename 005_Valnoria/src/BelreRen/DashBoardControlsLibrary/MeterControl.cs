@@ -152,6 +152,7 @@ namespace  Valnoria.LightRidge.DashBoardControlsLibrary
             // the needle against the restored slider value.
             this.HotValue = info.GetDouble("HotValue");
             this.Link = info.GetValue("Link", typeof(DashboardLink)) as DashboardLink;
+            this.SetPropertyTable();
          
         }
 

@@ -142,6 +142,7 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
 			// compared against this threshold.
 			HotValue = (double)info.GetDouble("HotValue");
 			Link = info.GetValue("Link",typeof(DashboardLink)) as DashboardLink;
+			SetPropertyTable();
 		}
 		#endregion
 

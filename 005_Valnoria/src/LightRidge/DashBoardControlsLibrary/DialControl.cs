@@ -127,8 +127,8 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
 		}
 
         /// <summary>
-        /// Used when the dial is deserialized; it does not call SetTargetValue or SetPropertyTable,
-        /// so the slider and property table keep the defaults until set again.
+        /// Used when the dial is deserialized; it does not call SetTargetValue,
+        /// so the slider keeps its default until set again; the property table is built last.
         /// </summary>
         public DialControl(SerializationInfo info, StreamingContext context)
         {
@@ -172,6 +172,7 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
 
             // The cast gives null if the stored value is not a DashboardLink.
             Link = info.GetValue("Link", typeof(DashboardLink)) as DashboardLink;
+            SetPropertyTable();
         }
 
 

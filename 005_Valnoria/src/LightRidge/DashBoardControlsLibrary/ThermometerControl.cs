@@ -146,6 +146,7 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
             SourceObjectName = info.GetString("SourceObjectName");
             SourceProperty = info.GetString("SourceProperty");
             Link = info.GetValue("Link", typeof(DashboardLink)) as DashboardLink;
+            SetPropertyTable();
         }
 
         /// <summary>

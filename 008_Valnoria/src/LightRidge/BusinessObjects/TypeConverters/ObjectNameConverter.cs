@@ -18,10 +18,15 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeConverters
 
         /// <summary>
         /// Which list is offered depends on the static SymbolType, so it must be set before the
-        /// converter is created. The list is built once here and is not refreshed when MasterID
-        /// changes.
+        /// converter is created. The list is built again each time the standard values are asked
+        /// for, so it follows MasterID.
         /// </summary>
         public ObjectNameConverter()
+        {
+            LoadValues();
+        }
+
+        private void LoadValues()
         {
             // Comparing by Name throws if SymbolType is still null.
             if (BELLATORTypeConverter.SymbolType.Name == "Aggregates")
@@ -65,6 +70,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeConverters
         {
             try
             {
+                LoadValues();
                 // When values is null the collection constructor throws and null is returned, so
                 // the drop-down shows nothing.
                 return new StandardValuesCollection(values);
