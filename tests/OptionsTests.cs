@@ -190,6 +190,41 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// The Excel Views page only opened, the window saved: no view is added and no message shown
+        /// (the new-view entry "0" gave an empty-named view, and "Excel View Exists" at every save).
+        /// </summary>
+        [Fact]
+        public void TheExcelViewsPageOnlyOpenedAddsNoViewOnSave()
+        {
+            Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(260));
+            Options form = (Options)_pe.App.LRRUIManagerObj._windowStore[260];
+            bool shown = false;
+            EventHandler box = (sender, e) =>
+            {
+                foreach (Form open in new System.Collections.Generic.List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
+                    if (open.Visible && open.GetType().Name == "MessageBoxForm") { shown = true; open.Close(); }
+            };
+            try
+            {
+                TreeView tree = (TreeView)form.Controls["tvOptions"];
+                foreach (TreeNode group in tree.Nodes)
+                    foreach (TreeNode node in group.Nodes)
+                        if ((string)node.Tag == "SID_EXCEL_VIEWS") tree.SelectedNode = node;
+                int charts = Valnoria.LightRidge.BusinessObjects.BELLATORModel.ChildModel.ExcelCharts.Count;
+                Application.Idle += box;
+                form.Save();
+                Assert.False(shown);
+                Assert.Equal(charts, Valnoria.LightRidge.BusinessObjects.BELLATORModel.ChildModel.ExcelCharts.Count);
+                Assert.Equal(1, Convert.ToInt32(Sql("SELECT COUNT(*) FROM [Charts] WHERE [DisplayName] = @value", "")));
+            }
+            finally
+            {
+                Application.Idle -= box;
+                form.Close();
+            }
+        }
+
+        /// <summary>
         /// The Recording Values Information page: the recording database typed into its grid's
         /// add-new row and saved through the window is the RecordingValuesDBConnectionInfos row.
         /// </summary>

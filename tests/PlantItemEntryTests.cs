@@ -400,6 +400,47 @@ namespace Valnoria.Tests
             TakeAllMasterProperties(sender, e);
         }
 
+        /// <summary>
+        /// In 100 the user adds the master plant item "Mixer", closes the window and answers Yes to
+        /// keeping the changes: the master is saved and no fault is logged (the close check walked the
+        /// screens' changed records while the save took the screen's entry out: "Collection was modified").
+        /// </summary>
+        [Fact]
+        public void AMasterPlantItemIsSavedWhen100IsClosedWithYes()
+        {
+            bool wasInitialized = CustomCollection.IsInitialized;
+            CustomCollection.IsInitialized = true;
+            string masterID = null;
+            EventHandler yes = (sender, e) =>
+            {
+                foreach (Form box in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
+                    if (box.Visible && box.GetType().Name == "MessageBoxForm")
+                        foreach (Control button in box.Controls)
+                            if (button.Text == "Yes") ((Button)button).PerformClick();
+            };
+            try
+            {
+                Form masters = OpenAndAdd(100, "gridMasterPlantItems", "ComponentName", "Mixer", "ComponentID", "Rotating equipment");
+                foreach (Record r in ((GridGroupingControl)Field(masters, "gridMasterPlantItems")).Table.Records)
+                    if ((string)r.GetValue("ComponentName") == "Mixer") masterID = (string)r.GetValue("ID");
+                _pe.Log.Clear();
+                _pe.Errors.Clear();
+                Application.Idle += yes;
+                masters.Close();
+                Assert.Equal("Mixer", Scalar("SELECT [Name] FROM [MasterComponentTypes] WHERE [ID] = @value", masterID));
+                var faults = new List<string>();
+                foreach (log4net.Core.LoggingEvent e in _pe.Log.GetEvents())
+                    if (e.Level >= log4net.Core.Level.Warn) faults.Add(e.LoggerName + ": " + e.RenderedMessage);
+                foreach (Exception e in _pe.Errors) faults.Add(e.ToString());
+                Assert.True(faults.Count == 0, string.Join("\n", faults));
+            }
+            finally
+            {
+                Application.Idle -= yes;
+                DeleteSaved(masterID, wasInitialized);
+            }
+        }
+
         /// <summary>Closes 130 and 100 and deletes the master plant item, its plant items and what hangs on them.</summary>
         private void DeleteSaved(string masterID, bool wasInitialized)
         {

@@ -41,7 +41,7 @@ namespace Valnoria.Tests
         /// <summary>
         /// In the plant tree the plant is selected, a level added under it and named, then a second
         /// one likewise, and the main window's Save pressed: the levels and their links to the plant
-        /// are in the database and, with the model loaded again, in the model. The levels are then
+        /// are in the database and, with no new load, in the model that 130 looks levels up in. The levels are then
         /// deleted as they were saved.
         /// </summary>
         [Fact]
@@ -71,7 +71,6 @@ namespace Valnoria.Tests
                 _pe.App.DBManagerObj.PopulateCollection(stored, false);
                 var links = new BELLATORLevelLinks();
                 _pe.App.DBManagerObj.PopulateCollection(links, false);
-                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
                 foreach (BELLATORLevel level in added.ToArray())
                 {
                     Assert.Equal(level.Name, stored.getLevelByLevelID(level.LevelID).Name);

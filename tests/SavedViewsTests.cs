@@ -207,6 +207,61 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// In the organize-views list (Screens > Organize Menus) the user adds the folder "Daily",
+        /// drags a saved search onto it and presses OK: the search is in the folder, linked to it in
+        /// the database and under it in the views menu (Mono's Insert threw past the folder's
+        /// children, and OK deleted the search's old link with no new one).
+        /// </summary>
+        [Fact]
+        public void ASavedSearchDraggedOntoAFolderLandsInItWithItsMenuEntry()
+        {
+            BELLATORSearchCriteria search = SaveASearch("Pump daily");
+            var menu = (ParentBarItem)Field(_pe.MainFrame, "parentBarItem18");
+            var organize = new ScreenListView(menu, (MainFrameBarManager)Field(_pe.MainFrame, "mainFrameBarManager1"));
+            BELLATORSearchGroupLevel folder = null;
+            try
+            {
+                organize.Show();
+                TreeView tree = organize.trvSearchLevels;
+                tree.SelectedNode = tree.Nodes[0];
+                typeof(ScreenListView).GetMethod("mnuAdd_Click", Private).Invoke(organize, new object[] { null, EventArgs.Empty });
+                TreeNode daily = tree.SelectedNode;
+                typeof(ScreenListView).GetMethod("trvSearchLevels_AfterLabelEdit", Private).Invoke(organize, new object[] { tree, new NodeLabelEditEventArgs(daily, "Daily") });
+                daily.Text = "Daily";
+                daily.EndEdit(true);
+                folder = ((ListItem)daily.Tag).ListItemObject as BELLATORSearchGroupLevel;
+                TreeNode dragged = Find(tree.Nodes, "Pump daily");
+                dragged.Checked = true;
+                typeof(ScreenListView).GetField("selectedNode", Private).SetValue(organize, dragged);
+                var drop = tree.PointToScreen(new System.Drawing.Point(daily.Bounds.X + 2, daily.Bounds.Y + 2));
+                typeof(ScreenListView).GetMethod("trvSearchLevels_DragDrop", Private).Invoke(organize,
+                    new object[] { tree, new DragEventArgs(null, 0, drop.X, drop.Y, DragDropEffects.Move, DragDropEffects.Move) });
+                Assert.Same(daily, dragged.Parent);
+                InDialog<ScreenListView>(((Button)Field(organize, "btnAddQuery")).PerformClick, list => { });
+
+                var links = new BELLATORSearchGroupLevelLinks();
+                _pe.App.DBManagerObj.PopulateCollection(links, false);
+                Assert.NotNull(links.GetLevelLink(folder.LevelID, search.ID));
+                BarItem entry = null;
+                foreach (BarItem root in menu.Items)
+                    if (root is ParentBarItem)
+                        foreach (BarItem item in ((ParentBarItem)root).Items)
+                            if (item is ParentBarItem && item.Text == "Daily")
+                                foreach (BarItem inFolder in ((ParentBarItem)item).Items)
+                                    if (inFolder.Text == "Pump daily") entry = inFolder;
+                Assert.NotNull(entry);
+                AssertNoFaults();
+            }
+            finally
+            {
+                organize.Close();
+                if (folder != null) Delete("SearchGroupLevels", folder.LevelID, null);
+                BELLATORModel.ChildModel.SearchCriterias.Remove(search);
+                Delete("SearchCriteria", search.ID, search.UserSettingsID);
+            }
+        }
+
+        /// <summary>
         /// In 280 the user opens the saved search of P-101's values on one side (the menus' Open
         /// Query) and the unified view of them on the other (Open View), saves the composite view
         /// (the Save command, its dialog: a name at the root folder), ticks it in the organize-views

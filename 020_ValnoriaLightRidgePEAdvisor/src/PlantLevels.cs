@@ -103,8 +103,9 @@ namespace Valnoria.LightRidge.PEAdvisor
 
 		private void InitDataSource()
 		{
-			_levels = new BELLATORLevels();
-			_bellatorApp.DBManagerObj.PopulateCollection(_levels, false);
+			// The model's levels, as the other screens edit the model's collections, so a level saved
+			// here is found by the screens that look levels up in the model.
+			_levels = BELLATORModel.ChildModel.Levels;
 			_levelLinks = new BELLATORLevelLinks();
 			_bellatorApp.DBManagerObj.PopulateCollection(_levelLinks, false);
 		}

@@ -328,7 +328,13 @@ namespace Syncfusion.Windows.Forms.Grid
             popup.Location = Grid.PointToScreen(new Point(cell.Left, cell.Bottom));
             popup.Size = new Size(Math.Max(cell.Width, 120), Math.Min(240, ListBoxPart.ItemHeight * Math.Max(1, ListBoxPart.Items.Count) + 6));
             popup.Deactivate += (s, a) => { if (popup != null) CurrentCell.CloseDropDown(PopupCloseType.Deactivated); };
-            popup.Show(Grid.FindForm());
+            // The list closes with its window, as the grid's drop-down does: a list left open would
+            // set a closed window's cell.
+            var owner = Grid.FindForm();
+            FormClosingEventHandler closing = null;
+            closing = (s, a) => { owner.FormClosing -= closing; if (popup != null) CurrentCell.CloseDropDown(PopupCloseType.Deactivated); };
+            owner.FormClosing += closing;
+            popup.Show(owner);
         }
 
         System.Collections.Generic.List<object> values;

@@ -44,9 +44,12 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 			}
 		}
 
+		/// <summary>
+		/// Walks a copy, as the close check removes a screen's entries (Remove) while it walks.
+		/// </summary>
 		public IEnumerator GetEnumerator()
 		{
-			return _changedRecords.GetEnumerator();
+			return new ArrayList(_changedRecords).GetEnumerator();
 		}
 	}
 }

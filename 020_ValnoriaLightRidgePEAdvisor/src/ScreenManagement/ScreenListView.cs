@@ -2897,9 +2897,10 @@ namespace Valnoria.LightRidge.PEAdvisor.ScreenManagement
                             }
 
                             draggedNode.Parent.Nodes.Remove(draggedNode);
-                            // Note that the insertion index comes from the target's position among
-                            // its own siblings, not among its children.
-                            targetNode.Nodes.Insert(targetNode.Index + 1, draggedNode); // new
+                            // The index comes from the target's position among its own siblings;
+                            // past the folder's children it is its end, as .NET's Insert takes it
+                            // (Mono's throws).
+                            targetNode.Nodes.Insert(Math.Min(targetNode.Index + 1, targetNode.Nodes.Count), draggedNode); // new
 
                             BELLATORSearchGroupLevelLink level = _bellatorSearchGroupLevelLinks.GetLevelLink(GetID(targetNode), GetID(draggedNode));
                             

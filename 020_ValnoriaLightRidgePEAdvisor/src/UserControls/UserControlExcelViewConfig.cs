@@ -341,6 +341,10 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
                 BELLATORChart objBELLATORChart = comboBoxExcelViews.SelectedItem as BELLATORChart;
                 if (objBELLATORChart.ID == "0")
                 {
+                    // The page only looked at, with no display name typed in the shown panel,
+                    // has no new view to add (the "0" entry's own name is the empty one).
+                    if (panelUCContainer.Controls[0].Controls["textBoxDisplayName"].Text == "")
+                        return;
                     if (radioButtonChart.Checked)
                     {
                         objBELLATORChart = userControlChartsConfig1.AddNewExcelView();
