@@ -518,7 +518,7 @@ CREATE TABLE [PropertyDerivations] (
     [TID] NVARCHAR(MAX) NULL,
     PRIMARY KEY ([ID])
 );
-INSERT INTO [PropertyDerivations] ([ID], [DerivationType]) VALUES ('1', 'NotMeasured'), ('2', 'MeasuredDirect'), ('3', 'MeasuredDerived'), ('4', 'UserSupplied'), ('5', 'Manual'), ('7', 'Not Available'), ('11', 'MeasurementSupplied'), ('22', 'SystemStatusSupplied');
+INSERT INTO [PropertyDerivations] ([ID], [DerivationType], [UID]) VALUES ('1', 'NotMeasured', '1'), ('2', 'MeasuredDirect', '1'), ('3', 'MeasuredDerived', '1'), ('4', 'UserSupplied', '1'), ('5', 'Manual', '1'), ('7', 'Not Available', '1'), ('11', 'MeasurementSupplied', '1'), ('22', 'SystemStatusSupplied', '1');
 
 CREATE TABLE [PropertyDirections] (
     [ID] NVARCHAR(255) NOT NULL,
@@ -801,6 +801,9 @@ CREATE TABLE [ComponentTypes] (
     [UID] NVARCHAR(MAX) NULL,
     [TID] NVARCHAR(MAX) NULL
 );
+-- The plant item types that the connectors window (170) lists its systems and equipment by name
+-- (the administrator's rows, UID 1).
+INSERT INTO [ComponentTypes] ([ID], [Name], [Description], [UID]) VALUES ('2', 'System', 'System', '1'), ('3', 'Equipment', 'Equipment', '1');
 
 CREATE TABLE [CompositeView] (
     [ID] NVARCHAR(255) NOT NULL,
@@ -1075,6 +1078,9 @@ CREATE TABLE [GenericFormula] (
     [TID] NVARCHAR(MAX) NULL,
     PRIMARY KEY ([FormulaID])
 );
+-- The aggregation rules that 100 and 190 offer for an aggregate attribute, by the expressions the
+-- aggregation code works out (the administrator's rows, UID 1).
+INSERT INTO [GenericFormula] ([FormulaID], [Name], [Description], [Expression], [UID]) VALUES ('1', 'SUM', 'SUM', 'SUM', '1'), ('2', 'AVG', 'AVG', 'AVG', '1'), ('3', 'COUNT', 'COUNT', 'COUNT', '1'), ('4', 'MAX', 'MAX', 'MAX', '1'), ('5', 'MIN', 'MIN', 'MIN', '1'), ('6', 'WEIGHTED-AVERAGE', 'WEIGHTED-AVERAGE', 'WEIGHTED-AVERAGE', '1');
 
 CREATE TABLE [GroupOverrides] (
     [ID] NVARCHAR(255) NOT NULL,
@@ -1323,6 +1329,8 @@ CREATE TABLE [Materials] (
     [Phase] NVARCHAR(MAX) NULL,
     PRIMARY KEY ([ID])
 );
+-- The materials that a chemical component names (the options' Chemical Components page).
+INSERT INTO [Materials] ([ID], [IUPACName], [ChemicalFormula], [Phase]) VALUES (1, 'Methane', 'CH4', 'Gas'), (2, 'Ethane', 'C2H6', 'Gas'), (3, 'Water', 'H2O', 'Liquid');
 
 CREATE TABLE [MeasurementSystems] (
     [ID] NVARCHAR(255) NOT NULL,
