@@ -147,6 +147,87 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// "Flow" aggregated by the schema's SUM rule (GenericFormula 1, as 100's aggregation rule
+        /// column offers it) over P-101 (30) and a second pump (45): the aggregate typed in 190
+        /// over both and saved has 75 in the mode the aggregates are worked out in (the second;
+        /// the default mode is left out).
+        /// </summary>
+        [Fact]
+        public void TheSchemasSumRuleWorksOutTheAggregatesFlowWhenItIsSaved()
+        {
+            BELLATORSiteComponent first = BELLATORModel.SiteComponentsObj[0];
+            BELLATORMasterProperty flow = null;
+            foreach (BELLATORMasterProperty property in BELLATORModel.MasterComponentPropertiesObj)
+                if (property.Name == "Flow") flow = property;
+            var second = new BELLATORSiteComponent();
+            second.Name = "P-102";
+            second.MasterComponentType = first.MasterComponentType;
+            second.PlantUnit = first.PlantUnit;
+            Commit(second, BELLATORModel.SiteComponentsObj);
+            var secondFlow = new BELLATORSiteComponentProperty();
+            secondFlow.Name = flow.Name;
+            secondFlow.PropertyID = flow.PropID;
+            secondFlow.ComponentID = second.SiteComponentID;
+            secondFlow.Type = "1";
+            secondFlow.ModeID = true;
+            Commit(secondFlow, BELLATORModel.SiteComponentPropertiesObj);
+            var added = new List<BaseObject>();
+            BELLATORSiteComponentProperty firstFlow = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromMasterPropertyID(first.SiteComponentID, flow.PropID);
+            foreach (var power in new[] { Tuple.Create(firstFlow, "30"), Tuple.Create(secondFlow, "45") })
+            {
+                var value = new BELLATORSiteComponentPropertyValue();
+                value.SiteComponentPropertyID = power.Item1.ID;
+                value.ModeID = "2";
+                value.Direction = "1";
+                value.PropertyValue = power.Item2;
+                Commit(value, BELLATORModel.PropertyValuesObj);
+                added.Add(value);
+            }
+            added.Add(secondFlow);
+            added.Add(second);
+            Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+            flow = BELLATORModel.MasterComponentPropertiesObj.GetMasterPropertyByID(flow.PropID);
+            flow.IsAggregatable = true;
+            flow.AggregationRule = "1"; // SUM
+            var aggregate = new BELLATORAggregate();
+            try
+            {
+                var window = (AggregateDetails)Open(190);
+                var aggregates = Field<GridGroupingControl>(window, "gridAggregates");
+                aggregate.Name = "Pumps";
+                BELLATORModel.AggregatesObj.Add(aggregate);
+                aggregates.Refresh();
+                Click(aggregates, aggregate, "EquipmentTypeID_ComponentName");
+                aggregates.TableControl.CurrentCell.BeginEdit();
+                aggregates.TableControl.CurrentCell.Renderer.ControlValue = first.MasterComponentType;
+                aggregates.TableControl.CurrentCell.CloseDropDown(Syncfusion.Windows.Forms.PopupCloseType.Done);
+                aggregate.EquipmentTypeID = first.MasterComponentType;
+                var plantItems = Field<GridGroupingControl>(window, "gridAggregateEqpmnts");
+                foreach (string id in new[] { first.SiteComponentID, second.SiteComponentID })
+                    Click(plantItems, BELLATORModel.SiteComponentsObj.GetSiteComponentByID(id), Valnoria.Utils.HeaderDispatcher.BELLATORHeaderText.GetHeaderString("SID_SELECT"));
+                window.Activate();
+                _pe.MainFrame.GetType().GetMethod("barSave_Click", Private).Invoke(_pe.MainFrame, new object[] { null, EventArgs.Empty });
+                AssertNoFaults();
+                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+                BELLATORAggregateProperty sum = BELLATORModel.AggregatesObj.GetAggregateFromID(aggregate.AggregateID).AggregateProperties.GetAggregatePropFromMasterPropertyID(aggregate.AggregateID, flow.PropID);
+                Assert.Equal(75.0, double.Parse(sum.GetValueObjectForPropertyMode("2").PropertyValue, System.Globalization.CultureInfo.InvariantCulture));
+            }
+            finally
+            {
+                BELLATORModel.MasterComponentPropertiesObj.RollBackChanges(flow);
+                DeleteAggregate(aggregate.AggregateID, null);
+                foreach (BaseObject each in added)
+                {
+                    var collection = (CustomCollection)Activator.CreateInstance(each.Parent.GetType());
+                    each.MarkForDeletion();
+                    collection.Add(each);
+                    _pe.App.DBManagerObj.CommitCollection(collection);
+                }
+                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+            }
+        }
+
+        /// <summary>
         /// A roll-up type "FuelRate" (as the options' roll-up types page saves one) with a stored
         /// roll-up value of the plant item's area, and the plant item's "Flow" rolled up by that
         /// type: after a run's completion works out the roll-ups, the roll-up values window (630)
@@ -218,13 +299,22 @@ namespace Valnoria.Tests
                             delete(value, new BELLATORAggregateGroupedPropertyValues());
                         delete(group, new BELLATORAggregateGroupedProperties());
                     }
-                    foreach (BaseObject value in property.Values) delete(value, new BELLATORAggregatePropertyValues());
+                    foreach (BELLATORAggregatePropertyValue value in property.Values)
+                    {
+                        BELLATORFormula formula = BELLATORModel.FormulasObj.GetFormulaObjFromID(value.FormulaID);
+                        if (formula != null)
+                        {
+                            foreach (BaseObject param in new System.Collections.ArrayList(formula.Params)) delete(param, new BELLATORFormulaParams());
+                            delete(formula, new BELLATORFormulas());
+                        }
+                        delete(value, new BELLATORAggregatePropertyValues());
+                    }
                     delete(property, new BELLATORAggregateProperties());
                 }
                 foreach (BaseObject link in saved.AggregateEquipments) delete(link, new BELLATORAggregateEquipments());
                 delete(saved, new BELLATORAggregates());
             }
-            delete(BELLATORModel.MasterComponentPropertiesObj.GetMasterPropertyByID(spectrum.PropID), new BELLATORMasterProperties());
+            if (spectrum != null) delete(BELLATORModel.MasterComponentPropertiesObj.GetMasterPropertyByID(spectrum.PropID), new BELLATORMasterProperties());
             Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
         }
     }

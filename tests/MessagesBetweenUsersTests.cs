@@ -142,7 +142,7 @@ namespace Valnoria.Tests
         }
         /// <summary>
         /// The value a user changes in the plant items window (130) before its Save sends it to the
-        /// subscribers: P-101's Flow value cell takes the typed text.
+        /// subscribers: P-101's Flow value cell takes the typed text, its Inputsource UserSupplied.
         /// </summary>
         [Fact]
         public void ThePlantItemsWindowTakesAValueTypedIntoItsValueCell()
@@ -166,6 +166,16 @@ namespace Valnoria.Tests
                     typeof(Control).GetMethod("OnKeyPress", Private).Invoke(grid.TableControl, new object[] { new KeyPressEventArgs(key) });
                 typeof(Control).GetMethod("OnKeyDown", Private).Invoke(grid.TableControl, new object[] { new KeyEventArgs(Keys.Enter) });
                 Assert.Equal("20", value.PropertyValue);
+                // Only a value the user supplies (derivation 4) is sent: its Inputsource drop-down
+                // lists the schema's derivations.
+                var values = (Syncfusion.Windows.Forms.Grid.Grouping.GridTableDescriptor)flow.NestedTables["PropertyValues"].ChildTable.ParentTable.TableDescriptor;
+                int source = values.ColumnToRowColIndex(values.VisibleColumns.Find(c => c.MappingName.StartsWith("Derivation")).Name);
+                PlantItemEntryTests.Click(grid, row, source);
+                PlantItemEntryTests.Click(grid, row, source, true);
+                var list = ((Syncfusion.Windows.Forms.Grid.GridComboBoxCellRenderer)grid.TableControl.CurrentCell.Renderer).ListBoxPart;
+                list.SelectedIndex = list.FindStringExact("UserSupplied");
+                typeof(Control).GetMethod("OnKeyDown", Private).Invoke(list, new object[] { new KeyEventArgs(Keys.Enter) });
+                Assert.Equal("4", value.Derivation);
             }
             finally
             {

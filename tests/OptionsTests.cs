@@ -225,6 +225,51 @@ namespace Valnoria.Tests
             }
         }
 
+        /// <summary>
+        /// The Chemical Components page: a group typed with Is Chemical ticked and two components,
+        /// each naming a material picked from the Iupacname list (the schema's Materials), saves
+        /// through the window with both components and their materials.
+        /// </summary>
+        [Fact]
+        public void TheChemicalComponentsPageSavesAChemicalGroupWithTwoMaterials()
+        {
+            bool wasInitialized = Valnoria.BusinessObjects.CustomCollection.IsInitialized;
+            Valnoria.BusinessObjects.CustomCollection.IsInitialized = true;
+            Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(260));
+            Options form = (Options)_pe.App.LRRUIManagerObj._windowStore[260];
+            try
+            {
+                TreeView tree = (TreeView)form.Controls["tvOptions"];
+                OptionsUserControl window = (OptionsUserControl)form.Controls["panel1"].Controls["userControlOptionsMain"];
+                foreach (TreeNode group in tree.Nodes)
+                    foreach (TreeNode node in group.Nodes)
+                        if ((string)node.Tag == "SID_CHEMICAL_COMP") tree.SelectedNode = node;
+                Control page = window.GetControl("SID_CHEMICAL_COMP");
+                var groups = (Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl)page.Controls.Find("gridConfiguration", true)[0];
+                var components = (Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl)page.Controls.Find("gridChemicalComponents", true)[0];
+                PlantItemEntryTests.AddRow(groups, groups.Table, "PropertyType", "Fuel gas");
+                int row = PlantItemEntryTests.RowOf(groups, e => e is Syncfusion.Grouping.Record r && (string)r.GetValue("PropertyType") == "Fuel gas");
+                int name = groups.TableDescriptor.ColumnToRowColIndex("PropertyType");
+                PlantItemEntryTests.Click(groups, row, groups.TableDescriptor.ColumnToRowColIndex("IsChemical"));
+                // The group is chosen again (its components then take materials).
+                PlantItemEntryTests.Click(groups, PlantItemEntryTests.RowOf(groups, e => e.Kind == Syncfusion.Grouping.DisplayElementKind.AddNewRecord), name);
+                PlantItemEntryTests.Click(groups, row, name);
+                PlantItemEntryTests.AddRow(components, components.Table, "Name", "Methane", "MaterialID", "Methane");
+                PlantItemEntryTests.AddRow(components, components.Table, "Name", "Ethane", "MaterialID", "Ethane");
+                form.Save();
+
+                Assert.True((bool)Sql("SELECT [IsChemical] FROM [PropertyTypes] WHERE [PropertyType] = @value", "Fuel gas"));
+                Assert.Equal("2", Sql("SELECT COUNT(*) FROM [LookUpProperties] WHERE [MaterialID] IN (1, 2) AND [PropertyID] IN (SELECT [ID] FROM [PropertyTypes] WHERE [PropertyType] = @value)", "Fuel gas").ToString());
+            }
+            finally
+            {
+                Sql("DELETE FROM [LookUpProperties] WHERE [PropertyID] IN (SELECT [ID] FROM [PropertyTypes] WHERE [PropertyType] = @value)", "Fuel gas");
+                Sql("DELETE FROM [PropertyTypes] WHERE [PropertyType] = @value", "Fuel gas");
+                form.Close();
+                Valnoria.BusinessObjects.CustomCollection.IsInitialized = wasInitialized;
+            }
+        }
+
         /// <summary>Runs SQL with @value; returns the first column of the first row.</summary>
         private object Sql(string sql, string value)
         {

@@ -2,7 +2,6 @@
 // as a user does it, opened from the main window's menus and saved through its toolbar.
 using System;
 using System.Collections.Generic;
-using System.Data.SqlClient;
 using System.Reflection;
 using System.Windows.Forms;
 using Valnoria.BusinessObjects;
@@ -97,21 +96,6 @@ namespace Valnoria.Tests
             }
         }
 
-        /// <summary>Runs SQL on the program's database, its values as parameters.</summary>
-        private void Sql(string text, params string[] parameters)
-        {
-            var options = _pe.App.GetOptions();
-            var adapter = new Valnoria.Database.DataAdapter();
-            adapter.Initialized(options.DataBaseConnectionInfosObj[options.SelectedDBIndex]);
-            using (var connection = new SqlConnection(adapter.GetConnectionString()))
-            {
-                connection.Open();
-                var command = new SqlCommand(text, connection);
-                for (int i = 0; i < parameters.Length; i += 2) command.Parameters.AddWithValue(parameters[i], parameters[i + 1]);
-                command.ExecuteNonQuery();
-            }
-        }
-
         /// <summary>
         /// A plant item of a master plant item of the given plant item type, saved as the fixture
         /// saves its plant item.
@@ -150,15 +134,13 @@ namespace Valnoria.Tests
         public void AnEquipmentConnectedToASystemIsSavedAndListed()
         {
             var saved = new List<BaseObject>();
-            // The window lists the plant items of the plant item types named System and Equipment:
-            // reference data that no screen makes (as project.sql's plant item type).
-            Sql("INSERT INTO [ComponentTypes] ([ID], [Name], [UID]) VALUES (@s, @system, @uid), (@e, @equipment, @uid)",
-                "@s", "test-system", "@system", "System", "@e", "test-equipment", "@equipment", "Equipment", "@uid", "1");
+            // The window lists the plant items of the plant item types named System and Equipment,
+            // which the schema ships (2 and 3): no screen makes them.
             LRRUIManager ui = _pe.App.LRRUIManagerObj;
             try
             {
-                AddPlantItem("Loop 1", "test-system", saved);
-                AddPlantItem("Pump 2", "test-equipment", saved);
+                AddPlantItem("Loop 1", "2", saved);
+                AddPlantItem("Pump 2", "3", saved);
                 _pe.Log.Clear();
                 _pe.Errors.Clear();
                 Assert.True(ui.ShowWindow(LRRUIManager.SITE_COMPONENT_CONNECTORS));
@@ -200,7 +182,6 @@ namespace Valnoria.Tests
                     collection.Add(each);
                     _pe.App.DBManagerObj.CommitCollection(collection);
                 }
-                Sql("DELETE FROM [ComponentTypes] WHERE [ID] IN (@s, @e)", "@s", "test-system", "@e", "test-equipment");
                 var open = ui._windowStore[LRRUIManager.SITE_COMPONENT_CONNECTORS] as Form;
                 if (open != null) open.Close();
             }
