@@ -190,9 +190,10 @@ namespace Valnoria.Tests
             flow.IsAggregatable = true;
             flow.AggregationRule = "1"; // SUM
             var aggregate = new BELLATORAggregate();
+            AggregateDetails window = null;
             try
             {
-                var window = (AggregateDetails)Open(190);
+                window = (AggregateDetails)Open(190);
                 var aggregates = Field<GridGroupingControl>(window, "gridAggregates");
                 aggregate.Name = "Pumps";
                 BELLATORModel.AggregatesObj.Add(aggregate);
@@ -214,6 +215,7 @@ namespace Valnoria.Tests
             }
             finally
             {
+                if (window != null) window.Close();
                 BELLATORModel.MasterComponentPropertiesObj.RollBackChanges(flow);
                 DeleteAggregate(aggregate.AggregateID, null);
                 foreach (BaseObject each in added)
