@@ -559,7 +559,8 @@ namespace Syncfusion.Windows.Forms.Grid
                 case Keys.Up: if (r > Model.Rows.HeaderCount + 1) CurrentCell.MoveTo(r - 1, c); break;
                 case Keys.Down: case Keys.Enter: if (r < Model.RowCount) CurrentCell.MoveTo(r + 1, c); else CurrentCell.EndEdit(); break;
                 case Keys.Left: if (!CurrentCell.IsEditing && c > Model.Cols.HeaderCount + 1) CurrentCell.MoveTo(r, c - 1); break;
-                case Keys.Right: case Keys.Tab: if (!CurrentCell.IsEditing && c < Model.ColCount) CurrentCell.MoveTo(r, c + 1); break;
+                case Keys.Right: if (!CurrentCell.IsEditing && c < Model.ColCount) CurrentCell.MoveTo(r, c + 1); break;
+                case Keys.Tab: if (c < Model.ColCount) CurrentCell.MoveTo(r, c + 1); else CurrentCell.EndEdit(); break;
                 case Keys.Escape: if (CurrentCell.Renderer is GridComboBoxCellRenderer cb && cb.ListBoxPart.Parent != null) CurrentCell.CloseDropDown(PopupCloseType.Canceled); else CurrentCell.RejectChanges(); break;
                 case Keys.F2: CurrentCell.BeginEdit(); break;
                 case Keys.F4: CurrentCell.ShowDropDown(); break;
@@ -573,7 +574,7 @@ namespace Syncfusion.Windows.Forms.Grid
         }
 
         /// <summary>Delete: empties the selected cells (else the current cell) that can be edited.</summary>
-        void ClearCells()
+        protected virtual void ClearCells()
         {
             GridRangeInfoList ranges;
             Model.Selections.GetSelectedRanges(out ranges, true);

@@ -437,10 +437,11 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
             var vis = TableDescriptor.VisibleColumns;
             int cols = vis.Count;
             AddRows(Table, true, ref cols);
-            // The selected cells are cells of rows that now show other elements: the selection goes.
-            bool same = before.Count == Rows2.Count;
-            for (int i = 0; same && i < before.Count; i++) same = before[i] == Rows2[i] || !(before[i] is Record) && before[i].Kind == Rows2[i].Kind && before[i].ParentTable == Rows2[i].ParentTable;
-            if (!same) Selections.Ranges.Clear();
+            // The selected cells of rows that now show other elements (from the first changed row on) go; a record's
+            // row selected by its header stays selected when its nested tables open below it.
+            int same = 0;
+            while (same < before.Count && same < Rows2.Count && (before[same] == Rows2[same] || !(before[same] is Record) && before[same].Kind == Rows2[same].Kind && before[same].ParentTable == Rows2[same].ParentTable)) same++;
+            if (same < before.Count || same < Rows2.Count) Selections.Ranges.RemoveAll(x => !(x.IsRows || x.IsCells) || x.Bottom >= same + FirstRecordRow);
             base.ColCount = cols;
             base.RowCount = Rows2.Count + FirstRecordRow - 1;
             ColWidths.SetSize(0, TableDescriptor.TableOptions.ShowRowHeader ? 17 : 0);
@@ -654,6 +655,25 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         protected override GridSelectionFlags SelectionFlags => TableDescriptor.TableOptions.AllowSelection;
         protected override bool HeaderSelectsColumn => false;
 
+        /// <summary>Delete with records selected (their row headers) removes them through the record removal and its
+        /// events, as the grouping grid does; the current cell then goes to the row in their place. Else the cells empty.</summary>
+        protected override void ClearCells()
+        {
+            var records = new List<Record>();
+            foreach (GridRangeInfo range in Model.Selections.Ranges)
+                if (range.IsRows)
+                    for (int r = range.Top; r <= range.Bottom; r++)
+                        if (Model.GetDisplayElementAt(r) is Record rec && rec.Kind == DisplayElementKind.Record && Model.RowDescriptor(r).AllowRemove) records.Add(rec);
+            if (records.Count == 0) { base.ClearCells(); return; }
+            int row = CurrentCell.RowIndex, col = CurrentCell.ColIndex;
+            foreach (var rec in records) rec.Delete();
+            // The bound list tells its currency manager nothing of the removal: it is brought back inside the list.
+            if (owner.DataSource != null && owner.BindingContext?[owner.DataSource, owner.DataMember] is CurrencyManager cm && cm.Position >= cm.Count) cm.Refresh();
+            Model.Layout();
+            CurrentCell.Deactivate(true);
+            if (Model.RowCount >= Model.FirstRecordRow) CurrentCell.MoveTo(Math.Min(row, Model.RowCount), col);
+        }
+
         /// <summary>A press on a filter bar cell makes it the current cell (its button then drops down the values); the
         /// table keeps a current record meanwhile, the first one when none was entered yet, as the grouping grid starts at it.</summary>
         protected override void OnMouseDown(MouseEventArgs e)
@@ -727,7 +747,8 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         public GridGroupOptions ChildGroupOptions => TableDescriptor.ChildGroupOptions;
         public GridGroupOptions NestedTableGroupOptions => Engine.NestedTableGroupOptions;
         public GridAppearance Appearance => TableDescriptor.Appearance;
-        public object DataSource { get => Engine.DataSource; set { Engine.DataSource = value; RelayOut(); } }
+        /// <summary>Binding the grid anew leaves no current cell, as the grouping grid resets its table.</summary>
+        public object DataSource { get => Engine.DataSource; set { if (value != Engine.DataSource) TableControl.CurrentCell.Deactivate(true); Engine.DataSource = value; RelayOut(); } }
         public string DataMember { get => Engine.DataMember; set => Engine.DataMember = value; }
         public SourceListSet SourceListSet => Engine.SourceListSet;
         public bool ShowGroupDropArea { get; set; }
