@@ -488,8 +488,9 @@ namespace Syncfusion.Windows.Forms.Grid
             }
             if (r > Model.Rows.HeaderCount && (flags & GridSelectionFlags.Row) != 0 && c <= Model.Cols.HeaderCount)
             {
-                // The current cell goes to the row whose header is clicked (the commands on selected rows ask for one).
-                if (CurrentCell.RowIndex != r) CurrentCell.MoveTo(r, Math.Max(CurrentCell.ColIndex, Model.Cols.HeaderCount + 1));
+                // The current cell goes to the first column of the row whose header is clicked (the commands on selected
+                // rows ask for one; 130's key handler lets Delete through there, not in a lookup column).
+                if (CurrentCell.RowIndex != r || CurrentCell.ColIndex != Model.Cols.HeaderCount + 1) CurrentCell.MoveTo(r, Model.Cols.HeaderCount + 1);
                 if ((ModifierKeys & Keys.Control) == 0) Model.Selections.Ranges.Clear();
                 Model.Selections.Add(GridRangeInfo.Row(r));
             }
