@@ -129,5 +129,29 @@ namespace Valnoria.Tests
                 window.Close();
             }
         }
+
+        /// <summary>
+        /// 100: Edit > Undo binds the grid anew and Edit > Insert New Rows follows; the stand-in kept the old current
+        /// cell active with no current record, so InsertNewRows read a null data source and PEAdvisor ended.
+        /// </summary>
+        [Fact]
+        public void InsertNewRowsAfterUndoIn100()
+        {
+            Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(100));
+            var window = (Form)_pe.App.LRRUIManagerObj._windowStore[100];
+            try
+            {
+                var grid = (GridGroupingControl)window.GetType().GetField("gridMasterPlantItems", Private).GetValue(window);
+                PlantItemEntryTests.Click(grid, PlantItemEntryTests.RowOf(grid, e => e.IsRecord()), 1);
+                int records = grid.Table.Records.Count;
+                ((ILRRUIContainer)window).Undo();
+                Valnoria.LightRidge.PEAdvisor.GridUtilities.SyncGridUtilities.InsertNewRows(grid, 1);
+                Assert.Equal(records, grid.Table.Records.Count);
+            }
+            finally
+            {
+                window.Close();
+            }
+        }
     }
 }

@@ -225,6 +225,99 @@ namespace Valnoria.Tests
             }
         }
 
+        /// <summary>Opens Options (260) at a page of its tree and returns the window and the page's grid.</summary>
+        private Options OpenPage(string tag, string gridName, out UserControl page, out Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl grid)
+        {
+            // The program's start marks the collections initialized before its message loop (ClosePage takes it back).
+            wasInitialized = Valnoria.BusinessObjects.CustomCollection.IsInitialized;
+            Valnoria.BusinessObjects.CustomCollection.IsInitialized = true;
+            Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(260));
+            Options form = (Options)_pe.App.LRRUIManagerObj._windowStore[260];
+            TreeView tree = (TreeView)form.Controls["tvOptions"];
+            OptionsUserControl window = (OptionsUserControl)form.Controls["panel1"].Controls["userControlOptionsMain"];
+            foreach (TreeNode group in tree.Nodes)
+                foreach (TreeNode node in group.Nodes)
+                    if ((string)node.Tag == tag) tree.SelectedNode = node;
+            page = window.GetControl(tag);
+            grid = (Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl)page.Controls.Find(gridName, true)[0];
+            return form;
+        }
+
+        private bool wasInitialized;
+        private void ClosePage(Options form) { form.Close(); Valnoria.BusinessObjects.CustomCollection.IsInitialized = wasInitialized; }
+
+        private static void User(Control control, string handler, EventArgs e)
+        {
+            typeof(Control).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { e });
+        }
+
+        /// <summary>
+        /// Data Type Definition: "BELLATORNumber", Tab, "Numeric value" typed into the add-new row land in the
+        /// name and description cells (the stand-in's Tab kept the edit, so both landed in the name) and are saved.
+        /// </summary>
+        [Fact]
+        public void TabInTheDataTypeAddNewRowMovesTheTypingToTheNextCell()
+        {
+            UserControl page;
+            Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl grid;
+            Options form = OpenPage("SID_45", "gridUOMDefinition", out page, out grid);
+            try
+            {
+                int row = PlantItemEntryTests.RowOf(grid, e => e.Kind == Syncfusion.Grouping.DisplayElementKind.AddNewRecord);
+                PlantItemEntryTests.Click(grid, row, grid.TableDescriptor.ColumnToRowColIndex("Name"));
+                foreach (char c in "BELLATORNumber") User(grid.TableControl, "OnKeyPress", new KeyPressEventArgs(c));
+                User(grid.TableControl, "OnKeyDown", new KeyEventArgs(Keys.Tab));
+                foreach (char c in "Numeric value") User(grid.TableControl, "OnKeyPress", new KeyPressEventArgs(c));
+                User(grid.TableControl, "OnKeyDown", new KeyEventArgs(Keys.Enter));
+                form.Save();
+                Assert.Equal("Numeric value", Sql("SELECT [DataTypeDescription] FROM [BELLATORDataTypes] WHERE [DataTypeName] = @value", "BELLATORNumber"));
+            }
+            finally
+            {
+                Sql("DELETE FROM [BELLATORDataTypes] WHERE [DataTypeName] = @value", "BELLATORNumber");
+                ClosePage(form);
+            }
+        }
+
+        /// <summary>
+        /// UOM Type Definition: the user clicks a type's row header and presses Delete, and answers Yes to the page's
+        /// own question (its RecordDeleting handler): the type is gone from the grid and, saved, from the database.
+        /// </summary>
+        [Fact]
+        public void DeleteRemovesTheUomTypeSelectedByItsRowHeader()
+        {
+            UserControl page;
+            Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl grid;
+            Options form = OpenPage("SID_UOM_TYPE_DEF", "gridUOMTye", out page, out grid);
+            void Yes(Control parent) { foreach (Control c in parent.Controls) if (c is Button b && b.Text == "Yes") b.PerformClick(); else Yes(c); }
+            EventHandler answerYes = (s, e) =>
+            {
+                var open = new Form[Application.OpenForms.Count];
+                ((System.Collections.ICollection)Application.OpenForms).CopyTo(open, 0);
+                foreach (Form dialog in open) if (dialog.Visible && dialog.Modal) Yes(dialog);
+            };
+            try
+            {
+                PlantItemEntryTests.AddRow(grid, grid.Table, "Name", "Length", "Description", "Length units");
+                form.Save();
+                Assert.Equal("Length units", Sql("SELECT [Description] FROM [UOMType] WHERE [Name] = @value", "Length"));
+                PlantItemEntryTests.Click(grid, PlantItemEntryTests.RowOf(grid, e => e.GetData() is Valnoria.LightRidge.BusinessObjects.LRRUOMType t && t.Name == "Length"), 0);
+                Application.Idle += answerYes;
+                Message key = Message.Create(grid.TableControl.Handle, 0x100, (IntPtr)Keys.Delete, IntPtr.Zero);
+                grid.TableControl.PreProcessMessage(ref key);
+                User(grid.TableControl, "OnKeyDown", new KeyEventArgs(Keys.Delete));
+                Assert.Equal(-1, PlantItemEntryTests.RowOf(grid, e => e.GetData() is Valnoria.LightRidge.BusinessObjects.LRRUOMType t && t.Name == "Length"));
+                form.Save();
+                Assert.Null(Sql("SELECT [Description] FROM [UOMType] WHERE [Name] = @value", "Length"));
+            }
+            finally
+            {
+                Application.Idle -= answerYes;
+                Sql("DELETE FROM [UOMType] WHERE [Name] = @value", "Length");
+                ClosePage(form);
+            }
+        }
+
         /// <summary>Runs SQL with @value; returns the first column of the first row.</summary>
         private object Sql(string sql, string value)
         {
