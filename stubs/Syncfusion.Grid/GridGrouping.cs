@@ -666,7 +666,13 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
                         if (Model.GetDisplayElementAt(r) is Record rec && rec.Kind == DisplayElementKind.Record && Model.RowDescriptor(r).AllowRemove) records.Add(rec);
             if (records.Count == 0) { base.ClearCells(); return; }
             int row = CurrentCell.RowIndex, col = CurrentCell.ColIndex;
-            foreach (var rec in records) rec.Delete();
+            foreach (var rec in records)
+            {
+                // A nested record's item also goes from the related list that its table is read from.
+                var relation = rec.ParentTable.OwnerNestedTable?.Relation;
+                var related = relation == null ? null : owner.Engine.SourceListSet[relation.ChildTableName ?? relation.Name]?.List;
+                if (rec.Delete() && related != null && related.Contains(rec.GetData())) related.Remove(rec.GetData());
+            }
             // The bound list tells its currency manager nothing of the removal: it is brought back inside the list.
             if (owner.DataSource != null && owner.BindingContext?[owner.DataSource, owner.DataMember] is CurrencyManager cm && cm.Position >= cm.Count) cm.Refresh();
             Model.Layout();
