@@ -488,8 +488,9 @@ namespace Syncfusion.Windows.Forms.Grid
             }
             if (r > Model.Rows.HeaderCount && (flags & GridSelectionFlags.Row) != 0 && c <= Model.Cols.HeaderCount)
             {
-                // The current cell goes to the row whose header is clicked (the commands on selected rows ask for one).
-                if (CurrentCell.RowIndex != r) CurrentCell.MoveTo(r, Math.Max(CurrentCell.ColIndex, Model.Cols.HeaderCount + 1));
+                // The current cell goes to the first column of the row whose header is clicked (the commands on selected
+                // rows ask for one; 130's key handler lets Delete through there, not in a lookup column).
+                if (CurrentCell.RowIndex != r || CurrentCell.ColIndex != Model.Cols.HeaderCount + 1) CurrentCell.MoveTo(r, Model.Cols.HeaderCount + 1);
                 if ((ModifierKeys & Keys.Control) == 0) Model.Selections.Ranges.Clear();
                 Model.Selections.Add(GridRangeInfo.Row(r));
             }
@@ -559,7 +560,8 @@ namespace Syncfusion.Windows.Forms.Grid
                 case Keys.Up: if (r > Model.Rows.HeaderCount + 1) CurrentCell.MoveTo(r - 1, c); break;
                 case Keys.Down: case Keys.Enter: if (r < Model.RowCount) CurrentCell.MoveTo(r + 1, c); else CurrentCell.EndEdit(); break;
                 case Keys.Left: if (!CurrentCell.IsEditing && c > Model.Cols.HeaderCount + 1) CurrentCell.MoveTo(r, c - 1); break;
-                case Keys.Right: case Keys.Tab: if (!CurrentCell.IsEditing && c < Model.ColCount) CurrentCell.MoveTo(r, c + 1); break;
+                case Keys.Right: if (!CurrentCell.IsEditing && c < Model.ColCount) CurrentCell.MoveTo(r, c + 1); break;
+                case Keys.Tab: if (c < Model.ColCount) CurrentCell.MoveTo(r, c + 1); else CurrentCell.EndEdit(); break;
                 case Keys.Escape: if (CurrentCell.Renderer is GridComboBoxCellRenderer cb && cb.ListBoxPart.Parent != null) CurrentCell.CloseDropDown(PopupCloseType.Canceled); else CurrentCell.RejectChanges(); break;
                 case Keys.F2: CurrentCell.BeginEdit(); break;
                 case Keys.F4: CurrentCell.ShowDropDown(); break;
@@ -573,7 +575,7 @@ namespace Syncfusion.Windows.Forms.Grid
         }
 
         /// <summary>Delete: empties the selected cells (else the current cell) that can be edited.</summary>
-        void ClearCells()
+        protected virtual void ClearCells()
         {
             GridRangeInfoList ranges;
             Model.Selections.GetSelectedRanges(out ranges, true);
