@@ -250,5 +250,36 @@ namespace Valnoria.Tests
                 BELLATORModel.Initialize(_pe.App.DBManagerObj);
             }
         }
+
+        /// <summary>
+        /// Transposed on the historian points window with no record picked asks for a record; the
+        /// window's wait indicator, which stays on top, has ended by the time the message shows, so
+        /// the user sees the message and its OK.
+        /// </summary>
+        [Fact]
+        public void TransposedWithNoRecordShowsItsMessageAboveTheWaitIndicator()
+        {
+            Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(150));
+            var form = (Form)_pe.App.LRRUIManagerObj._windowStore[150];
+            var indicator = typeof(BELLATORWaitWindowUtility).GetField("p1", BindingFlags.Static | BindingFlags.NonPublic);
+            bool? indicatorEnded = null;
+            var timer = new Timer();
+            timer.Interval = 50;
+            timer.Tick += (sender, e) =>
+            {
+                foreach (Form box in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
+                    if (box.Visible && box.GetType().Name == "MessageBoxForm")
+                    {
+                        timer.Stop();
+                        indicatorEnded = ((System.Diagnostics.Process)indicator.GetValue(null)).HasExited;
+                        box.Close();
+                    }
+            };
+            timer.Start();
+            ((Button)Field(form, "btnTransPosedView")).PerformClick();
+            timer.Stop();
+            Assert.True(indicatorEnded);
+            form.Close();
+        }
     }
 }

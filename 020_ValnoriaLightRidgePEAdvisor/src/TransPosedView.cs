@@ -108,6 +108,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 			}
 			else
 			{
+				BELLATORWaitWindowUtility.EndProgressIndicator();
 				MessageBox.Show("Atleast Select one record for edit");
 			}
 		}

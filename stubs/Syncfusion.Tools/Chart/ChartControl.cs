@@ -597,7 +597,8 @@ namespace Syncfusion.Windows.Forms.Chart
         private void YRange(ChartAxis axis, out double min, out double max)
         {
             ChartAxis measured = axis ?? PrimaryYAxis;
-            if (measured.RangeType == ChartAxisRangeType.Set && measured.Range != null)
+            bool set = measured.RangeType == ChartAxisRangeType.Set && measured.Range != null;
+            if (set)
             {
                 min = measured.Range.Min;
                 max = measured.Range.Max;
@@ -620,7 +621,7 @@ namespace Syncfusion.Windows.Forms.Chart
                         }
                 }
             }
-            Widen(ref min, ref max, measured.PreferZero);
+            Widen(ref min, ref max, measured.PreferZero && !set);
         }
 
         private static void Widen(ref double min, ref double max, bool preferZero)
