@@ -236,6 +236,8 @@ namespace Valnoria.Tests
                 Assert.Contains(labels, l => l.Axis == chart.PrimaryXAxis && l.Label.Contains("/"));
                 Assert.All(labels.FindAll(l => l.Axis == chart.PrimaryYAxis), l => Assert.Equal(l.Value, double.Parse(l.Label), 3));
                 Assert.NotEmpty(labels.FindAll(l => l.Axis == chart.PrimaryYAxis));
+                // The value axis spans the runs' values as the window sets it (61.25 to 64.25), not from 0.
+                Assert.All(labels.FindAll(l => l.Axis == chart.PrimaryYAxis), l => Assert.InRange(l.Value, 61.2, 64.3));
                 trend.Close();
             }
             finally

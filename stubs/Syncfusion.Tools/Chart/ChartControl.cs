@@ -724,6 +724,7 @@ namespace Syncfusion.Windows.Forms.Chart
                 if (xDate && PrimaryXAxis.DateTimeRange != null && PrimaryXAxis.DateTimeRange.IntervalDays > 0)
                     xStep = Math.Max(PrimaryXAxis.DateTimeRange.IntervalDays, (xMax - xMin) / 20);
                 guard = 0;
+                float labelsEnd = float.MinValue;
                 for (double x = xMin; x <= xMax + xStep / 1000 && guard++ < 100; x += xStep)
                 {
                     float px = sx(x);
@@ -731,7 +732,11 @@ namespace Syncfusion.Windows.Forms.Chart
                         g.DrawLine(xGrid, px, plot.Top, px, plot.Bottom);
                     string label = FormatLabel(PrimaryXAxis, x, xDate);
                     Size size = TextRenderer.MeasureText(label, PrimaryXAxis.Font);
+                    // A label that would overlap the one drawn before it is left out, so the drawn ones stay readable.
+                    if (px - size.Width / 2 < labelsEnd)
+                        continue;
                     TextRenderer.DrawText(g, label, PrimaryXAxis.Font, new Point((int)px - size.Width / 2, (int)plot.Bottom + 3), PrimaryXAxis.ForeColor);
+                    labelsEnd = px + size.Width / 2 + 4;
                 }
             }
         }
