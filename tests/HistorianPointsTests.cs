@@ -227,6 +227,17 @@ namespace Valnoria.Tests
                 Assert.Equal(2, series.Points.Count);
                 Assert.Equal(61.5, series.Points[0].YValues[0]);
                 Assert.Equal(64, series.Points[1].YValues[0]);
+                // Drawn, the time axis is labelled with dates and the value axis with values.
+                var labels = new List<Syncfusion.Windows.Forms.Chart.ChartFormatAxisLabelEventArgs>();
+                chart.ChartFormatAxisLabel += (sender, args) => labels.Add(args);
+                using (var shot = new System.Drawing.Bitmap(chart.Width, chart.Height))
+                using (var g = System.Drawing.Graphics.FromImage(shot))
+                    typeof(Control).GetMethod("OnPaint", Private).Invoke(chart, new object[] { new PaintEventArgs(g, chart.ClientRectangle) });
+                Assert.Contains(labels, l => l.Axis == chart.PrimaryXAxis && l.Label.Contains("/"));
+                Assert.All(labels.FindAll(l => l.Axis == chart.PrimaryYAxis), l => Assert.Equal(l.Value, double.Parse(l.Label), 3));
+                Assert.NotEmpty(labels.FindAll(l => l.Axis == chart.PrimaryYAxis));
+                // The value axis spans the runs' values as the window sets it (61.25 to 64.25), not from 0.
+                Assert.All(labels.FindAll(l => l.Axis == chart.PrimaryYAxis), l => Assert.InRange(l.Value, 61.2, 64.3));
                 trend.Close();
             }
             finally
@@ -240,6 +251,37 @@ namespace Valnoria.Tests
                 _pe.App.GetOptions().TuningConnectionObj.Remove(tuning);
                 BELLATORModel.Initialize(_pe.App.DBManagerObj);
             }
+        }
+
+        /// <summary>
+        /// Transposed on the historian points window with no record picked asks for a record; the
+        /// window's wait indicator, which stays on top, has ended by the time the message shows, so
+        /// the user sees the message and its OK.
+        /// </summary>
+        [Fact]
+        public void TransposedWithNoRecordShowsItsMessageAboveTheWaitIndicator()
+        {
+            Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(150));
+            var form = (Form)_pe.App.LRRUIManagerObj._windowStore[150];
+            var indicator = typeof(BELLATORWaitWindowUtility).GetField("p1", BindingFlags.Static | BindingFlags.NonPublic);
+            bool? indicatorEnded = null;
+            var timer = new Timer();
+            timer.Interval = 50;
+            timer.Tick += (sender, e) =>
+            {
+                foreach (Form box in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
+                    if (box.Visible && box.GetType().Name == "MessageBoxForm")
+                    {
+                        timer.Stop();
+                        indicatorEnded = ((System.Diagnostics.Process)indicator.GetValue(null)).HasExited;
+                        box.Close();
+                    }
+            };
+            timer.Start();
+            ((Button)Field(form, "btnTransPosedView")).PerformClick();
+            timer.Stop();
+            Assert.True(indicatorEnded);
+            form.Close();
         }
     }
 }

@@ -2,7 +2,6 @@
 // as a user does it, opened from the main window's menus and saved through its toolbar.
 using System;
 using System.Collections.Generic;
-using System.Data.SqlClient;
 using System.Reflection;
 using System.Windows.Forms;
 using Valnoria.BusinessObjects;
@@ -41,7 +40,7 @@ namespace Valnoria.Tests
         /// <summary>
         /// In the plant tree the plant is selected, a level added under it and named, then a second
         /// one likewise, and the main window's Save pressed: the levels and their links to the plant
-        /// are in the database and, with the model loaded again, in the model. The levels are then
+        /// are in the database and, with no new load, in the model that 130 looks levels up in. The levels are then
         /// deleted as they were saved.
         /// </summary>
         [Fact]
@@ -71,7 +70,6 @@ namespace Valnoria.Tests
                 _pe.App.DBManagerObj.PopulateCollection(stored, false);
                 var links = new BELLATORLevelLinks();
                 _pe.App.DBManagerObj.PopulateCollection(links, false);
-                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
                 foreach (BELLATORLevel level in added.ToArray())
                 {
                     Assert.Equal(level.Name, stored.getLevelByLevelID(level.LevelID).Name);
@@ -94,21 +92,6 @@ namespace Valnoria.Tests
                 }
                 BELLATORModel.Initialize(_pe.App.DBManagerObj);
                 window.Close();
-            }
-        }
-
-        /// <summary>Runs SQL on the program's database, its values as parameters.</summary>
-        private void Sql(string text, params string[] parameters)
-        {
-            var options = _pe.App.GetOptions();
-            var adapter = new Valnoria.Database.DataAdapter();
-            adapter.Initialized(options.DataBaseConnectionInfosObj[options.SelectedDBIndex]);
-            using (var connection = new SqlConnection(adapter.GetConnectionString()))
-            {
-                connection.Open();
-                var command = new SqlCommand(text, connection);
-                for (int i = 0; i < parameters.Length; i += 2) command.Parameters.AddWithValue(parameters[i], parameters[i + 1]);
-                command.ExecuteNonQuery();
             }
         }
 
@@ -150,15 +133,13 @@ namespace Valnoria.Tests
         public void AnEquipmentConnectedToASystemIsSavedAndListed()
         {
             var saved = new List<BaseObject>();
-            // The window lists the plant items of the plant item types named System and Equipment:
-            // reference data that no screen makes (as project.sql's plant item type).
-            Sql("INSERT INTO [ComponentTypes] ([ID], [Name], [UID]) VALUES (@s, @system, @uid), (@e, @equipment, @uid)",
-                "@s", "test-system", "@system", "System", "@e", "test-equipment", "@equipment", "Equipment", "@uid", "1");
+            // The window lists the plant items of the plant item types named System and Equipment,
+            // which the schema ships (2 and 3): no screen makes them.
             LRRUIManager ui = _pe.App.LRRUIManagerObj;
             try
             {
-                AddPlantItem("Loop 1", "test-system", saved);
-                AddPlantItem("Pump 2", "test-equipment", saved);
+                AddPlantItem("Loop 1", "2", saved);
+                AddPlantItem("Pump 2", "3", saved);
                 _pe.Log.Clear();
                 _pe.Errors.Clear();
                 Assert.True(ui.ShowWindow(LRRUIManager.SITE_COMPONENT_CONNECTORS));
@@ -200,7 +181,6 @@ namespace Valnoria.Tests
                     collection.Add(each);
                     _pe.App.DBManagerObj.CommitCollection(collection);
                 }
-                Sql("DELETE FROM [ComponentTypes] WHERE [ID] IN (@s, @e)", "@s", "test-system", "@e", "test-equipment");
                 var open = ui._windowStore[LRRUIManager.SITE_COMPONENT_CONNECTORS] as Form;
                 if (open != null) open.Close();
             }
