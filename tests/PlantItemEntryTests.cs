@@ -441,6 +441,84 @@ namespace Valnoria.Tests
             }
         }
 
+        /// <summary>
+        /// The master plant item "Sump pump" with its attribute Flow typed in 100 (no type: the project marks none default), its plant
+        /// item P-301 in 130 with a Flow value typed and saved. In 100 the user picks Flow's Simplegroup "Simple" and saves: the
+        /// save is refused (no UOM type, OK pressed), and saves again. That second save ended PEAdvisor (the type change removed
+        /// the old values from the model a second time: ArgumentException) and left P-301's Flow without value rows; the type
+        /// change makes them anew, empty.
+        /// </summary>
+        [Fact]
+        public void AnAttributesTypeChangeSavedTwiceIn100KeepsItsValueRows()
+        {
+            bool wasInitialized = CustomCollection.IsInitialized;
+            CustomCollection.IsInitialized = true;
+            string masterID = null;
+            EventHandler ok = (sender, e) =>
+            {
+                foreach (Form box in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
+                    if (box.Visible && box.GetType().Name == "MessageBoxForm")
+                        foreach (Control button in box.Controls)
+                            if (button.Text == "OK" || button.Text == "No") ((Button)button).PerformClick(); // No: 100 closed with its refused change
+            };
+            Application.Idle += ok;
+            try
+            {
+                Form masters = OpenAndAdd(100, "gridMasterPlantItems", "ComponentName", "Sump pump", "ComponentID", "Rotating equipment");
+                var mastersGrid = (GridGroupingControl)Field(masters, "gridMasterPlantItems");
+                Record pump = null;
+                foreach (Record r in mastersGrid.Table.Records)
+                    if ((string)r.GetValue("ComponentName") == "Sump pump") pump = r;
+                Click(mastersGrid, RowOf(mastersGrid, e => e == pump), 0);
+                AddRow(mastersGrid, pump.NestedTables["Properties"].ChildTable.Table, "Name", "Flow");
+                Save(masters);
+                masterID = (string)pump.GetValue("ID");
+                masters.Close();
+                Form items = OpenAndAdd(130, "gridSiteComponent", "MasterComponentType", "Sump pump", "Name", "P-301", "PlantUnit", "Unit 3 plant");
+                var grid = (GridGroupingControl)Field(items, "gridSiteComponent");
+                Click(grid, RowOf(grid, e => e.GetData() is BELLATORSiteComponent s && s.Name == "P-301"), 1);
+                Application.Idle += TakeAllMasterProperties;
+                try { ((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)Field(items, "barMasterProperties")).PerformClick(); }
+                finally { Application.Idle -= TakeAllMasterProperties; }
+                Save(items);
+                items.Close();
+                CustomCollection.IsInitialized = false; // the model loaded as at the next start makes Flow's value rows
+                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+                CustomCollection.IsInitialized = true;
+                Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(130));
+                items = (Form)_pe.App.LRRUIManagerObj._windowStore[130];
+                grid = (GridGroupingControl)Field(items, "gridSiteComponent");
+                TypeInto(grid, FlowValueCell(grid, "P-301"), "41.5");
+                Save(items);
+                string sql = "SELECT COUNT(*), MAX(v.[PropertyValue]) FROM [SiteComponentPropertyValue] v JOIN [SiteComponentProperties] p ON p.[SiteComponentPropID] = v.[SiteComponentPropertyID]"
+                    + " JOIN [SiteComponents] s ON s.[SiteComponentID] = p.[ComponentID] WHERE s.[Name] = @value";
+                Assert.Equal("41.5", Scalar(sql.Replace("COUNT(*), ", ""), "P-301"));
+
+                Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(100));
+                masters = (Form)_pe.App.LRRUIManagerObj._windowStore[100];
+                mastersGrid = (GridGroupingControl)Field(masters, "gridMasterPlantItems");
+                foreach (Record r in mastersGrid.Table.Records)
+                    if ((string)r.GetValue("ComponentName") == "Sump pump") pump = r;
+                Click(mastersGrid, RowOf(mastersGrid, e => e == pump), 0);
+                Record flow = (Record)pump.NestedTables["Properties"].ChildTable.Records[0];
+                var td = (GridTableDescriptor)flow.ParentTableDescriptor;
+                int row = RowOf(mastersGrid, e => e == flow), col = td.ColumnToRowColIndex(td.VisibleColumns.Find(c => c.MappingName == "Type" || c.MappingName.StartsWith("Type_")).Name);
+                Click(mastersGrid, row, col);
+                Click(mastersGrid, row, col, true);
+                var list = ((Syncfusion.Windows.Forms.Grid.GridComboBoxCellRenderer)mastersGrid.TableControl.CurrentCell.Renderer).ListBoxPart;
+                list.SelectedIndex = list.FindStringExact("Simple");
+                User(list, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0));
+                Save(masters);
+                Save(masters);
+                Assert.Equal(2L, Convert.ToInt64(Scalar(sql, "P-301")));
+            }
+            finally
+            {
+                DeleteSaved(masterID, wasInitialized);
+                Application.Idle -= ok;
+            }
+        }
+
         /// <summary>Closes 130 and 100 and deletes the master plant item, its plant items and what hangs on them.</summary>
         private void DeleteSaved(string masterID, bool wasInitialized)
         {

@@ -203,9 +203,11 @@ namespace Valnoria.BusinessObjects
             List.Insert(index, item);
         }
 
+        /// <summary>An item no longer in the collection is left as it is (020 removes a value again that it removed already).</summary>
         public void Remove(object item)
         {
-            List.Remove(item);
+            if (List.Contains(item))
+                List.Remove(item);
         }
 
         /// <summary>
