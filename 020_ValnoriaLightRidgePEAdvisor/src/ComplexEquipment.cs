@@ -732,7 +732,7 @@ namespace Valnoria.LightRidge.PEAdvisor
             bool isSave = false;
             try
             {
-                if (Utilities.CheckDuplicate(_complexEquipmentGrpList, "Name", "ComplexEquipID"))
+                if (Utilities.CheckDuplicate(_complexEquipmentGrpList, "Name"))
                     return;
                 BELLATORComplexEquipments     equipTypeAttribDistrIDUoms =  this._complexEquipmentGrpList.GetChanges(); 
 		        if (equipTypeAttribDistrIDUoms.Count > 0)

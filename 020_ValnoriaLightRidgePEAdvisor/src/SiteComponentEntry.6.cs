@@ -558,7 +558,9 @@ namespace Valnoria.LightRidge.PEAdvisor
 					// tag has no historical data, or any other mode with Direction "1" or "3".
 					if(siteCompPropValue.FormulaObj.ObjectState == DBOperation.Add)
 					{
-						BELLATORModel.FormulasObj.Add(siteCompPropValue.FormulaObj);																								
+						// Added unless the formula window has already put its own copy of it into the model.
+						if (BELLATORModel.FormulasObj.GetFormulaObjFromID(siteCompPropValue.FormulaObj.ID) == null)
+							BELLATORModel.FormulasObj.Add(siteCompPropValue.FormulaObj);																								
 						
 						if(siteCompPropValue1.ModeID == "1")
 						{

@@ -214,7 +214,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 
 			// The time column is added by its localized header and is read-only like the tag and
 			// unit columns.
-			gridViewHistory.TableDescriptor.Columns.Add(BELLATORHeaderText.GetHeaderString("SID_TIME"));
+			gridViewHistory.TableDescriptor.Columns.Add(BELLATORHeaderText.GetHeaderString("SID_TIME"), "EffectiveTime");
 			Syncfusion.Windows.Forms.Grid.Grouping.GridTableCellStyleInfo c2 = gridViewHistory.TableDescriptor.Columns[BELLATORHeaderText.GetHeaderString("SID_TIME")].Appearance.AnyRecordFieldCell;
 			c2.ReadOnly = true;
 			

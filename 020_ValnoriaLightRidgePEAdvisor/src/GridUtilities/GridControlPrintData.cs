@@ -140,11 +140,11 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 						// others.
 						if( ColumnWidth[j-startColIndex] > 0)
 						{
-							g.DrawString(TheRow[j].ToString() , TheDataGrid.Font, TheBrush, TheCellRect, TheStringFormat);
+							DrawText(g, TheRow[j].ToString() , TheDataGrid.Font, TheBrush, TheCellRect, TheStringFormat);
 						}
 					}
 					else
-						g.DrawString(TheRow[j].ToString() , TheDataGrid.Font, TheBrush, TheCellRect, TheStringFormat);   
+						DrawText(g, TheRow[j].ToString() , TheDataGrid.Font, TheBrush, TheCellRect, TheStringFormat);   
 					Bottom = (int)TheCellRect.Bottom;
 					Left += ColumnWidth[j-startColIndex];
 				}
@@ -267,8 +267,23 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 			RectangleF TheBox = new RectangleF(LEFT_MARGIN, ThePrintDocument.DefaultPageSettings.Bounds.Height - BottomMargine ,
 				PageWidth , BottomMargine - kVerticalCellLeeway);
 
-			g.DrawString( footerString, TheFont, TheBrush, TheBox, TheStringFormat);
+			DrawText(g, footerString, TheFont, TheBrush, TheBox, TheStringFormat);
 
+		}
+
+		// On a printer the page unit is a hundredth of an inch; Mono's printer graphics lay a text
+		// rectangle out in points whatever the page unit, so there the text is given in points.
+		private void DrawText(Graphics g, string text, Font font, Brush brush, RectangleF box, StringFormat format)
+		{
+			if (ThePrintDocument.PrintController.IsPreview)
+				g.DrawString(text, font, brush, box, format);
+			else
+			{
+				GraphicsUnit unit = g.PageUnit;
+				g.PageUnit = GraphicsUnit.Point;
+				g.DrawString(text, font, brush, new RectangleF(box.X * 0.72f, box.Y * 0.72f, box.Width * 0.72f, box.Height * 0.72f), format);
+				g.PageUnit = unit;
+			}
 		}
 
 		/// <summary>
