@@ -137,6 +137,38 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// In 220 the user types "CE-1" into two rows and saves: the save stops at the duplicate
+        /// name (its message closed), so no "CE-1" is in the database.
+        /// </summary>
+        [Fact]
+        public void A220NameTypedTwiceIsNotSaved()
+        {
+            Form window = Open(220);
+            bool told = false;
+            EventHandler idle = (sender, e) =>
+            {
+                foreach (Form form in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
+                    if (form.Visible && form.GetType().Name == "MessageBoxForm") { told = true; form.Close(); }
+            };
+            try
+            {
+                var equipment = (GridGroupingControl)Field(window, "gridComplexEquipment");
+                PlantItemEntryTests.AddRow(equipment, equipment.Table, "Name", "CE-1");
+                PlantItemEntryTests.AddRow(equipment, equipment.Table, "Name", "CE-1");
+                Application.Idle += idle;
+                Save(window);
+                Assert.True(told);
+                Assert.Equal(0, Convert.ToInt32(Sql("SELECT COUNT(*) FROM [ComplexEquipment] WHERE [Name] = @value", "CE-1")));
+            }
+            finally
+            {
+                Application.Idle -= idle;
+                Close(220);
+                Sql("DELETE FROM [ComplexEquipment] WHERE [Name] = @value", "CE-1");
+            }
+        }
+
+        /// <summary>
         /// In 490 the user selects the area in the level tree and the fuel price, ticks the master
         /// plant item's attribute "Flow", maps it and saves: the area's fuel price is Flow in the
         /// database. The row is deleted again and the model reloaded at the end.

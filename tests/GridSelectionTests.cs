@@ -333,7 +333,7 @@ namespace Valnoria.Tests
         /// In the plant items window (130) the user opens P-101's Flow values and clicks the "..." button of the first
         /// mode's Formula cell: the formula window opens on that value. There the user picks P-102's Flow in the tree as
         /// the parameter A, types the name and the expression "2 * A", presses OK and then Save: the formula is in the
-        /// database for that value, as the run looks it up.
+        /// database for that value, as the run looks it up, and the formula browser lists it once.
         /// </summary>
         [Fact]
         public void TheFormulaCellsButtonOpensTheFormulaWindowAndItsFormulaIsSaved()
@@ -362,12 +362,16 @@ namespace Valnoria.Tests
                 Command("barSave_Click");
                 AssertNoFaults();
                 Assert.Equal("2 * A", Scalar("SELECT [Expression] FROM [Formulas] WHERE [SourceObjectID] = @value", value));
+                // The formula browser lists it once.
+                var listed = ((ListView)Field(Open(650), "lvFormulas")).Items;
+                Assert.Single(System.Linq.Enumerable.Where(System.Linq.Enumerable.Cast<ListViewItem>(listed), i => i.Text == "Flow from P-102"));
             }
             finally
             {
                 Execute("DELETE FROM [FormulaParams] WHERE [FormulaID] IN (SELECT [ID] FROM [Formulas] WHERE [SourceObjectID] = @value)", value);
                 Execute("DELETE FROM [Formulas] WHERE [SourceObjectID] = @value", value);
                 unpermit();
+                Close(650);
                 Close(130);
             }
         }

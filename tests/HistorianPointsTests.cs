@@ -108,7 +108,7 @@ namespace Valnoria.Tests
         /// The manual entry window lists a point the historian has no history of; the value typed
         /// in its row is saved, with the window's time, to the manual entry store the options name
         /// (the tuning database); the point's history, asked for from the window's menu, reads it
-        /// back from there.
+        /// back from there with its time. A point not typed in is saved with neither save.
         /// </summary>
         [Fact]
         public void AValueEnteredInTheManualEntryWindowIsSavedAndReadBack()
@@ -119,7 +119,7 @@ namespace Valnoria.Tests
             options.ManualEntryHistorianDataBaseObj.Type = tuningText;
             string dataSource = _pe.App.ActiveRunControlSet.DataSourceType;
             _pe.App.ActiveRunControlSet.DataSourceType = tuningText;
-            BELLATORHistData point = AddPoint("FI-450");
+            BELLATORHistData point = AddPoint("FI-450"), untyped = AddPoint("FI-451");
             var store = (TuningHistorian)_pe.App.LoadedOffLineHistorianAssemblies[_pe.App.TUNNING];
             BELLATORManualEntryHistorianDataSetDatas saved = null;
             try
@@ -133,19 +133,27 @@ namespace Valnoria.Tests
                 var time = new DateTime(2026, 12, 14, 8, 30, 0);
                 ((DateTimePicker)Field(form, "dtDataSetTime")).Value = time;
                 form.Save();
+                RecordOf(grid, "FI-450").SetValue("InterfaceValue", "43");
+                form.Save();
                 AssertNoFaults();
+                Assert.Equal(0, store.GetManualEntryHistDataSetDatasByHistTag("FI-451").Count);
 
                 RecordOf(grid, "FI-450").SetCurrent();
+                string shownTime = null;
                 using (InTheDialog<ViewHistoryManualHistPoints>(history =>
                 {
-                    saved = (BELLATORManualEntryHistorianDataSetDatas)((GridGroupingControl)Field(history, "gridViewHistory")).DataSource;
+                    var historyGrid = (GridGroupingControl)Field(history, "gridViewHistory");
+                    saved = (BELLATORManualEntryHistorianDataSetDatas)historyGrid.DataSource;
+                    var td = historyGrid.TableDescriptor;
+                    shownTime = historyGrid.TableModel[PlantItemEntryTests.RowOf(historyGrid, e => e.Kind == Syncfusion.Grouping.DisplayElementKind.Record), td.ColumnToRowColIndex(BELLATORHeaderText.GetHeaderString("SID_TIME"))].Text;
                     history.Close();
                 }))
                     grid.ContextMenu.MenuItems[0].PerformClick();
                 AssertNoFaults();
-                Assert.Equal(1, saved.Count);
+                Assert.Equal(2, saved.Count);
                 Assert.Equal("42.5", saved[0].InterfaceValue);
                 Assert.Equal(time, saved[0].EffectiveTime);
+                Assert.Contains(time.ToString("HH:mm"), shownTime);
             }
             finally
             {
@@ -159,7 +167,13 @@ namespace Valnoria.Tests
                         data.ObjectState = Valnoria.Globals.Enums.DBOperation.Delete;
                         store.CommitObject(data);
                     }
+                foreach (BELLATORManualEntryHistorianDataSetData data in store.GetManualEntryHistDataSetDatasByHistTag("FI-451"))
+                {
+                    data.ObjectState = Valnoria.Globals.Enums.DBOperation.Delete;
+                    store.CommitObject(data);
+                }
                 Delete(new BELLATORHistDatas(), point);
+                Delete(new BELLATORHistDatas(), untyped);
                 options.TuningConnectionObj.Remove(tuning);
                 options.ManualEntryHistorianDataBaseObj.Type = null;
                 _pe.App.ActiveRunControlSet.DataSourceType = dataSource;

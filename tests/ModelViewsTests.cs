@@ -283,6 +283,55 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// The input/output view's result printed as the user does (a cell of its grid clicked, Print,
+        /// the print dialog's OK) to the default printer (cups-pdf's): the PDF holds the rows' text.
+        /// </summary>
+        [Fact]
+        public void TheInputOutputViewPrintsItsRowsText()
+        {
+            if (_pe.App.PrintDialogObj == null)
+            {
+                _pe.App.PrintDialogObj = new PrintDialog();
+                _pe.App.PrintPreviewDialogObj = new PrintPreviewDialog();
+                _pe.App.PageSetupDialogObj = new PageSetupDialog();
+            }
+            InputOutputViews view = RunTheInputOutputView();
+            string folder = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
+            var before = new HashSet<string>(System.IO.Directory.Exists(folder) ? System.IO.Directory.GetFiles(folder) : new string[0]);
+            string printed = null;
+            EventHandler ok = (sender, e) =>
+            {
+                foreach (Form form in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
+                    if (form.Visible && form.Modal && ToolBarCommandsTests.FindButton(form, "OK") != null) ToolBarCommandsTests.FindButton(form, "OK").PerformClick();
+            };
+            try
+            {
+                Func<Control, GridControl> first = null;
+                first = c => { foreach (Control child in c.Controls) { var g = child as GridControl ?? first(child); if (g != null) return g; } return null; };
+                GridControl grid = first((Control)Field(view, "pnlGridContainer"));
+                grid.CurrentCell.MoveTo(1, 1);
+                Application.Idle += ok;
+                view.Print();
+                for (int i = 0; i < 100 && printed == null; i++)
+                {
+                    System.Threading.Thread.Sleep(200);
+                    if (System.IO.Directory.Exists(folder))
+                        foreach (string file in System.IO.Directory.GetFiles(folder))
+                            if (!before.Contains(file) && ToolBarCommandsTests.PdfText(file).Contains("P-101")) printed = file;
+                }
+                Assert.NotNull(printed);
+            }
+            finally
+            {
+                Application.Idle -= ok;
+                Application.Idle += AnswerNo;
+                try { view.Close(); }
+                finally { Application.Idle -= AnswerNo; }
+                if (printed != null) System.IO.File.Delete(printed);
+            }
+        }
+
+        /// <summary>
         /// The grouped data arrays view: the user picks the data array type in its tree; its grid
         /// lists the plant item with the attribute of that type, its grouped attribute and value.
         /// </summary>

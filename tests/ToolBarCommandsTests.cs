@@ -310,7 +310,7 @@ namespace Valnoria.Tests
             }
         }
 
-        private static Button FindButton(Control parent, string text)
+        internal static Button FindButton(Control parent, string text)
         {
             foreach (Control control in parent.Controls)
             {
@@ -320,7 +320,7 @@ namespace Valnoria.Tests
             return null;
         }
 
-        private static string PdfText(string file)
+        internal static string PdfText(string file)
         {
             var start = new System.Diagnostics.ProcessStartInfo("pdftotext", "\"" + file + "\" -") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
             using (var process = System.Diagnostics.Process.Start(start))

@@ -618,7 +618,8 @@ namespace Valnoria.LightRidge.PEAdvisor
 						manHistData.HistTag = histData.HistTag;
 						manHistData.UOM = histData.InterfaceUnits;
 						manHistData.PlantUnit = histData.PlantUnit;
-                        			
+						// Filling the row is no edit: only a value the user types makes it a row to save.
+						manHistData.ResetObjectState();
 						_manualHistDatas.Add(manHistData);
 					}
 

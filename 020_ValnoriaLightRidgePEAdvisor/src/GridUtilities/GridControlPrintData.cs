@@ -59,6 +59,10 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 			TheDataGrid = aGrid;
 			ThePrintDocument = aPrintDocument;
 			TheTable = aTable;
+			// The page setup dialog has no settings before its first use; .NET's PrintDocument takes
+			// that null as new default settings, Mono's keeps it.
+			if (ThePrintDocument.DefaultPageSettings == null)
+				ThePrintDocument.DefaultPageSettings = new PageSettings();
 			PageHeight = ThePrintDocument.DefaultPageSettings.PaperSize.Height;
 			TopMargin = ThePrintDocument.DefaultPageSettings.Margins.Top;
 			BottomMargin = ThePrintDocument.DefaultPageSettings.Margins.Bottom;
