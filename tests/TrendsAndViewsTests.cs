@@ -128,7 +128,8 @@ namespace Valnoria.Tests
         /// <summary>
         /// A trend set up in 480 and executed opens as a MultiTrend window whose chart is the
         /// trend of P-101's Flow: its series holds the value recorded for it (a row as a run of
-        /// the run controller records it: its run, the attribute's name and the value's ID).
+        /// the run controller records it: its run, the attribute's name and the value's ID), also
+        /// when executed again for an attribute without a unit.
         /// </summary>
         [Fact]
         public void ATrendOfThePlantItemsFlowOpens()
@@ -153,6 +154,14 @@ namespace Valnoria.Tests
                 var series = ((Syncfusion.Windows.Forms.Chart.ChartControl)Field(chart, "chartControlTrend")).Series[0];
                 Assert.Equal(1, series.Points.Count);
                 Assert.Equal(12.5, series.Points[0].YValues[0]);
+                // Executed again, with the attribute's unit as 130 leaves an attribute it adds (none,
+                // where the model's load gives ""): the chart still holds the value.
+                var flow = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromID(((IProperty)Field(chart, "_iProp")).GetID());
+                flow.UOM = null;
+                Call(form, "btnExec_Click", null, EventArgs.Empty);
+                flow.UOM = "";
+                chart = (UserControlTrend)((System.Collections.Hashtable)Field(_pe.App.LRRUIManagerObj._windowStore["MultiTrend:Pump flow"], "_htTrends"))[0];
+                Assert.Equal(1, ((Syncfusion.Windows.Forms.Chart.ChartControl)Field(chart, "chartControlTrend")).Series[0].Points.Count);
             }
             finally
             {

@@ -185,13 +185,15 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
                 }
                 else
                 {
-                    // When either unit is missing and the two differ, no conversion is attempted
-                    // and the empty result drops the value.
+                    // When either unit is missing (an attribute without a unit: null or "") there
+                    // is nothing to convert, so the value is kept.
                     if (oldUOMValue != null && oldUOMValue != "" && newUOMValue != null && newUOMValue != "")
                         newVal = UOMConversionUtility.ConvertUOM(oldUOMValue,
                                                              newUOMValue,
                                                              propVal,
                                                              null);
+                    else
+                        newVal = propVal;
                 }
             }
             return newVal;
