@@ -163,6 +163,7 @@ namespace Valnoria.Tests
             finally
             {
                 Application.Idle -= idle;
+                ((Valnoria.LightRidge.PEAdvisor.ComplexEquipment)window).Refresh(); // the tool bar's Refresh drops the unsaved rows
                 Close(220);
                 Sql("DELETE FROM [ComplexEquipment] WHERE [Name] = @value", "CE-1");
             }

@@ -324,6 +324,10 @@ namespace Valnoria.Tests
             finally
             {
                 Application.Idle -= ok;
+                // The ticks go again, so the next search starts unticked.
+                ((BELLATORSiteComponent)((Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl)Field(view, "gridPlantItems")).Table.Records[0].GetData()).IsSelected = false;
+                foreach (BELLATORMasterProperty attribute in (BELLATORMasterProperties)Field(view, "_bellatorMasterProperties"))
+                    attribute.IsSelected = false;
                 Application.Idle += AnswerNo;
                 try { view.Close(); }
                 finally { Application.Idle -= AnswerNo; }
