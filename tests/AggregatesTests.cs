@@ -149,7 +149,7 @@ namespace Valnoria.Tests
         /// <summary>
         /// 190: the user types a new aggregate's name in the add-new row and presses Enter; the aggregate stays
         /// current, so after its plant item type is picked a click on P-101's Select ticks the box and links P-101 to
-        /// it once, and the "+" on the aggregate opens its attributes.
+        /// it once (again after an untick), and the "+" on the aggregate opens its attributes.
         /// </summary>
         [Fact]
         public void ANewAggregateEnteredTakesTheTickedPlantItemAndOpensOnItsPlus()
@@ -174,6 +174,11 @@ namespace Valnoria.Tests
                 Click(plantItems, item, select);
                 int itemRow = PlantItemEntryTests.RowOf(plantItems, e => e.GetData() == item);
                 Assert.Equal(true, plantItems.TableModel[itemRow, plantItems.TableDescriptor.ColumnToRowColIndex(select)].CellValue);
+                Assert.Single(aggregate.AggregateEquipments);
+                // Unticked and ticked again, P-101 is linked again (the unticked box holds False).
+                Click(plantItems, item, select);
+                Assert.Empty(aggregate.AggregateEquipments);
+                Click(plantItems, item, select);
                 Assert.Single(aggregate.AggregateEquipments);
                 var record = (Syncfusion.Grouping.Record)aggregates.TableModel.GetDisplayElementAt(PlantItemEntryTests.RowOf(aggregates, e => e.GetData() == aggregate));
                 PlantItemEntryTests.Click(aggregates, PlantItemEntryTests.RowOf(aggregates, e => e == record), 0);

@@ -500,10 +500,10 @@ namespace Valnoria.LightRidge.PEAdvisor
                 // if the checkbox gets un-checked then remove the row from the relationship table.
                 if (parentAggregate != null)
                 {
-                    // As in the aggregate grid, an empty CellValue means the box is being ticked
+                    // An empty or "FALSE" CellValue (a box unticked before) means the box is being ticked
                     // and "TRUE" means it is being unticked. ToUpper allows any casing of the
                     // stored value.
-                    if ((this.gridAggregateEqpmnts.TableModel[e.Inner.RowIndex, e.Inner.ColIndex]).CellValue.ToString().ToUpper() == "")
+                    if ((this.gridAggregateEqpmnts.TableModel[e.Inner.RowIndex, e.Inner.ColIndex]).CellValue.ToString().ToUpper() != "TRUE")
                     {
                         bellatorAggEquip = new BELLATORAggregateEquipment();
                         // An equipment link sets EquipmentID and leaves ChildAggregateID empty.
@@ -578,7 +578,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                         // if the checkbox gets un-checked then remove the row from the relationship table.
                         if (parentAggregate != null)
                         {
-                            if ((this.gridAggregateEqpmnts.TableModel[e.Inner.RowIndex, e.Inner.ColIndex]).CellValue.ToString().ToUpper() == "")
+                            if ((this.gridAggregateEqpmnts.TableModel[e.Inner.RowIndex, e.Inner.ColIndex]).CellValue.ToString().ToUpper() != "TRUE")
                             {
                                 bellatorAggEquip = new BELLATORAggregateEquipment();
                                 bellatorAggEquip.EquipmentID = SiteComponentID;

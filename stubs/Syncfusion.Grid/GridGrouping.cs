@@ -714,7 +714,7 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
             Engine.TableChanged += (s, e) => { if (TableControl != null && !TableControl.IsUpdateLocked) { RelayOut(); } };
             Engine.RecordValueChanged += (s, e) => RecordValueChanged?.Invoke(this, e);
             Engine.RecordValueChanging += (s, e) => RecordValueChanging?.Invoke(this, e);
-            Engine.CurrentRecordContextChange += (s, e) => { if (e.Action == CurrentRecordAction.EnterRecordComplete && e.Table == Table) MovePosition(e.Record); };
+            Engine.CurrentRecordContextChange += (s, e) => { if ((e.Action == CurrentRecordAction.MoveTo || e.Action == CurrentRecordAction.EnterRecordComplete) && e.Table == Table) MovePosition(e.Record); };
             Engine.CurrentRecordContextChange += (s, e) => CurrentRecordContextChange?.Invoke(this, e);
             Engine.RecordDeleting += (s, e) => RecordDeleting?.Invoke(this, e);
             Engine.RecordDeleted += (s, e) => RecordDeleted?.Invoke(this, e);

@@ -676,6 +676,8 @@ namespace Syncfusion.Grouping
                 var above = t.ParentRecord.ParentTable;
                 above.current = null; above.currentNested = t.OwnerNestedTable;
             }
+            // The move to the record (190 reloads its Select ticks on it for a record in a nested table).
+            if (r != null) Engine.RaiseCurrentRecordContextChange(this, r, CurrentRecordAction.MoveTo);
             Engine.RaiseCurrentRecordContextChange(this, r, CurrentRecordAction.EnterRecordComplete);
             // The position in the records moved (the Chemical Components page lists the chosen group's rows on it).
             if (r != null) Engine.RaiseCurrentRecordContextChange(this, r, CurrentRecordAction.FlatItemChanged);
