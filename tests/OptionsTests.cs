@@ -360,6 +360,32 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// UOM Type Definition: a type typed into the grid and saved is in the model's UOM types at once,
+        /// which 100's Uom Type column offers (it was offered only after a restart).
+        /// </summary>
+        [Fact]
+        public void ASavedUomTypeIsInTheModelsUomTypesAtOnce()
+        {
+            UserControl page;
+            Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl grid;
+            Options form = OpenPage("SID_UOM_TYPE_DEF", "gridUOMTye", out page, out grid);
+            try
+            {
+                PlantItemEntryTests.AddRow(grid, grid.Table, "Name", "Flowrate39", "Description", "Volume flow");
+                form.Save();
+                bool offered = false;
+                foreach (Valnoria.LightRidge.BusinessObjects.LRRUOMType t in Valnoria.LightRidge.BusinessObjects.BELLATORModel.GetObjectCopy(typeof(Valnoria.LightRidge.BusinessObjects.LRRUOMTypes)))
+                    offered |= t.Name == "Flowrate39";
+                Assert.True(offered);
+            }
+            finally
+            {
+                Sql("DELETE FROM [UOMType] WHERE [Name] = @value", "Flowrate39");
+                ClosePage(form);
+            }
+        }
+
+        /// <summary>
         /// UOM Type Definition: the user clicks a type's row header and presses Delete, and answers Yes to the page's
         /// own question (its RecordDeleting handler): the type is gone from the grid and, saved, from the database.
         /// </summary>

@@ -490,6 +490,9 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 			{
 				// If there were no errors during commit, refresh the collection.
 				this._bellatorUOMTypes.RefreshCollection();
+				// The model's types (the UOM Type lists of the other screens) are read again, so a saved type is offered at once.
+				BELLATORModel.ChildModel.UomTypes.Clear();
+				_app.DBManagerObj.PopulateCollection(BELLATORModel.ChildModel.UomTypes);
 			}
 
 			//If the measurement system child table is modified commit those changes also
