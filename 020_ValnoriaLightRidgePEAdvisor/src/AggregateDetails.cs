@@ -2300,9 +2300,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 
                             //this section of code is required for refreshing the siteComponentCollection
                             // if the user clicks on another attribute
-                            BELLATORAggregate agg = BELLATORModel.AggregatesObj.GetAggregateFromID(bellatorAggregateProp.AggregateID);
-                            // Throws if the aggregate is not yet in BELLATORModel.AggregatesObj.
-                            agg.AggregateProperties.Add(bellatorAggregateProp);
+                            currAggregate.AggregateProperties.Add(bellatorAggregateProp);
 
                             if (bellatorPTID != "1")
                                 CreateAggregateGroupedProperties(bellatorAggregateProp);
