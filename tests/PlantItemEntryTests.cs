@@ -519,6 +519,53 @@ namespace Valnoria.Tests
             }
         }
 
+        /// <summary>
+        /// In 100 the user presses the tool bar's Refresh, adds the master plant item "Fan" and under it an
+        /// attribute whose Simplegroup is the data array type: the type's entries are added under it once
+        /// (each Refresh subscribed the drop-down's handler again, so they were added twice).
+        /// </summary>
+        [Fact]
+        public void ADataArrayTypePickedIn100AfterRefreshAddsItsEntriesOnce()
+        {
+            bool wasInitialized = CustomCollection.IsInitialized;
+            CustomCollection.IsInitialized = true;
+            string masterID = null;
+            EventHandler no = (sender, e) =>
+            {
+                foreach (Form box in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
+                    if (box.Visible && box.GetType().Name == "MessageBoxForm")
+                        foreach (Control button in box.Controls)
+                            if (button.Text == "No") ((Button)button).PerformClick();
+            };
+            Application.Idle += no;
+            try
+            {
+                Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(100));
+                var masters = (Form)_pe.App.LRRUIManagerObj._windowStore[100];
+                masters.Activate();
+                _pe.MainFrame.GetType().GetMethod("barRefersh_Click", Private).Invoke(_pe.MainFrame, new object[] { null, EventArgs.Empty });
+                var grid = (GridGroupingControl)Field(masters, "gridMasterPlantItems");
+                AddRow(grid, grid.Table, "ComponentName", "Fan", "ComponentID", "Rotating equipment");
+                Record fan = null;
+                foreach (Record r in grid.Table.Records)
+                    if ((string)r.GetValue("ComponentName") == "Fan") fan = r;
+                masterID = (string)fan.GetValue("ID");
+                Click(grid, RowOf(grid, e => e == fan), 0);
+                AddRow(grid, fan.NestedTables["Properties"].ChildTable.Table, "Name", "Spectrum", "Type", "Vibration spectrum");
+                var spectrum = Find<BELLATORMasterProperty>(BELLATORModel.MasterComponentPropertiesObj, p => p.ComponentID == masterID);
+                int entries = BELLATORModel.LookUpProperties.getLookUpPropertiesForPropTypeID(spectrum.Type).Count, added = 0;
+                foreach (BELLATORGroupProperty g in BELLATORModel.MasterGroupPropertiesObj)
+                    if (g.MasterPropertyID == spectrum.PropID) added++;
+                Assert.True(entries > 0);
+                Assert.Equal(entries, added);
+            }
+            finally
+            {
+                DeleteSaved(masterID, wasInitialized);
+                Application.Idle -= no;
+            }
+        }
+
         /// <summary>Closes 130 and 100 and deletes the master plant item, its plant items and what hangs on them.</summary>
         private void DeleteSaved(string masterID, bool wasInitialized)
         {

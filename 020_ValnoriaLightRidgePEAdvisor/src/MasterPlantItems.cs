@@ -171,8 +171,9 @@ namespace Valnoria.LightRidge.PEAdvisor
 
                 this.gridMasterPlantItems.TableModel.CommandStack.Enabled = true;
                 this.gridMasterPlantItems.TableControl.Refresh();
-                // These handlers are added each time the method runs, so every Refresh adds
-                // another subscription.
+                // Taken off first, as the method runs again at each Refresh (a second subscription ran the handler twice).
+                this.gridMasterPlantItems.TableControlCurrentCellCloseDropDown -= new GridTableControlPopupClosedEventHandler(gridMasterPlantItems_TableControlCurrentCellCloseDropDown);
+                gridMasterPlantItems.QueryCellStyleInfo -= new Syncfusion.Windows.Forms.Grid.Grouping.GridTableCellStyleInfoEventHandler(gridMasterPlantItems_QueryCellStyleInfo);
                 this.gridMasterPlantItems.TableControlCurrentCellCloseDropDown += new GridTableControlPopupClosedEventHandler(gridMasterPlantItems_TableControlCurrentCellCloseDropDown);
                 gridMasterPlantItems.QueryCellStyleInfo += new Syncfusion.Windows.Forms.Grid.Grouping.GridTableCellStyleInfoEventHandler(gridMasterPlantItems_QueryCellStyleInfo);
                 string[,] validationsList;
