@@ -128,8 +128,8 @@ namespace Valnoria.Tests
         /// <summary>
         /// A trend set up in 480 and executed opens as a MultiTrend window whose chart is the
         /// trend of P-101's Flow: its series holds the value recorded for it (a row as a run of
-        /// the run controller records it: its run, the attribute's name and the value's ID), also
-        /// when executed again for an attribute without a unit.
+        /// the run controller records it: its run, the attribute's name and the value's ID), drawn
+        /// on a value axis around it, also when executed again for an attribute without a unit.
         /// </summary>
         [Fact]
         public void ATrendOfThePlantItemsFlowOpens()
@@ -154,6 +154,15 @@ namespace Valnoria.Tests
                 var series = ((Syncfusion.Windows.Forms.Chart.ChartControl)Field(chart, "chartControlTrend")).Series[0];
                 Assert.Equal(1, series.Points.Count);
                 Assert.Equal(12.5, series.Points[0].YValues[0]);
+                // Drawn, its value axis spans the value (not down to the symbol's thickness, 1).
+                var drawn = (Syncfusion.Windows.Forms.Chart.ChartControl)Field(chart, "chartControlTrend");
+                var labels = new List<double>();
+                drawn.ChartFormatAxisLabel += (sender, args) => { if (args.Axis == drawn.PrimaryYAxis) labels.Add(args.Value); };
+                using (var shot = new System.Drawing.Bitmap(drawn.Width, drawn.Height))
+                using (var g = System.Drawing.Graphics.FromImage(shot))
+                    typeof(Control).GetMethod("OnPaint", Private).Invoke(drawn, new object[] { new PaintEventArgs(g, drawn.ClientRectangle) });
+                Assert.NotEmpty(labels);
+                Assert.All(labels, value => Assert.InRange(value, 11, 14));
                 // Executed again, with the attribute's unit as 130 leaves an attribute it adds (none,
                 // where the model's load gives ""): the chart still holds the value.
                 var flow = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromID(((IProperty)Field(chart, "_iProp")).GetID());

@@ -5,6 +5,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
@@ -611,8 +612,9 @@ namespace Syncfusion.Windows.Forms.Chart
                 {
                     if ((series.YAxis ?? PrimaryYAxis) != measured)
                         continue;
+                    // Only the first Y value is drawn (a trend's second one is its symbol's thickness).
                     foreach (ChartPoint p in series.Points)
-                        foreach (double y in p.YValues)
+                        foreach (double y in p.YValues.Take(1))
                         {
                             if (double.IsNaN(y) || double.IsInfinity(y))
                                 continue;
@@ -817,8 +819,12 @@ namespace Syncfusion.Windows.Forms.Chart
                         break;
                 }
             }
+            // Symbols are drawn whole, also those of points on the plot's border (a trend's last point).
+            g.Clip = clip;
             for (int i = 0; i < count; i++)
             {
+                if (pts[i].X < plot.Left - 1 || pts[i].X > plot.Right + 1 || pts[i].Y < plot.Top - 1 || pts[i].Y > plot.Bottom + 1)
+                    continue;
                 ChartStyleInfo style = series.GetPointStyle(i);
                 ChartSymbolShape shape = style.Symbol.Shape;
                 if (series.Type == ChartSeriesType.Scatter && shape == ChartSymbolShape.None)
@@ -833,7 +839,6 @@ namespace Syncfusion.Windows.Forms.Chart
                     tips.Add(new KeyValuePair<RectangleF, string>(hit, style.ToolTip));
                 }
             }
-            g.Clip = clip;
         }
 
         private static void DrawSymbol(Graphics g, ChartSymbolShape shape, Color color, RectangleF box)
