@@ -566,6 +566,61 @@ namespace Valnoria.Tests
             }
         }
 
+        /// <summary>
+        /// In 100 the user opens the Simplegroup drop-down of the attribute "Inflow" and, the list open, clicks the
+        /// attribute "Outflow": the list closes as a cancel on Inflow's row before the click moves the current cell
+        /// (left open, a pick in it ran the drop-down's handler against the row clicked later).
+        /// </summary>
+        [Fact]
+        public void AnOpenDropDownIn100ClosesOnItsRowWhenTheUserClicksAnotherRow()
+        {
+            bool wasInitialized = CustomCollection.IsInitialized;
+            CustomCollection.IsInitialized = true;
+            string masterID = null;
+            EventHandler no = (sender, e) =>
+            {
+                foreach (Form box in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
+                    if (box.Visible && box.GetType().Name == "MessageBoxForm")
+                        foreach (Control button in box.Controls)
+                            if (button.Text == "No") ((Button)button).PerformClick();
+            };
+            Application.Idle += no;
+            try
+            {
+                Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(100));
+                var grid = (GridGroupingControl)Field(_pe.App.LRRUIManagerObj._windowStore[100], "gridMasterPlantItems");
+                AddRow(grid, grid.Table, "ComponentName", "Mixer", "ComponentID", "Rotating equipment");
+                Record mixer = null;
+                foreach (Record r in grid.Table.Records)
+                    if ((string)r.GetValue("ComponentName") == "Mixer") mixer = r;
+                masterID = (string)mixer.GetValue("ID");
+                Click(grid, RowOf(grid, e => e == mixer), 0);
+                AddRow(grid, mixer.NestedTables["Properties"].ChildTable.Table, "Name", "Inflow");
+                AddRow(grid, mixer.NestedTables["Properties"].ChildTable.Table, "Name", "Outflow");
+                var attributes = mixer.NestedTables["Properties"].ChildTable;
+                Record inflow = (Record)attributes.Records[0], outflow = (Record)attributes.Records[1];
+                var td = (GridTableDescriptor)inflow.ParentTableDescriptor;
+                int row = RowOf(grid, e => e == inflow), col = td.ColumnToRowColIndex(td.VisibleColumns.Find(c => c.MappingName == "Type" || c.MappingName.StartsWith("Type_")).Name);
+                Click(grid, row, col);
+                Click(grid, row, col, true);
+                var list = ((Syncfusion.Windows.Forms.Grid.GridComboBoxCellRenderer)grid.TableControl.CurrentCell.Renderer).ListBoxPart;
+                Assert.NotNull(list.Parent);
+                var closedOn = new List<int>();
+                grid.TableControlCurrentCellCloseDropDown += (s, e) => closedOn.Add(grid.TableControl.CurrentCell.RowIndex);
+                // The mouse down on Outflow passes the message loop's filters before the grid gets it.
+                var down = Message.Create(grid.TableControl.Handle, 0x201, IntPtr.Zero, IntPtr.Zero);
+                Application.FilterMessage(ref down);
+                Click(grid, RowOf(grid, e => e == outflow), col - 1);
+                Assert.Null(list.Parent);
+                Assert.Equal(new[] { row }, closedOn);
+            }
+            finally
+            {
+                DeleteSaved(masterID, wasInitialized);
+                Application.Idle -= no;
+            }
+        }
+
         /// <summary>Closes 130 and 100 and deletes the master plant item, its plant items and what hangs on them.</summary>
         private void DeleteSaved(string masterID, bool wasInitialized)
         {

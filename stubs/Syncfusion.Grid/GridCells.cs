@@ -282,8 +282,8 @@ namespace Syncfusion.Windows.Forms.Grid
     }
 
     /// <summary>A cell with a drop-down button: the button (or Alt+Down, F4) opens the list of its choices, and the
-    /// choice clicked becomes the cell's value.</summary>
-    public class GridComboBoxCellRenderer : GridTextBoxCellRenderer
+    /// choice clicked becomes the cell's value; a mouse down anywhere outside the open list closes it as a cancel.</summary>
+    public class GridComboBoxCellRenderer : GridTextBoxCellRenderer, IMessageFilter
     {
         const int ButtonWidth = 16;
         Form popup;
@@ -334,7 +334,15 @@ namespace Syncfusion.Windows.Forms.Grid
             FormClosingEventHandler closing = null;
             closing = (s, a) => { owner.FormClosing -= closing; if (popup != null) CurrentCell.CloseDropDown(PopupCloseType.Deactivated); };
             owner.FormClosing += closing;
+            Application.AddMessageFilter(this);
             popup.Show(owner);
+        }
+
+        /// <summary>A click elsewhere (another row, the tool bar) closes the list before it moves the current cell.</summary>
+        bool IMessageFilter.PreFilterMessage(ref Message m)
+        {
+            if (popup != null && (m.Msg == 0x201 || m.Msg == 0x204 || m.Msg == 0xA1) && Control.FromHandle(m.HWnd) is var c && c != popup && !popup.Contains(c)) CurrentCell.CloseDropDown(PopupCloseType.Canceled);
+            return false;
         }
 
         System.Collections.Generic.List<object> values;
@@ -359,6 +367,7 @@ namespace Syncfusion.Windows.Forms.Grid
         {
             var p = popup;
             popup = null;
+            Application.RemoveMessageFilter(this);
             if (p == null) return;
             p.Controls.Remove(ListBoxPart);
             p.Close();
