@@ -321,6 +321,55 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// In 130 the user types the attribute "Speed" into the add-new row of a new plant item's attributes, picks its
+        /// Simplegroup "Simple" from the drop-down (the handler read the top table's current record, null while a nested
+        /// row is current, and its values were never made), types 12.5 into its first mode's value and saves.
+        /// </summary>
+        [Fact]
+        public void ATypedAttributeGetsItsValueRowsWhenItsSimplegroupIsPicked()
+        {
+            bool wasInitialized = CustomCollection.IsInitialized;
+            CustomCollection.IsInitialized = true;
+            var pump = new BELLATORMasterComponent();
+            try
+            {
+                pump.ComponentName = "Seal pump";
+                pump.ComponentID = "1";
+                BELLATORModel.Model.Add(pump);
+                _pe.App.DBManagerObj.CommitCollection(BELLATORModel.Model.GetChanges());
+                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+                Form items = OpenAndAdd(130, "gridSiteComponent", "Name", "P-401", "MasterComponentType", "Seal pump", "PlantUnit", "Unit 3 plant");
+                var grid = (GridGroupingControl)Field(items, "gridSiteComponent");
+                Record item = null;
+                foreach (Record r in grid.Table.Records)
+                    if ((string)r.GetValue("Name") == "P-401") item = r;
+                Click(grid, RowOf(grid, e => e == item), 0);
+                AddRow(grid, item.NestedTables["Properties"].ChildTable.Table, "Name", "Speed");
+                Record speed = (Record)item.NestedTables["Properties"].ChildTable.Records[0];
+                var td = (GridTableDescriptor)speed.ParentTableDescriptor;
+                int row = RowOf(grid, e => e == speed), col = td.ColumnToRowColIndex(td.VisibleColumns.Find(c => c.MappingName == "Type" || c.MappingName.StartsWith("Type_")).Name);
+                Click(grid, row, col);
+                Click(grid, row, col, true);
+                var list = ((Syncfusion.Windows.Forms.Grid.GridComboBoxCellRenderer)grid.TableControl.CurrentCell.Renderer).ListBoxPart;
+                list.SelectedIndex = list.FindStringExact("Simple");
+                _pe.Log.Clear();
+                User(list, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0));
+                var picked = _pe.Log.GetEvents();
+                Save(items); // saved first, so a failure below leaves no unsaved window to ask at its close
+                Assert.DoesNotContain(picked, e => e.Level >= log4net.Core.Level.Warn);
+                TypeInto(grid, FlowValueCell(grid, "P-401"), "12.5");
+                Save(items);
+                string sql = "SELECT v.[PropertyValue] FROM [SiteComponentPropertyValue] v JOIN [SiteComponentProperties] p ON p.[SiteComponentPropID] = v.[SiteComponentPropertyID]"
+                    + " JOIN [SiteComponents] s ON s.[SiteComponentID] = p.[ComponentID] WHERE s.[Name] = @value AND v.[ModeID] = '1'";
+                Assert.Equal("12.5", Scalar(sql, "P-401"));
+            }
+            finally
+            {
+                DeleteSaved(pump.ID, wasInitialized);
+            }
+        }
+
+        /// <summary>
         /// Gives the role these permission letters on the attributes screen (130), as ApplicationManager's Screens,
         /// Assign Screens and Edit Permissions give them (the screen and the role's entry made if the model has none);
         /// the action returned takes them back.
