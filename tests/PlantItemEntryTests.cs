@@ -183,6 +183,37 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// Search / Result(s) (200) over the project's plant level alone (no sub-level yet): its level tree shows the
+        /// plant level, and checking it lists the plant item that 130 put in that level.
+        /// </summary>
+        [Fact]
+        public void TheSearchWindowsLevelTreeShowsThePlantLevelAlone()
+        {
+            bool wasInitialized = CustomCollection.IsInitialized;
+            CustomCollection.IsInitialized = true;
+            string masterID = null;
+            try
+            {
+                Save(OpenAndAdd(100, "gridMasterPlantItems", "ComponentName", "Fan", "ComponentID", "Rotating equipment"));
+                masterID = Find<BELLATORMasterComponent>(BELLATORModel.Model, m => m.ComponentName == "Fan").ID;
+                Save(OpenAndAdd(130, "gridSiteComponent", "Name", "F-301", "MasterComponentType", "Fan", "PlantUnit", "Unit 3 plant"));
+                Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(200));
+                var view = (Form)_pe.App.LRRUIManagerObj._windowStore[200];
+                var levels = (TreeView)Field(view, "trvLevels");
+                Assert.Equal("Unit 3 plant", levels.Nodes[0].Text);
+                levels.Nodes[0].Checked = true;
+                var names = new List<object>();
+                foreach (Record r in ((GridGroupingControl)Field(view, "gridPlantItems")).Table.Records) names.Add(r.GetValue("Name"));
+                Assert.Contains("F-301", names);
+                view.Close();
+            }
+            finally
+            {
+                DeleteSaved(masterID, wasInitialized);
+            }
+        }
+
+        /// <summary>
         /// In 100 the user adds the master plant item "Pump" with its attribute "Flow" and saves; in 130 the plant
         /// item "P-101" of it (its master picked first) with the master's attributes, and saves. At the next start (the model loaded again)
         /// Flow has the value rows the model makes; under P-101's Flow the user types 41.5 into the first mode's

@@ -51,6 +51,7 @@ namespace Valnoria.CCLibrary.Controls
         protected System.Windows.Forms.ToolTip _toopTip;
         Rectangle capturedRect;
         private bool bSkipCheckedItemStateMessages = false;
+        private int _filledWidth = -1;
 
         private ColorSequence colorSeq;
         private bool bMsgsBindingSuspended;
@@ -584,11 +585,12 @@ namespace Valnoria.CCLibrary.Controls
                 case WM_PAINT:
 
                     if (View == View.Details &&
-                        Columns.Count > 0)
+                        Columns.Count > 0 && _filledWidth != ClientSize.Width)
                     {
                         // Width -2 makes the native list view size the last column to fill the
-                        // rest of the client area; it is reapplied on every paint so it keeps up
-                        // with resizes.
+                        // rest of the client area; it is reapplied when the list's width changes,
+                        // so it keeps up with resizes (under Mono each set repaints the list).
+                        _filledWidth = ClientSize.Width;
                         Columns[Columns.Count - 1].Width = -2;
                     }
                     break;

@@ -206,9 +206,8 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
             // and _bellatorLevelLinks start null.
             InitDataSource();
 
-            // The tree is only filled when both levels and links exist. Nodes[0] is then assumed
-            // to exist.
-            if (_bellatorLevels.Count > 0 && _bellatorLevelLinks.Count > 0)
+            // The tree is filled when levels exist: the plant level alone is its root node.
+            if (_bellatorLevels.Count > 0)
             {
                 this.PopulateLevels(this.trvLevels, this._bellatorLevels, this._bellatorLevelLinks);
                 this.trvLevels.ExpandAll();

@@ -216,9 +216,9 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
                             p.Nodes[i] = ch;
                     }
                 }
-                // The root is the node built for the parent ID "0". If no link has "0" as its
-                // parent, t1 is null, Nodes.Add throws, and the catch below returns false.
-                TreeNode t1 = htableTree["0"] as TreeNode;
+                // The root is the node built for the parent ID "0"; with no link under it, the
+                // plant level "0" alone.
+                TreeNode t1 = htableTree["0"] as TreeNode ?? new TreeNode(((BELLATORLevel)htableLevel["0"]).Name) { Tag = htableLevel["0"] };
                 treeView.Nodes.Add(t1);
                 return true;
             }
