@@ -268,6 +268,54 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// An online connection typed into Options' Online Historian Details and saved while the historian
+        /// points window is open is offered by the window's Sourcetype drop-down at once (only after reopening before).
+        /// </summary>
+        [Fact]
+        public void AConnectionSavedInOptionsIsOfferedByTheOpenHistorianPointsWindow()
+        {
+            Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(150));
+            var window = (Form)_pe.App.LRRUIManagerObj._windowStore[150];
+            BELLATORHistTagSourceInfo source = BELLATORModel.ChildModel.TagSourceInfos.GetSourceInfoByTypeName(typeof(OnLineHistorian).FullName);
+            // The page's save loads the source's assembly from beside the program (the test host's folder).
+            string program = System.IO.Path.Combine(Application.StartupPath, source.AssemblyName);
+            if (!System.IO.File.Exists(program)) System.IO.File.Copy(typeof(OnLineHistorian).Assembly.Location, program);
+            var page = new Valnoria.LightRidge.PEAdvisor.UserControls.UserControlDataHistorian();
+            var options = new Form();
+            options.Controls.Add(page);
+            options.Show();
+            var connections = BELLATORModel.ChildModel.OnlineAdaptorConnections;
+            bool simulator = _pe.App.GetOptions().UseSimulator;
+            try
+            {
+                ((CheckBox)Field(page, "chkUseSimulator")).Checked = true;
+                var typed = (GridGroupingControl)Field(page, "gridOnlineAdeprotInfo");
+                PlantItemEntryTests.AddRow(typed, typed.Table, "DatabaseName", "LordaVexService", "AdaptorName", "PI", "ConnectionType", "Remote",
+                    "PortNumber", "15539", "ServerName", "127.0.0.1", "SourceType", source.TypeName);
+                page.Save();
+                var grid = (GridGroupingControl)Field(window, "gridHistorianData");
+                int row = PlantItemEntryTests.RowOf(grid, e => e.Kind == Syncfusion.Grouping.DisplayElementKind.AddNewRecord);
+                PlantItemEntryTests.Click(grid, row, ((GridTableDescriptor)grid.Table.TableDescriptor).ColumnToRowColIndex("SourceType_AdaptorName"), true);
+                var list = ((Syncfusion.Windows.Forms.Grid.GridComboBoxCellRenderer)grid.TableControl.CurrentCell.Renderer).ListBoxPart;
+                Assert.True(list.FindStringExact("PI") >= 0);
+            }
+            finally
+            {
+                foreach (BELLATOROnlineAdaptorConnection c in new List<BELLATOROnlineAdaptorConnection>(System.Linq.Enumerable.Cast<BELLATOROnlineAdaptorConnection>(connections)))
+                {
+                    _pe.App.LoadedOnLineHistorianAssemblies.Remove(c.ConnectID);
+                    c.MarkForDeletion();
+                }
+                _pe.App.DBManagerObj.CommitCollection(connections.GetChanges());
+                connections.RefreshCollection();
+                _pe.App.GetOptions().UseSimulator = simulator;
+                options.Close();
+                window.Close();
+                BELLATORModel.Initialize(_pe.App.DBManagerObj); // the drop-down began a point in the add-new row
+            }
+        }
+
+        /// <summary>
         /// Transposed on the historian points window with no record picked asks for a record; the
         /// window's wait indicator, which stays on top, has ended by the time the message shows, so
         /// the user sees the message and its OK.

@@ -347,6 +347,8 @@ namespace Valnoria.LightRidge.PEAdvisor
 				_app.DBManagerObj.PopulateCollection(oCustomColl, false);
 				hstSet1.Add(strMemberName, oCustomColl);
 			}
+			// Sourcetype offers the model's connections, which Options' Online Historian Details saves into, so a saved connection is offered at once.
+			hstSet1["SourceType"] = BELLATORModel.ChildModel.OnlineAdaptorConnections;
 			
 			SyncGridUtilities.InitializeGridColumns(gridHistorianData, _bellatorHistData.ItemType, null, hstSet1);
 			gridHistorianData.DataSource = _bellatorHistData;
