@@ -491,9 +491,7 @@ namespace Valnoria.LightRidge.PEAdvisor
             if (gridAggregates.TableControl.Table.CurrentRecord != null)
             {
                 parentAggregate = gridAggregates.TableControl.Table.CurrentRecord.GetData() as BELLATORAggregate;
-                // parentAggregate is dereferenced here before the null check below, so that check
-                // does not guard this line.
-                parentAggregateId = parentAggregate.AggregateID == null ? "" : parentAggregate.AggregateID.ToString(SymConverter.Culture); 
+                parentAggregateId = parentAggregate == null || parentAggregate.AggregateID == null ? "" : parentAggregate.AggregateID.ToString(SymConverter.Culture); 
                 bellatorAggEquip = null;
 
                 // In the scenario that the aggregate is selected and the checkbox is checked then add the row to the relationship table
