@@ -187,56 +187,12 @@ namespace Valnoria.Tests
             }
             finally
             {
-                CloseUnsaved();
+                // The window closed unsaved (No on its question), as a user leaves it.
+                EventHandler no = (s, e) => { foreach (Form box in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms))) if (box.Visible && box.GetType().Name.Contains("MessageBox")) foreach (Control b in box.Controls) if (b.Text == "No") ((Button)b).PerformClick(); };
+                Application.Idle += no;
+                try { ((Form)_pe.App.LRRUIManagerObj._windowStore[190]).Close(); }
+                finally { Application.Idle -= no; }
                 Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
-            }
-        }
-
-        /// <summary>190 closed unsaved (No on its question), as a user leaves it.</summary>
-        private void CloseUnsaved()
-        {
-            EventHandler no = (s, e) => { foreach (Form box in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms))) if (box.Visible && box.GetType().Name.Contains("MessageBox")) foreach (Control b in box.Controls) if (b.Text == "No") ((Button)b).PerformClick(); };
-            Application.Idle += no;
-            try { ((Form)_pe.App.LRRUIManagerObj._windowStore[190]).Close(); }
-            finally { Application.Idle -= no; }
-        }
-
-        /// <summary>
-        /// 190: the user picks a saved aggregate's row and presses Enter; the aggregate stays current, so a click on
-        /// P-101's Select unticks its saved link and a second click links it again, and PEAdvisor goes on.
-        /// </summary>
-        [Fact]
-        public void EnterOnASavedAggregateKeepsItCurrentForItsSelectBoxes()
-        {
-            var aggregate = new BELLATORAggregate();
-            aggregate.Name = "Pumps";
-            aggregate.EquipmentTypeID = BELLATORModel.SiteComponentsObj[0].MasterComponentType;
-            Commit(aggregate, new BELLATORAggregates());
-            var link = new BELLATORAggregateEquipment();
-            link.ParentAggregateID = aggregate.AggregateID;
-            link.EquipmentID = BELLATORModel.SiteComponentsObj[0].SiteComponentID;
-            Commit(link, new BELLATORAggregateEquipments());
-            try
-            {
-                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
-                BELLATORAggregate saved = BELLATORModel.AggregatesObj.GetAggregateFromID(aggregate.AggregateID);
-                var window = (AggregateDetails)Open(190);
-                var aggregates = Field<GridGroupingControl>(window, "gridAggregates");
-                PlantItemEntryTests.Click(aggregates, PlantItemEntryTests.RowOf(aggregates, e => e.GetData() == saved), aggregates.TableDescriptor.ColumnToRowColIndex("Name"));
-                typeof(Control).GetMethod("OnKeyDown", Private).Invoke(aggregates.TableControl, new object[] { new KeyEventArgs(Keys.Enter) });
-                Assert.Same(saved, aggregates.Table.CurrentRecord.GetData());
-                var plantItems = Field<GridGroupingControl>(window, "gridAggregateEqpmnts");
-                string select = Valnoria.Utils.HeaderDispatcher.BELLATORHeaderText.GetHeaderString("SID_SELECT");
-                Click(plantItems, BELLATORModel.SiteComponentsObj.GetSiteComponentByID(link.EquipmentID), select);
-                Assert.Empty(saved.AggregateEquipments);
-                Click(plantItems, BELLATORModel.SiteComponentsObj.GetSiteComponentByID(link.EquipmentID), select);
-                Assert.Single(saved.AggregateEquipments);
-                AssertNoFaults();
-            }
-            finally
-            {
-                CloseUnsaved();
-                DeleteAggregate(aggregate.AggregateID, null);
             }
         }
 

@@ -848,14 +848,12 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
             if (header && e.RowIndex >= 0 && e.ColIndex > 0 && TableControl.GetViewStyleInfo(e.RowIndex, e.ColIndex).CellType != "CheckBox") SortByHeader(e.RowIndex, e.ColIndex);
         }
 
-        /// <summary>Enter in the add-new row adds its record, which stays current, as the grouping grid leaves it; in a
-        /// record's row it ends the record's edit and the record stays current too (190's Select boxes are its links).</summary>
+        /// <summary>Enter in the add-new row adds its record, which stays current, as the grouping grid leaves it.</summary>
         bool CommitAddNew()
         {
             var cc = TableControl.CurrentCell;
-            var record = TableModel.GetDisplayElementAt(cc.RowIndex) as Record;
-            if (record == null) return false;
-            if (!(record is AddNewRecord addNew)) { if (cc.EndEdit()) record.EndEdit(); return true; }
+            var addNew = TableModel.GetDisplayElementAt(cc.RowIndex) as AddNewRecord;
+            if (addNew == null) return false;
             int col = cc.ColIndex;
             if (!cc.EndEdit()) return true;
             addNew.EndEdit();
