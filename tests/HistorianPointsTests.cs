@@ -269,7 +269,8 @@ namespace Valnoria.Tests
 
         /// <summary>
         /// An online connection typed into Options' Online Historian Details and saved while the historian
-        /// points window is open is offered by the window's Sourcetype drop-down at once (only after reopening before).
+        /// points window is open is offered by the window's Sourcetype drop-down at once (only after reopening before);
+        /// so is a UOM type saved in UOM Type Definition by its Uomtype drop-down.
         /// </summary>
         [Fact]
         public void AConnectionSavedInOptionsIsOfferedByTheOpenHistorianPointsWindow()
@@ -298,6 +299,16 @@ namespace Valnoria.Tests
                 PlantItemEntryTests.Click(grid, row, ((GridTableDescriptor)grid.Table.TableDescriptor).ColumnToRowColIndex("SourceType_AdaptorName"), true);
                 var list = ((Syncfusion.Windows.Forms.Grid.GridComboBoxCellRenderer)grid.TableControl.CurrentCell.Renderer).ListBoxPart;
                 Assert.True(list.FindStringExact("PI") >= 0);
+                // So is a UOM type saved in UOM Type Definition, by the Uomtype drop-down.
+                var uomPage = new Valnoria.LightRidge.PEAdvisor.UserControls.UserControUOMTypeDefinition();
+                options.Controls.Add(uomPage);
+                var types = (GridGroupingControl)Field(uomPage, "gridUOMTye");
+                PlantItemEntryTests.AddRow(types, types.Table, "Name", "Flowrate150", "Description", "Volume flow");
+                uomPage.Save();
+                typeof(Control).GetMethod("OnKeyDown", Private).Invoke(list, new object[] { new KeyEventArgs(Keys.Escape) }); // closes the Sourcetype list
+                PlantItemEntryTests.Click(grid, row, ((GridTableDescriptor)grid.Table.TableDescriptor).ColumnToRowColIndex("UOMTypeID_Name"), true);
+                list = ((Syncfusion.Windows.Forms.Grid.GridComboBoxCellRenderer)grid.TableControl.CurrentCell.Renderer).ListBoxPart;
+                Assert.True(list.FindStringExact("Flowrate150") >= 0);
             }
             finally
             {
@@ -309,6 +320,8 @@ namespace Valnoria.Tests
                 _pe.App.DBManagerObj.CommitCollection(connections.GetChanges());
                 connections.RefreshCollection();
                 _pe.App.GetOptions().UseSimulator = simulator;
+                foreach (LRRUOMType t in BELLATORModel.ChildModel.UomTypes)
+                    if (t.Name == "Flowrate150") { Delete(new LRRUOMTypes(), t); break; }
                 options.Close();
                 window.Close();
                 BELLATORModel.Initialize(_pe.App.DBManagerObj); // the drop-down began a point in the add-new row

@@ -349,6 +349,8 @@ namespace Valnoria.LightRidge.PEAdvisor
 			}
 			// Sourcetype offers the model's connections, which Options' Online Historian Details saves into, so a saved connection is offered at once.
 			hstSet1["SourceType"] = BELLATORModel.ChildModel.OnlineAdaptorConnections;
+			// The UOM type columns offer the model's UOM types, which Options' UOM Type Definition reads again at its save.
+			hstSet1["UOMTypeID"] = hstSet1["HistUOMTypeID"] = BELLATORModel.ChildModel.UomTypes;
 			
 			SyncGridUtilities.InitializeGridColumns(gridHistorianData, _bellatorHistData.ItemType, null, hstSet1);
 			gridHistorianData.DataSource = _bellatorHistData;
