@@ -704,6 +704,11 @@ namespace Valnoria.LightRidge.PEAdvisor
 									}
 								}
 
+								// The window is drawn before the next one opens or its size is set:
+								// a window resized or pushed back by a later maximized one before it
+								// was first drawn stays blank when it is shown again.
+								Application.DoEvents();
+
 								// Size and location are applied only to non-maximized windows. A
 								// maximized window's saved bounds are its maximized bounds and
 								// would be wrong as the restore bounds.
