@@ -351,6 +351,8 @@ namespace Valnoria.LightRidge.PEAdvisor
 			hstSet1["SourceType"] = BELLATORModel.ChildModel.OnlineAdaptorConnections;
 			// The UOM type columns offer the model's UOM types, which Options' UOM Type Definition reads again at its save.
 			hstSet1["UOMTypeID"] = hstSet1["HistUOMTypeID"] = BELLATORModel.ChildModel.UomTypes;
+			// The unit columns show names from the model's UOMs, which Options' UOM Definition edits and saves.
+			hstSet1["InterfaceUnits"] = hstSet1["HistUnits"] = BELLATORModel.ChildModel.UOMs;
 			
 			SyncGridUtilities.InitializeGridColumns(gridHistorianData, _bellatorHistData.ItemType, null, hstSet1);
 			gridHistorianData.DataSource = _bellatorHistData;
