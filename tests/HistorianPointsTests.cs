@@ -309,6 +309,16 @@ namespace Valnoria.Tests
                 PlantItemEntryTests.Click(grid, row, ((GridTableDescriptor)grid.Table.TableDescriptor).ColumnToRowColIndex("UOMTypeID_Name"), true);
                 list = ((Syncfusion.Windows.Forms.Grid.GridComboBoxCellRenderer)grid.TableControl.CurrentCell.Renderer).ListBoxPart;
                 Assert.True(list.FindStringExact("Flowrate150") >= 0);
+                // And a unit saved in UOM Definition, by the Hist Units drop-down (a point with no historian UOM type lists every unit).
+                var unitPage = new Valnoria.LightRidge.PEAdvisor.UserControls.UserControlUOMDefinition();
+                options.Controls.Add(unitPage);
+                var units = (GridGroupingControl)Field(unitPage, "gridUOMDefinition");
+                PlantItemEntryTests.AddRow(units, units.Table, "Name", "m3/h150", "Description", "Cubic metres per hour");
+                unitPage.Save();
+                typeof(Control).GetMethod("OnKeyDown", Private).Invoke(list, new object[] { new KeyEventArgs(Keys.Escape) });
+                PlantItemEntryTests.Click(grid, row, ((GridTableDescriptor)grid.Table.TableDescriptor).ColumnToRowColIndex("HistUnits"), true);
+                list = ((Syncfusion.Windows.Forms.Grid.GridComboBoxCellRenderer)grid.TableControl.CurrentCell.Renderer).ListBoxPart;
+                Assert.True(list.FindStringExact("m3/h150") >= 0);
             }
             finally
             {
@@ -322,6 +332,8 @@ namespace Valnoria.Tests
                 _pe.App.GetOptions().UseSimulator = simulator;
                 foreach (LRRUOMType t in BELLATORModel.ChildModel.UomTypes)
                     if (t.Name == "Flowrate150") { Delete(new LRRUOMTypes(), t); break; }
+                foreach (LRRUOM u in BELLATORModel.ChildModel.UOMs)
+                    if (u.Name == "m3/h150") { Delete(new LRRUOMs(), u); break; }
                 options.Close();
                 window.Close();
                 BELLATORModel.Initialize(_pe.App.DBManagerObj); // the drop-down began a point in the add-new row
