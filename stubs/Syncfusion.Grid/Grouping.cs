@@ -8,7 +8,8 @@ using System.Windows.Forms;
 
 namespace Syncfusion.Grouping
 {
-    public enum DisplayElementKind { None, Record, RecordRow, Caption, ColumnHeader, AddNewRecord, AddOrFilter, FilterBar, Summary, ChildList, NestedTable }
+    /// <summary>AddOrFilter is the add-new row's kind under another name: 190 tells that row by it, other screens by AddNewRecord (or its text).</summary>
+    public enum DisplayElementKind { None, Record, RecordRow, Caption, ColumnHeader, AddNewRecord, AddOrFilter = AddNewRecord, FilterBar, Summary, ChildList, NestedTable }
     public enum RelationKind { None, ForeignKey, ForeignKeyReference, RelatedMasterDetails, ChildList, UniformChildList, ListItemReference }
     public enum ShowRelationFields { Hide, Show, ShowDisabledFields, ShowDisabledAndHidden, ShowDisabledAtEnd, ShowDescriptiveFields, ShowDisabledParentFields, ShowDisabledRelatedFields }
     public enum FilterCompareOperator { Equals, NotEquals, LessThan, LessThanOrEqualTo, GreaterThan, GreaterThanOrEqualTo, Like, Match, Custom }
@@ -208,8 +209,12 @@ namespace Syncfusion.Grouping
             return Data != null;
         }
         // The item is the data of the add-new row until it is added, as the currency manager
-        // holds the new item while the row is committed.
-        public override bool EndEdit() { var item = Data; Data = null; Edited = false; if (item != null) ParentTable.AddItem(item, this); return true; }
+        // holds the new item while the row is committed; the end is told while the row still holds it.
+        public override bool EndEdit()
+        {
+            if (Data != null) ParentTable.Engine.RaiseCurrentRecordContextChange(ParentTable, this, CurrentRecordAction.EndEditCalled);
+            var item = Data; Data = null; Edited = false; if (item != null) ParentTable.AddItem(item, this); return true;
+        }
         public override void CancelEdit() => Data = null;
     }
 
@@ -645,7 +650,6 @@ namespace Syncfusion.Grouping
         /// add events.</summary>
         internal void AddItem(object item, Record addNew)
         {
-            Engine.RaiseCurrentRecordContextChange(this, addNew, CurrentRecordAction.EndEditCalled);
             ItemsSource.Add(item);
             Invalidate();
             Ensure();
