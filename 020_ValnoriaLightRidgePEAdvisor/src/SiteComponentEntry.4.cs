@@ -105,7 +105,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 						
 						string propType="";
                     
-                        BELLATORSiteComponentProperty scp = ((Syncfusion.Grouping.Element) childTab.ParentTable.CurrentRecord).GetData() as BELLATORSiteComponentProperty;
+                        BELLATORSiteComponentProperty scp = ((Syncfusion.Grouping.Element) e.TableControl.Table.CurrentRecord).GetData() as BELLATORSiteComponentProperty;
                         String id = scp.ID;
                         propType = scp.Type;
                         Boolean modeid = scp.ModeID;
@@ -117,7 +117,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                         // Child value rows exist only when the current element is not a plain
                         // record, which means it has nested tables. Otherwise the list stays
                         // empty.
-                        if (!(((Element)childTab.ParentTable.CurrentRecord).Kind == DisplayElementKind.Record))
+                        if (!(((Element)e.TableControl.Table.CurrentRecord).Kind == DisplayElementKind.Record))
                         {
                             arl = GetChildRecords(e, "PropertyValues");
                         }

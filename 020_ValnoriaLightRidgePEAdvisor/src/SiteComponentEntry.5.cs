@@ -248,7 +248,8 @@ namespace Valnoria.LightRidge.PEAdvisor
 						BELLATORMeasurementSystem less = BELLATORModel.MeasurementSystems.GetCurrentModelUOM();
 						BELLATORMeasurementSystemDefinitions mesysDef = BELLATORModel.ChildModel.MeasSysDef.GetUOMTypesForMSID(less.ID);
 						BELLATORSiteComponentProperty lscp = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromID(sPropID);
-						string sModelUOM = mesysDef.GetLocaleUOM(less.ID, lscp.UOMTypeID);
+						// An attribute still in the add-new line is not in the model yet: it has no UOM type to look up.
+						string sModelUOM = mesysDef.GetLocaleUOM(less.ID, lscp == null ? null : lscp.UOMTypeID);
 						BELLATORSiteComponentPropertyValue objCompProp = new BELLATORSiteComponentPropertyValue();
 						objCompProp.ModeID = mode.ModeId ;
 						objCompProp.ModelUOM = sModelUOM ;

@@ -121,6 +121,9 @@ namespace Syncfusion.Windows.Forms.Grid
             hScroll.ValueChanged += (s, e) => LeftColIndex = Model.Cols.FrozenCount + 1 + hScroll.Value;
             Controls.Add(hScroll);
         }
+        /// <summary>Another view of a shown grid (a nested table's control in a grouping grid): its model, current cell and renderers are that grid's.</summary>
+        internal GridControlBase(GridControlBase grid) { model = grid.model; CurrentCell = grid.CurrentCell; viewOf = grid; }
+        readonly GridControlBase viewOf;
 
         // Shown when the columns are wider than the grid: its value is the number of columns scrolled out on the left.
         readonly HScrollBar hScroll = new HScrollBar { Dock = DockStyle.Bottom, Visible = false, Minimum = 0, SmallChange = 1, LargeChange = 1 };
@@ -278,6 +281,7 @@ namespace Syncfusion.Windows.Forms.Grid
         /// <summary>The renderer for the type of the given cell (one per type and grid).</summary>
         public GridCellRendererBase GetCellRenderer(int rowIndex, int colIndex)
         {
+            if (viewOf != null) return viewOf.GetCellRenderer(rowIndex, colIndex);
             string type = Model[rowIndex, colIndex].CellType ?? "TextBox";
             GridCellRendererBase r;
             if (!renderers.TryGetValue(type, out r))
@@ -331,6 +335,7 @@ namespace Syncfusion.Windows.Forms.Grid
         /// <summary>The bounds of a cell on the control (empty when it is scrolled out or hidden).</summary>
         public Rectangle RangeInfoToRectangle(GridRangeInfo range)
         {
+            if (viewOf != null) return viewOf.RangeInfoToRectangle(range);
             int y = 0;
             foreach (var r in VisibleRows())
             {
@@ -355,6 +360,7 @@ namespace Syncfusion.Windows.Forms.Grid
         public bool PointToRowCol(Point pt, out int rowIndex, out int colIndex) => PointToRowCol(pt, out rowIndex, out colIndex, -1);
         public bool PointToRowCol(Point pt, out int rowIndex, out int colIndex, int allowHiddenCells)
         {
+            if (viewOf != null) return viewOf.PointToRowCol(pt, out rowIndex, out colIndex, allowHiddenCells);
             rowIndex = colIndex = -1;
             int y = 0;
             foreach (var r in VisibleRows())

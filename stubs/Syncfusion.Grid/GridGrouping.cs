@@ -639,9 +639,12 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
     {
         internal GridGroupingControl owner;
         internal GridTableControl(GridGroupingControl owner, GridTableModel model) : base(model) { this.owner = owner; }
+        /// <summary>The control of a nested table, as the events hand it for its rows: the grid's own, answering for that table.</summary>
+        internal GridTableControl(GridTableControl grid, GridTable table) : base(grid) { owner = grid.owner; this.table = table; }
+        readonly GridTable table;
         public new GridTableModel Model => (GridTableModel)base.Model;
-        public GridTable Table => Model.Table;
-        public GridTableDescriptor TableDescriptor => Model.TableDescriptor;
+        public GridTable Table => table ?? Model.Table;
+        public GridTableDescriptor TableDescriptor => Table.TableDescriptor;
         public GridGroupingControl GroupingControl => owner;
         public SelectedRecordsCollection SelectRecords => Table.SelectedRecords;
         public int GetColWidth(int col) => Model.ColWidths.GetSize(col);
@@ -726,20 +729,20 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
             TableModel.SaveCellInfo += SaveRecordValue;
             TableControl = new GridTableControl(this, TableModel) { Dock = DockStyle.Fill };
             TableControl.CellClick += (s, e) => OnCellClick(e);
-            TableControl.CellDoubleClick += (s, e) => TableControlCellDoubleClick?.Invoke(this, new GridTableControlCellClickEventArgs(TableControl, e));
-            TableControl.CellButtonClicked += (s, e) => TableControlCellButtonClicked?.Invoke(this, new GridTableControlCellButtonClickedEventArgs(TableControl, e));
+            TableControl.CellDoubleClick += (s, e) => TableControlCellDoubleClick?.Invoke(this, new GridTableControlCellClickEventArgs(ControlAt(e.RowIndex), e));
+            TableControl.CellButtonClicked += (s, e) => TableControlCellButtonClicked?.Invoke(this, new GridTableControlCellButtonClickedEventArgs(ControlAt(e.RowIndex), e));
             TableControl.CurrentCellActivated += (s, e) => OnCurrentCellActivated();
-            TableControl.CurrentCellKeyDown += (s, e) => TableControlCurrentCellKeyDown?.Invoke(this, new GridTableControlKeyEventArgs(TableControl, e));
-            TableControl.CurrentCellKeyPress += (s, e) => TableControlCurrentCellKeyPress?.Invoke(this, new GridTableControlKeyPressEventArgs(TableControl, e));
-            TableControl.CurrentCellStartEditing += (s, e) => { var a = new GridTableControlCancelEventArgs(TableControl, e); TableControlCurrentCellStartEditing?.Invoke(this, a); };
+            TableControl.CurrentCellKeyDown += (s, e) => TableControlCurrentCellKeyDown?.Invoke(this, new GridTableControlKeyEventArgs(CurrentControl, e));
+            TableControl.CurrentCellKeyPress += (s, e) => TableControlCurrentCellKeyPress?.Invoke(this, new GridTableControlKeyPressEventArgs(CurrentControl, e));
+            TableControl.CurrentCellStartEditing += (s, e) => { var a = new GridTableControlCancelEventArgs(CurrentControl, e); TableControlCurrentCellStartEditing?.Invoke(this, a); };
             // Editing a cell of the add-new row begins its record, so the new item is there while the cell is edited
             // (a drop-down's close handler reads it, as 100's Simplegroup does before anything is typed).
             TableControl.CurrentCellStartEditing += (s, e) => { if (!e.Cancel) (TableModel.GetDisplayElementAt(TableControl.CurrentCell.RowIndex) as AddNewRecord)?.BeginEdit(); };
-            TableControl.CurrentCellChanging += (s, e) => { var a = new GridTableControlCancelEventArgs(TableControl, e); TableControlCurrentCellChanging?.Invoke(this, a); };
-            TableControl.CurrentCellValidating += (s, e) => { var a = new GridTableControlCancelEventArgs(TableControl, e); TableControlCurrentCellValidating?.Invoke(this, a); };
-            TableControl.CurrentCellCloseDropDown += (s, e) => TableControlCurrentCellCloseDropDown?.Invoke(this, new GridTableControlPopupClosedEventArgs(TableControl, e));
-            TableControl.CurrentCellShowingDropDown += (s, e) => TableControlCurrentCellShowingDropDown?.Invoke(this, new GridTableControlCurrentCellShowingDropDownEventArgs(TableControl, e));
-            TableControl.KeyUp += (s, e) => TableControlKeyUp?.Invoke(this, new GridTableControlKeyEventArgs(TableControl, e));
+            TableControl.CurrentCellChanging += (s, e) => { var a = new GridTableControlCancelEventArgs(CurrentControl, e); TableControlCurrentCellChanging?.Invoke(this, a); };
+            TableControl.CurrentCellValidating += (s, e) => { var a = new GridTableControlCancelEventArgs(CurrentControl, e); TableControlCurrentCellValidating?.Invoke(this, a); };
+            TableControl.CurrentCellCloseDropDown += (s, e) => TableControlCurrentCellCloseDropDown?.Invoke(this, new GridTableControlPopupClosedEventArgs(CurrentControl, e));
+            TableControl.CurrentCellShowingDropDown += (s, e) => TableControlCurrentCellShowingDropDown?.Invoke(this, new GridTableControlCurrentCellShowingDropDownEventArgs(CurrentControl, e));
+            TableControl.KeyUp += (s, e) => TableControlKeyUp?.Invoke(this, new GridTableControlKeyEventArgs(CurrentControl, e));
             TableControl.CurrentCellKeyDown += (s, e) => { if (!e.Handled && e.KeyCode == Keys.Enter) e.Handled = CommitAddNew(); };
             Controls.Add(TableControl);
             RelayOut();
@@ -776,8 +779,12 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         public void EndUpdate() => EndUpdate(true);
         public void EndUpdate(bool invalidate) { TableControl.EndUpdate(false); RelayOut(); }
         public new void Refresh() { Table.Invalidate(); RelayOut(); base.Refresh(); }
-        /// <summary>The table control of a nested table by its descriptor name (the main one here).</summary>
-        public GridTableControl GetTableControl(string name) => TableControl;
+        /// <summary>The table control of a nested table by its descriptor name: that of the current cell's table when it is so named, else the main one.</summary>
+        public GridTableControl GetTableControl(string name) => CurrentControl.TableDescriptor.Name == name ? CurrentControl : TableControl;
+        /// <summary>The table control of the table a row shows (a nested table's view of this grid's control), as the events from the row hand it.</summary>
+        GridTableControl ControlAt(int row) => TableModel.GetDisplayElementAt(row)?.ParentTable is GridTable t && t != Table ? (view?.Table == t ? view : view = new GridTableControl(TableControl, t)) : TableControl;
+        GridTableControl view;
+        GridTableControl CurrentControl => ControlAt(TableControl.CurrentCell.RowIndex);
         public GridTable GetTable(string name) => Table;
         public GridTableDescriptor GetTableDescriptor(string name) => TableDescriptor;
         public GridTableModel GetTableModel(string name) => TableModel;
@@ -839,7 +846,7 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         {
             var rec = TableModel.GetDisplayElementAt(e.RowIndex) as Record;
             if (rec != null && e.ColIndex >= 0) rec.SetCurrent();
-            var args = new GridTableControlCellClickEventArgs(TableControl, e);
+            var args = new GridTableControlCellClickEventArgs(ControlAt(e.RowIndex), e);
             TableControlCellClick?.Invoke(this, args);
             if (TableControl.GetViewStyleInfo(e.RowIndex, e.ColIndex).CellType == "CheckBox") TableControlCheckBoxClick?.Invoke(this, args);
             // A click on the row header of a record with nested tables shows or hides them.
@@ -880,9 +887,9 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         {
             // The record of the current cell's row becomes the current record, as in Syncfusion.
             (TableModel.GetDisplayElementAt(TableControl.CurrentCell.RowIndex) as Record)?.SetCurrent();
-            var e = new GridTableControlEventArgs(TableControl);
+            var e = new GridTableControlEventArgs(CurrentControl);
             TableControlCurrentCellChanged?.Invoke(this, e);
-            TableControlCurrentCellMoved?.Invoke(this, new GridTableControlCurrentCellMovedEventArgs(TableControl));
+            TableControlCurrentCellMoved?.Invoke(this, new GridTableControlCurrentCellMovedEventArgs(CurrentControl));
         }
 
         void SaveRecordValue(object sender, GridSaveCellInfoEventArgs e)
