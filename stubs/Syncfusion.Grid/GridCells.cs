@@ -316,7 +316,9 @@ namespace Syncfusion.Windows.Forms.Grid
             if (e.Cancel) return;
             values = null;
             // A bound list (the handlers' or the cell's) is listed by its display member; a choice gives its value member.
-            if (ListBoxPart.DataSource is System.Collections.IList bound) Fill(bound, ListBoxPart.DisplayMember, ListBoxPart.ValueMember);
+            // A handler's list that names none (150's units of a type) takes the cell's own.
+            bool named = !string.IsNullOrEmpty(ListBoxPart.DisplayMember);
+            if (ListBoxPart.DataSource is System.Collections.IList bound) Fill(bound, named ? ListBoxPart.DisplayMember : style.DisplayMember, named ? ListBoxPart.ValueMember : style.ValueMember);
             else if (ListBoxPart.Items.Count == 0)
             {
                 if (style.DataSource is System.Collections.IList list) Fill(list, style.DisplayMember, style.ValueMember);
