@@ -744,6 +744,7 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
             TableControl.CurrentCellShowingDropDown += (s, e) => TableControlCurrentCellShowingDropDown?.Invoke(this, new GridTableControlCurrentCellShowingDropDownEventArgs(CurrentControl, e));
             TableControl.KeyUp += (s, e) => TableControlKeyUp?.Invoke(this, new GridTableControlKeyEventArgs(CurrentControl, e));
             TableControl.CurrentCellKeyDown += (s, e) => { if (!e.Handled && e.KeyCode == Keys.Enter) e.Handled = CommitAddNew(); };
+            Engine.CurrentRecordContextChange += (s, e) => FollowAddNew(e);
             Controls.Add(TableControl);
             RelayOut();
         }
@@ -860,13 +861,33 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         {
             var cc = TableControl.CurrentCell;
             var addNew = TableModel.GetDisplayElementAt(cc.RowIndex) as AddNewRecord;
-            if (addNew == null) return false;
-            int col = cc.ColIndex;
-            if (!cc.EndEdit()) return true;
-            addNew.EndEdit();
-            int row = TableModel.Rows2.IndexOf((Element)addNew.ParentTable.CurrentRecord ?? addNew);
-            if (row >= 0) cc.MoveTo(row + TableModel.FirstRecordRow, col);
+            // Enter on the record the row has just added (by a drop-down's pick) ends the edit there too.
+            if (addNew == null) { if (added == null) return false; added = null; cc.EndEdit(); return true; }
+            if (cc.EndEdit()) addNew.EndEdit();
+            added = null;
             return true;
+        }
+
+        bool followAdded;
+        Record added;
+        /// <summary>The add-new row's record, however its edit ends (Enter, or a drop-down's close handler, as 190's
+        /// Equiptype ends it), first takes the value being edited in its cell; once added, the current cell moves
+        /// with it to the row it sorts to.</summary>
+        void FollowAddNew(CurrentRecordContextChangeEventArgs e)
+        {
+            var cc = TableControl.CurrentCell;
+            if (e.Action == CurrentRecordAction.EndEditCalled && e.Record is AddNewRecord)
+            {
+                followAdded = TableModel.GetDisplayElementAt(cc.RowIndex) == e.Record;
+                if (followAdded) cc.ConfirmChanges();
+            }
+            else if (e.Action == CurrentRecordAction.EndAddNew && followAdded && e.Table.CurrentRecord == e.Record)
+            {
+                followAdded = false;
+                RelayOut();
+                int row = TableModel.Rows2.IndexOf(e.Record);
+                if (row >= 0 && cc.MoveTo(row + TableModel.FirstRecordRow, cc.ColIndex)) added = (Record)e.Record;
+            }
         }
 
         void SortByHeader(int row, int col)
@@ -885,6 +906,7 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
 
         void OnCurrentCellActivated()
         {
+            added = null;
             // The record of the current cell's row becomes the current record, as in Syncfusion.
             (TableModel.GetDisplayElementAt(TableControl.CurrentCell.RowIndex) as Record)?.SetCurrent();
             var e = new GridTableControlEventArgs(CurrentControl);
