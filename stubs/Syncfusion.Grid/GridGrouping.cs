@@ -639,7 +639,7 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
     {
         internal GridGroupingControl owner;
         internal GridTableControl(GridGroupingControl owner, GridTableModel model) : base(model) { this.owner = owner; }
-        /// <summary>The control of a nested table, as the events hand it for its rows: the grid's own, answering for that table.</summary>
+        /// <summary>The control of a nested table, as a drop-down's events hand it for its rows: the grid's own, answering for that table.</summary>
         internal GridTableControl(GridTableControl grid, GridTable table) : base(grid) { owner = grid.owner; this.table = table; }
         readonly GridTable table;
         public new GridTableModel Model => (GridTableModel)base.Model;
@@ -729,20 +729,20 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
             TableModel.SaveCellInfo += SaveRecordValue;
             TableControl = new GridTableControl(this, TableModel) { Dock = DockStyle.Fill };
             TableControl.CellClick += (s, e) => OnCellClick(e);
-            TableControl.CellDoubleClick += (s, e) => TableControlCellDoubleClick?.Invoke(this, new GridTableControlCellClickEventArgs(ControlAt(e.RowIndex), e));
-            TableControl.CellButtonClicked += (s, e) => TableControlCellButtonClicked?.Invoke(this, new GridTableControlCellButtonClickedEventArgs(ControlAt(e.RowIndex), e));
+            TableControl.CellDoubleClick += (s, e) => TableControlCellDoubleClick?.Invoke(this, new GridTableControlCellClickEventArgs(TableControl, e));
+            TableControl.CellButtonClicked += (s, e) => TableControlCellButtonClicked?.Invoke(this, new GridTableControlCellButtonClickedEventArgs(TableControl, e));
             TableControl.CurrentCellActivated += (s, e) => OnCurrentCellActivated();
-            TableControl.CurrentCellKeyDown += (s, e) => TableControlCurrentCellKeyDown?.Invoke(this, new GridTableControlKeyEventArgs(CurrentControl, e));
-            TableControl.CurrentCellKeyPress += (s, e) => TableControlCurrentCellKeyPress?.Invoke(this, new GridTableControlKeyPressEventArgs(CurrentControl, e));
-            TableControl.CurrentCellStartEditing += (s, e) => { var a = new GridTableControlCancelEventArgs(CurrentControl, e); TableControlCurrentCellStartEditing?.Invoke(this, a); };
+            TableControl.CurrentCellKeyDown += (s, e) => TableControlCurrentCellKeyDown?.Invoke(this, new GridTableControlKeyEventArgs(TableControl, e));
+            TableControl.CurrentCellKeyPress += (s, e) => TableControlCurrentCellKeyPress?.Invoke(this, new GridTableControlKeyPressEventArgs(TableControl, e));
+            TableControl.CurrentCellStartEditing += (s, e) => { var a = new GridTableControlCancelEventArgs(TableControl, e); TableControlCurrentCellStartEditing?.Invoke(this, a); };
             // Editing a cell of the add-new row begins its record, so the new item is there while the cell is edited
             // (a drop-down's close handler reads it, as 100's Simplegroup does before anything is typed).
             TableControl.CurrentCellStartEditing += (s, e) => { if (!e.Cancel) (TableModel.GetDisplayElementAt(TableControl.CurrentCell.RowIndex) as AddNewRecord)?.BeginEdit(); };
-            TableControl.CurrentCellChanging += (s, e) => { var a = new GridTableControlCancelEventArgs(CurrentControl, e); TableControlCurrentCellChanging?.Invoke(this, a); };
-            TableControl.CurrentCellValidating += (s, e) => { var a = new GridTableControlCancelEventArgs(CurrentControl, e); TableControlCurrentCellValidating?.Invoke(this, a); };
+            TableControl.CurrentCellChanging += (s, e) => { var a = new GridTableControlCancelEventArgs(TableControl, e); TableControlCurrentCellChanging?.Invoke(this, a); };
+            TableControl.CurrentCellValidating += (s, e) => { var a = new GridTableControlCancelEventArgs(TableControl, e); TableControlCurrentCellValidating?.Invoke(this, a); };
             TableControl.CurrentCellCloseDropDown += (s, e) => TableControlCurrentCellCloseDropDown?.Invoke(this, new GridTableControlPopupClosedEventArgs(CurrentControl, e));
             TableControl.CurrentCellShowingDropDown += (s, e) => TableControlCurrentCellShowingDropDown?.Invoke(this, new GridTableControlCurrentCellShowingDropDownEventArgs(CurrentControl, e));
-            TableControl.KeyUp += (s, e) => TableControlKeyUp?.Invoke(this, new GridTableControlKeyEventArgs(CurrentControl, e));
+            TableControl.KeyUp += (s, e) => TableControlKeyUp?.Invoke(this, new GridTableControlKeyEventArgs(TableControl, e));
             TableControl.CurrentCellKeyDown += (s, e) => { if (!e.Handled && e.KeyCode == Keys.Enter) e.Handled = CommitAddNew(); };
             Engine.CurrentRecordContextChange += (s, e) => FollowAddNew(e);
             Controls.Add(TableControl);
@@ -782,10 +782,9 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         public new void Refresh() { Table.Invalidate(); RelayOut(); base.Refresh(); }
         /// <summary>The table control of a nested table by its descriptor name: that of the current cell's table when it is so named, else the main one.</summary>
         public GridTableControl GetTableControl(string name) => CurrentControl.TableDescriptor.Name == name ? CurrentControl : TableControl;
-        /// <summary>The table control of the table a row shows (a nested table's view of this grid's control), as the events from the row hand it.</summary>
-        GridTableControl ControlAt(int row) => TableModel.GetDisplayElementAt(row)?.ParentTable is GridTable t && t != Table ? (view?.Table == t ? view : view = new GridTableControl(TableControl, t)) : TableControl;
+        /// <summary>The table control of the current cell's table (a nested table's view of this grid's control), as a drop-down's events hand it.</summary>
+        GridTableControl CurrentControl => TableModel.GetDisplayElementAt(TableControl.CurrentCell.RowIndex)?.ParentTable is GridTable t && t != Table ? (view?.Table == t ? view : view = new GridTableControl(TableControl, t)) : TableControl;
         GridTableControl view;
-        GridTableControl CurrentControl => ControlAt(TableControl.CurrentCell.RowIndex);
         public GridTable GetTable(string name) => Table;
         public GridTableDescriptor GetTableDescriptor(string name) => TableDescriptor;
         public GridTableModel GetTableModel(string name) => TableModel;
@@ -847,7 +846,7 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         {
             var rec = TableModel.GetDisplayElementAt(e.RowIndex) as Record;
             if (rec != null && e.ColIndex >= 0) rec.SetCurrent();
-            var args = new GridTableControlCellClickEventArgs(ControlAt(e.RowIndex), e);
+            var args = new GridTableControlCellClickEventArgs(TableControl, e);
             TableControlCellClick?.Invoke(this, args);
             if (TableControl.GetViewStyleInfo(e.RowIndex, e.ColIndex).CellType == "CheckBox") TableControlCheckBoxClick?.Invoke(this, args);
             // A click on the row header of a record with nested tables shows or hides them.
@@ -909,9 +908,9 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
             added = null;
             // The record of the current cell's row becomes the current record, as in Syncfusion.
             (TableModel.GetDisplayElementAt(TableControl.CurrentCell.RowIndex) as Record)?.SetCurrent();
-            var e = new GridTableControlEventArgs(CurrentControl);
+            var e = new GridTableControlEventArgs(TableControl);
             TableControlCurrentCellChanged?.Invoke(this, e);
-            TableControlCurrentCellMoved?.Invoke(this, new GridTableControlCurrentCellMovedEventArgs(CurrentControl));
+            TableControlCurrentCellMoved?.Invoke(this, new GridTableControlCurrentCellMovedEventArgs(TableControl));
         }
 
         void SaveRecordValue(object sender, GridSaveCellInfoEventArgs e)
