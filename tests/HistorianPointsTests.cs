@@ -341,6 +341,54 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// A point's Interface Units drop-down in 150 lists the names of its UOM type's units; the unit picked is saved
+        /// with no warning of a missing unit, and shows by its name in the window opened anew.
+        /// </summary>
+        [Fact]
+        public void AnInterfaceUnitPickedByNameIsSavedAndShownAgain()
+        {
+            var type = new LRRUOMType { Name = "Pressure45" };
+            var units = new LRRUOMs { new LRRUOM { Name = "psi45" }, new LRRUOM { Name = "bar45" } };
+            var xrefs = new LRRUOMTypeXRefs();
+            foreach (LRRUOM u in units) xrefs.Add(new LRRUOMTypeXRef { UOMType = type.UOMTypeID, UOM = u.ID, Multiplier = "1" });
+            var point = new BELLATORHistData { HistTag = "PT-45", UOMTypeID = type.UOMTypeID, CalibrationFactor = "1", MeasType = "1", OffConditionSubstituteValue = "1",
+                OnOffThresholdLowerLimit = "1", OnOffThresholdUpperLimit = "1", PlantUnit = "1", ServerID = "1", ValidRangeLowerLimit = "1", ValidRangeUpperLimit = "1" };
+            foreach (CustomCollection c in new CustomCollection[] { new LRRUOMTypes { type }, units, xrefs, new BELLATORHistDatas { point } }) _pe.App.DBManagerObj.CommitCollection(c);
+            Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+            try
+            {
+                if (_pe.App.LRRUIManagerObj._windowStore.ContainsKey(150)) ((Form)_pe.App.LRRUIManagerObj._windowStore[150]).Close(); // opened before the point was added
+                Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(150));
+                var window = (DataHistorianPoints)_pe.App.LRRUIManagerObj._windowStore[150];
+                var grid = (GridGroupingControl)Field(window, "gridHistorianData");
+                int row = PlantItemEntryTests.RowOf(grid, e => e == RecordOf(grid, "PT-45")), col = grid.TableDescriptor.ColumnToRowColIndex("InterfaceUnits");
+                PlantItemEntryTests.Click(grid, row, col);
+                PlantItemEntryTests.Click(grid, row, col, true);
+                var list = ((Syncfusion.Windows.Forms.Grid.GridComboBoxCellRenderer)grid.TableControl.CurrentCell.Renderer).ListBoxPart;
+                Assert.Equal(new[] { "bar45", "psi45" }, System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Cast<string>(list.Items)));
+                list.SelectedIndex = list.FindStringExact("psi45");
+                typeof(Control).GetMethod("OnMouseUp", Private).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0) });
+                _pe.Log.Clear();
+                window.Save();
+                AssertNoFaults();
+                window.Close();
+                Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(150));
+                grid = (GridGroupingControl)Field(_pe.App.LRRUIManagerObj._windowStore[150], "gridHistorianData");
+                row = PlantItemEntryTests.RowOf(grid, e => e == RecordOf(grid, "PT-45"));
+                Assert.Equal("psi45", grid.TableModel[row, col].CellModel.GetActiveText(grid.TableControl.GetViewStyleInfo(row, col)));
+                ((Form)_pe.App.LRRUIManagerObj._windowStore[150]).Close();
+            }
+            finally
+            {
+                Delete(new BELLATORHistDatas(), point);
+                foreach (LRRUOMTypeXRef x in xrefs) Delete(new LRRUOMTypeXRefs(), x);
+                foreach (LRRUOM u in units) Delete(new LRRUOMs(), u);
+                Delete(new LRRUOMTypes(), type);
+                BELLATORModel.Initialize(_pe.App.DBManagerObj);
+            }
+        }
+
+        /// <summary>
         /// Transposed on the historian points window with no record picked asks for a record; the
         /// window's wait indicator, which stays on top, has ended by the time the message shows, so
         /// the user sees the message and its OK.

@@ -401,6 +401,73 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// Under a plant item in 130 the user types the attribute "Speed" with its Simplegroup picked in the add-new line
+        /// (it gets its value rows), then picks its Uomtype, and a unit from the list of that type's units alone; the type and values are saved.
+        /// </summary>
+        [Fact]
+        public void AnAttributeTypedInTheAddNewLineTakesItsValueRowsUomTypeAndUnit()
+        {
+            bool wasInitialized = CustomCollection.IsInitialized;
+            CustomCollection.IsInitialized = true;
+            var pump = new BELLATORMasterComponent();
+            var type = new LRRUOMType();
+            try
+            {
+                pump.ComponentName = "Lube pump";
+                pump.ComponentID = "1";
+                BELLATORModel.Model.Add(pump);
+                type.Name = "Flowrate45";
+                var types = new LRRUOMTypes { type };
+                var units = new LRRUOMs();
+                var xrefs = new LRRUOMTypeXRefs();
+                foreach (string name in new[] { "m3/h45", "l/s45", "bar45" })
+                {
+                    var unit = new LRRUOM { Name = name };
+                    units.Add(unit);
+                    if (name != "bar45") xrefs.Add(new LRRUOMTypeXRef { UOMType = type.UOMTypeID, UOM = unit.ID, Multiplier = "1" });
+                }
+                foreach (CustomCollection c in new CustomCollection[] { BELLATORModel.Model.GetChanges(), types, units, xrefs }) _pe.App.DBManagerObj.CommitCollection(c);
+                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+                Form items = OpenAndAdd(130, "gridSiteComponent", "Name", "P-451", "MasterComponentType", "Lube pump", "PlantUnit", "Unit 3 plant");
+                var grid = (GridGroupingControl)Field(items, "gridSiteComponent");
+                Record item = null;
+                foreach (Record r in grid.Table.Records)
+                    if ((string)r.GetValue("Name") == "P-451") item = r;
+                Click(grid, RowOf(grid, e => e == item), 0);
+                _pe.Log.Clear();
+                AddRow(grid, item.NestedTables["Properties"].ChildTable.Table, "Name", "Speed", "Type", "Simple");
+                Assert.DoesNotContain(_pe.Log.GetEvents(), e => e.Level >= log4net.Core.Level.Warn);
+                Record speed = (Record)item.NestedTables["Properties"].ChildTable.Records[0];
+                Assert.NotEmpty(speed.NestedTables["PropertyValues"].ChildTable.Records);
+                var td = (GridTableDescriptor)speed.ParentTableDescriptor;
+                Syncfusion.Windows.Forms.Grid.GridComboBoxCellRenderer Open(string field)
+                {
+                    int row = RowOf(grid, e => e == speed), col = td.ColumnToRowColIndex(td.VisibleColumns.Find(c => c.MappingName == field).Name);
+                    Click(grid, row, col);
+                    Click(grid, row, col, true);
+                    return (Syncfusion.Windows.Forms.Grid.GridComboBoxCellRenderer)grid.TableControl.CurrentCell.Renderer;
+                }
+                void Pick(ListBox list, string text) { list.SelectedIndex = list.FindStringExact(text); User(list, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0)); }
+                Pick(Open("UOMTypeID_Name").ListBoxPart, "Flowrate45");
+                var unitList = Open("UOM").ListBoxPart;
+                Assert.Equal(new[] { "l/s45", "m3/h45" }, System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Cast<string>(unitList.Items)));
+                Pick(unitList, "l/s45");
+                Assert.Equal(units[1].ID, speed.GetValue("UOM")); // shown until the model sets the measurement system's unit (the UOM is not saved)
+                Save(items);
+                string sql = "SELECT COUNT(*) FROM [SiteComponentProperties] p JOIN [SiteComponentPropertyValue] v ON v.[SiteComponentPropertyID] = p.[SiteComponentPropID]"
+                    + " JOIN [UOMType] t ON t.[ID] = p.[UOMType] AND t.[Name] = 'Flowrate45' WHERE p.[Name] = @value";
+                Assert.NotEqual(0, Convert.ToInt32(Scalar(sql, "Speed")));
+            }
+            finally
+            {
+                Scalar("DELETE FROM [UOMTypeXRef] WHERE [UOMType] = @value", type.UOMTypeID);
+                Scalar("DELETE FROM [UOM] WHERE [Name] LIKE @value", "%45");
+                Scalar("DELETE FROM [UOMType] WHERE [ID] = @value", type.UOMTypeID);
+                DeleteSaved(pump.ID, wasInitialized);
+            }
+        }
+
+        /// <summary>
         /// Gives the role these permission letters on the attributes screen (130), as ApplicationManager's Screens,
         /// Assign Screens and Edit Permissions give them (the screen and the role's entry made if the model has none);
         /// the action returned takes them back.
