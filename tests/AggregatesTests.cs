@@ -187,13 +187,91 @@ namespace Valnoria.Tests
             }
             finally
             {
-                // The window closed unsaved (No on its question), as a user leaves it.
-                EventHandler no = (s, e) => { foreach (Form box in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms))) if (box.Visible && box.GetType().Name.Contains("MessageBox")) foreach (Control b in box.Controls) if (b.Text == "No") ((Button)b).PerformClick(); };
-                Application.Idle += no;
-                try { ((Form)_pe.App.LRRUIManagerObj._windowStore[190]).Close(); }
-                finally { Application.Idle -= no; }
-                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+                CloseUnsaved();
             }
+        }
+
+        /// <summary>
+        /// 190 with "Pump total" saved without a type: a new aggregate "Alpha" (sorting above it) typed in the add-new
+        /// row and given its plant item type there by a pick in the list keeps that type, and "Pump total" stays without one.
+        /// </summary>
+        [Fact]
+        public void ATypePickedInTheAddNewRowStaysWithTheNewAggregate()
+        {
+            BELLATORSiteComponent item = BELLATORModel.SiteComponentsObj[0];
+            var saved = new BELLATORAggregate();
+            saved.Name = "Pump total";
+            Commit(saved, BELLATORModel.AggregatesObj);
+            try
+            {
+                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+                var window = (AggregateDetails)Open(190);
+                var aggregates = Field<GridGroupingControl>(window, "gridAggregates");
+                TypeInAddNewRow(aggregates, "Alpha");
+                var alpha = (BELLATORAggregate)aggregates.Table.Records[0].GetData();
+                var pumpTotal = (BELLATORAggregate)aggregates.Table.Records[1].GetData();
+                Assert.Equal("Alpha", alpha.Name);
+                Assert.Equal(item.MasterComponentType, alpha.EquipmentTypeID);
+                Assert.Equal("Pump total", pumpTotal.Name);
+                Assert.True(string.IsNullOrEmpty(pumpTotal.EquipmentTypeID));
+                AssertNoFaults();
+            }
+            finally
+            {
+                CloseUnsaved();
+                DeleteAggregate(saved.AggregateID, null);
+            }
+        }
+
+        /// <summary>
+        /// 190: a new aggregate's name typed and its plant item type picked in the add-new row, then Enter: a tick on
+        /// P-101's Select right after links P-101 to the new aggregate.
+        /// </summary>
+        [Fact]
+        public void ATickRightAfterEnterLinksThePlantItemToTheNewAggregate()
+        {
+            BELLATORSiteComponent item = BELLATORModel.SiteComponentsObj[0];
+            try
+            {
+                var window = (AggregateDetails)Open(190);
+                var aggregates = Field<GridGroupingControl>(window, "gridAggregates");
+                TypeInAddNewRow(aggregates, "Pumps");
+                typeof(Control).GetMethod("OnKeyDown", Private).Invoke(aggregates.TableControl, new object[] { new KeyEventArgs(Keys.Enter) });
+                var plantItems = Field<GridGroupingControl>(window, "gridAggregateEqpmnts");
+                Click(plantItems, item, Valnoria.Utils.HeaderDispatcher.BELLATORHeaderText.GetHeaderString("SID_SELECT"));
+                var aggregate = (BELLATORAggregate)aggregates.Table.Records[0].GetData();
+                Assert.Equal("Pumps", aggregate.Name);
+                Assert.Equal(item.SiteComponentID, ((BELLATORAggregateEquipment)Assert.Single(aggregate.AggregateEquipments)).EquipmentID);
+                AssertNoFaults();
+            }
+            finally
+            {
+                CloseUnsaved();
+            }
+        }
+
+        /// <summary>The user types an aggregate's name in 190's add-new row and picks the plant item type "Pump" in its list.</summary>
+        private static void TypeInAddNewRow(GridGroupingControl aggregates, string name)
+        {
+            int row = PlantItemEntryTests.RowOf(aggregates, e => e.Kind == Syncfusion.Grouping.DisplayElementKind.AddNewRecord);
+            PlantItemEntryTests.Click(aggregates, row, aggregates.TableDescriptor.ColumnToRowColIndex("Name"));
+            foreach (char c in name) typeof(Control).GetMethod("OnKeyPress", Private).Invoke(aggregates.TableControl, new object[] { new KeyPressEventArgs(c) });
+            int col = aggregates.TableDescriptor.ColumnToRowColIndex("EquipmentTypeID_ComponentName");
+            PlantItemEntryTests.Click(aggregates, row, col);
+            PlantItemEntryTests.Click(aggregates, row, col, true);
+            var list = ((Syncfusion.Windows.Forms.Grid.GridComboBoxCellRenderer)aggregates.TableControl.CurrentCell.Renderer).ListBoxPart;
+            list.SelectedIndex = list.FindStringExact("Pump");
+            typeof(Control).GetMethod("OnMouseUp", Private).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0) });
+        }
+
+        /// <summary>The window closed unsaved (No on its question), as a user leaves it.</summary>
+        private void CloseUnsaved()
+        {
+            EventHandler no = (s, e) => { foreach (Form box in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms))) if (box.Visible && box.GetType().Name.Contains("MessageBox")) foreach (Control b in box.Controls) if (b.Text == "No") ((Button)b).PerformClick(); };
+            Application.Idle += no;
+            try { ((Form)_pe.App.LRRUIManagerObj._windowStore[190]).Close(); }
+            finally { Application.Idle -= no; }
+            Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
         }
 
         /// <summary>
