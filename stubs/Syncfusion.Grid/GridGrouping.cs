@@ -870,22 +870,24 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         bool followAdded;
         Record added;
         /// <summary>The add-new row's record, however its edit ends (Enter, or a drop-down's close handler, as 190's
-        /// Equiptype ends it), first takes the value being edited in its cell; once added, the current cell moves
-        /// with it to the row it sorts to.</summary>
+        /// Equiptype ends it): once added, the current cell moves with it to the row it sorts to, the value still
+        /// being edited in the cell (a drop-down's pick) going along unsaved, so the close handlers after it (100's
+        /// Simplegroup) still see the pick as a change and the cell's end saves it into the new record.</summary>
         void FollowAddNew(CurrentRecordContextChangeEventArgs e)
         {
             var cc = TableControl.CurrentCell;
             if (e.Action == CurrentRecordAction.EndEditCalled && e.Record is AddNewRecord)
-            {
                 followAdded = TableModel.GetDisplayElementAt(cc.RowIndex) == e.Record;
-                if (followAdded) cc.ConfirmChanges();
-            }
             else if (e.Action == CurrentRecordAction.EndAddNew && followAdded && e.Table.CurrentRecord == e.Record)
             {
                 followAdded = false;
+                var edit = cc.IsEditing && cc.Renderer.IsModified ? cc.Renderer : null;
+                object value = edit?.ControlValue;
                 RelayOut();
                 int row = TableModel.Rows2.IndexOf(e.Record);
-                if (row >= 0 && cc.MoveTo(row + TableModel.FirstRecordRow, cc.ColIndex)) added = (Record)e.Record;
+                if (row < 0 || !cc.Activate(row + TableModel.FirstRecordRow, cc.ColIndex)) return;
+                added = (Record)e.Record;
+                if (edit != null) cc.Renderer.ControlValue = value;
             }
         }
 
