@@ -714,6 +714,48 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// In 100 a click on the aggregation rule of an attribute that is not aggregatable leaves the cell without an edit,
+        /// through the click handler's read of the attribute's own record (it read the top table's and logged an NRE).
+        /// </summary>
+        [Fact]
+        public void TheAggregationRuleOfAnAttributeNotAggregatableIn100IsNotEdited()
+        {
+            bool wasInitialized = CustomCollection.IsInitialized;
+            CustomCollection.IsInitialized = true;
+            string masterID = null;
+            EventHandler no = (sender, e) =>
+            {
+                foreach (Form box in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
+                    if (box.Visible && box.GetType().Name == "MessageBoxForm")
+                        foreach (Control button in box.Controls)
+                            if (button.Text == "No") ((Button)button).PerformClick();
+            };
+            Application.Idle += no;
+            try
+            {
+                Form masters = OpenAndAdd(100, "gridMasterPlantItems", "ComponentName", "Blower", "ComponentID", "Rotating equipment");
+                var grid = (GridGroupingControl)Field(masters, "gridMasterPlantItems");
+                Record blower = null;
+                foreach (Record r in grid.Table.Records)
+                    if ((string)r.GetValue("ComponentName") == "Blower") blower = r;
+                masterID = (string)blower.GetValue("ID");
+                Click(grid, RowOf(grid, e => e == blower), 0);
+                AddRow(grid, blower.NestedTables["Properties"].ChildTable.Table, "Name", "Speed");
+                Record speed = (Record)blower.NestedTables["Properties"].ChildTable.Records[0];
+                var td = (GridTableDescriptor)speed.ParentTableDescriptor;
+                _pe.Log.Clear();
+                Click(grid, RowOf(grid, e => e == speed), td.ColumnToRowColIndex(td.VisibleColumns.Find(c => c.MappingName == "AggregationRule_Expression").Name));
+                Assert.False(grid.TableControl.CurrentCell.IsActive);
+                Assert.Empty(_pe.Log.GetEvents());
+            }
+            finally
+            {
+                DeleteSaved(masterID, wasInitialized);
+                Application.Idle -= no;
+            }
+        }
+
+        /// <summary>
         /// In 100 the user opens the Simplegroup drop-down of the attribute "Inflow" and, the list open, clicks the
         /// attribute "Outflow": the list closes as a cancel on Inflow's row before the click moves the current cell
         /// (left open, a pick in it ran the drop-down's handler against the row clicked later).

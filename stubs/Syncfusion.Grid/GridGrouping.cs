@@ -782,7 +782,7 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         public new void Refresh() { Table.Invalidate(); RelayOut(); base.Refresh(); }
         /// <summary>The table control of a nested table by its descriptor name: that of the current cell's table when it is so named, else the main one.</summary>
         public GridTableControl GetTableControl(string name) => CurrentControl.TableDescriptor.Name == name ? CurrentControl : TableControl;
-        /// <summary>The table control of the current cell's table (a nested table's view of this grid's control), as a drop-down's events hand it.</summary>
+        /// <summary>The table control of the current cell's table (a nested table's view of this grid's control), as a cell click's and a drop-down's events hand it.</summary>
         GridTableControl CurrentControl => TableModel.GetDisplayElementAt(TableControl.CurrentCell.RowIndex)?.ParentTable is GridTable t && t != Table ? (view?.Table == t ? view : view = new GridTableControl(TableControl, t)) : TableControl;
         GridTableControl view;
         public GridTable GetTable(string name) => Table;
@@ -846,7 +846,7 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         {
             var rec = TableModel.GetDisplayElementAt(e.RowIndex) as Record;
             if (rec != null && e.ColIndex >= 0) rec.SetCurrent();
-            var args = new GridTableControlCellClickEventArgs(TableControl, e);
+            var args = new GridTableControlCellClickEventArgs(CurrentControl, e);
             TableControlCellClick?.Invoke(this, args);
             if (TableControl.GetViewStyleInfo(e.RowIndex, e.ColIndex).CellType == "CheckBox") TableControlCheckBoxClick?.Invoke(this, args);
             // A click on the row header of a record with nested tables shows or hides them.
