@@ -639,7 +639,7 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
     {
         internal GridGroupingControl owner;
         internal GridTableControl(GridGroupingControl owner, GridTableModel model) : base(model) { this.owner = owner; }
-        /// <summary>The control of a nested table, as a drop-down's events hand it for its rows: the grid's own, answering for that table.</summary>
+        /// <summary>The control of a nested table, as a cell click's and a drop-down's events hand it for its rows: the grid's own, answering for that table.</summary>
         internal GridTableControl(GridTableControl grid, GridTable table) : base(grid) { owner = grid.owner; this.table = table; }
         readonly GridTable table;
         public new GridTableModel Model => (GridTableModel)base.Model;
