@@ -169,6 +169,11 @@ class G {
     texts["SID_OFFLINE"] = "Offline";
     texts["SID_OFFLINE_FEEDBACK_ONLINE"] = "PE-Advisor Online Plant Data";
     texts["SID_ONLINE"] = "Online";
+    // The column headers the plant item screens spell out where they compare a column's header with these keys'
+    // texts (SiteComponentEntry.4.cs, DynamicSiteComponentEntry.cs): a Simple/Grouped pick rebuilds the values,
+    // a UI UOM pick converts them.
+    texts["SID_SIMPLEGROUP"] = "Simple/Grouped";
+    texts["SID_UIUOM"] = "UI UOM";
     // The window ids (LRRUIManager.CreateForm stores a window's id in its Tag, and its title is that key's text)
     // take the title the window's own designer code gives it.
     string manager = System.IO.File.ReadAllText(Path.Combine(root, "020_ValnoriaLightRidgePEAdvisor", "src", "LRRUIManager.cs"));
