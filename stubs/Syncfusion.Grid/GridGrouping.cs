@@ -714,8 +714,9 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         public GridGroupingControl()
         {
             Engine = new GridEngine();
-            // A change told from another thread (a context that posts to a worker) is laid out on the grid's own thread.
-            Engine.TableChanged += (s, e) => { if (InvokeRequired) { if (IsHandleCreated) BeginInvoke((EventHandler)((o, a) => { if (TableControl != null && !TableControl.IsUpdateLocked) RelayOut(); })); } else if (TableControl != null && !TableControl.IsUpdateLocked) { RelayOut(); } };
+            // A change raised on another thread (a context that posts the deferred layout to a worker) is laid out on the grid's own thread.
+            EventHandler relayOut = (s, e) => { if (TableControl != null && !TableControl.IsUpdateLocked) RelayOut(); };
+            Engine.TableChanged += (s, e) => { if (!InvokeRequired) relayOut(s, e); else if (IsHandleCreated) BeginInvoke(relayOut, s, e); };
             Engine.RecordValueChanged += (s, e) => RecordValueChanged?.Invoke(this, e);
             Engine.RecordValueChanging += (s, e) => RecordValueChanging?.Invoke(this, e);
             Engine.CurrentRecordContextChange += (s, e) => { if ((e.Action == CurrentRecordAction.MoveTo || e.Action == CurrentRecordAction.EnterRecordComplete) && e.Table == Table) MovePosition(e.Record); };
