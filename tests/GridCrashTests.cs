@@ -131,6 +131,33 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// 130: P-101's level picked from its drop-down with the mouse; the keys that follow (Tab, then the
+        /// Description's text) go to the grid again. The list's closed window had taken them and they reached no cell.
+        /// </summary>
+        [Fact]
+        public void TheKeysGoToTheGridAfterALevelIsPickedIn130()
+        {
+            Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(130));
+            var window = (Form)_pe.App.LRRUIManagerObj._windowStore[130];
+            try
+            {
+                var grid = (GridGroupingControl)window.GetType().GetField("gridSiteComponent", Private).GetValue(window);
+                int row = PlantItemEntryTests.RowOf(grid, e => e.IsRecord() && e.GetData() is BELLATORSiteComponent s && s.Name == "P-101");
+                int col = grid.TableDescriptor.ColumnToRowColIndex(grid.TableDescriptor.VisibleColumns.Find(c => c.MappingName == "PlantUnit" || c.MappingName.StartsWith("PlantUnit_")).Name);
+                PlantItemEntryTests.Click(grid, row, col);
+                PlantItemEntryTests.Click(grid, row, col, true);
+                var list = ((Syncfusion.Windows.Forms.Grid.GridComboBoxCellRenderer)grid.TableControl.CurrentCell.Renderer).ListBoxPart;
+                list.SelectedIndex = list.FindStringExact("Area 1");
+                typeof(Control).GetMethod("OnMouseUp", Private).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0) });
+                Assert.True(grid.TableControl.Focused);
+            }
+            finally
+            {
+                window.Close();
+            }
+        }
+
+        /// <summary>
         /// 100: Edit > Undo binds the grid anew and Edit > Insert New Rows follows; the stand-in kept the old current
         /// cell active with no current record, so InsertNewRows read a null data source and PEAdvisor ended.
         /// </summary>

@@ -373,6 +373,8 @@ namespace Syncfusion.Windows.Forms.Grid
             if (p == null) return;
             p.Controls.Remove(ListBoxPart);
             p.Close();
+            // The keys go to the grid again, as after the grid's drop-down (Tab moves on from the cell).
+            Grid.Focus();
         }
 
         protected override void OnDraw(Graphics g, Rectangle clientRectangle, int rowIndex, int colIndex, GridStyleInfo style)
