@@ -30,11 +30,6 @@ namespace Valnoria.Tests
         public GraphicsTests(PEAdvisorWithAPlantItem model)
         {
             _pe = model.PE;
-            // The implementer's screen's palettes read the Custom palette beside the program;
-            // under the test host that is the host's folder.
-            string custom = System.IO.Path.Combine(Application.StartupPath, "Custom.edp");
-            if (!System.IO.File.Exists(custom))
-                System.IO.File.Copy(System.IO.Path.Combine(_pe.App.AppPath, "Custom.edp"), custom);
         }
 
         private void AssertNoFaults()
