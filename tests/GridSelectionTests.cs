@@ -376,6 +376,43 @@ namespace Valnoria.Tests
             }
         }
 
+        /// <summary>
+        /// In 130 the user opens P-101's attributes and types "Flow", the name of one it has, into their add-new line and
+        /// presses Enter: the program's duplicate check shows its box, and P-101 keeps its one Flow.
+        /// </summary>
+        [Fact]
+        public void AnAttributeNameTypedTwiceUnderAPlantItemIsRefused()
+        {
+            string shown = null;
+            EventHandler ok = (sender, e) =>
+            {
+                foreach (Form box in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
+                    if (box.Visible && box.GetType().Name == "MessageBoxForm")
+                    {
+                        shown = box.Text + ": " + string.Join(" ", System.Linq.Enumerable.Select(System.Linq.Enumerable.Cast<Control>(box.Controls), c => c.Text));
+                        foreach (Control button in box.Controls)
+                            if (button.Text == "OK") ((Button)button).PerformClick();
+                    }
+            };
+            try
+            {
+                var window = Open(130);
+                var grid = (GridGroupingControl)Field(window, "gridSiteComponent");
+                var item = (Syncfusion.Grouping.Record)grid.TableModel.GetDisplayElementAt(RowOf(grid, "P-101"));
+                PlantItemEntryTests.Click(grid, RowOf(grid, "P-101"), 0);
+                var attributes = item.NestedTables["Properties"].ChildTable;
+                Application.Idle += ok;
+                PlantItemEntryTests.AddRow(grid, attributes.Table, "Name", "Flow");
+                Assert.NotNull(shown);
+                Assert.Single(System.Linq.Enumerable.Where(System.Linq.Enumerable.Cast<Syncfusion.Grouping.Record>(attributes.Records), r => (string)r.GetValue("Name") == "Flow"));
+            }
+            finally
+            {
+                Application.Idle -= ok;
+                Close(130);
+            }
+        }
+
         static int paramsTaken;
 
         /// <summary>In the formula window the user picks P-102's Flow as the parameter A, types the name and the expression and presses OK.</summary>

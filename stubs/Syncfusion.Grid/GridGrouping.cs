@@ -741,7 +741,7 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
             // (a drop-down's close handler reads it, as 100's Simplegroup does before anything is typed).
             TableControl.CurrentCellStartEditing += (s, e) => { if (!e.Cancel) (TableModel.GetDisplayElementAt(TableControl.CurrentCell.RowIndex) as AddNewRecord)?.BeginEdit(); };
             TableControl.CurrentCellChanging += (s, e) => { var a = new GridTableControlCancelEventArgs(TableControl, e); TableControlCurrentCellChanging?.Invoke(this, a); };
-            TableControl.CurrentCellValidating += (s, e) => { var a = new GridTableControlCancelEventArgs(TableControl, e); TableControlCurrentCellValidating?.Invoke(this, a); };
+            TableControl.CurrentCellValidating += (s, e) => { var a = new GridTableControlCancelEventArgs(CurrentControl, e); TableControlCurrentCellValidating?.Invoke(this, a); };
             TableControl.CurrentCellCloseDropDown += (s, e) => TableControlCurrentCellCloseDropDown?.Invoke(this, new GridTableControlPopupClosedEventArgs(CurrentControl, e));
             TableControl.CurrentCellShowingDropDown += (s, e) => TableControlCurrentCellShowingDropDown?.Invoke(this, new GridTableControlCurrentCellShowingDropDownEventArgs(CurrentControl, e));
             TableControl.KeyUp += (s, e) => TableControlKeyUp?.Invoke(this, new GridTableControlKeyEventArgs(TableControl, e));
@@ -784,7 +784,7 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         public new void Refresh() { Table.Invalidate(); RelayOut(); base.Refresh(); }
         /// <summary>The table control of a nested table by its descriptor name: that of the current cell's table when it is so named, else the main one.</summary>
         public GridTableControl GetTableControl(string name) => CurrentControl.TableDescriptor.Name == name ? CurrentControl : TableControl;
-        /// <summary>The table control of the current cell's table (a nested table's view of this grid's control), as a cell click's and a drop-down's events hand it.</summary>
+        /// <summary>The table control of the current cell's table (a nested table's view of this grid's control), as a cell click's, a drop-down's and the current cell's validating events hand it.</summary>
         GridTableControl CurrentControl => TableModel.GetDisplayElementAt(TableControl.CurrentCell.RowIndex)?.ParentTable is GridTable t && t != Table ? (view?.Table == t ? view : view = new GridTableControl(TableControl, t)) : TableControl;
         GridTableControl view;
         public GridTable GetTable(string name) => Table;
