@@ -468,6 +468,64 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// In 130 the user types the attribute "Flow" with Simple under a plant item (a value row a mode), picks its Uomtype and a
+        /// unit in its unit column: the unit column's header was taken for the Mode column's, and the pick added a second set of
+        /// value rows that Save wrote. The rows stay as they were, on screen and in the database.
+        /// </summary>
+        [Fact]
+        public void AUnitPickedForAnAttributeLeavesItsValueRows()
+        {
+            bool wasInitialized = CustomCollection.IsInitialized;
+            CustomCollection.IsInitialized = true;
+            var pump = new BELLATORMasterComponent { ComponentName = "Feed pump", ComponentID = "1" };
+            var type = new LRRUOMType { Name = "Flowrate51" };
+            var unit = new LRRUOM { Name = "m3/h51" };
+            try
+            {
+                BELLATORModel.Model.Add(pump);
+                var xrefs = new LRRUOMTypeXRefs { new LRRUOMTypeXRef { UOMType = type.UOMTypeID, UOM = unit.ID, Multiplier = "1" } };
+                foreach (CustomCollection c in new CustomCollection[] { BELLATORModel.Model.GetChanges(), new LRRUOMTypes { type }, new LRRUOMs { unit }, xrefs })
+                    _pe.App.DBManagerObj.CommitCollection(c);
+                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+                Form items = OpenAndAdd(130, "gridSiteComponent", "Name", "P-511", "MasterComponentType", "Feed pump", "PlantUnit", "Unit 3 plant");
+                var grid = (GridGroupingControl)Field(items, "gridSiteComponent");
+                Record item = null;
+                foreach (Record r in grid.Table.Records)
+                    if ((string)r.GetValue("Name") == "P-511") item = r;
+                Click(grid, RowOf(grid, e => e == item), 0);
+                AddRow(grid, item.NestedTables["Properties"].ChildTable.Table, "Name", "Flow", "Type", "Simple");
+                Record flow = (Record)item.NestedTables["Properties"].ChildTable.Records[0];
+                var values = flow.NestedTables["PropertyValues"].ChildTable.Records;
+                Assert.Equal(2, values.Count); // the project's modes: Measurement, SystemStatus
+                var td = (GridTableDescriptor)flow.ParentTableDescriptor;
+                void Pick(string field, string text)
+                {
+                    int row = RowOf(grid, e => e == flow), col = td.ColumnToRowColIndex(td.VisibleColumns.Find(c => c.MappingName == field).Name);
+                    Click(grid, row, col);
+                    Click(grid, row, col, true);
+                    var list = ((Syncfusion.Windows.Forms.Grid.GridComboBoxCellRenderer)grid.TableControl.CurrentCell.Renderer).ListBoxPart;
+                    list.SelectedIndex = list.FindStringExact(text);
+                    User(list, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0));
+                }
+                Pick("UOMTypeID_Name", "Flowrate51");
+                Pick("UOM", "m3/h51");
+                Assert.Equal(unit.ID, flow.GetValue("UOM"));
+                Assert.Equal(2, values.Count);
+                Save(items);
+                string sql = "SELECT COUNT(*) FROM [SiteComponentPropertyValue] v JOIN [SiteComponentProperties] p ON p.[SiteComponentPropID] = v.[SiteComponentPropertyID]"
+                    + " JOIN [SiteComponents] s ON s.[SiteComponentID] = p.[ComponentID] WHERE s.[Name] = @value";
+                Assert.Equal(2, Convert.ToInt32(Scalar(sql, "P-511")));
+            }
+            finally
+            {
+                Scalar("DELETE FROM [UOMTypeXRef] WHERE [UOMType] = @value", type.UOMTypeID);
+                Scalar("DELETE FROM [UOM] WHERE [ID] = @value", unit.ID);
+                Scalar("DELETE FROM [UOMType] WHERE [ID] = @value", type.UOMTypeID);
+                DeleteSaved(pump.ID, wasInitialized);
+            }
+        }
+
+        /// <summary>
         /// Gives the role these permission letters on the attributes screen (130), as ApplicationManager's Screens,
         /// Assign Screens and Edit Permissions give them (the screen and the role's entry made if the model has none);
         /// the action returned takes them back.

@@ -171,9 +171,11 @@ class G {
     texts["SID_ONLINE"] = "Online";
     // The column headers the plant item screens spell out where they compare a column's header with these keys'
     // texts (SiteComponentEntry.4.cs, DynamicSiteComponentEntry.cs): a Simple/Grouped pick rebuilds the values,
-    // a UI UOM pick converts them.
+    // a UI UOM pick converts them. They take any header that starts with SID_MODE's text ("Mode") for the Mode
+    // column, so the unit column (SID_MODELUOM) is headed "UOM": a unit picked there does not rebuild the values.
     texts["SID_SIMPLEGROUP"] = "Simple/Grouped";
     texts["SID_UIUOM"] = "UI UOM";
+    texts["SID_MODELUOM"] = "UOM";
     // The window ids (LRRUIManager.CreateForm stores a window's id in its Tag, and its title is that key's text)
     // take the title the window's own designer code gives it.
     string manager = System.IO.File.ReadAllText(Path.Combine(root, "020_ValnoriaLightRidgePEAdvisor", "src", "LRRUIManager.cs"));
