@@ -65,7 +65,7 @@ namespace Valnoria.LightRidge.BusinessObjects
 
 		public override void RefreshCollection()
 		{
-			// After a refresh every item is treated as stored but marked for insert, and pending
+			// After a refresh every item is treated as stored and unchanged, and pending
 			// deletions are dropped.
 			foreach(BELLATORSiteComponentGroupProperty prp in List)
 			{
