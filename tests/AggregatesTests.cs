@@ -413,6 +413,131 @@ namespace Valnoria.Tests
             }
         }
 
+        /// <summary>
+        /// The plant item type has a data array attribute "Spectrum" (aggregatable, MAX). In 130 the user takes Edit >
+        /// Copy Master Properties for P-101 and saves, then types a Flow value and saves; without a restart, in 190 a new
+        /// aggregate over P-101 saved works out Spectrum's formula from P-101's grouped attributes (the first save's
+        /// refresh left them pending inserts, the second dropped them from the model, and 190's Save ended PEAdvisor).
+        /// </summary>
+        [Fact]
+        public void TwoSavesIn130KeepThePlantItemsGroupedAttributesFor190sSave()
+        {
+            Action<Form> Save = w => { w.Activate(); _pe.MainFrame.GetType().GetMethod("barSave_Click", Private).Invoke(_pe.MainFrame, new object[] { null, EventArgs.Empty }); };
+            // In 100 the user adds "Spectrum" of the data array type under Pump, aggregatable by MAX, and saves.
+            Form masters = Open(100);
+            var mastersGrid = Field<GridGroupingControl>(masters, "gridMasterPlantItems");
+            Syncfusion.Grouping.Record pump = null;
+            foreach (Syncfusion.Grouping.Record r in mastersGrid.Table.Records)
+                if ((string)r.GetValue("ComponentName") == "Pump") pump = r;
+            PlantItemEntryTests.Click(mastersGrid, PlantItemEntryTests.RowOf(mastersGrid, e => e == pump), 0);
+            PlantItemEntryTests.AddRow(mastersGrid, pump.NestedTables["Properties"].ChildTable.Table, "Name", "Spectrum", "Type", "Vibration spectrum");
+            BELLATORMasterProperty spectrum = null;
+            foreach (BELLATORMasterProperty property in BELLATORModel.MasterComponentPropertiesObj)
+                if (property.Name == "Spectrum") spectrum = property;
+            spectrum.IsAggregatable = true;
+            spectrum.AggregationRule = "4"; // MAX
+            Save(masters);
+            masters.Close();
+            BELLATORSiteComponent item = BELLATORModel.SiteComponentsObj[0];
+            Action unpermit = PlantItemEntryTests.Permit("ACU");
+            EventHandler takeAll = (s, e) =>
+            {
+                foreach (Form form in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
+                    if (form is AddMasterProperties && form.Visible)
+                    {
+                        typeof(Control).GetMethod("OnClick", Private).Invoke(Field<CheckBox>(form, "chkCopyToAll"), new object[] { EventArgs.Empty });
+                        Field<Button>(form, "btnCheckAll").PerformClick();
+                        Field<Button>(form, "btnOK").PerformClick();
+                    }
+            };
+            string aggregateID = null, flowValue = null;
+            BELLATORSiteComponentPropertyValue typed = null;
+            try
+            {
+                Form items = Open(130);
+                var grid = Field<GridGroupingControl>(items, "gridSiteComponent");
+                PlantItemEntryTests.Click(grid, PlantItemEntryTests.RowOf(grid, e => e.GetData() == item), 1);
+                Application.Idle += takeAll;
+                try { _pe.MainFrame.GetType().GetMethod("barCopyMasterProperties_Click", Private).Invoke(_pe.MainFrame, new object[] { null, EventArgs.Empty }); }
+                finally { Application.Idle -= takeAll; }
+                Save(items);
+                // The user opens P-101's Flow and types 30 into its first value, and saves again.
+                var p101 = (Syncfusion.Grouping.Record)grid.TableModel.GetDisplayElementAt(PlantItemEntryTests.RowOf(grid, e => e.GetData() == item));
+                if (!p101.IsExpanded) PlantItemEntryTests.Click(grid, PlantItemEntryTests.RowOf(grid, e => e == p101), 0);
+                Syncfusion.Grouping.Record flow = null;
+                foreach (Syncfusion.Grouping.Record r in p101.NestedTables["Properties"].ChildTable.Records)
+                    if ((string)r.GetValue("Name") == "Flow") flow = r;
+                PlantItemEntryTests.Click(grid, PlantItemEntryTests.RowOf(grid, e => e == flow), 0);
+                var value = (Syncfusion.Grouping.Record)flow.NestedTables["PropertyValues"].ChildTable.Records[0];
+                typed = (BELLATORSiteComponentPropertyValue)value.GetData();
+                flowValue = typed.PropertyValue;
+                var td = (GridTableDescriptor)value.ParentTableDescriptor;
+                PlantItemEntryTests.Click(grid, PlantItemEntryTests.RowOf(grid, e => e == value), td.ColumnToRowColIndex(td.VisibleColumns.Find(c => c.MappingName == "PropertyValue").Name));
+                foreach (char c in "30")
+                {
+                    typeof(Control).GetMethod("OnKeyDown", Private).Invoke(grid.TableControl, new object[] { new KeyEventArgs((Keys)c) });
+                    typeof(Control).GetMethod("OnKeyPress", Private).Invoke(grid.TableControl, new object[] { new KeyPressEventArgs(c) });
+                }
+                typeof(Control).GetMethod("OnKeyDown", Private).Invoke(grid.TableControl, new object[] { new KeyEventArgs(Keys.Enter) });
+                Save(items);
+                AssertNoFaults();
+
+                var window = (AggregateDetails)Open(190);
+                var aggregates = Field<GridGroupingControl>(window, "gridAggregates");
+                TypeInAddNewRow(aggregates, "Pumps");
+                typeof(Control).GetMethod("OnKeyDown", Private).Invoke(aggregates.TableControl, new object[] { new KeyEventArgs(Keys.Enter) });
+                Click(Field<GridGroupingControl>(window, "gridAggregateEqpmnts"), item, Valnoria.Utils.HeaderDispatcher.BELLATORHeaderText.GetHeaderString("SID_SELECT"));
+                aggregateID = ((BELLATORAggregate)aggregates.Table.Records[0].GetData()).AggregateID;
+                Save(window);
+                AssertNoFaults();
+                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+                BELLATORAggregateProperty max = BELLATORModel.AggregatesObj.GetAggregateFromID(aggregateID).AggregateProperties.GetAggregatePropFromMasterPropertyID(aggregateID, spectrum.PropID);
+                var formulas = new List<BELLATORFormula>();
+                foreach (BELLATORAggregateGroupedProperty group in BELLATORModel.AggregateGroupedPropertiesObj.GetAggregateGroupPropFromSiteCompPropID(max.ID))
+                    foreach (BELLATORAggregateGroupedPropertyValue each in BELLATORModel.AggregateGroupedPropertyValuesObj.GetGroupedValuesFromGroupPropID(group.AggregateGroupedPropertyID))
+                        if (BELLATORModel.FormulasObj.GetFormulaObjFromID(each.FormulaID) is BELLATORFormula f) formulas.Add(f);
+                Assert.NotEmpty(formulas);
+                Assert.All(formulas, f => Assert.Single(f.Params));
+            }
+            finally
+            {
+                unpermit();
+                if (_pe.App.LRRUIManagerObj._windowStore.ContainsKey(130)) ((Form)_pe.App.LRRUIManagerObj._windowStore[130]).Close();
+                if (_pe.App.LRRUIManagerObj._windowStore.ContainsKey(190)) CloseUnsaved();
+                DeleteAggregate(aggregateID, null);
+                // P-101's Spectrum with its grouped attributes and their values, and Flow's first value as it was.
+                BELLATORSiteComponentProperty copied = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromMasterPropertyID(item.SiteComponentID, spectrum.PropID);
+                if (copied != null)
+                {
+                    foreach (BELLATORSiteComponentGroupProperty group in BELLATORModel.SiteComponentGroupPropertiesObj.GetSiteCompGroupPropFromSiteCompPropID(copied.ID))
+                    {
+                        foreach (BaseObject each in BELLATORModel.SiteGroupPropertyQualifierValuesObj.GetGroupQualifierValuesFromGroupPropID(group.GroupPropertyID))
+                        {
+                            each.MarkForDeletion();
+                            Commit(each, new BELLATORSiteGroupPropertyQualifierValues());
+                        }
+                        group.MarkForDeletion();
+                        Commit(group, new BELLATORSiteComponentGroupProperties());
+                    }
+                    copied.MarkForDeletion();
+                    Commit(copied, new BELLATORSiteComponentProperties());
+                }
+                if (typed != null)
+                {
+                    BELLATORSiteComponentPropertyValue value = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromID(typed.SiteComponentPropertyID).GetValueObjectForPropertyMode(typed.ModeID);
+                    value.PropertyValue = flowValue;
+                    Commit(value, new BELLATORSiteComponentPropertyValues());
+                }
+                foreach (BELLATORGroupProperty group in System.Linq.Enumerable.ToList(System.Linq.Enumerable.Cast<BELLATORGroupProperty>(BELLATORModel.MasterGroupPropertiesObj)))
+                    if (group.MasterPropertyID == spectrum.PropID)
+                    {
+                        group.MarkForDeletion();
+                        Commit(group, new BELLATORGroupProperties());
+                    }
+                DeleteAggregate(null, spectrum);
+            }
+        }
+
         /// <summary>The aggregate, what it holds and the data array attribute go from the database again.</summary>
         private void DeleteAggregate(string aggregateID, BELLATORMasterProperty spectrum)
         {
