@@ -107,6 +107,7 @@ namespace Valnoria.Tests
             Assert.Equal(frmLogin.EMPTY_LOGIN_MESSAGE, login.ErrorMessage);
             Assert.Null(app.DBManagerObj);
 
+            LoggedInPEAdvisor.EndEarlierSession(app.GetOptions().DataBaseConnectionInfosObj[0]);
             ClickOK(login, "admin", "not the password");
             Assert.Equal("Invalid User Name & Password. Retry!", login.ErrorMessage);
             Assert.NotEqual(DialogResult.OK, login.DialogResult);

@@ -89,6 +89,7 @@ namespace Valnoria.Tests
             Set(app, "loginForm", login);
             ((TextBox)typeof(Login).GetField("txtUserName", Private).GetValue(login)).Text = "admin";
             ((TextBox)typeof(Login).GetField("txtPassword", Private).GetValue(login)).Text = "not the password";
+            LoggedInPEAdvisor.EndEarlierSession(connection);
             typeof(Login).GetMethod("btnOK_Click", Private).Invoke(login, new object[] { null, EventArgs.Empty });
 
             Assert.NotEqual(DialogResult.OK, login.DialogResult);
@@ -157,6 +158,7 @@ namespace Valnoria.Tests
             Set(app, "loginForm", login);
             ((TextBox)typeof(Login).GetField("txtUserName", Private).GetValue(login)).Text = "admin";
             ((TextBox)typeof(Login).GetField("txtPassword", Private).GetValue(login)).Text = "admin-pw";
+            LoggedInPEAdvisor.EndEarlierSession(connection);
             typeof(Login).GetMethod("btnOK_Click", Private).Invoke(login, new object[] { null, EventArgs.Empty });
 
             try

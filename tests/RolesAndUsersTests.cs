@@ -47,6 +47,7 @@ namespace Valnoria.Tests
             Set(_app, "loginForm", login);
             Set(_app, "_dbinf", _connection);
             _app.DBManagerObj = new DBManager(_connection);
+            LoggedInPEAdvisor.EndEarlierSession(_connection);
             Assert.True(_app.DBManagerObj.Login("admin", "admin-pw"));
             Valnoria.BusinessObjects.CustomCollection.IsInitialized = true;
         }

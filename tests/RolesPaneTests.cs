@@ -42,6 +42,7 @@ namespace Valnoria.Tests
             Set(_app, "loginForm", new frmLogin(options) { UserName = "admin" });
             Set(_app, "_dbinf", connection);
             _app.DBManagerObj = new DBManager(connection);
+            LoggedInPEAdvisor.EndEarlierSession(connection);
             Assert.True(_app.DBManagerObj.Login("admin", "admin-pw"));
             Valnoria.BusinessObjects.CustomCollection.IsInitialized = true;
         }
