@@ -158,6 +158,50 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// 130: with P-101 current, the Plantitem column's filter bar drops down and picks P-102, then P-101, then (All).
+        /// The stand-in dropped the current record the filter hid, and the screen's ShowingDropDown handler, finding no
+        /// current record, looked for a nested table (NullReferenceException) at the second drop-down.
+        /// </summary>
+        [Fact]
+        public void TheFilterBarDropsDownAgainIn130()
+        {
+            BELLATORSiteComponent first = null;
+            foreach (BELLATORSiteComponent s in BELLATORModel.SiteComponentsObj)
+                if (s.Name == "P-101") first = s;
+            var second = new BELLATORSiteComponent();
+            second.Name = "P-102";
+            second.MasterComponentType = first.MasterComponentType;
+            second.PlantUnit = first.PlantUnit;
+            BELLATORModel.SiteComponentsObj.Add(second);
+            _pe.App.DBManagerObj.CommitCollection(BELLATORModel.SiteComponentsObj.GetChanges());
+            Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(130));
+            var window = (Form)_pe.App.LRRUIManagerObj._windowStore[130];
+            try
+            {
+                var grid = (GridGroupingControl)window.GetType().GetField("gridSiteComponent", Private).GetValue(window);
+                int col = grid.TableDescriptor.ColumnToRowColIndex("Name");
+                int filterRow = -1;
+                for (int row = 1; row <= grid.TableModel.RowCount; row++)
+                    if (grid.TableModel[row, col].TableCellIdentity.TableCellType == GridTableCellType.FilterBarCell) filterRow = row;
+                PlantItemEntryTests.Click(grid, PlantItemEntryTests.RowOf(grid, e => e.IsRecord() && e.GetData() == first), col);
+                foreach (string pick in new[] { "P-102", "P-101", "(All)" })
+                {
+                    PlantItemEntryTests.Click(grid, filterRow, col, true);
+                    var list = ((Syncfusion.Windows.Forms.Grid.GridComboBoxCellRenderer)grid.TableControl.CurrentCell.Renderer).ListBoxPart;
+                    list.SelectedIndex = list.FindStringExact(pick);
+                    typeof(Control).GetMethod("OnMouseUp", Private).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0) });
+                    Assert.Equal(pick == "(All)" ? 2 : 1, grid.Table.Records.Count);
+                }
+            }
+            finally
+            {
+                window.Close();
+                Sql("DELETE FROM [SiteComponents] WHERE [SiteComponentID] = @value", second.SiteComponentID);
+                BELLATORModel.Initialize(_pe.App.DBManagerObj);
+            }
+        }
+
+        /// <summary>
         /// 100: Edit > Undo binds the grid anew and Edit > Insert New Rows follows; the stand-in kept the old current
         /// cell active with no current record, so InsertNewRows read a null data source and PEAdvisor ended.
         /// </summary>

@@ -592,7 +592,8 @@ namespace Syncfusion.Grouping
             // A nested table's elements begin with its caption and column header rows, as the grouping grid's do.
             if (OwnerNestedTable != null) { elements.Add(new CaptionElement(this, null)); elements.Add(new ColumnHeaderElement(this)); }
             BuildGroups(topGroup, shown, 0);
-            if (current != null && current != addNew && !records.Contains(current)) current = null;
+            // A record the filter hides stays current, as in the grouping grid (its filter bar's drop-down handlers read it); one gone from the list does not.
+            if (current != null && current != addNew && !all.Contains(current)) current = null;
             SelectedRecords.RemoveAll(r => !records.Contains(r));
         }
 
