@@ -141,6 +141,60 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// The user types a time into the Effective Plant Time cell of P-101's Flow mapping in 140 and presses Tab (a
+        /// text that is no date first): Save writes the time, and the window refreshed shows it in the cell.
+        /// </summary>
+        [Fact]
+        public void AnEffectivePlantTimeTypedIn140IsSavedAndShown()
+        {
+            var point = new BELLATORHistData();
+            point.HistTag = "FI-141";
+            Commit(new BELLATORHistDatas(), point);
+            var saved = new BELLATORHistPropCompPropMappings();
+            try
+            {
+                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+                Form view = Open(140);
+                view.GetType().GetMethod("Refresh").Invoke(view, null);
+                var tree = (TreeViewAdv)Field(view, "treeViewAdv1");
+                tree.SelectedNode = Find(tree.Nodes, "P-101");
+                Pick(view, "gridComponentProperties", "Name", "Flow");
+                Pick(view, "gridHistTags", "HistTag", "FI-141");
+                ((ToolStripItem)Field(view, "btnMap")).PerformClick();
+                var mappings = (GridGroupingControl)Field(view, "gridComponentHistMapping");
+                Action<string> type = text =>
+                {
+                    PlantItemEntryTests.Click(mappings, PlantItemEntryTests.RowOf(mappings, e => e is Syncfusion.Grouping.Record), ((GridTableDescriptor)mappings.TableDescriptor).ColumnToRowColIndex("EffectivePlantTime"));
+                    foreach (char c in text) typeof(Control).GetMethod("OnKeyPress", Private).Invoke(mappings.TableControl, new object[] { new KeyPressEventArgs(c) });
+                    typeof(Control).GetMethod("OnKeyDown", Private).Invoke(mappings.TableControl, new object[] { new KeyEventArgs(Keys.Tab) });
+                };
+                type("soon");
+                type("03/01/2024 06:00:00");
+                view.GetType().GetMethod("Save").Invoke(view, null);
+                AssertNoFaults(view);
+                _pe.App.DBManagerObj.PopulateCollection(saved);
+                BELLATORHistPropCompPropMapping mapping = null;
+                foreach (BELLATORHistPropCompPropMapping m in saved)
+                    if (m.HistPropID == point.HistTagUID) mapping = m;
+                Assert.Equal(new DateTime(2024, 3, 1, 6, 0, 0), mapping.EffectivePlantTime);
+                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+                view.GetType().GetMethod("Refresh").Invoke(view, null);
+                tree.SelectedNode = Find(tree.Nodes, "P-101");
+                int row = PlantItemEntryTests.RowOf(mappings, e => e is Syncfusion.Grouping.Record), col = ((GridTableDescriptor)mappings.TableDescriptor).ColumnToRowColIndex("EffectivePlantTime");
+                Assert.Equal("03-01-2024 06:00:00", mappings.TableControl.GetCellRenderer(row, col).Model.GetActiveText(mappings.TableControl.GetViewStyleInfo(row, col)));
+            }
+            finally
+            {
+                foreach (BELLATORHistPropCompPropMapping m in saved)
+                    if (m.HistPropID == point.HistTagUID) m.MarkForDeletion();
+                _pe.App.DBManagerObj.CommitCollection(saved);
+                point.MarkForDeletion();
+                Commit(new BELLATORHistDatas(), point);
+                BELLATORModel.Initialize(_pe.App.DBManagerObj);
+            }
+        }
+
+        /// <summary>
         /// 150 and 140 move one position over the model's historian points (the main window's children share its
         /// binding context). FI-102 picked in 150 and deleted there (its Delete takes it out of the list), a click on
         /// FI-101 in 140 leaves PEAdvisor running.

@@ -550,7 +550,8 @@ namespace Syncfusion.Windows.Forms.Grid
             TopRowIndex = Math.Min(Math.Max(1, Model.RowCount), TopRowIndex - Math.Sign(e.Delta) * 3);
         }
 
-        protected override bool IsInputKey(Keys keyData) => (keyData & Keys.KeyCode) is Keys.Up or Keys.Down or Keys.Left or Keys.Right or Keys.Tab || base.IsInputKey(keyData);
+        /// <summary>Enter in a cell being edited is the grid's (it ends the edit), not the form's accept button.</summary>
+        protected override bool IsInputKey(Keys keyData) => (keyData & Keys.KeyCode) is Keys.Up or Keys.Down or Keys.Left or Keys.Right or Keys.Tab || keyData == Keys.Enter && CurrentCell.IsEditing || base.IsInputKey(keyData);
         /// <summary>The characters typed into the current cell are the grid's, as a text box's are (no menu mnemonic takes them).</summary>
         protected override bool IsInputChar(char charCode) => CurrentCell.IsActive && !char.IsControl(charCode) || base.IsInputChar(charCode);
 

@@ -36,6 +36,10 @@ namespace Syncfusion.Windows.Forms.Grid
     public class GridDropDownMonthCalendarCellRenderer : GridTextBoxCellRenderer
     {
         public GridDropDownMonthCalendarCellRenderer(GridControlBase grid, GridCellModelBase cellModel) : base(grid, cellModel) { }
+        string text;
+        /// <summary>The typed text; the cell's value is the DateTime it reads as (null while it reads as no date), as the calendar cell hands a DateTime.</summary>
+        public override string ControlText { get => text ?? base.ControlText; set { DateTime d; text = value; ControlValue = DateTime.TryParse(value, out d) ? d : (object)null; } }
+        protected override void OnInitialize(int rowIndex, int colIndex) { text = null; base.OnInitialize(rowIndex, colIndex); }
         public void SetTextBoxText(string text, bool setModified) { ControlText = text; if (!setModified) ResetModified(); }
     }
 }

@@ -595,7 +595,8 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
                     Apply(style, app, type);
                     if (column != null)
                     {
-                        column.Appearance.ApplyTo(style, GridTableCellType.AnyCell, GridTableCellType.AnyRecordFieldCell, type);
+                        // A column's Control and RecordCell styles are its record cells' too (140's and 530's time is a MonthCalendar cell).
+                        column.Appearance.ApplyTo(style, GridTableCellType.Control, GridTableCellType.AnyCell, GridTableCellType.RecordCell, GridTableCellType.AnyRecordFieldCell, type);
                         var rec = el.GetRecord();
                         var v = rec?.GetValue(column.MappingName);
                         style.CellValue = v ?? ""; // an empty field's cell holds empty text, as the grid's standard style

@@ -90,7 +90,7 @@ namespace Valnoria.LightRidge.BusinessObjects
 		{
 			BELLATORCompPropHistPropMappings histMaps = new BELLATORCompPropHistPropMappings();
 			
-			foreach (BELLATORHistPropCompPropMapping histMap in this)
+			foreach (BELLATORCompPropHistPropMapping histMap in this)
 			{
 				if (histMap.SiteComponentPropID == sSiteCompPropID)
 					histMaps.Add(histMap);
@@ -102,7 +102,7 @@ namespace Valnoria.LightRidge.BusinessObjects
 		{
 			BELLATORCompPropHistPropMappings histMaps = new BELLATORCompPropHistPropMappings();
 			
-			foreach (BELLATORHistPropCompPropMapping histMap in this)
+			foreach (BELLATORCompPropHistPropMapping histMap in this)
 			{
 				if (histMap.GroupPropertyID == groupPropertyID && histMap.GroupPropertyValID == groupPropertyValID)
 					histMaps.Add(histMap);
