@@ -227,6 +227,31 @@ namespace Valnoria.Tests
             finally { Close(130); }
         }
 
+        /// <summary>
+        /// In 130 the user types a plant item's name into the add-new row and drops it with Escape twice (the text,
+        /// then the row's begun record), clicks P-101 and saves: no plant item is added, in the grid nor in the database.
+        /// </summary>
+        [Fact]
+        public void AnAddNewRowDroppedWithEscapeAddsNoRecord()
+        {
+            try
+            {
+                var window = Open(130);
+                var grid = (GridGroupingControl)Field(window, "gridSiteComponent");
+                int col = grid.TableDescriptor.ColumnToRowColIndex("Name");
+                PlantItemEntryTests.Click(grid, PlantItemEntryTests.RowOf(grid, e => e.Kind == Syncfusion.Grouping.DisplayElementKind.AddNewRecord), col);
+                foreach (char c in "P-199") User(grid.TableControl, "OnKeyPress", new KeyPressEventArgs(c));
+                User(grid.TableControl, "OnKeyDown", new KeyEventArgs(Keys.Escape));
+                User(grid.TableControl, "OnKeyDown", new KeyEventArgs(Keys.Escape));
+                PlantItemEntryTests.Click(grid, RowOf(grid, "P-101"), col);
+                Assert.Equal(2, grid.Table.Records.Count);
+                Command("barSave_Click");
+                AssertNoFaults();
+                Assert.Equal(2, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM [SiteComponents] WHERE [SiteComponentID] <> @value", "")));
+            }
+            finally { Close(130); }
+        }
+
         /// <summary>In 130 the user selects P-101's and P-102's comments with the mouse and presses Delete: both are emptied.</summary>
         [Fact]
         public void DeleteEmptiesTheSelectedCells()

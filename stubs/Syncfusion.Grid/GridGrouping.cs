@@ -747,6 +747,8 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
             TableControl.CurrentCellShowingDropDown += (s, e) => TableControlCurrentCellShowingDropDown?.Invoke(this, new GridTableControlCurrentCellShowingDropDownEventArgs(CurrentControl, e));
             TableControl.KeyUp += (s, e) => TableControlKeyUp?.Invoke(this, new GridTableControlKeyEventArgs(TableControl, e));
             TableControl.CurrentCellKeyDown += (s, e) => { if (!e.Handled && e.KeyCode == Keys.Enter) e.Handled = CommitAddNew(); };
+            // Escape with the cell no longer in edit cancels the edit of the add-new row's record, which then is not added.
+            TableControl.CurrentCellKeyDown += (s, e) => { if (!e.Handled && e.KeyCode == Keys.Escape && !TableControl.CurrentCell.IsEditing) (TableModel.GetDisplayElementAt(TableControl.CurrentCell.RowIndex) as AddNewRecord)?.CancelEdit(); };
             Engine.CurrentRecordContextChange += (s, e) => FollowAddNew(e);
             Controls.Add(TableControl);
             RelayOut();
