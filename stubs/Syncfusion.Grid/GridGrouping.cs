@@ -595,7 +595,8 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
                     Apply(style, app, type);
                     if (column != null)
                     {
-                        column.Appearance.ApplyTo(style, GridTableCellType.AnyCell, GridTableCellType.AnyRecordFieldCell, type);
+                        // A column's Control and RecordCell styles are its record cells' too (140's and 530's time is a MonthCalendar cell).
+                        column.Appearance.ApplyTo(style, GridTableCellType.Control, GridTableCellType.AnyCell, GridTableCellType.RecordCell, GridTableCellType.AnyRecordFieldCell, type);
                         var rec = el.GetRecord();
                         var v = rec?.GetValue(column.MappingName);
                         style.CellValue = v ?? ""; // an empty field's cell holds empty text, as the grid's standard style
@@ -746,6 +747,8 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
             TableControl.CurrentCellShowingDropDown += (s, e) => TableControlCurrentCellShowingDropDown?.Invoke(this, new GridTableControlCurrentCellShowingDropDownEventArgs(CurrentControl, e));
             TableControl.KeyUp += (s, e) => TableControlKeyUp?.Invoke(this, new GridTableControlKeyEventArgs(TableControl, e));
             TableControl.CurrentCellKeyDown += (s, e) => { if (!e.Handled && e.KeyCode == Keys.Enter) e.Handled = CommitAddNew(); };
+            // Escape with the cell no longer in edit cancels the edit of the add-new row's record, which then is not added.
+            TableControl.CurrentCellKeyDown += (s, e) => { if (!e.Handled && e.KeyCode == Keys.Escape && !TableControl.CurrentCell.IsEditing) (TableModel.GetDisplayElementAt(TableControl.CurrentCell.RowIndex) as AddNewRecord)?.CancelEdit(); };
             Engine.CurrentRecordContextChange += (s, e) => FollowAddNew(e);
             Controls.Add(TableControl);
             RelayOut();
