@@ -224,6 +224,67 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// With the project's EnablePET on (the login reads it from ProjectConfigurations, which
+        /// project.sql's @EnablePET writes) 140 keeps a second mapping of P-101's Flow: FI-101 and
+        /// FI-102 mapped, a time typed into FI-101's Effective Plant Time cell is kept, the same
+        /// time typed into FI-102's is refused with the program's box.
+        /// </summary>
+        [Fact]
+        public void WithEnablePETTheSameEffectivePlantTimeOfAnAttributesTwoMappingsIsRefused()
+        {
+            var points = new[] { new BELLATORHistData { HistTag = "FI-101" }, new BELLATORHistData { HistTag = "FI-102" } };
+            foreach (var point in points) Commit(new BELLATORHistDatas(), point);
+            var boxes = new List<string>();
+            EventHandler ok = (sender, e) =>
+            {
+                foreach (Form box in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
+                    if (box.Visible && box.GetType().Name == "MessageBoxForm")
+                    {
+                        boxes.Add((string)box.GetType().GetField("msgbox_text", Private).GetValue(box));
+                        foreach (Control button in box.Controls)
+                            if (button.Text == "OK" || button.Text == "No") ((Button)button).PerformClick();
+                    }
+            };
+            Application.Idle += ok;
+            _pe.App.GetOptions().EnablePET = true;
+            Form view = null;
+            try
+            {
+                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+                view = Open(140);
+                var tree = (TreeViewAdv)Field(view, "treeViewAdv1");
+                tree.SelectedNode = Find(tree.Nodes, "P-101");
+                Pick(view, "gridComponentProperties", "Name", "Flow");
+                foreach (var point in points)
+                {
+                    Pick(view, "gridHistTags", "HistTag", point.HistTag);
+                    ((ToolStripItem)Field(view, "btnMap")).PerformClick();
+                }
+                var mappings = (GridGroupingControl)Field(view, "gridComponentHistMapping");
+                Assert.Equal(2, mappings.Table.Records.Count);
+                var time = new DateTime(2024, 3, 1, 6, 0, 0);
+                foreach (Syncfusion.Grouping.Record record in mappings.Table.Records)
+                {
+                    int row = PlantItemEntryTests.RowOf(mappings, e => e == record);
+                    PlantItemEntryTests.Click(mappings, row, 3);
+                    foreach (char c in "03/01/2024 06:00:00") typeof(Control).GetMethod("OnKeyPress", Private).Invoke(mappings.TableControl, new object[] { new KeyPressEventArgs(c) });
+                    typeof(Control).GetMethod("OnKeyDown", Private).Invoke(mappings.TableControl, new object[] { new KeyEventArgs(Keys.Tab) });
+                }
+                Assert.Equal(new[] { "Cannot have two records with same Plant Effective Time!!" }, boxes);
+                Assert.Equal(time, ((BELLATORHistPropCompPropMapping)mappings.Table.Records[0].GetData()).EffectivePlantTime);
+                Assert.NotEqual(time, ((BELLATORHistPropCompPropMapping)mappings.Table.Records[1].GetData()).EffectivePlantTime);
+            }
+            finally
+            {
+                _pe.App.GetOptions().EnablePET = false;
+                if (view != null) view.Close();
+                Application.Idle -= ok;
+                foreach (var point in points) { point.MarkForDeletion(); Commit(new BELLATORHistDatas(), point); }
+                BELLATORModel.Initialize(_pe.App.DBManagerObj);
+            }
+        }
+
+        /// <summary>
         /// 530 maps the other way, an attribute to a historian point that the program writes (a
         /// point given write access in 520, under the same UID): the user picks P-101, its
         /// attribute Flow and the point, maps them and saves; the mapping is read back from the

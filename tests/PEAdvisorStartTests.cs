@@ -148,7 +148,7 @@ namespace Valnoria.Tests
                 "@UserName", "admin", "@Passwd", CryptographyUtils.EncryptedPassword("admin-pw"));
             RunScriptOnce(adapter.GetConnectionString(), Path.Combine(schema, "project.sql"), "ProjectConfigurations",
                 "@ProjectName", "Unit 3", "@PlantName", "Unit 3 plant", "@PlantItemType", "Rotating equipment",
-                "@DataArrayType", "Vibration spectrum", "@DataArrayEntry", "1x running speed");
+                "@DataArrayType", "Vibration spectrum", "@DataArrayEntry", "1x running speed", "@EnablePET", "0");
 
             var mainFrame = new PEMainWindow(app);
             Set(app, "_mainframe", mainFrame);

@@ -15,9 +15,10 @@
 -- BELLATORApp.SetPropertyHistorianBinding mode 1, the plant levels window level 0. The rows belong
 -- to the administrator (UID 1, see administrator.sql): DBManager reads only the rows of the user
 -- who logged in and of the users below it. @ProjectName, @PlantName, @PlantItemType,
--- @DataArrayType and @DataArrayEntry are given when the script runs.
+-- @DataArrayType and @DataArrayEntry are given when the script runs, and @EnablePET (1: the
+-- mapping screens keep an attribute's mappings by Effective Plant Time; 0 when not given).
 INSERT INTO [MeasurementSystems] ([ID], [Locale], [Description], [UIUOM], [ModelUOM], [Base], [UID]) VALUES ('1', 'SI', 'SI', 1, 1, 1, '1');
-INSERT INTO [ProjectConfigurations] ([ID], [Name], [MeasurementSystemID], [MeasurementSystemCE_ID], [EnablePET], [UID]) VALUES ('1', @ProjectName, '1', '1', 0, '1');
+INSERT INTO [ProjectConfigurations] ([ID], [Name], [MeasurementSystemID], [MeasurementSystemCE_ID], [EnablePET], [UID]) VALUES ('1', @ProjectName, '1', '1', COALESCE(@EnablePET, 0), '1');
 INSERT INTO [ModeType] ([ID], [Name], [UID]) VALUES ('1', 'Compare1', '1');
 INSERT INTO [ModeType] ([ID], [Name], [UID]) VALUES ('2', 'Reference', '1');
 INSERT INTO [ModeType] ([ID], [Name], [UID]) VALUES ('3', 'Compare2', '1');

@@ -60,6 +60,9 @@ namespace Valnoria.Stubs.SqlServer
                 cmd.CommandText = st.Sql;
                 foreach (var p in parameters)
                     if (st.Sql.IndexOf(p.Key, StringComparison.OrdinalIgnoreCase) >= 0) cmd.Parameters.AddWithValue(p.Key, p.Value);
+                // A @name that no --param gave is NULL (a script takes its default for it, e.g. COALESCE).
+                foreach (var t in st.Tokens)
+                    if (t.Kind == TokenKind.Word && t.Text.StartsWith("@") && !t.Text.StartsWith("@@") && !cmd.Parameters.Contains(t.Text)) cmd.Parameters.AddWithValue(t.Text, DBNull.Value);
                 rows += Math.Max(0, cmd.ExecuteNonQuery());
             }
             tx.Commit();
