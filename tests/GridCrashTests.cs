@@ -195,7 +195,7 @@ namespace Valnoria.Tests
             }
             finally
             {
-                window.Close();
+                GridSelectionTests.CloseUnsaved(_pe, 130);
                 Sql("DELETE FROM [SiteComponents] WHERE [SiteComponentID] = @value", second.SiteComponentID);
                 BELLATORModel.Initialize(_pe.App.DBManagerObj);
             }

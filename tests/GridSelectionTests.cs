@@ -137,9 +137,12 @@ namespace Valnoria.Tests
         }
 
         /// <summary>Closes a window as the user does, answering No to keeping unsaved changes.</summary>
-        private void Close(int id)
+        private void Close(int id) => CloseUnsaved(_pe, id);
+
+        /// <summary>The window closed unsaved (No on its question), as a user leaves it.</summary>
+        internal static void CloseUnsaved(LoggedInPEAdvisor pe, int id)
         {
-            if (!_pe.App.LRRUIManagerObj._windowStore.ContainsKey(id)) return;
+            if (!pe.App.LRRUIManagerObj._windowStore.ContainsKey(id)) return;
             EventHandler no = (sender, e) =>
             {
                 foreach (Form box in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
@@ -148,9 +151,9 @@ namespace Valnoria.Tests
                             if (button.Text == "No") ((Button)button).PerformClick();
             };
             Application.Idle += no;
-            try { ((Form)_pe.App.LRRUIManagerObj._windowStore[id]).Close(); }
+            try { ((Form)pe.App.LRRUIManagerObj._windowStore[id]).Close(); }
             finally { Application.Idle -= no; }
-            BELLATORModel.Initialize(_pe.App.DBManagerObj);
+            BELLATORModel.Initialize(pe.App.DBManagerObj);
         }
 
         private object Scalar(string sql, string value)
