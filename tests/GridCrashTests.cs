@@ -224,5 +224,39 @@ namespace Valnoria.Tests
                 window.Close();
             }
         }
+
+        /// <summary>
+        /// 100: "Fan" typed in the add-new row, then Edit > Undo (the grid bound anew) and Save: nothing is added (the
+        /// stand-in kept the row's begun record, so Save added a blank master and showed "Masterplantitem Null").
+        /// </summary>
+        [Fact]
+        public void UndoDropsTheTypedAddNewRowIn100()
+        {
+            Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(100));
+            var window = (Form)_pe.App.LRRUIManagerObj._windowStore[100];
+            int masters = BELLATORModel.Model.Count;
+            bool box = false;
+            EventHandler ok = (sender, e) =>
+            {
+                foreach (Form f in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
+                    if (f.Visible && f.GetType().Name == "MessageBoxForm") { box = true; f.Close(); }
+            };
+            try
+            {
+                var grid = (GridGroupingControl)window.GetType().GetField("gridMasterPlantItems", Private).GetValue(window);
+                PlantItemEntryTests.Click(grid, PlantItemEntryTests.RowOf(grid, e => e.Kind == DisplayElementKind.AddNewRecord), grid.TableDescriptor.ColumnToRowColIndex("ComponentName"));
+                foreach (char c in "Fan") typeof(Control).GetMethod("OnKeyPress", Private).Invoke(grid.TableControl, new object[] { new KeyPressEventArgs(c) });
+                ((ILRRUIContainer)window).Undo();
+                Application.Idle += ok;
+                ((ILRRUIContainer)window).Save();
+                Assert.False(box);
+                Assert.Equal(masters, BELLATORModel.Model.Count);
+            }
+            finally
+            {
+                Application.Idle -= ok;
+                GridSelectionTests.CloseUnsaved(_pe, 100);
+            }
+        }
     }
 }

@@ -326,7 +326,7 @@ namespace Syncfusion.Grouping
         }
 
         NestedTableCollection nested;
-        internal void InvalidateNested() { if (nested != null) foreach (var n in nested) n.Table.Invalidate(); }
+        internal void InvalidateNested(bool reset = false) { if (nested != null) foreach (var n in nested) n.Table.Invalidate(reset); }
         /// <summary>True when a nested table shown under this record (or further down) had items of its list added or removed behind its back.</summary>
         internal bool FollowNested() { bool changed = false; if (nested != null) foreach (var n in nested) changed |= n.Table.FollowList() | n.Table.FollowNestedLists(); return changed; }
         /// <summary>The child tables of this record, one per relation of its table.</summary>
@@ -507,11 +507,15 @@ namespace Syncfusion.Grouping
         }
 
         /// <summary>Reads the data source again and sorts, filters and groups its records.</summary>
-        public void Invalidate()
+        public void Invalidate() => Invalidate(false);
+        /// <summary>With <paramref name="reset"/>, as binding another data source resets the table, also drops the current record
+        /// and the add-new row's begun record (nothing is added), here and in the nested tables.</summary>
+        internal void Invalidate(bool reset)
         {
+            if (reset) { current = null; currentNested = null; addNew?.CancelEdit(); }
             if (all != null) kept = all;
             all = null;
-            if (kept != null) foreach (var r in kept) r.InvalidateNested();
+            if (kept != null) foreach (var r in kept) r.InvalidateNested(reset);
         }
         List<Record> kept;
         public void Reload() => Invalidate();
@@ -906,7 +910,7 @@ namespace Syncfusion.Grouping
         public Engine() { }
 
         public SourceListSet SourceListSet { get; } = new SourceListSet();
-        public object DataSource { get => dataSource; set { dataSource = value; InvalidateAll(); } }
+        public object DataSource { get => dataSource; set { if (value != dataSource) table?.Invalidate(true); dataSource = value; InvalidateAll(); } }
         public string DataMember { get => dataMember; set { dataMember = value ?? ""; InvalidateAll(); } }
 
         public TableDescriptor TableDescriptor
