@@ -110,7 +110,8 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         public GridTableFilterBarCellRenderer(GridControlBase grid, GridCellModelBase cellModel) : base(grid, cellModel) { DisableTextBox = true; }
         public new GridTableControl Grid => (GridTableControl)base.Grid;
 
-        /// <summary>(All) shows every record again; a value shows the records that hold it in the column.</summary>
+        /// <summary>(All) shows every record again; a value shows the records that hold it in the column. The cell then
+        /// shows the column's filter: the value, or nothing after (All).</summary>
         protected internal override void ListBoxMouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
         {
             int index = ListBoxPart.SelectedIndex;
@@ -120,6 +121,7 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
             if (index < 0 || identity?.Column == null || model == null) return;
             if (index == 0) model.ResetFilterBar(identity);
             else model.SelectItem(identity, index - 1);
+            CurrentCell.RejectChanges();
         }
     }
 }
