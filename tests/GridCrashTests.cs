@@ -191,6 +191,7 @@ namespace Valnoria.Tests
                     list.SelectedIndex = list.FindStringExact(pick);
                     typeof(Control).GetMethod("OnMouseUp", Private).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0) });
                     Assert.Equal(pick == "(All)" ? 2 : 1, grid.Table.Records.Count);
+                    Assert.Equal(pick == "(All)" ? "" : pick, grid.TableControl.CurrentCell.Renderer.ControlText);
                 }
             }
             finally

@@ -231,34 +231,6 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
-        /// In 130 the user picks P-102 in the plant item column's filter bar list, then (All): the cell shows P-102,
-        /// then no filter text, with P-101's row back.
-        /// </summary>
-        [Fact]
-        public void TheFilterBarCellShowsNothingAfterAll()
-        {
-            try
-            {
-                var grid = (GridGroupingControl)Field(Open(130), "gridSiteComponent");
-                int col = grid.TableDescriptor.ColumnToRowColIndex("Name"), filterRow = -1;
-                for (int row = 1; row <= grid.TableModel.RowCount; row++)
-                    if (grid.TableModel[row, col].TableCellIdentity.TableCellType == GridTableCellType.FilterBarCell) filterRow = row;
-                foreach (var pick in new[] { "P-102", "(All)" })
-                {
-                    User(grid.TableControl, "OnMouseDown", At(grid.TableControl, filterRow, col, true));
-                    User(grid.TableControl, "OnMouseUp", At(grid.TableControl, filterRow, col, true));
-                    var list = ((GridComboBoxCellRenderer)grid.TableControl.CurrentCell.Renderer).ListBoxPart;
-                    list.SelectedIndex = list.FindStringExact(pick);
-                    User(list, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0));
-                    Assert.Equal(pick == "(All)" ? "" : pick, grid.TableControl.CurrentCell.Renderer.ControlText);
-                }
-                Assert.NotEqual(-1, RowOf(grid, "P-101"));
-                AssertNoFaults();
-            }
-            finally { Close(130); }
-        }
-
-        /// <summary>
         /// In 130 the user types a plant item's name into the add-new row and drops it with Escape twice (the text,
         /// then the row's begun record), clicks P-101 and saves: no plant item is added, in the grid nor in the database.
         /// </summary>
