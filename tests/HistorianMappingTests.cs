@@ -335,5 +335,65 @@ namespace Valnoria.Tests
                 BELLATORModel.Initialize(_pe.App.DBManagerObj);
             }
         }
+
+        /// <summary>
+        /// In 530 the user clicks an attribute that has a mapping (its mapping row and point are
+        /// highlighted), then deletes the mapping row with the Delete key, answers Yes and saves:
+        /// PEAdvisor keeps running and the mapping is gone from the database.
+        /// </summary>
+        [Fact]
+        public void A530MappingClickedThroughItsAttributeAndDeletedWithTheDeleteKeyIsGone()
+        {
+            var historian = new BELLATORHistData { HistTag = "FO-101" };
+            Commit(new BELLATORHistDatas(), historian);
+            var point = new BELLATORUserHistData { HistTagUID = historian.HistTagUID, HistTag = historian.HistTag };
+            Commit(new BELLATORUserHistDatas(), point);
+            EventHandler yes = (sender, e) =>
+            {
+                foreach (Form box in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
+                    if (box.Visible && box.GetType().Name == "MessageBoxForm")
+                        foreach (Control button in box.Controls)
+                            if (button.Text == "Yes") ((Button)button).PerformClick();
+            };
+            var saved = new BELLATORCompPropHistPropMappings();
+            Form view = null;
+            try
+            {
+                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+                view = Open(530);
+                var tree = (TreeViewAdv)Field(view, "treeViewAdv1");
+                tree.SelectedNode = Find(tree.Nodes, "P-101");
+                var flow = Pick(view, "gridComponentProperties", "Name", "Flow");
+                Pick(view, "gridHistTags", "HistTag", "FO-101");
+                ((ToolStripItem)Field(view, "btnMap")).PerformClick();
+                view.GetType().GetMethod("Save").Invoke(view, null);
+                var properties = (GridGroupingControl)Field(view, "gridComponentProperties");
+                PlantItemEntryTests.Click(properties, PlantItemEntryTests.RowOf(properties, e => e.GetData() == flow), 1);
+                var mappings = (GridGroupingControl)Field(view, "gridComponentHistMapping");
+                PlantItemEntryTests.Click(mappings, PlantItemEntryTests.RowOf(mappings, e => e is Syncfusion.Grouping.Record), 0);
+                Application.Idle += yes;
+                Message key = Message.Create(mappings.TableControl.Handle, 0x100, (IntPtr)Keys.Delete, IntPtr.Zero);
+                mappings.TableControl.PreProcessMessage(ref key);
+                typeof(Control).GetMethod("OnKeyDown", Private).Invoke(mappings.TableControl, new object[] { new KeyEventArgs(Keys.Delete) });
+                Assert.Empty(mappings.Table.Records);
+                view.GetType().GetMethod("Save").Invoke(view, null);
+                AssertNoFaults(view);
+                _pe.App.DBManagerObj.PopulateCollection(saved);
+                foreach (BELLATORCompPropHistPropMapping m in saved) Assert.NotEqual(point.HistTagUID, m.HistPropID);
+            }
+            finally
+            {
+                if (view != null) view.Close();
+                Application.Idle -= yes;
+                foreach (BELLATORCompPropHistPropMapping m in saved)
+                    if (m.HistPropID == point.HistTagUID) m.MarkForDeletion();
+                _pe.App.DBManagerObj.CommitCollection(saved);
+                point.MarkForDeletion();
+                Commit(new BELLATORUserHistDatas(), point);
+                historian.MarkForDeletion();
+                Commit(new BELLATORHistDatas(), historian);
+                BELLATORModel.Initialize(_pe.App.DBManagerObj);
+            }
+        }
     }
 }

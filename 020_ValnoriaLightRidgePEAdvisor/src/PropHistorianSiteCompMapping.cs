@@ -2067,7 +2067,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                     // filter and header rows above the first record.
                     this.gridComponentHistMapping.TableControl.CurrentCell.Activate(i + 4, 0);
                     this.gridComponentHistMapping.TableModel.Selections.SelectRange(Syncfusion.Windows.Forms.Grid.GridRangeInfo.Row(i + 4), true);
-                    this.gridHistTags.Table.Records[i + 4].SetCurrent();
+                    this.gridComponentHistMapping.Table.Records[i].SetCurrent();
                     this.gridComponentHistMapping.Refresh();
                     //For selecting HistTag corresponding to the SiteComponent
                     for (int j = 0; j < this.gridHistTags.Table.Records.Count; j++)

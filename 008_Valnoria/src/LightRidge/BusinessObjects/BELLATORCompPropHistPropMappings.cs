@@ -308,7 +308,7 @@ namespace Valnoria.LightRidge.BusinessObjects
 		private void BELLATORCompPropHistPropMappings_ItemDeleted(object sender, EventArgs e)
 		{
 			BELLATORCompPropHistPropMappings HistMapping = sender as BELLATORCompPropHistPropMappings;
-			foreach(BELLATORHistPropCompPropMapping histPropMap in HistMapping.DeletedItems)
+			foreach(BELLATORCompPropHistPropMapping histPropMap in HistMapping.DeletedItems)
 			{
 				if (histPropMap.SiteComponentPropID != null && _histPropCompMapHash.ContainsKey(histPropMap.SiteComponentPropID))
 				{
