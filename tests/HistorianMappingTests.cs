@@ -162,14 +162,9 @@ namespace Valnoria.Tests
                 Pick(view, "gridHistTags", "HistTag", "FI-141");
                 ((ToolStripItem)Field(view, "btnMap")).PerformClick();
                 var mappings = (GridGroupingControl)Field(view, "gridComponentHistMapping");
-                Action<string> type = text =>
-                {
-                    PlantItemEntryTests.Click(mappings, PlantItemEntryTests.RowOf(mappings, e => e is Syncfusion.Grouping.Record), ((GridTableDescriptor)mappings.TableDescriptor).ColumnToRowColIndex("EffectivePlantTime"));
-                    foreach (char c in text) typeof(Control).GetMethod("OnKeyPress", Private).Invoke(mappings.TableControl, new object[] { new KeyPressEventArgs(c) });
-                    typeof(Control).GetMethod("OnKeyDown", Private).Invoke(mappings.TableControl, new object[] { new KeyEventArgs(Keys.Tab) });
-                };
-                type("soon");
-                type("03/01/2024 06:00:00");
+                int row = PlantItemEntryTests.RowOf(mappings, e => e is Syncfusion.Grouping.Record), col = ((GridTableDescriptor)mappings.TableDescriptor).ColumnToRowColIndex("EffectivePlantTime");
+                TypeAndTab(mappings, row, col, "soon");
+                TypeAndTab(mappings, row, col, "03/01/2024 06:00:00");
                 view.GetType().GetMethod("Save").Invoke(view, null);
                 AssertNoFaults(view);
                 _pe.App.DBManagerObj.PopulateCollection(saved);
@@ -180,7 +175,7 @@ namespace Valnoria.Tests
                 Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
                 view.GetType().GetMethod("Refresh").Invoke(view, null);
                 tree.SelectedNode = Find(tree.Nodes, "P-101");
-                int row = PlantItemEntryTests.RowOf(mappings, e => e is Syncfusion.Grouping.Record), col = ((GridTableDescriptor)mappings.TableDescriptor).ColumnToRowColIndex("EffectivePlantTime");
+                row = PlantItemEntryTests.RowOf(mappings, e => e is Syncfusion.Grouping.Record);
                 Assert.Equal("03-01-2024 06:00:00", mappings.TableControl.GetCellRenderer(row, col).Model.GetActiveText(mappings.TableControl.GetViewStyleInfo(row, col)));
             }
             finally
@@ -221,6 +216,14 @@ namespace Valnoria.Tests
                 foreach (var point in points) { point.MarkForDeletion(); Commit(new BELLATORHistDatas(), point); }
                 BELLATORModel.Initialize(_pe.App.DBManagerObj);
             }
+        }
+
+        /// <summary>The user clicks a cell of the grid, types the text and presses Tab.</summary>
+        private static void TypeAndTab(GridGroupingControl grid, int row, int col, string text)
+        {
+            PlantItemEntryTests.Click(grid, row, col);
+            foreach (char c in text) typeof(Control).GetMethod("OnKeyPress", Private).Invoke(grid.TableControl, new object[] { new KeyPressEventArgs(c) });
+            typeof(Control).GetMethod("OnKeyDown", Private).Invoke(grid.TableControl, new object[] { new KeyEventArgs(Keys.Tab) });
         }
 
         /// <summary>
@@ -264,12 +267,7 @@ namespace Valnoria.Tests
                 Assert.Equal(2, mappings.Table.Records.Count);
                 var time = new DateTime(2024, 3, 1, 6, 0, 0);
                 foreach (Syncfusion.Grouping.Record record in mappings.Table.Records)
-                {
-                    int row = PlantItemEntryTests.RowOf(mappings, e => e == record);
-                    PlantItemEntryTests.Click(mappings, row, 3);
-                    foreach (char c in "03/01/2024 06:00:00") typeof(Control).GetMethod("OnKeyPress", Private).Invoke(mappings.TableControl, new object[] { new KeyPressEventArgs(c) });
-                    typeof(Control).GetMethod("OnKeyDown", Private).Invoke(mappings.TableControl, new object[] { new KeyEventArgs(Keys.Tab) });
-                }
+                    TypeAndTab(mappings, PlantItemEntryTests.RowOf(mappings, e => e == record), 3, "03/01/2024 06:00:00");
                 Assert.Equal(new[] { "Cannot have two records with same Plant Effective Time!!" }, boxes);
                 Assert.Equal(time, ((BELLATORHistPropCompPropMapping)mappings.Table.Records[0].GetData()).EffectivePlantTime);
                 Assert.NotEqual(time, ((BELLATORHistPropCompPropMapping)mappings.Table.Records[1].GetData()).EffectivePlantTime);
