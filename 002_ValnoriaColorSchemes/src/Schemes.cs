@@ -159,10 +159,9 @@ namespace Valnoria.ColorSchemes
 			return _color;
 		}
 
-		private static ColorScheme _activeColorSchemeObj;
 		public static ColorScheme ActiveColorScheme
 		{
-			get { return _activeColorSchemeObj; }
+			get { return _activeColorScheme; }
 		}
 	}
 }
