@@ -655,6 +655,7 @@ namespace Valnoria.Database
             }
             catch (Exception tmpEx) {
                     Logger.LogMessage("Kellan inside ExecuteBatchUpdate failed : " + tmpEx.Message + "   " + DateTime.Now.ToString("MM-dd-yyyy HH:mm:ss", SymConverter.Culture), Logger.Level.DETAIL); 
+                    throw;
             
             }
 
@@ -1026,7 +1027,7 @@ namespace Valnoria.Database
 
                         // if every command is executed at the first pass
                         // RefreshCollection() would work fine
-                        this.CommitCollection(obj2);
+                        this.internalCommitCollection(obj2);
 
                         obj1.GetType().GetMethod("RefreshCollection").Invoke(obj1, null);
                     }
@@ -1121,7 +1122,7 @@ namespace Valnoria.Database
 
                         // if every command is executed at the first pass
                         // RefreshCollection() would work fine
-                        this.CommitCollection(obj2);
+                        this.internalCommitCollection(obj2);
 
                         obj1.GetType().GetMethod("RefreshCollection").Invoke(obj1, null);
 
