@@ -9,13 +9,13 @@ namespace Valnoria.AccessControl.Model
     public class AccessControlModel : CustomCollection
     {
         /// <summary>
-        /// Static: setting any list through one instance changes it for every instance in the
-        /// process.
+        /// Static, except the user-accessible and ancestor lists: setting any other list through
+        /// one instance changes it for every instance in the process.
         /// </summary>
         private static AccessControlDBEntities _AccessControlDBEntityList;
         private static AccessControlUIEntities _AccessControlUIEntityList;
-        private static AccessControlDBEntities _AccessControlUserDBEntityList;
-        private static AccessControlDBEntities _AccessControlAncestorDBEntityList;
+        private AccessControlDBEntities _AccessControlUserDBEntityList;
+        private AccessControlDBEntities _AccessControlAncestorDBEntityList;
         private static DBEntities _dbEntityList;
         private static UIEntities _uiEntityList;
         private string _userName;
