@@ -97,6 +97,9 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
             HotValue = info.GetDouble("HotValue");
 
             Link = info.GetValue("Link", typeof(DashboardLink)) as DashboardLink;
+            // No resize baseline yet (a resize while building may have set one): the saved stream
+            // is already scaled to the size this gauge is next given.
+            _oldHeight = 0;
             SetPropertyTable();
         }
 
@@ -345,9 +348,14 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
         {
             GaugeControl gc = sender as GaugeControl;
             PerpetuumSoft.Instrumentation.Model.Instrument ins = gc.indicatorWidget1.Instrument.GetObject("Instrument") as PerpetuumSoft.Instrumentation.Model.Instrument;
-            // A previous height of 0 or 1 is treated as not yet laid out and is skipped, which
-            // also avoids dividing by zero.
-            if ((_oldHeight != 0) && (_oldHeight != 1))
+            // Without a previous height (a restored gauge) the size given is taken as it is. A
+            // previous height of 1 is treated as not yet laid out and is skipped.
+            if (_oldHeight == 0)
+            {
+                _oldHeight = this.Size.Height;
+                _oldWidth = this.Size.Width;
+            }
+            else if (_oldHeight != 1)
             {
                 if (this.Size.Height != _oldHeight)
                 {
