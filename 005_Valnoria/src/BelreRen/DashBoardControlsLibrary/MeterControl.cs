@@ -111,8 +111,9 @@ namespace  Valnoria.LightRidge.DashBoardControlsLibrary
         /// <summary>
         /// Restores a saved meter. The instrument stream is loaded first, so the Attribute and
         /// HotValue setters act on the restored Label2, Slider1 and Needle1 rather than the
-        /// designer ones. _oldHeight is never set here and stays 0, so resizes are ignored on a
-        /// restored meter.
+        /// designer ones. _oldHeight is cleared (a resize while building may have set it), as the
+        /// saved stream is already scaled to the size the meter is next given: the first resize
+        /// takes that size as its baseline.
         /// </summary>
         public MeterControl(SerializationInfo info, StreamingContext context)
         {
@@ -152,6 +153,8 @@ namespace  Valnoria.LightRidge.DashBoardControlsLibrary
             // the needle against the restored slider value.
             this.HotValue = info.GetDouble("HotValue");
             this.Link = info.GetValue("Link", typeof(DashboardLink)) as DashboardLink;
+
+            _oldHeight = 0;
             this.SetPropertyTable();
          
         }
@@ -409,9 +412,15 @@ namespace  Valnoria.LightRidge.DashBoardControlsLibrary
             MeterControl me =  sender as MeterControl;
             Instrument inst =  ((Instrument)me.indicatorWidget1.Instrument).GetObject("Instrument") as Instrument;             
                     
-           	// Skips a zero or one height baseline to avoid dividing by a meaningless size, and
-           	// skips width-only resizes.
-           	if (_oldHeight != 0 && _oldHeight != 1 && this.Size.Height != _oldHeight)
+           	// A restored meter has no baseline yet; the size it is first given is taken as it is.
+           	if (_oldHeight == 0)
+           	{
+           		_oldHeight = this.Size.Height;
+           		_oldWidth = this.Size.Width;
+           	}
+           	// Skips a one height baseline to avoid dividing by a meaningless size, and skips
+           	// width-only resizes.
+           	else if (_oldHeight != 1 && this.Size.Height != _oldHeight)
                 {
                 // Scales by the height change alone, e.g. growing from 134 to 201 gives a ratio of
                 // 1.5.
