@@ -149,7 +149,7 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag
                         {
                             Node n = canvas.View.SelectionList[i];
                             ControlNode controlNode = n as ControlNode;
-                            objects[i] = controlNode.HostingControl.GetType().GetProperty("PT").GetValue(controlNode.HostingControl, null);
+                            objects[i] = controlNode != null ? controlNode.HostingControl.GetType().GetProperty("PT").GetValue(controlNode.HostingControl, null) : n;
                         }
                         else
                         {
