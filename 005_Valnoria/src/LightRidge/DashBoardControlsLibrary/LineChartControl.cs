@@ -140,8 +140,8 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
 			// Replacing ChartStream reloads the layout, so the title text set above is overwritten
 			// until the setters below set it again.
 			chartViewer1.ChartStream		= (string)info.GetString("ChartStream");
-			// Order matters: SourceItem resets the title, then Attribute and ModeName each append
-			// "/" and their value, giving for example "Pump/Speed/Auto".
+			// Order matters: SourceItem resets the title, then Attribute and ModeName rebuild it
+			// with "/" and their values, giving for example "Pump/Speed/Auto".
 			this.SourceItem					= (string)info.GetString("SiteComponent");
 			this.Attribute					= (string)info.GetString("SiteComponentProperty");
 			this.ModeName					= (string)info.GetString("ModeName");
@@ -149,6 +149,13 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
 			this.SourceObjectName			= (string)info.GetString("SourceObjectName");
 			this.SourceProperty				= (string)info.GetString("SourceProperty");
 			this.Link						= info.GetValue("Link", typeof(DashboardLink)) as DashboardLink;
+
+			ArrayList localList = new ArrayList();
+			Series series1 = (chartViewer1.Chart.GetObject("Series1") as Series);
+			series1.DataSource = "Points1";
+			chartViewer1.DataSources.Add(
+				new ChartDataSource(localList, "Points1"));
+			chartViewer1.Reload();
 
 		}
 		#region Properties
@@ -222,9 +229,8 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
 				}
 				else
 				{
-					// Appends rather than rebuilds, so setting this property twice adds the
-					// attribute twice.
-					title.Text = title.Text + "/" +_siteComponentProperty;
+					// Rebuilds the title from the source item, attribute and mode.
+					title.Text = BuildTitleText();
 				}
 			}
 		}
@@ -242,9 +248,20 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
 				}
 				else
 				{
-					title.Text = title.Text + "/" +_modeName;
+					title.Text = BuildTitleText();
 				}
 			}
+		}
+
+		private string BuildTitleText()
+		{
+			if(_siteComponentProperty == null || _siteComponentProperty.Trim()=="")
+				return _strNotBound;
+			string text = (_siteComponent == null || _siteComponent.Trim()=="") ? _strNotBound : _siteComponent;
+			text = text + "/" + _siteComponentProperty;
+			if(_modeName != null && _modeName.Trim()!="")
+				text = text + "/" + _modeName;
+			return text;
 		}
 		[Browsable(false)]
 		public string SourceObjectID
