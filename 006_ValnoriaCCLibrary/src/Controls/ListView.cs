@@ -703,6 +703,13 @@ namespace Valnoria.CCLibrary.Controls
             if (bMsgsBindingSuspended)
                 return;
 
+            // Calls from other threads are queued behind earlier AddItem posts on the UI thread.
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke((MethodInvoker)delegate { this.Items.RemoveAt(index); });
+                return;
+            }
+
             // Removes by the collection index, which assumes rows and collection still line up one
             // to one; otherwise the wrong row goes or RemoveAt throws.
             this.Items.RemoveAt(index);
@@ -712,6 +719,12 @@ namespace Valnoria.CCLibrary.Controls
         {
             if (bMsgsBindingSuspended)
                 return;
+
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke((MethodInvoker)delegate { this.Items.Clear(); });
+                return;
+            }
 
             this.Items.Clear();
         }
