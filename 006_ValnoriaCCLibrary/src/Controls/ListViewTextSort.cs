@@ -58,8 +58,10 @@ namespace Valnoria.CCLibrary.Controls
 					// ColumnDataType must be a ListViewTextSort subclass with this six-argument
 					// constructor. The null hashtable is never read by CompareString.
 					ListViewTextSort objInstance = Activator.CreateInstance(colInfoItem.ColumnDataType, new object[]{null, column, bAscending, numInfo, dateFormat, timeFormat}) as ListViewTextSort;
-                    // These cells are indexed directly, so every row must have a sub-item at col.
-                    compareValue = objInstance.CompareString(lviLhs.SubItems[col].Text, lviRhs.SubItems[col].Text);
+                    // Rows that are short of col compare as an empty string.
+                    string lhsColText = lviSubItemsLhs.Count > col ? lviSubItemsLhs[col].Text : string.Empty;
+                    string rhsColText = lviSubItemsRhs.Count > col ? lviSubItemsRhs[col].Text : string.Empty;
+                    compareValue = objInstance.CompareString(lhsColText, rhsColText);
 
 					// Returned before the direction flip below, so the descending flag does not
 					// reverse these results.
