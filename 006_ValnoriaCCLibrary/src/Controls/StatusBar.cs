@@ -465,6 +465,7 @@ namespace Valnoria.CCLibrary.Controls
 				{
 					if( disposing )
 					{
+						System.Windows.Forms.Application.Idle-=new EventHandler(this.OnIdle);
 						if(components != null)
 						{
 							components.Dispose();
@@ -842,7 +843,9 @@ namespace Valnoria.CCLibrary.Controls
 
 					detailsDQPanel.BorderStyle=System.Windows.Forms.BorderStyle.FixedSingle;
 					detailsDQPanel.Controls.Add(objForm);
+					_legendDetails.ImageToApplyChanged -=new EventHandler(_legendDetails_ImageToApplyChanged);
 					this._legendDetails=LegendDetailsObj;
+					_legendDetails.ImageToApplyChanged +=new EventHandler(_legendDetails_ImageToApplyChanged);
 					this._legendDetails.ImageSummaryEnum=LegendDetailsObj.ImageSummaryEnum;
 
 					// Showing and then hiding at once attaches the new content with the current
@@ -865,11 +868,11 @@ namespace Valnoria.CCLibrary.Controls
 
 				if(detailsDQPanel!=null)
 				{
-					foreach(Control  cnt in detailsDQPanel.Controls)
+					foreach(Control  cnt in ControlsOf(detailsDQPanel))
 					{
-						foreach(Control cnt1 in cnt.Controls)
+						foreach(Control cnt1 in ControlsOf(cnt))
 						{
-							foreach(Control cnt2 in cnt1.Controls)
+							foreach(Control cnt2 in ControlsOf(cnt1))
 							{
 								cnt2.DataBindings.Clear();
 								// Unlike the UserControl overload, this one also disposes each old
@@ -897,7 +900,9 @@ namespace Valnoria.CCLibrary.Controls
 				this.detailsDQPanel.Controls.Add(panel);
 				this.detailsDQPanel.BorderStyle=System.Windows.Forms.BorderStyle.FixedSingle;
 				this.detailsDQPanel.BackColor=System.Drawing.SystemColors.Window;
+				_legendDetails.ImageToApplyChanged -=new EventHandler(_legendDetails_ImageToApplyChanged);
 				this._legendDetails=LegendDetailsObj;
+				_legendDetails.ImageToApplyChanged +=new EventHandler(_legendDetails_ImageToApplyChanged);
 				this._legendDetails.ImageSummaryEnum=LegendDetailsObj.ImageSummaryEnum;
 				// Same show-then-hide pass as in the other SetDQInfo overload, leaving the popup
 				// closed.
@@ -1131,6 +1136,13 @@ namespace Valnoria.CCLibrary.Controls
 				private void _legendDetails_ImageToApplyChanged(object sender, EventArgs e)
 				{
 					this.Invalidate(this.hotzone);
+				}
+
+				private static Control[] ControlsOf(Control parent)
+				{
+					Control[] list=new Control[parent.Controls.Count];
+					parent.Controls.CopyTo(list,0);
+					return list;
 				}
 
 				#endregion
