@@ -338,7 +338,7 @@ namespace Valnoria.CCLibrary.Controls
 								{
 									e.Graphics.DrawImage(tb.Image, r.Left + 2, r.Top + 1, 16, 16);
 								}
-								e.Graphics.DrawString(tb.Text, this.Font, new SolidBrush(Color.FromKnownColor(KnownColor.ControlText)), r.Left + 16, r.Top + (r.Height / 2) - (this.Font.Height / 2), stringFormatter);
+								e.Graphics.DrawString(tb.Text, this.Font, SystemBrushes.ControlText, r.Left + 16, r.Top + (r.Height / 2) - (this.Font.Height / 2), stringFormatter);
 								e.Graphics.DrawRectangle(toolbarButtonBorderPen, r.Left, r.Top, r.Width + 4, r.Height);
 							}
 							else
@@ -347,7 +347,7 @@ namespace Valnoria.CCLibrary.Controls
 								{
 									e.Graphics.DrawImage(tb.Image, r.Left + 2, r.Top + 1, 16, 16);
 								}
-								e.Graphics.DrawString(tb.Text, Font, new SolidBrush(Color.FromKnownColor(KnownColor.ControlText)), r.Left + 16, r.Top + (r.Height / 2) - (Font.Height / 2), stringFormatter);
+								e.Graphics.DrawString(tb.Text, Font, SystemBrushes.ControlText, r.Left + 16, r.Top + (r.Height / 2) - (Font.Height / 2), stringFormatter);
 							}
 							// The ">>" overflow marker is drawn only while some buttons are
 							// stored, and it is placed at the right end next to the hot spot.
@@ -358,19 +358,22 @@ namespace Valnoria.CCLibrary.Controls
 									e.Graphics.FillRectangle(buttonBackgroundBrush, _hotSpot);
 									e.Graphics.DrawRectangle(toolbarButtonBorderPen, _hotSpot.X, _hotSpot.Y, _hotSpot.Width, _hotSpot.Height - 14);
 								}
-								e.Graphics.DrawString(">>", this.Font, new SolidBrush(Color.FromKnownColor(KnownColor.ControlText)), this.Location.X + this.Width - 20, this.Height / 2 - this.Font.Height / 2, stringFormatter);
+								e.Graphics.DrawString(">>", this.Font, SystemBrushes.ControlText, this.Width - 20, this.Height / 2 - this.Font.Height / 2, stringFormatter);
 							}
 						}
 						else
 						{
 							// A separator button is drawn as a 2-pixel grey vertical line at the
 							// left edge of its rectangle.
-							e.Graphics.DrawLine(new Pen(new SolidBrush(Color.Gray), 2), r.Left, r.Top, r.Left, r.Top + r.Height);
+							using (Pen separatorPen = new Pen(Color.Gray, 2))
+							{
+								e.Graphics.DrawLine(separatorPen, r.Left, r.Top, r.Left, r.Top + r.Height);
+							}
 						}
 					}
 					else
 					{
-						e.Graphics.FillRectangle(new SolidBrush(Color.LightGray), r.Left, r.Top, r.Width + 4, r.Height);
+						e.Graphics.FillRectangle(Brushes.LightGray, r.Left, r.Top, r.Width + 4, r.Height);
 						ImageAttributes ia = new ImageAttributes();
 						// Every output channel gets one third of each of R, G and B. Each pixel
 						// becomes the average of its channels, which renders the icon in grey for
@@ -391,10 +394,13 @@ namespace Valnoria.CCLibrary.Controls
 						{
 							e.Graphics.DrawImage(tb.Image, r22, 0, 0, 16, 16, GraphicsUnit.Pixel, ia);
 						}
-						e.Graphics.DrawString(tb.Text, this.Font, new SolidBrush(Color.FromKnownColor(KnownColor.ControlDarkDark)), r.Left + 16, r.Top + (r.Height / 2) - (this.Font.Height / 2), stringFormatter);
+						e.Graphics.DrawString(tb.Text, this.Font, SystemBrushes.ControlDarkDark, r.Left + 16, r.Top + (r.Height / 2) - (this.Font.Height / 2), stringFormatter);
+						ia.Dispose();
 					}
 				}
 			}
+			toolbarBackgroundBrush.Dispose();
+			buttonBackgroundBrush.Dispose();
 		}
 
 		protected override void OnMouseMove(System.Windows.Forms.MouseEventArgs e)
@@ -442,12 +448,13 @@ namespace Valnoria.CCLibrary.Controls
 				_highlightHotSpot = false;
 				if (_toolBarPanelMenu != null)
 				{
-					if (!_toolBarPanelMenu.ClientRectangle.Contains(pt))
+					if (!_toolBarPanelMenu.ClientRectangle.Contains(_toolBarPanelMenu.PointToClient(this.PointToScreen(pt))))
 					{
 						// Moving out of both the hot spot and the menu area closes the menu. The
-						// point is in toolbar coordinates and is tested against the menu's own
-						// client rectangle.
+						// point is converted to the menu's coordinates before it is tested
+						// against the menu's own client rectangle.
 						this.FindForm().Controls.Remove(_toolBarPanelMenu);
+						_toolBarPanelMenu.Dispose();
 					}
 				}
 			}
@@ -678,7 +685,7 @@ namespace Valnoria.CCLibrary.Controls
 				}
 				// The hot spot is the right-most 25 pixels. It is 10 pixels taller than the
 				// toolbar, which makes it reach down toward where the overflow menu opens.
-				_hotSpot = new Rectangle(this.Left + this.Width - 25, this.Location.Y + 2, 23, this.Height + 10);
+				_hotSpot = new Rectangle(this.Width - 25, 2, 23, this.Height + 10);
 				this.ResumeLayout(true);
 				this.Invalidate();
 				base.OnResize(e);
@@ -744,7 +751,11 @@ namespace Valnoria.CCLibrary.Controls
 					tb = Buttons[i];
 					// Button height is kept at toolbar height minus 4, which matches the rectangle
 					// with its 2-pixel top margin.
-					Size stringsize = TextUtil.GetTextSize(this.CreateGraphics(), tb.Text, this.Font, this.Size);//Measure the String
+					Size stringsize;
+					using (Graphics g = this.CreateGraphics())
+					{
+						stringsize = TextUtil.GetTextSize(g, tb.Text, this.Font, this.Size);//Measure the String
+					}
 					tb.Height = this.Height - 4;
 					if (tb.ButtonStyle == ButtonType.Standard)
 					{
