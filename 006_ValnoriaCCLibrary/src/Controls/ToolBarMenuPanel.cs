@@ -127,6 +127,7 @@ namespace Valnoria.CCLibrary.Controls
             }
             set{ 
                 this._menuitemBorderColor = value;
+                this.CreateDrawingObjects();
                 this.Invalidate();
             }
         }
@@ -156,6 +157,10 @@ namespace Valnoria.CCLibrary.Controls
         {
             container.Add(this);
             InitializeComponent();
+            _buttons = new ToolBarButtonCollection();
+            _drawRects = new System.Collections.ArrayList();
+            this._highlightRow = -1;
+            CreateDrawingObjects();
         }
 
         /// <summary>
@@ -235,6 +240,10 @@ namespace Valnoria.CCLibrary.Controls
 
         protected override void Dispose( bool disposing )
         {
+            if (disposing)
+            {
+                Application.RemoveMessageFilter(this);
+            }
             if (disposing && components != null)
             {
                 components.Dispose();
@@ -320,9 +329,10 @@ namespace Valnoria.CCLibrary.Controls
 						e.Graphics.FillRectangle(this.menuitemBackgroundBrush,
 							rect.X, rect.Y, rect.Width-4, rect.Height);
 
-						// A button without an Image makes DrawImage throw here and in the
+						// A button without an Image is drawn without an icon here and in the
 						// unhighlighted branch below.
-						e.Graphics.DrawImage(_buttons[_buttons.Count - 1 - x].Image, rect.X+2, rect.Y+1,16,16);
+						if (_buttons[_buttons.Count - 1 - x].Image != null)
+							e.Graphics.DrawImage(_buttons[_buttons.Count - 1 - x].Image, rect.X+2, rect.Y+1,16,16);
 						e.Graphics.DrawString(
 							_buttons[_buttons.Count - 1 - x].Text,
 							this.Font,
@@ -337,7 +347,8 @@ namespace Valnoria.CCLibrary.Controls
 					} 
 					else 
 					{
-						e.Graphics.DrawImage(_buttons[_buttons.Count - 1 - x].Image, rect.X+2, rect.Y+1,16,16);
+						if (_buttons[_buttons.Count - 1 - x].Image != null)
+							e.Graphics.DrawImage(_buttons[_buttons.Count - 1 - x].Image, rect.X+2, rect.Y+1,16,16);
 						e.Graphics.DrawString(
 							_buttons[_buttons.Count - 1 - x].Text,
 							this.Font,
@@ -456,7 +467,7 @@ namespace Valnoria.CCLibrary.Controls
             {
                 if((int)m.WParam == (int)VirtualKeys.VK_ESCAPE) 
                 {
-                    // Disposes the panel, but the filter stays registered with Application.
+                    // Disposes the panel, which also removes this filter from Application.
                     this.Dispose();
                     return(false);
                 }
