@@ -46,13 +46,15 @@ namespace Valnoria.Utils.ExcelUtils
                 DataTable dt = new DataTable();
                 odda.Fill(dt);
 
-                // The connection is closed only on success; the catch path leaves it open.
+                // The connection is closed on success here and on failure in the catch.
                 cnCSV.Close();
                 odda = null;
                 return dt;
             }
             catch (System.Exception)
             {
+                if (cnCSV != null)
+                    cnCSV.Close();
                 return null;
             }
         }
@@ -85,10 +87,10 @@ namespace Valnoria.Utils.ExcelUtils
                 foreach (DataRow row in dtExcelSheets.Rows)
                 {
                     string strSheetName = Convert.ToString(row["TABLE_NAME"]);
-                    // Drops the last character of each name. For example, "Sheet1$" becomes
-                    // "Sheet1". A quoted name such as "'My Sheet$'" keeps its leading quote and
-                    // loses only the trailing one.
-                    excelSheets[i] = strSheetName.Substring(0, strSheetName.Length - 1);
+                    // Drops surrounding quotes and a trailing "$". For example, "Sheet1$" becomes
+                    // "Sheet1", and a quoted name such as "'My Sheet$'" becomes "My Sheet".
+                    string strName = strSheetName.Trim('\'');
+                    excelSheets[i] = strName.EndsWith("$") ? strName.Substring(0, strName.Length - 1) : strName;
                     i++;
                 }
 
