@@ -263,13 +263,17 @@ namespace Valnoria.LightRidge.BusinessObjects
         }
 
         /// <summary>
-        /// Only the ID cache is cleared here; the other keyed caches keep their entries until
-        /// ClearCache runs.
+        /// Every keyed cache is cleared here along with the list.
         /// </summary>
         protected override void OnClearComplete()
         {
             base.OnClearComplete();
             AggregateGroupedValHash.Clear();
+            _gPropValueFinder.Clear();
+            _groupPropertyValueObjecthash.Clear();
+            _groupPropValueByModeCompIdLkPropIdHash.Clear();
+            if (_aggregateGrpdPropValDictionary != null)
+                _aggregateGrpdPropValDictionary.Clear();
         }
 
         /// <summary>
