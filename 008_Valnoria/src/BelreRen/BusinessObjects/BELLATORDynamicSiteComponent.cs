@@ -222,7 +222,7 @@ namespace Valnoria.LightRidge.BusinessObjects
             set{_properties=value;}
         }
 
-        [SymChildData("SiteComponentID", typeof(BELLATORHistPropCompPropMappings), "ComponentID", "ComponentID")]
+        [SymChildData("SiteComponentID", typeof(BELLATORDynamicHistPropCompPropMappings), "ComponentID", "ComponentID")]
         public BELLATORDynamicHistPropCompPropMappings HisMaps
         {
             get { return _histMappings; }
