@@ -582,8 +582,8 @@ namespace Valnoria.LightRidge.BusinessObjects
             collHistPropCompPropMapSimpleSorted.SortColumn = "SiteComponentPropID";
             collHistPropCompPropMapSimpleSorted.Sort();
 
-            // Sort on the column GrpCompPropID so that by grpCompPropID all mappings stack together
-            collHistPropCompPropMapGroupedSorted.SortColumn = "GroupPropertyID";
+            // Sort on the column GroupPropertyValID so that by group value ID all mappings stack together
+            collHistPropCompPropMapGroupedSorted.SortColumn = "GroupPropertyValID";
             collHistPropCompPropMapGroupedSorted.Sort();
 
 
@@ -651,6 +651,7 @@ namespace Valnoria.LightRidge.BusinessObjects
                 }
             }
             
+            minDiff = -1;
             foreach (BELLATORHistPropCompPropMapping mapping in collHistPropCompPropMapGroupedSorted)
             {
                 // See whether this comes before the PET or not.
@@ -662,8 +663,12 @@ namespace Valnoria.LightRidge.BusinessObjects
                     if (ts.Ticks >= 0)
                     {
                         wasSaved = true;
+                        minDiff = ts.Ticks;
                         histDataMappingsWithDate.Add(mapping);
+                        lastMappingWithDate = mapping;
                     }
+                    else
+                        minDiff = -1;
                     lastGrpCompPropID = mapping.GroupPropertyValID;
                 }
                 else
@@ -672,14 +677,17 @@ namespace Valnoria.LightRidge.BusinessObjects
                     if (wasSaved == false)
                     {
                         // Check if the mapping record is not later than the plant time
-                        if (ts.Ticks >= 0)
+                        if (ts.Ticks >= 0 && (minDiff == -1 || ts.Ticks < minDiff))
                         {
+                            if (minDiff != -1)
+                                histDataMappingsWithDate.Remove(lastMappingWithDate);
                             wasSaved = true;
                             histDataMappingsWithDate.Add(mapping);
+                            lastMappingWithDate = mapping;
+                            minDiff = ts.Ticks;
                         }
                     }
                 }
-                lastMappingWithDate = mapping;
             }
             return histDataMappingsWithDate;
         }
@@ -746,14 +754,17 @@ namespace Valnoria.LightRidge.BusinessObjects
             // Go through the items that were deleted and remove the mapping from the hash.
             foreach (BELLATORHistPropCompPropMapping objBELLATORHistPropCompPropMap in objBELLATORHistPropCompPropMaps.DeletedItems)
             {
-                // Deleted items are not removed from the simple and grouped lists, so
-                // GetMappingsWithPET can still return them until ClearCache runs.
-                if (objBELLATORHistPropCompPropMap.SiteComponentPropID != null && _histPropCompMapHash.ContainsKey(objBELLATORHistPropCompPropMap.SiteComponentPropID) == true)
+                // Deleted items are also removed from the simple and grouped lists.
+                _simpleMapping.Remove(objBELLATORHistPropCompPropMap);
+                _groupedMapping.Remove(objBELLATORHistPropCompPropMap);
+                if (objBELLATORHistPropCompPropMap.SiteComponentPropID != null && _histPropCompMapforPropVals.ContainsKey(objBELLATORHistPropCompPropMap.SiteComponentPropID) == true
+                    && object.ReferenceEquals(_histPropCompMapforPropVals[objBELLATORHistPropCompPropMap.SiteComponentPropID], objBELLATORHistPropCompPropMap))
                 {
                     _histPropCompMapHash.Remove(objBELLATORHistPropCompPropMap.SiteComponentPropID);
                     _histPropCompMapforPropVals.Remove(objBELLATORHistPropCompPropMap.SiteComponentPropID);
                 }
-                if (objBELLATORHistPropCompPropMap.GroupPropertyValID != null && _histPropCompMapforGrpPropVals.ContainsKey(objBELLATORHistPropCompPropMap.GroupPropertyValID) == true)
+                if (objBELLATORHistPropCompPropMap.GroupPropertyValID != null && _histPropCompMapforGrpPropVals.ContainsKey(objBELLATORHistPropCompPropMap.GroupPropertyValID) == true
+                    && object.ReferenceEquals(_histPropCompMapforGrpPropVals[objBELLATORHistPropCompPropMap.GroupPropertyValID], objBELLATORHistPropCompPropMap))
                 {
                     _histPropCompMapforGrpPropVals.Remove(objBELLATORHistPropCompPropMap.GroupPropertyValID);
                 }
