@@ -237,7 +237,7 @@ namespace Valnoria.LightRidge.BusinessObjects
 
         public string Error
         {
-            get { return "Error"; }
+            get { return null; }
         }
 
         #endregion
