@@ -23,8 +23,8 @@ namespace Valnoria.LightRidge.BusinessObjects
         private string _templateID;
         private string _name;
         /// <summary>
-        /// Serialized trend settings stored as raw bytes. Setting them does not call SetDirtyFlag
-        /// or MarkForUpdation.
+        /// Serialized trend settings stored as raw bytes. Setting them calls SetDirtyFlag but
+        /// not MarkForUpdation.
         /// </summary>
         private byte[] _trendInfo;
         private string _userID = "";
@@ -102,6 +102,7 @@ namespace Valnoria.LightRidge.BusinessObjects
             set
             {
                 this._trendInfo = value;
+                SetDirtyFlag("TrendInfo");
             }
         }
 
