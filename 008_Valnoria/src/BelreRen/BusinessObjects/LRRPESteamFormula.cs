@@ -313,8 +313,8 @@ namespace Valnoria.LightRidge.BusinessObjects
         }
 
         /// <summary>
-        /// Every item in Parent must be an BELLATORFormula, because a null from the as cast would throw
-        /// on assignment.
+        /// Every item in Parent must be an BELLATORFormula or LRRPESteamFormula, because any other item
+        /// would throw on assignment.
         /// </summary>
         private void SetActiveState(bool state)
         {
@@ -325,7 +325,8 @@ namespace Valnoria.LightRidge.BusinessObjects
                 {
 
                     BELLATORFormula formula = enumerator.Current as BELLATORFormula;
-                    formula.UseExpression = state;
+                    if (formula != null) formula.UseExpression = state;
+                    else ((LRRPESteamFormula)enumerator.Current).UseExpression = state;
 
                 }
             }
