@@ -249,10 +249,10 @@ namespace Valnoria.LightRidge.BusinessObjects
                     case "ID":
                         idp.Value = this.ID;
                         break;
-                    // SetData fills a parameter named "Direction", while CopyRecord reads the
-                    // column "DirectionType" for the same property; a parameter named
-                    // "@DirectionType" matches no case here and is sent as DBNull.Value.
+                    // SetData fills a parameter named "Direction" or "DirectionType"; CopyRecord
+                    // reads the column "DirectionType" for the same property.
                     case "Direction":
+                    case "DirectionType":
                         idp.Value = this.Direction;
                         break;
                     case "Description":
