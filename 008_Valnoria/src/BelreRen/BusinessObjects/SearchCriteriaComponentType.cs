@@ -263,11 +263,11 @@ namespace Valnoria.LightRidge.BusinessObjects
         {
             BELLATORSearchCriteriaComponentType fn = sender as BELLATORSearchCriteriaComponentType;
 
-            // ID and ComponentType must be non-null when an item is added, because ContainsKey
-            // throws on a null key. For duplicates, the first item is kept.
+            // ID must be non-null when an item is added, because ContainsKey throws on a null key;
+            // an item with a null ComponentType is not indexed by name. For duplicates, the first item is kept.
             if(!_SearchCriteriaComponentTypesID.ContainsKey(fn.ID))
             _SearchCriteriaComponentTypesID.Add(fn.ID, fn);
-            if(!_SearchCriteriaComponentTypesName.ContainsKey(fn.ComponentType))
+            if(fn.ComponentType != null && !_SearchCriteriaComponentTypesName.ContainsKey(fn.ComponentType))
             _SearchCriteriaComponentTypesName.Add(fn.ComponentType, fn);
 
         }
