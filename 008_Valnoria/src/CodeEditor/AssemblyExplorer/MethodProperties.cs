@@ -386,6 +386,8 @@ namespace Valnoria.CodeEditor.AssemblyExplorer
             }
             else
             {
+                lblReturnType.Visible = true;
+                lblReturnTypeLabel.Visible = true;
                 this.lblReturnType.Text = ((MethodInfo)m_Metod).ReturnType.ToString();
                 // An empty type name is shown as "void".
                 if(lblReturnType.Text.Length == 0)
@@ -530,7 +532,7 @@ namespace Valnoria.CodeEditor.AssemblyExplorer
                         // A conversion failure for any parameter falls through to the catch below,
                         // and the method is not invoked at all. For example, "abc" for an Int32
                         // parameter shows the parse message.
-                        _Values[j] = Convert.ChangeType(panel1.Controls[i].Text, _Params[j].ParameterType);
+                        _Values[j] = Convert.ChangeType(panel1.Controls[i].Text, _Params[j].ParameterType.IsByRef ? _Params[j].ParameterType.GetElementType() : _Params[j].ParameterType);
                         j++;
                     }
             }
