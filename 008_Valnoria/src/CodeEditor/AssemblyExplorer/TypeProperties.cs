@@ -341,18 +341,21 @@ namespace Valnoria.CodeEditor.AssemblyExplorer
 
 			lblIsSpecialName.Text = m_Type.IsSpecialName.ToString();
 
-			// None of these checks matches a top-level non-public type, a nested public type or a
-			// nested protected-and-internal type. In those cases the label keeps the text it had
-			// for the previously shown type.
+			// Every visibility, nested or top-level, is matched by one of these checks, so the
+			// label always shows the current type's visibility.
 			if(m_Type.IsNestedPrivate)
 				lblVisibitity.Text = "Private";
-			else if(m_Type.IsPublic)
+			else if(m_Type.IsPublic || m_Type.IsNestedPublic)
 				lblVisibitity.Text = "Public";
 			else if(m_Type.IsNestedFamORAssem)
 				lblVisibitity.Text = "Internal Protected";
 			else if(m_Type.IsNestedFamily)
 				lblVisibitity.Text = "Protected";
 			else if(m_Type.IsNestedAssembly)
+				lblVisibitity.Text = "Internal";
+			else if(m_Type.IsNestedFamANDAssem)
+				lblVisibitity.Text = "Protected And Internal";
+			else
 				lblVisibitity.Text = "Internal";
 
 			// The non-short-circuit | evaluates all six nested checks. The result is true for any
