@@ -157,10 +157,12 @@ namespace Valnoria.LightRidge.BusinessObjects
 
 				// Condition for Checking the FilteredAggregatesHash if contains the Aggregate
 				if (!FilteredAggregatesHash.Contains(aggregate.AggregateID))
+				{
 					FilteredAggregatesHash.Add(aggregate.AggregateID, aggregate);
 
-				// Call the Same Function.
-				FileterAggregatsForAggOfAgg(aggregate.AggregateID, false);
+					// Call the Same Function.
+					FileterAggregatsForAggOfAgg(aggregate.AggregateID, false);
+				}
 
 			}
 
