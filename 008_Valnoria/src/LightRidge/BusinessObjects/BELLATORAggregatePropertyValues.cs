@@ -53,12 +53,13 @@ namespace Valnoria.LightRidge.BusinessObjects
         }
 
         /// <summary>
-        /// Only the ID lookup is emptied here; the AggregateID grouping is emptied by ClearCache.
+        /// Both the ID lookup and the AggregateID grouping are emptied here.
         /// </summary>
         protected override void OnClearComplete()
         {
             base.OnClearComplete();
             _propValHash.Clear();
+            _aggrPropValueDict.Clear();
         }
 
         /// <summary>
