@@ -644,6 +644,8 @@ namespace Valnoria.LightRidge.BusinessObjects
             base.ClearCache();
             if (_chartsHash != null)
                 _chartsHash.Clear();
+            if (_chartsDisplayNameHash != null)
+                _chartsDisplayNameHash.Clear();
         }
     }
 
