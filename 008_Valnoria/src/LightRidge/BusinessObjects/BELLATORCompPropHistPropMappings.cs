@@ -302,21 +302,24 @@ namespace Valnoria.LightRidge.BusinessObjects
 		}
 		
 		/// <summary>
-		/// The sender is the collection. Every item in its DeletedItems has its keys removed from
-		/// all three caches.
+		/// The sender is the collection. Every item in its DeletedItems has its SiteComponentPropID
+		/// key removed from the first two caches, and its GroupPropertyValID key from the third, when
+		/// they hold that item.
 		/// </summary>
 		private void BELLATORCompPropHistPropMappings_ItemDeleted(object sender, EventArgs e)
 		{
 			BELLATORCompPropHistPropMappings HistMapping = sender as BELLATORCompPropHistPropMappings;
 			foreach(BELLATORCompPropHistPropMapping histPropMap in HistMapping.DeletedItems)
 			{
-				if (histPropMap.SiteComponentPropID != null && _histPropCompMapHash.ContainsKey(histPropMap.SiteComponentPropID))
+				if (histPropMap.SiteComponentPropID != null && _histPropCompMapforPropVals.ContainsKey(histPropMap.SiteComponentPropID)
+					&& object.ReferenceEquals(_histPropCompMapforPropVals[histPropMap.SiteComponentPropID], histPropMap))
 				{
 					_histPropCompMapHash.Remove(histPropMap.SiteComponentPropID);
 					_histPropCompMapforPropVals.Remove(histPropMap.SiteComponentPropID);
 				}
 			
-				if (histPropMap.GroupPropertyValID != null && _histPropCompMapforGrpPropVals.ContainsKey(histPropMap.GroupPropertyValID))
+				if (histPropMap.GroupPropertyValID != null && _histPropCompMapforGrpPropVals.ContainsKey(histPropMap.GroupPropertyValID)
+					&& object.ReferenceEquals(_histPropCompMapforGrpPropVals[histPropMap.GroupPropertyValID], histPropMap))
 				{
 					_histPropCompMapforGrpPropVals.Remove(histPropMap.GroupPropertyValID);
 				}
