@@ -250,9 +250,9 @@ namespace Valnoria.LightRidge.BusinessObjects
 		private void BELLATORComponentTypes_ItemAdded(object sender, EventArgs e)
 		{
 			BELLATORComponentType type = sender as BELLATORComponentType;
-			if(!_compTypeFinder.ContainsKey(type.Name))
+			if(type.Name != null && !_compTypeFinder.ContainsKey(type.Name))
 				_compTypeFinder.Add(type.Name,type);
-			if(!_compTypeFinderByID.ContainsKey(type.ID))
+			if(type.ID != null && !_compTypeFinderByID.ContainsKey(type.ID))
 				_compTypeFinderByID.Add(type.ID,type);
 		}
 		#endregion
