@@ -121,7 +121,7 @@ namespace Valnoria.LightRidge.BusinessObjects
         }
         /// <summary>
         /// The user is matched by the parameter name "UserID", not "UID" as CopyRecord reads it.
-        /// Here, unlike the other records, a null property stays null instead of becoming DBNull.
+        /// Here a null time, size or units property becomes DBNull.
         /// </summary>
         public override void SetData(IDataParameterCollection IParams)
         {
@@ -134,19 +134,19 @@ namespace Valnoria.LightRidge.BusinessObjects
                         param.Value = ID;
                         break;
                     case "CurrentRunStartTime":
-                        param.Value = CurrentRunStartTime;
+                        param.Value = (object)CurrentRunStartTime ?? DBNull.Value;
                         break;
                     case "CurrentRunEndTime":
-                        param.Value = CurrentRunEndTime;
+                        param.Value = (object)CurrentRunEndTime ?? DBNull.Value;
                         break;
                     case "UserID":
                         param.Value = UserID;
                         break;
                     case "DWSize":
-                        param.Value = DWSize;
+                        param.Value = (object)DWSize ?? DBNull.Value;
                         break;
                     case "DWUnits":
-                        param.Value = DWUnits;
+                        param.Value = (object)DWUnits ?? DBNull.Value;
                         break;
                 }
             }
