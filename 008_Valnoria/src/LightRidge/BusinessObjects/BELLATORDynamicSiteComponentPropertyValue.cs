@@ -432,7 +432,7 @@ namespace Valnoria.LightRidge.BusinessObjects
 		{
 			get { return _overridedValue; }
 			// Assigning OverridedValue stores into ActualOverridedValue.
-			set { ActualOverridedValue = value; }
+			set { _overridedValue = value; ActualOverridedValue = value; }
 		}
 
 		public string ActualOverridedValue
