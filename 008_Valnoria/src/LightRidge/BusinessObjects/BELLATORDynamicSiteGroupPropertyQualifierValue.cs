@@ -584,12 +584,11 @@ namespace Valnoria.LightRidge.BusinessObjects
         #region IPropertyValue Members
 
         /// <summary>
-        /// The setter writes only ActualOverridedValue. _overridedValue is never assigned, so the
-        /// getter returns null unless a derived type sets it.
+        /// The setter writes both the overridden value and ActualOverridedValue.
         /// </summary>
         public string OverridedValue
         {
-            set { this.ActualOverridedValue = value; }
+            set { _overridedValue = value; this.ActualOverridedValue = value; }
             get { return _overridedValue; }
         }
 
@@ -760,6 +759,8 @@ namespace Valnoria.LightRidge.BusinessObjects
                 this.SiteComponentPropID = (string)drec["SiteComponentPropID"];
             if (drec["DynamicCaseID"] != System.DBNull.Value)
                 this.DynamicCaseID = (string)drec["DynamicCaseID"];
+            if (drec["EffectivePlantTime"] != System.DBNull.Value)
+                this.EffectivePlantTime = Convert.ToDateTime(drec["EffectivePlantTime"]);
             // ActualPropertyValue must be read after PropertyValue, because the PropertyValue
             // setter overwrites it.
             if (drec["ActualPropertyValue"] != System.DBNull.Value)
