@@ -280,9 +280,9 @@ namespace Valnoria.LightRidge.BusinessObjects
          public string PESteamFormulaID
          {
              get { return _peSteamFormulaID; }
-             // This setter sets no dirty flag, unlike IsPESteamParam, so changing it alone does
-             // not mark the record as changed.
-             set { _peSteamFormulaID = value; }
+             // This setter sets a dirty flag, like IsPESteamParam, so changing it alone marks
+             // the record as changed.
+             set { _peSteamFormulaID = value; SetDirtyFlag("PESteamFormulaID"); }
          }
 
         /// <summary>
