@@ -194,10 +194,11 @@ namespace Valnoria.LightRidge.BusinessObjects
         public override void ClearCache()
         {
             base.ClearCache();
-            // Only the ID index is cleared. _formulaDictionary keeps its entries, so lookups by
-            // source property can still return formulas after the cache is cleared.
+            // Both the ID index and the source-property index are cleared.
             if (_formulaHash != null)
                 _formulaHash.Clear();
+            if (_formulaDictionary != null)
+                _formulaDictionary.Clear();
         }
 
         private void BELLATORFormulas_ItemAdded(object sender, EventArgs e)

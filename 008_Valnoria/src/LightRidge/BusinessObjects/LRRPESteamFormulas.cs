@@ -165,10 +165,12 @@ namespace Valnoria.LightRidge.BusinessObjects
         /// </summary>
         public override void ClearCache()
         {
-            // Clears only the ID index; the SourcePropertyID index keeps its entries.
+            // Both the ID index and the SourcePropertyID index are cleared.
             base.ClearCache();
             if (_peFormulaHash != null)
                 _peFormulaHash.Clear();
+            if (_peFormulaDictionary != null)
+                _peFormulaDictionary.Clear();
         }
 
         /// <summary>
