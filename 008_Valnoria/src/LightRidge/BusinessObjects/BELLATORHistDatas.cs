@@ -28,7 +28,7 @@ namespace Valnoria.LightRidge.BusinessObjects
         /// </summary>
         public BELLATORHistData this[int index]
         {
-            // Synchronized locks on this instance. Setting an item by index does not change the
+            // Synchronized locks on this instance. Setting an item by index also updates the
             // lookup tables.
             [MethodImpl(MethodImplOptions.Synchronized)]
             get
@@ -38,7 +38,17 @@ namespace Valnoria.LightRidge.BusinessObjects
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
+                BELLATORHistData old = base[index] as BELLATORHistData;
                 base[index] = value;
+                if (old != null)
+                {
+                    BELLATORHistData found;
+                    if (old.HistTag != null && _pointHash.TryGetValue(old.HistTag, out found) && ReferenceEquals(found, old))
+                        _pointHash.Remove(old.HistTag);
+                    if (old.HistTagUID != null && _pointHiatTagUIDHash.TryGetValue(old.HistTagUID, out found) && ReferenceEquals(found, old))
+                        _pointHiatTagUIDHash.Remove(old.HistTagUID);
+                }
+                BELLATORHistDatas_ItemAdded(value, EventArgs.Empty);
             }
         }
         /// <summary>
