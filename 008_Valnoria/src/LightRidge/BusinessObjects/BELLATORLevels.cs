@@ -87,9 +87,8 @@ namespace Valnoria.LightRidge.BusinessObjects
                 else if (LevelsName.ContainsKey(levelName))
                 {
                     BELLATORLevel lvel = LevelsName[levelName];
-                    // Upper-casing only the stored name means this matches only when the caller
-                    // passes levelName already in upper case and the level is not deleted.
-                    if (lvel.Name.ToUpper() == levelName && lvel.ObjectState != Enums.DBOperation.Deleted)
+                    // Names are compared in upper case and match only when the level is not deleted.
+                    if (lvel.Name.ToUpper() == levelName.ToUpper() && lvel.ObjectState != Enums.DBOperation.Deleted)
                     {
                         bret = true;
                     }
@@ -139,10 +138,11 @@ namespace Valnoria.LightRidge.BusinessObjects
                     if (levl.ObjectState == Enums.DBOperation.Insert)
                     {
                         if (sLevlInHash.ObjectState == Enums.DBOperation.Deleted)
+                        {
                             LevelsName.Remove(sLevlInHash.Name);
-                        // When the existing holder is not deleted, the key is still present here
-                        // and Add throws ArgumentException.
-                        LevelsName.Add(levl.Name, levl);
+                            // The key is free only after the deleted holder is removed.
+                            LevelsName.Add(levl.Name, levl);
+                        }
                     }
                    
                 }
