@@ -341,10 +341,9 @@ namespace Valnoria.LightRidge.BusinessObjects
             get { return _indexRulFormulaObj; }
             set
             {
-                // The constructor always creates a formula object, so this guard only stops
-                // assignment after the field has been set to null some other way. Once the field
-                // is null, no later assignment can restore it.
-                if (_indexRulFormulaObj == null)
+                // A null is ignored and the previous formula is kept, as IndexRuleFormulaID does
+                // with a null ID.
+                if (value == null)
                     return;
                 bool flag = false;
 
@@ -355,8 +354,7 @@ namespace Valnoria.LightRidge.BusinessObjects
                     flag = true;
                 }
                 _indexRulFormulaObj = value;
-                // A null value passed in would fail here after the field has already been
-                // replaced.
+                // The field is never null here because a null value returns above.
                 IndexRuleFormulaID = _indexRulFormulaObj.ID;
                 // The handler is removed before it is added so that repeated assignments of the
                 // same formula never subscribe it twice.
@@ -420,8 +418,8 @@ namespace Valnoria.LightRidge.BusinessObjects
             // This runs through the PropID setter, so every new object starts dirty on PropertyID.
             PropID = Guid.NewGuid().ToString();
             _groupPpties = new BELLATORGroupProperties();
-            // A fresh empty formula is created so the IndexRuleFormulaObj setter guard does not
-            // reject every later assignment. The handler is attached straight to this formula and
+            // A fresh empty formula is created so IndexRuleFormulaObj is never null on a new
+            // object. The handler is attached straight to this formula and
             // does not pass through the setter.
             _indexRulFormulaObj = new BELLATORFormula();
             IndexRuleFormulaObj.FormulaChanged -= new EventHandler(IndexRuleFormulaObj_FormulaChanged);

@@ -1636,8 +1636,8 @@ namespace Valnoria.LightRidge.BusinessObjects
         }
 
         /// <summary>
-        /// Resolves each master property's index-rule formula. An unknown ID stores null, and the
-        /// property is still marked for update.
+        /// Resolves each master property's index-rule formula. An unknown ID keeps the property's
+        /// earlier formula, and the property is still marked for update.
         /// </summary>
         private static void SetFormulasForMasterPRoperties()
         {
