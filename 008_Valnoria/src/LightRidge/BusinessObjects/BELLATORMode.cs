@@ -86,8 +86,8 @@ namespace Valnoria.LightRidge.BusinessObjects
         }
 
         /// <summary>
-        /// IsDefault logs every change but sets no dirty flag, so changing only this value may not
-        /// mark the record as changed.
+        /// IsDefault logs every change and sets a dirty flag, so changing only this value marks
+        /// the record as changed.
         /// </summary>
         [SymDataField("IsDefault", "IsDefault", "IsDefault", false, 0, Valnoria.Globals.Enums.DisplayTypes.StringType, Valnoria.Globals.Enums.DisplayEditTypes.Editable, 0.2)]
         public bool IsDefault
@@ -97,6 +97,7 @@ namespace Valnoria.LightRidge.BusinessObjects
             {
                 MarkForUpdation("IsDefault", "IsDefault", DateTime.Now.Ticks, _isDefault);
                 _isDefault = value;
+                SetDirtyFlag("IsDefault");
             }
         }
 
