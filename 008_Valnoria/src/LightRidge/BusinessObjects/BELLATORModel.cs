@@ -2331,6 +2331,8 @@ namespace Valnoria.LightRidge.BusinessObjects
                             // attribute's own GroupPpties instead.
                             BELLATORSiteComponentGroupProperties siteCompGrpProps = SiteComponentGroupPropertiesObj.GetSiteCompGroupPropFromSiteCompPropID(siteCompProp.ID);
                             BELLATORSiteComponentGroupProperty bellatorSCGP = siteCompGrpProps.GetSiteCompGroupPropFromName(masterGrpProps.AttributeName);
+                            if (bellatorSCGP == null)
+                                continue;
                             List<IPropertyValue> qualifierVals = SiteGroupPropertyQualifierValuesObj.
                                 GetGroupQualifierValuesFromGroupPropID(bellatorSCGP.GroupPropertyID);
                             if (qualifierVals != null)
@@ -2803,8 +2805,8 @@ namespace Valnoria.LightRidge.BusinessObjects
                     createdLscpv.IsEditable = true;
                     createdLscpv.ReadOnlyAccess = false;
                     createdLscpv.Direction = LookUpQualifiers.getLookUpQualifierForLkupQualifierID(lookUpQualifier.LookUpQualifierID).Direction;
-                    setDerivataionForQvalue(createdLscpv);
                     createdLscpv.ModeID = objMode.ModeId;
+                    setDerivataionForQvalue(createdLscpv);
 
                     CreatedQualifierValues.Add(createdLscpv);
                     lscgp.GroupPptiesQualifierValues.Add(createdLscpv);
