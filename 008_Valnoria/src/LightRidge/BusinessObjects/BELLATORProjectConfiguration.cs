@@ -126,10 +126,10 @@ namespace Valnoria.LightRidge.BusinessObjects
             set
             {
                 // Unlike the string setters this always records the old value, even false on first
-                // load, and flags the column "SelectedModeSetID" rather than "EnablePET".
+                // load, and flags the column "EnablePET".
                 MarkForUpdation("EnablePET", "EnablePET", DateTime.Now.Ticks, _enablePET);
                 _enablePET = value;
-                SetDirtyFlag("SelectedModeSetID");
+                SetDirtyFlag("EnablePET");
             }
         }
 
