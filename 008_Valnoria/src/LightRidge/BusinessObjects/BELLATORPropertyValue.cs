@@ -219,9 +219,8 @@ namespace Valnoria.LightRidge.BusinessObjects
 			// The record's runtime type is converted to DateTime through SymConverter, so the
 			// column need not arrive as a DateTime.
 			if(drec["EffectivePlantTime"]!=System.DBNull.Value)EffectivePlantTime=(DateTime)SymConverter.Convert(drec["EffectivePlantTime"].GetType(),drec["EffectivePlantTime"],EffectivePlantTime.GetType());
-			// The null check reads the "Formula" column but the value comes from "FormulaID"; both
-			// columns must exist in the record or the indexer fails.
-			if(drec["Formula"]!=System.DBNull.Value)FormulaID=(string)drec["FormulaID"];
+			// The formula ID is read from the "Formula" column, the same name used in SetData.
+			if(drec["Formula"]!=System.DBNull.Value)FormulaID=(string)drec["Formula"];
 			if(drec["DirectionType"]!=System.DBNull.Value)Direction=(string)drec["DirectionType"];
 			if(drec["IsDefault"]!=System.DBNull.Value)IsDefault=(bool)drec["IsDefault"];
 		}
