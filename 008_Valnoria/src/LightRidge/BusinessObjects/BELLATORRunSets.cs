@@ -26,9 +26,9 @@ namespace Valnoria.LightRidge.BusinessObjects
         void BELLATORRunSets_ItemAdded(object sender, EventArgs e)
         {
             BELLATORRunSet runSet = sender as BELLATORRunSet;
-            // Only sets with a non-null RunID are indexed; a null RunName would make ContainsKey
+            // Only sets with a non-null RunName are indexed; a null RunName would make ContainsKey
             // throw.
-            if(runSet.RunID !=null)
+            if(runSet.RunName !=null)
                 if (!RunRecName.ContainsKey(runSet.RunName))
                     RunRecName.Add(runSet.RunName, runSet);
         }
