@@ -304,9 +304,8 @@ namespace Valnoria.LightRidge.BusinessObjects
             get { return _formulaObj; }
             set
             {
-                // Assignment works only after a formula object exists; the constructor always
-                // creates one, so this holds for instances built through it.
-                if (_formulaObj != null)
+                // A null value is ignored and the current formula object kept.
+                if (value != null)
                 {
                     bool modified = false;
                     if (_formulaObj != value) modified = true;

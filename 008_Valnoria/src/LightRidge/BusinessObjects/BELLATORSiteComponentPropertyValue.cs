@@ -351,7 +351,7 @@ namespace Valnoria.LightRidge.BusinessObjects
 			get {return this._formulaObj;}
 			set
 				{
-					if(null != this._formulaObj)
+					if(null != value)
 					{
 						bool isDirty = false;
 						if(this._formulaObj != value)

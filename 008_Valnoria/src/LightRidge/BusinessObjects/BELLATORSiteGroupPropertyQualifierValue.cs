@@ -365,10 +365,9 @@ namespace Valnoria.LightRidge.BusinessObjects
 			}
 			set
 			{
-				// The setter acts only when a formula object already exists; the constructor
-				// guarantees one. FormulaID is copied from the new object so the Formula column
-				// follows it.
-				if(_formulaObj != null)
+				// A null value is ignored and the current formula object kept. FormulaID is
+				// copied from the new object so the Formula column follows it.
+				if(value != null)
 				if(_formulaObj != value)
 				{
 					_formulaObj = value;
