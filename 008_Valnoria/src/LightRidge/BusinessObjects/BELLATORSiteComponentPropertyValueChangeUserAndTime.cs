@@ -424,8 +424,8 @@ namespace Valnoria.LightRidge.BusinessObjects
 
         /// <summary>
         /// Returns distinct component names for one run, in first-seen order. The property and
-        /// component lookups run for every record, including records from other runs, so each
-        /// record's property and component must resolve in BELLATORModel. Null names are left out.
+        /// component lookups run for every record, including records from other runs; records whose
+        /// property or component cannot be resolved are skipped. Null names are left out.
         /// </summary>
         public ArrayList GetSiteComponentsByRunID(string runID)
         {
@@ -435,7 +435,9 @@ namespace Valnoria.LightRidge.BusinessObjects
             {
                 BELLATORSiteComponentPropertyValueChangeUserAndTimeRecording lscpvchanges = enumList.Current as BELLATORSiteComponentPropertyValueChangeUserAndTimeRecording;
                 BELLATORSiteComponentProperty lscp = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromID(lscpvchanges.SiteComponentPropertyID);
+                if (lscp == null) continue;
                 BELLATORSiteComponent siteComponent = BELLATORModel.SiteComponentsObj.GetSiteComponentByID(lscp.ComponentID);
+                if (siteComponent == null) continue;
                 if (lscpvchanges.RunID == runID && !compNames.Contains(siteComponent.Name))
                 {
                     if (siteComponent.Name != null)
