@@ -93,7 +93,7 @@ namespace Valnoria.LightRidge.BusinessObjects
 
         /// <summary>
         /// Resolves the property and component for every item, not only those in the requested run,
-        /// so every item's references must exist in BELLATORModel. Names are distinct and in first-seen
+        /// and skips items whose references no longer resolve. Names are distinct and in first-seen
         /// order.
         /// </summary>
         public ArrayList GetSiteComponentsByRunID(string runID)
@@ -104,8 +104,8 @@ namespace Valnoria.LightRidge.BusinessObjects
             {
                 BELLATORSiteComponentPropertyValueChangeUserAndTime lscpvchanges = enumList.Current as BELLATORSiteComponentPropertyValueChangeUserAndTime;
                 BELLATORSiteComponentProperty lscp = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromID(lscpvchanges.SiteComponentPropertyID);
-                BELLATORSiteComponent siteComponent = BELLATORModel.SiteComponentsObj.GetSiteComponentByID(lscp.ComponentID);
-                if (lscpvchanges.RunID == runID && !compNames.Contains(siteComponent.Name))
+                BELLATORSiteComponent siteComponent = lscp == null ? null : BELLATORModel.SiteComponentsObj.GetSiteComponentByID(lscp.ComponentID);
+                if (siteComponent != null && lscpvchanges.RunID == runID && !compNames.Contains(siteComponent.Name))
                 {
                     if (siteComponent.Name != null)
                     {
