@@ -86,13 +86,15 @@ namespace Valnoria.LightRidge.BusinessObjects
         }
         /// <summary>
         /// If several values share the mode, the last one in the list wins because the loop does
-        /// not break. A null list from GetPropValuesByPropID throws here, as does an item that is
-        /// not an BELLATORSiteComponentPropertyValue.
+        /// not break. A null list from GetPropValuesByPropID returns null, while an item that is
+        /// not an BELLATORSiteComponentPropertyValue throws.
         /// </summary>
         public BELLATORSiteComponentPropertyValue GetPropValueBysiteCompAndModeID(string siteCompPropID, string modeID)
         {
             BELLATORSiteComponentPropertyValue propertyValue=null;
             List<IPropertyValue> lstPropValues = GetPropValuesByPropID(siteCompPropID);
+            if (lstPropValues == null)
+                return null;
             for (int i = 0; i < lstPropValues.Count; i++)
             {
                 BELLATORSiteComponentPropertyValue siteCompPropVal = lstPropValues[i] as BELLATORSiteComponentPropertyValue;
@@ -158,13 +160,13 @@ namespace Valnoria.LightRidge.BusinessObjects
         }
 
         /// <summary>
-        /// Only the ID index is cleared here. The property ID index keeps its entries after a Clear
-        /// and is emptied only by ClearCache.
+        /// Both the ID index and the property ID index are cleared here.
         /// </summary>
         protected override void OnClearComplete()
         {
             base.OnClearComplete();
             _propValHash.Clear();
+            _siteCompPropValueDict.Clear();
         }
         public override void ClearCache()
         {
