@@ -229,6 +229,11 @@ namespace Valnoria.LightRidge.BusinessObjects
 		{
 			base.OnClearComplete();
 			groupPropertyFracValHash.Clear();
+			_gPropValueFinder.Clear();
+			_groupPropertyValueObjecthash.Clear();
+			_groupPropValueByModeCompIdLkPropIdHash.Clear();
+			_siteCpntGrpdPropValDictionary.Clear();
+			_groupPropsDictionary.Clear();
 		}
 
 		/// <summary>
