@@ -679,13 +679,12 @@ namespace Valnoria.LightRidge.BusinessObjects
         public BELLATORFormula FormulaObj
         {
             get { return _formulaObj; }
-            // The assignment is ignored entirely while the current object is null. When it does
-            // take effect, FormulaID follows the new object's ID and the change handler is
-            // attached to the new object. The handler is not detached from the object being
-            // replaced.
+            // A null value is ignored and the current object kept. Otherwise FormulaID follows
+            // the new object's ID and the change handler is attached to the new object. The
+            // handler is not detached from the object being replaced.
             set 
             {
-                if (_formulaObj != null)
+                if (value != null)
                 {
                     _formulaObj = value;
                     this.FormulaID = _formulaObj.ID;
@@ -756,12 +755,11 @@ namespace Valnoria.LightRidge.BusinessObjects
         public BELLATORFormula ConversionFormulaObj
         {
             get { return _conversionFormulaObj; }
-            // This follows the same rules as FormulaObj: nothing happens while the current object
-            // is null, the ID is synced from the new object, and the handler is attached exactly
-            // once.
+            // This follows the same rules as FormulaObj: a null value is ignored, the ID is synced
+            // from the new object, and the handler is attached exactly once.
             set 
             {
-                if (_conversionFormulaObj != null)
+                if (value != null)
                 {
                     _conversionFormulaObj = value;
                     this.ConversionFormulaID = _conversionFormulaObj.ID;
@@ -879,12 +877,11 @@ namespace Valnoria.LightRidge.BusinessObjects
         public BELLATORFormula CustomFormulaObj
         {
             get { return _customFormulaObj; }
-            // This follows the same rules as FormulaObj: the assignment is ignored while the
-            // current object is null, and otherwise the ID is synced and the handler is attached
-            // once.
+            // This follows the same rules as FormulaObj: a null value is ignored, and otherwise
+            // the ID is synced and the handler is attached once.
             set
             {
-                if (_customFormulaObj != null)
+                if (value != null)
                 {
                     _customFormulaObj = value;
                     this.CustomFormulaID = _customFormulaObj.ID;

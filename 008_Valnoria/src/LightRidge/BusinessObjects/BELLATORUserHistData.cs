@@ -665,10 +665,9 @@ namespace Valnoria.LightRidge.BusinessObjects
             get { return _formulaObj; }
             set 
             {
-                // The check is on the formula currently held, not on the incoming value. The
-                // constructor always sets one, so the check passes unless the field has been
-                // cleared elsewhere.
-                if (_formulaObj != null)
+                // The check is on the incoming value. A null formula is ignored and the current
+                // one is kept, the same as FormulaID ignores null.
+                if (value != null)
                 {
                     // The new formula's ID is copied into FormulaID. A null ID leaves FormulaID
                     // unchanged, because FormulaID ignores null.
@@ -709,8 +708,8 @@ namespace Valnoria.LightRidge.BusinessObjects
             get { return _conversionFormulaObj; }
             set 
             {
-                // The guard tests the formula currently held, the same as FormulaObj.
-                if (_conversionFormulaObj != null)
+                // The guard tests the incoming value, the same as FormulaObj.
+                if (value != null)
                 {
                     _conversionFormulaObj = (BELLATORFormula)value;
                     // Keeps the saved ConversionFormulaID in step with the object that was
@@ -809,10 +808,10 @@ namespace Valnoria.LightRidge.BusinessObjects
             get { return _customFormulaObj; }
             set 
             {
-                // The guard tests the formula currently held. Unlike the other two formula
+                // The guard tests the incoming value. Unlike the other two formula
                 // setters, this one does not set a dirty flag for the object itself; only
                 // CustomFormulaID is marked.
-                if (_customFormulaObj != null)
+                if (value != null)
                 {
                     _customFormulaObj = (BELLATORFormula)value;
                     this.CustomFormulaID = _customFormulaObj.ID;
