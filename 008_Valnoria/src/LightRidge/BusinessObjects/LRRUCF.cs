@@ -101,10 +101,9 @@ namespace Valnoria.LightRidge.BusinessObjects
             get { return _conversionFormulaObj; }
             set
             {
-                // The new value is applied only when a formula object already exists; the
-                // constructor always creates one, so this holds unless the field is otherwise
-                // cleared.
-                if (_conversionFormulaObj != null)
+                // A null value is ignored, so the formula object created by the constructor is
+                // never cleared through this setter.
+                if (value != null)
                 {
                     _conversionFormulaObj = value;
                     //Need to update if the referenced formula changes
