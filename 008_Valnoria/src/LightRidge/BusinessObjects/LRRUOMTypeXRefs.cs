@@ -104,8 +104,9 @@ namespace Valnoria.LightRidge.BusinessObjects
         public override void ClearCache()
         {
             base.ClearCache();
-            // Only the type index is cleared here; the UOM-to-type map keeps its old entries.
+            // Both the type index and the UOM-to-type map are cleared here.
             if (uomTypeXRefsDict != null) uomTypeXRefsDict.Clear();
+            if (_dicrtUOMTypeforUOM != null) _dicrtUOMTypeforUOM.Clear();
         }
     }
 }
