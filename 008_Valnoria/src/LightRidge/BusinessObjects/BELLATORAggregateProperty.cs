@@ -436,7 +436,7 @@ namespace Valnoria.LightRidge.BusinessObjects
                     case "Description":
                         param.Value = this.Description; 
 						break; 
-                    case "HisttagID":
+                    case "HistTagID":
                         param.Value = this.HistTagID;
                         break;
                     case "ModeID":

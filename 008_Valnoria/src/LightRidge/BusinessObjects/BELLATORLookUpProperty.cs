@@ -287,8 +287,8 @@ namespace Valnoria.LightRidge.BusinessObjects
                 PropertyID = (string)drec["PropertyID"];
             if (!(drec["MaterialID"] == DBNull.Value))
                 MaterialID = (int)drec["MaterialID"];
-            // The column is read as lower-case "term" here, matching the data field name, while
-            // SetData matches the parameter name "Term".
+            // The column is read as lower-case "term" here, matching the data field name and the
+            // parameter name SetData matches.
             if (!(drec["term"] == DBNull.Value))
                 Term = (string)drec["term"];
             if (!(drec["EnthalpyMethod"] == DBNull.Value))
@@ -334,7 +334,7 @@ namespace Valnoria.LightRidge.BusinessObjects
                     case "MaterialID":
                         prm.Value = MaterialID;
                         break;
-                    case "Term":
+                    case "term":
                         prm.Value = Term;
                         break;
                     case "Base":

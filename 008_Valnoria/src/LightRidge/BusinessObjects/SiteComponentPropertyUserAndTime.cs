@@ -182,9 +182,10 @@ namespace Valnoria.LightRidge.BusinessObjects
                         dp.Value = ComponentID;
                         break;
 
-                    // The parameter here is named UOMTypeID, while the column read in CopyRecord
-                    // and the dirty flag both use "UOMType".
+                    // The parameter may be named UOMTypeID or "UOMType", the column name read in
+                    // CopyRecord and used by the dirty flag.
                     case "UOMTypeID":
+                    case "UOMType":
                         dp.Value = UOMTypeID;
                         break;
 
