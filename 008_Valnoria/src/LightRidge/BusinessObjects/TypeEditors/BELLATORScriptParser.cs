@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using Valnoria.BusinessObjects;
 using FunctionsLibrary;
 
@@ -64,10 +65,10 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
                 canAdd = false;
                 foreach (BELLATORFormulaParam obj in fParams)
                 {
-                    // A one-character parameter matches only when the next character is not an
-                    // uppercase A-Z and the two before it do not form "WF"; this indexes p - 2 and
-                    // p + 1, so the name must not sit at either end of the string.
-                    if (((obj.ParamName == stringToCharArray[p].ToString() && ((stringToCharArray[p + 1] > 90 || stringToCharArray[p + 1] < 65) && stringToCharArray[p - 1] != 'F' && stringToCharArray[p - 2] != 'W'))))
+                    // A one-character parameter matches only when a next character exists and is not an
+                    // uppercase A-Z and the two before it do not form "WF"; the neighbours are read
+                    // only where they exist.
+                    if (((obj.ParamName == stringToCharArray[p].ToString() && p + 1 < stringToCharArray.Length && ((stringToCharArray[p + 1] > 90 || stringToCharArray[p + 1] < 65) && (p < 2 || stringToCharArray[p - 1] != 'F' || stringToCharArray[p - 2] != 'W')))))
                     {
                         // Example: with A a non-constant parameter and a BELLATORHistDatas source, "A,"
                         // becomes "Double.Parse(A.InterfaceValue),".
@@ -137,24 +138,24 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
                 {
                     if (_param.SourceCollectioName == "Valnoria.LightRidge.BusinessObjects.BELLATORConstant")
                     {
-                        // String.Replace changes every occurrence, including ones inside a longer
-                        // name that contains this one.
-                        parsedString = parsedString.Replace(paramName, "Double.Parse(" + paramName + ".Value)");
+                        // Only whole names are replaced, not ones inside a longer name that
+                        // contains this one.
+                        parsedString = ReplaceWholeName(parsedString, paramName, "Double.Parse(" + paramName + ".Value)");
                     }
                     else
                     {
-                        parsedString = parsedString.Replace(paramName, "Double.Parse(" + paramName + ".InterfaceValue)");
+                        parsedString = ReplaceWholeName(parsedString, paramName, "Double.Parse(" + paramName + ".InterfaceValue)");
                     }
                 }
                 else if (dataSource.GetType() == typeof(BELLATORMasterComponents))
                 {
                     if (_param.SourceCollectioName == "Valnoria.LightRidge.BusinessObjects.BELLATORConstant")
                     {
-                        parsedString = parsedString.Replace(paramName, "Double.Parse(" + paramName + ".Value)");
+                        parsedString = ReplaceWholeName(parsedString, paramName, "Double.Parse(" + paramName + ".Value)");
                     }
                     else
                     {
-                        parsedString = parsedString.Replace(paramName, "Double.Parse(" + paramName + ".ActualPropertyValue)");
+                        parsedString = ReplaceWholeName(parsedString, paramName, "Double.Parse(" + paramName + ".ActualPropertyValue)");
                     }
                 }
             }
@@ -169,6 +170,12 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
             }
             parsedString = parseForLogicalOperation(parsedString);
             return parsedString;
+        }
+
+        private static string ReplaceWholeName(string text, string name, string replacement)
+        {
+            string pattern = "(?<![A-Za-z0-9_])" + Regex.Escape(name) + "(?![A-Za-z0-9_])";
+            return Regex.Replace(text, pattern, delegate(Match m) { return replacement; });
         }
 
         /// <summary>   
