@@ -112,10 +112,12 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 			//add the 'A' as a parameter to defaultly enable UOM conversions
 			bool hasParamA = false;
 			// A formula already counts as having its default parameter when any parameter has the
-			// user-function type as its source collection, whatever its name.
+			// user-function type as its source collection, whatever its name, or when a hist-data
+			// parameter already carries the default parameter's name.
 			foreach(BELLATORFormulaParam bellatorFormulaParam in bellatorFormulaParams)
 			{
-				if(bellatorFormulaParam.SourceCollectioName == typeof(LRRUCF).ToString())
+				if(bellatorFormulaParam.SourceCollectioName == typeof(LRRUCF).ToString()
+					|| (bellatorFormulaParam.SourceCollectioName == typeof(BELLATORHistData).ToString() && bellatorFormulaParam.ParamName == temp))
 					hasParamA = true;                    
 			}
 			if(!hasParamA)
@@ -643,10 +645,15 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
             string expression = this.synTaxBox.Text;
 			try
 			{
-				// This evaluates with the formula's own parameters, not the local copy.
+				// This evaluates with the local copy of the parameters.
 				// CalculateUpdated returns "Validation failed" instead of throwing for most
 				// errors, so this catch sees only the exceptions that escape it.
-				lblResult.Text = CalculateUpdated(this.formulaObj.Params,expression);
+				lblResult.Text = CalculateUpdated(this._localCopyOfParams,expression);
+				if(lblResult.Text == "Validation failed")
+				{
+					BELLATORMessagBox.ShowMessage("SID_INVAL_EXP");
+					return;
+				}
 			}
 			catch(Exception ex)
 			{
@@ -664,7 +671,8 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 				bellatorFormulaParam.SourceOBJID = BELLATORConversionFormulaDataStore.SourceObjectID;
 				bellatorFormulaParam.SourceCollectioName = typeof(BELLATORHistData).ToString();
 				bellatorFormulaParam.FormulaID = this.FormulaObj.ID;
-                this._localCopyOfParams.Add(bellatorFormulaParam);
+                if(!HasParamNamed(this._localCopyOfParams, bellatorFormulaParam.ParamName))
+                    this._localCopyOfParams.Add(bellatorFormulaParam);
 
 				BELLATORFormulaParam bellatorFormulaParam2 = new BELLATORFormulaParam();
 
@@ -672,7 +680,8 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 				bellatorFormulaParam2.SourceOBJID = BELLATORConversionFormulaDataStore.SourceObjectID;
 				bellatorFormulaParam2.SourceCollectioName = typeof(BELLATORHistData).ToString();
 				bellatorFormulaParam2.FormulaID = this.FormulaObj.ID;
-                this._localCopyOfParams.Add(bellatorFormulaParam2);
+                if(!HasParamNamed(this._localCopyOfParams, bellatorFormulaParam2.ParamName))
+                    this._localCopyOfParams.Add(bellatorFormulaParam2);
 			
 				this.FormulaObj.Params = this._localCopyOfParams;					
 				this.FormulaObj.FormulaDescription = txtFormulaDesc.Text;
@@ -918,7 +927,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 			if (sPreSub.Length > 1)
 			{
 				string _sSubstr = sPreSub[0].ToString(SymConverter.Culture);
-				string[] sOps = _sSubstr.Split(new char[] { '=', '>', '<' });
+				string[] sOps = _sSubstr.Split(new char[] { '=', '>', '<' }, StringSplitOptions.RemoveEmptyEntries);
 
 				int _iCompGreaterthan = _sSubstr.IndexOf('>');
 				int _iCompLessthan = _sSubstr.IndexOf('<');
@@ -948,14 +957,14 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 						try
 						{
 
-							// The value computed here is not used by the comparisons below. '>'
-							// and '<' convert the parameter's CurrentValue to a number, so a null
-							// or non-numeric value ends in "Validation failed".
+							// The comparisons below use the value computed here. '>' and '<'
+							// convert it to a number, so a non-numeric value ends in
+							// "Validation failed".
 							string spanCurrValue = GetCurrentValueInUIUOM(bellatorFormulaParam);
 							switch (_strComparator)
 							{
 								case ">":
-									double _iCurrentVariableValue = Convert.ToDouble(bellatorFormulaParam.CurrentValue, SymConverter.Culture);
+									double _iCurrentVariableValue = Convert.ToDouble(spanCurrValue, SymConverter.Culture);
 									double _iCompareValue = Convert.ToDouble(_sData, SymConverter.Culture);
 									if (_iCurrentVariableValue > _iCompareValue)
 									{
@@ -966,7 +975,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 										return _sIfTrueFalse[1].ToString(SymConverter.Culture);
 									}
 								case "<":
-									double _iCurrentValue = Convert.ToDouble(bellatorFormulaParam.CurrentValue, SymConverter.Culture);
+									double _iCurrentValue = Convert.ToDouble(spanCurrValue, SymConverter.Culture);
 									double _iComparedValue = Convert.ToDouble(_sData, SymConverter.Culture);
 									if (_iCurrentValue < _iComparedValue)
 									{
@@ -976,13 +985,13 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 									{
 										return _sIfTrueFalse[1].ToString(SymConverter.Culture);
 									}
-								// '=' compares strings exactly. For example, a CurrentValue of
+								// '=' compares strings exactly. For example, a value of
 								// "5.0" does not equal "5". A null CurrentValue is stored back
 								// into the parameter as "0", so the change outlasts this call.
 								case "=":
 									if (bellatorFormulaParam.CurrentValue == null)
 										bellatorFormulaParam.CurrentValue = "0";
-									if (bellatorFormulaParam.CurrentValue == _sData)
+									if (spanCurrValue == _sData)
 									{
 										return _sIfTrueFalse[0].ToString(SymConverter.Culture);
 									}
@@ -1180,6 +1189,15 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 			}
 			return convertedValue;
 		}
+		private bool HasParamNamed(BELLATORFormulaParams formulaParams, string paramName)
+		{
+			foreach(BELLATORFormulaParam formulaParam in formulaParams)
+			{
+				if(formulaParam.ParamName == paramName)
+					return true;
+			}
+			return false;
+		}
 		private bool Validate(string input)
 		{
 			try
@@ -1245,7 +1263,11 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
                 this.synTaxBox.Text += bellatorConstant.Name.ToString(SymConverter.Culture);
 
 				//Get the current setted params into this local variable 
-                this._localCopyOfParams = this.FormulaObj.Params;
+                foreach(BELLATORFormulaParam formulaParam in this.FormulaObj.Params)
+                {
+                    if(!HasParamNamed(this._localCopyOfParams, formulaParam.ParamName))
+                        this._localCopyOfParams.Add(formulaParam);
+                }
 
 				foreach(BELLATORFormulaParam bellatorFormulaParam in this._localCopyOfParams)
 				{
@@ -1280,7 +1302,11 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
                 this.synTaxBox.Text += bellatorConstant.Name.ToString(SymConverter.Culture);
 
 				//Get the current setted params into this local variable 
-                this._localCopyOfParams = this.FormulaObj.Params;
+                foreach(BELLATORFormulaParam formulaParam in this.FormulaObj.Params)
+                {
+                    if(!HasParamNamed(this._localCopyOfParams, formulaParam.ParamName))
+                        this._localCopyOfParams.Add(formulaParam);
+                }
 
 				foreach(BELLATORFormulaParam bellatorFormulaParam in this._localCopyOfParams)
 				{
