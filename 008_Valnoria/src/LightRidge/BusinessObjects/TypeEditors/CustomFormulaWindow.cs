@@ -998,11 +998,10 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 			{		
 				if(e.Action == Syncfusion.Grouping.CurrentRecordAction.RecordChanged)
 				{					
-					// Assumes every linked SourceOBJID is in objectIDNodeMap; the indexer throws
-					// when the key is missing.
-					if(bellatorFormulaParam.SourceOBJID != null)
+					// A linked SourceOBJID found in objectIDNodeMap selects its tag node.
+					TreeNode tr;
+					if(bellatorFormulaParam.SourceOBJID != null && objectIDNodeMap.TryGetValue(bellatorFormulaParam.SourceOBJID, out tr))
 					{
-						TreeNode tr = (TreeNode)objectIDNodeMap[bellatorFormulaParam.SourceOBJID];
 						this.trvModel.SelectedNode = tr;
 					}
 					else
@@ -1041,16 +1040,15 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
                 // with the same ID is added before any validation, so it stays in the model even
                 // if the save returns early.
                 BELLATORHistData bellatorHistData = BELLATORModel.HistDatas.GetHistDataFromHistTagUID(BELLATORFormulaDataStore.SourceObjectID);
+                // Always evaluated so _parameters is filled; a null result aborts the save and
+                // leaves the dialog open. The result is stored only when
+                // BELLATORFormulaDataStore.SourceObjectID maps to a hist data record.
+                object result = Validate();
+                if (result == null)
+                    return;
                 if (bellatorHistData != null)
                 {
-                    // Only evaluated when BELLATORFormulaDataStore.SourceObjectID maps to a hist data
-                    // record; a null result then aborts the save and leaves the dialog open, but a
-                    // failed lookup skips evaluation entirely and saves anyway.
-                    object result = Validate();
-                    if (result != null)
-                        bellatorHistData.InterfaceValue = result.ToString();
-                    else
-                        return;
+                    bellatorHistData.InterfaceValue = result.ToString();
 				}
 				// The success message is shown before the params and the formula fields are
 				// written.
