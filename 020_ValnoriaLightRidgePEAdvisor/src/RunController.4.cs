@@ -463,15 +463,22 @@ namespace Valnoria.LightRidge.PEAdvisor
             if (strsplitparamSpecialExpr.Length > 1)
             {
                 string logicConditionalExpression = strsplitparamSpecialExpr[0].ToString(SymConverter.Culture);
-                String[] paramsplitSpecialLogicExpr = logicConditionalExpression.Split('=', '>', '<');
-                // The comparison type is picked in the fixed order '>', '<', '=' by presence, not
-                // by position. A condition holding both '>' and '=' (for example "a >= 5") is
-                // treated as '>', and the split on '=' and '>' leaves an empty element at index 1.
+                String[] paramsplitSpecialLogicExpr = logicConditionalExpression.Split(new char[] { '=', '>', '<' }, StringSplitOptions.RemoveEmptyEntries);
+                // The comparison type is picked in the fixed order '>=', '<=', '>', '<', '=' by
+                // presence, not by position.
                 int greaterthancompareExprIndex = logicConditionalExpression.IndexOf('>');
                 int lessthancompareExprIndex = logicConditionalExpression.IndexOf('<');
                 int equaltocompareExprIndex = logicConditionalExpression.IndexOf('=');
                 string compareExprType = null;
-                if (greaterthancompareExprIndex != -1)
+                if (logicConditionalExpression.IndexOf(">=") != -1)
+                {
+                    compareExprType = ">=";
+                }
+                else if (logicConditionalExpression.IndexOf("<=") != -1)
+                {
+                    compareExprType = "<=";
+                }
+                else if (greaterthancompareExprIndex != -1)
                 {
                     compareExprType = ">";
                 }
@@ -666,6 +673,20 @@ namespace Valnoria.LightRidge.PEAdvisor
                                     {
                                         result = paramsplitSpecialExpr[1].ToString(SymConverter.Culture);
                                     }
+                                    break;
+
+                                case ">=":
+                                    if (Convert.ToDouble(param_value, SymConverter.Culture) >= Convert.ToDouble(specialExprParamValue, SymConverter.Culture))
+                                        result = paramsplitSpecialExpr[0].ToString(SymConverter.Culture);
+                                    else
+                                        result = paramsplitSpecialExpr[1].ToString(SymConverter.Culture);
+                                    break;
+
+                                case "<=":
+                                    if (Convert.ToDouble(param_value, SymConverter.Culture) <= Convert.ToDouble(specialExprParamValue, SymConverter.Culture))
+                                        result = paramsplitSpecialExpr[0].ToString(SymConverter.Culture);
+                                    else
+                                        result = paramsplitSpecialExpr[1].ToString(SymConverter.Culture);
                                     break;
 
                                 case "=":

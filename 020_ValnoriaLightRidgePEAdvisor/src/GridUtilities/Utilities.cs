@@ -452,13 +452,21 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
                 conditionString = formulas[0].ToString(SymConverter.Culture);
                 // Splitting on '=', '>' and '<' gives the parameter name as the first part and the
                 // compared literal as the second.
-                String[] conditions = conditionString.Split(new char[] { '=', '>', '<' });
+                String[] conditions = conditionString.Split(new char[] { '=', '>', '<' }, StringSplitOptions.RemoveEmptyEntries);
                 int GTIndex = conditionString.IndexOf('>');
                 int LTIndex = conditionString.IndexOf('<');
                 int EqIndex = conditionString.IndexOf('=');
                 String conditionOperator = null;
-                // When several operators appear, '>' is taken first, then '<', then '='.
-                if (GTIndex != -1)
+                // When several operators appear, '>=' is taken first, then '<=', '>', '<' and '='.
+                if (conditionString.IndexOf(">=") != -1)
+                {
+                    conditionOperator = ">=";
+                }
+                else if (conditionString.IndexOf("<=") != -1)
+                {
+                    conditionOperator = "<=";
+                }
+                else if (GTIndex != -1)
                 {
                     conditionOperator = ">";
                 }
@@ -557,6 +565,20 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
                                             result = values[1].ToString(SymConverter.Culture);
                                         break;
                                     }
+
+                            case ">=":
+                                if (Convert.ToDouble(valueforComparison, SymConverter.Culture) >= Convert.ToDouble(conditionObject2, SymConverter.Culture))
+                                    result = values[0].ToString(SymConverter.Culture);
+                                else
+                                    result = values[1].ToString(SymConverter.Culture);
+                                break;
+
+                            case "<=":
+                                if (Convert.ToDouble(valueforComparison, SymConverter.Culture) <= Convert.ToDouble(conditionObject2, SymConverter.Culture))
+                                    result = values[0].ToString(SymConverter.Culture);
+                                else
+                                    result = values[1].ToString(SymConverter.Culture);
+                                break;
 
                             case "=":
                                 // '=' compares the text exactly, so "5" and "5.0" count as

@@ -867,7 +867,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 			string _formulaUserID = FormulaObj.UserID;
 			// Locking applies only when an expression already exists. A new, empty formula can be
 			// edited by anyone.
-			if(synTaxBox.Text != null && synTaxBox.Text != "")
+			if(FormulaObj.Expression != null && FormulaObj.Expression != "")
 			{
 				//If the current user is not a Admin (whose user roletype id is 1)
 				//then he can't modify the formula expression which another user has entered
@@ -878,6 +878,8 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 					{
 						btnAddToParams.Enabled = false;
 						btnlistformulas.Enabled = false;
+						btnFormulaDelete.Enabled = false;
+						button1.Enabled = false;
 						btnselect.Enabled = false;
 						btnSelectObj.Enabled = false;
 						// Only these controls are disabled. The expression box and Cancel stay
@@ -1777,7 +1779,8 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 					string interfaceUnit = hData.InterfaceUnits;
 					// The calculated value is in interface units and is stored back in model
 					// units.
-					hData.InterfaceValue = ConvertUOM(interfaceUnit, modelUnit, currentValue);
+					if(FormulaObj.IsFormula)
+						hData.InterfaceValue = ConvertUOM(interfaceUnit, modelUnit, currentValue);
 				}
 			}		
 			if(dataSource.ItemType == typeof(BELLATORMasterComponent))
@@ -1803,7 +1806,8 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 						string valueUOM = objCompProp.GetUIUOMID();
 						// The calculated value is in user-interface units and is stored back in
 						// the value's own unit.
-						pValue.PropertyValue = ConvertUOM(valueUOM, pValue.GetUOMID(), currentValue);
+						if(FormulaObj.IsFormula)
+							pValue.PropertyValue = ConvertUOM(valueUOM, pValue.GetUOMID(), currentValue);
 					}
 				}
 				//if the context is siteCompProperty then the Group property or QualifierValue can never be a record
@@ -2424,12 +2428,11 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 					return false;
 				}
 			}
-			// ParseIt is outside the try block, so a parse failure propagates to btnOK_Click
-			// instead of returning false.
+			// ParseIt is inside the try block, so a parse failure returns false.
 			Evaluator.Variables = new Hashtable();
-			Evaluator.ParseIt(input);
 			try
 			{
+				Evaluator.ParseIt(input);
 				CalculateFunctionsExpression(input, formulaParams);
 				return true;
 			}
@@ -2461,14 +2464,22 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 			if(parts.Length > 1)
 			{
 				string condition = parts[0].ToString(SymConverter.Culture);
-				string[] operands = condition.Split(new char[]{'=','>','<'});
+				string[] operands = condition.Split(new char[]{'=','>','<'}, StringSplitOptions.RemoveEmptyEntries);
 				int greaterIndex = condition.IndexOf('>');
 				int lessIndex = condition.IndexOf('<');
 				int equalIndex = condition.IndexOf('=');
 				string compareOperator = null;
-				// The operator is picked by first presence, in the order '>', '<', '='. It is not
+				// The operator is picked by first presence, in the order '>=', '<=', '>', '<', '='. It is not
 				// picked by its position in the condition.
-				if(greaterIndex != -1)
+				if(condition.IndexOf(">=") != -1)
+				{
+					compareOperator = ">=";
+				}
+				else if(condition.IndexOf("<=") != -1)
+				{
+					compareOperator = "<=";
+				}
+				else if(greaterIndex != -1)
 				{
 					compareOperator = ">";
 				}
@@ -2507,6 +2518,18 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 									return results[1].ToString(SymConverter.Culture);
 								case "<":
 									if(Convert.ToDouble(param.CurrentValue, SymConverter.Culture) < Convert.ToDouble(compareValue, SymConverter.Culture))
+									{
+										return results[0].ToString(SymConverter.Culture);
+									}
+									return results[1].ToString(SymConverter.Culture);
+								case ">=":
+									if(Convert.ToDouble(param.CurrentValue, SymConverter.Culture) >= Convert.ToDouble(compareValue, SymConverter.Culture))
+									{
+										return results[0].ToString(SymConverter.Culture);
+									}
+									return results[1].ToString(SymConverter.Culture);
+								case "<=":
+									if(Convert.ToDouble(param.CurrentValue, SymConverter.Culture) <= Convert.ToDouble(compareValue, SymConverter.Culture))
 									{
 										return results[0].ToString(SymConverter.Culture);
 									}
@@ -3115,7 +3138,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 								{
 									if(param.SourceOBJID == BELLATORFormulaDataStore.SourcePropertyID)
 									{
-										string mode = null;
+										string mode = param.ModeID;
 										if(BELLATORFormulaDataStore.ModeID != param.ModeID)
 										{
 											result1 = BELLATORMessagBox.ShowMessage("SID_SOURCE_MODE_DIFF", "SID_LABLE", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
@@ -3129,9 +3152,8 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 												}
 											}
 											else {
-												// mode stays null when the modes already match. It
-												// also stays null when the user answers Yes while no
-												// mode was selected.
+												// When the user answers No, the current source mode
+												// is used.
 												mode = BELLATORFormulaDataStore.ModeID;
 											}
 										}
