@@ -54,8 +54,8 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 
         /// <summary>
         /// Builds the tree only on first use or when Nodes is empty. Clearing Nodes is the way to
-        /// force a reload from the current BELLATORFormulaDataStore. ObjectIDNodeMap is not cleared
-        /// here, so a rebuild into the same map meets keys that are already present.
+        /// force a reload from the current BELLATORFormulaDataStore. ObjectIDNodeMap is cleared
+        /// before a rebuild, so the map holds only the nodes of the new tree.
         /// </summary>
         public static FormulaWndTreeView GetInstance()
         {
@@ -74,6 +74,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
             }
             else if (formulaWindoTreeView.Nodes.Count == 0)
             {
+                formulaWindoTreeView.objectIDNodeMap.Clear();
                 formulaWindoTreeView.PreLodeTreeActions();
                 formulaWindoTreeView.InitializeTree();
                 formulaWindoTreeView.InitializeAggTree();
