@@ -1133,9 +1133,9 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 				}
 			}
 			// Drops the trailing comma after the last chosen name, so "MAX(a,b," becomes
-			// "MAX(a,b". If no name was chosen there is no comma, LastIndexOf returns -1, and
-			// Remove throws.
-			function = function.Remove(function.LastIndexOf(","),1);			
+			// "MAX(a,b". If no name was chosen there is no comma and nothing is removed.
+			if(function.EndsWith(","))
+				function = function.Remove(function.LastIndexOf(","),1);
 			// ADD Closing parentheses to the function
 			function = function + ")";
 			textBox1.Text = function +";";
@@ -1169,7 +1169,8 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 				}
 				
 			}
-			function = function.Remove(function.LastIndexOf(","),1);			
+			if(function.EndsWith(","))
+				function = function.Remove(function.LastIndexOf(","),1);
 			// ADD Closing parentheses to the function
 			function = function + ")";
 			textBox1.Text = function +";";
@@ -1200,7 +1201,8 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 				
 				}
 			}
-			function = function.Remove(function.LastIndexOf(","),1);			
+			if(function.EndsWith(","))
+				function = function.Remove(function.LastIndexOf(","),1);
 			// ADD Closing parentheses to the function
 			function = function + ")";
 			textBox1.Text = function +";";
@@ -1235,7 +1237,8 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 				
 				}
 			}
-			function = function.Remove(function.LastIndexOf(","),1);			
+			if(function.EndsWith(","))
+				function = function.Remove(function.LastIndexOf(","),1);
 			// ADD Closing parentheses to the function
 			function = function + ")";
 			textBox1.Text = function +";";
@@ -1267,7 +1270,8 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 					
 				}
 			}
-			function = function.Remove(function.LastIndexOf(","),1);			
+			if(function.EndsWith(","))
+				function = function.Remove(function.LastIndexOf(","),1);
 			// ADD Closing parentheses to the function
 			function = function + ")";
 			textBox1.Text = function +";";
@@ -1300,7 +1304,8 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 				}
 			}
 
-			function = function.Remove(function.LastIndexOf(","),1);			
+			if(function.EndsWith(","))
+				function = function.Remove(function.LastIndexOf(","),1);
 			// ADD Closing parentheses to the function
 			function = function + ")";
 			textBox1.Text = function +";";
@@ -1316,7 +1321,12 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 			string function = "SIN(";
 			
 			UserControlEnterValues ucEG = addedControl[0] as UserControlEnterValues;
-			// SelectedItem is null until a parameter is chosen in row 0, and ToString then throws.
+			// SelectedItem is null until a parameter is chosen in row 0.
+			if(ucEG.comboBox1.SelectedItem == null)
+			{
+				MessageDispatcher.BELLATORMessagBox.ShowMessage(this , "SID_INVALID_FUNCTION_PARAM" , "SID_LABLE" , MessageBoxButtons.OKCancel , MessageBoxIcon.Stop);
+				return;
+			}
 			function = function + ucEG.comboBox1.SelectedItem.ToString();
 			// ADD Closing parentheses to the function
 			function = function + ")";
@@ -1331,6 +1341,11 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 		{
 			//ADD function and outer begining parentheses
 			string function = "COS(";
+			if((addedControl[0] as UserControlEnterValues).comboBox1.SelectedItem == null)
+			{
+				MessageDispatcher.BELLATORMessagBox.ShowMessage(this , "SID_INVALID_FUNCTION_PARAM" , "SID_LABLE" , MessageBoxButtons.OKCancel , MessageBoxIcon.Stop);
+				return;
+			}
 			
 			UserControlEnterValues ucEG = addedControl[0] as UserControlEnterValues;
 			function = function + ucEG.comboBox1.SelectedItem.ToString();
@@ -1351,9 +1366,9 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 			UserControlPowerXtoY ucXY = addedControl[FunctionName] as UserControlPowerXtoY;
 			if(ucXY.Visible)
 			{
-				if(ucXY.cmbXParam.SelectedItem.ToString() != "" && ucXY.cmbXParam.SelectedItem.ToString() !=null)
+				if(ucXY.cmbXParam.SelectedItem != null && ucXY.cmbXParam.SelectedItem.ToString() != "")
 				{
-					if(ucXY.cmbYParam.SelectedItem.ToString() != "" && ucXY.cmbYParam.SelectedItem.ToString() !=null)
+					if(ucXY.cmbYParam.SelectedItem != null && ucXY.cmbYParam.SelectedItem.ToString() != "")
 					{
 						// Both names are added with a trailing comma, which the Remove below
 						// strips again, giving "PowerOfXToY(x,y)".
@@ -1362,7 +1377,8 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 				}
 			}
 		
-			function = function.Remove(function.LastIndexOf(","),1);			
+			if(function.EndsWith(","))
+				function = function.Remove(function.LastIndexOf(","),1);
 			// ADD Closing parentheses to the function
 			function = function + ")";
 			textBox1.Text = function +";";
