@@ -295,14 +295,15 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
         }
 
         /// <summary>
-        /// Scans the whole formula collection, not just the filtered rows, and stops at the first
+        /// Scans the formulas shown for the current source collection and stops at the first
         /// ticked formula; if none is ticked, Exp and FormulaParams keep their previous values.
         /// </summary>
         private void btnok_Click(object sender, EventArgs e)
         {
-            foreach (BELLATORFormula obj in _bellatorFormulas)
+            foreach (Record rec in gridFormulas.Table.Records)
             {
-                if (obj.UseExpression)
+                BELLATORFormula obj = rec.GetData() as BELLATORFormula;
+                if (obj != null && obj.UseExpression)
                 {
                     Exp = obj.Expression;
                     FormulaParams = obj.Params;
