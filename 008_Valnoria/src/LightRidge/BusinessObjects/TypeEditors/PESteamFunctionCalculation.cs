@@ -704,11 +704,10 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
             LRRPESteamFormula pesteamFact = BELLATORModel.PESteamFormulaObj.GetFormulaObjFromID(fParam.PESteamFormulaID);
             LRRPESteamFormulaParams localCopyOfPEParams = pesteamFact.Params;
             string strExpression = pesteamFact.Expression;
-            // The method name is everything before the first '('; it is used as-is as the hash
-            // key, while keys are stored upper-cased, so an expression whose name differs in case
-            // finds no entry and mInfo is null.
+            // The method name is everything before the first '('; it is upper-cased to match the
+            // hash keys, which are stored upper-cased, so the lookup ignores the name's case.
             string[] splitParams = strExpression.Split('(');
-            string methodName = splitParams[0];
+            string methodName = splitParams[0].ToUpper();
             // A null mInfo makes EvaluatePESteamFunction throw on mInfo.Name outside any try
             // block, so an unknown function name propagates as an exception rather than returning
             // "0".
