@@ -1026,10 +1026,12 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 
         /// <summary>
         /// This moves the suggested name between the two boxes so that only one of them holds it.
-        /// It throws if no function or parameter is selected yet.
+        /// It does nothing if no function or parameter is selected yet.
         /// </summary>
         private void chkboxUsedAsConstant_CheckedChanged(object sender, EventArgs e)
         {
+            if (this.cmbPEFunctions.SelectedItem == null || this.cmbFunctionParam.SelectedItem == null)
+                return;
             string name = this.cmbPEFunctions.SelectedItem.ToString();
             string paramName = this.cmbFunctionParam.SelectedItem.ToString();
             MethodInfo mi = peFunctionMethodHash[name] as MethodInfo;
@@ -1108,8 +1110,8 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
                     param.UOM = uomID;
                     
                     // The value is converted from historian units to interface units. When
-                    // interface units are missing, ConvertUOM receives "null" as the target ID.
-                    param.CurrentValueInUIUOM = ConvertUOM(histUOM, iuom, param.CurrentValue);
+                    // interface units are missing, the historian units are the target, so the value is kept.
+                    param.CurrentValueInUIUOM = ConvertUOM(histUOM, iuom == "null" ? histUOM : iuom, param.CurrentValue);
                     param.UIUOM = uomID;
 
 
@@ -1427,7 +1429,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
                     // Which key form is used depends on the same ShowGroupedAttributes and
                     // ObjectSource settings that decided how the tree was built. The lookup only
                     // succeeds when both sides agree.
-                    if ((BELLATORFormulaDataStore.ShowGroupedAttributes) && (BELLATORFormulaDataStore.ObjectSource != typeof(BELLATORAggregatePropertyValue).ToString()) && (BELLATORFormulaDataStore.ObjectSource != typeof(BELLATORAggregateGroupedProperty).ToString()))
+                    if ((BELLATORFormulaDataStore.ShowGroupedAttributes) && (BELLATORFormulaDataStore.ObjectSource != typeof(BELLATORAggregatePropertyValue).ToString()) && (BELLATORFormulaDataStore.ObjectSource != typeof(BELLATORAggregateGroupedPropertyValue).ToString()))
                     {
                         string qualifierOBJID = selPESteamFormulaParam.SourceLookUpQualifierID == null ? "" : selPESteamFormulaParam.SourceLookUpQualifierID;
                         if (selPESteamFormulaParam.SourceCollectioName != "Valnoria.LightRidge.BusinessObjects.BELLATORConstant")
@@ -1445,10 +1447,13 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
                     {
                         // This key is SourceOBJID followed by ModeID, the same form ChildTree uses
                         // for site-component and aggregate property nodes. For example, "P7" +
-                        // "M1" gives "P7M1". A constant param has no such node, so the indexer
-                        // throws if this branch is reached for one.
-                        System.Windows.Forms.TreeNode tn = objectIDNodeMap[selPESteamFormulaParam.SourceOBJID + selPESteamFormulaParam.ModeID];
-                        trvModel.SelectedNode = tn;
+                        // "M1" gives "P7M1". A constant param has no such node, so no lookup
+                        // is made for one.
+                        if (selPESteamFormulaParam.SourceCollectioName != typeof(BELLATORConstant).ToString())
+                        {
+                            System.Windows.Forms.TreeNode tn = objectIDNodeMap[selPESteamFormulaParam.SourceOBJID + selPESteamFormulaParam.ModeID];
+                            trvModel.SelectedNode = tn;
+                        }
                     }
                     // Selecting a constant row loads it into the constant boxes for editing. Any
                     // other row clears them so that Add creates a new constant.
@@ -1618,8 +1623,8 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 
             }
 
-            // Only formulas that did not come with the parent formula are added to the model
-            // collection, which keeps existing ones from being added twice.
+            // Only formulas not yet registered, by the parent formula or an earlier save, are added
+            // to the model collection, which keeps existing ones from being added twice.
             if (!_createdPESteamFormulas.ContainsKey(PESteamFormula.ID))
             {
                 BELLATORModel.PESteamFormulaObj.Add(this.PESteamFormula);
@@ -1656,8 +1661,8 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
             BELLATORFormulaParam param = null;
             foreach (LRRPESteamFormula peForumulaLocal in _savedPESteamFormulas.Values)
             {
-                // A formula that was not loaded in the constructor gets a new parent param. A
-                // formula that was loaded reuses the param in the parent window's local copy whose
+                // A formula that is not yet registered gets a new parent param and is registered. A
+                // registered formula reuses the param in the parent window's local copy whose
                 // PESteamFormulaID matches.
                 if (!_createdPESteamFormulas.ContainsKey(peForumulaLocal.ID))
                 {
@@ -1674,6 +1679,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
                     param.Description = "Represented PE-Steam Function " + peForumulaLocal.FormulaName;
                     param.IsPESteamParam = true;
                     _fParams.Add(param);
+                    _createdPESteamFormulas.Add(peForumulaLocal.ID, peForumulaLocal);
 
                     // The existing-formula combo is bound here only on the first save of a dialog
                     // that opened with no existing params. In the other case the constructor has
