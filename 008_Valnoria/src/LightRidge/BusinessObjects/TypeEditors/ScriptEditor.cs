@@ -384,7 +384,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 
                                         MarkFirstTime = false;
                                     }
-                                    GP.Add(row.ParamName, va);
+                                    GP.Add(row.ParamName, v);
                                 }
                                 else
                                 {
@@ -420,7 +420,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 
                                 MarkFirstTime = false;
                             }
-                            GP.Add(row.ParamName, va);
+                            GP.Add(row.ParamName, v);
                         }
                     }
                     if (row.SourceCollectioName == typeof(BELLATORHistData).ToString())
