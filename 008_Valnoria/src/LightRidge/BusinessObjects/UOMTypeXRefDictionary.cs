@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Resources;
+using System.Runtime.Serialization;
 using System.Windows.Forms;
 using System.Xml.Xsl;
 using System.Xml.Serialization;
@@ -17,6 +18,15 @@ namespace Valnoria.LightRidge.BusinessObjects
 		/// Default Constructor
 		/// </summary>
 		public UOMTypeXRefDictionary() : base()
+		{
+		}
+
+		/// <summary>
+		/// Serialization Constructor
+		/// </summary>
+		/// <param name="info"></param>
+		/// <param name="context"></param>
+		protected UOMTypeXRefDictionary(SerializationInfo info, StreamingContext context) : base(info, context)
 		{
 		}
 
