@@ -685,9 +685,9 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
                                     }
                                     else
                                     {
-                                        double res = Convert.ToDouble(propertyValue);
+                                        double res = Convert.ToDouble(propertyValue, SymConverter.Culture);
                                         
-                                        propertyValue = res.ToString("N", SymConverter.Culture);
+                                        propertyValue = res.ToString("N" + minPrecision.ToString(), SymConverter.Culture);
 
                                         return propertyValue;
                                     }
