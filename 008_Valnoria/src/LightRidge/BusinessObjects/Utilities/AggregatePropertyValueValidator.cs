@@ -175,6 +175,7 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
 						errCode |= ErrorCode.IS_RECORDED;
 
 					//for difficulty search dependant properties....					
+					Color evvForeColor = Color.Empty;
 					string uomTypeID = bellatorAggprop.UOMTypeID;
 					// A matching enumerated value with a non-zero colour sets the fore colour,
 					// read as an ARGB integer.
@@ -196,7 +197,7 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
 										if(colourCode != 0)
 										{
 											Color colourCodeColor = Color.FromArgb(colourCode);
-											bellatorAggregatePropValue.ForeColor = colourCodeColor;
+											evvForeColor = colourCodeColor;
 										}
 									}
 								}		
@@ -207,7 +208,7 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
 					cc3.SetColor(errCode);
 					bellatorAggregatePropValue.BackColor = cc3.BackColor;
 					bellatorAggregatePropValue.GraphicsBackGroundColor = cc3.GraphicsBackGroundColor;
-					bellatorAggregatePropValue.ForeColor = cc3.ForeColor;
+					bellatorAggregatePropValue.ForeColor = evvForeColor.IsEmpty ? cc3.ForeColor : evvForeColor;
 					bellatorAggregatePropValue.BorderColor = cc3.BorderColor;
 					bellatorAggregatePropValue.BorderThickness = cc3.BorderThickness;
 					bellatorAggregatePropValue.ErrCode = errCode;
