@@ -181,9 +181,9 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
 
 			if(histDataUID!=null)
 			{
-				// The history record is used without a null check. A mapping whose tag has no
-				// history data throws here.
+				// A mapping whose tag has no history data gives NONE.
 				BELLATORHistData bellatorHistData =BELLATORModel.HistDatas.GetHistDataFromHistTagUID(histDataUID);
+				if(bellatorHistData == null) return ErrorCode.NONE;
 
 				String tagImpID=bellatorHistData.TagImportanceID;
 				String datQuality = bellatorHistData.DataQuality;
@@ -567,9 +567,9 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
 								else
 								{
 									// Fractions already within precision are reformatted with "N"
-									// using the culture's current digit count.
-									double doubleVal = Convert.ToDouble(csvValue);
-									csvValue = doubleVal.ToString(@"N",SymConverter.Culture);
+									// using the type's decimal places.
+									double doubleVal = Convert.ToDouble(csvValue, SymConverter.Culture);
+									csvValue = doubleVal.ToString(@"N" + decimalPlaces, SymConverter.Culture);
 									return csvValue;
 								}
 							}
