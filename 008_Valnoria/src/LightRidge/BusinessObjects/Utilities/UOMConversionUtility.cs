@@ -185,11 +185,10 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
                                             else
                                             {
                                                 // This path uses the thread's current culture, not
-                                                // the shared culture, and "N" pads to the culture's
-                                                // current digit count. With scale 3, "2.5" becomes
-                                                // "2.50" if that count is 2.
+                                                // the shared culture, and the format pads to the
+                                                // scale. With scale 3, "2.5" becomes "2.500".
                                                 double doubleValue = Convert.ToDouble(roundOffValue);
-                                                roundOffValue = doubleValue.ToString("N", SymConverter.Culture);
+                                                roundOffValue = doubleValue.ToString("N" + scale.ToString(SymConverter.Culture), SymConverter.Culture);
                                             }
                                         }
                                         else
