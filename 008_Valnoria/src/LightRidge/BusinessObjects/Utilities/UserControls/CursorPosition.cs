@@ -31,7 +31,7 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities.UserControls
         {
             int num = GetCorrection(e, index);
             // GetLineFromCharIndex is zero-based, so adding 1 gives a 1-based line.
-            return ((e.GetLineFromCharIndex(index) - num) + 1);
+            return (e.GetLineFromCharIndex(index - num) + 1);
         }
         public static int Column(RichTextBox e, int index1)
         {
