@@ -429,14 +429,15 @@ namespace Valnoria.LightRidge.Options
         }
 
         /// <summary>
-        /// An empty list is refilled with ten true values on read, but a null list is returned as
-        /// null and is not rebuilt.
+        /// A null or empty list is refilled with ten true values on read. The options file is read
+        /// through SavedGraphicsLblsVisibility, so the saved values are not added after them.
         /// </summary>
+        [XmlIgnore]
         public List<bool> GraphicsLblsVisibility
         {
             get
             {
-                if (_graphicsLblsVisibility != null && _graphicsLblsVisibility.Count == 0)
+                if (_graphicsLblsVisibility == null || _graphicsLblsVisibility.Count == 0)
                 {
                     _graphicsLblsVisibility = new List<bool>();
                     for (int i = 0; i < 10; i++)
@@ -446,6 +447,17 @@ namespace Valnoria.LightRidge.Options
                 }
                 return _graphicsLblsVisibility;
             }
+        }
+
+        /// <summary>
+        /// The same list as the options file keeps it, under the name GraphicsLblsVisibility,
+        /// without the ten defaults.
+        /// </summary>
+        [XmlArray("GraphicsLblsVisibility")]
+        [System.ComponentModel.Browsable(false)]
+        public List<bool> SavedGraphicsLblsVisibility
+        {
+            get { return _graphicsLblsVisibility; }
         }
         
         #endregion
