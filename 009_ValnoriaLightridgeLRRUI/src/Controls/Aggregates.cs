@@ -20,7 +20,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 {
     /// <summary>
     /// A path node symbol whose style survives copying; its binding properties (link, plant items,
-    /// table, ID, indexed props) always read as null or fixed values.
+    /// table, ID) always read as null or fixed values.
     /// </summary>
     [Serializable()]
     public class Aggregates : PathNode
@@ -98,7 +98,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
                 aa.BorderWidth = aggregates.BorderWidth;
                 aa.Color = aggregates.Color;
                 aa.Transparency = aggregates.Transparency;
-                // ArryIndexedProps always reads as null here, so the Clone call below throws and
+                // If the source has no indexed property list, the Clone call below throws and
                 // the catch ends the copy at this point.
                 aa.ArryIndexedProps = null;
                 aa.ArryIndexedProps = aggregates.ArryIndexedProps.Clone() as System.Collections.ArrayList;
@@ -167,9 +167,8 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             }
             set
             {
-                // This reads Link, which is always null, so setting it throws a
-                // NullReferenceException.
-                Labels["Link"].Text = Link.Name;
+                // The label shows the name of the link being assigned.
+                Labels["Link"].Text = value.Name;
             }
         }
 
@@ -444,6 +443,8 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             }
         }
 
+        private System.Collections.ArrayList m_arryIndexedProps;
+
         /// <summary>
         /// Gets/sets ArryIndexedProps
         /// </summary>
@@ -453,10 +454,11 @@ namespace Valnoria.Lightridge.LRRUI.Controls
         {
             get
             {
-                return null;
+                return m_arryIndexedProps;
             }
             set
             {
+                m_arryIndexedProps = value;
             }
         }
         #endregion [ Properties ]

@@ -138,7 +138,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             }
             set
             {
-                Labels["Link"].Text = this.Link.Name;
+                Labels["Link"].Text = value != null ? value.Name : string.Empty;
             }
         }
 
@@ -524,6 +524,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             }
             set
             {
+                SetPropertyContainer("ArryIndexedProps", value);
             }
         }
         #endregion
