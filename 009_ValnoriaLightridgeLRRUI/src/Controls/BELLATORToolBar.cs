@@ -200,6 +200,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
     public class SystemProperties : Node
     {
         private string id;
+        private ArrayList arryIndexedProps;
 
         public SystemProperties()
         {
@@ -551,9 +552,9 @@ namespace Valnoria.Lightridge.LRRUI.Controls
         {
             get
             {
-                return null;
+                return arryIndexedProps;
             }
-            set { }
+            set { arryIndexedProps = value; }
         }
 
         [Browsable(false)]
