@@ -169,9 +169,8 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             set
             {
                 SetPropertyTable();
-                // This reads the getter, so with no link stored, Link.Name throws a
-                // NullReferenceException.
-                this.Labels["Link"].Text = Link.Name;
+                // The label shows the name of the assigned link, or nothing when no link is given.
+                this.Labels["Link"].Text = value != null ? value.Name : string.Empty;
             }
         }
 
@@ -314,16 +313,12 @@ namespace Valnoria.Lightridge.LRRUI.Controls
         {
             get
             {
-                // A stored table is returned as is; otherwise the assignment below only runs
-                // SetPropertyTable and null is returned.
+                // A stored table is returned as is; otherwise null is returned.
                 object pt_Value = GetPropertyContainerByName("PT");
                 if (pt_Value != null)
                 {
                     return (PropertyTable)pt_Value;
                 }
-                // This calls the setter, which calls SetPropertyTable, which reads PT again; with
-                // no table stored the calls recurse until the stack overflows.
-                PT = new PropertyTable();
                 return null;
             }
             set
@@ -408,6 +403,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             }
             set
             {
+                SetPropertyContainer("ArryIndexedProps", value);
                 SetPropertyTable();
             }
         }
@@ -420,9 +416,8 @@ namespace Valnoria.Lightridge.LRRUI.Controls
         /// </summary>
         void SetPropertyTable()
         {
-            // The table is built only when PT is null, yet inside that branch PT.Properties is
-            // then dereferenced, which throws and is caught.
-            if (PT == null)
+            // The table is filled only when a table exists.
+            if (PT != null)
             {
                 try
                 {

@@ -416,15 +416,12 @@ namespace Valnoria.Lightridge.LRRUI.Controls
         {
             get
             {
-                // The table is stored in the base class's named property container under "PT".
+                // The table is stored in the base class's named property container under "PT";
+                // with none stored, null is returned.
                 object value = this.GetPropertyContainerByName("PT");
                 if (value != null)
                 {
                     return (PropertyTable)value;
-                }
-                else
-                {
-                    PT = new PropertyTable();
                 }
                 return null;
             }
