@@ -38,7 +38,14 @@ namespace Valnoria.Lightridge.LRRUI.Controls
         private GridCell _selectedCell;
         private Model _model;
         private Syncfusion.Windows.Forms.Diagram.Rectangle outerRect;
-        private GridHeaderCell _headerCell;
+        private GridHeaderCell headerCell;
+        // A loaded grid gets its labels only once the whole drawing is read, so the header cell is
+        // looked up on first use.
+        private GridHeaderCell _headerCell
+        {
+            get { return headerCell ?? (headerCell = GetHeaderCell()); }
+            set { headerCell = value; }
+        }
         public event EventHandler GridCellRemoved;
         private bool _showGridlines = true;
 
@@ -79,6 +86,9 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             // this copy.
             DynamicGridcontainer s = src;
             DynamicGridcontainer d = this;
+            d.outerRect = new Syncfusion.Windows.Forms.Diagram.Rectangle(0, 0, 100, 40);
+            d.outerRect.Name = "OuterRectangle";
+            d.outerRect.ShadowStyle.Visible = true;
 
             d.PT = null;
             // AddRows reads _oldRows, so it is seeded with the source count for later row changes
@@ -156,6 +166,11 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             catch (Exception ex)
             {
             }
+            outerRect = new Syncfusion.Windows.Forms.Diagram.Rectangle(0, 0, 100, 40);
+            outerRect.Name = "OuterRectangle";
+            outerRect.FillStyle.Type = Syncfusion.Windows.Forms.Diagram.FillStyleType.Solid;
+            outerRect.FillStyle.Color = Color.Orange;
+            outerRect.ShadowStyle.Visible = true;
         }
 
         public override object Clone()
@@ -695,13 +710,13 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             // _rows goes 4, 2, 3, 4.
             _rows -= addRows;
             float h = 0;
-            float gridY = 0;
+            float gridY = _topLabelHeight + (cell.RowIndex + cell.RowSpan) * height;
             int newRowSpan = 0;
             for (; newRowSpan < addRows; )
             {
                 GridCell c = cell;
                 gridX = 0;
-                float yPlus = 0;
+                float yPlus = height * cell.RowSpan;
                 for (int j = 0; j < this.Columns; j++)
                 {
                     c = GetGridCellForRowColIndex(rCnt - 1, j);
@@ -720,6 +735,8 @@ namespace Valnoria.Lightridge.LRRUI.Controls
                     newC.FontFamily = _gridCellFontFamily;
                     newC.BackgroundStyle.Color = _cellsBackColor;
                     newC.FontSize = _gridCellFont;
+                    if (!_cellsForeColor.IsEmpty)
+                        newC.FontStyle.Color = _cellsForeColor;
                     newC.RowSpan = cell.RowSpan;
                     newC.ColSpan = 1;
                     newC.OldRowSpan = cell.RowSpan;
@@ -1492,6 +1509,17 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             }
             set
             {
+                if (!value.IsEmpty)
+                {
+                    LabelCollection tmpLabels = this.Labels;
+                    foreach (Label lbl in tmpLabels)
+                    {
+                        if (lbl.GetType() != typeof(GridHeaderCell))
+                        {
+                            lbl.FontStyle.Color = value;
+                        }
+                    }
+                }
                 _cellsForeColor = value;
             }
         }
