@@ -164,8 +164,9 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 							else
 								strUOMTypeID=iProp.GetUOMType();
 						}
-						// Entries are only ever added, never removed, so the list builds up across
-						// calls and lookups; Contains keeps each EVV from appearing twice.
+						// The list is rebuilt for the edited property, so it holds only EVVs of its
+						// UOM type; Contains keeps each EVV from appearing twice.
+						lrrevvs = new Valnoria.LightRidge.BusinessObjects.LRREVVs();
 						foreach(Valnoria.LightRidge.BusinessObjects.LRREVV EVV in this._bellatorEvvs)
 						{
 							if(EVV.UOMTypeID==strUOMTypeID && !lrrevvs.Contains(EVV))
