@@ -95,8 +95,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 
                 newSymbol.Visible = oldSymbol.Visible;
                 newSymbol.ArryIndexedProps = null;
-                // ArryIndexedProps returns null here, so this Clone call throws, and the catch
-                // skips the rest of the constructor, including SetPropertyTable.
+                // The source list is cloned into the copy before its entries are reset.
                 newSymbol.ArryIndexedProps = (ArrayList)oldSymbol.ArryIndexedProps.Clone();
                 // The copied list is reset to four "Null" entries, so indexed values never pass
                 // from the source to the copy.
@@ -148,11 +147,11 @@ namespace Valnoria.Lightridge.LRRUI.Controls
         TypeConverter(typeof(Valnoria.LightRidge.BusinessObjects.TypeConverters.LinkTypeConverter))]
         public Valnoria.LightRidge.BusinessObjects.GraphicalLink Link
         {
-            // Always null, so the setter below dereferences null and throws whenever it runs.
+            // Always null; the setter below takes the name from the assigned value.
             get { return null; }
             set
             {
-                this.Labels["Link"].Text = this.Link.Name;
+                this.Labels["Link"].Text = value.Name;
             }
         }
         #endregion
@@ -350,12 +349,15 @@ namespace Valnoria.Lightridge.LRRUI.Controls
         {
             get
             {
-                return null;
+                return arryIndexedProps;
             }
             set
             {
+                arryIndexedProps = value;
             }
         }
+
+        private ArrayList arryIndexedProps;
 
 
         #endregion
