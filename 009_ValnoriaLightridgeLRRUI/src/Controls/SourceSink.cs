@@ -102,9 +102,8 @@ namespace Valnoria.Lightridge.LRRUI.Controls
                 newSymbol.BorderWidth = oldSymbol.BorderWidth;
                 newSymbol.Transparency = oldSymbol.Transparency;
                 newSymbol.ArryIndexedProps = null;
-                // ArryIndexedProps has no backing setter, so the copy's list is whatever the
-                // property container returns. If that is null, this Clone call throws, and the
-                // catch skips the remaining lines.
+                // If the source's property container holds no list, this Clone call throws, and
+                // the catch skips the remaining lines.
                 newSymbol.ArryIndexedProps = (ArrayList)oldSymbol.ArryIndexedProps.Clone();
                 // The indexed values are reset to "Null" instead of being copied from the source.
                 for (int i = 0; i < 4; i++)
@@ -176,11 +175,10 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             }
             set
             {
-                // The property table is rebuilt before the label is updated. The incoming value is
-                // never stored, so the label text comes from the getter and throws when the getter
-                // returns null.
+                // The property table is rebuilt before the label is updated. The label shows the
+                // name of the assigned link, or nothing when no link is given.
                 SetPropertyTable();
-                this.Labels["Link"].Text = this.Link.Name;
+                this.Labels["Link"].Text = value != null ? value.Name : string.Empty;
             }
         }
 
@@ -491,6 +489,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             }
             set
             {
+                this.SetPropertyContainer("ArryIndexedProps", value);
             }
         }
 
@@ -502,10 +501,9 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 
         private void SetPropertyTable()
         {
-            // PT is null whenever the container holds no table, so the code that follows
-            // dereferences PT.Properties while it is null. The exception is swallowed, so no grid
-            // entries are added.
-            if (this.PT == null)
+            // PT is null whenever the container holds no table; in that case no grid entries
+            // are added.
+            if (this.PT != null)
             {
             try
             {
