@@ -474,9 +474,9 @@ namespace Valnoria.Lightridge.LRRUI.Controls.Tools
 			ptStartPoint = this.TailEndPoint.Location;
 			ptEndPoint = this.HeadEndPoint.Location;
 
-			// When both ends share an X value the line is already vertical, and the path is left
-			// as it is.
-			if (ptEndPoint.X != ptStartPoint.X )
+			// When both ends share an X value and there is no bend, the line is already vertical,
+			// and the path is left as it is.
+			if (ptEndPoint.X != ptStartPoint.X || this.PathPoints.Length >= 3 )
 			{
 				PointF ptWaypoint;
 				
