@@ -257,7 +257,7 @@ namespace Valnoria.BusinessObjects
 
             if (strKeyProp != null && strKeyProp != "")
             {
-                string strKeyValue = this.GetType().GetProperty(strKeyProp).GetValue(this, null).ToString() == null ? "" : this.GetType().GetProperty(strKeyProp).GetValue(this, null).ToString();
+                string strKeyValue = Convert.ToString(this.GetType().GetProperty(strKeyProp).GetValue(this, null));
 
 
                 internalMarkForUpdation(ColName, PropName, Tick, Value, false, DBOperation.UPDATE, null, strKeyValue);
@@ -287,7 +287,7 @@ namespace Valnoria.BusinessObjects
             if (strKeyProp != null && strKeyProp != "")
             {
                 
-                string strKeyValue = this.GetType().GetProperty(strKeyProp).GetValue(this, null).ToString() == null ? "" : this.GetType().GetProperty(strKeyProp).GetValue(this, null).ToString();
+                string strKeyValue = Convert.ToString(this.GetType().GetProperty(strKeyProp).GetValue(this, null));
                 internalMarkForUpdation(PropName, Tick, Value, ObjectState, strKeyValue);
             }
         }
@@ -315,7 +315,7 @@ namespace Valnoria.BusinessObjects
 
             if (strKeyProp != null && strKeyProp != "")
             {
-                string strKeyValue = this.GetType().GetProperty(strKeyProp).GetValue(this, null).ToString() == null ? "" : this.GetType().GetProperty(strKeyProp).GetValue(this, null).ToString();
+                string strKeyValue = Convert.ToString(this.GetType().GetProperty(strKeyProp).GetValue(this, null));
                 internalMarkForUpdation(ColName, PropName, Tick, null, Value, DBOperation.UPDATE, null, strKeyValue);
             }
         }
@@ -343,7 +343,7 @@ namespace Valnoria.BusinessObjects
 
             if (strKeyProp != null && strKeyProp != "")
             {
-                string strKeyValue = this.GetType().GetProperty(strKeyProp).GetValue(this, null).ToString() == null ? "" : this.GetType().GetProperty(strKeyProp).GetValue(this, null).ToString();
+                string strKeyValue = Convert.ToString(this.GetType().GetProperty(strKeyProp).GetValue(this, null));
                 internalMarkForUpdation(null, null, Tick, null, false, ObjectState, Collection, strKeyValue);
             }
                 
@@ -372,7 +372,7 @@ namespace Valnoria.BusinessObjects
                 }
 
             }
-            KeyValue = this.GetType().GetProperty(strKeyProp).GetValue(this, null).ToString();
+            KeyValue = Convert.ToString(this.GetType().GetProperty(strKeyProp).GetValue(this, null));
 
             UpdatedObject input = new UpdatedObject();
 
@@ -400,7 +400,7 @@ namespace Valnoria.BusinessObjects
                 }
                 else
                 {
-                    if (stringValue != null && stringValue != "")
+                    if (stringValue != null)
                         input.Value = stringValue;
                     else
                         input.Value = boolValue;
@@ -440,7 +440,7 @@ namespace Valnoria.BusinessObjects
                 }
 
             }
-            KeyValue = this.GetType().GetProperty(strKeyProp).GetValue(this, null).ToString();
+            KeyValue = Convert.ToString(this.GetType().GetProperty(strKeyProp).GetValue(this, null));
 
             UpdatedObject input = new UpdatedObject();
 
