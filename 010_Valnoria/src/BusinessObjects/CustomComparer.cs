@@ -54,13 +54,13 @@ namespace Valnoria.BusinessObjects
             // Only 0 means ascending; any other SortingOrder value sorts descending.
             if (sortingOrder == (int)GenericComparer.SortOrder.Ascending)
             {
-                return propVal1.CompareTo(propVal2);
+                return Comparer.Default.Compare(propVal1, propVal2);
             }
             else
             {
 
                 // Swapping the operands reverses the order without negating the result.
-                return propVal2.CompareTo(propVal1);
+                return Comparer.Default.Compare(propVal2, propVal1);
             }
         }
     }
