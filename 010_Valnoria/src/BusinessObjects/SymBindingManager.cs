@@ -77,9 +77,11 @@ namespace Valnoria.BusinessObjects
         public bool AddBinding(object sourceObject, string sourceProperty, object targetObject, string targetProperty)
         {            
             // The source must expose a public event named after the property plus "Changed",
-            // declared on its own type. Each call attaches another handler, even for a source
-            // property that is already bound.
-            sourceObject.GetType().GetEvent(sourceProperty + "Changed", BindingFlags.Public |  BindingFlags.DeclaredOnly | BindingFlags.Instance).AddEventHandler(sourceObject, Delegate.CreateDelegate(typeof(PropertyChanged), this, "PropertyChanged"));
+            // declared on its own type. The handler is attached only once per bound source
+            // property.
+            BELLATORBindingCollection bound = (BELLATORBindingCollection)_sourceObjectsList[sourceObject];
+            if (bound == null || bound[sourceProperty] == null)
+                sourceObject.GetType().GetEvent(sourceProperty + "Changed", BindingFlags.Public |  BindingFlags.DeclaredOnly | BindingFlags.Instance).AddEventHandler(sourceObject, Delegate.CreateDelegate(typeof(PropertyChanged), this, "PropertyChanged"));
 
             BELLATORBindingCollection collection = null;
 

@@ -231,8 +231,9 @@ namespace Valnoria.LightRidge.PEAdvisor.DataStore
 			{
 				bindingCollection = (BELLATORBindingCollection) this._sourceObjectsList[sourceObject];
 				
-				// Adding an event to a WinForms object
-				sourceObject.GetType().GetEvent(sourceProperty+"Changed",BindingFlags.Public|BindingFlags.Instance|BindingFlags.DeclaredOnly).AddEventHandler(sourceObject,del);
+				// Adding an event to a WinForms object, once per bound source property
+				if(bindingCollection[sourceProperty] == null)
+					sourceObject.GetType().GetEvent(sourceProperty+"Changed",BindingFlags.Public|BindingFlags.Instance|BindingFlags.DeclaredOnly).AddEventHandler(sourceObject,del);
 
 				bindingCollection.Add(sourceProperty, new BELLATORBindingInfo(targetObject, targetProperty));
 			}
@@ -340,8 +341,7 @@ namespace Valnoria.LightRidge.PEAdvisor.DataStore
 					{
 						String key = (String)enumerator.Key;
 						EventInfo eInfo = obj.GetType().GetEvent(key+"Changed",BindingFlags.Public|BindingFlags.Instance|BindingFlags.DeclaredOnly);
-						// Removes only one subscription of del; any extra subscriptions added by
-						// repeated AddBinding calls stay attached.
+						// Removes the one subscription of del that AddBinding attached for this property.
 						eInfo.RemoveEventHandler(obj,del);
 					}
 
