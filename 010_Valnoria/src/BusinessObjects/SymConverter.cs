@@ -38,7 +38,7 @@ namespace Valnoria.BusinessObjects
                 {
                     //date -> string
                     DateTime date = (DateTime)sourceValue;
-                    return date.ToString(BELLATOR_DATE_TIME_FORMAT);
+                    return date.ToString(BELLATOR_DATE_TIME_FORMAT, Culture);
                 }
                 // Any other type pair returns null rather than throwing.
                 return null;
