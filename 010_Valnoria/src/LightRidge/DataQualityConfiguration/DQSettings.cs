@@ -139,13 +139,15 @@ namespace Valnoria.LightRidge.DataQualityConfiguration
 		/// <exception cref="System.InvalidCastException">value cannot be cast to Type.</exception>
 		protected override void OnSetComplete(int index, Object oldValue, object newValue)
 		{
-			// A different item at the same slot is announced as ItemAdded; replacing an item with
+			// A different item at the same slot is announced as ItemChanged; replacing an item with
 			// itself raises nothing.
 			if(oldValue != newValue)
 			{
 				DQSetting obj1 = (DQSetting)oldValue;
 				DQSetting obj2 = (DQSetting)newValue;
-				OnListChanged(new ListChangedEventArgs(ListChangedType.ItemAdded, index));
+				obj1.Parent = null;
+				obj2.Parent = this;
+				OnListChanged(new ListChangedEventArgs(ListChangedType.ItemChanged, index));
 			}
 		}
 
@@ -181,11 +183,11 @@ namespace Valnoria.LightRidge.DataQualityConfiguration
 		}
 
 		/// <summary>
-		/// Searching is reported as supported, but Find below throws NotSupportedException.
+		/// Searching is not supported; Find below throws NotSupportedException.
 		/// </summary>
 		bool IBindingList.SupportsSearching
 		{
-			get { return true; }
+			get { return false; }
 		}
 
 		bool IBindingList.SupportsSorting
