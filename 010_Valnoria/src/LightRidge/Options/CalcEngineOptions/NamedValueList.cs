@@ -74,7 +74,11 @@ namespace Valnoria.LightRidge.Options.CalcEngineOptions
         protected override void OnSetComplete(int index, object oldValue, object newValue)
         {
             if (oldValue != newValue)
-                OnListChanged(new ListChangedEventArgs(ListChangedType.ItemAdded, index));
+            {
+                SetParent(oldValue, null);
+                SetParent(newValue, this);
+                OnListChanged(new ListChangedEventArgs(ListChangedType.ItemChanged, index));
+            }
         }
 
         #region IBindingList Members

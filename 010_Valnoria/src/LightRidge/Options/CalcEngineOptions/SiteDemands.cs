@@ -86,7 +86,7 @@ namespace Valnoria.LightRidge.Options.CalcEngineOptions
 
         /// <summary>
         /// Reference comparison only; the same instance set again raises nothing. Replacement is
-        /// reported as ItemAdded, and the new item's Parent stays unset.
+        /// reported as ItemChanged, and the new item's Parent is set to this list.
         /// </summary>
         protected override void OnSetComplete(int index, object oldValue, object newValue)
         {
@@ -94,7 +94,9 @@ namespace Valnoria.LightRidge.Options.CalcEngineOptions
             {
                 SiteDemand oldSiteDemand = (SiteDemand)oldValue;
                 SiteDemand newSiteDemand = (SiteDemand)newValue;
-                OnListChanged(new ListChangedEventArgs(ListChangedType.ItemAdded, index));
+                oldSiteDemand.Parent = null;
+                newSiteDemand.Parent = this;
+                OnListChanged(new ListChangedEventArgs(ListChangedType.ItemChanged, index));
             }
         }
         #endregion
@@ -133,11 +135,11 @@ namespace Valnoria.LightRidge.Options.CalcEngineOptions
         }
 
         /// <summary>
-        /// Claims searching support, although Find throws NotSupportedException.
+        /// Searching is not supported; Find throws NotSupportedException.
         /// </summary>
         bool IBindingList.SupportsSearching
         {
-            get { return true; }
+            get { return false; }
         }
 
         bool IBindingList.SupportsSorting

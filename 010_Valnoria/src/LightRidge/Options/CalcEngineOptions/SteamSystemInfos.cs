@@ -93,7 +93,7 @@ namespace Valnoria.LightRidge.Options.CalcEngineOptions
 
         /// <summary>
         /// Reference comparison: assigning the same instance again raises no event. A replacement
-        /// is reported as ItemAdded at that index, and the new item's Parent is not set here.
+        /// is reported as ItemChanged at that index, and the new item's Parent is set to this list.
         /// </summary>
         protected override void OnSetComplete(int index, object oldValue, object newValue)
         {
@@ -101,7 +101,9 @@ namespace Valnoria.LightRidge.Options.CalcEngineOptions
             {
                 SteamSystemInfo oldSteamSystemInfo = (SteamSystemInfo)oldValue;
                 SteamSystemInfo newSteamSystemInfo = (SteamSystemInfo)newValue;
-                OnListChanged(new ListChangedEventArgs(ListChangedType.ItemAdded, index));
+                oldSteamSystemInfo.Parent = null;
+                newSteamSystemInfo.Parent = this;
+                OnListChanged(new ListChangedEventArgs(ListChangedType.ItemChanged, index));
             }
         }
         #endregion
@@ -141,11 +143,11 @@ namespace Valnoria.LightRidge.Options.CalcEngineOptions
         }
 
         /// <summary>
-        /// Searching is reported as supported, yet Find throws NotSupportedException.
+        /// Searching is not supported; Find throws NotSupportedException.
         /// </summary>
         bool IBindingList.SupportsSearching
         {
-            get { return true; }
+            get { return false; }
         }
 
         bool IBindingList.SupportsSorting

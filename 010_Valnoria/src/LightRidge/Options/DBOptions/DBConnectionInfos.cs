@@ -132,7 +132,7 @@ namespace Valnoria.LightRidge.Options.DBOptions
 
 		/// <summary>
 		/// Replacing an item with the same reference raises nothing; a different one is reported as
-		/// ItemAdded at that index.
+		/// ItemChanged at that index, and takes this collection as Parent in place of the old one.
 		/// </summary>
 		protected override void OnSetComplete(int index, Object oldValue, object newValue)
 		{
@@ -140,7 +140,9 @@ namespace Valnoria.LightRidge.Options.DBOptions
 			{
 				DBInfo info1 = (DBInfo)oldValue;
 				DBInfo info2 = (DBInfo)newValue;
-				OnListChanged(new ListChangedEventArgs(ListChangedType.ItemAdded, index));
+				info1.Parent = null;
+				info2.Parent = this;
+				OnListChanged(new ListChangedEventArgs(ListChangedType.ItemChanged, index));
 			}
 		}
 
@@ -177,7 +179,7 @@ namespace Valnoria.LightRidge.Options.DBOptions
 
 		bool IBindingList.SupportsSearching
 		{
-			get { return true; }
+			get { return false; }
 		}
 
 		bool IBindingList.SupportsSorting
