@@ -231,12 +231,12 @@ namespace Valnoria.LightRidge.Runcontrol
 		/// Gets a value indicating whether the collection supports searching.
 		/// </summary>
 		/// <remarks>
-		/// This collection does support searching (although it does not
-		/// implement the search logic).
+		/// This collection does not support searching: Find throws
+		/// NotSupportedException.
 		/// </remarks>
 		bool IBindingList.SupportsSearching 
 		{
-			get {return true;}
+			get {return false;}
 		}
 
 		/// <summary>

@@ -105,7 +105,7 @@ namespace Valnoria.LightRidge.Options.HistOptions
 		}
 		/// <summary>
 		/// Replacing an item with the same reference raises nothing; a different item is reported
-		/// as ItemAdded at that index. The new item's Parent is not set here.
+		/// as ItemChanged at that index. The new item takes this collection as Parent and the old one loses it.
 		/// </summary>
 		protected override void OnSetComplete(int index, object oldValue, object newValue)
 		{
@@ -116,8 +116,10 @@ namespace Valnoria.LightRidge.Options.HistOptions
 			
 				oldItem = (HistorianConnectionInfo)oldValue;
 				newItem = (HistorianConnectionInfo)newValue;
+				oldItem.Parent = null;
+				newItem.Parent = this;
 
-				OnListChanged(new ListChangedEventArgs(ListChangedType.ItemAdded,index));
+				OnListChanged(new ListChangedEventArgs(ListChangedType.ItemChanged,index));
 			
 			}
 		}
@@ -150,8 +152,8 @@ namespace Valnoria.LightRidge.Options.HistOptions
 		}
 		bool IBindingList.SupportsSearching
 		{
-			// Reports searching as supported even though Find below throws NotSupportedException.
-			get{return true;}
+			// Reports searching as unsupported, since Find below throws NotSupportedException.
+			get{return false;}
 		}
 		bool IBindingList.SupportsSorting
 		{
