@@ -104,8 +104,8 @@ namespace Valnoria.LightRidge.ProjectOptions.ProjectInfo
 			OnListChanged(new ListChangedEventArgs(ListChangedType.ItemDeleted,index));
 		}
 		/// <summary>
-		/// Assigning the same reference is silent; a different item is reported as ItemAdded at the
-		/// index, and its Parent is not set here.
+		/// Assigning the same reference is silent; a different item is reported as ItemChanged at the
+		/// index, and it takes this collection as Parent in place of the old item.
 		/// </summary>
 		protected override void OnSetComplete(int index, object oldValue, object newValue)
 		{
@@ -116,8 +116,10 @@ namespace Valnoria.LightRidge.ProjectOptions.ProjectInfo
 			
 				oldItem = (ProjectInfo)oldValue;
 				newItem = (ProjectInfo)newValue;
+				oldItem.Parent = null;
+				newItem.Parent = this;
 
-				OnListChanged(new ListChangedEventArgs(ListChangedType.ItemAdded,index));
+				OnListChanged(new ListChangedEventArgs(ListChangedType.ItemChanged,index));
 			
 			}
 		}
@@ -149,8 +151,8 @@ namespace Valnoria.LightRidge.ProjectOptions.ProjectInfo
 		}
 		bool IBindingList.SupportsSearching
 		{
-			// Claims searching is supported, yet Find below throws NotSupportedException.
-			get{return true;}
+			// Reports searching as unsupported, since Find below throws NotSupportedException.
+			get{return false;}
 		}
 		bool IBindingList.SupportsSorting
 		{
