@@ -20,7 +20,8 @@ namespace Valnoria.LightRidge.MessageService
 		/// </summary>
 		public MessageComponent()
 		{
-			_objectPool.Add(this);
+			lock(_objectPool)
+				_objectPool.Add(this);
 		}
 
 		#endregion
@@ -34,8 +35,7 @@ namespace Valnoria.LightRidge.MessageService
 			userNameMap.UserName = usenName;
 			_userID = userID;
 
-			if(!_clientHash.Contains(userID))
-				_clientHash.Add(userID,userNameMap);
+			_clientHash[userID] = userNameMap;
 		}
 
 		public void SubscribeCurrentClientForSource(string sourceUserID, string currentUserID,System.Collections.ArrayList subscribedModes)
@@ -94,6 +94,7 @@ namespace Valnoria.LightRidge.MessageService
 		/// <param name="propertyValue">New Value of property/field</param>
 		public void BroadcastPropertyValueChanged(string propertyId,string propertyValue,string modeID)
 		{
+			lock(_objectPool)
 			for(int i = ObjectPool.Count-1;i>= 0;i--)
 			{
 				MessageComponent msgComponent = ObjectPool[i] as MessageComponent;
@@ -104,6 +105,7 @@ namespace Valnoria.LightRidge.MessageService
 
 		public void BroadcastAlert(string msg)
 		{
+			lock(_objectPool)
 			for(int i = ObjectPool.Count-1;i>= 0;i--)
 			{
 				MessageComponent msgComponent = ObjectPool[i] as MessageComponent;
@@ -117,6 +119,7 @@ namespace Valnoria.LightRidge.MessageService
 
 		public void BroadcastGroupedPropertyValueChanged(string lookupQualifierID,string groupPropID,string modeID,string groupPropVal)
 		{
+			lock(_objectPool)
 			for(int i = ObjectPool.Count-1;i>= 0;i--)
 			{
 				MessageComponent msgComponent = ObjectPool[i] as MessageComponent;
@@ -128,6 +131,7 @@ namespace Valnoria.LightRidge.MessageService
 
 		public void BroadcastCalibrationFactorChanged(string histTagID,string calibrationFactor,string preFilterUserOverride,string postFilterUserOverride)
 		{
+			lock(_objectPool)
 			for(int i = ObjectPool.Count-1;i>= 0;i--)
 			{
 				MessageComponent msgComponent = ObjectPool[i] as MessageComponent;
@@ -355,9 +359,11 @@ namespace Valnoria.LightRidge.MessageService
 		/// </summary>
 		public void Release()
 		{
-			ObjectPool.Remove(this);
+			lock(_objectPool)
+				ObjectPool.Remove(this);
 			System.Runtime.Remoting.RemotingServices.Disconnect(this);
-			if(_userID != null)
+			UserNameMap ownMap = _userID != null ? _clientHash[_userID] as UserNameMap : null;
+			if(ownMap != null && ownMap.ServerComponent == this)
 				_clientHash.Remove(_userID);
 			UnSubscribeCurrentClientForSource();// UnSubscribed the current client
 			if(_userID != null)
