@@ -707,7 +707,15 @@ namespace Valnoria.LightRidge.ApplicationManager
         /// </summary>
         private void loginTimer_Tick(object sender)
         {
-            this.UpdateSession();
+            try
+            {
+                this.UpdateSession();
+            }
+            catch (Exception ex)
+            {
+                // The next tick tries the update again.
+                Debug.WriteLine(ex.Message);
+            }
         }
 
 		/// <summary>
