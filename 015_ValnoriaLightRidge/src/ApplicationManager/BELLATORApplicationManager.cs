@@ -27,8 +27,8 @@ namespace Valnoria.LightRidge.ApplicationManager
       
        
 		/// <summary>
-		/// ReceiveServerDetails runs on a new thread. Exceptions from it are caught only into
-		/// _strlog, which nothing reads.
+		/// ReceiveServerDetails runs on a new thread. Exceptions from it are caught into
+		/// _strlog and shown to the user in a message box.
 		/// </summary>
 		public void ExecuteLiveConnection()
 		{
@@ -56,10 +56,15 @@ namespace Valnoria.LightRidge.ApplicationManager
 			{
                 _liveConnection.ReceiveServerDetails();
 			}
+			catch(ThreadAbortException)
+			{
+				throw;
+			}
 			catch(Exception e)
 			{
 				_strlog = "";
 				_strlog = e.Message + " " + e.Source + " " + e.StackTrace;
+				MessageBox.Show(_strlog, "Live Connection", MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 		}
 
