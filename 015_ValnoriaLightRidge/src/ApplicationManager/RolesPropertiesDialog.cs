@@ -521,9 +521,10 @@ namespace Valnoria.LightRidge.ApplicationManager
             }
             catch (Exception e)
             {
-                // The exception is caught here and only its message is read into a local. The
+                // The exception is caught here and its message is shown to the user. The
                 // constructor and the handlers carry on with whatever was loaded.
                 string msg=e.Message;
+                MessageBox.Show(msg,"Error",MessageBoxButtons.OK,MessageBoxIcon.Error);
             }
         }
 
@@ -699,8 +700,7 @@ namespace Valnoria.LightRidge.ApplicationManager
                 DialogResult result=MessageBox.Show("Do you want to delete the selected record ? ","Message",MessageBoxButtons.YesNo,MessageBoxIcon.Question);
                 if (result==DialogResult.Yes){
                     // The entry is removed from the full collection, and only its pending changes
-                    // are committed. The grid stays bound to the filtered copy built in SetData,
-                    // so the row remains listed until the next Refresh or Edit reloads the data.
+                    // are committed. The data is then reloaded so the grid no longer lists the row.
                     _AccessControlDBEntities.Remove(accControDBEntity);
                     if(_AccessControlDBEntities.GetChanges().Count >0)
                     {
@@ -709,6 +709,8 @@ namespace Valnoria.LightRidge.ApplicationManager
                         _bellatorApp.DBManagerObj.CommitCollection(_AccessControlDBEntities.GetChanges());
                         _AccessControlDBEntities.RefreshCollection();
                     }
+                    InitDataSource();
+                    SetData();
                     MessageBox.Show("Record Deleted Successfully","Message",MessageBoxButtons.OK,MessageBoxIcon.Asterisk);
                 }
                 else {
@@ -728,13 +730,15 @@ namespace Valnoria.LightRidge.ApplicationManager
                 DialogResult result=MessageBox.Show("Do you want to delete the selected record ? ","Message",MessageBoxButtons.YesNo,MessageBoxIcon.Question);
                 if (result==DialogResult.Yes){
                     // Same as the DB delete: the entry is removed from the full UI collection,
-                    // only its changes are committed, and the filtered grid copy is left as it is.
+                    // only its changes are committed, and the data is then reloaded.
                     _AccessControlUIEntities.Remove(accControlUIEntity);
                     if(_AccessControlUIEntities.GetChanges().Count >0)
                     {
                         _bellatorApp.DBManagerObj.CommitCollection(_AccessControlUIEntities.GetChanges());
                         _AccessControlUIEntities.RefreshCollection();
                     }
+                    InitDataSource();
+                    SetData();
                     MessageBox.Show("Record Deleted Successfully","Message",MessageBoxButtons.OK,MessageBoxIcon.Asterisk);
                 }
                 else {
