@@ -19,6 +19,14 @@ namespace Valnoria.LightRidge.ApplicationManager
 {
 	public partial class SimpleGrpedPptiesUC: System.Windows.Forms.UserControl		
 	{		
+		private void CloseWriter(StreamWriter writer)
+		{
+			if(writer != null)
+			{
+				writer.Close();
+			}
+		}
+
 		private void btnUpdate_Simple_Click(object sender, System.EventArgs e)
 		{
 			btnUpdate_Simple.Enabled = false;
@@ -62,6 +70,8 @@ namespace Valnoria.LightRidge.ApplicationManager
 				
 
 				
+				try
+				{
 				this.lblSimpleProgress.Text = "Opening DBMapAttributes Mapper File....";
 				this.lblSimpleProgress.Refresh();
 				
@@ -292,9 +302,9 @@ namespace Valnoria.LightRidge.ApplicationManager
 
 														BELLATORSiteComponentPropertyValue scpValMon = scp.GetValueObjectForPropertyMode("1");
 
-														BELLATORHistPropCompPropMapping scpHisPropMap = BELLATORModel.HistPropMaps.GetHistMapObjFromValID(scpValMon.SiteComponentPropertyID);
+														BELLATORHistPropCompPropMapping scpHisPropMap = scpValMon != null ? BELLATORModel.HistPropMaps.GetHistMapObjFromValID(scpValMon.SiteComponentPropertyID) : null;
 
-														if(allModeVal.ModeID == modeID)
+														if(allModeVal.ModeID == modeID && scpValMon != null)
 														{
 															if(cheBoxUpdateSimple2.Checked)
 															{
@@ -1208,6 +1218,18 @@ namespace Valnoria.LightRidge.ApplicationManager
 				progressBarInitialise(0,0,100,"Simple");
 
 				logWriter1.Close();
+				}
+				finally
+				{
+					CloseWriter(vSQLWriter);
+					CloseWriter(vSQLWriter_DM);
+					CloseWriter(uSQLWriter_MPMode);
+					CloseWriter(uSQLWriter_SCPMode);
+					CloseWriter(uSQLWriter_SCPDrv);
+					CloseWriter(uSQLWriter_SCPMode_DM);
+					CloseWriter(logWriter1);
+					btnUpdate_Simple.Enabled = true;
+				}
                 
 				btnUpdate_Simple.Enabled = true;
 				
