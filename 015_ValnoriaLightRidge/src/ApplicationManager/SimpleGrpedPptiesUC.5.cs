@@ -84,6 +84,13 @@ namespace Valnoria.LightRidge.ApplicationManager
                         masterempid = output.ToString();
                     }
                     catch { }
+                    try
+                    {
+                        object output = 0.00;
+                        bool outputbool = Valnoria.Utils.Validator.Validator.CanConvertToDouble(modeID, out output);
+                        modeID = output.ToString();
+                    }
+                    catch { }
                     BELLATORMasterProperty masterPropertyObj = BELLATORModel.MasterComponentPropertiesObj.GetMasterPropertyByID(masterempid);
                     BELLATORLookUpQualifier lookUpQuaObj = BELLATORModel.LookUpQualifiers.getLookUpQualifierForLkupQualifierID(modeID);
                     if (derivation == "I")
