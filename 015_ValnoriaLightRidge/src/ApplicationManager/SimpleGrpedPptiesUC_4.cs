@@ -35,12 +35,12 @@ namespace Valnoria.LightRidge.ApplicationManager
                 lblDataArrayProgress.Text = "Updating Site Grouped Data Array Values. Please wait..";
                 lblDataArrayProgress.Refresh();
             }
-            // ModeID is compared as a string, so a descending sort visits single-digit modes in
-            // the order "3", "2", "1", "0". Mode 2 rows read the Derivation of their mode "1"
+            // ModeID is compared as a string, so an ascending sort visits single-digit modes in
+            // the order "0", "1", "2", "3". Mode 2 rows read the Derivation of their mode "1"
             // counterpart (line 337), so this order decides whether that counterpart has already
             // been given its default in this pass.
             BELLATORModel.SiteGroupPropertyQualifierValuesObj.SortColumn = "ModeID";
-            BELLATORModel.SiteGroupPropertyQualifierValuesObj.SortingOrder =Valnoria.BusinessObjects.GenericComparer.SortOrder.Descending;
+            BELLATORModel.SiteGroupPropertyQualifierValuesObj.SortingOrder =Valnoria.BusinessObjects.GenericComparer.SortOrder.Ascending;
             BELLATORModel.SiteGroupPropertyQualifierValuesObj.Sort();
 
             BELLATORSiteComponent myCompObj = new BELLATORSiteComponent();
@@ -511,10 +511,10 @@ namespace Valnoria.LightRidge.ApplicationManager
                     }
                     
                 }
-                // This runs after every per-row UPDATE, so any row whose DirectionType is '2' ends
-                // with Derivation '7', overriding the default written for it above.
-                swSQL.WriteLine("Update SiteGroupPropertyQualifierValue Set Derivation = '7' where DirectionType ='2' and LookupQualifierID is NULL or LookupQualifierID = ''");
-                string addSQLcommand = "Update SiteGroupPropertyQualifierValue Set Derivation = '7' where DirectionType ='2' and LookupQualifierID is NULL or LookupQualifierID = ''";
+                // This runs after every per-row UPDATE, so any row without a lookup qualifier whose
+                // DirectionType is '2' ends with Derivation '7', overriding the default written for it above.
+                swSQL.WriteLine("Update SiteGroupPropertyQualifierValue Set Derivation = '7' where DirectionType ='2' and (LookupQualifierID is NULL or LookupQualifierID = '')");
+                string addSQLcommand = "Update SiteGroupPropertyQualifierValue Set Derivation = '7' where DirectionType ='2' and (LookupQualifierID is NULL or LookupQualifierID = '')";
                 try
                 {
                     _app.DBManagerObj.CommitSQL(addSQLcommand);
@@ -523,7 +523,7 @@ namespace Valnoria.LightRidge.ApplicationManager
                 {
                     swSQL.WriteLine("ERROR in - " + addSQLcommand);
                 }
-                swSQL.WriteLine("Update SiteGroupPropertyQualifierValue set Derivation = '5' where (Formula <> '' and Formula is not NULL) and ( LookupQualifierID is not NULL)");
+                swSQL.WriteLine("Update SiteGroupPropertyQualifierValue set Derivation = '5' where (Formula <> '' and Formula is not NULL) and ( LookupQualifierID is NULL or LookupQualifierID ='')");
                 // This runs after the '7' rule, so rows that have a Formula end with Derivation
                 // '5', even where the '7' rule already matched them.
                 string addSQLcommand1 = "Update SiteGroupPropertyQualifierValue set Derivation = '5' where (Formula <> '' and Formula is not NULL) and ( LookupQualifierID is NULL or LookupQualifierID ='')";
