@@ -336,6 +336,8 @@ namespace Valnoria.LightRidge.ApplicationManager
 		{
 			// _dt is only set by the Excel Browse button, using the sheet name typed at that time.
 			// Entering the sheet name after browsing has no effect.
+			if(_dt == null)
+				return;
 			int rows = _dt.Rows.Count;
 			string strUpdate = "Update SiteComponents Set InternalSortIndex = # Where SiteComponentID = '^'";
 
@@ -347,9 +349,19 @@ namespace Valnoria.LightRidge.ApplicationManager
 				string strSiteComponentID = _dt.Rows[i][0].ToString();
 				int internalIndex;
 				// Column 4 holds the sort index and column 0 holds the ID. An empty cell sets the
-				// index to 0, and text that does not parse throws and stops the loop.
+				// index to 0, and a row whose text does not parse is logged and skipped.
 				if(_dt.Rows[i][4] != DBNull.Value)
-					internalIndex = int.Parse(_dt.Rows[i][4].ToString(), Valnoria.BusinessObjects.SymConverter.Culture);
+				{
+					try
+					{
+						internalIndex = int.Parse(_dt.Rows[i][4].ToString(), Valnoria.BusinessObjects.SymConverter.Culture);
+					}
+					catch(Exception ex)
+					{
+						Logger.LogMessage(typeof(UpdateUC),ex.Message,Logger.Level.HIGH);
+						continue;
+					}
+				}
 				else
 					internalIndex = 0;
 				string strInternalIndex = internalIndex.ToString(Valnoria.BusinessObjects.SymConverter.Culture);
@@ -388,8 +400,10 @@ namespace Valnoria.LightRidge.ApplicationManager
 			Hashtable hashDSIDs = new Hashtable();
 			string strQuery = "Select distinct HistTag from HistorianDataSetData";
 			_command.CommandText = strQuery;
-			// This needs _connection, which only the tuning DB Browse opens. If the Update button
-			// is used first, this line throws.
+			// This needs _connection, which only the tuning DB Browse opens. Until it is open,
+			// the click does nothing.
+			if(_connection == null || _connection.State != ConnectionState.Open)
+				return;
 			OleDbDataReader reader = _command.ExecuteReader();
 			while(reader.Read())
 			{					
