@@ -375,6 +375,7 @@ namespace Valnoria.LightRidge.ApplicationManager
 #if DEBUG 
 				System.Diagnostics.Debug.Assert(false,except.StackTrace  );
 #endif
+                MessageBox.Show(this, except.Message, "Cannot delete User", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             finally
             {
@@ -402,7 +403,7 @@ namespace Valnoria.LightRidge.ApplicationManager
             if (e.TableCellIdentity.Table.TableModel.GetColumnDescriptorAt(e.TableCellIdentity.RowIndex, e.TableCellIdentity.ColIndex).HeaderText == BELLATORHeaderText.GetHeaderString("SID_MODENAME") && e.TableCellIdentity.RowIndex > 3)
             {
                 e.Style.CellType = "DropDownTree";
-                string modeId = (e.TableCellIdentity.DisplayElement.GetRecord().GetValue("PlantUnit") == null ? "" : e.TableCellIdentity.DisplayElement.GetRecord().GetValue("ModeName").ToString());
+                string modeId = (e.TableCellIdentity.DisplayElement.GetRecord().GetValue("ModePermission") == null ? "" : e.TableCellIdentity.DisplayElement.GetRecord().GetValue("ModePermission").ToString());
                 if (modeId != "")
                 {
                     string filter = "ModeID = " + modeId;
@@ -515,7 +516,7 @@ namespace Valnoria.LightRidge.ApplicationManager
                         Refresh();
                     }
                 }
-                InitDataSource();
+                Refresh();
             }
         }
         
