@@ -1344,6 +1344,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                 cmbDataWindowUnits.Text = dr[2].ToString();
                 txtDataWindowSize.Text = dr[3].ToString();
             }
+            dr.Close();
 
         }
         /// <summary>

@@ -85,14 +85,14 @@ namespace Valnoria.LightRidge.ApplicationManager
             if (_bellatorApp.DataAdapterObj.CurrentDBType == Valnoria.Globals.Enums.DBType.MSSQLDB) {
                 selectTableQuery = " SELECT Name FROM SysObjects where Name='" + safeTableName + "'";
             }
-            IDataReader objDR = _bellatorApp.DataAdapterObj.GetDataReader(selectTableQuery);
-
-            // The table exists when at least one system object row matches the name. The reader is
-            // never closed.
-            if (objDR.Read() == true)
-                return true;
-            else
-                return false;
+            using (IDataReader objDR = _bellatorApp.DataAdapterObj.GetDataReader(selectTableQuery)) {
+                // The table exists when at least one system object row matches the name. The reader is
+                // closed when the check ends.
+                if (objDR.Read() == true)
+                    return true;
+                else
+                    return false;
+            }
         }
 	}
 }

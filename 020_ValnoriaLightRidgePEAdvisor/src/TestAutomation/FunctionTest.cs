@@ -640,6 +640,7 @@ namespace Valnoria.LightRidge.PEAdvisor.TestAutomation
 									break;
 								}
 							}
+							idReader.Close();
 						}
 						else
 						{
