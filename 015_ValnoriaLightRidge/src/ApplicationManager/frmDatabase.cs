@@ -201,7 +201,7 @@ namespace Valnoria.LightRidge.ApplicationManager
         /// <summary>
         /// The passwords are encrypted in place only while serializing, so the options file never
         /// holds them in plain text and the in-memory copy ends up decrypted again. If
-        /// serialization throws, the decrypt step is skipped and the passwords stay encrypted in
+        /// serialization throws, the decrypt step still runs and the passwords are restored in
         /// memory.
         /// </summary>
         private void frmDatabase_Closing(object sender, System.ComponentModel.CancelEventArgs e)
@@ -210,14 +210,19 @@ namespace Valnoria.LightRidge.ApplicationManager
             // Encrypty password.
             EnCryptyPassword(_bellatorOptionsObj);
 
+            try
+            {
             //
             // Saved information to Object.
             //
             SGTXmlSerializer.SerializeAsXML(_app.OptionsFile, typeof(Valnoria.LightRidge.Options.BELLATOROptions), _bellatorOptionsObj);
-
+            }
+            finally
+            {
             //
             // Decrpyte password.
             DecryptyPassword(_bellatorOptionsObj);
+            }
 
             // The options object stays shared with the grid, so the passwords must be back in
             // plain text before the collection is refreshed for display.

@@ -221,10 +221,16 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 			{
 				// Passwords are encrypted in place only for serialization, so the file holds
 				// encrypted values while the grid keeps plain text. If serialization throws, the
-				// decrypt step is not reached and the in-memory passwords stay encrypted.
+				// decrypt step still runs and the in-memory passwords are restored.
 				EnCryptyPassword(_bellatorOptionsObj);
-				XMLUtils.SGTXmlSerializer.SerializeAsXML(_app.OptionsFile,typeof(BELLATOROptions),_bellatorOptionsObj);
-				DecryptyPassword(_bellatorOptionsObj);
+				try
+				{
+					XMLUtils.SGTXmlSerializer.SerializeAsXML(_app.OptionsFile,typeof(BELLATOROptions),_bellatorOptionsObj);
+				}
+				finally
+				{
+					DecryptyPassword(_bellatorOptionsObj);
+				}
 				OptionsUserControl.saved = true;
 				_bellatorOptionsObj.DataBaseConnectionInfosObj.RefreshCollection() ;
 			}
