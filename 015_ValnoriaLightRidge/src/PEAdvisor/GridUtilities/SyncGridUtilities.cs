@@ -80,7 +80,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 
                     //Column Level Filtering
 
-                    for (int j = 0; j <= gridInstance.GridBoundColumns.Count; ++j)
+                    for (int j = 1; j <= gridInstance.GridBoundColumns.Count; ++j)
                     {
                         if (j == colIndex) continue;
                         if (gridInstance[1, j].CellType == "ComboBox")
@@ -98,9 +98,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
                         }
                         else
                         {
-                            // ToString on a null CellValue throws, so an empty non-combo filter
-                            // cell makes the method return "".
-                            if (gridInstance[1, j].CellValue.ToString() != null && gridInstance[1, j].CellValue.ToString() != "")
+                            // An empty non-combo filter cell is skipped.
+                            if (gridInstance[1, j].CellValue != null && gridInstance[1, j].CellValue.ToString() != "")
                             {
                                 if (returnString == "")
                                     returnString += gridInstance.GridBoundColumns[j - 1].MappingName + " = " +
@@ -148,8 +147,10 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
                 {
                     GridStyleInfo style = gridInstance.GridBoundColumns[i - 1].StyleInfo;
                     filterInfo.DataSource = style.DataSource;
-                    // filterInfo is reused across columns. Once a checkbox column sets ReadOnly
-                    // and a gray background, every later column keeps them.
+                    // filterInfo is reused across columns, so ReadOnly and the background are
+                    // reset for each column before a checkbox column sets them.
+                    filterInfo.ReadOnly = false;
+                    filterInfo.BackColor = System.Drawing.Color.Khaki;
                     if (style.CellType == "CheckBox")
                     {
                         filterInfo.ReadOnly = true;
@@ -954,10 +955,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
                                                                       BindingFlags.DeclaredOnly |
                                                                       BindingFlags.Instance);
 
-                        // In the top-level path the mapping name is taken from the current cell,
-                        // not from each column in the range. So with several columns selected, the
-                        // same property is pasted for each of them. After the first "_" split,
-                        // mappingName stays trimmed for later iterations.
+                        // In the top-level path the mapping name is read again for each column in
+                        // the range, at the top row of the selection.
                         string mappingName = gridGroupingControl.TableModel.GetColumnDescriptorAt(iRow, iCol).MappingName;
                         GridRangeInfoList infoList = gridGroupingControl.TableControl.Model.SelectedRanges;
                         if (infoList.Count == 1 && infoList.ActiveRange.IsCells)
@@ -966,6 +965,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
                             for (int i = rangeInfo.Left; i <= rangeInfo.Right; i++)
                             {
                                 #region LISTENER
+
+                                mappingName = gridGroupingControl.TableModel.GetColumnDescriptorAt(rangeInfo.Top, i).MappingName;
 
                                 // cellType is read but never used.
                                 string cellType = gridGroupingControl.TableControl.Model[rangeInfo.Top, i].CellType;
@@ -1382,7 +1383,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 
                     SymDataFieldAttribute columnAttribute = columns[colIndex] as SymDataFieldAttribute;
                     GridColumnDescriptor gridColumnDescriptor = new GridColumnDescriptor();
-                    GridStyleInfo columnStyle = gridColumnDescriptor.Appearance.GetStyle(GridTableCellType.AnyHeaderCell);
+                    GridStyleInfo columnStyle = gridColumnDescriptor.Appearance.AnyRecordFieldCell;
                     columnStyle.BaseStyle = "Standard";
                     columnStyle.AutoSize = true;
                     columnStyle.AllowEnter = false;
@@ -1757,15 +1758,14 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
                     {
                         if (obj.ReadOnlyAccess == true)
                         {
-                            // As written, this condition only styles cells that are not record
-                            // fields. Rows whose object has ReadOnlyAccess set are grayed outside
-                            // the record field cells.
+                            // This condition styles the record field cells of rows whose object
+                            // has ReadOnlyAccess set, graying them and making them read-only.
                             if (e.TableCellIdentity.ColIndex > 0)
                             {
                                 if (e.Style.CellType != "FilterBarCell" &&
                                     e.TableCellIdentity.TableCellType != GridTableCellType.CaptionCell &&
                                     e.TableCellIdentity.TableCellType != GridTableCellType.ColumnHeaderCell &&
-                                    e.TableCellIdentity.TableCellType != GridTableCellType.RecordFieldCell)
+                                    e.TableCellIdentity.TableCellType != GridTableCellType.RecordRowHeaderCell)
                                 {
                                     e.Style.Interior = new BrushInfo(Syncfusion.Drawing.PatternStyle.None, System.Drawing.SystemColors.WindowText, System.Drawing.Color.LightGray);
                                     e.Style.ReadOnly = true;
