@@ -491,6 +491,8 @@ namespace Valnoria.LightRidge.ApplicationManager
 					this.Invoke(new UpdateProgressDelegate(UpdateProgress));
 					i=0;
 				}
+				tmpPv.ID = Guid.NewGuid().ToString();
+				tmpPv.ObjectState = Valnoria.Globals.Enums.DBOperation.New;
 				siteComponentPv.Add(tmpPv);
 			}
 			try
@@ -514,6 +516,8 @@ namespace Valnoria.LightRidge.ApplicationManager
 			BELLATORMessagingServerInfos temp = new BELLATORMessagingServerInfos();
 			foreach(BELLATORMessagingServerInfo tmpPv in tmpMessagingServerInfos)
 			{
+				tmpPv.ID = Guid.NewGuid().ToString();
+				tmpPv.ObjectState = Valnoria.Globals.Enums.DBOperation.New;
 				temp.Add(tmpPv);
 			}
 			try
@@ -536,6 +540,8 @@ namespace Valnoria.LightRidge.ApplicationManager
 			LordaVexConnections temp = new LordaVexConnections();
 			foreach(LordaVexConnection tmpPv in tmpconnections)
 			{
+				tmpPv.ID = Guid.NewGuid().ToString();
+				tmpPv.ObjectState = Valnoria.Globals.Enums.DBOperation.New;
 				temp.Add(tmpPv);
 			}
 			try
