@@ -1280,7 +1280,7 @@ namespace Valnoria.LightRidge.ExecutionEngine
                                                                 // Past the last row, the entry is still added,
                                                                 // without a property value.
                                                                 if (iRow < equipSec.EquipmentModelData.Data.GetLength(0))
-                                                                    pvt.PropertyValue = equipSec.EquipmentModelData.Data[iRow, iColNumberForProp].ToString();
+                                                                    pvt.PropertyValue = Convert.ToString(equipSec.EquipmentModelData.Data[iRow, iColNumberForProp]);
                                                                 else
                                                                 {
 
@@ -1359,11 +1359,9 @@ namespace Valnoria.LightRidge.ExecutionEngine
 
                                                         if (bPETFlag)
                                                             bPETFlag = CheckForEffectivePlantTime(valueObj.EffectivePlantTime);
-                                                        // A null cell would throw on ToString here, ending
-                                                        // the whole read cycle, because there is no try
-                                                        // block around it.
+                                                        // A null cell is reported as an empty string.
                                                         if (bPETFlag)
-                                                            pvt.PropertyValue = equipSec.EquipmentModelData.Data[LocalRow, iRowNumberForProp].ToString();
+                                                            pvt.PropertyValue = Convert.ToString(equipSec.EquipmentModelData.Data[LocalRow, iRowNumberForProp]);
                                                         else
                                                             pvt.PropertyValue = PET_UI_CONSTANT;
 
@@ -1435,7 +1433,9 @@ namespace Valnoria.LightRidge.ExecutionEngine
 
                                             if (siteGroupPropID != null && siteGroupPropID != "")
                                             {
-                                                string propValue = readData[j, i].ToString();
+                                                if (j >= readData.GetLength(0) || i >= readData.GetLength(1))
+                                                    continue;
+                                                string propValue = Convert.ToString(readData[j, i]);
                                                 BELLATORSiteGroupPropertyQualifierValue qualifierValueObj = BELLATORModel.SiteGroupPropertyQualifierValuesObj.GetQualifierValueObject( siteGroupPropID,
                                                                                                                                                                              sec.LookupQualifierID,
                                                                                                                                                                              sec.Mode
@@ -2318,8 +2318,8 @@ namespace Valnoria.LightRidge.ExecutionEngine
 
         /// <summary>
         /// Writes a read-back data-array range into the qualifier values. Overridden values are
-        /// kept, and null cells clear non-overridden values. Unlike the write cycle, every property
-        /// of the matching type is applied here, not only MasterPropertyID.
+        /// kept, and null cells clear non-overridden values. As in the write cycle, only the
+        /// MasterPropertyID property of the matching type is applied.
         /// </summary>
         private void ExecuteInternalReadDataArrays(BELLATORModelEngineDataArrayPropSection sec, object[,] dataArray)
         {
@@ -2338,6 +2338,10 @@ namespace Valnoria.LightRidge.ExecutionEngine
                     {
                         if (propertyObj.Type == sec.PropertyTypeID)
                         {
+                            if (propertyObj.PropertyID != sec.MasterPropertyID)
+                            {
+                                continue;
+                            }
                             int j = 0;
                             for (; j < sec.Headers.Count; j++)
                             {
@@ -2382,6 +2386,10 @@ namespace Valnoria.LightRidge.ExecutionEngine
                     {
                         if (propertyObj.Type == sec.PropertyTypeID)
                         {
+                            if (propertyObj.PropertyID != sec.MasterPropertyID)
+                            {
+                                continue;
+                            }
                             int j = 0;
                             for (; j < sec.Headers.Count; j++)
                             {
@@ -2686,6 +2694,11 @@ namespace Valnoria.LightRidge.ExecutionEngine
                                 }
                             }
                             //if check is made in LDP. This is never expected to be null
+                            if (sourcePropObj == null)
+                            {
+                                Valnoria.Utils.MessageLogger.Logger.LogMessage("Error in Read Cycle - The Plant Item Attribute in the range does not exist - Range is - " + valueSource.NamedRange + "   ", Logger.Level.Error);
+                                continue;
+                            }
                             if (bPETFlag)
                                 bPETFlag = CheckForEffectivePlantTime(sourcePropObj.EffectivePlantTime);
 
