@@ -107,7 +107,7 @@ namespace Valnoria.LightRidge.ExecutionEngine.Model
             }
             // EndInvoke rethrows any exception that escaped the worker. internalInitialize catches
             // its own exceptions, so load errors show up only in the log.
-            dlg.EndInvoke(res);
+            output = dlg.EndInvoke(res);
 
             return output;
         }
@@ -119,11 +119,12 @@ namespace Valnoria.LightRidge.ExecutionEngine.Model
         /// </summary>
         public static bool internalInitialize(DBManager dbManager, SymExcelWrapper symExcelWrapper, bool resultStatus)
 		{
+            StreamWriter streamWriter = null;
+
             try
             {
                 bool autoGenerateTheFile = true;
 
-                StreamWriter streamWriter = null;
 
                 // Both collections are static and are filled in place. Calling this a second time
                 // populates the same collections again.
@@ -233,6 +234,7 @@ namespace Valnoria.LightRidge.ExecutionEngine.Model
                 {
                     streamWriter.Flush();
                     streamWriter.Close();
+                    streamWriter = null;
                 }
 
                 StreamReader rr = new StreamReader(fileName);
@@ -271,6 +273,19 @@ namespace Valnoria.LightRidge.ExecutionEngine.Model
             }
             catch (Exception ex)
             {
+                if (streamWriter != null)
+                {
+                    string partialFileName = ((FileStream)streamWriter.BaseStream).Name;
+                    try
+                    {
+                        streamWriter.Close();
+                    }
+                    catch
+                    {
+                    }
+                    File.Delete(partialFileName);
+                }
+
                 Valnoria.Utils.MessageLogger.Logger.LogMessage("MODEL LOAD STATUS -" + ex.Message, Level.INFO);
 
                 resultStatus = false;
