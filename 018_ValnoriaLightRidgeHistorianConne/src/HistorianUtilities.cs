@@ -257,7 +257,7 @@ namespace Valnoria.LightRidge.HistorianConnect
                 {
                     //point is good
                     //step 2: spot-range check
-                    if (IsNumeric(inputWithSpreadsheetOverride) && GTEQ(orginalValue, validRangeLowerLimit) &&
+                    if (IsNumeric(orginalValue) && GTEQ(orginalValue, validRangeLowerLimit) &&
                         LTEQ(orginalValue, validRangeUpperLimit))
                     {
                         //spot value is good
