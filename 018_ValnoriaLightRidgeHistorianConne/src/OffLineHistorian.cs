@@ -135,8 +135,16 @@ namespace Valnoria.LightRidge.HistorianConnect
 			// point insert fails.
 			_dbManager.CommitObject(histSavedSet);
 			_dbManager.BeginTransaction();
-			_dbManager.ExecuteBatchInsert(histPoints);
-			_dbManager.CommitTransaction();
+			try
+			{
+				_dbManager.ExecuteBatchInsert(histPoints);
+				_dbManager.CommitTransaction();
+			}
+			catch
+			{
+				_dbManager.RollbackTransaction();
+				throw;
+			}
 			// Sets saved in this session already hold values for every current tag, so BackFill
 			// skips them.
 			ExcludeDataSetIDs.Add(histSavedSet.ID);
@@ -264,9 +272,17 @@ namespace Valnoria.LightRidge.HistorianConnect
             }
 
             _dbManager.BeginTransaction();
-            _dbManager.ExecuteBatchInsert(newBackFillTagMaps);
-            _dbManager.ExecuteBatchInsert(backFillPoints);
-            _dbManager.CommitTransaction();
+            try
+            {
+                _dbManager.ExecuteBatchInsert(newBackFillTagMaps);
+                _dbManager.ExecuteBatchInsert(backFillPoints);
+                _dbManager.CommitTransaction();
+            }
+            catch
+            {
+                _dbManager.RollbackTransaction();
+                throw;
+            }
         }
 
 		public void Logout()
