@@ -431,15 +431,18 @@ namespace Valnoria.LightRidge.HistorianConnect
 					objHistSavedSet.UserDescription=dRead.GetValue(3).ToString();
 					objHistSavedSet.StartTime=Convert.ToDateTime(dRead.GetValue(4).ToString());
 					objHistSavedSet.EndTime=Convert.ToDateTime(dRead.GetValue(5).ToString());
-					// The check runs before Add, so the count goes past two before the early
-					// return.
-					if(count>2)
+					// The check runs before Add, so the early return comes once two sets are
+					// held.
+					if(count>=2)
 					{
+						dRead.Close();
 						return objHistSavedSets;				
 					}
 				    objHistSavedSets.Add(objHistSavedSet);
 					count++;
 				}		
+				dRead.Close();
+				return objHistSavedSets;
 			}
             return null;
 		}

@@ -1798,15 +1798,15 @@ namespace Valnoria.LightRidge.PEAdvisor
 
                                         }
 
-                                        // sets[1] is read without checking the count, so a tuning
-                                        // database with a single data set throws here.
-                                        BELLATORHistSavedSet setTwo = sets[1];
+                                        // A tuning database with a single data set has no second
+                                        // set, so the increment is left as it is.
+                                        BELLATORHistSavedSet setTwo = sets.Count > 1 ? sets[1] : null;
 
-                                        TimeSpan setDiffTimeSpan = setTwo.StartTime.Subtract(setOne.StartTime);
+                                        TimeSpan setDiffTimeSpan = setTwo == null ? TimeSpan.Zero : setTwo.StartTime.Subtract(setOne.StartTime);
 
                                         // Checks the sign through the text, so only a non-negative
                                         // gap between the first two sets becomes the increment.
-                                        if (!setDiffTimeSpan.TotalSeconds.ToString().StartsWith("-"))
+                                        if (setTwo != null && !setDiffTimeSpan.TotalSeconds.ToString().StartsWith("-"))
                                         {
                                             // Picks the largest unit that fits. Example: a 90 s
                                             // gap is 90 s, not under 60 s, and is 1.5 min, which
