@@ -443,6 +443,8 @@ namespace Valnoria.LightRidge
                                 }
                                 catch
                                 {
+                                    System.Threading.Thread.Sleep(10 * 60 * 1000);
+                                    _maxTimeinMins += 10;
                                     continue;
                                 }
                                 break;
@@ -466,13 +468,13 @@ namespace Valnoria.LightRidge
                         pointsCol.Add(histPoint);
                         itemsReturned = true;
                     }
+                    adasReader.Close();
                     if (!itemsReturned)
                     {
 
                         // Lets try getting points individually (incase of 30 days, this query can take time?)
                         pointsCol = GetPointsIndividually(tagName, startTime, endTime, serverName, dataType, datasetID, runType, dataWndSize, dataWndUnit);
                     }
-                    adasReader.Close();
                 }
             return pointsCol;
         }
