@@ -476,6 +476,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 			foreach (System.Collections.DictionaryEntry dicEntry in tempCache)
 			{
 				string key = dicEntry.Key.ToString();
+				isCommon = false;
 
 				BELLATORMasterProperty mp = BELLATORModel.MasterComponentPropertiesObj.GetMasterPropertyByID(key);
 				if (mp != null)
