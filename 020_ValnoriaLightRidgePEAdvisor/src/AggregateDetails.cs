@@ -687,7 +687,7 @@ namespace Valnoria.LightRidge.PEAdvisor
         /// </summary>
         private void InitDataSource()
         {
-            if (_bellatorAggregatesforAggregates != null)
+            if (_bellatorAggregatesforAggregates != null && _bellatorAggregatesforAggregates != BELLATORModel.AggregatesObj)
                 _bellatorAggregatesforAggregates.Clear();
             _siteComponentsList = new BELLATORSiteComponents();
 
@@ -1542,9 +1542,10 @@ namespace Valnoria.LightRidge.PEAdvisor
                                     // the value ID, so both are equal.
                                     string sSourcePropertyID = e.Record.GetRecord().GetValue("ID") == null ? "" : e.Record.GetRecord().GetValue("ID").ToString();
                                     // The value row's "AggregateID" holds its attribute's ID, so
-                                    // this lookup finds an aggregate only when both share the same
-                                    // ID.
-                                    string sAggregateID = e.Record.GetRecord().GetValue("AggregateID") == null ? "" : e.Record.GetRecord().GetValue("AggregateID").ToString();
+                                    // the aggregate is taken from that attribute.
+                                    string sValueAttributeID = e.Record.GetRecord().GetValue("AggregateID") == null ? "" : e.Record.GetRecord().GetValue("AggregateID").ToString();
+                                    BELLATORAggregateProperty valueAttribute = _bellatorAggregateProperties.GetAggregatePropFromID(sValueAttributeID);
+                                    string sAggregateID = (valueAttribute == null || valueAttribute.AggregateID == null) ? "" : valueAttribute.AggregateID.ToString();
                                     BELLATORAggregate bellatorAggregates = _bellatorAggregates.GetAggregateFromID(sAggregateID);
                                     if (bellatorAggregates != null)
                                     {
@@ -2340,6 +2341,8 @@ namespace Valnoria.LightRidge.PEAdvisor
                 sAggregateIDDummy = ((System.Collections.DictionaryEntry)aggKeys.Current).Key.ToString();
 
                 BELLATORAggregate bellatorAggregate = BELLATORModel.AggregatesObj.GetAggregateFromID(sAggregateIDDummy);
+                if (bellatorAggregate == null)
+                    continue;
                 foreach (BELLATORAggregateProperty aggregateProp in bellatorAggregate.AggregateProperties)
                 {
                     // Checking to make sure that the property is available at all
@@ -2723,6 +2726,13 @@ namespace Valnoria.LightRidge.PEAdvisor
                     }
                 }
                 _app.DBManagerObj.CommitCollection(bellatorAggregateEquipments);
+                if (bellatorAggregateEquipments.HasError)
+                {
+                    BELLATORMessagBox.ShowMessage("SID_SAVE_WITHERROR", "SID_LABEL", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    _recordValueChanged = "0";
+                    _recordAggID = "";
+                    return;
+                }
                 bSaved = true;
                 _bellatorAggregateEquipments.RefreshCollection();
             }
@@ -2870,7 +2880,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                             {
                                 return false;
                             }
-                            return true;
+                            break;
                         }
                     }
                 }
