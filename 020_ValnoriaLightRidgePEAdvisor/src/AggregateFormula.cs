@@ -93,7 +93,7 @@ namespace Valnoria.LightRidge.PEAdvisor
             BELLATORFormula bellatorFormula = null;
 
             // aggPropVal is the value for this mode. If it is null, nothing is built and the
-            // shared parameter table is returned as it stands.
+            // table gathered so far for the formula type is returned as it stands.
             BELLATORAggregatePropertyValue aggPropVal = objAggregateProperty.GetValueObjectForPropertyMode(sModeID);
             sAggPropName = (objAggregateProperty.Name == null ? "" : objAggregateProperty.Name.ToString(SymConverter.Culture));
             // This reads the generic formula left by the filter the caller set, so the expression
@@ -168,9 +168,9 @@ namespace Valnoria.LightRidge.PEAdvisor
                         if (!string.IsNullOrEmpty(aggEquip.EquipmentID))
                         {
                             BELLATORSiteComponent si = SiteComponents[aggEquip.EquipmentID] as BELLATORSiteComponent;
-                            // This lookup uses si before si is tested for null in the line that
-                            // follows.
-                            BELLATORSiteComponentProperties siteCompProperties = BELLATORModel.SiteComponentPropertiesObj.GetSiteComponentPropertiesByComponentID(si.SiteComponentID);
+                            // The lookup runs only when si is set; otherwise siteCompProperties
+                            // stays null.
+                            BELLATORSiteComponentProperties siteCompProperties = si == null ? null : BELLATORModel.SiteComponentPropertiesObj.GetSiteComponentPropertiesByComponentID(si.SiteComponentID);
 
                             // Equipment that has no properties, or no property for this master
                             // property or mode, is skipped. It adds no parameter and takes no
@@ -282,7 +282,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                 }
             }
 
-            return FormulaParamsForSimpleProp;
+            return sExpression != "WEIGHTED-AVERAGE" ? FormulaExp : FormulaParamsForSimpleProp;
         }
 
 
@@ -464,8 +464,8 @@ namespace Valnoria.LightRidge.PEAdvisor
                     Params = CreateGroupedFormula(sGrpPropID, sAggPropName, sMasterProp, sExpression, aggGroupedPropVal, null, null, sModeID, nParam, bOverwriteExisting, formulaParamsToDelete);
 
                    
-                    // Only the data-array branch stores the returned parameters in the result. The
-                    // qualifier branch below does not keep what CreateGroupedFormula returns.
+                    // Both branches store the returned parameters in the result, keyed by the
+                    // grouped property ID.
                     arParamsForFormula.Add(objAggregatedGroupProp.AggregateGroupedPropertyID, Params);
                 }
 
@@ -473,13 +473,16 @@ namespace Valnoria.LightRidge.PEAdvisor
                 {
                     sAggPropName = sAggPropName + "[Grouped]";
                     IEnumerator lookupQualifier = objLkupQuals.GetEnumerator();
+                    Hashtable qualifierParams = new Hashtable();
                     while (lookupQualifier.MoveNext())
                     {
                         BELLATORLookUpQualifier lookUpQualifier = (BELLATORLookUpQualifier)lookupQualifier.Current;
                         string sLkupQualID = lookUpQualifier.LookUpQualifierID;
                         aggGroupedPropVal = BELLATORModel.AggregateGroupedPropertyValuesObj.GetGroupedValuesFromGroupPropID(sGrpPropID).GetGroupedValuesFromLkupQualID(sLkupQualID).GetAggregateGroupedPropertyValueObjectForMode(sModeID);
-                        CreateGroupedFormula(sGrpPropID, sAggPropName, sMasterProp, sExpression, aggGroupedPropVal, lookUpQualifier, objLkupQuals, sModeID, nParam, bOverwriteExisting, formulaParamsToDelete);
+                        foreach (DictionaryEntry entry in CreateGroupedFormula(sGrpPropID, sAggPropName, sMasterProp, sExpression, aggGroupedPropVal, lookUpQualifier, objLkupQuals, sModeID, nParam, bOverwriteExisting, formulaParamsToDelete))
+                            qualifierParams[entry.Key] = entry.Value;
                     }
+                    arParamsForFormula.Add(sGrpPropID, qualifierParams);
                 }
 
             }
@@ -552,10 +555,12 @@ namespace Valnoria.LightRidge.PEAdvisor
             bellatorFormula.IsFormula = false;
             AssignPriorityToFormula(bellatorFormula, sModeID);
 
-            // This adds the formula to the model even when it was reused from the model.
+            // This adds the formula to the model unless it was reused from the model.
+            if (!BELLATORModel.FormulasObj.Contains(bellatorFormula))
             BELLATORModel.FormulasObj.Add(bellatorFormula);
 
             // objAggPropVal may be null at this point when no grouped value exists for the mode.
+            if (objAggPropVal != null)
             objAggPropVal.FormulaObj = bellatorFormula;
             bellatorFormula.PostCalc = true;
 
@@ -644,16 +649,17 @@ namespace Valnoria.LightRidge.PEAdvisor
 
             // Both branches build the same table. A fresh table is created each time, so its
             // single key is this grouped value ID.
+            FormulaParamsForGrpProp = new Hashtable();
             if (sFormulaExpression != "WEIGHTED-AVERAGE")
             {
                 if (formulaParams.Count > 0)
                 {
                     bellatorFormula.Params = formulaParams;
                     FormulaParamsForGrpProp = new Hashtable();
+                    if (objAggPropVal != null)
                     FormulaParamsForGrpProp.Add(objAggPropVal.AggregateGroupedPropertyValueID, formulaParams);
         }
-                // If no parameters were found, the table from an earlier call, or null, is
-                // returned.
+                // If no parameters were found, an empty table is returned.
                 return FormulaParamsForGrpProp;
             }
 
@@ -663,6 +669,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                 {
                     bellatorFormula.Params = formulaParams;
                     FormulaParamsForGrpProp = new Hashtable();
+                    if (objAggPropVal != null)
                     FormulaParamsForGrpProp.Add(objAggPropVal.AggregateGroupedPropertyValueID, formulaParams);
                 }
                 return FormulaParamsForGrpProp;
@@ -859,13 +866,14 @@ namespace Valnoria.LightRidge.PEAdvisor
                         // caller can read this through HasFormulaFailed and PropValExists.
                         HasFormulaFailed = true;
                         propValExists = false;
+                        SiteComponents.Clear();
                         return formulaParamsDelete;
                     }
 
                 }
             }
             // SiteComponents is cleared so the next aggregate starts with an empty member table.
-            // The early return above skips this step.
+            // The early return above clears it as well.
             SiteComponents.Clear();
             // The returned collection holds the parameters removed from overwritten formulas,
             // gathered across all modes.
