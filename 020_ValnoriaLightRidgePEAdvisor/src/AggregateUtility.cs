@@ -486,7 +486,13 @@ namespace Valnoria.LightRidge.PEAdvisor
                             if (lscp != null)
                             {
                                 if (!aggreateEquipmentArr.Contains(lscp))
+                                {
                                     aggreateEquipmentArr.Add(lscp);
+                                    if (objMasterProp.Type != "1")
+                                        DeleteFormulasAndGPForAggregate(lscp);
+                                    else
+                                        DeleteFormulasForSimpleAggProp(lscp);
+                                }
                             }
                         }
                     }
@@ -546,6 +552,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                 {
                     BELLATORAggregatePropertyValue prop = lscpvArray[jCount] as BELLATORAggregatePropertyValue;
                     aggreateProp.Values.Remove(prop);
+                    _objAggregatePropVals.Remove(prop);
                 }
                 // Assumes the owning aggregate is still present. A null result here throws.
                 _objAggregates.GetAggregateFromID(ID).AggregateProperties.Remove(aggreateProp);
