@@ -74,15 +74,23 @@ namespace Valnoria.LightRidge.PEAdvisor
                     }
                     else
                     {
-                        // An ID with no match in the collection adds nothing, which shifts later
-                        // selections out of line with their indexes.
+                        // An ID with no match in the collection gets a "NullValue" placeholder, so
+                        // later selections stay in line with their indexes.
+                        bool found = false;
                         foreach (BELLATORPlantItemProperty p in sbPlantItemCollection)
                         {
                             if (p.ID == arryPropIndex[i].ToString())
                             {
                                 _selectedProps.Add(p);
+                                found = true;
                                 break;
                             }
+                        }
+                        if (!found)
+                        {
+                            BELLATORPlantItemProperty p = new BELLATORPlantItemProperty();
+                            p.Name = "NullValue";
+                            _selectedProps.Add(p);
                         }
                     }
                 }

@@ -253,15 +253,23 @@ namespace Valnoria.LightRidge.PEAdvisor
 					}
 					else
 					{
-						// IDs not found in selectedCollection add nothing, which shifts later
-						// entries out of line with arryPropIndex.
+						// IDs not found in selectedCollection get a "NullValue" placeholder, so
+						// later entries stay in line with arryPropIndex.
+						bool found=false;
 						foreach (BELLATORPlantItemProperty opcProp in selectedCollection)
 						{
 							if (opcProp.ID == arryPropIndex[i].ToString())
 							{
 								_selectedProps.Add(opcProp);
+								found=true;
 								break;
 							}
+						}
+						if (!found)
+						{
+							BELLATORPlantItemProperty opcnullProp=new BELLATORPlantItemProperty(); 
+							opcnullProp.Name="NullValue";
+							_selectedProps.Add(opcnullProp);
 						}
 					}
 				}
