@@ -97,9 +97,9 @@ namespace Valnoria.LightRidge.PEAdvisor
             }
 
             ///close the stream in case if its there
-            if (strm != null)
+            if (strm != null && throwImage == null)
             {
-                // The image is closed only after Image.FromStream has decoded it.
+                // The stream is closed only when no image was read from it; an image needs its stream open for its lifetime.
                 strm.Close();
                 strm = null;
             }

@@ -649,8 +649,8 @@ namespace Valnoria.LightRidge.PEAdvisor
                     break;
             }
 
-            //Closing all the streams
-            if (imageStream != null)
+            //Closing the stream only when no image was read from it; an image needs its stream open for its lifetime
+            if (imageStream != null && restore == null)
             {
                 imageStream.Close();
                 imageStream = null;
