@@ -35,6 +35,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 		static bool _disablePersistance = false;
 		private static BELLATORApplicationSettings _appSettings;
 		private static BELLATORApplicationSettings _compositeViewSettings;
+		private static bool _savingCompositeView = false;
 		private static Hashtable _htExcludedControls = null;
 
 	    private static Hashtable _htUserQueries = null;
@@ -169,6 +170,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 						if (windowID != null)
 						{
 							frm = bellatorApp.LRRUIManagerObj._windowStore[windowID] as Form;
+							if (frm == null) continue;
 							// Matches on a substring of the full type name, so any form type whose
 							// name contains "Log" is classed as Log. The order of these tests
 							// therefore matters. The Log test comes before HistTrend, so a name
@@ -204,9 +206,14 @@ namespace Valnoria.LightRidge.PEAdvisor
 							int i1 = 0;
 
 							BELLATORApplicationSettings newAppSettings = new BELLATORApplicationSettings();
-							// The new settings object starts empty, so the implementer canvas list
-							// has to be carried over explicitly or it would be lost.
+							// The new settings object starts empty, so the canvas lists, active
+							// canvases and zoom entries have to be carried over explicitly or they
+							// would be lost.
 							newAppSettings.openedCanvas = _appSettings.openedCanvas;
+							newAppSettings.openedOperatorsCanvas = _appSettings.openedOperatorsCanvas;
+							newAppSettings.ActiveCanvas = _appSettings.ActiveCanvas;
+							newAppSettings.ActiveOperatorsCanvas = _appSettings.ActiveOperatorsCanvas;
+							newAppSettings.miscZooms = _appSettings.miscZooms;
 
 							if (_appSettings.openedWindows != null)
 							{
@@ -227,9 +234,9 @@ namespace Valnoria.LightRidge.PEAdvisor
 							newAppSettings.openedWindows[i1].LocationX = frm.Location.X;
 							newAppSettings.openedWindows[i1].LocationY = frm.Location.Y;
 							newAppSettings.openedWindows[i1].WindowState = frm.WindowState;
-							// Index is 1-based stacking order taken from MdiChildren. 0 is
+							// Index is 1-based stacking order among the recorded windows. 0 is
 							// reserved for "not open", which the load loop skips.
-							newAppSettings.openedWindows[i1].Index = i + 1;
+							newAppSettings.openedWindows[i1].Index = list.Count + 1;
 
 							list.Add(windowID);
 
@@ -246,7 +253,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 							openedWin.LocationX = frm.Location.X;
 							openedWin.LocationY = frm.Location.Y;
 							openedWin.WindowState = frm.WindowState;
-							openedWin.Index = i + 1;
+							openedWin.Index = list.Count + 1;
 
 							list.Add(windowID);
 						}
@@ -266,8 +273,8 @@ namespace Valnoria.LightRidge.PEAdvisor
 				// check if we need to add new window settings
 				if (_appSettings == null) _appSettings = new BELLATORApplicationSettings();
 				
-				// Sized to all MDI children. A child with a null Tag is skipped and leaves a null
-				// slot at its position.
+				// Sized to all MDI children. A child with a null Tag, or one not in the window
+				// store, is skipped and leaves a null slot at its position.
 				_appSettings.openedWindows = new OpenedWindow[mainFrameObj.MdiChildren.Length];
 				
 				for (int i = 0; i < mainFrameObj.MdiChildren.Length; i++)
@@ -281,6 +288,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 					if (windowID != null)
 					{
 						frm = bellatorApp.LRRUIManagerObj._windowStore[windowID] as Form;
+						if (frm == null) continue;
 						_appSettings.openedWindows[i] = new OpenedWindow();
 						if (frm.GetType().ToString().IndexOf("Log") != -1) _appSettings.openedWindows[i].WindowType = "Log";
 		                else if (frm.GetType().ToString().IndexOf("HistTrend") != -1) _appSettings.openedWindows[i].WindowType = "HistTrend";
@@ -297,6 +305,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 					{
 						object o = mainFrameObj.MdiChildren[i].Tag;
 						frm = bellatorApp.LRRUIManagerObj._windowStore[o] as Form;
+						if (frm == null) continue;
 						_appSettings.openedWindows[i] = new OpenedWindow();
 						_appSettings.openedWindows[i].WindowType = "Normal";
 						_appSettings.openedWindows[i].WindowID = o.ToString();
@@ -307,7 +316,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 					_appSettings.openedWindows[i].LocationX = frm.Location.X;
 					_appSettings.openedWindows[i].LocationY = frm.Location.Y;
 					_appSettings.openedWindows[i].WindowState = frm.WindowState;
-					_appSettings.openedWindows[i].Index = i + 1;
+					_appSettings.openedWindows[i].Index = list.Count + 1;
 
 					list.Add(mainFrameObj.MdiChildren[i].Tag.ToString());
 				}
@@ -333,7 +342,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 						// Windows remembered from earlier sessions but not open now keep their
 						// grid and control layouts but get Index 0, so they are not reopened at
 						// the next logon.
-						if (!list.Contains(openedWin.WindowID))
+						if (openedWin != null && !list.Contains(openedWin.WindowID))
 							openedWin.Index = 0;
 					}
 				}
@@ -613,7 +622,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 				{
 					for (int i = 0; i < _appSettings.openedWindows.Length; i++)
 					{
-						if (_appSettings.openedWindows[i].Index == index)
+						if (_appSettings.openedWindows[i] != null && _appSettings.openedWindows[i].Index == index)
 						{
 							try
 							{
@@ -783,7 +792,15 @@ namespace Valnoria.LightRidge.PEAdvisor
 			string formID = compositeView.ID;
 			string uid = compositeView.UserSettingsID;
 
-			SaveCompositeViewSettings(frm, frm as ILRRUIContainer, formID);
+			_savingCompositeView = true;
+			try
+			{
+				SaveCompositeViewSettings(frm, frm as ILRRUIContainer, formID);
+			}
+			finally
+			{
+				_savingCompositeView = false;
+			}
 
 			// save
 			if (_compositeViewSettings != null)
@@ -1293,7 +1310,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 					//
 					// restore settngs recursively
 					//
-					ApplyGridSettings(childCtl, container, formID);
+					ApplyGridSettings(childCtl, container, formID, ignoreDisablePersistance);
 				}
 			}
 		}
@@ -1841,7 +1858,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 					
 					// SetOpenWindow swaps in the enlarged entry. ow is replaced below, so relation
 					// tables recurse into the new object and not the discarded one.
-					_appSettings.SetOpenWindow(newOW);
+					(_savingCompositeView ? _compositeViewSettings : _appSettings).SetOpenWindow(newOW);
 					
 					//
 					// replace local copy of settings as well
@@ -1928,8 +1945,9 @@ namespace Valnoria.LightRidge.PEAdvisor
 				ow.Index = 0;
 
 				// A new settings object holds only this window, with this grid as its sole grid.
-				_appSettings.openedWindows = new OpenedWindow[1];
-				_appSettings.openedWindows[0] = ow;
+				BELLATORApplicationSettings targetSettings = _savingCompositeView ? _compositeViewSettings : _appSettings;
+				targetSettings.openedWindows = new OpenedWindow[1];
+				targetSettings.openedWindows[0] = ow;
 
 				// After the first grid creates the window entry, child tables are handled as
 				// updates of that entry.
