@@ -647,7 +647,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 			string convertedVal = "";			
 			if( propVal != null && propVal != "")
 			{
-				if(oldUOMValue == newUOMValue)
+				if(oldUOMValue == newUOMValue || String.IsNullOrEmpty(oldUOMValue) || String.IsNullOrEmpty(newUOMValue))
 				{
 					convertedVal = propVal;
 					return convertedVal;
