@@ -54,7 +54,7 @@ namespace Valnoria.LightRidge.PEAdvisor
             // bindings are not recorded as user edits. It is switched back on at the end.
             TrackingController.SetTracking(false);
             _bindingManager.RemoveBinding();
-            if (!CheckForBinding("1")) return;
+            if (!CheckForBinding("1")) { TrackingController.SetTracking(true); return; }
             BELLATORHistPropCompPropMappings mainHistPropCompPropMaps = new BELLATORHistPropCompPropMappings();
             mainHistPropCompPropMaps = BELLATORModel.HistPropMaps;
             // The child model shares the same mapping collection as the main model, not a separate
@@ -186,7 +186,7 @@ namespace Valnoria.LightRidge.PEAdvisor
         public void SetPropertyHistorianBinding(BELLATORHistPropCompPropMappings histPropMappings)
         {
             TrackingController.SetTracking(false);
-            if (!CheckForBinding("1")) return;
+            if (!CheckForBinding("1")) { TrackingController.SetTracking(true); return; }
             BELLATORHistPropCompPropMappings mainHistPropCompPropMaps = new BELLATORHistPropCompPropMappings();
             mainHistPropCompPropMaps = BELLATORModel.HistPropMaps;
             BELLATORModel.ChildModel.HistPropCompPropMappings = mainHistPropCompPropMaps;
