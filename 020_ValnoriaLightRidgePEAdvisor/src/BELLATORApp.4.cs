@@ -567,6 +567,8 @@ namespace Valnoria.LightRidge.PEAdvisor
                             }
                         }
                     }
+                    if (bellatorSiteGroupPropQualifierValue == null)
+                        continue;
                     bellatorSiteGroupPropQualifierValue.RollBackChanges(true);
                     // Each settings entry is a list laid out as: [0] PropertyValue, [1]
                     // ActualPropertyValue, [2] ErrorCode, [3] Color, [4] underline bool, [5]
@@ -613,6 +615,8 @@ namespace Valnoria.LightRidge.PEAdvisor
                             }
                         }
                     }
+                    if (bellatorSiteGroupPropQualifierValue == null)
+                        continue;
                     bellatorSiteGroupPropQualifierValue.RollBackChanges(true);
                     ArrayList rollBackSettingGTSVC = _rollBackQualifierSettingsGTSVCHash[bellatorSiteGroupPropQualifierValue] as ArrayList;
                     if (rollBackSettingGTSVC != null)
@@ -679,6 +683,8 @@ namespace Valnoria.LightRidge.PEAdvisor
                             }
                         }
                     }
+                    if (bellatorSiteCompPropValue == null)
+                        continue;
                     bellatorSiteCompPropValue.RollBackChanges(true);
                     ArrayList rollBackSettingGSVC = rbSettingsHash[bellatorSiteCompPropValue] as ArrayList;
                     if (rollBackSettingGSVC != null)
@@ -711,6 +717,8 @@ namespace Valnoria.LightRidge.PEAdvisor
                         }
                     }
 
+                    if (bellatorSiteCompPropValue == null)
+                        continue;
                     bellatorSiteCompPropValue.RollBackChanges(true);
                     ArrayList rollBackSettingGTSVC = rbSettingsHash[bellatorSiteCompPropValue] as ArrayList;
                     if (rollBackSettingGTSVC != null)
