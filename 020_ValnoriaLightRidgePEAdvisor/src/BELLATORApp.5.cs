@@ -314,8 +314,14 @@ namespace Valnoria.LightRidge.PEAdvisor
 		}
 		private void  loginTimer_Tick(object sender)
 		{
-			UpdateSession();
-			
+			try
+			{
+				UpdateSession();
+			}
+			catch (Exception)
+			{
+				// The next tick tries the update again.
+			}
 		}
 		# endregion
 
@@ -492,6 +498,8 @@ namespace Valnoria.LightRidge.PEAdvisor
 				{
 					if(ActiveRunControlSet.BackFillDatasets)
 					{
+						if (LoadedOffLineHistorianAssemblies.ContainsKey(OFFLINE))
+							backFillHistorian = LoadedOffLineHistorianAssemblies[OFFLINE];
 						onlinehistorian.BackFill(backFillHistorian,new AsyncCallback(BackFillingCompleted));
 					}
 					else
@@ -531,7 +539,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 					MainFrame.Invoke(del);
 				}
 			}
-			else
+			else if(!ActiveRunControlSet.SaveDataSets)
 			{
 				SetUIOnRunCompleteDel del = new SetUIOnRunCompleteDel(this.SetUIOnRunComplete);
 				MainFrame.Invoke(del);
