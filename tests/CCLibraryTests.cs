@@ -49,5 +49,26 @@ namespace Valnoria.Tests
                 order.Add(row.SubItems[0].Text + row.SubItems[1].Text);
             Assert.Equal(new ArrayList { "A30", "A2", "B10" }, order);
         }
+
+        [Fact]
+        public void SortTreatsARowShortOfAHigherRankedColumnAsEmpty()
+        {
+            var columns = new Hashtable();
+            columns[0] = new ColumnSortingInfo(1, SortOrder.Ascending, typeof(ListViewTextSort));
+            columns[2] = new ColumnSortingInfo(0, SortOrder.Ascending, typeof(ListViewTextSort));
+            var rows = new ArrayList
+            {
+                new ListViewItem(new[] { "C", "x", "1" }),
+                new ListViewItem(new[] { "B", "y", "1" }),
+                new ListViewItem("A"),
+            };
+
+            rows.Sort(new ListViewTextSort(columns, 0, true, NumberFormatInfo.InvariantInfo, "dd/MM/yyyy", "HH:mm:ss"));
+
+            var order = new ArrayList();
+            foreach (ListViewItem row in rows)
+                order.Add(row.Text);
+            Assert.Equal(new ArrayList { "A", "B", "C" }, order);
+        }
     }
 }

@@ -79,5 +79,55 @@ namespace Valnoria.Tests
             Assert.Equal(60.0, pd.GetValue(pt));
             Assert.Equal(60.0, pt["Radius"]);
         }
+
+        private static T SaveAndRestore<T>(T control)
+        {
+            MemoryStream saved = new MemoryStream();
+            new BinaryFormatter().Serialize(saved, control);
+            saved.Position = 0;
+            return (T)new BinaryFormatter().Deserialize(saved);
+        }
+
+        [Fact]
+        public void RestoredGaugeAndMeterRescaleWhenResizedAfterBeingPlaced()
+        {
+            EnsureHeaderStrings();
+            GaugeControl gauge = new GaugeControl();
+            gauge.Size = new System.Drawing.Size(gauge.Width, gauge.Height * 2);
+            double gaugeTicks = ((Ticks)gauge.indicatorWidget1.Instrument.GetObject("Ticks1")).Distance;
+            GaugeControl gaugeBack = SaveAndRestore(gauge);
+            // The dashboard places the restored control at its node's (saved) size, then the user resizes it.
+            gaugeBack.Size = gauge.Size;
+            Ticks ticks = (Ticks)gaugeBack.indicatorWidget1.Instrument.GetObject("Ticks1");
+            Assert.Equal(gaugeTicks, ticks.Distance, 6);
+            gaugeBack.Size = new System.Drawing.Size(gauge.Width, gauge.Height * 2);
+            Assert.Equal(gaugeTicks * 2, ticks.Distance, 6);
+
+            MeterControl meter = new MeterControl();
+            meter.Size = new System.Drawing.Size(meter.Width, meter.Height * 2);
+            double meterRadius = ((Circle)meter.indicatorWidget1.Instrument.GetObject("Circle1")).Radius;
+            MeterControl meterBack = SaveAndRestore(meter);
+            meterBack.Size = meter.Size;
+            Circle circle = (Circle)meterBack.indicatorWidget1.Instrument.GetObject("Circle1");
+            Assert.Equal(meterRadius, circle.Radius, 6);
+            meterBack.Size = new System.Drawing.Size(meter.Width, meter.Height / 2);
+            Assert.Equal(meterRadius / 2, circle.Radius, 6);
+        }
+
+        [Fact]
+        public void RestoredLineChartPlotsNewTargetValuesUnderOneTitle()
+        {
+            EnsureHeaderStrings();
+            LineChartControl chart = new LineChartControl();
+            chart.SourceItem = "Pump";
+            chart.Attribute = "Speed";
+            chart.ModeName = "Auto";
+            LineChartControl restored = SaveAndRestore(chart);
+
+            Assert.Equal("Pump/Speed/Auto", ((PerpetuumSoft.Charts.Title)restored.chartViewer1.Chart.GetObject("Title1")).Text);
+            restored.TargetValue = "42";
+            System.Collections.ArrayList points = (System.Collections.ArrayList)restored.chartViewer1.DataSources.GetByName("Points1").DataSource;
+            Assert.Equal(new System.Drawing.Point(42, 42), points[points.Count - 1]);
+        }
     }
 }
