@@ -393,5 +393,34 @@ namespace Valnoria.Tests
                 BELLATORModel.Initialize(_pe.App.DBManagerObj);
             }
         }
+
+        /// <summary>
+        /// With Effective Plant Time the bindings use, of each group value's mappings, only the one
+        /// in force at the data window's start (the latest not after it), also where another value
+        /// of the same group property sorts between them; a mapping deleted is no longer used.
+        /// </summary>
+        [Fact]
+        public void WithEnablePETEachGroupValueBindsOnlyItsMappingInForceAndADeletedMappingNone()
+        {
+            var start = new DateTime(2024, 5, 1, 10, 0, 0);
+            var maps = new BELLATORHistPropCompPropMappings();
+            foreach (string[] m in new[] {
+                new[] { "pet-b", "", "tag-b-old", "8" }, new[] { "pet-a", "", "tag-a", "8" },
+                new[] { "pet-b", "", "tag-b-new", "9" }, new[] { "", "pet-flow", "tag-flow", "8" } })
+            {
+                var map = new BELLATORHistPropCompPropMapping();
+                if (m[0] != "") { map.GroupPropertyID = "pet-group"; map.GroupPropertyValID = m[0]; }
+                else map.SiteComponentPropID = m[1];
+                map.HistPropID = m[2];
+                map.EffectivePlantTime = start.Date.AddHours(int.Parse(m[3]));
+                maps.Add(map);
+            }
+            maps.Remove(maps[3]);
+
+            var bound = new List<string>();
+            foreach (BELLATORHistPropCompPropMapping m in maps.GetMappingsWithPET(start)) bound.Add(m.HistPropID);
+            bound.Sort();
+            Assert.Equal(new[] { "tag-a", "tag-b-new" }, bound);
+        }
     }
 }

@@ -213,5 +213,42 @@ namespace Valnoria.Tests
                 Delete(template, "Pump trend");
             }
         }
+
+        /// <summary>
+        /// A saved trend whose settings change and are saved again as 480 saves an existing name
+        /// (its name set again, committed as modified) keeps the new settings in the database.
+        /// </summary>
+        [Fact]
+        public void ATrendSavedAgainKeepsItsNewSettings()
+        {
+            var trend = new BELLATORMultiAttributeTrendInfo();
+            trend.TemplateID = "settings-template";
+            trend.Name = "Settings trend";
+            trend.TrendInfo = new byte[] { 1, 2, 3 };
+            _pe.App.DBManagerObj.CommitObject(trend);
+            try
+            {
+                BELLATORMultiAttributeTrendInfo saved = null;
+                var trends = new BELLATORMultiAttributeTrendInfos();
+                _pe.App.DBManagerObj.PopulateCollection(trends);
+                foreach (BELLATORMultiAttributeTrendInfo t in trends)
+                    if (t.Name == "Settings trend") saved = t;
+                saved.Name = "Settings trend";
+                saved.TrendInfo = new byte[] { 4, 5 };
+                saved.ObjectState = Valnoria.Globals.Enums.DBOperation.Modify;
+                _pe.App.DBManagerObj.CommitObject(saved);
+
+                trends = new BELLATORMultiAttributeTrendInfos();
+                _pe.App.DBManagerObj.PopulateCollection(trends);
+                foreach (BELLATORMultiAttributeTrendInfo t in trends)
+                    if (t.Name == "Settings trend") saved = t;
+                Assert.Equal(new byte[] { 4, 5 }, saved.TrendInfo);
+            }
+            finally
+            {
+                trend.ObjectState = Valnoria.Globals.Enums.DBOperation.Delete;
+                _pe.App.DBManagerObj.CommitObject(trend);
+            }
+        }
     }
 }
