@@ -572,5 +572,23 @@ namespace Valnoria.Tests
             if (spectrum != null) delete(BELLATORModel.MasterComponentPropertiesObj.GetMasterPropertyByID(spectrum.PropID), new BELLATORMasterProperties());
             Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
         }
+
+        /// <summary>
+        /// An aggregate's values, the collection cleared and filled again (as the input/output
+        /// views and a reload do): the aggregate lists only the values now in the collection.
+        /// </summary>
+        [Fact]
+        public void AggregateValuesClearedAndFilledAgainListOnlyTheNewOnes()
+        {
+            var values = new BELLATORAggregatePropertyValues();
+            var old = new BELLATORAggregatePropertyValue();
+            old.AggregateID = "pumps";
+            values.Add(old);
+            values.Clear();
+            var now = new BELLATORAggregatePropertyValue();
+            now.AggregateID = "pumps";
+            values.Add(now);
+            Assert.Same(now, Assert.Single(values.GetPropValuesByPropID("pumps")));
+        }
     }
 }

@@ -422,5 +422,31 @@ namespace Valnoria.Tests
             bound.Sort();
             Assert.Equal(new[] { "tag-a", "tag-b-new" }, bound);
         }
+
+        /// <summary>
+        /// An attribute mapped twice at different Effective Plant Times (530 in a PET project), with
+        /// the later mapping deleted: the first one stays the attribute's mapping, found by the
+        /// attribute and by its group value.
+        /// </summary>
+        [Fact]
+        public void DeletingTheSecondMappingOfAnAttributeKeepsTheFirstFound()
+        {
+            var mappings = new BELLATORCompPropHistPropMappings();
+            var first = new BELLATORCompPropHistPropMapping();
+            first.SiteComponentPropID = "flow";
+            first.GroupPropertyValID = "flow-measurement";
+            first.HistPropID = "tag-1";
+            var second = new BELLATORCompPropHistPropMapping();
+            second.SiteComponentPropID = "flow";
+            second.GroupPropertyValID = "flow-measurement";
+            second.HistPropID = "tag-2";
+            second.EffectivePlantTime = new DateTime(2008, 5, 6);
+            mappings.Add(first);
+            mappings.Add(second);
+            mappings.Remove(second);
+            Assert.Same(first, mappings.GetHistMapObjFromValID("flow"));
+            Assert.Equal("tag-1", mappings.GetHistTagUIDFromSiteComponentPropertyID("flow"));
+            Assert.Same(first, mappings.GetCompHistMapObjFromGrpValID("flow-measurement"));
+        }
     }
 }

@@ -93,5 +93,34 @@ namespace Valnoria.Tests
                 order.Add(op.StartIndex);
             Assert.Equal(new[] { 3, 7, 12 }, order.ToArray());
         }
+
+        /// <summary>
+        /// A formula collection filled again as DBManager.PopulateCollection does (Clear, ClearCache,
+        /// the rows added anew) lists a source property's formulas once, as now loaded, and not
+        /// those of the earlier load; likewise the PE steam formulas.
+        /// </summary>
+        [Fact]
+        public void FormulasFilledAgainListOnlyTheNewLoadBySourceProperty()
+        {
+            var formulas = new BELLATORFormulas();
+            var steam = new LRRPESteamFormulas();
+            for (int load = 0; load < 2; load++)
+            {
+                formulas.Clear();
+                formulas.RefreshCollection();
+                formulas.ClearCache();
+                var formula = new BELLATORFormula();
+                formula.SourcePropertyID = "flow";
+                formulas.Add(formula);
+                steam.Clear();
+                steam.RefreshCollection();
+                steam.ClearCache();
+                var steamFormula = new LRRPESteamFormula();
+                steamFormula.SourcePropertyID = "flow";
+                steam.Add(steamFormula);
+                Assert.Same(formula, Assert.Single(formulas.FilterFormulasBySourcePropertyID("flow")));
+                Assert.Same(steamFormula, Assert.Single(steam.FilterPESteamFormulasBySourcePropertyID("flow")));
+            }
+        }
     }
 }
