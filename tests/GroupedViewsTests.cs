@@ -449,5 +449,91 @@ namespace Valnoria.Tests
                 BELLATORModel.Initialize(_pe.App.DBManagerObj);
             }
         }
+
+        /// <summary>
+        /// A lookup qualifier added to a grouped type, as Options > Chemical Components saves one
+        /// (GroupedPropertiesUtility), gives the type's per-mode attribute of P-101 a value for each
+        /// project mode, saved with the derivation of its mode: "1" (no value yet) for mode 1, "4"
+        /// (an input) for mode 2.
+        /// </summary>
+        [Fact]
+        public void AQualifierAddedToAGroupedTypeSavesItsNewValuesWithTheirModesDerivation()
+        {
+            var saved = new List<CustomCollection>();
+            BELLATORLookUpQualifier added = null;
+            try
+            {
+                var type = new BELLATORPropertyType();
+                type.PropertyType = "Flue gas";
+                type.Description = "Flue gas";
+                Save(saved, new BELLATORPropertyTypes(), type);
+                var entry = new BELLATORLookUpProperty();
+                entry.Name = "Stack";
+                entry.PropertyID = type.ID;
+                Save(saved, new BELLATORLookUpProperties(), entry);
+                var qualifiers = new List<BELLATORLookUpQualifier>();
+                foreach (string name in new[] { "Oxygen", "Nitrogen" })
+                {
+                    var qualifier = new BELLATORQualifier();
+                    qualifier.Name = name;
+                    Save(saved, new BELLATORQualifiers(), qualifier);
+                    var lookUp = new BELLATORLookUpQualifier();
+                    lookUp.QualifierID = qualifier.QualifierID;
+                    lookUp.PropertyID = type.ID;
+                    lookUp.Direction = "1";
+                    qualifiers.Add(lookUp);
+                }
+                Save(saved, new BELLATORLookUpQualifiers(), qualifiers[0]);
+                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+                var attribute = new BELLATORSiteComponentProperty();
+                attribute.Name = "Flue";
+                attribute.ComponentID = BELLATORModel.SiteComponentsObj.GetSiteComponentByName("P-101").SiteComponentID;
+                attribute.Type = type.ID;
+                attribute.ModeID = true;
+                Save(saved, BELLATORModel.SiteComponentPropertiesObj, attribute);
+                ArrayList grouped, groupedValues;
+                BELLATORModel.CreateGroupedProperties(attribute, out grouped, out groupedValues);
+                foreach (BELLATORSiteGroupPropertyQualifierValue groupedValue in groupedValues)
+                    Save(saved, BELLATORModel.SiteGroupPropertyQualifierValuesObj, groupedValue);
+                foreach (BELLATORSiteComponentGroupProperty group in grouped)
+                    Save(saved, BELLATORModel.SiteComponentGroupPropertiesObj, group);
+                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+
+                // The page saves the second qualifier, puts it in the model and rebuilds the type's grouped values.
+                added = qualifiers[1];
+                Save(saved, new BELLATORLookUpQualifiers(), added);
+                BELLATORModel.LookUpQualifiers.Add(added);
+                new Valnoria.LightRidge.PEAdvisor.GroupedPropertiesUtility().UpdateGroupedPropertiesByPropertyType(type.ID);
+
+                var derivations = new Dictionary<string, string>();
+                using (var connection = new System.Data.SqlClient.SqlConnection(_pe.App.DBManagerObj.DataAdapterObj.GetConnectionString()))
+                {
+                    connection.Open();
+                    var read = new System.Data.SqlClient.SqlCommand("SELECT ModeID, Derivation FROM SiteGroupPropertyQualifierValue WHERE LookUpQualifierID = @id", connection);
+                    read.Parameters.AddWithValue("@id", added.LookUpQualifierID);
+                    using (var rows = read.ExecuteReader())
+                        while (rows.Read()) derivations[Convert.ToString(rows[0])] = Convert.ToString(rows[1]);
+                }
+                Assert.Equal("1", derivations["1"]);
+                Assert.Equal("4", derivations["2"]);
+            }
+            finally
+            {
+                if (added != null)
+                    using (var connection = new System.Data.SqlClient.SqlConnection(_pe.App.DBManagerObj.DataAdapterObj.GetConnectionString()))
+                    {
+                        connection.Open();
+                        var delete = new System.Data.SqlClient.SqlCommand("DELETE FROM SiteGroupPropertyQualifierValue WHERE LookUpQualifierID = @id", connection);
+                        delete.Parameters.AddWithValue("@id", added.LookUpQualifierID);
+                        delete.ExecuteNonQuery();
+                    }
+                foreach (CustomCollection deletion in saved)
+                {
+                    foreach (BaseObject item in deletion) item.MarkForDeletion();
+                    _pe.App.DBManagerObj.CommitCollection(deletion);
+                }
+                BELLATORModel.Initialize(_pe.App.DBManagerObj);
+            }
+        }
     }
 }

@@ -122,5 +122,22 @@ namespace Valnoria.Tests
                 Assert.Same(steamFormula, Assert.Single(steam.FilterPESteamFormulasBySourcePropertyID("flow")));
             }
         }
+
+        /// <summary>
+        /// Reloading the cross references (PopulateCollection clears the list and its cache, then
+        /// adds the rows again, as the model's load does) indexes a unit by its new type.
+        /// </summary>
+        [Fact]
+        public void ReloadedUomCrossReferencesGiveAUnitsNewType()
+        {
+            var xrefs = new LRRUOMTypeXRefs();
+            xrefs.Add(XRef("PRESSURE", "BAR", "1"));
+            xrefs.Clear();
+            xrefs.ClearCache();
+            xrefs.Add(XRef("STRESS", "BAR", "1"));
+
+            Assert.Equal("STRESS", xrefs.GetUOMTypeIDFromUOMID("BAR"));
+            Assert.Null(xrefs.GetUOMIDsFromUOMTypeID("PRESSURE"));
+        }
     }
 }

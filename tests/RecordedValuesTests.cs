@@ -220,5 +220,38 @@ namespace Valnoria.Tests
                 BELLATORModel.Initialize(_pe.App.DBManagerObj);
             }
         }
+
+        /// <summary>
+        /// A run set stored without a name (the RunSets table allows one) leaves the run set
+        /// manager listing the other recorded sets.
+        /// </summary>
+        [Fact]
+        public void ARunSetWithoutANameLeavesTheRunSetManagerListingTheOthers()
+        {
+            var nameless = new BELLATORRunSet();
+            nameless.UserID = _pe.App.UID;
+            nameless.ObjectState = Valnoria.Globals.Enums.DBOperation.Insert;
+            _pe.App.RecordingValuesManagerObj.CommitObject(nameless);
+            BaseObject[] rows = Record("Pump named run");
+            try
+            {
+                var listed = new List<string>();
+                InDialog<RecordedRunSetManager>("barItem_RunSetManager_Click", manager =>
+                {
+                    // The list is bound only when the sets were read.
+                    var sets = (BELLATORRunSets)((ComboBox)Field(manager, "cmbRunSet")).DataSource;
+                    if (sets != null)
+                        foreach (BELLATORRunSet set in sets) listed.Add(set.RunName);
+                    manager.Close();
+                });
+                AssertNoFaults();
+                Assert.Contains("Pump named run", listed);
+            }
+            finally
+            {
+                Delete(rows);
+                Delete(new BaseObject[] { nameless });
+            }
+        }
     }
 }
