@@ -99,6 +99,25 @@ namespace Valnoria.Tests
             Assert.Equal("valnoria-pw", CryptographyUtils.DecryptPassword(saved.DataBaseConnectionInfosObj[0].DatabasePWD));
             Assert.Equal("valnoria-pw", connection.DatabasePWD);
         }
+
+        /// <summary>
+        /// The drawings' label flags: the shipped options, which hold none, show every label, and
+        /// a flag saved in the options file comes back as saved when the file is loaded again.
+        /// </summary>
+        [Fact]
+        public void SavedGraphicsLabelFlagsLoadBackAsSaved()
+        {
+            BELLATORApp app = LoadProgramOptions();
+            Assert.Equal(10, app.GetOptions().GraphicsLblsVisibility.Count);
+            Assert.True(app.GetOptions().GraphicsLblsVisibility[0]);
+            app.GetOptions().GraphicsLblsVisibility[0] = false;
+            SGTXmlSerializer.SerializeAsXML(app.OptionsFile, typeof(BELLATOROptions), app.GetOptions());
+
+            BELLATOROptions saved = (BELLATOROptions)SGTXmlSerializer.DeserializeXML(app.OptionsFile, typeof(BELLATOROptions));
+            Assert.Equal(10, saved.GraphicsLblsVisibility.Count);
+            Assert.False(saved.GraphicsLblsVisibility[0]);
+            Assert.True(saved.GraphicsLblsVisibility[1]);
+        }
     }
 
     /// <summary>The options window as Tools > Options opens it in the logged-in program.</summary>

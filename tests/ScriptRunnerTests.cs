@@ -81,5 +81,21 @@ namespace Valnoria.Tests
             Assert.Null(r.Value);
             host.Dispose();
         }
+
+        [Fact]
+        public void TheFormulaParserReplacesAWeightParameterOnlyAsAWholeName()
+        {
+            // "WFA" is also the start of "WFAB"; each becomes its own historian value.
+            Valnoria.LightRidge.BusinessObjects.BELLATORFormulaParams formulaParams = new Valnoria.LightRidge.BusinessObjects.BELLATORFormulaParams();
+            foreach (string name in new[] { "WFA", "WFAB" })
+            {
+                Valnoria.LightRidge.BusinessObjects.BELLATORFormulaParam param = new Valnoria.LightRidge.BusinessObjects.BELLATORFormulaParam();
+                param.ParamName = name;
+                param.SourceCollectioName = typeof(Valnoria.LightRidge.BusinessObjects.BELLATORHistData).ToString();
+                formulaParams.Add(param);
+            }
+            string parsed = Valnoria.LightRidge.BusinessObjects.TypeEditors.BELLATORScriptParser.ScriptParser("RESULT = SUM(WFA,WFAB);", formulaParams, new Valnoria.LightRidge.BusinessObjects.BELLATORHistDatas());
+            Assert.Contains("(Double.Parse(WFA.InterfaceValue),Double.Parse(WFAB.InterfaceValue))", parsed);
+        }
     }
 }
