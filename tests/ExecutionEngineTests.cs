@@ -76,6 +76,41 @@ namespace Valnoria.Tests
             engine.ReadSingleCellValues(ref transfers);
             Assert.Empty(transfers);
         }
+
+        /// <summary>
+        /// An output cell whose plant item is found but whose attribute is not is skipped: the output
+        /// cells after it are still read (it ended the read cycle's remaining cells).
+        /// </summary>
+        [Fact]
+        public void ReadCycleSkipsAnOutputCellWhoseAttributeIsNotFoundAndReadsTheOthers()
+        {
+            BELLATORSiteComponent item = new BELLATORSiteComponent();
+            BELLATORModel.SiteComponentsObj.Add(item);
+            BELLATORExecutionEngineModel first = new BELLATORExecutionEngineModel();
+            first.WorkBookName = _model.WorkBookName;
+            CellValueSource gone = new CellValueSource();
+            gone.Direction = "O";
+            gone.Mode = "1";
+            gone.NamedRange = "OutFlow";
+            gone.SourceItemID = item.SiteComponentID;
+            gone.SourcePropertyValueID = Guid.NewGuid().ToString();
+            first.OutputCellRanges.Add(gone.NamedRange, gone);
+            LRREEModel.EEModel.Insert(0, first);
+            try
+            {
+                BELLATORExecutionEngine engine = new BELLATORExecutionEngine(_wrapper, null, new RunControlSet());
+                Assert.True(engine.OpenAllWorkBooks());
+                ArrayList transfers = new ArrayList();
+                engine.ReadSingleCellValues(ref transfers);
+                PropertyValueTransfer pvt = Assert.IsType<PropertyValueTransfer>(Assert.Single(transfers));
+                Assert.Equal(_prop.Values[0].ID, pvt.PropValueID);
+            }
+            finally
+            {
+                LRREEModel.EEModel.Remove(first);
+                BELLATORModel.SiteComponentsObj.Remove(item);
+            }
+        }
     }
 }
 

@@ -259,5 +259,105 @@ namespace Valnoria.Tests
             Assert.True(new DBManager(_connection).Login(user, "new-pw"));
             Assert.False(new DBManager(_connection).Login(user, "old-pw"));
         }
+
+        /// <summary>
+        /// Users (10): two users deleted one after the other from the pane's menu are both gone from the
+        /// database (the second delete acted on a reloaded list the grid did not show, so it removed nothing
+        /// and still said the user was deleted).
+        /// </summary>
+        [Fact]
+        public void TwoUsersDeletedOneAfterTheOtherFromTheUsersPaneAreBothGone()
+        {
+            string[] users = { MakeUser("pw"), MakeUser("pw") };
+            EventHandler ok = (s, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+                    if (form.Visible && form.GetType().Name == "MessageBoxForm") form.Close();
+            };
+            using (MainWindow window = ShowPane("10"))
+            {
+                Control pane = Field<UCContainer>(window, "ucContainer1").ActivePane;
+                var grid = Field<Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl>(pane, "gridUsers");
+                Application.Idle += ok;
+                try
+                {
+                    foreach (string user in users)
+                    {
+                        PlantItemEntryTests.Click(grid, PlantItemEntryTests.RowOf(grid, e => e is Syncfusion.Grouping.Record r && ((BELLATORLogin)r.GetData()).UserName == user), 1);
+                        Click(pane, "mnuDeleteUser_Click");
+                        Application.DoEvents();
+                    }
+                }
+                finally { Application.Idle -= ok; }
+            }
+            var logins = new BELLATORLogins();
+            new DBManager(_connection).PopulateCollection(logins, false);
+            Assert.DoesNotContain(logins.Cast<BELLATORLogin>(), l => users.Contains(l.UserName));
+        }
+
+        /// <summary>
+        /// Assign Roles To User (60) gives the user assigned a copy of the administrator's messaging
+        /// server and historian connection rows, each a row of the user's own (the copies kept the
+        /// administrator's keys, so none was written).
+        /// </summary>
+        [Fact]
+        public void AUserAssignedToARoleGetsTheAdministratorsMessagingServerAndHistorianConnection()
+        {
+            var adapter = new DataAdapter();
+            adapter.Initialized(_connection);
+            string marker = "m57-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Action<string> sql = text =>
+            {
+                using (var connection = new System.Data.SqlClient.SqlConnection(adapter.GetConnectionString()))
+                {
+                    connection.Open();
+                    var command = new System.Data.SqlClient.SqlCommand(text, connection);
+                    command.Parameters.AddWithValue("@marker", marker);
+                    command.ExecuteNonQuery();
+                }
+            };
+            sql("INSERT INTO [MessagingServerInfo] ([ID], [ServerIP], [ServerPort], [ApplicationName], [UID]) VALUES (@marker, @marker, '14532', 'MessageServer', '1'); " +
+                "INSERT INTO [HistConnectInfos] ([ID], [UseSimulator], [HistorianType], [IsLocal], [IsRemote], [ServerName], [Port], [ServiceName], [UID]) " +
+                "VALUES (@marker, 0, 'Valnoria.LightRidge.HistorianConnect.OnLineHistorian', 0, 1, @marker, '5450', 'LordaVexService', '1')");
+            try
+            {
+                BELLATORRole role = MakeRole();
+                string user = MakeUser("pw");
+                using (MainWindow window = ShowPane("60"))
+                {
+                    Control pane = Field<UCContainer>(window, "ucContainer1").ActivePane;
+                    Select(Field<ComboBox>(pane, "cmbUsers"), user);
+                    Select(Field<ListBox>(pane, "lstBoxRoles"), role.RoleName);
+                    Click(pane, "btnAssign_Click");
+                    Application.DoEvents();
+                }
+                var logins = new BELLATORLogins();
+                new DBManager(_connection).PopulateCollection(logins, false);
+                string id = logins.Cast<BELLATORLogin>().Single(l => l.UserName == user).UserID;
+                // The user's own rows, read as the user's PEAdvisor reads them (by UID).
+                Func<string, string> copied = table =>
+                {
+                    using (var connection = new System.Data.SqlClient.SqlConnection(adapter.GetConnectionString()))
+                    {
+                        connection.Open();
+                        var command = new System.Data.SqlClient.SqlCommand("SELECT [" + (table == "MessagingServerInfo" ? "ServerIP" : "ServerName") + "] FROM [" + table + "] WHERE [UID] = @id", connection);
+                        command.Parameters.AddWithValue("@id", id);
+                        using (var reader = command.ExecuteReader())
+                        {
+                            Assert.True(reader.Read(), table);
+                            string text = reader.GetString(0);
+                            Assert.False(reader.Read(), table);
+                            return text;
+                        }
+                    }
+                };
+                Assert.Equal(marker, copied("MessagingServerInfo"));
+                Assert.Equal(marker, copied("HistConnectInfos"));
+            }
+            finally
+            {
+                sql("DELETE FROM [MessagingServerInfo] WHERE [ServerIP] = @marker; DELETE FROM [HistConnectInfos] WHERE [ServerName] = @marker");
+            }
+        }
     }
 }
