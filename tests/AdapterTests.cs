@@ -316,6 +316,45 @@ namespace Valnoria.Tests
             Assert.Equal("64", point.AverageValueForPeriodEntered);
             Assert.Null(historian.GetSetIDFromStartEndTime(start, set.EndTime.AddHours(1).ToString("MM-dd-yyyy HH:mm:ss", CultureInfo.InvariantCulture)));
         }
+
+        [Fact]
+        public void TheTuningStoreGivesItsFirstTwoDataSets()
+        {
+            TuningHistorian historian = new TuningHistorian();
+            historian.Initialize(_server.ShippedConnection("020_ValnoriaLightRidgePEAdvisor"));
+            Assert.True(historian.Initialized);
+
+            // Three sets earlier than those of the other tests, an hour apart, as a run saves them.
+            DateTime start = new DateTime(1971, 1, 1).AddMinutes(new Random().Next(1000000));
+            BELLATORHistSavedSet[] saved = new BELLATORHistSavedSet[3];
+            for (int i = 0; i < saved.Length; i++)
+            {
+                saved[i] = new BELLATORHistSavedSet();
+                saved[i].Name = "First sets " + i;
+                saved[i].StartTime = start.AddHours(i);
+                saved[i].EndTime = saved[i].StartTime.AddMinutes(30);
+                saved[i].ObjectState = Valnoria.Globals.Enums.DBOperation.Create;
+                historian.SetPoints(saved[i], new LordaVexPoints(), null);
+            }
+            try
+            {
+                // The run control panel takes its data window from the first set and its
+                // increment from the gap to the second.
+                BELLATORHistSavedSets sets = historian.GetFirstTwoDataSet();
+                Assert.NotNull(sets);
+                Assert.Equal(2, sets.Count);
+                Assert.Equal(saved[0].ID, sets[0].ID);
+                Assert.Equal(saved[1].ID, sets[1].ID);
+            }
+            finally
+            {
+                foreach (BELLATORHistSavedSet set in saved)
+                {
+                    set.MarkForDeletion();
+                    historian.CommitObject(set);
+                }
+            }
+        }
     }
 
     /// <summary>
@@ -349,6 +388,31 @@ namespace Valnoria.Tests
             Assert.Equal(new[] { "1", "17", "1" }, Filter("17"));
             Assert.Equal(new[] { "1", "0", "0" }, Filter("3"));
             Assert.Equal(new[] { "0", "0", "0" }, Filter("150"));
+        }
+
+        [Fact]
+        public void AnOverrideOfAnEmptyReadingLeavesTheReadingMarkedNotValid()
+        {
+            BELLATORHistData point = new BELLATORHistData();
+            point.MeasType = "I";
+            point.FilterSelection = "0";
+            point.ValidRangeLowerLimit = "0";
+            point.ValidRangeUpperLimit = "100";
+            point.OnOffThresholdLowerLimit = "5";
+            point.OnOffThresholdUpperLimit = "100";
+            point.OffConditionSubstituteValue = "0";
+            point.StartOfPeriodValue = "10";
+            point.EndOfPeriodValue = "20";
+            point.SpotValue = "25";
+            point.LastValidAverageValue = "12";
+            // The historian gave no reading; the user's override 40 is used in its place.
+            point.AverageValueForPeriodEntered = "";
+            point.PreFilterUserOverride = "40";
+            string[] result = HistorianUtilities.SmartDataFilter("C", "03/01/2024 06:00:00", "03/01/2024 08:00:00", point);
+
+            // [0] tells of the reading before the override, so it stays "0".
+            Assert.Equal("0", result[0]);
+            Assert.Equal("40", result[1]);
         }
     }
 }
