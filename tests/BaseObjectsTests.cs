@@ -141,5 +141,24 @@ namespace Valnoria.Tests
                 File.Delete(file);
             }
         }
+
+        [Fact]
+        public void RolesSortByAColumnSomeRolesLeftEmpty()
+        {
+            BELLATORRoles roles = new BELLATORRoles();
+            BELLATORRole described = LoadedRole("Operators");
+            described.RoleDescription = "Shift operators";
+            BELLATORRole undescribed = LoadedRole("Engineers");
+            roles.Add(undescribed);
+            roles.Add(described);
+
+            roles.SortColumn = "RoleDescription";
+            roles.Sort();
+            Assert.Equal(new[] { "Engineers", "Operators" }, new[] { roles[0].RoleName, roles[1].RoleName });
+
+            roles.SortingOrder = GenericComparer.SortOrder.Descending;
+            roles.Sort();
+            Assert.Equal(new[] { "Operators", "Engineers" }, new[] { roles[0].RoleName, roles[1].RoleName });
+        }
     }
 }
