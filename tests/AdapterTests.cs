@@ -363,7 +363,7 @@ namespace Valnoria.Tests
     /// </summary>
     public class HistorianFilterTests
     {
-        private static string[] Filter(string average)
+        private static string[] Filter(string average, string userOverride = null)
         {
             BELLATORHistData point = new BELLATORHistData();
             point.MeasType = "I";
@@ -378,6 +378,7 @@ namespace Valnoria.Tests
             point.SpotValue = "25";
             point.LastValidAverageValue = "12";
             point.AverageValueForPeriodEntered = average;
+            point.PreFilterUserOverride = userOverride;
             return HistorianUtilities.SmartDataFilter("C", "03/01/2024 06:00:00", "03/01/2024 08:00:00", point);
         }
 
@@ -393,22 +394,8 @@ namespace Valnoria.Tests
         [Fact]
         public void AnOverrideOfAnEmptyReadingLeavesTheReadingMarkedNotValid()
         {
-            BELLATORHistData point = new BELLATORHistData();
-            point.MeasType = "I";
-            point.FilterSelection = "0";
-            point.ValidRangeLowerLimit = "0";
-            point.ValidRangeUpperLimit = "100";
-            point.OnOffThresholdLowerLimit = "5";
-            point.OnOffThresholdUpperLimit = "100";
-            point.OffConditionSubstituteValue = "0";
-            point.StartOfPeriodValue = "10";
-            point.EndOfPeriodValue = "20";
-            point.SpotValue = "25";
-            point.LastValidAverageValue = "12";
             // The historian gave no reading; the user's override 40 is used in its place.
-            point.AverageValueForPeriodEntered = "";
-            point.PreFilterUserOverride = "40";
-            string[] result = HistorianUtilities.SmartDataFilter("C", "03/01/2024 06:00:00", "03/01/2024 08:00:00", point);
+            string[] result = Filter("", "40");
 
             // [0] tells of the reading before the override, so it stays "0".
             Assert.Equal("0", result[0]);
