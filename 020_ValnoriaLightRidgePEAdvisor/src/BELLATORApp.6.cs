@@ -92,15 +92,15 @@ namespace Valnoria.LightRidge.PEAdvisor
                                                 {
                                                     if (propValue.ModeID == "1")
                                                     {
-                                                        dCurrent += Convert.ToDouble(propValue.PropertyValue);
+                                                        dCurrent += ToRollUpDouble(propValue.PropertyValue);
                                                     }
                                                     else if (propValue.ModeID == "2")
                                                     {
-                                                        dBaseLine += Convert.ToDouble(propValue.PropertyValue);
+                                                        dBaseLine += ToRollUpDouble(propValue.PropertyValue);
                                                     }
                                                     else if (propValue.ModeID == "3")
                                                     {
-                                                        dReference += Convert.ToDouble(propValue.PropertyValue);
+                                                        dReference += ToRollUpDouble(propValue.PropertyValue);
                                                     }
 
                                                 }
@@ -145,6 +145,8 @@ namespace Valnoria.LightRidge.PEAdvisor
                 //calculate costs
                 foreach (BELLATORRollUpValue value in BELLATORModel.RollUpValues)
                 {
+                    try
+                    {
                     BELLATORRollUpType rollupType = BELLATORModel.RollUpTypes.GetRollUpTypeByID(value.RollUpTypeID);
                     if (rollupType != null)
                     {
@@ -320,6 +322,11 @@ namespace Valnoria.LightRidge.PEAdvisor
 
                         }
                     }
+                    }
+                    catch (Exception ex)
+                    {
+                        Valnoria.Utils.MessageLogger.Logger.LogMessage("Roll up value could not be calculated: " + ex.Message, Valnoria.Utils.MessageLogger.Logger.Level.INFO);
+                    }
                 }
             }
             catch
@@ -331,6 +338,12 @@ namespace Valnoria.LightRidge.PEAdvisor
             DBManagerObj.CommitCollection(rollUpValue);
             BELLATORModel.RollUpValues.GetChanges().RefreshCollection();
 
+        }
+
+        private static double ToRollUpDouble(object propertyValue)
+        {
+            double result;
+            return double.TryParse(Convert.ToString(propertyValue), out result) ? result : 0.0;
         }
 
         void BackFillingCompleted(IAsyncResult ar)
