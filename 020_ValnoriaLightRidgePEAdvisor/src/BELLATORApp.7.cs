@@ -388,6 +388,10 @@ namespace Valnoria.LightRidge.PEAdvisor
                                     }
                                     BOUtility.ErrorCode errcode = BOUtility.ErrorCode.NOERROR;
                                     BELLATORSiteComponentPropertyValue propertyValue = BELLATORModel.PropertyValuesObj.GetPropValueBysiteCompAndModeID(gCell.PropertyID, gCell.ModeID); 
+                                    if (propertyValue == null)
+                                    {
+                                        continue;
+                                    }
                                     string propertyModelMode = propertyValue.ModeID;                                   
                                     if (prop.UOMTypeID != null && prop.UOMTypeID != "")
                                     {
@@ -409,6 +413,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                                             if (refpropValue == null || refpropValue.Direction == null)
                                             {
                                                 errcode = Valnoria.LightRidge.BusinessObjects.Utilities.ErrorCode.NOERROR;
+                                                continue;
                                             }
 
                                             if (refpropValue.ActualPropertyValue == null || refpropValue.ActualPropertyValue.Trim() == "")
@@ -420,6 +425,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                                             if (value == null || value.Trim() == "")
                                             {
                                                 errcode = Valnoria.LightRidge.BusinessObjects.Utilities.ErrorCode.NOERROR;
+                                                continue;
                                             }
                                             // The reference bounds may come back in either order,
                                             // so they are sorted first. For example, 10 and 5
@@ -511,6 +517,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                                             if (refaggpropValue == null || refaggpropValue.Direction == null)
                                             {
                                                 aggErrcode = Valnoria.LightRidge.BusinessObjects.Utilities.ErrorCode.NOERROR;
+                                                continue;
                                             }
 
                                             if (refaggpropValue.ActualPropertyValue == null || refaggpropValue.ActualPropertyValue.Trim() == "")
@@ -522,6 +529,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                                             if (value == null || value.Trim() == "")
                                             {
                                                 aggErrcode = Valnoria.LightRidge.BusinessObjects.Utilities.ErrorCode.NOERROR;
+                                                continue;
                                             }
                                             // The same ordering and inclusive-bound rules as the
                                             // site-property branch apply here.
