@@ -345,6 +345,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                     kErrCode |= ErrorCode.Tracked;
 
                 //Apply EVVing on the siteCompPropValue
+                System.Drawing.Color evvForeColor = System.Drawing.Color.Empty;
                 string uomTypeID = bellatorSiteCompProperty.UOMTypeID;
                 if (uomTypeID != null && uomTypeID.Trim() != "")
                 {
@@ -359,9 +360,9 @@ namespace Valnoria.LightRidge.PEAdvisor
                             for (int j = 0; j < evvObjs.Count; j++)
                             {
                                 EVVsObject evvMapObj = evvObjs[j] as EVVsObject;
-                                // Unlike Validate, a matching EVV colour is written to ForeColor
-                                // here, and the ForeColor assignment from the state colours
-                                // further down overwrites it.
+                                // Unlike Validate, a matching EVV colour is the fore colour, as in
+                                // AggregatePropertyValueValidator; the state fore colour below
+                                // applies only when no EVV colour matched.
                                 if (evvMapObj.EVVValue == siteCompPropValue.PropertyValue)
                                 {
                                     LRREVV evvObj = BELLATORModel.ChildModel.EVVs.GetEVVObjectFromID(evvMapObj.EVVID);
@@ -369,7 +370,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                                     if (color != 0)
                                     {
                                         System.Drawing.Color forecolor = System.Drawing.Color.FromArgb(color);
-                                        siteCompPropValue.ForeColor = forecolor;
+                                        evvForeColor = forecolor;
                                     }
                                 }
                             }
@@ -380,7 +381,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                 ColourCodes colorCodes = new ColourCodes();
                 colorCodes.SetColor(kErrCode);
                 siteCompPropValue.GraphicsBackGroundColor = colorCodes.GraphicsBackGroundColor;
-                siteCompPropValue.ForeColor = colorCodes.ForeColor;
+                siteCompPropValue.ForeColor = evvForeColor.IsEmpty ? colorCodes.ForeColor : evvForeColor;
                 siteCompPropValue.BorderColor = colorCodes.BorderColor;
                 siteCompPropValue.BorderThickness = colorCodes.BorderThickness;
                 siteCompPropValue.ErrCode = kErrCode;
