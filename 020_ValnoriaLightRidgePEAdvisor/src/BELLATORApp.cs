@@ -405,8 +405,8 @@ namespace Valnoria.LightRidge.PEAdvisor
         /// <param name="e">EventArguments</param>
         private void _runController_RunCycleCompleted(object sender, EventArgs e)
         {
-            // Any exception here is swallowed by the empty catch below. A throw in an early step
-            // therefore skips the graphics refresh and RunDQSP for this cycle without any message.
+            // Any exception here is logged by the catch below. A throw in an early step
+            // therefore skips the graphics refresh and RunDQSP for this cycle.
             try
             {
                 AppDomain.Unload(_scriptingAppDomain);
@@ -499,8 +499,9 @@ namespace Valnoria.LightRidge.PEAdvisor
                 // nothing above threw.
                 _dbManager.RunDQSP();
             }
-            catch
+            catch (Exception ex)
             {
+                Logger.LogMessage("Run Cycle Completed failed: " + ex.ToString(), Logger.Level.Info);
             }
         }
 
