@@ -17,6 +17,8 @@ namespace Valnoria.LightRidge.PEAdvisor
         private static ProgressWindow _pw = null;
         private static BELLATORApp bellatorApp;
         private static System.Diagnostics.Process p1;
+        [ThreadStatic]
+        private static System.Diagnostics.Process _currentIndicator;
 
         private static bool _inProgress;
 
@@ -56,26 +58,34 @@ namespace Valnoria.LightRidge.PEAdvisor
             // arguments[0] must fit in an Int16, because it is converted for the window-name
             // lookup before the progress indicator starts.
             string _windowName =  bellatorApp.LRRUIManagerObj.WindowName(Convert.ToInt16(arguments[0], SymConverter.Culture));
-            ShowPogressIndicator(_windowName);   
 
                 if (_mainFrame.InvokeRequired)
                 {
-                    // When called off the UI thread it re-enters itself on the UI thread, then
-                    // falls through and runs again here, so the indicator and the call can happen
-                    // twice.
+                    // When called off the UI thread it re-enters itself on the UI thread and then
+                    // returns, so the indicator and the call happen once.
                     _mainFrame.Invoke(new ExecuteMethodWithWaitDel(ExecuteMethodWithWait), new object[] {sorceObject,methodName,arguments,execMode});
+                    return;
                 }
 
                 
+                ShowPogressIndicator(_windowName);
+                System.Diagnostics.Process _indicator = p1;
                 object[] _args = new object[] { sorceObject, methodName, arguments, execMode };
 
                 // UI mode runs the method synchronously on the main form's thread; any other mode
                 // runs it on a thread-pool delegate with no completion callback.
                 if(execMode == MethodExecutionMode.UI)
+                {
+                   _currentIndicator = _indicator;
                    _mainFrame.Invoke(new ExecuteMethodWithWaitDel(InternalExecuteMethodWithWait), _args);
+                }
                 else
                 {
-                    ExecuteMethodWithWaitDel worker = new ExecuteMethodWithWaitDel(InternalExecuteMethodWithWait);
+                    ExecuteMethodWithWaitDel worker = delegate(object so, string mn, object[] a, MethodExecutionMode em)
+                    {
+                        _currentIndicator = _indicator;
+                        InternalExecuteMethodWithWait(so, mn, a, em);
+                    };
                     worker.BeginInvoke(sorceObject, methodName, arguments, execMode, null, null);
                 }
             }
@@ -120,16 +130,26 @@ namespace Valnoria.LightRidge.PEAdvisor
         private static void InternalExecuteMethodWithWait(object sourceObject, string methodName, object[] args, MethodExecutionMode execMode)
         {
 
+            System.Diagnostics.Process _indicator = _currentIndicator;
+            _currentIndicator = null;
+            try
+            {
             //Get the information of the method to invoke
         sourceObject.GetType().GetMethod(methodName, new Type[]{typeof(int)}).Invoke(sourceObject, args);
+            }
+            finally
+            {
         try
         {
             
-            p1.Kill();
+            _indicator.Kill();
         }
         catch(Exception ex)
         {
             Valnoria.Utils.MessageLogger.Logger.LogMessage(typeof(BELLATORWaitWindowUtility), ex.Message, Logger.Level.ERROR);
+        }
+        if (_indicator != null)
+            _indicator.Dispose();
         } 
         }
 
