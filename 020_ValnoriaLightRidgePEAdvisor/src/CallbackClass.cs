@@ -42,12 +42,19 @@ namespace Valnoria.LightRidge.PEAdvisor
         #region Internal Callback
 
         /// <summary>
-        /// Unlike the other callbacks, this one is not marshalled with BeginInvoke, so it runs on
-        /// the calling thread. histTagUid must be a key in BELLATORModel.HistDatas.
+        /// Like the other callbacks, this one is marshalled to the UI thread with BeginInvoke.
+        /// histTagUid must be a key in BELLATORModel.HistDatas.
         /// </summary>
         protected override void InternalCalibrationFactorUpdateCallback(string histTagUid,
             string calibrationFactor, string preFilterUserOverride, string postFilterUserOverride)
         {
+            if (_mainApp.MainFrame.InvokeRequired)
+            {
+                _mainApp.MainFrame.BeginInvoke(
+                    new CalibrationFactorUpdateCallback(InternalCalibrationFactorUpdateCallback),
+                    new object[] { histTagUid, calibrationFactor, preFilterUserOverride, postFilterUserOverride });
+                return;
+            }
             BELLATORHistData ht = BELLATORModel.HistDatas[histTagUid];
             bool hasChanges = false;
             string logMessage = "HistTag: ";
@@ -218,6 +225,9 @@ namespace Valnoria.LightRidge.PEAdvisor
                                 {
                                     BELLATORModel.SiteGroupPropertyQualifierValuesObj.
                                         WriteQualifierValueForPropertyMode(modeID, groupPropVal);
+                                    // Entries are marked UPDATE as soon as their value has been
+                                    // written, before the lookups below.
+                                    s.ObjectState = DBOperation.UPDATE;
 
                                     BELLATORSiteComponentGroupProperty sisGrop =
                                         BELLATORModel.SiteComponentGroupPropertiesObj.
@@ -242,10 +252,6 @@ namespace Valnoria.LightRidge.PEAdvisor
                                         GetSiteCompGroupPropFromID(groupPropID)).AttributeName;
                                     logMessage += "(" + (BELLATORModel.Modes.GetModeByID(modeID)).ModeDisplayName + ")";
                                     logMessage += " Value = " + groupPropVal;
-                                                                        
-                                    // Entries are marked UPDATE only after their value has been
-                                    // written.
-                                    s.ObjectState = DBOperation.UPDATE;
 
                                 }
                             }
@@ -316,8 +322,9 @@ namespace Valnoria.LightRidge.PEAdvisor
 
                
             }
-            catch
+            catch (Exception ex)
             {
+                Valnoria.Utils.MessageLogger.Logger.LogMessage(typeof(CallbackClass), "InternalCommitUpdate:" + ex.Message, Valnoria.Utils.MessageLogger.Logger.Level.ERROR);
             }
         }
         #endregion
@@ -329,6 +336,8 @@ namespace Valnoria.LightRidge.PEAdvisor
         private delegate void PropertyValueChangedCallback(string
             propertyId, string propertyValue, string modeID);
         private delegate void ShowAlertCallback(string msg);
+        private delegate void CalibrationFactorUpdateCallback(string histTagUid,
+            string calibrationFactor, string preFilterUserOverride, string postFilterUserOverride);
         
         #endregion
 
