@@ -229,9 +229,14 @@ namespace Valnoria.LightRidge.PEAdvisor
 		/// </summary>
 		private void gridUOMSetDefns_TableControlCurrentCellChanged(object sender, Syncfusion.Windows.Forms.Grid.Grouping.GridTableControlEventArgs e)
 		{
-			// Assumes a current record exists whose data is an BELLATORMeasurementSystem; a null here
-			// would throw when IDs are compared below.
-			BELLATORMeasurementSystem measSys = ((Record)e.TableControl.Table.CurrentRecord).GetData() as BELLATORMeasurementSystem;
+			// Nothing is done when there is no current record or its data is not an
+			// BELLATORMeasurementSystem.
+			Record currentRecord = e.TableControl.Table.CurrentRecord as Record;
+			if (currentRecord == null)
+				return;
+			BELLATORMeasurementSystem measSys = currentRecord.GetData() as BELLATORMeasurementSystem;
+			if (measSys == null)
+				return;
             object[] objs = _unBound.GetSelectedRecords();
             for (int i = 0; i < objs.Length;i++)
             {
