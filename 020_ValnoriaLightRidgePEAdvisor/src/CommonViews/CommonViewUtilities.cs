@@ -279,9 +279,8 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
 		}
 	
 		/// <summary>
-		/// Maps a stored type name, as written by Type.ToString(), back to one of four known types;
-		/// any other string, including null, returns null. BELLATORAggregatePropertyValue is not in this
-		/// list.
+		/// Maps a stored type name, as written by Type.ToString(), back to one of five known types;
+		/// any other string, including null, returns null.
 		/// </summary>
 		public static Type GetType(string sType)
 		{
@@ -295,6 +294,8 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
 				type = typeof(BELLATORSiteGroupPropertyQualifierValue);
 			else if (sType == typeof(BELLATORAggregate).ToString())
 				type = typeof(BELLATORAggregate);
+			else if (sType == typeof(BELLATORAggregatePropertyValue).ToString())
+				type = typeof(BELLATORAggregatePropertyValue);
 
 			return type;
 		}
