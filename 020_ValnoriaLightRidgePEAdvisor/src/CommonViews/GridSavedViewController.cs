@@ -475,9 +475,8 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
         }
 
         /// <summary>
-        /// Needed once the view closes. registerGridEvents subscribes once per grid but this
-        /// removes only one subscription, so with several grids the application keeps the other
-        /// handlers and this controller stays alive.
+        /// Needed once the view closes. registerGridEvents keeps a single subscription for all
+        /// grids, which this removes.
         /// </summary>
         public void UnSubscribeReconnectCompleted()
         {
@@ -1054,7 +1053,9 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
             _arrRollBakcsettings.Add(iPropValue.GetErrorCode());
             _arrRollBakcsettings.Add(iPropValue.GetForeColor());
             _arrRollBakcsettings.Add(iPropValue.GetUnderLine());
-            _arrRollBakcsettings.Add(((BELLATORSiteComponentPropertyValue)objPropValue).TrustedState);
+            _arrRollBakcsettings.Add(objPropValue is BELLATORSiteComponentPropertyValue
+                                         ? (object)((BELLATORSiteComponentPropertyValue)objPropValue).TrustedState
+                                         : null);
 
             // With removeOverride, the stored override state is inverted so that a rollback
             // restores the state from before the removal.
@@ -1250,8 +1251,9 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
             gridControlInstance.CurrentCellAcceptedChanges += new CancelEventHandler(gridControlInstance_CurrentCellAcceptedChanges);
             gridControlInstance.Model.ClipboardPaste += new GridCutPasteEventHandler(Model_ClipboardPaste);
 
-            // Subscribes once per grid. The handler refreshes every grid, so a reconnect refreshes
-            // all grids once per grid.
+            // Keeps a single subscription for all grids. The handler refreshes every grid, so a
+            // reconnect refreshes each grid once.
+            _bellatorApp.ReconnectCompleted -= new EventHandler(_bellatorApp_ReconnectCompleted);
             _bellatorApp.ReconnectCompleted += new EventHandler(_bellatorApp_ReconnectCompleted);
 
             ContextMenu gridContextMenu = new ContextMenu();
@@ -3576,10 +3578,10 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
                 _bellatorApp.UpdataGrpAggOverridePoints();
             }
             //for Group Property
-            else if (iPropValue.GetType() == typeof(BELLATORSiteComponentGroupPropertyValue))
+            else if (iPropValue.GetType() == typeof(BELLATORSiteGroupPropertyQualifierValue))
             {
                 BELLATORGroupOverride overrideObj =
-                    BELLATORModel.ChildModel.GroupOverrides.GetOverrideObjectByValueID(propertyId);
+                    BELLATORModel.ChildModel.GroupOverrides.GetOverrideObjectByValueID(iPropValue.GetID());
 
                 if (overrideObj != null)
                 {
