@@ -659,8 +659,9 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
             gridControlInstance.KeyDown += new KeyEventHandler(gridControlInstance_KeyDown);
             gridControlInstance.Paint += new PaintEventHandler(gridControlInstance_Paint);
             gridControlInstance.Model.ClipboardPaste += new GridCutPasteEventHandler(Model_ClipboardPaste);
-            // This adds one reconnect subscription per grid while UnSubscribeReconnectCompleted
-            // removes one. Each handler call refreshes every grid in the table.
+            // An earlier subscription is removed first, so one subscription serves all grids and
+            // UnSubscribeReconnectCompleted removes it. Each handler call refreshes every grid in the table.
+            _bellatorApp.ReconnectCompleted -= new EventHandler(_bellatorApp_ReconnectCompleted);
             _bellatorApp.ReconnectCompleted += new EventHandler(_bellatorApp_ReconnectCompleted);
 
             gridControlInstance.CurrentCellAcceptedChanges += new CancelEventHandler(gridControlInstance_CurrentCellAcceptedChanges);
@@ -1890,7 +1891,8 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
             _arrRollBakcsettings.Add(iPropValue.GetErrorCode());
             _arrRollBakcsettings.Add(iPropValue.GetForeColor());
             _arrRollBakcsettings.Add(iPropValue.GetUnderLine());
-            _arrRollBakcsettings.Add(((BELLATORSiteComponentPropertyValue)objPropValue).TrustedState);
+            _arrRollBakcsettings.Add(objPropValue is BELLATORSiteComponentPropertyValue
+                ? (object)((BELLATORSiteComponentPropertyValue)objPropValue).TrustedState : null);
             if (removeOverride)
             {
                 _arrRollBakcsettings.Add(!iPropValue.GetOverrideState());
@@ -2170,7 +2172,7 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
                     SetCellToolTipText(iPropValue, gridControlInstance.Model[iRow,
                         iCol], newUOM);
                     object prop = BELLATORModel.GetPropertyObject
-                            (objType, propID, attributeID);
+                            (objType, attributeID, propID);
                     if (prop != null)
                     {
                         IProperty pNew = prop as IProperty;
@@ -2727,7 +2729,7 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
             }
             gridControl[1, col].Tag = dir;
 
-            // sort with rows starting from 3
+            // rows up to the UOM row (3) stay; the data rows below it are sorted
             int rowEndSortingIndex = 3;
             
             string columnText = null;
