@@ -944,6 +944,7 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
                 _gridView.ClearAllBindings();
                 _gridView.UnSubscribeReconnectCompleted();
             }
+            IUnifiedGridFactory oldView = _gridView;
             if (_isTransposed)
             {
                 _gridView = new GridTransposedSavedViewController();
@@ -952,6 +953,7 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
             {
                 _gridView = new GridSavedViewController();
             }
+            _gridView.SearchQueryID = oldView != null ? oldView.SearchQueryID : null;
             // The criteria are split again from the current ticks. Nodes ticked since the last run
             // are therefore included without executing again.
             ArrayList arrSiteCompCritlist = new ArrayList();
@@ -1183,7 +1185,7 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
         {
             // The export is fetched twice. A null first result means there is nothing to export,
             // and no dialog opens.
-            if ((_gridView.Export()) != null)
+            if (_gridView != null && (_gridView.Export()) != null)
             {
                 ExportToExcel frmExp = new ExportToExcel(_gridView.Export());
                 frmExp.ShowDialog(this);
