@@ -549,10 +549,9 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
             {
                 string mp = masterPropId;
 
-                // Flag starting values differ from BindTree: tracked starts false and not-tracked
-                // starts true.
+                // Both flags start true, as in BindTree.
                 bool isAnyScpHasNoTrackedAttribute = true;
-                bool isAnyScpHasTrackedAttribute = false;
+                bool isAnyScpHasTrackedAttribute = true;
                 foreach (string siteCompId in sitCompIDWithRecordedAttributes)
                 {
                     string sc = siteCompId;
@@ -565,7 +564,7 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
                         if (!calledFromTrendsWindow)
                         {
                             BELLATORUserSpecificRecordedProperty usAtt = BELLATORModel.UserSpecificRecordedProperties.GetUserSpecificRecordedPropertyByUIDAndSCPID(_bellatorApp.UID, scp.ID);
-                            if (usAtt != null)
+                            if (usAtt == null)
                             {
                                 isAnyScpHasTrackedAttribute = false;
                                 
@@ -576,7 +575,7 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
                             {
                                 if (!recordedSCList.Contains(siteCompObj.Name)) recordedSCList.Add(siteCompObj.Name);
 
-                                isAnyScpHasNoTrackedAttribute = true;
+                                isAnyScpHasNoTrackedAttribute = false;
                             }
                         }
                         else
