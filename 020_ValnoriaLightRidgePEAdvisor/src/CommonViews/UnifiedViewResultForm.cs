@@ -68,6 +68,7 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
 		{
 			if( disposing )
 			{
+				BELLATORModel.ProjectModes.ModesChanged -= new EventHandler(ProjectModes_ModesChanged);
 				if (components != null) 
 				{
 					this.components.Dispose();
@@ -173,8 +174,8 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
 			SetPanel(pnlCollection);
 
 			gridView.HideModes();
-			// This handler is static-model wide and is not removed in the closing code, so the
-			// form stays reachable through ProjectModes after it is closed.
+			// This handler is static-model wide and is removed in Dispose, so the form does not
+			// stay reachable through ProjectModes after it is disposed.
 			BELLATORModel.ProjectModes.ModesChanged += new EventHandler(ProjectModes_ModesChanged);
 
 			// The two filter windows raise a list of unselected records, which the grid hides.
