@@ -315,8 +315,9 @@ namespace Valnoria.LightRidge.PEAdvisor
             this.gridComplexEquipment.TableDescriptor.AllowEdit = true;
             this.gridComplexEquipment.TableOptions.AllowSelection = GridSelectionFlags.Row | GridSelectionFlags.Column | GridSelectionFlags.Table | GridSelectionFlags.Cell | GridSelectionFlags.Multiple | GridSelectionFlags.Shift | GridSelectionFlags.Keyboard | GridSelectionFlags.AlphaBlend | GridSelectionFlags.MixRangeType;
             this.gridComplexEquipment.ResumeLayout(false);
-            // Each call adds another handler, and Refresh and resetValues both call this method
-            // again.
+            // Refresh and resetValues both call this method again, so the handler is removed
+            // before it is added.
+            this.gridComplexEquipment.CurrentRecordContextChange -= new CurrentRecordContextChangeEventHandler(this.gridComplexEquipment_CurrentRecordContextChange);
             this.gridComplexEquipment.CurrentRecordContextChange += new CurrentRecordContextChangeEventHandler(this.gridComplexEquipment_CurrentRecordContextChange);
             this.gridComplexEquipment.Engine.SourceListSet.Add("ParentTable", _complexEquipmentGrpList);
             // Limits the Description column to 255 characters through the Validations helper.
@@ -601,7 +602,8 @@ namespace Valnoria.LightRidge.PEAdvisor
                             this._complexEquipmentGrpItemList.Add(equipGroupAdd);
                             // The grouping is also added to the full list, because Save reads its
                             // changes from _complexEquipItemsOrg and not from the filtered list.
-                            this._complexEquipItemsOrg.Add(equipGroupAdd);
+                            if (!object.ReferenceEquals(this._complexEquipmentGrpItemList, this._complexEquipItemsOrg))
+                                this._complexEquipItemsOrg.Add(equipGroupAdd);
                         }
                     }
                     else
