@@ -303,16 +303,16 @@ namespace Valnoria.LightRidge.PEAdvisor
 		}
 		#region delete button methods
 		/// <summary>
-		/// Runs after a row is removed. It deletes the object last clicked, not e.Record, and then
+		/// Runs after a row is removed. It deletes the object of the removed record, e.Record, and then
 		/// clears the selection so Open cannot return the deleted item.
 		/// </summary>
 		private void gridCompositeViews_RecordDeleted(object sender, Syncfusion.Grouping.RecordEventArgs e)
 		{
-			BaseObject obj = _objSelected as BaseObject; 
+			BaseObject obj = e.Record.GetData() as BaseObject; 
 			if (obj != null)
 			{
 				obj.ObjectState = Valnoria.Globals.Enums.DBOperation.Delete; 
-				_bellatorApp.DBManagerObj.CommitObject(_objSelected); 
+				_bellatorApp.DBManagerObj.CommitObject(obj); 
 			
 				_objSelected = null;
 			}
