@@ -1217,7 +1217,8 @@ namespace Valnoria.LightRidge.PEAdvisor
 			gmsType1.OverrideValueClick+=new EventHandler(gmsType1_OverrideValueClick);
 			// The same diagram1 handler is hooked by both wire methods and unhooked by both unwire
 			// methods.
-			this.diagram1.EventSink.NodeDoubleClick +=new NodeMouseEventHandler(diagram1_NodeDoubleClick);
+			if (this.diagram1 != null)
+				this.diagram1.EventSink.NodeDoubleClick +=new NodeMouseEventHandler(diagram1_NodeDoubleClick);
 		}
 
         private void gmsType1_NodeDoubleClick(object sender, NodeMouseEventArgs evtArgs)
@@ -1250,7 +1251,8 @@ namespace Valnoria.LightRidge.PEAdvisor
 			gmsType1.ViewTrend -=new EventHandler(gmsType1_ViewTrend);
 			gmsType1.LabelDoubleClick-=new NodeMouseEventHandler(gmsType1_LabelDoubleClick);
 			gmsType1.OverrideValueClick-=new EventHandler(gmsType1_OverrideValueClick);
-			this.diagram1.EventSink.NodeDoubleClick -=new NodeMouseEventHandler(diagram1_NodeDoubleClick);
+			if (this.diagram1 != null)
+				this.diagram1.EventSink.NodeDoubleClick -=new NodeMouseEventHandler(diagram1_NodeDoubleClick);
 		}
 
 		void WireGmsType2Events()
@@ -1262,7 +1264,8 @@ namespace Valnoria.LightRidge.PEAdvisor
 			gmsType2.ViewTrend +=new EventHandler(gmsType2_ViewTrend);
 			gmsType2.LabelDoubleClick+=new NodeMouseEventHandler(gmsType2_LabelDoubleClick);
 			gmsType2.OverrideValueClick+=new EventHandler(gmsType2_OverrideValueClick);
-			this.diagram1.EventSink.NodeDoubleClick +=new NodeMouseEventHandler(diagram1_NodeDoubleClick);
+			if (this.diagram1 != null)
+				this.diagram1.EventSink.NodeDoubleClick +=new NodeMouseEventHandler(diagram1_NodeDoubleClick);
 		}
 
 		private void diagram1_NodeDoubleClick(Syncfusion.Windows.Forms.Diagram.NodeMouseEventArgs evtArgs)
@@ -1291,7 +1294,8 @@ namespace Valnoria.LightRidge.PEAdvisor
 			gmsType2.ViewTrend -=new EventHandler(gmsType2_ViewTrend);
 			gmsType2.LabelDoubleClick-=new NodeMouseEventHandler(gmsType2_LabelDoubleClick);
 			gmsType2.OverrideValueClick-=new EventHandler(gmsType2_OverrideValueClick);
-			this.diagram1.EventSink.NodeDoubleClick -=new NodeMouseEventHandler(diagram1_NodeDoubleClick);
+			if (this.diagram1 != null)
+				this.diagram1.EventSink.NodeDoubleClick -=new NodeMouseEventHandler(diagram1_NodeDoubleClick);
 		}
 
 		
@@ -1726,9 +1730,12 @@ namespace Valnoria.LightRidge.PEAdvisor
 					// OpenFilesForType1 returns null when loading fails. Controls[0] is the canvas
 					// it added, which is why the click handler is attached there.
 					Panel aPanel = OpenFilesForType1(bellatorCompView.QueryID);
-					aPanel.Controls[0].Click += new EventHandler(pnl1_Click);
-					aPanel.Dock = DockStyle.Fill;
-					pnlIO.Controls.Add(aPanel);
+					if (aPanel != null)
+					{
+						aPanel.Controls[0].Click += new EventHandler(pnl1_Click);
+						aPanel.Dock = DockStyle.Fill;
+						pnlIO.Controls.Add(aPanel);
+					}
 					break;
 
 				case "ExcelView":
@@ -1782,9 +1789,12 @@ namespace Valnoria.LightRidge.PEAdvisor
 					break;
 				case "Graphics":
 					Panel aPanel = OpenFilesForType2(bellatorCompView.ViewID);
-					aPanel.Controls[0].Click += new EventHandler(pnl1_Click);
-					aPanel.Dock = DockStyle.Fill;
-					pnlGraphics.Controls.Add(aPanel);
+					if (aPanel != null)
+					{
+						aPanel.Controls[0].Click += new EventHandler(pnl1_Click);
+						aPanel.Dock = DockStyle.Fill;
+						pnlGraphics.Controls.Add(aPanel);
+					}
 					break;
 
 				case "ExcelView":
