@@ -1020,8 +1020,15 @@ namespace Valnoria.LightRidge.PEAdvisor
                 // _tmpProperty is still null when the current record has no ID, so this call needs
                 // a record with an ID that one of the lookups above resolves.
                 string tmpUOMID = _tmpProperty.GetUOMType();
-                // A blank or missing UOM type skips this block, so the panels and isEVV keep
-                // whatever state the previous attribute left them in.
+                // The text panels are shown by default, so a blank or missing UOM type, which
+                // skips this block, leaves the dialog in numeric-range mode.
+                pnlTxtCond1.Visible = true;
+                pnlEVV1.Visible = false;
+                pnlTxtCond2.Visible = true;
+                pnlEVV2.Visible = false;
+                pnlTxtComd3.Visible = true;
+                pnlEVV3.Visible = false;
+                isEVV = false;
                 if (tmpUOMID != null && tmpUOMID.Trim() != "")
                 {
                     LRRUOMType tmpUOMtype = BELLATORModel.ChildModel.UomTypes.GetUOMTypeObjectFromID(tmpUOMID);
@@ -1029,8 +1036,8 @@ namespace Valnoria.LightRidge.PEAdvisor
                     {
                         ArrayList evvconditionslsit = BELLATORModel.ChildModel.EvvDictionary.Get(tmpUOMtype.UOMTypeID);
                         // When the UOM type is flagged as enumerated but the dictionary holds no
-                        // list for it, neither branch runs and the panels and isEVV also stay as
-                        // they were.
+                        // list for it, neither branch runs and the default text panels set above
+                        // stay in use.
                         if (evvconditionslsit != null)
                         {
                             //first condition panel
@@ -1205,6 +1212,8 @@ namespace Valnoria.LightRidge.PEAdvisor
                         colorDialog1.Color = Color.FromArgb(Int32.Parse(condition.BackColor));
                         lblPreview1.ForeColor = Color.FromArgb(Int32.Parse(condition.ForeColor));
                         lblPreview1.BackColor = Color.FromArgb(Int32.Parse(condition.BackColor));
+                        fontDialog1.Font = GetSavedFont(condition);
+                        lblPreview1.Font = fontDialog1.Font;
                         //selecting modes
 
                         foreach (RadioButton rbtn in groupBox1.Controls)
@@ -1239,6 +1248,8 @@ namespace Valnoria.LightRidge.PEAdvisor
                         colorDialog2.Color = Color.FromArgb(Int32.Parse(condition.BackColor));
                         lblPreView2.ForeColor = Color.FromArgb(Int32.Parse(condition.ForeColor));
                         lblPreView2.BackColor = Color.FromArgb(Int32.Parse(condition.BackColor));
+                        fontDialog2.Font = GetSavedFont(condition);
+                        lblPreView2.Font = fontDialog2.Font;
                         if (isEVV)
                         {
                             cmbEVV2.Text = "";
@@ -1259,6 +1270,8 @@ namespace Valnoria.LightRidge.PEAdvisor
                         colorDialog3.Color = Color.FromArgb(Int32.Parse(condition.BackColor));
                         lblPreView3.ForeColor = Color.FromArgb(Int32.Parse(condition.ForeColor));
                         lblPreView3.BackColor = Color.FromArgb(Int32.Parse(condition.BackColor));
+                        fontDialog3.Font = GetSavedFont(condition);
+                        lblPreView3.Font = fontDialog3.Font;
                         if (isEVV)
                         {
                             cmbEVV3.Text = "";
@@ -1275,6 +1288,16 @@ namespace Valnoria.LightRidge.PEAdvisor
         }
         #endregion
              
+        private static Font GetSavedFont(ConditionalFormat condition)
+        {
+            FontStyle style = FontStyle.Regular;
+            if (condition.Bold) style |= FontStyle.Bold;
+            if (condition.Italic) style |= FontStyle.Italic;
+            if (condition.UnderLine) style |= FontStyle.Underline;
+            if (condition.StrikeOut) style |= FontStyle.Strikeout;
+            return new Font(condition.FontName, condition.FontSize, style);
+        }
+
         private void ConditionalFormattingDialog_Closed(object sender, EventArgs e)
         {
         }
