@@ -83,7 +83,14 @@ namespace Valnoria.LightRidge.PEAdvisor.DashBoard
 		{
 			if(this.Controls.Count>0)
 			{
+				Control[] oldControls = new Control[this.Controls.Count];
+				this.Controls.CopyTo(oldControls, 0);
 				this.Controls.Clear();
+				foreach(Control oldControl in oldControls)
+				{
+					if(oldControl != lblInitMsg)
+						oldControl.Dispose();
+				}
 			}
 		}
 		public void UpdatePropertyDetailsPanel(AttributeDetailsEventArgs e)
@@ -180,9 +187,10 @@ namespace Valnoria.LightRidge.PEAdvisor.DashBoard
 		//Unsubscribing grid handlers after closing the dialog window
 		private void AttributeDetailsDialog_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
 		{
-			// Closing is always cancelled and the dialog only hides, so the instance and its
+			// Closing by the user is cancelled and the dialog only hides, so the instance and its
 			// ModesChanged subscription survive for reuse.
-			e.Cancel=true;
+			if(e.CloseReason == CloseReason.UserClosing)
+				e.Cancel=true;
 			if (GridView != null)
 			{
 				IGridFactory _gridFactory = GridView as IGridFactory;
