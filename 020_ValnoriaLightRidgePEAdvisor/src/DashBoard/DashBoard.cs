@@ -62,7 +62,7 @@ namespace Valnoria.LightRidge.PEAdvisor.DashBoard
             // Removing first and then adding keeps at most one copy of this form's handler
             // subscribed.
             _bellatorApp.RunControllerObj.RunCycleCompleted += new EventHandler(RunControllerObj_RunCycleCompleted);
-            // The dialog is created once per viewer and reused by AttributeDetailsCalled.
+            // The dialog is created here and reused by AttributeDetailsCalled until it is closed.
             _attrDetDialog = new AttributeDetailsDialog();            
         }
 
@@ -138,8 +138,10 @@ namespace Valnoria.LightRidge.PEAdvisor.DashBoard
         /// <param name="e">The <see cref="Valnoria.LightRidge.DashBoardControlsLibrary.AttributeDetailsEventArgs"/> instance containing the event data.</param>
         private void AttributeDetailsCalled(object sender, AttributeDetailsEventArgs e)
         {
-            // One dialog instance serves every request. Its content is replaced before it is
-            // shown, so it always reflects the latest event.
+            // One dialog instance serves every request until it is closed. Its content is replaced
+            // before it is shown, so it always reflects the latest event.
+            if (_attrDetDialog.IsDisposed)
+                _attrDetDialog = new AttributeDetailsDialog();
             _attrDetDialog.UpdatePropertyDetailsPanel(e);
             // Setting Owner keeps the dialog above this form, and it is shown non-modally.
             _attrDetDialog.Owner = this;
@@ -156,7 +158,7 @@ namespace Valnoria.LightRidge.PEAdvisor.DashBoard
             _bellatorDashBoardViewData = new BELLATORDashBoardViewData();
             // string.Concat turns a null ID into an empty string. Doubling single quotes keeps the
             // value inside the SQL literal, so a'b becomes a''b.
-            string viewID = string.Concat(_bellatorDashBoardView.ID).Replace("'", "''");
+            string viewID = string.Concat(_bellatorDashBoardView == null ? null : (object)_bellatorDashBoardView.ID).Replace("'", "''");
             _bellatorApp.DBManagerObj.PopulateObject(_bellatorDashBoardViewData, typeof(BELLATORDashBoardViewData), " where ID = '" + viewID + "'");
         }
 
