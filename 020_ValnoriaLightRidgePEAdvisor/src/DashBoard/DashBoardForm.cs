@@ -108,11 +108,11 @@ namespace Valnoria.LightRidge.PEAdvisor.DashBoard
             Control control = DashBoardCreatorFactory.SelectedCtrl;
             if (control != null)
             {
-                // The cell entry is looked up by row + col, for example row 1 and column 2 give
-                // Cells[3].
+                // The cell entry is looked up in row order, for example row 1 and column 2 of a
+                // three-column table give Cells[5].
                 int row = _tableLayoutPanel.GetRow(control);
                 int col = _tableLayoutPanel.GetColumn(control);   
-                _ctrlPropertyForm.CellControl = _dashBoardXML.Cells[row + col];
+                _ctrlPropertyForm.CellControl = _dashBoardXML.Cells[row * _tableLayoutPanel.ColumnCount + col];
                 _ctrlPropertyForm.IDashBoardCtrl = control as IDashBoardControl;
                 _ctrlPropertyForm.BindControl();
                 // The dialog is modal, so ControlPropertiesChanged is handled while this call is
