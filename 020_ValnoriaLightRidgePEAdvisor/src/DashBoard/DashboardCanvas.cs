@@ -58,6 +58,11 @@ namespace Valnoria.LightRidge.PEAdvisor.DashBoard
 		{
 			if( disposing )
 			{
+				if (_app != null)
+				{
+					_app.RunControllerObj.RunCycleCompleted -= new EventHandler(RunControllerObj_RunCycleCompleted);
+				}
+				_bellatorBindingManager.BindingCalled -= new BELLATORBindingManager.BindingCallDel(_bellatorBindingManager_BindingCalled);
 				if(components != null)
 				{
 					components.Dispose();
@@ -169,8 +174,8 @@ namespace Valnoria.LightRidge.PEAdvisor.DashBoard
 
             //Register for 'RunCycleCompleted' event in the run controller class to update the diagram view after each run cycle
             _app.RunControllerObj.RunCycleCompleted -= new EventHandler(RunControllerObj_RunCycleCompleted);
-            // The run controller holds a reference to this form through this handler, and nothing
-            // shown here detaches it.
+            // The run controller holds a reference to this form through this handler, and Dispose
+            // detaches it.
             _app.RunControllerObj.RunCycleCompleted += new EventHandler(RunControllerObj_RunCycleCompleted);
 
             ((EventSink)this.diagram1.Model.EventSink).NodeCollectionChanged += new CollectionExEventHandler(diagram1_ChildrenChangeComplete);
@@ -280,8 +285,9 @@ namespace Valnoria.LightRidge.PEAdvisor.DashBoard
                     {
                         //Clear the existing bindings if any, else creating new bindings will throw error
                         ClearBindings(objBindingSource, hostingControl,sourceProperty);
-                        // This subscribes again on every binding made, so after n bindings the
-                        // handler runs n times for each notification.
+                        // The handler is detached first so that this canvas stays subscribed
+                        // only once.
+                        _bellatorBindingManager.BindingCalled -= new BELLATORBindingManager.BindingCallDel(_bellatorBindingManager_BindingCalled);
                         _bellatorBindingManager.BindingCalled += new BELLATORBindingManager.BindingCallDel(_bellatorBindingManager_BindingCalled);
                         _bellatorBindingManager.AddBinding(objBindingSource, sourceProperty, hostingControl, "TargetValue", true);
                         _bellatorBindingManager.AddBinding(objBindInfo, "SiteComponentName", hostingControl, "SourceItem");
@@ -371,12 +377,16 @@ namespace Valnoria.LightRidge.PEAdvisor.DashBoard
         }
         /// <summary>
         /// Uses the first item in the selection, not the sender, and assumes it is a Group whose
-        /// first node is a ControlNode. With nothing selected, SelectionList[0] throws.
+        /// first node is a ControlNode. With nothing selected, or any other selection, it does nothing.
         /// </summary>
         private void DoubleClickHandler(object sender, EventArgs e)
         {
+            if (diagram1.View.SelectionList.Count == 0)
+                return;
             Group g = diagram1.View.SelectionList[0] as Group;
-            ControlNode c = g.Nodes.First as ControlNode;
+            ControlNode c = g != null ? g.Nodes.First as ControlNode : null;
+            if (c == null)
+                return;
             DashboardLink link = c.HostingControl.GetType().GetProperty("Link").GetValue(c.HostingControl, null) as DashboardLink;
             if (link != null)
             {
@@ -416,12 +426,16 @@ namespace Valnoria.LightRidge.PEAdvisor.DashBoard
                         "SID_LABEL", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                     if (dlgResult == DialogResult.Yes)
                     {
-                        Group g = diagram1.View.SelectionList[0] as Group;
-                        ControlNode c = g.Nodes.First as ControlNode;
                         // The hosting control must be taken off the diagram's Controls first;
                         // Controller.Delete removes only the diagram node, so the control would
                         // otherwise stay on screen.
-                        diagram1.Controls.Remove(c.HostingControl);
+                        for (int i = 0; i < diagram1.View.SelectionList.Count; i++)
+                        {
+                            Group g = diagram1.View.SelectionList[i] as Group;
+                            ControlNode c = g != null ? g.Nodes.First as ControlNode : null;
+                            if (c != null)
+                                diagram1.Controls.Remove(c.HostingControl);
+                        }
                         diagram1.Controller.Delete();
                         diagram1.Refresh();
                     }
@@ -497,7 +511,7 @@ namespace Valnoria.LightRidge.PEAdvisor.DashBoard
         /// Creates a new dashboard record, then a data row with the same ID. The header is
         /// committed before the blob.
         /// </summary>
-        private void SaveFile(string name, string desc)    
+        private bool SaveFile(string name, string desc)    
         { 	
             //Serialize the diagram into database
             MemoryStream ms = null;  
@@ -527,6 +541,7 @@ namespace Valnoria.LightRidge.PEAdvisor.DashBoard
                 _app.DBManagerObj.CommitObject(objDashBoardView);    
                 _app.DBManagerObj.CommitObject(objDashBoardViewData);    
                 diagram1.Model.Modified = false;  
+                return true;
             }     
             catch(Exception ex)    
             {  
@@ -539,6 +554,7 @@ namespace Valnoria.LightRidge.PEAdvisor.DashBoard
                 ms = null;
                 reader = null;
             }  
+            return false;
          }
 
         private void ClearBindings(object source, object target, string sourceProperty)
@@ -712,8 +728,8 @@ namespace Valnoria.LightRidge.PEAdvisor.DashBoard
                 DialogResult dgRes = frmName.ShowDialog();
                 if (dgRes == DialogResult.OK)
                 {
-                    SaveFile(frmName.Name, frmName.Desc);
-                    MessageDispatcher.BELLATORMessagBox.ShowMessage("SID_SAVEDINFO", true);
+                    if (SaveFile(frmName.Name, frmName.Desc))
+                        MessageDispatcher.BELLATORMessagBox.ShowMessage("SID_SAVEDINFO", true);
                 }
             }
             else
