@@ -145,7 +145,7 @@ namespace Valnoria.LightRidge.PEAdvisor.DashBoard
 			// The currency manager's Current tracks the grid row the user clicked, which becomes
 			// the dashboard returned to the caller.
 			CurrencyManager cur = (CurrencyManager)gridDashBoards.BindingContext[gridDashBoards.DataSource];
-			SelectedDashBoardView = cur.Current as BELLATORDashBoardView;
+			SelectedDashBoardView = cur.Position >= 0 ? cur.Current as BELLATORDashBoardView : null;
 		}
 
 		//Delete selected dashboard objects
