@@ -234,10 +234,10 @@ namespace Valnoria.LightRidge.PEAdvisor
             {
                 if (Syncfusion.Grouping.DisplayElementKind.Record == e.TableControl.Table.CurrentRecord.Kind)
                 {
-                    // The grid row index is offset by 3 to line up with the list position. Every
-                    // click on a data row except the one at that offset appends another clone of
-                    // the first record.
-                    if ((e.TableControl.Table.TableModel.CurrentCellRenderer.RowIndex - 3) != _objHistDatas.Count)
+                    // The caption, column header and filter bar rows come first, so the grid row
+                    // index is offset by 4 to line up with the list position. Only a click on the
+                    // row after the last record appends a clone of the first record.
+                    if ((e.TableControl.Table.TableModel.CurrentCellRenderer.RowIndex - 4) == _objHistDatas.Count)
                     {
                         BELLATORHistDataUserAndTime _newHistOverrideRecord = ((BaseObject)_objHistDatas[0]).Clone() as BELLATORHistDataUserAndTime;
                         // The effective time is cleared so each new override starts without one
