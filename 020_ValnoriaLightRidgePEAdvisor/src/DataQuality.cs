@@ -927,9 +927,11 @@ namespace Valnoria.LightRidge.PEAdvisor
 
                             sComponentTypeID = ((objComponentType.ID != null) ? objComponentType.ID.ToString() : "");
                             sComponentTypeName = ((objComponentType.Name != null) ? objComponentType.Name.ToString() : "");
-                            // The legend must hold an entry with this type's ID, or
-                            // ApplyMasterComponentTypeDQ fails on the null entry.
+                            // A type with no legend entry is labelled with a detached entry
+                            // that the legend does not show.
                             LegendDetail legendDetail = dqLegend1.LegendDetailsObj.GetLegendDetailFromID(sComponentTypeID);
+                            if(legendDetail == null)
+                                legendDetail = new LegendDetail();
 
                             sDataQualityImage = ApplyMasterComponentTypeDQ(oNode, sComponentTypeID, sComponentTypeName , legendDetail);
                             break;
@@ -954,8 +956,15 @@ namespace Valnoria.LightRidge.PEAdvisor
                             sSiteComponentID = ((objSiteComponent.SiteComponentID != null) ? objSiteComponent.SiteComponentID.ToString() : "");
                             sSiteComponentName = ((objSiteComponent.Name != null) ? objSiteComponent.Name.ToString() : "");
 
-                            // The refreshed unit label is built from its name alone, without the
-                            // level and equipment tag suffixes added when the tree was built.
+                            // The refreshed unit label keeps the level and equipment tag
+                            // suffixes added when the tree was built.
+                            string sUnitLevelID = ((objSiteComponent.PlantUnit != null) ? objSiteComponent.PlantUnit.ToString() : "");
+                            BELLATORLevel objUnitLevel = _bellatorLevels.getLevelByLevelID(sUnitLevelID);
+                            if(objUnitLevel != null)
+                                sSiteComponentName = sSiteComponentName + " [" + objUnitLevel.Name + " ]";
+                            else
+                                sSiteComponentName = sSiteComponentName + " [ Level not defined ]";
+                            sSiteComponentName = sSiteComponentName + " [" + objSiteComponent.EquipmentTag + "]";
                             sDataQualityImage = ApplySiteComponentDQ(oNode, sSiteComponentID, sSiteComponentName);
                             break;
 
