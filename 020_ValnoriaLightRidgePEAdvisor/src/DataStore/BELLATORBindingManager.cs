@@ -66,9 +66,9 @@ namespace Valnoria.LightRidge.PEAdvisor.DataStore
 						// obtain the binding Info associated with the property..
 						ArrayList alListL2 = bindingCollL2["ActualPropertyValue"];
 						
-						// A source with no ActualPropertyValue bindings gives a null list; the
-						// NullReferenceException goes to the catch below and stops the pass for
-						// all remaining sources.
+						// A source with no ActualPropertyValue bindings gives a null list and is
+						// skipped.
+						if(alListL2 == null) continue;
 						for(int i = 0; i < alListL2.Count; i++)
 						{
 							BELLATORBindingInfo bindInfoL2 = (BELLATORBindingInfo)alListL2[i];
@@ -257,8 +257,9 @@ namespace Valnoria.LightRidge.PEAdvisor.DataStore
 
 
 		/// <summary>
-		/// Same as above, but a source that is already registered gets no extra event handler, and
-		/// the initial copy runs only when setInitalState is true.
+		/// Same as above, but a source that is already registered gets an extra event handler only
+		/// for a property it has not bound before, and the initial copy runs only when
+		/// setInitalState is true.
 		/// </summary>
 		public bool AddBinding(object sourceObject, string sourceProperty, object targetObject, string targetProperty, bool setInitalState)
 		{
@@ -284,6 +285,10 @@ namespace Valnoria.LightRidge.PEAdvisor.DataStore
 			{
 				bindingCollection = (BELLATORBindingCollection) this._sourceObjectsList[sourceObject];
 				
+				EventInfo eInfo = sourceObject.GetType().GetEvent(sourceProperty+"Changed",BindingFlags.Public|BindingFlags.Instance|BindingFlags.DeclaredOnly);
+				if(eInfo != null && bindingCollection[sourceProperty] == null)
+					eInfo.AddEventHandler(sourceObject,del);
+
 				bindingCollection.Add(sourceProperty, new BELLATORBindingInfo(targetObject, targetProperty));
 			}
     
