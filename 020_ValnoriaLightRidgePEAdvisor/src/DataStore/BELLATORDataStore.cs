@@ -174,8 +174,8 @@ namespace Valnoria.LightRidge.PEAdvisor.DataStore
         }
 
         /// <summary>
-        /// Unlike the overload without a filter, this reads the local table; an unregistered type
-        /// makes sObj null and the call logs and returns null.
+        /// Like the overload without a filter, this reads BELLATORModel; a missing type makes sObj
+        /// null and the call logs and returns null.
         /// </summary>
         public static object GetDataStoreObjectCopy(Type type, string whereClause)
         {
@@ -185,7 +185,7 @@ namespace Valnoria.LightRidge.PEAdvisor.DataStore
 		    }
 		    try
 		    {
-                CustomCollection sObj = ((IDictionary)_typedObjectStore)[type] as CustomCollection;
+                CustomCollection sObj = BELLATORModel.GetObjectCopy(type);
                 CustomCollection obj = sObj.Clone() as CustomCollection;
                 // The filter is set on the clone only, so the stored collection stays unfiltered.
                 obj.ItemFilter = whereClause;
@@ -398,11 +398,11 @@ namespace Valnoria.LightRidge.PEAdvisor.DataStore
 
         /// <summary>
         /// Returns the first component whose Name matches exactly, or null; it throws if
-        /// BELLATORSiteComponents was never added to the table.
+        /// BELLATORModel holds no BELLATORSiteComponents.
         /// </summary>
         public static BELLATORSiteComponent GetSiteComponent(string name)
 		{
-			BELLATORSiteComponents collection = _typedObjectStore[typeof(BELLATORSiteComponents)] as BELLATORSiteComponents;
+			BELLATORSiteComponents collection = BELLATORModel.GetObjectCopy(typeof(BELLATORSiteComponents)) as BELLATORSiteComponents;
 
 			foreach(BELLATORSiteComponent component in collection)
 			{
