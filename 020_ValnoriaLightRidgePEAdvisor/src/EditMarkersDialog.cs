@@ -66,6 +66,10 @@ namespace Valnoria.LightRidge.PEAdvisor
             // The list bound to the box is kept in Tag as well, so every handler reads the same
             // list that the selected marker type chose.
             List<float> markers = listMarkers.Tag as List<float>;
+            if (markers == null)
+            {
+                return;
+            }
 
             // A new marker starts at zero, which is within both canvas limits, and the user then
             // overwrites it in the text box.
@@ -188,9 +192,13 @@ namespace Valnoria.LightRidge.PEAdvisor
             {
                 // The mask of five digits keeps the text numeric, so float.Parse sees values from
                 // 0 to 99999.
-                markers[listMarkers.SelectedIndex] = float.Parse(this.msktxtSelectedMarker.Text);
+                int selectedIndex = listMarkers.SelectedIndex;
+                markers[selectedIndex] = float.Parse(this.msktxtSelectedMarker.Text);
+                listMarkers.SelectedIndexChanged -= listMarkers_SelectedIndexChanged;
                 listMarkers.DataSource = null;
                 listMarkers.DataSource = markers;
+                listMarkers.SelectedIndex = selectedIndex;
+                listMarkers.SelectedIndexChanged += listMarkers_SelectedIndexChanged;
                 listMarkers.Refresh();
             }
         }
