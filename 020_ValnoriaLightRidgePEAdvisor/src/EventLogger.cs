@@ -605,6 +605,10 @@ namespace Valnoria.LightRidge.PEAdvisor
 			{
 				e.Inner.Cancel=true;
 				GridColumnDescriptor descriptor = e.TableControl.Table.GetColumnDescriptorAt(e.Inner.RowIndex,e.Inner.ColIndex);
+				if(descriptor == null)
+				{
+					return;
+				}
 
 				string columnName = descriptor.Name;
 
