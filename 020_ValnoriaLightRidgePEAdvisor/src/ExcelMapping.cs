@@ -509,7 +509,8 @@ namespace Valnoria.LightRidge.PEAdvisor
 							SymForeignKeyFieldAttribute foreignkeyAttr = foreignKeyAttrs[0];
 							// Keyed by property name, because the analysis and upload steps look
 							// up foreign keys by property name, not by display name.
-							referencedColumns.Add(prop.Name, (object)foreignkeyAttr);
+							if(!referencedColumns.ContainsKey(prop.Name))
+								referencedColumns.Add(prop.Name, (object)foreignkeyAttr);
 						}
 						//Prepare Target List
 						SymDataFieldAttribute[] attrs = (SymDataFieldAttribute[]) prop.GetCustomAttributes(typeof(SymDataFieldAttribute),false);//get attributes with extended propertirs
@@ -925,6 +926,11 @@ namespace Valnoria.LightRidge.PEAdvisor
 				for(int sourceNumber = 0; sourceNumber < arrTargetDataSource.Count; sourceNumber++)
 				{
 					CustomCollection collection = (CustomCollection)arrTargetDataSource[sourceNumber];
+					// Sheet duplicates do not depend on the data source, so they are worked out
+					// afresh for each one.
+					arDupCheck.Clear();
+					htExcelDuplicates.Clear();
+					arrExcelDuplicates.Clear();
 					PropertyInfo[] props = collection.ItemType.GetProperties();
 					//Loop for every element in the source
 					for(int i = 0; i < collection.Count; i++)
@@ -1328,7 +1334,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 				{
 					string id = iDVal.ToString();
 
-					if(id == colValue.ToString())
+					if(colValue != null && id == colValue.ToString())
 					{
 						//Found the actual value then get the Display Name for it
 						object sourceVal = obj.GetType().GetProperty(displayMember).GetValue(obj,null);
