@@ -247,13 +247,18 @@ namespace Valnoria.LightRidge.PEAdvisor
                 ExportData exportData = new ExportData(this.Export);
                 IAsyncResult itfAsync = exportData.BeginInvoke(fname, null, null);
                 // EndInvoke blocks the UI thread until Export finishes and rethrows any exception
-                // it raised, so the progress indicator is only ended on success.
+                // it raised; the progress indicator is ended here on success and in the catch otherwise.
                 exportData.EndInvoke(itfAsync);
                 if (itfAsync.IsCompleted)
                 {
                     BELLATORWaitWindowUtility.EndProgressIndicator();
                     MessageBox.Show(" Time and Attribute framework created at : " + fname + " Please access the framework to export recorded data ");
                 }
+            }
+            catch (Exception ex)
+            {
+                BELLATORWaitWindowUtility.EndProgressIndicator();
+                MessageBox.Show(ex.Message);
             }
             finally
             {
