@@ -633,14 +633,13 @@ namespace Valnoria.LightRidge.PEAdvisor
 				// the tree control.
 				foreach (BELLATORSearchGroupLevelLink itemLevelLink in levelLinks)
 				{
-					// Hashtable.Add throws on a duplicate ChildID, so a level linked under two
-					// parents makes the whole tree fail to build.
-					childToParentMap.Add(itemLevelLink.ChildID, itemLevelLink.ParentID);
+					// A level linked under two parents keeps only its last parent in the map.
+					childToParentMap[itemLevelLink.ChildID] = itemLevelLink.ParentID;
 					if(treeNodesHash.ContainsKey(itemLevelLink.ParentID))
 					{
 						TreeNode parentNode		= treeNodesHash[itemLevelLink.ParentID] as TreeNode;
 						BELLATORSearchGroupLevel child = levelsHash[itemLevelLink.ChildID] as BELLATORSearchGroupLevel;
-						if(child.Type == "Level")
+						if(child != null && child.Type == "Level")
 						{
 							TreeNode childNode = new TreeNode(child.Name);
 							childNode.Tag = child;
@@ -651,7 +650,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 					{
 						BELLATORSearchGroupLevel parent		= levelsHash[itemLevelLink.ParentID] as BELLATORSearchGroupLevel;
 						BELLATORSearchGroupLevel child		= levelsHash[itemLevelLink.ChildID] as BELLATORSearchGroupLevel;
-						if(child.Type == "Level")
+						if(child != null && child.Type == "Level")
 						{
 							TreeNode parentNode = new TreeNode(parent.Name);
 							parentNode.Tag = parent;
@@ -790,15 +789,17 @@ namespace Valnoria.LightRidge.PEAdvisor
 						// With no node selected the view is published under the root level.
 						if (trvLvls.SelectedNode != null)
 							parentLevel = trvLvls.SelectedNode.Tag as BELLATORSearchGroupLevel;
-						else
+						else if (trvLvls.Nodes.Count > 0)
 							parentLevel = trvLvls.Nodes[0].Tag as BELLATORSearchGroupLevel;
+						else
+							parentLevel = null;
 
 						// If a link from the chosen level to this FileID already exists, as when
 						// overwriting an existing view in the same place, no level or link is
 						// committed again; the dialog still closes with OK.
 						foreach(BELLATORSearchGroupLevelLink item in _bellatorSearchGroupLevelLinks)
 						{
-							if(item.ParentID == parentLevel.LevelID && item.ChildID == FileID)
+							if(parentLevel != null && item.ParentID == parentLevel.LevelID && item.ChildID == FileID)
 							{
 								isUnique = false;
 								break;
@@ -888,6 +889,14 @@ namespace Valnoria.LightRidge.PEAdvisor
 							savedView1.ObjectState = DBOperation.Delete;
 							_app.DBManagerObj.CommitObject(savedView1);
 							_deleteRecord = true;
+							foreach(BELLATORSearchGroupLevelLink link in _bellatorSearchGroupLevelLinks)
+							{
+								if(link.ChildID == savedView1.ID)
+								{
+									link.ObjectState = DBOperation.Delete;
+									_app.DBManagerObj.CommitObject(link);
+								}
+							}
 							foreach(BELLATORSearchGroupLevel item in _bellatorSearchGroupLevels)
 							{
 								if(item.LevelID == savedView1.ID)

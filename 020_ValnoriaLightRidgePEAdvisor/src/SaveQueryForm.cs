@@ -354,9 +354,8 @@ namespace Valnoria.LightRidge.PEAdvisor
                
                 foreach(BELLATORSearchGroupLevelLink levelLink in levelLinks)
                 {
-                    // Hashtable.Add throws on a duplicate key, so a child with two parent links
-                    // aborts the whole population into the catch.
-                    hash.Add(levelLink.ChildID, levelLink.ParentID);
+                    // A child with two parent links keeps only its last parent here.
+                    hash[levelLink.ChildID] = levelLink.ParentID;
 
                     // Only the first link seen for a parent creates that parent's node; later
                     // links for the same parent reuse it through levelLinkHT. If the first link's
@@ -370,7 +369,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                         
                         // Folders ("Level") are always kept; other items show only when they match
                         // the type this dialog was opened for.
-                        if(childLevel.Type == "Level" || childLevel.Type == this._type)
+                        if(childLevel != null && (childLevel.Type == "Level" || childLevel.Type == this._type))
                         {
                             TreeNode childNode = new TreeNode(childLevel.Name);
 							childNode.Tag = childLevel;
@@ -396,7 +395,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                         BELLATORSearchGroupLevel level = levelHT[levelLink.ParentID] as BELLATORSearchGroupLevel;
                         BELLATORSearchGroupLevel childLevel = levelHT[levelLink.ChildID] as BELLATORSearchGroupLevel;
                         
-                        if(childLevel.Type == "Level" || childLevel.Type == this._type)
+                        if(childLevel != null && (childLevel.Type == "Level" || childLevel.Type == this._type))
                         {
                             TreeNode node = new TreeNode(level.Name);
                             node.Tag = level;

@@ -504,10 +504,8 @@ namespace Valnoria.LightRidge.PEAdvisor.ScreenManagement
 
 				foreach(BELLATORSearchGroupLevelLink levelLink in _bellatorSearchGroupLevelLinks)
 				{
-					// Hashtable.Add throws on a repeated key. A child that appears in two links
-					// therefore aborts the whole build through the catch below, and the method
-					// returns false.
-					htChild.Add(levelLink.ChildID, levelLink.ParentID);
+					// A child that appears in two links keeps only its last parent here.
+					htChild[levelLink.ChildID] = levelLink.ParentID;
 					// A parent's ParentBarItem is created the first time one of its links is seen.
 					// Later links for the same parent only append their child to it.
 					if(htParent.ContainsKey(levelLink.ParentID))
@@ -1087,7 +1085,7 @@ namespace Valnoria.LightRidge.PEAdvisor.ScreenManagement
 
                 foreach(BELLATORSearchGroupLevelLink levelLink in levelLinks)
                 {
-                    htChild.Add(levelLink.ChildID, levelLink.ParentID);
+                    htChild[levelLink.ChildID] = levelLink.ParentID;
                     if(htParent.ContainsKey(levelLink.ParentID))
                     {
                         TreeNode parentNode = htParent[levelLink.ParentID] as TreeNode;
