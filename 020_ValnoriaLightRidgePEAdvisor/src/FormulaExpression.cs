@@ -528,7 +528,7 @@ namespace Valnoria.LightRidge.PEAdvisor
             {
                 string str = slashnSplit[0].ToString(SymConverter.Culture);
                 char[] strSplit = { '=', '>', '<' };
-                string[] smallstr = str.Split(strSplit);
+                string[] smallstr = str.Split(strSplit, StringSplitOptions.RemoveEmptyEntries);
                 
 
                 // When more than one operator is present, ">" wins over "<", and "<" wins over
@@ -539,11 +539,11 @@ namespace Valnoria.LightRidge.PEAdvisor
                 string conditionType= null ;
                 if (cond1 != -1)
                 {
-                    conditionType = ">";
+                    conditionType = cond3 == cond1 + 1 ? ">=" : ">";
                 }
                 else if (cond2 != -1)
                 {
-                    conditionType = "<";
+                    conditionType = cond3 == cond2 + 1 ? "<=" : "<";
                 }
                 else if (cond3 != -1)
                 {
@@ -570,14 +570,26 @@ namespace Valnoria.LightRidge.PEAdvisor
                             string sCurValue = GetCurrentValueInUIUOM(param);
                             switch (conditionType)
                             {
+                                case ">=":
+                                    if (Convert.ToDouble(sCurValue, SymConverter.Culture) >=
+                                        Convert.ToDouble(destinationString, SymConverter.Culture))
+                                        return resultarray[0].ToString(SymConverter.Culture);
+                                    else
+                                        return resultarray[1].ToString(SymConverter.Culture);
+                                case "<=":
+                                    if (Convert.ToDouble(sCurValue, SymConverter.Culture) <=
+                                        Convert.ToDouble(destinationString, SymConverter.Culture))
+                                        return resultarray[0].ToString(SymConverter.Culture);
+                                    else
+                                        return resultarray[1].ToString(SymConverter.Culture);
                                 case ">":
-                                    if (Convert.ToDouble(param.CurrentValue, SymConverter.Culture) >
+                                    if (Convert.ToDouble(sCurValue, SymConverter.Culture) >
                                         Convert.ToDouble(destinationString, SymConverter.Culture))
                                         return resultarray[0].ToString(SymConverter.Culture);
                                     else
                                         return resultarray[1].ToString(SymConverter.Culture);
                                 case "<": 
-                                    if (Convert.ToDouble(param.CurrentValue, SymConverter.Culture) <
+                                    if (Convert.ToDouble(sCurValue, SymConverter.Culture) <
                                         Convert.ToDouble(destinationString, SymConverter.Culture))
                                         return resultarray[0].ToString(SymConverter.Culture);
                                     else
@@ -613,9 +625,9 @@ namespace Valnoria.LightRidge.PEAdvisor
                     if (objParam.ParamName == TokenName)
                     {
                         paramCounter++;
-                        // Variable values are parsed as integers with int.Parse. This runs outside
-                        // the try block, so a non-integer CurrentValue throws to the caller.
-                        int propValue = int.Parse(objParam.CurrentValue, SymConverter.Culture);
+                        // Variable values are parsed as numbers with double.Parse. This runs outside
+                        // the try block, so a non-numeric CurrentValue throws to the caller.
+                        double propValue = double.Parse(objParam.CurrentValue, SymConverter.Culture);
                         if (!Evaluator.Variables.ContainsKey(objParam.ParamName))
                         {
                             Evaluator.Variables.Add(objParam.ParamName, propValue);
@@ -1023,12 +1035,11 @@ namespace Valnoria.LightRidge.PEAdvisor
 
                             foreach (BELLATORSiteComponentGroupProperty objPropGrp in objSelProp.GroupPpties)
                             {
-                                // The break stops scanning this property's groups at the first
-                                // group not mapped to the weighted property, so any matching
-                                // groups after it are skipped.
+                                // Groups not mapped to the weighted property are skipped, and
+                                // scanning goes on to the later groups.
                                 if (objPropGrp.MasterPropID != strWeightedPropertyID)
                                 {
-                                    break;
+                                    continue;
                                 }
                                 if (objFormulaParam.PropertyName == objPropGrp.AttributeName)
                                 {
