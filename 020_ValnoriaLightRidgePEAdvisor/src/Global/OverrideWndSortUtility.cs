@@ -39,7 +39,7 @@ namespace Valnoria.LightRidge.PEAdvisor.Global {
 		/// Compare
 		/// </summary>
         public int Compare(object x, object y) {
-			// Only sort level 0 produces a comparison; any other level returns -2.
+			// Only sort level 0 produces a comparison; any other level returns 0.
 			return CheckSort(x, y, 0);
 		}
 
@@ -50,10 +50,9 @@ namespace Valnoria.LightRidge.PEAdvisor.Global {
 			BELLATOROverride currentOverrideObj = (BELLATOROverride) x;
 			BELLATOROverride nextOverrideOject = (BELLATOROverride) y;
 
-			// -2 is returned when SortingOrder is neither 0 nor 1 or SortColumn matches no case,
-			// which callers see as "x before y". Such a result is not consistent when x and y are
-			// swapped, so a sort may give an unstable order.
-			int status = -2;
+			// 0 is returned when SortingOrder is neither 0 nor 1 or SortColumn matches no case,
+			// so such items are treated as equal.
+			int status = 0;
 			if (sortLevel == 0) {
 				if (SortingOrder == 0) {
 					// Each case compares the names of the looked-up objects, not the IDs, so two
