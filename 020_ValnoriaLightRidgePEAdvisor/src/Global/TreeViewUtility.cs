@@ -226,7 +226,7 @@ namespace Valnoria.LightRidge.PEAdvisor.Global
                         tn.ForeColor = Color.Black;
                     // An ancestor with a checked leaf somewhere below it is shown blue; the walk
                     // stops at the first ancestor not turned blue.
-                    if (boolVal && tn.ForeColor == Color.Black)
+                    if (boolVal)
                         tn.ForeColor = Color.Blue;
                     else
                         return;
