@@ -102,7 +102,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                     {
                         (currentLbl).ReadOnly = true;
                     }
-                    if (currentLbl.Tag != null && currentLbl.Tag.GetType() == typeof(IPropertyValue))
+                    if (currentLbl.Tag != null && currentLbl.Tag is IPropertyValue)
                     {
                         gm.BELLATORBindingManagerObj.RemoveBinding(
                              currentLbl.Tag,
@@ -641,7 +641,8 @@ namespace Valnoria.LightRidge.PEAdvisor
 							foreach (DictionaryEntry de in labelDataObj.SymbolObjectBinding)
 							{
 								LabelLookup storedLbl = de.Key as LabelLookup;
-								if (labelDataObj.SymbolObjectBinding.ContainsKey(storedLbl.PropertyName))
+								if (storedLbl != null && storedLbl.SymbolID == mySymbol.GetPropertyContainerByName("ID").ToString()
+									&& storedLbl.PropertyName == bellatorAggregateProperty.Name + "(" + modeObj.ModeName + ")")
 								{
 									Ps = labelDataObj.SymbolsCollection[(object)storedLbl] as PropertySpec;
 									labelDataObj.SymbolsCollection.Remove((object)storedLbl);
@@ -906,7 +907,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                     // reset to the locale unit.
                     foreach (LRRUOM uomTemp in selectedUnits)
                     {
-                         if(uomLabel.ID ==uomTemp.ID)
+                         if(uomLabel != null && uomLabel.ID ==uomTemp.ID)
                          {
                              infoPresent = false;
                              break;
@@ -1107,7 +1108,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                                             "ErrCode", lblCurrentModeValue, true);
                                     }
                                     bindingManager.AddBinding(iPropertyCurrentVal, "PropertyValue", lblCurrentModeValue, "Text");
-                                    bindingManager.AddBinding(iPropertyDesignVal, "ErrCode", lblCurrentModeValue, "LabelColorCode");
+                                    bindingManager.AddBinding(iPropertyCurrentVal, "ErrCode", lblCurrentModeValue, "LabelColorCode");
                                     if (uomLabel != null)
                                     {
                                         string fromUOMId = iPropertyCurrentVal.GetUOMID();
@@ -1214,7 +1215,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                                             "ErrCode", lblOperatingModeValue, true);
                                     }
                                     bindingManager.AddBinding(iPropertyOperatingVal, "PropertyValue", lblOperatingModeValue, "Text");
-                                    bindingManager.AddBinding(iPropertyDesignVal, "ErrCode", lblOperatingModeValue, "LabelColorCode");
+                                    bindingManager.AddBinding(iPropertyOperatingVal, "ErrCode", lblOperatingModeValue, "LabelColorCode");
                                     if (uomLabel != null)
                                     {
                                         string fromUOMId = iPropertyOperatingVal.GetUOMID();
@@ -1502,7 +1503,7 @@ namespace Valnoria.LightRidge.PEAdvisor
             string nativeSelectedUomID = BELLATORModel.ChildModel.MeasSysDef.GetLocaleUOM(_app.AppLocaleID, uomTypeID);
             Valnoria.Lightridge.LRRUI.Controls.BELLATORLabel uomLabel = GraphicsUtilities.GetUOMLabel(lbl);
             string selectedUomID = "";
-            string newValue = "";
+            string newValue = oldValue;
             if (uomLabel != null)
             {
                 if (uomLabel.Tag != null)

@@ -138,10 +138,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                     {
                         val.ReadOnly = true;
                     }
-                    // GetType() returns the concrete runtime type, so this comparison with an
-                    // interface type is never true and these RemoveBinding calls are never
-                    // reached.
-                    if (val.Tag != null && val.Tag.GetType() == typeof(IPropertyValue))
+                    if (val.Tag != null && val.Tag is IPropertyValue)
                     {
                         gm.BELLATORBindingManagerObj.RemoveBinding(val.Tag, "PropertyValue", mySymbol.Labels[j - 1], true);
                         gm.BELLATORBindingManagerObj.RemoveBinding(val.Tag, "ErrCode", val, true);
@@ -313,7 +310,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                     {
                         val.ReadOnly = true;
                     }
-                    if (val.Tag != null && val.Tag.GetType() == typeof(IPropertyValue))
+                    if (val.Tag != null && val.Tag is IPropertyValue)
                     {
                         gm.BELLATORBindingManagerObj.RemoveBinding(val.Tag, "PropertyValue", mySymbol.Labels[j - 1], true);
                         gm.BELLATORBindingManagerObj.RemoveBinding(val.Tag, "ErrCode", val, true);
@@ -981,9 +978,8 @@ namespace Valnoria.LightRidge.PEAdvisor
                             foreach (DictionaryEntry item10 in labCon.SymbolObjectBinding)
                             {
                                 LabelLookup sh = item10.Key as LabelLookup;
-                                // The key being tested is sh.PropertyName, a string, while the map
-                                // is keyed by LabelLookup objects.
-                                if (labCon.SymbolObjectBinding.ContainsKey(sh.PropertyName))
+                                if (sh.SymbolID == mySymbol.GetPropertyContainerByName("ID").ToString()
+                                    && sh.PropertyName == myProp.GetName() + "(" + mode.ModeName + ")")
                                 {
                                     PropertySpec keyValue = labCon.SymbolsCollection[sh] as PropertySpec;
                                     labCon.SymbolsCollection.Remove(sh);
@@ -2143,10 +2139,8 @@ namespace Valnoria.LightRidge.PEAdvisor
 
             BELLATORLabel uomLbl = GraphicsUtilities.GetUOMLabel(lbl);
             string sOldUOM = "";
-            string sOldValue = "";
+            string sOldValue = oldValue;
 
-            // Without a UOM label holding a Tag, sOldValue stays empty, so the new value written
-            // below is "".
             if (uomLbl != null && uomLbl.Tag != null)
             {
                 sOldUOM = uomLbl.ID;
