@@ -403,8 +403,8 @@ namespace Valnoria.LightRidge.PEAdvisor
                     Symbol symbol = target as Symbol;
                     if (symbol != null)
                     {
-                        // The symbol's line colour comes from the site-component value found by
-                        // CustomFormatID. If that lookup finds nothing, it falls back to the value
+                        // The symbol's line colour comes from the aggregate or site-component value
+                        // found by CustomFormatID. If that lookup finds nothing, it falls back to the value
                         // for the SCP and ModeID pair. With no CustomFormatID, the colour is left
                         // unchanged.
                         string customFormatID = symbol.GetPropertyContainerByName("CustomFormatID") as string;
@@ -419,7 +419,6 @@ namespace Valnoria.LightRidge.PEAdvisor
                         }
                         if (customFormatID != null)
                         {
-                            propertyValue = BELLATORModel.PropertyValuesObj.FindBySiteComponentPropID(customFormatID);
                             if (propertyValue != null)
                             {
                                 symbol.LineStyle.LineColor = propertyValue.GetForeColor();
