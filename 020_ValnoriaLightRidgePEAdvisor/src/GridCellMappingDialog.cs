@@ -397,11 +397,11 @@ namespace Valnoria.LightRidge.PEAdvisor
 					// A property type of "1" reads values by the property's own ID. Any other type
 					// reads group qualifier values by GroupPropertyID, narrowed by
 					// LookupQualifierID when that is non-blank.
-					if (tempProp.GetPropertyType() == "1")
+					if (tempProp != null && tempProp.GetPropertyType() == "1")
 					{
 						lscpv=Valnoria.LightRidge.BusinessObjects.BELLATORModel.PropertyValuesObj.GetPropValuesByPropID(tempProp.GetID());
 					}
-					else
+					else if (tempProp != null)
 					{
                         if (plntItemProp.LookupQualifierID != null && plntItemProp.LookupQualifierID.Trim() != "")
 						    lscpv = Valnoria.LightRidge.BusinessObjects.BELLATORModel.SiteGroupPropertyQualifierValuesObj.GetQualifierValuesFromGrpPropIdAndLkupQualId(plntItemProp.GroupPropertyID, plntItemProp.LookupQualifierID);
@@ -462,6 +462,8 @@ namespace Valnoria.LightRidge.PEAdvisor
 				if (rbtn.Checked)
 				{
 
+					if (this.SelectedItem == null)
+						break;
 					BELLATORPlantItemProperty plantItemProp = gridSiteCompProps.CurrencyManager.Current as BELLATORPlantItemProperty;
 					// Sets the unit-of-measure IDs for SelectedItem and the current grid record.
 					// It runs before the mode is read, so UIUOMID and UOMTypeID always belong to
@@ -470,8 +472,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 					
 					_selectedMode = rbtn.Tag as Valnoria.LightRidge.BusinessObjects.BELLATORMode;
 					// The value comes from SelectedItem for the checked mode, not from lscpv.
-					// SelectedItem is null when the current record has a null ID, and then this
-					// line throws.
+					// A null SelectedItem ends the loop earlier, so no mode counts as selected.
 					_iPropVal = this.SelectedItem.GetPropertyValueForMode(_selectedMode.ModeId) as IPropertyValue;
 					modeSelected = true;
 					break;
