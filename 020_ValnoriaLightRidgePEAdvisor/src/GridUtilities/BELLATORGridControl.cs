@@ -138,6 +138,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 					column.HeaderText = userAttsInfo.DisplayName;
 					column.MappingName = userAttsInfo.PropName;
 					column.StyleInfo = gridStyleInfo;	
+					this.GridBoundColumns.Add(column);
 
 				}
 			}
