@@ -170,7 +170,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 
 									// The edited record's key is read from childKeyField, and is
 									// compared against the sibling rows in ctbl.
-									object pkid = e.TableControl.Table.CurrentRecord.GetData();
+									object pkid = cTable.CurrentRecord.GetData();
 									string  pKID = pkid.GetType().GetProperty(childKeyField).GetValue(pkid, null).ToString();
 									// Compares for any duplicate cell content
 									foreach (Syncfusion.Grouping.Record r in ctbl.Records)
