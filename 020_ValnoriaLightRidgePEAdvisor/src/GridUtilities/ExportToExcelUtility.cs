@@ -48,8 +48,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
                         nestedTable2 = ((Table)nestedTable1.ChildTable.ParentTable).CurrentElement as GridNestedTable;
                         tableDescriptor = nestedTable1.ParentTable.ParentTableDescriptor;
                     }
-                    GridChildTable childTable = nestedTable1.ChildTable;
-                    tableModel = childTable.ParentTable.TableModel;
+                    GridChildTable childTable = nestedTable1 != null ? nestedTable1.ChildTable : null;
+                    tableModel = childTable != null ? childTable.ParentTable.TableModel : grid.TableModel.Table.TableModel;
                 }
             }
             else
@@ -103,6 +103,12 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
                             }
                         }
                     }
+                    if (matchSheet == null)
+                    {
+                        excelEngine.ThrowNotSavedOnDestroy = false;
+                        excelEngine.Dispose();
+                        return false;
+                    }
                     // existingSheet is true only when the user agreed to append. The rows then
                     // start after the sheet's current row count, so grid row 0 lands on sheet row
                     // count + 1. For example, with 10 used rows the first grid row goes to sheet
@@ -111,7 +117,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
                     {
                         int columnIndent = tableModel.Table.TableDescriptor.GetColumnIndentCount();
                         int count = matchSheet.Rows.Length;
-                        int iRow = 0;
+                        int iRow = count;
                         int iCol = tableModel.Table.TableDescriptor.Columns.Count;
                         // The upper bound count + RowCount + 1 reads grid rows 0 through RowCount
                         // + 1, so RowHeights and the cell indexer must accept RowCount + 1.
@@ -147,9 +153,9 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
                                     {
                                         matchSheet.Range[iRow + 1, col - columnIndent + 1].Value2 = str;
                                         // nCol counts the exported columns of the current grid
-                                        // row; ColCount - columnIndent - 1 is the index of the
-                                        // column before the last exported one.
-                                        if (nCol == tableModel.ColCount - columnIndent - 1)
+                                        // row; ColCount - columnIndent is the index of the
+                                        // last exported one.
+                                        if (nCol == tableModel.ColCount - columnIndent)
                                             iRow++;
                                     }
                                     else if (tableModel.Table.Engine.NestedTableGroupOptions.IsEmpty)
@@ -159,7 +165,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
                                             matchSheet.Range[iRow + 1, col - columnIndent + 1].Value2 = str;
 
                                         }
-                                        if (nCol == tableModel.ColCount - columnIndent - 1)
+                                        if (nCol == tableModel.ColCount - columnIndent)
                                             iRow++;
                                     }
                                     nCol++;
@@ -190,7 +196,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
                                     if (str != "" && !tableModel.Table.Engine.NestedTableGroupOptions.IsEmpty)
                                     {
                                         matchSheet.Range[iRow + 1, col - columnIndent + 1].Value2 = str;
-                                        if (nCol == tableModel.ColCount - columnIndent - 1)
+                                        if (nCol == tableModel.ColCount - columnIndent)
                                             iRow++;
                                     }
                                     else if (tableModel.Table.Engine.NestedTableGroupOptions.IsEmpty)
@@ -200,7 +206,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
                                             matchSheet.Range[iRow + 1, col - columnIndent + 1].Value2 = str;
 
                                         }
-                                        if (nCol == tableModel.ColCount - columnIndent - 1)
+                                        if (nCol == tableModel.ColCount - columnIndent)
                                             iRow++;
                                     }
                                     nCol++;
@@ -236,7 +242,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
                                 if (str != "" && !tableModel.Table.Engine.NestedTableGroupOptions.IsEmpty)
                                 {
                                     xlNewSheet.Range[iRow + 1, col - columnIndent + 1].Value2 = str;
-                                    if (nCol == tableModel.ColCount - columnIndent - 1)
+                                    if (nCol == tableModel.ColCount - columnIndent)
                                         iRow++;
                                 }
                                 else if (tableModel.Table.Engine.NestedTableGroupOptions.IsEmpty)
@@ -246,7 +252,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
                                         xlNewSheet.Range[iRow + 1, col - columnIndent + 1].Value2 = str;
 
                                     }
-                                    if (nCol == tableModel.ColCount - columnIndent - 1) iRow++;
+                                    if (nCol == tableModel.ColCount - columnIndent) iRow++;
                                 }
                                 nCol++;
                             }
@@ -328,6 +334,12 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
                             }
                         }
                     }
+                    if (matchSheet == null)
+                    {
+                        excelEngine.ThrowNotSavedOnDestroy = false;
+                        excelEngine.Dispose();
+                        return false;
+                    }
                     if (existingSheet)
                     {
                         int count = matchSheet.Rows.Length;
@@ -340,7 +352,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
                                 string str = gridInstance[row - count, col].FormattedText.Replace("\n", " ");
                                 if (str != "")
                                 {
-                                    matchSheet.Range[row, col].Value2 = str;
+                                    matchSheet.Range[row + 1, col].Value2 = str;
                                 }
                             }
                         }
