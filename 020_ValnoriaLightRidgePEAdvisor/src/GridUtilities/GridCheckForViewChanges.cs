@@ -314,9 +314,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
             BELLATORSiteComponentPropertyValues newValues = BELLATORModel.PropertyValuesObj.GetChanges();
             BELLATORAggregatePropertyValues newAgValues = BELLATORModel.AggregatePropertyValuesObj.GetChanges();
 
-            // Aggregate changes are committed only when site component values also changed. When
-            // aggregates alone changed, they are neither saved nor rolled back.
-            if (newValues.Count > 0)
+            // Changed site component values or changed aggregate values trigger the prompt.
+            if (newValues.Count > 0 || newAgValues.Count > 0)
             {
                 DialogResult result = BELLATORMessagBox.ShowMessage((IWin32Window)savedForm, "SID_SAVE_PROPVALUE",
                     "SID_LABEL", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
@@ -325,7 +324,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
                     // Saving here commits straight through the database manager rather than
                     // through the form. The property collection is refreshed before the aggregate
                     // commit.
-                    bellatorApp.DBManagerObj.CommitCollection(newValues);
+                    if (newValues.Count > 0)
+                        bellatorApp.DBManagerObj.CommitCollection(newValues);
                     BELLATORModel.PropertyValuesObj.RefreshCollection();
                     if (newAgValues.Count > 0)
                         bellatorApp.DBManagerObj.CommitCollection(newAgValues);
@@ -339,6 +339,10 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
                         BELLATORSiteComponentPropertyValue originalScpv = BELLATORModel.GetPropertyValueObject(typeof(BELLATORSiteComponent), 
                             scpv.ModeID, scpv.SiteComponentPropertyID,scp.ComponentID) as BELLATORSiteComponentPropertyValue;
                         originalScpv.RollBackChanges(true);
+                    }
+                    foreach (BELLATORAggregatePropertyValue aggregatePropertyValue in newAgValues)
+                    {
+                        aggregatePropertyValue.RollBackChanges(true);
                     }
                 }
             }
