@@ -259,6 +259,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 				else
 				{
 					bFlag = false;
+					nPrevColCtr = 0;
+					nColCtr = 0;
 				}
 			}
 		}
