@@ -63,7 +63,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 			// that null as new default settings, Mono's keeps it.
 			if (ThePrintDocument.DefaultPageSettings == null)
 				ThePrintDocument.DefaultPageSettings = new PageSettings();
-			PageHeight = ThePrintDocument.DefaultPageSettings.PaperSize.Height;
+			PageHeight = ThePrintDocument.DefaultPageSettings.Landscape ? ThePrintDocument.DefaultPageSettings.PaperSize.Width : ThePrintDocument.DefaultPageSettings.PaperSize.Height;
 			TopMargin = ThePrintDocument.DefaultPageSettings.Margins.Top;
 			BottomMargin = ThePrintDocument.DefaultPageSettings.Margins.Bottom;
 			LEFT_MARGIN = ThePrintDocument.DefaultPageSettings.Margins.Left;
@@ -71,7 +71,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 			_sFooterString = footerString;
 			
 			// Printable width, e.g. paper 850 with margins 100 and 100 gives 650.
-			PageWidth = ThePrintDocument.DefaultPageSettings.PaperSize.Width - LEFT_MARGIN - RIGHT_MARGIN;
+			PageWidth = (ThePrintDocument.DefaultPageSettings.Landscape ? ThePrintDocument.DefaultPageSettings.PaperSize.Height : ThePrintDocument.DefaultPageSettings.PaperSize.Width) - LEFT_MARGIN - RIGHT_MARGIN;
 			endRowIndex = TheTable.Rows.Count ;
 			startRowIndex = 0;
 		}

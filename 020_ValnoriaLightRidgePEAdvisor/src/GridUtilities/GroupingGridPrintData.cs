@@ -41,11 +41,11 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 			// that null as new default settings, Mono's keeps it.
 			if (ThePrintDocument.DefaultPageSettings == null)
 				ThePrintDocument.DefaultPageSettings = new PageSettings();
-			PageHeight = ThePrintDocument.DefaultPageSettings.PaperSize.Height;
+			PageHeight = ThePrintDocument.DefaultPageSettings.Landscape ? ThePrintDocument.DefaultPageSettings.PaperSize.Width : ThePrintDocument.DefaultPageSettings.PaperSize.Height;
 			TopMargin = ThePrintDocument.DefaultPageSettings.Margins.Top;
 			BottomMargin = ThePrintDocument.DefaultPageSettings.Margins.Bottom;
 			LEFT_MARGIN = ThePrintDocument.DefaultPageSettings.Margins.Left;
-			PageWidth = ThePrintDocument.DefaultPageSettings.PaperSize.Width - LEFT_MARGIN - ThePrintDocument.DefaultPageSettings.Margins.Right;
+			PageWidth = (ThePrintDocument.DefaultPageSettings.Landscape ? ThePrintDocument.DefaultPageSettings.PaperSize.Height : ThePrintDocument.DefaultPageSettings.PaperSize.Width) - LEFT_MARGIN - ThePrintDocument.DefaultPageSettings.Margins.Right;
 		}
 
 		/// <summary>
