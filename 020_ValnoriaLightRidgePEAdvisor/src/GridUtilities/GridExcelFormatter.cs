@@ -302,8 +302,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
                     parentnestTable = parentnestTable.ChildTable.ParentTable.CurrentElement as GridNestedTable;
                     parentTableDes = nestTable.ParentTable.ParentTableDescriptor;
                 }
-                GridChildTable childTable = nestTable.ChildTable;
-                activeModel = childTable.ParentTable.TableModel;
+                GridChildTable childTable = nestTable != null ? nestTable.ChildTable : null;
+                activeModel = childTable != null ? childTable.ParentTable.TableModel : _gridGrouping.TableModel;
 
 
             }
@@ -344,6 +344,10 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
                 {
 
                     GridColumnDescriptor colDesc = e.TableControl.Table.GetColumnDescriptorAt(e.Inner.RowIndex, e.Inner.ColIndex) as GridColumnDescriptor;
+                    if (colDesc == null)
+                    {
+                        return;
+                    }
                     string colDescProperty = colDesc.Name;
 
                     // A column already sorted flips direction. A new column is added as ascending
