@@ -217,8 +217,9 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 				// only limits how many are added.
 				iTotalWidth += iColWidth;
 				// When the running width passes the page width, the columns from nPrevColCtr up to
-				// but not including nColCtr are drawn on this page.
-				if ( iTotalWidth > dataGridPrinter1.PageWidth)
+				// but not including nColCtr are drawn on this page; a column wider than the page
+				// is drawn alone.
+				if ( iTotalWidth > dataGridPrinter1.PageWidth && nColCtr > nPrevColCtr)
 				{
 					//Remaining forms the next page
 					bool bSuccess = dataGridPrinter1.DrawDataGrid(nPrevColCtr, nColCtr, g);

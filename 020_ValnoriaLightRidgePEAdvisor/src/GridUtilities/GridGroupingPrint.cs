@@ -62,7 +62,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
             {
                     // With no current record the focus is on a nested table; the loop follows
                     // CurrentElement down to the innermost nested table and prints from it.
-                    if (grid.TableControl.Table.CurrentRecord == null)
+                    if (grid.TableControl.Table.CurrentRecord == null && grid.TableControl.Table.CurrentElement is GridNestedTable)
                     {
                         Syncfusion.Grouping.Element ele = grid.TableControl.Table.CurrentElement;
                         GridNestedTable parentTable = ele as GridNestedTable;
@@ -75,8 +75,6 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
                             parentDescriptor = parentTable.ParentTable.ParentTableDescriptor;
                         }
 
-                        // parentTable is null when CurrentElement is not a nested table, and then
-                        // this line throws; the exception is caught and swallowed.
                         GridChildTable childTable = parentTable.ChildTable;
                         this.tableModel = childTable.ParentTable.TableModel;
                         this.tableDescriptor = childTable.ParentTable.TableDescriptor;
@@ -223,6 +221,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
             dataGridPrinter1.PageNumber = 1;
             // A RowCount of zero turns off row numbers.
             dataGridPrinter1.RowCount = 0; //No Row numbers
+            printPreviewDialog1.Document = printDocument1;
+            printDialog.Document = printDocument1;
 
             if (showPrintPreview)
             {
@@ -262,7 +262,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
                 int iColWidth = tableDescriptor.Columns[nColCtr].Width;
                 iTotalWidth += iColWidth;
 
-                if (iTotalWidth > dataGridPrinter1.PageWidth)
+                // A column wider than the page is printed alone on its page.
+                if (iTotalWidth > dataGridPrinter1.PageWidth && nColCtr > nPrevColCtr)
                 {
                     bool bContinue = dataGridPrinter1.DrawDataGrid(nPrevColCtr, nColCtr, g);
                     e.HasMorePages = true;
@@ -290,7 +291,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
             if (bStart)
             {
                 // The last group of columns fits on one page; when the rows are done the counters
-                // are not reset, so a later print continues from the old position.
+                // are reset, so a later print starts from the first column.
                 bool bContinue = dataGridPrinter1.DrawDataGrid(nPrevColCtr, totalColCount, g);
                 if (bContinue)
                 {
@@ -301,6 +302,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
                 else
                 {
                     bStart = false;
+                    nPrevColCtr = 0;
+                    nColCtr = 0;
                 }
             }
         }
