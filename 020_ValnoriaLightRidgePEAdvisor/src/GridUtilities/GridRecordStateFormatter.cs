@@ -6,6 +6,7 @@ using System.Drawing;
 using Valnoria.Utils.MessageLogger;
 using Syncfusion.Windows.Forms.Grid;
 using Syncfusion.Windows.Forms.Grid.Grouping;
+using Syncfusion.Grouping;
 
 namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 {
@@ -128,12 +129,24 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 		{
             try
             {
-                // Every row's colour comes from the row's object in the bound CustomCollection. If
-                // the grid is not bound to one, or the row has no object behind it, the lookup
-                // throws and is only logged, so the cell keeps its default colour.
-                int listRow = _grid.Binder.RowIndexToListManagerPosition(e.RowIndex);
-                CustomCollection c = _grid.Binder.DataSource as CustomCollection;
-                BaseObject obj = c[listRow] as BaseObject;
+                // For a plain grid, every row's colour comes from the row's object in the bound
+                // CustomCollection. If the grid is not bound to one, or the row has no object behind
+                // it, the lookup throws and is only logged, so the cell keeps its default colour.
+                // For a grouping grid, the colour comes from the displayed record's object.
+                BaseObject obj;
+                if (_gridGrouping != null)
+                {
+                    Record rec = _gridGrouping.Table.DisplayElements[e.RowIndex].GetRecord();
+                    if (rec == null)
+                        return;
+                    obj = rec.GetData() as BaseObject;
+                }
+                else
+                {
+                    int listRow = _grid.Binder.RowIndexToListManagerPosition(e.RowIndex);
+                    CustomCollection c = _grid.Binder.DataSource as CustomCollection;
+                    obj = c[listRow] as BaseObject;
+                }
                 // An update is checked before an insert, and each branch returns at once. A row
                 // gets at most one colour, and rows in any other state are left untouched.
                 if (obj.ObjectState == Enums.DBOperation.Update)
