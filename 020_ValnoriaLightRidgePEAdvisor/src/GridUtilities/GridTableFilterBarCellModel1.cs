@@ -71,13 +71,16 @@ public class Cellrenderer:GridTableFilterBarCellRenderer
     protected override void ListBoxMouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
     {
         this.CurrentCell.CloseDropDown(PopupCloseType.Done);
+        if(this.ListBoxPart.SelectedItem==null)
+            return;
         GridTableCellStyleInfo gs=(GridTableCellStyleInfo)this.StyleInfo;
         GridTableCellStyleInfoIdentity tableCellIdentity=gs.TableCellIdentity;
         GridTableControl gtController=this.Grid;
 
         //deleting all unit filters 
-        foreach (RecordFilterDescriptor filter in gtController.GroupingControl.TableDescriptor.RecordFilters)
+        for (int i=gtController.GroupingControl.TableDescriptor.RecordFilters.Count-1; i>=0; i--)
         {
+            RecordFilterDescriptor filter=gtController.GroupingControl.TableDescriptor.RecordFilters[i];
             // Only filters with these three names count as unit filters; other record filters are
             // kept.
             if (filter.Name=="InterfaceUnits"||filter.Name=="HistUnits" || filter.Name=="ModelUOM")
