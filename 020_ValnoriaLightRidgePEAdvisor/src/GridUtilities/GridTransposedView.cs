@@ -121,7 +121,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 
 				Syncfusion.Windows.Forms.Grid.Grouping.GridNestedTable gridNesteTableDes = nestedElement as Syncfusion.Windows.Forms.Grid.Grouping.GridNestedTable;
 				// Expects the current element to be a GridNestedTable. Otherwise the loop is
-				// skipped, gridTableDescriptor stays null, and the lines below throw.
+				// skipped, gridTableDescriptor stays null, and relation and parentID are left as they are.
 				Syncfusion.Windows.Forms.Grid.Grouping.GridNestedTable prevParent = gridNesteTableDes;
 				Syncfusion.Windows.Forms.Grid.Grouping.GridTableDescriptor gridTableDescriptor = null;
 				// Follows the chain of current nested tables and keeps the last one that still has
@@ -133,6 +133,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 					prevParent = prevParent.ChildTable.ParentTable.CurrentElement as Syncfusion.Windows.Forms.Grid.Grouping.GridNestedTable;
 					gridTableDescriptor = gridNesteTableDes.ParentTable.ParentTableDescriptor;
 				}
+				if (gridTableDescriptor == null)
+					return;
 
 				string relationName = gridNesteTableDes.ChildTable.ParentTableDescriptor.Name;
 				// Only the first relation key is read. For a relation keyed on (A, B), relation
