@@ -126,9 +126,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 							
 							else
 							{
-								// A null cell value throws here, and the catch then returns an
-								// empty filter for the whole grid.
-								if(gridInstance[1,colNo].CellValue.ToString()!=""&& gridInstance[1,colNo].CellValue.ToString()!="")
+								// Cells with no value, such as the row header, are skipped.
+								if(gridInstance[1,colNo].CellValue != null && gridInstance[1,colNo].CellValue.ToString()!="")
 								{
 									if (filterString=="")
 										filterString=filterString+gridInstance.GridBoundColumns[colNo-1].MappingName+" = " + gridInstance[1,colNo].CellValue.ToString();
@@ -172,7 +171,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 			{
 
 				// One style object is reused for every column. Settings from a checkbox column,
-				// ReadOnly and gray, carry over to every later column.
+				// ReadOnly and gray, are reset for every other column.
 				GridStyleInfo gridstyleInfo=new GridStyleInfo();
 				gridstyleInfo.BaseStyle="Column Header";
 				gridstyleInfo.CellType="TextBox";
@@ -200,6 +199,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 					}
 					else
 					{
+						gridstyleInfo.ReadOnly = false;
+						gridstyleInfo.BackColor = Color.Khaki;
 						gridstyleInfo.CellType=currentCellStyleInfo.CellType;
 					}
 
@@ -654,6 +655,12 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 				parentID = ((Record)nt.ParentRecord).GetValue(strParentKeyFieldName).ToString();
 
 				string relatedTableName = ((GridRelationDescriptor)ptd.Relations[t]).ChildTableName;
+
+				foreach (SourceListSetEntry sle in gridGroupControl.Engine.SourceListSet)
+				{
+					if (sle.Name == relatedTableName)
+						sDataSource = sle.List;
+				}
 			}
 		}
 
@@ -832,6 +839,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 							for (int j = rangeInfo.Left; j <= rangeInfo.Right; j++)
 							{
 								string cellType = gridGroupingControl.TableControl.Model[rangeInfo.Top, j].CellType;
+								cpyFieldName = gridGroupingControl.TableModel.GetColumnDescriptorAt(rangeInfo.Top, j).MappingName;
 								//Get The data to copy
 								//Check for the FK
 								if (cpyFieldName.IndexOf("_") == -1)
@@ -1222,9 +1230,9 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 							{
 								if (((GridChangedRecord)GenEn.Current).ChangedRecordList != null)
 								{
-									// The Remove runs only when the list does not contain the
+									// The Remove runs only when the list contains the
 									// object.
-									if (!(((GridChangedRecord)GenEn.Current).ChangedRecordList.Contains(changedObject)))
+									if (((GridChangedRecord)GenEn.Current).ChangedRecordList.Contains(changedObject))
 										((GridChangedRecord)GenEn.Current).ChangedRecordList.Remove(changedObject);
 								}
 							}
