@@ -52,8 +52,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 		#endregion
 
 		/// <summary>
-		/// Only level 0 with sortingOrder 0 gets compared, by Tick with y first so later ticks sort
-		/// ahead. Any other level or order returns -2, which callers will read as "x before y".
+		/// Only level 0 gets compared, by Tick; sortingOrder 0 puts y first so later ticks sort
+		/// ahead, any other order puts earlier ticks ahead. Any other level returns -2, which callers will read as "x before y".
 		/// </summary>
 		public int CheckSort(object x, object y, int sortLevel)
 		{
@@ -68,6 +68,10 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 				if(this.sortingOrder == 0)
 				{
 					result = updatedy.Tick.CompareTo(updatedx.Tick);
+				}
+				else
+				{
+					result = updatedx.Tick.CompareTo(updatedy.Tick);
 				}
 			}
 			return result;
