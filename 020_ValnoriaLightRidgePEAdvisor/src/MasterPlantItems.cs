@@ -359,8 +359,7 @@ namespace Valnoria.LightRidge.PEAdvisor
         /// <summary>
         /// Looks for an attribute name already used under the same component by a different PropID,
         /// checking only pending non-deleted changes. Each new entry re-checks all names collected
-        /// so far. The filter is built by string concatenation, so a quote in a name changes the
-        /// filter text.
+        /// so far. A quote in a name is doubled in the filter text.
         /// </summary>
         private bool IsMasterPropertiesDuplicate()
         {
@@ -387,7 +386,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                         {
                             for (int x = 0; x < iCount; x++)
                             {
-                                filterString = "Name = '" + names[x] + "' and ComponentID = '" + componentIDs[x] + "' and PropID != '" + propIDs[x] + "' ";
+                                filterString = "Name = '" + (names[x] ?? "").Replace("'", "''") + "' and ComponentID = '" + componentIDs[x] + "' and PropID != '" + propIDs[x] + "' ";
                                 masterCompPropDupl.ItemFilter = filterString;
                                 if (masterCompPropDupl.Count > 0)
                                 {

@@ -98,7 +98,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
                             // under different parents are allowed. For example, name 'Flow',
                             // parent '7' and key '12' give: Flow = 'Flow' and Parent = '7' and ID
                             // != '12'.
-                            filter = propName1 + " = '" + propFocus[j] + "' and " + propName2 + " =  '" + propFocus2[j] + "' and " + primaryKeyPropName + " != '" + primaryKeys[j] + "' ";
+                            filter = propName1 + " = '" + propFocus[j].Replace("'", "''") + "' and " + propName2 + " =  '" + propFocus2[j].Replace("'", "''") + "' and " + primaryKeyPropName + " != '" + primaryKeys[j].Replace("'", "''") + "' ";
                             // A blank row cancels the whole save with the localized blank-rows
                             // message before any duplicate test is run for it.
                             if (propFocus[j] == "")
@@ -173,16 +173,16 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 					if(bObj.ObjectState != Valnoria.Globals.Enums.DBOperation.None)
 					{
 						propFocus[i] = bObj.GetType().GetProperty(propName1).GetValue(bObj, null) == null? "" : bObj.GetType().GetProperty(propName1).GetValue(bObj, null).ToString().Trim();
-						// Unlike the overload above, a null primary key is not turned into an
+						// As in the overload above, a null primary key is turned into an
 						// empty string here.
-						primaryKeys[i] = bObj.GetType().GetProperty(primaryKeyPropName).GetValue(bObj, null).ToString();
+						primaryKeys[i] = bObj.GetType().GetProperty(primaryKeyPropName).GetValue(bObj, null) == null ? "" : bObj.GetType().GetProperty(primaryKeyPropName).GetValue(bObj, null).ToString();
 						i++;
 						for(int j=0; j<i; j++)
 						{
 							string filter;
 							// Matches any other row with the same trimmed name, regardless of
 							// parent.
-							filter = propName1 + " = '" + propFocus[j] + "' and " + primaryKeyPropName + " != '" + primaryKeys[j] + "' ";
+							filter = propName1 + " = '" + propFocus[j].Replace("'", "''") + "' and " + primaryKeyPropName + " != '" + primaryKeys[j].Replace("'", "''") + "' ";
 							if(propFocus[j]=="")
 							{
 								BELLATORMessagBox.ShowMessage("SID_BLANKROWS","SID_LABEL", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -212,7 +212,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
         public static String FormatNumber(String stringToConvert, BELLATORApp _app)
         {
             String result = stringToConvert;
-            CultureInfo cultureInfo = new CultureInfo(_app.CurrentNumericFormat);
+            CultureInfo cultureInfo = new CultureInfo(_app.CurrentNumericFormat == null ? "" : _app.CurrentNumericFormat);
             double d;
             bool b = Double.TryParse(stringToConvert,
                   NumberStyles.Number, cultureInfo, out d);
@@ -237,7 +237,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
         public static String ConvertCultureSpecficToPlainString(String stringToConvert, BELLATORApp _app)
         {
             String result = stringToConvert;
-            CultureInfo cultureInfo = new CultureInfo(_app.CurrentNumericFormat);
+            CultureInfo cultureInfo = new CultureInfo(_app.CurrentNumericFormat == null ? "" : _app.CurrentNumericFormat);
             double d;
             bool b = Double.TryParse(stringToConvert,
                   NumberStyles.Number, cultureInfo, out d);
@@ -385,12 +385,11 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
                             {
                                 scriptingHost.CreateGlobalItem(_bellatorFormulaParam.ParamName, _bellatorSiteComponentPropertyValue, false);
                             }
-                            // RESULT is looked up in the collection of the current parameter's
-                            // source type, not the formula's target type, and it is bound only
-                            // once, on the first parameter where the lookup succeeds. If no lookup
-                            // succeeds, the script runs without RESULT.
+                            // RESULT is bound here only when the formula's target type matches,
+                            // and only once, on the first parameter where the lookup succeeds. If
+                            // no lookup succeeds, it is bound after the loop from the target type.
                             BELLATORSiteComponentPropertyValue _bellatorSiteComponentPropertyValueResult = BELLATORModel.PropertyValuesObj.FindBySiteComponentPropID(bellatorFormula.SourceObjectID);
-                            if (_bellatorSiteComponentPropertyValueResult != null && createResultGlobaVariable)
+                            if (bellatorFormula.SourceCollectionName == typeof(BELLATORSiteComponentPropertyValue).ToString() && _bellatorSiteComponentPropertyValueResult != null && createResultGlobaVariable)
                             {
                                 scriptingHost.CreateGlobalItem("RESULT", _bellatorSiteComponentPropertyValueResult, false);
                                 createResultGlobaVariable = false;
@@ -406,7 +405,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
                             scriptingHost.CreateGlobalItem(_bellatorFormulaParam.ParamName, _bellatorHistData, false);
                         }
                         BELLATORHistData _bellatorHistDatResult = BELLATORModel.HistDatas.GetHistDataFromHistTagUID(bellatorFormula.SourceObjectID);
-                        if (_bellatorHistDatResult != null && createResultGlobaVariable)
+                        if (bellatorFormula.SourceCollectionName == typeof(BELLATORHistData).ToString() && _bellatorHistDatResult != null && createResultGlobaVariable)
                         {
                             scriptingHost.CreateGlobalItem("RESULT", _bellatorHistDatResult, false);
                             createResultGlobaVariable = false;
@@ -420,6 +419,18 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
                         _bellatorConstant.Value = _bellatorFormulaParam.CurrentValue;
                         scriptingHost.CreateGlobalItem(_bellatorFormulaParam.ParamName, _bellatorConstant, false);
                     }
+                }
+                if (createResultGlobaVariable)
+                {
+                    object resultObject = null;
+                    if (bellatorFormula.SourceCollectionName == typeof(BELLATORSiteComponentPropertyValue).ToString())
+                        resultObject = BELLATORModel.PropertyValuesObj.FindBySiteComponentPropID(bellatorFormula.SourceObjectID);
+                    else if (bellatorFormula.SourceCollectionName == typeof(BELLATORHistData).ToString())
+                        resultObject = BELLATORModel.HistDatas.GetHistDataFromHistTagUID(bellatorFormula.SourceObjectID);
+                    else if (bellatorFormula.SourceCollectionName == typeof(BELLATORAggregatePropertyValue).ToString())
+                        resultObject = BELLATORModel.AggregatePropertyValuesObj.FindAggregatePropertyValueByID(bellatorFormula.SourceObjectID);
+                    if (resultObject != null)
+                        scriptingHost.CreateGlobalItem("RESULT", resultObject, false);
                 }
                 scriptingHost.Execute(script);
 
@@ -744,11 +755,11 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
                                 _app.RunControllerObj.ExceuteScript(_bellatorFormulaParams, script, _bellatorFormula);
 
 
-                                // After the script runs, the aggregate target is set to the local
-                                // result, which is an empty string at this point.
+                                // After the script runs, the aggregate target keeps the value the
+                                // script wrote; the local result is written only when it is set.
                                 if (_bellatorFormula.SourceCollectionName.Trim() == typeof(BELLATORAggregatePropertyValue).ToString())
                                 {
-                                    if (BELLATORModel.AggregatePropertyValuesObj.FindAggregatePropertyValueByID(_bellatorFormula.SourceObjectID) != null)
+                                    if (result != "" && BELLATORModel.AggregatePropertyValuesObj.FindAggregatePropertyValueByID(_bellatorFormula.SourceObjectID) != null)
                                         BELLATORModel.AggregatePropertyValuesObj.FindAggregatePropertyValueByID(_bellatorFormula.SourceObjectID).PropertyValue = result;
                                 }
 
