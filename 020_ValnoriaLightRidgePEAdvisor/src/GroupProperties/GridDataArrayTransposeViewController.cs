@@ -280,20 +280,19 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 			
 			BELLATORUserSetting obj = new BELLATORUserSetting();
 			// A query without saved settings takes the new setting's ID. An existing one is
-			// reloaded by ID first.
+			// reloaded by ID first and then updated.
 			if (SearchQuery.SearchQuery.UserSettingsID == null)
 			{
 				SearchQuery.SearchQuery.UserSettingsID = obj.ID;
+				obj.ObjectState = DBOperation.DATA_INSERT;
 			}
 			else
 			{
 				_bellatorApp.DBManagerObj.PopulateObject(obj , typeof(BELLATORUserSetting), " WHERE ID='" + SearchQuery.SearchQuery.UserSettingsID.Replace("'", "''") + "'");
 				obj.ObjectState = DBOperation.DATA_UPDATE;
-				_bellatorApp.DBManagerObj.CommitObject(obj);
 			}
 			
 			obj.UserSettings = persistanceUtil.GetUserSettingsXmlBytes();
-			obj.ObjectState = DBOperation.DATA_INSERT;
 			_bellatorApp.DBManagerObj.CommitObject(obj, groupSearchCriteria.UserID);
 
 			groupLevel.Name = name;
@@ -481,6 +480,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 		public void UnSubscribeReconnectCompleted()
 		{
 			_bellatorApp.ReconnectCompleted -= new EventHandler(_bellatorApp_ReconnectCompleted);
+			_bellatorApp.RunControllerObj.RunCycleCompleted -= new EventHandler(RunControllerObj_RunCycleCompleted);
 		}
 		#endregion
 
@@ -707,7 +707,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 
 		/// <summary>
 		/// Wires all per-grid handlers and adds the sort-glyph cell model. The app-level run and
-		/// reconnect events are subscribed once for each grid created.
+		/// reconnect events are subscribed at most once per controller.
 		/// </summary>
 		private void registerGridEvents(GridControl gridControlInstance)
 		{
@@ -723,7 +723,9 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 			gridControlInstance.Paint += new PaintEventHandler(gridControlInstance_Paint);
 			gridControlInstance.KeyDown += new KeyEventHandler(gridControlInstance_KeyDown);
 			gridControlInstance.CommandStack.Enabled = true;
+			_bellatorApp.RunControllerObj.RunCycleCompleted -= new EventHandler(RunControllerObj_RunCycleCompleted);
 			_bellatorApp.RunControllerObj.RunCycleCompleted += new EventHandler(RunControllerObj_RunCycleCompleted);
+			_bellatorApp.ReconnectCompleted -= new EventHandler(_bellatorApp_ReconnectCompleted);
 			_bellatorApp.ReconnectCompleted += new EventHandler(_bellatorApp_ReconnectCompleted);
 			gridControlInstance.RowsMoving += new GridRangeMovingEventHandler(gridControlInstance_RowsMoving);
 			gridControlInstance.RowsMoved += new GridRangeMovedEventHandler(gridControlInstance_RowsMoved);
@@ -1018,11 +1020,11 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 						{
 							MessageLogger.Logger.LogMessage(this.GetType(), "Exception in rendering Component Name:- " + ex.Message);
 						}
+						// compRow advances once per property row added. This matches the row
+						// header list for the property type being built.
+						compRow++;
 					}
 				}
-				// compRow advances once per component, not once per property. This matches one row
-				// per component for the property type being built.
-				compRow++;
 			}
 		}
 		#endregion
@@ -1143,7 +1145,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 
 		/// <summary>
 		/// Re-validates every value in the grid and repaints its colours. The column span is
-		/// (colHeader.Count - 2) * modes; with 4 attributes and 3 modes that is 3 * 3 = 9 columns
+		/// (colHeader.Count - 1) * modes; with 4 attributes and 3 modes that is 4 * 3 = 12 columns
 		/// starting at 3. The qualifier passed to the lookup is null.
 		/// </summary>
 		private void ValidatePropertyValues(GridControl gridControl, GridGroupPropertiesManager gridControlManager)
@@ -1158,15 +1160,15 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 
 			for (int iRow = DATA_ROW_START; iRow < rowHeader.Count + DATA_ROW_START - 1; iRow++)
 			{
-				for (int iCol = DATA_COL_START; iCol < (colHeader.Count - 2) * modeCount + DATA_COL_START; iCol++)
+				for (int iCol = DATA_COL_START; iCol < (colHeader.Count - 1) * modeCount + DATA_COL_START; iCol++)
 				{
 					try
 					{
 						GroupRowHeaderCell rowHeaderCell = arrRowHeaderCell[iRow - 3] as GroupRowHeaderCell;
-						string id = rowHeaderCell.ID;
 						GroupColHeaderCell colHeaderCell = arrColHeaderCell[iCol - 3] as GroupColHeaderCell;
+						string id = colHeaderCell.ID;
 						string mode = colHeaderCell.ModeID;
-						string propertyID = colHeaderCell.PropertyID;
+						string propertyID = rowHeaderCell.PropertyID;
 						string siteGroupPropertyID = BELLATORModel.SiteComponentGroupPropertiesObj.GetSiteGroupPropID(propertyID, id);
 						object propValueObj = BELLATORModel.SiteGroupPropertyQualifierValuesObj.GetQualifierValueObjectForPropertyMode(siteGroupPropertyID, id, qualifierID, mode);
 						if (propValueObj != null)
@@ -2833,7 +2835,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
                     // edited.
                     gridControl.Model[iRow,iCol1].Text = txt;
 					SetCellToolTipText(iPropValue,gridControl.Model[iRow,iCol1], strUOMID);
-                    colHeaderCell.UIUOMId = strUOMID;
+                    rowHeaderCell.UIUOMId = strUOMID;
                     if(gridControlManager.UIUOMHash.ContainsKey(rowHeaderCell.PropertyID))
                     {
                         gridControlManager.UIUOMHash[rowHeaderCell.PropertyID] = strUOMID;
