@@ -338,20 +338,19 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 
             // A query without a user setting takes the ID of the new record. A query with one
             // first loads that record and commits it as Modify.
-            if (SearchQuery.SearchQuery.UserSettingsID == null)
+            bool isNewUserSetting = (SearchQuery.SearchQuery.UserSettingsID == null);
+            if (isNewUserSetting)
             {
                 SearchQuery.SearchQuery.UserSettingsID = userSettingObject.ID;
             }
             else
             {
                 _bellatorApp.DBManagerObj.PopulateObject(userSettingObject, typeof(BELLATORUserSetting), " WHERE ID='" + SearchQuery.SearchQuery.UserSettingsID.Replace("'", "''") + "'");
-                userSettingObject.ObjectState = DBOperation.Modify;
-                _bellatorApp.DBManagerObj.CommitObject(userSettingObject);
             }
             userSettingObject.UserSettings = gridPersistanceUtil.GetUserSettingsXmlBytes();
-            // The state is set to Create after the bytes are assigned, so the record is always
-            // committed through the create path here.
-            userSettingObject.ObjectState = DBOperation.Create;
+            // The state is set after the bytes are assigned: a new record goes through the create
+            // path, an existing one through the modify path.
+            userSettingObject.ObjectState = isNewUserSetting ? DBOperation.Create : DBOperation.Modify;
             _bellatorApp.DBManagerObj.CommitObject(userSettingObject, srchCriteria.UserID);
             
             srchGrpLevel.Name = name;
@@ -398,28 +397,30 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
                 DictionaryEntry de = (DictionaryEntry)gridGroupPropManagerHashEnumerator.Current;
                 GridGroupPropertiesManager gridGroupPropsManager = de.Value as GridGroupPropertiesManager;
 
-                ArrayList colHeaderCellList = gridGroupPropsManager.ColHeaderCellList;
-                for (int index = 0; index < colHeaderCellList.Count; index++)
+                ArrayList rowHeaderCellList = gridGroupPropsManager.RowHeaderCellList;
+                for (int index = 0; index < rowHeaderCellList.Count; index++)
                 {
-                    GroupColHeaderCell colHeader = colHeaderCellList[index] as GroupColHeaderCell;
-                    if ((colHeader.UIUOMId != null) && (colHeader.UIUOMId.Trim() != ""))
+                    GroupRowHeaderCell rowHeader = rowHeaderCellList[index] as GroupRowHeaderCell;
+                    if ((rowHeader.UIUOMId != null) && (rowHeader.UIUOMId.Trim() != ""))
                     {
-                        string gmqID = colHeader.ID;
-                        string qlfrID = colHeader.QualifierID;
-                        string propType = colHeader.PropertyType;
+                        string gmqID = rowHeader.ID;
+                        string qlfrID = rowHeader.QualifierID;
+                        string propType = rowHeader.PropertyType;
                         // The lookup uses the header's ID, qualifier and property type, the same
                         // key the query's item UOM collection was saved with.
                         BELLATORSearchCriteriaItemGroupPropertiesUIUOM uiUOM = srchItemUOMs.GetUIUOMObject(gmqID, qlfrID, propType);
                         BELLATORSearchCriteriaUserSpecificUIUOM userSpecificUIUom = _searchCriteriaUserSpecficUIUOMs.GetUIUOMObjectByPropertyID(uiUOM.ID);
-                        // An existing entry is kept as it is, so each property gets at most one
+                        // An existing entry takes the row's unit, so each property gets at most one
                         // user-specific entry.
                         if (userSpecificUIUom != null)
                         {
+                            userSpecificUIUom.UIUomID = rowHeader.UIUOMId;
                             continue;
                         }
 
                         userSpecificUIUom = new BELLATORSearchCriteriaUserSpecificUIUOM();
                         userSpecificUIUom.PropertyID = uiUOM.ID;
+                        userSpecificUIUom.UIUomID = rowHeader.UIUOMId;
                         _searchCriteriaUserSpecficUIUOMs.Add(userSpecificUIUom);
                        
                     }
@@ -824,10 +825,10 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
                         BELLATORQualifier qual = BELLATORModel.Qualifiers.getQualifierObjectForQualifierID(qualifierId);
                         qualifierList.Add(qual);
                     }
-                    else
+                    else if (qualifierId != null && qualifierId.Trim() != "")
                     {
-                        // A null or blank qualifier ID also reaches this branch. The hash lookup
-                        // then returns null or throws, and the whole split stops at the catch.
+                        // A null or blank qualifier ID does not reach this branch, so it joins no
+                        // group.
                         BELLATORLookUpQualifiers lkUpQualifierCollection = qualifierIDLkUpQulaifierHash[qualifierId] as BELLATORLookUpQualifiers;
                         lkUpQualifierCollection.Add(lkUpQualifier);
                     }
@@ -1030,8 +1031,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
             }
 
             gridControl[1, col].Tag = direction;
-            // Sorting starts at row 2, so rows 0..1 stay in place.
-            int rowIndex = 2;
+            // Sorting starts at the first data row, so header rows 0..2 stay in place.
+            int rowIndex = DATA_ROW_START;
 
             string columnName = null;
 
@@ -1628,7 +1629,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
             for (int iRow = PROPERTIES_COL; iRow < rowHeaderHash.Count + PROPERTIES_COL - 1; iRow++)
             {
                 
-                for (int iCol = PROPERTIES_COL; iCol < (colHeaderHash.Count - PROPERTIES_COL + 1) * numOfModes + PROPERTIES_COL; iCol++)
+                for (int iCol = PROPERTIES_COL; iCol < (colHeaderHash.Count - PROPERTIES_COL + 2) * numOfModes + PROPERTIES_COL; iCol++)
                 {
 
                     try
@@ -1639,8 +1640,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
                         GroupColHeaderCell colHeaderCell = colHeaderCellList[iCol - PROPERTIES_COL] as GroupColHeaderCell;
                         string modeID = colHeaderCell.ModeID;
                         string lookupPropertyID = colHeaderCell.ID;
-                        string groupPropID = colHeaderCell.PropertyID;
-                        string qualifierID = colHeaderCell.QualifierID;
+                        string groupPropID = rowHeaderCell.PropertyID;
+                        string qualifierID = rowHeaderCell.QualifierID;
 
                         string compPropType = "";
                         Object prop = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromID(groupPropID);
@@ -1651,12 +1652,12 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
                             compPropType = grpProp.GetPropertyType();
                         }
 
-                        BELLATORLookUpProperty lkUpProp = BELLATORModel.LookUpProperties.GetLkUpPropByMaterialIDAndPropType(componentID, compPropType);
+                        BELLATORLookUpProperty lkUpProp = BELLATORModel.LookUpProperties.GetLkUpPropByMaterialIDAndPropType(lookupPropertyID, compPropType);
                         if (lkUpProp == null)
                         {
                             continue;
                         }
-                        string lookUpPropID = BELLATORModel.LookUpProperties.GetLkUpPropByMaterialIDAndPropType(componentID, compPropType).LookUpPropertiesID;
+                        string lookUpPropID = BELLATORModel.LookUpProperties.GetLkUpPropByMaterialIDAndPropType(lookupPropertyID, compPropType).LookUpPropertiesID;
 
                         string siteCompGroupPropID = BELLATORModel.SiteComponentGroupPropertiesObj.GetSiteGroupPropID(groupPropID, lookUpPropID);
 
@@ -1944,12 +1945,12 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
             ArrayList colHeaderCellList = gridControlManager.ColHeaderCellList;
 
             GroupRowHeaderCell rowHeaderCell = rowHeaderCellList[iRow - PROPERTIES_COL] as GroupRowHeaderCell;
-            string compID = rowHeaderCell.ID;
+            string groupPropID = rowHeaderCell.PropertyID;
+            string qualifierID = rowHeaderCell.QualifierID;
 
             GroupColHeaderCell colHeaderCell = colHeaderCellList[iCol - PROPERTIES_COL] as GroupColHeaderCell;
             string modeID = colHeaderCell.ModeID;
-            string groupPropID = colHeaderCell.PropertyID;
-            string qualifierID = colHeaderCell.QualifierID;
+            string compID = colHeaderCell.ID;
 
             BELLATORSiteComponentProperty compProp = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromID(groupPropID);
             string compPropType = compProp.Type;
@@ -1980,7 +1981,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
                 uomID = grpPropVal.GetUOMID();
 
 
-                string uiUOMId = colHeaderCell.UIUOMId;
+                string uiUOMId = rowHeaderCell.UIUOMId;
 
                 // An empty string is passed, so the result is whatever conversion returns for
                 // empty input.
@@ -2724,8 +2725,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
             GroupColHeaderCell colHeaderCell = colHeaderCellList[iCol - PROPERTIES_COL] as GroupColHeaderCell;
             string modeId = colHeaderCell.ModeID;
 
-            string groupPropId = colHeaderCell.PropertyID;
-            string qualifierId = colHeaderCell.QualifierID;
+            string groupPropId = rowHeaderCell.PropertyID;
+            string qualifierId = rowHeaderCell.QualifierID;
 
             BELLATORSiteComponentProperty compProp = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromID(groupPropId);
             string compPropType = compProp.Type;
@@ -2797,16 +2798,12 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 
             int noOfCol = gridControlInstance.ColCount;
             ArrayList selectedSiteCompPropertiesIdArray = new ArrayList();
-            // The loop runs to ColCount inclusive, so every column from 3 onwards needs a header
-            // cell at (col - 3).
-            for (int col = PROPERTIES_COL; col <= noOfCol; col++)
+            // Every row header is visited once, so each qualifier and property of this grid is
+            // collected.
+            foreach (GroupRowHeaderCell rowHeaderCell in rowHeaderCellList)
             {
-                GroupColHeaderCell colHeaderCell = colHeaderCellList[col - PROPERTIES_COL] as GroupColHeaderCell;
-
-
-                string lkUpQualifierId = colHeaderCell.LookUpQualifierID
-;
-                string compPropId = colHeaderCell.PropertyID;
+                string lkUpQualifierId = rowHeaderCell.LookUpQualifierID;
+                string compPropId = rowHeaderCell.PropertyID;
 
                 Object lkUpQualifier = BELLATORModel.LookUpQualifiers.getLookUpQualifierForLkupQualifierID(lkUpQualifierId);
                 Object compProp = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromID(compPropId);
@@ -2850,10 +2847,9 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 
             BELLATORLookUpProperties selectedLookUpProperties = new BELLATORLookUpProperties();
             int noOfRows = gridControlInstance.RowCount;
-            for (int rowItr = PROPERTIES_COL; rowItr <= noOfRows; rowItr++)
+            foreach (GroupColHeaderCell colHeaderCell in colHeaderCellList)
             {
-                GroupRowHeaderCell rowHeaderCell = rowHeaderCellList[rowItr - 3] as GroupRowHeaderCell;
-                string lkUpPropId = rowHeaderCell.LookUpPropertyID;
+                string lkUpPropId = colHeaderCell.LookUpPropertyID;
                 Object lkUpProp = BELLATORModel.LookUpProperties.getLookUpPropertyForLkupPropID(lkUpPropId);
 
                 if (lkUpProp != null)
@@ -3000,12 +2996,10 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 
             int noOfCol = gridControlInstance.ColCount;
             ArrayList selectedSiteCompPropertiesIdArray = new ArrayList();
-            for (int col = PROPERTIES_COL; col <= noOfCol; col++)
+            foreach (GroupRowHeaderCell rowHeaderCell in rowHeaderCellList)
             {
-                GroupColHeaderCell colHeaderCell = colHeaderCellList[col - PROPERTIES_COL] as GroupColHeaderCell;
-
-                string lkUpQualifierId = colHeaderCell.LookUpQualifierID;
-                string compPropId = colHeaderCell.PropertyID;
+                string lkUpQualifierId = rowHeaderCell.LookUpQualifierID;
+                string compPropId = rowHeaderCell.PropertyID;
 
                 Object lkUpQualifier = BELLATORModel.LookUpQualifiers.getLookUpQualifierForLkupQualifierID(lkUpQualifierId);
                 Object compProp = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromID(compPropId);
@@ -3041,10 +3035,9 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 
             BELLATORLookUpProperties selectedLookUpProperties = new BELLATORLookUpProperties();
             int noOfRows = gridControlInstance.RowCount;
-            for (int rowItr = PROPERTIES_COL; rowItr <= noOfRows; rowItr++)
+            foreach (GroupColHeaderCell colHeaderCell in colHeaderCellList)
             {
-                GroupRowHeaderCell rowHeaderCell = rowHeaderCellList[rowItr - 3] as GroupRowHeaderCell;
-                string lkUpPropId = rowHeaderCell.LookUpPropertyID;
+                string lkUpPropId = colHeaderCell.LookUpPropertyID;
                 Object lkUpProp = BELLATORModel.LookUpProperties.getLookUpPropertyForLkupPropID(lkUpPropId);
 
                 if (lkUpProp != null)
@@ -3192,8 +3185,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
             GroupColHeaderCell colHeaderCell = colHeaderCellList[iCol - PROPERTIES_COL] as GroupColHeaderCell;
 
             string modeID = colHeaderCell.ModeID;
-            string groupPropID = colHeaderCell.PropertyID;
-            string qualifierID = colHeaderCell.QualifierID;
+            string groupPropID = rowHeaderCell.PropertyID;
+            string qualifierID = rowHeaderCell.QualifierID;
             string uiUOMId = colHeaderCell.UIUOMId;
 
             BELLATORSiteComponentProperty compProp = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromID(groupPropID);
@@ -3253,7 +3246,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
                 string propType = rowHeaderCell.GroupPropertyType;
 
                 GroupColHeaderCell colHeaderCell = colHeaderCellList[iCol - PROPERTIES_COL] as GroupColHeaderCell;
-                string uiUOMId = colHeaderCell.UIUOMId;
+                string uiUOMId = rowHeaderCell.UIUOMId;
                 string qualifierID = colHeaderCell.QualifierID;
 
 
