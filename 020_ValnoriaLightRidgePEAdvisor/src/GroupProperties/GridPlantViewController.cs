@@ -396,18 +396,21 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
             // A query with no settings yet takes the ID of the new settings object, so the saved
             // query and its settings are linked.
             if (SearchQuery.SearchQuery.UserSettingsID == null)
+            {
                 SearchQuery.SearchQuery.UserSettingsID = userSettings.ID;
+                // The settings bytes are taken after SaveGridSettings so they include the current
+                // layout.
+                userSettings.UserSettings = gridPersistanceInstance.GetUserSettingsXmlBytes();
+                userSettings.ObjectState = Valnoria.Globals.Enums.DBOperation.Insert;
+                _bellatorApp.DBManagerObj.CommitObject(userSettings, groupSearchCriteriaInstance.UserID);
+            }
             else
             {
                 _bellatorApp.DBManagerObj.PopulateObject(userSettings, typeof(BELLATORUserSetting), " WHERE ID='" + SearchQuery.SearchQuery.UserSettingsID.Replace("'", "''") + "'");
+                userSettings.UserSettings = gridPersistanceInstance.GetUserSettingsXmlBytes();
                 userSettings.ObjectState = Valnoria.Globals.Enums.DBOperation.Update;
                 _bellatorApp.DBManagerObj.CommitObject(userSettings);
             }
-            // The settings bytes are taken after SaveGridSettings so they include the current
-            // layout.
-            userSettings.UserSettings = gridPersistanceInstance.GetUserSettingsXmlBytes();
-            userSettings.ObjectState = Valnoria.Globals.Enums.DBOperation.Insert;
-            _bellatorApp.DBManagerObj.CommitObject(userSettings, groupSearchCriteriaInstance.UserID);
 
             searchGroupLevelObj.Name = name;
             searchGroupLevelObj.Description = desc;
@@ -474,10 +477,15 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
                         BELLATORSearchCriteriaUserSpecificUIUOM userSpecificUIUOMObj = _searchCriteriaUserSpecficUIUOMs.GetUIUOMObjectByPropertyID(uiUomObj.ID);
 
                         if (userSpecificUIUOMObj != null)
+                        {
+                            userSpecificUIUOMObj.UIUomID = colHeaderCellInstance.UIUOMId;
+                            userSpecificUIUOMObj.ObjectState = Valnoria.Globals.Enums.DBOperation.Update;
                             continue;
+                        }
 
                         userSpecificUIUOMObj = new BELLATORSearchCriteriaUserSpecificUIUOM();
                         userSpecificUIUOMObj.PropertyID = uiUomObj.ID;
+                        userSpecificUIUOMObj.UIUomID = colHeaderCellInstance.UIUOMId;
                         _searchCriteriaUserSpecficUIUOMs.Add(userSpecificUIUOMObj);
                     }
                 }
@@ -789,7 +797,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
                         BELLATORQualifier qualifierObj = BELLATORModel.Qualifiers.getQualifierObjectForQualifierID(qualifierID);
                         qualifierCollection.Add(qualifierObj);
                     }
-                    else
+                    else if (qualifierID != null && qualifierID.Trim() != "")
                     {
                         BELLATORLookUpQualifiers lookupQualifiers = lookUpQualToLookUpProps[qualifierID] as BELLATORLookUpQualifiers;
                         lookupQualifiers.Add(objLookUpQual);
