@@ -337,8 +337,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 
         /// <summary>
         /// Adds a user-specific record for every row with a UI UOM whose criteria record has none
-        /// yet, then commits. Existing user records are left as they are; the new ones carry only
-        /// the property ID.
+        /// yet, then commits. Existing user records take the row's current UI UOM; the new ones
+        /// carry the property ID and the UI UOM.
         /// </summary>
         public void Save()
         {
@@ -365,13 +365,14 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 
                         if (userSrchGrpPropUIUOM != null)
                         {
-                            continue;
+                            userSrchGrpPropUIUOM.UIUomID = rowHeaderCell.UIUOMId;
                         }
                         else
                         {
                             userSrchGrpPropUIUOM = new BELLATORSearchCriteriaUserSpecificUIUOM();
 
                             userSrchGrpPropUIUOM.PropertyID = srchGrpPropUIUOM.ID;
+                            userSrchGrpPropUIUOM.UIUomID = rowHeaderCell.UIUOMId;
 
                             _searchCriteriaUserSpecficUIUOMs.Add(userSrchGrpPropUIUOM);
                         }
@@ -448,8 +449,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 		}
 
 		/// <summary>
-		/// Must be called when the view closes; each grid subscribed this handler once in
-		/// registerGridEvents, and only one subscription is removed here.
+		/// Must be called when the view closes; registerGridEvents keeps a single subscription of
+		/// this handler, which is removed here.
 		/// </summary>
 		public void UnSubscribeReconnectCompleted()
 		{
@@ -489,6 +490,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 			//Hook the RunCycleCompleted event to update RunControl
 			_bellatorApp.RunControllerObj.RunCycleCompleted += new EventHandler(RunControllerObj_RunCycleCompleted);
 			// subscribe to the reconnect event
+			_bellatorApp.ReconnectCompleted -= new EventHandler(_bellatorApp_ReconnectCompleted);
 			_bellatorApp.ReconnectCompleted += new EventHandler(_bellatorApp_ReconnectCompleted);
 
             gridControlInstance.RowsMoving += new GridRangeMovingEventHandler(gridControlInstance_RowsMoving);
@@ -910,6 +912,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 							gridGroupPropsManager.BindingManager.AddBinding(qualValObj, "PropertyValue", gsInfo, "Text");
 							gridGroupPropsManager.PropValueCellAddress.Add(propVal.GetID(), new GridCellAddress(row, col));
 
+							propVal.ForeColorChanged -= new EventHandler(gridGroupPropsManager.ForeColorChangedHandler);
+							propVal.BackColorChanged -= new EventHandler(gridGroupPropsManager.BackColorChangedHandler);
 							propVal.ForeColorChanged += new EventHandler(gridGroupPropsManager.ForeColorChangedHandler);
 							propVal.BackColorChanged += new EventHandler(gridGroupPropsManager.BackColorChangedHandler);
 
@@ -1131,9 +1135,9 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 			}
 			gridControl[PROPERTIES_ROW, col].Tag = sortOrder;
             
-			// Sorting starts at grid row 2; the UOM and name lookup below maps only columns 1 and
+			// Sorting starts at the first data row; the UOM and name lookup below maps only columns 1 and
 			// 2, any other column leaves columnMapped null.
-			int firstRow = 2;
+			int firstRow = DATA_ROW_START;
 			string columnMapped = null;
 			if (col == PROPERTIES_COL) columnMapped = "Name";
 			if (col == UOM_COL) columnMapped = "UOMName";
@@ -1370,7 +1374,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 
             GroupRowHeaderCell rowAttribute = rowHeaderCellList[iRow - DATA_ROW_START] as GroupRowHeaderCell;
             string rowPropID = rowAttribute.PropertyID;
-            string qualifierID = rowAttribute.QualifierID;
+            string qualifierID = gridControlManager.QualifierID;
 
             BELLATORSiteComponentProperty siteCompProp = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromID(rowPropID);
             string propType = siteCompProp.Type;
