@@ -694,6 +694,10 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
             {
                 BELLATORSiteComponentGroupProperties _toSaveGroupedProp = _siteCompGroupedProperties.GetChanges();
                 _bellatorApp.DBManagerObj.CommitCollection(_toSaveGroupedProp);
+                if (_toSaveGroupedProp.HasError)
+                {
+                    BELLATORMessagBox.ShowMessage("SID_HASH_ERROR", "SID_LABEL", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
                 actionFound = true;
             }
 
@@ -705,6 +709,10 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
                 // the derivation is stored in the same commit.
                 setDerivations(_toSaveGrpQualifierValues);
                 _bellatorApp.DBManagerObj.CommitCollection(_toSaveGrpQualifierValues);
+                if (_toSaveGrpQualifierValues.HasError)
+                {
+                    BELLATORMessagBox.ShowMessage("SID_HASH_ERROR", "SID_LABEL", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
                 actionFound = true;
             }
 
@@ -1066,7 +1074,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
             if (e.TableControl.TableDescriptor.Name == "GroupPropertyValues")
             {
                 Record rc = e.TableControl.Table.CurrentRecord;
-                BELLATORSiteGroupPropertyQualifierValue siteGrpQlfrObj = ((Element)e.TableControl.Table.CurrentRecord).GetData() as BELLATORSiteGroupPropertyQualifierValue;
+                BELLATORSiteGroupPropertyQualifierValue siteGrpQlfrObj = rc == null ? null : ((Element)rc).GetData() as BELLATORSiteGroupPropertyQualifierValue;
                 if (siteGrpQlfrObj != null)
                 {
                     // Typing is blocked in a qualifier value row whose Direction is null, empty or
