@@ -386,9 +386,10 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 
 					}
 
-					// If the search has no qualifiers, groupIds stays empty and the clause reads
-					// IN (), which depends on how the database accepts an empty list.
-					_bellatorApp.DBManagerObj.PopulateCollection(arlQualifierForLookups, " WHERE LookupQualifierID IN (" + groupIds + ")", false);
+					// If the search has no qualifiers, groupIds stays empty and the lookup
+					// qualifier list is left empty.
+					if (groupIds != "")
+						_bellatorApp.DBManagerObj.PopulateCollection(arlQualifierForLookups, " WHERE LookupQualifierID IN (" + groupIds + ")", false);
 
 					arrCollection.Add(arrSiteCompCollForSelectedGroups);
 					arrCollection.Add(arlQualifierForLookups);
@@ -425,7 +426,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 			SetPanel(pnlCollection);
 			gridView.HideModes();
             // Subscribes to the static project-modes event so mode columns stay hidden after every
-            // mode change. Nothing shown here removes this handler.
+            // mode change. The handler is removed again when the form closes.
             BELLATORModel.ProjectModes.ModesChanged += new EventHandler(ProjectModes_ModesChanged);
 			this.FormClosing +=new FormClosingEventHandler(GroupedPlantPropertiesResultForm_FormClosing);
 
@@ -438,6 +439,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 		/// </summary>
 		private void GroupedPlantPropertiesResultForm_FormClosing(object sender,System.Windows.Forms.FormClosingEventArgs e)
 		{
+			BELLATORModel.ProjectModes.ModesChanged -= new EventHandler(ProjectModes_ModesChanged);
 			IGroupGridFactory gridfactory = this.GridView as IGroupGridFactory;
 			if(gridfactory != null)
 			{
