@@ -148,8 +148,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 		}
 		/// <summary>
 		/// The save dialog needs an executed query. Both branches show it; IsChanged is cleared
-		/// only when the container holds one control or none, meaning no result panels and
-		/// splitters.
+		/// only when the user confirms the dialog and the query is saved.
 		/// </summary>
 		public void SaveQuery()
 		{
@@ -172,6 +171,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 				if(dlgRes == DialogResult.OK)
 				{
 					SaveQuery(sForm.queryName,sForm.queryDesc, sForm.SelectedLevel,sForm.IsPublished);
+					IsChanged = false;
 				}
 			}
 			else
@@ -180,8 +180,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 				if(dlgRes == DialogResult.OK)
 				{
 					SaveQuery(sForm.queryName,sForm.queryDesc, sForm.SelectedLevel,sForm.IsPublished);
+					IsChanged = false;
 				}
-				IsChanged = false;
 			}
 		}
 		public void CopyMasterProperties()
@@ -2400,6 +2400,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 				gridView = new GridQualifierTransposedViewController();
 			}
 			this.SuspendLayout();
+			try
+			{
 			BELLATORSiteComponents components = new BELLATORSiteComponents();
 			BELLATORSiteComponents bellatorSiteComps = BELLATORModel.SiteComponentsObj;
 			BELLATORLookUpQualifiers qualifiers = new BELLATORLookUpQualifiers();
@@ -2476,6 +2478,11 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 			Bar barResultsFilter;
 			barResultsFilter = this._bellatorApp.LRRUIManagerObj.MainFrameObj.BarResultsFilter;
 			((BarManager)this._bellatorApp.LRRUIManagerObj.MainFrameObj.MainFrameBarManager).GetCommandBarManager().SetBarVisibility(barResultsFilter,true);
+			}
+			finally
+			{
+				this.ResumeLayout();
+			}
 		}
 
 		/// <summary>
