@@ -416,9 +416,12 @@ namespace Valnoria.LightRidge.PEAdvisor
 			histChoiceStyle.DisplayMember = "HistTag";
 
 			#region Events
-			// These handlers are attached on every bind without being detached first. Repeated
-			// tree selections therefore add duplicate subscriptions to the grid-level events.
+			// These handlers are attached on every bind. The grid-level handlers are detached
+			// first so that repeated tree selections keep a single subscription.
 			relGridGPQualifierDescriptor.ChildTableDescriptor.RecordDeleting += new Syncfusion.Grouping.RecordEventHandler(ChildTableDescriptor_RecordDeleting);
+			this.gridGP.RecordExpanding -= new Syncfusion.Grouping.RecordEventHandler(gridGP_RecordExpanding);
+			this.gridGP.QueryCellStyleInfo -= new Syncfusion.Windows.Forms.Grid.Grouping.GridTableCellStyleInfoEventHandler(gridGP_QueryCellStyleInfo);
+			this.gridGP.TableControlQueryAllowSortColumn -= new GridQueryAllowSortColumnEventHandler(gridGP_TableControlQueryAllowSortColumn);
 			this.gridGP.RecordExpanding += new Syncfusion.Grouping.RecordEventHandler(gridGP_RecordExpanding);
 			this.gridGP.QueryCellStyleInfo += new Syncfusion.Windows.Forms.Grid.Grouping.GridTableCellStyleInfoEventHandler(gridGP_QueryCellStyleInfo);
 			this.gridGP.TableControlQueryAllowSortColumn+=new GridQueryAllowSortColumnEventHandler(gridGP_TableControlQueryAllowSortColumn);
@@ -547,6 +550,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 		{
 			// commit site components
 			bool bDataModified = false;
+			bool bCommitError = false;
 			
 			// Each collection's pending changes are committed in order from parent to child: plant
 			// items, then properties, then grouped properties, then qualifier values.
@@ -575,6 +579,11 @@ namespace Valnoria.LightRidge.PEAdvisor
 				BELLATORSiteComponentGroupProperties siteGroupedProperties=_siteCompGroupedProperties.GetChanges();
 				
 				_bellatorApp.DBManagerObj.CommitCollection(siteGroupedProperties);
+				if (siteGroupedProperties.HasError)
+				{
+					bCommitError = true;
+					BELLATORMessagBox.ShowMessage("SID_HASH_ERROR", "SID_LABEL", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				}
 				bDataModified = true;
 			}
 			if(_siteGroupPropertyQualifierValues.GetChanges().Count > 0)
@@ -586,6 +595,12 @@ namespace Valnoria.LightRidge.PEAdvisor
 				_bellatorApp.DBManagerObj.CommitCollection(toSaveQualifierValues);
 
 				//Click on site generics require this line of code to be executed seperately.
+				if (toSaveQualifierValues.HasError)
+				{
+					bCommitError = true;
+					BELLATORMessagBox.ShowMessage("SID_HASH_ERROR", "SID_LABEL", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				}
+				else
 			    _bellatorApp.SetGroupPropertyValueBinding(toSaveQualifierValues);
 				bDataModified = true;
 			}
@@ -606,6 +621,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 				_siteGroupPropertyQualifierValues.RefreshCollection();
 				
 				//prompt user that data's been saved
+				if (!bCommitError)
 				BELLATORMessagBox.ShowMessage("SID_SAVEDINFO", true);
 			}
 		}

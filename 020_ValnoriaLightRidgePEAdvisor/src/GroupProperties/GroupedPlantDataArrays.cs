@@ -471,7 +471,9 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
             gridPropHistDataID.ValueMember = "HistTagUID";
             gridPropHistDataID.DisplayMember = "HistTag";
             
+            gridGP.TableControlQueryAllowSortColumn -= new GridQueryAllowSortColumnEventHandler(gridGP_TableControlQueryAllowSortColumn);
             gridGP.TableControlQueryAllowSortColumn += new GridQueryAllowSortColumnEventHandler(gridGP_TableControlQueryAllowSortColumn);
+           this.gridGP.QueryCellStyleInfo -= new GridTableCellStyleInfoEventHandler(gridGP_QueryCellStyleInfo);
            this.gridGP.QueryCellStyleInfo += new GridTableCellStyleInfoEventHandler(gridGP_QueryCellStyleInfo);
 
            // The delete-cancel handler is attached to the qualifier values descriptor, which is
