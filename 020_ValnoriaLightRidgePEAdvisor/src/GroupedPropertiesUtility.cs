@@ -54,8 +54,8 @@ namespace Valnoria.LightRidge.PEAdvisor
             // Gathers the qualifier values built in the second pass, one per qualifier, or one per
             // qualifier and mode when the group is mode dependent.
             ArrayList updatedspQualifierValues = new ArrayList();
-            // Nothing is ever added to this list, so the removal loop below does nothing and the
-            // old qualifier values stay in spgpqValues.
+            // Gathers the old qualifier values of the existing group properties; the removal loop
+            // below takes them out of spgpqValues.
             ArrayList existingspQualifierValues = new ArrayList();
 
             foreach (BELLATORMasterProperty mp in lookupProperties)
@@ -74,7 +74,12 @@ namespace Valnoria.LightRidge.PEAdvisor
                         // One group property can be reached through more than one site property,
                         // so it is only listed once.
                         if (!existingSPGPs.Contains(spg))
+                        {
                             existingSPGPs.Add(spg);
+                            List<IPropertyValue> oldValues = spgpqValues.GetGroupQualifierValuesFromGroupPropID(spg.GroupPropertyID);
+                            if (oldValues != null)
+                                existingspQualifierValues.AddRange(oldValues);
+                        }
                     }
                     //Updating the site group properties
                     gpSet.ItemFilter = "MasterPropertyID = '" + mp.PropID + "'";
