@@ -153,7 +153,6 @@ namespace Valnoria.LightRidge.PEAdvisor
                         _currentIndex = _arrHistTags.IndexOf(tag);  
                         _isTagPresent = true;//the passed histtag is present in the indices of the arraylist containing item-histtags
                         comboBoxBarItem1.TextBoxValue = histTag;
-                        break;
                     }
                 }
             }
@@ -194,7 +193,14 @@ namespace Valnoria.LightRidge.PEAdvisor
                 }
                 progInd.Kill();
             }
-            catch { }
+            catch
+            {
+                try
+                {
+                    progInd.Kill();
+                }
+                catch { }
+            }
 
             // From here on, LoadChart starts its own progress indicator.
             _isFirstTime = false;
@@ -443,17 +449,30 @@ namespace Valnoria.LightRidge.PEAdvisor
             }
 
             BELLATORHistSavedSets hss = null;
-            if (_showAllTrends)
+            try
             {
-                hss = _tuningHistorian.GetSavedSets();
-                _tuningHistorian.PrepareCollection(_histTag);
+                if (_showAllTrends)
+                {
+                    hss = _tuningHistorian.GetSavedSets();
+                    _tuningHistorian.PrepareCollection(_histTag);
+                }
+                else
+                {
+                    string startTime = dateTimePickerStart.Value.ToString(SymConverter.Culture);
+                    string endTime = dateTimePickerEnd.Value.ToString(SymConverter.Culture);
+                    hss = _tuningHistorian.GetSavedSets(startTime, endTime);
+                    _tuningHistorian.PrepareCollection(startTime, endTime, _histTag);
+                }
             }
-            else
+            catch
             {
-                string startTime = HistTrendsDialog.startTime.ToString(SymConverter.Culture);
-                string endTime = HistTrendsDialog.endTime.ToString(SymConverter.Culture);
-                hss = _tuningHistorian.GetSavedSets(startTime, endTime);
-                _tuningHistorian.PrepareCollection(startTime, endTime, _histTag);
+                try
+                {
+                    if (!_isFirstTime)
+                        progInd.Kill();
+                }
+                catch { }
+                throw;
             }
 
             // These are sentinels. Any parsed value replaces both.
