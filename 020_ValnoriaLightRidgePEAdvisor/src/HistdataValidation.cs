@@ -661,18 +661,18 @@ namespace Valnoria.LightRidge.PEAdvisor
                         if (uomTypeVal != null && uomTypeVal != "")
                         {
                             LRRUOMs mdlUOMs = BELLATORModel.ChildModel.GetUOMsFromUOMTypeID(uomTypeVal);
-                            if (mdlUOMs.Count == 0)
+                            if (mdlUOMs.Count == 0 && interfaceUOMsIndex != 0)
                             {
                                 gridControl1[rowIndex, interfaceUOMsIndex].Text = "No Uom(s) defined";
                                 gridControl1[rowIndex, interfaceUOMsIndex].TextColor = Color.Blue;
                             }
-                            else
+                            else if (mdlUOMs.Count != 0)
                             {
                                 gridControl1[rowIndex, colIndex].Text = "";
                             }
                         }
 
-                        if (histUomTypeVal != null && histUomTypeVal != "")
+                        if (histUomTypeVal != null && histUomTypeVal != "" && histTimeIntervalUnitsIndex != 0)
                         {
                             LRRUOMs chilUOMs = BELLATORModel.ChildModel.GetUOMsFromUOMTypeID(histUomTypeVal);
                             if (chilUOMs.Count == 0)
@@ -684,7 +684,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                             else
                             {
                                 gridControl1[rowIndex, histTimeIntervalUnitsIndex].Text = "";
-                                gridControl1[rowIndex, colIndex].BackColor = Color.White;
+                                gridControl1[rowIndex, histTimeIntervalUnitsIndex].BackColor = Color.White;
                             }
                         }
 
@@ -714,9 +714,8 @@ namespace Valnoria.LightRidge.PEAdvisor
 
             string oldText = gridControl1.Model[rowIndex, colIndex].FormattedText;
             string newText = gridControl1.CurrentCell.Renderer.ControlText.ToString();
-            // ControlValue is not checked for null here, although the validating handler does
-            // check it.
-            string newValue = (gridControl1.CurrentCell.Renderer.ControlValue).ToString();
+            // A null ControlValue is treated as an empty string, as in the validating handler.
+            string newValue = (gridControl1.CurrentCell.Renderer.ControlValue == null) ? "" : (gridControl1.CurrentCell.Renderer.ControlValue).ToString();
             
             if (newText != oldText)
             {
