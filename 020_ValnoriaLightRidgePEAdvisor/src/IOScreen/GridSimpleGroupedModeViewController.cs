@@ -60,8 +60,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 		public static ResultComponentsWindow rsComponentsTrend;
 		/// <summary>
 		/// These flags ensure the selection-changed handler is subscribed at most once per
-		/// controller. After the first subscription, later window instances are not subscribed
-		/// again.
+		/// window instance. Each new window instance resets its flag and is subscribed again.
 		/// </summary>
 		private bool isRecordEventSet = false;
 		private bool isTrendEventSet = false;
@@ -2098,6 +2097,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
         public void recordValue(object sender, EventArgs e)
         {
 			rsComponents = new ResultComponentsWindow(false);
+			isRecordEventSet = false;
 			MenuItem mitem = sender as MenuItem;
 			GridControl gridControlInstance = mitem.Parent.GetContextMenu().SourceControl as GridControl;
 			
@@ -2174,6 +2174,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
         public void trendValue(object sender, EventArgs e)
 		{
 			rsComponentsTrend = new ResultComponentsWindow(true);
+			isTrendEventSet = false;
             MenuItem mitem = sender as MenuItem;
             GridControl gridControlInstance = mitem.Parent.GetContextMenu().SourceControl as GridControl ;
 			

@@ -104,9 +104,8 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 		/// </summary>
 		private GridPersistanceUtil					_gutil                              = new GridPersistanceUtil();
 		/// <summary>
-		/// These guard against subscribing more than once. They are checked only against the window
-		/// created on the first call, so later windows created by recordValue/trendValue get no
-		/// handler.
+		/// These guard against subscribing more than once. recordValue/trendValue reset them for each
+		/// new window, so every window gets its handler.
 		/// </summary>
 		private bool								isRecordEventSet                    = false;
 		private bool								isTrendEventSet                     = false;
@@ -2774,6 +2773,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 		public void recordValue( object sender, EventArgs e )
 		{
 			rsComponents				= new ResultComponentsWindow( false );
+			isRecordEventSet = false;
 			COR.MenuItem itmMenuItem	= sender as COR.MenuItem;
 
 			GridControl grid			= ( itmMenuItem.Parent.GetContextMenu() ).SourceControl as GridControl;
@@ -2871,6 +2871,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 			// Same as recordValue, except the window is opened in trend mode and its result is
 			// routed to the trend handler.
 			rsComponentsTrend = new ResultComponentsWindow( true );
+			isTrendEventSet = false;
 			COR.MenuItem itmMenuItem	= sender as COR.MenuItem;
 
 			GridControl grid			= ( itmMenuItem.Parent.GetContextMenu() ).SourceControl as GridControl;
