@@ -3225,8 +3225,8 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
                     int selectedRangeEndCol = selectedRangelist.ActiveRange.Right;
                     int selectedRangeStartCol = selectedRangelist.ActiveRange.Left;
 
-                    // The selection must start in a data row and end after the first data column.
-                    if (selectedRangeStartRow < DATA_ROW_START || selectedRangeEndCol <= DATA_COL_START)
+                    // The selection must start in a data row and end in a data column.
+                    if (selectedRangeStartRow < DATA_ROW_START || selectedRangeEndCol < DATA_COL_START)
                         return;
 
                     GridControlManager gridManager = GridManagerHash[gridControlInstance] as GridControlManager;

@@ -2664,7 +2664,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 		/// <summary>
 		/// Applies a new cell text to the value object. The text is taken from the edit control
 		/// unless passed in, made culture neutral, and converted from the row's UI unit back to the
-		/// stored unit. It always returns true, so validation never cancels because of this method.
+		/// stored unit. It returns false when the text does not fit the value's data type.
 		/// </summary>
 		private bool changePropertyValue(GridControl gridControl, GridGroupPropertiesManager gridControlManager ,int iRow, int iCol, string currentCellValue)
 		{
@@ -2692,6 +2692,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 			if (propValueObj != null)
 			{
 				IPropertyValue iPropValue = propValueObj as IPropertyValue;
+				if(!inputOutputValidation(iPropValue, strCurrentCellValue))
+					return false;
 				
                 string oldValue = null;
                 string newValue = null;

@@ -558,8 +558,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
         /// </summary>
         public void UnSubscribeReconnectCompleted()
         {
-            // The handler is attached once per grid in registerGridEvents. One call here removes a
-            // single subscription.
+            // registerGridEvents keeps a single subscription of the handler, which is removed here.
             _bellatorApp.ReconnectCompleted -= new EventHandler(_bellatorApp_ReconnectCompleted);
         }
         #endregion UnSubscribeReconnectCompleted
@@ -721,6 +720,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
             // Adding Run Cycle Completed Event
             _bellatorApp.RunControllerObj.RunCycleCompleted += new EventHandler(RunControllerObj_RunCycleCompleted);
 
+            _bellatorApp.ReconnectCompleted -= new EventHandler(_bellatorApp_ReconnectCompleted);
             _bellatorApp.ReconnectCompleted += new EventHandler(_bellatorApp_ReconnectCompleted);
             gridControlInstance.RowsMoving += new GridRangeMovingEventHandler(gridControlInstance_RowsMoving);
             gridControlInstance.RowsMoved += new GridRangeMovedEventHandler(gridControlInstance_RowsMoved);
@@ -1867,6 +1867,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
             if (propValueObj != null)
             {
                 IPropertyValue grpPropVal = propValueObj as IPropertyValue;
+                if (!inputOutputValidation(grpPropVal, stringValue))
+                    return false;
 
                 string propType = rowHeaderCell.PropertyType;
 
@@ -2374,7 +2376,6 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
             {
 
                 bool valid = changePropertyValue(gControlInstance, gridGroupPropsManager, rowIndex, colIndex);
-                // changePropertyValue always returns true, so this reset branch does not run.
                 if (!valid)
                 {
                     gControlInstance.CurrentCell.ResetCurrentCellWithoutDeactivate();

@@ -1275,8 +1275,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
         }
         /// <summary>
         /// Applies the text of a data cell to its value object. currentCellValue, when given,
-        /// replaces the editor text; this is how paste supplies each clipboard cell. Always returns
-        /// true, so the validating handler never cancels through this path.
+        /// replaces the editor text; this is how paste supplies each clipboard cell. Returns false
+        /// when the text does not fit the value's data type.
         /// </summary>
         private bool changePropertyValue(GridControl gridControl, GridGroupPropertiesManager gridControlManager, Int32 iRow, Int32 iCol, string currentCellValue)
         {
@@ -1307,6 +1307,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
             if (qualValObj != null)
             {
                 IPropertyValue propVal = qualValObj as IPropertyValue;
+                if (!inputOutputValidation(propVal, userEnteredText))
+                    return false;
 
                 BELLATORLookUpQualifier lkuprqualifier = BELLATORModel.LookUpQualifiers.GetLookUpQualifierForPropTypeAndQualifierID(qualifierID, propertyTypeID);
                 string uomType = null;
@@ -1630,8 +1632,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 				bool isValidated = changePropertyValue(gridControlInstance, gridControlManager, iRow, iCol);	
 				if ( !isValidated )
 				{
-					// Would restore the cell and keep focus in it if the value were refused;
-					// changePropertyValue returns true, so this branch is not reached today.
+					// Restores the cell and keeps focus in it when the value is refused.
 					gridControlInstance.CurrentCell.ResetCurrentCellWithoutDeactivate();
                     gridControlInstance.CurrentCell.Refresh();
                     e.Cancel = true;

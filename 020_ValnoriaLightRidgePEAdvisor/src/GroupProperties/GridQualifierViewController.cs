@@ -719,9 +719,10 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
             gridControlInstance.CommandStack.Enabled = true;
             gridControlInstance.Paint += new PaintEventHandler(gridControlInstance_Paint);
             gridControlInstance.KeyDown += new KeyEventHandler(gridControlInstance_KeyDown);
-            // Both application events are subscribed once per grid, so with several panels their
-            // handlers run once per panel.
+            // RunCycleCompleted is subscribed once per grid, so with several panels its handler
+            // runs once per panel; ReconnectCompleted stays subscribed once.
             _bellatorApp.RunControllerObj.RunCycleCompleted += new EventHandler(RunControllerObj_RunCycleCompleted);
+            _bellatorApp.ReconnectCompleted -= new EventHandler(_bellatorApp_ReconnectCompleted);
             _bellatorApp.ReconnectCompleted += new EventHandler(_bellatorApp_ReconnectCompleted);
             gridControlInstance.RowsMoving += new GridRangeMovingEventHandler(gridControlInstance_RowsMoving);
             gridControlInstance.RowsMoved += new GridRangeMovedEventHandler(gridControlInstance_RowsMoved);
@@ -1547,7 +1548,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
         /// <summary>
         /// Writes an edited or pasted value to the model. The text is converted from culture format
         /// and from the column's UOM to the value's own UOM. Nothing changes when the value does
-        /// not support override or is equal to the current value. Always returns true.
+        /// not support override or is equal to the current value. Returns false when the value
+        /// does not fit the data type.
         /// </summary>
         private bool changePropertyValue(GridControl gridControl, GridGroupPropertiesManager gridControlManager, int iRow, int iCol, string currentCellValue)
         {
@@ -1581,6 +1583,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
             if (siteGroupPropObj != null)
             {
                 IPropertyValue iPropValue = siteGroupPropObj as IPropertyValue;
+                if (!inputOutputValidation(iPropValue, controlValue))
+                    return false;
                 string formatType = groupRowHeaderCellInstance.GroupPropertyType;
 
                 BELLATORLookUpQualifier lkUp = BELLATORModel.LookUpQualifiers.GetLookUpQualifierForPropTypeAndQualifierID(headerQualifierID, formatType);

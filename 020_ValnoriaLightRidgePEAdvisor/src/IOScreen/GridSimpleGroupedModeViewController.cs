@@ -556,8 +556,9 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
             gridControlInstance.ResizingColumns += new Syncfusion.Windows.Forms.Grid.GridResizingColumnsEventHandler(this.gridControlInstance_ResizingColumns);
 			gridControlInstance.Paint +=new PaintEventHandler(gridControlInstance_Paint);
             gridControlInstance.Model.ClipboardPaste += new Syncfusion.Windows.Forms.Grid.GridCutPasteEventHandler(Model_ClipboardPaste);
-			// Added once per grid, so a reconnect re-renders every grid once for each
-			// subscription.
+			// Any earlier subscription is removed first, so the handler stays subscribed once
+			// however many grids are built.
+			_bellatorApp.ReconnectCompleted -= new EventHandler(this._bellatorApp_ReconnectCompleted);
 			_bellatorApp.ReconnectCompleted += new EventHandler(this._bellatorApp_ReconnectCompleted);
 
             ContextMenu curMenu = new ContextMenu();

@@ -261,8 +261,9 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 			gridControlInstance.Paint +=new System.Windows.Forms.PaintEventHandler(gridControlInstance_Paint);
             gridControlInstance.CurrentCellAcceptedChanges += new CancelEventHandler(gridControlInstance_CurrentCellAcceptedChanges);
 			gridControlInstance.Model.ClipboardPaste += new GridCutPasteEventHandler(Model_ClipboardPaste);
-            // This is subscribed again for each grid built. UnSubscribeReconnectCompleted removes
-            // one subscription per call.
+            // Any earlier subscription is removed first, so the handler stays subscribed once
+            // however many grids are built.
+            _bellatorApp.ReconnectCompleted -= new EventHandler(_bellatorApp_ReconnectCompleted);
             _bellatorApp.ReconnectCompleted += new EventHandler(_bellatorApp_ReconnectCompleted);
 			ContextMenu contMenu = new ContextMenu();
 			gridControlInstance.ContextMenu = contMenu;
@@ -990,6 +991,9 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 			{
 				IPropertyValue propValue = propValueObj as IPropertyValue;
 				string uomId = propValue.GetUOMID();
+
+				if(!inputOutputValidation(propValue, controlText))
+					return false;
 
 				//------------------------
 				//configure for localized UOM
@@ -2137,6 +2141,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 		public void recordValue(object sender, System.EventArgs e)
 		{
             rsComponents = new ResultComponentsWindow(false);
+            isRecordEventSet = false;
 
 			MenuItem mnuItem = sender as MenuItem;
 
@@ -2415,6 +2420,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 		public void trendValue(object sender, System.EventArgs e)
 		{
             rsComponentsTrend = new ResultComponentsWindow(true);
+            isTrendEventSet = false;
 			MenuItem mnuItem = sender as MenuItem;
 
 			ContextMenu contMenu = mnuItem.Parent.GetContextMenu();
@@ -2536,8 +2542,8 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 					int rightMostCol = gRiList.ActiveRange.Right;
 					int leftMostCol = gRiList.ActiveRange.Left;
 					
-					// A selection whose right edge is at or before column 3 is ignored.
-					if(topMostRow < DATA_ROW_START || rightMostCol <= DATA_COL_START )
+					// A selection whose right edge is before column 3 is ignored.
+					if(topMostRow < DATA_ROW_START || rightMostCol < DATA_COL_START )
 						return;
 
 					GridControlManager gridControlManager = GridManagerHash[gridControlInstance] as GridControlManager;

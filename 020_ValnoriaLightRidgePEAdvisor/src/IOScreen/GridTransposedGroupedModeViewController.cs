@@ -506,8 +506,6 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 
         public void UnSubscribeReconnectCompleted()
         {
-            // This removes one subscription only. registerGridEvents adds one subscription per
-            // grid, so with several grids some subscriptions remain.
             _bellatorApp.ReconnectCompleted -= new EventHandler(_bellatorApp_ReconnectCompleted);
         }
 
@@ -601,7 +599,9 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
             gridControlInstance.ResizingColumns += new GridResizingColumnsEventHandler(gridControlInstance_ResizingColumns);
             gridControlInstance.Paint += new PaintEventHandler(gridControlInstance_Paint);
             gridControlInstance.Model.ClipboardPaste += new GridCutPasteEventHandler(Model_ClipboardPaste);
-            // Subscribes per grid. See UnSubscribeReconnectCompleted for how removal works.
+            // Any earlier subscription is removed first, so the handler stays subscribed once
+            // however many grids are built.
+            _bellatorApp.ReconnectCompleted -= new EventHandler(_bellatorApp_ReconnectCompleted);
             _bellatorApp.ReconnectCompleted += new EventHandler(_bellatorApp_ReconnectCompleted);
             // Each grid gets its own empty context menu. contMenu_Popup fills it each time it
             // opens, based on the current cell.
@@ -1161,6 +1161,8 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
             {
                 IPropertyValue iPropValue = objPropVal as IPropertyValue;
                 string sOrigUOMID = iPropValue.GetUOMID();
+                if (!inputOutputValidation(iPropValue, sActualValue))
+                    return false;
                 string strDefUomId = BELLATORModel.ChildModel.BELLATORProjConfigObj.MeasurementSystemUserInterfaceID;
                 string sAppUOMID = BELLATORModel.ChildModel.MeasSysDef.GetLocaleUOM(strDefUomId, colData.UOMTypeId);
                 string sDefUOMID = colData.UIUOMId;
@@ -1207,7 +1209,6 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
                     }
                 }
             }
-            // Always returns true, so the cancel branch in CurrentCellValidating never runs.
             return true;
         }
         //method used to update the uncertain value only!

@@ -522,6 +522,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 
 			gridControlInstance.CommandStack.Enabled = true;
 			_bellatorApp.RunControllerObj.RunCycleCompleted += new EventHandler(RunControllerObj_RunCycleCompleted);
+			_bellatorApp.ReconnectCompleted -= new EventHandler(_bellatorApp_ReconnectCompleted);
 			_bellatorApp.ReconnectCompleted += new EventHandler(_bellatorApp_ReconnectCompleted);
 			gridControlInstance.RowsMoving += new GridRangeMovingEventHandler(gridControlInstance_RowsMoving);
 			gridControlInstance.RowsMoved += new GridRangeMovedEventHandler(gridControlInstance_RowsMoved);
@@ -1204,6 +1205,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 			if (objQualValue != null)
 			{
 				IPropertyValue propVal = objQualValue as IPropertyValue;
+				if (!inputOutputValidation(propVal, text))
+					return false;
 				string userSelectedUOM = null;
 				string propValUOMID = null;
 				propValUOMID = propVal.GetUOMID();
@@ -1249,8 +1252,6 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 					SetCellToolTipText(propVal, gridControl.Model[iRow, iCol], userSelectedUOM);
 				}
 			}
-			// This always returns true, so the validating handler never cancels an edit through
-			// this path.
 			return true;
 		}
 

@@ -1525,6 +1525,8 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 			if(propertyValueObject != null)
 			{
 				IPropertyValue iPropertyValue	= propertyValueObject as IPropertyValue;
+				if(!inputOutputValidation(iPropertyValue, propValue))
+					return false;
 
 				string propUomID				= iPropertyValue.GetUOMID();
 
@@ -1584,8 +1586,6 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 				}
 			}
 
-			// Always returns true. The validating handler's cancel branch runs only if this
-			// changes.
 			return true;
 		}
 		private bool cascadeChangesToPropValues(GridControl gridControl, GridControlManager gridControlManager, int iRow, int iCol )
