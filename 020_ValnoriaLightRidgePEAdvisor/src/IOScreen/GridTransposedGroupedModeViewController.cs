@@ -1245,19 +1245,19 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
                     if (prevState != newState && modeID != "1")
                     {
                         iPropValue.SetTrustedState("-1");
-                        _bellatorApp.RemoveCascadedBindings(objPropVal, objType, ssubCompId, propID, true);
+                        _bellatorApp.RemoveCascadedBindings(objPropVal, objType, propID, ssubCompId, true);
                         iPropValue.SetOverrideValue(iPropValue.GetActualPropertyValue());
                     }
                     iPropValue.SetPropertyValue(sCalculatedValue);
                     SetCellToolTipText(iPropValue, gridControl.Model[iRow, iCol], sDefUOMID);
 
                     //////calculate the derived values from the changed values
-                    object objProperty = BELLATORModel.GetPropertyObject(objType, ssubCompId, propID);
+                    object objProperty = BELLATORModel.GetPropertyObject(objType, propID, ssubCompId);
                     if (objProperty != null)
                     {
                         IProperty iProp = objProperty as IProperty;
                         string strPropID = iProp.GetID();
-                        PopulateOverrides(iPropValue, strPropID, propID, modeID, sOrigUOMID);
+                        PopulateOverrides(iPropValue, strPropID, ssubCompId, modeID, sOrigUOMID);
                     }
 
                 }
@@ -2030,9 +2030,10 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
         /// </summary>
         public void recordValue(object sender, EventArgs e)
         {
-            // A new window is created on every call. The selection handler is attached only to the
-            // first window, because isRecordEventSet stays true afterwards.
+            // A new window is created on every call, and the selection handler is attached to
+            // each new window.
             rsComponents = new ResultComponentsWindow(false);
+            isRecordEventSet = false;
             MenuItem menuItem = sender as MenuItem;
             ContextMenu contMenu = menuItem.Parent.GetContextMenu();
             GridControl gridControlInstance = contMenu.SourceControl as GridControl;
@@ -2105,12 +2106,13 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 
         }
         /// <summary>
-        /// Same as recordValue, for trending. The handler is attached only to the first window
+        /// Same as recordValue, for trending. The handler is attached to each new window
         /// created.
         /// </summary>
         public void trendValue(object sender, EventArgs e)
         {
             rsComponentsTrend = new ResultComponentsWindow(true);
+            isTrendEventSet = false;
             MenuItem menuItem = sender as MenuItem;
             ContextMenu contMenu = menuItem.Parent.GetContextMenu();
             GridControl gridControlInstance = contMenu.SourceControl as GridControl;
@@ -2355,8 +2357,8 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
                                 if (!iPropValue.GetEditableState())
                                 {
                                     e.Handled = true;
-                                    // The break leaves only the inner loop, and doDelete is never
-                                    // cleared, so the prompt still follows.
+                                    // doDelete is cleared, so no prompt or delete follows.
+                                    doDelete = false;
                                     break;
                                 }
                             }

@@ -1637,10 +1637,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 					if((oldOverrideState != newOverrideState) && (modeID != "1"))
 					{
 						iPropertyValue.SetTrustedState("-1");
-						// The argument order here is (rowID, colID), the reverse of
-						// changePropertyValue's (colID, rowID). The same holds for the lookup and
-						// PopulateOverrides call below.
-						_bellatorApp.RemoveCascadedBindings(propertyValueObject, rowType, rowID, colID, true);
+						_bellatorApp.RemoveCascadedBindings(propertyValueObject, rowType, colID, rowID, true);
 						iPropertyValue.SetOverrideValue(iPropertyValue.GetActualPropertyValue());
 					}
 
@@ -1649,12 +1646,12 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 					//Display changes in tool tip
 					SetCellToolTipText(iPropertyValue, gridControl.Model[iRow, iCol], rowUIUOM);
 
-					object propObjTemp = BELLATORModel.GetPropertyObject(rowType, rowID, colID);
+					object propObjTemp = BELLATORModel.GetPropertyObject(rowType, colID, rowID);
 					if(propObjTemp != null)
 					{
 						IProperty compObjTemp = propObjTemp as IProperty;
 						string propID		= compObjTemp.GetID();
-						PopulateOverrides(iPropertyValue, propID, colID, modeID, propUomID);
+						PopulateOverrides(iPropertyValue, propID, rowID, modeID, propUomID);
 					}
 				}
 			}
@@ -3208,7 +3205,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 								if(iPropertyValue.GetEditableState() == false)
 								{
 									e.Handled = true;
-									// The break only leaves the inner column loop.
+									DeleteStatus = false;
 									break;
 								}
 							}				
