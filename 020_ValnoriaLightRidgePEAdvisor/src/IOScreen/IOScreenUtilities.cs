@@ -59,8 +59,9 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 			colCount = 0;
 
 			ArrayList list = new ArrayList(SUPPORTED_COLLECTION_COUNT);
+			// A kind missing from the input keeps an empty collection, so its column is empty.
 			for( int i = 0; i < SUPPORTED_COLLECTION_COUNT; i++)
-				list.Add(null);
+				list.Add(i == 0 ? (object)new BELLATORSiteComponents() : new BELLATORAggregates());
 
 			foreach (object collObj in custCollection)
 			{
