@@ -53,13 +53,12 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
 					switch(this.sortcolumn)
 					{
 						case "Name" :
-							// A null Name on the first argument throws; swapping the operands
-							// below is what gives the descending order.
-							nResult = m_rowA.Name.CompareTo(m_rowB.Name) ;
+							// Swapping the operands below is what gives the descending order.
+							nResult = string.Compare(m_rowA.Name, m_rowB.Name) ;
 							break ;
 
 						case "UOMName" :
-							nResult = m_rowA.UOMDisplayName.CompareTo(m_rowB.UOMDisplayName) ;
+							nResult = string.Compare(m_rowA.UOMDisplayName, m_rowB.UOMDisplayName) ;
 							break ;
 					}
 				}
@@ -69,11 +68,11 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
 					switch(this.sortcolumn)
 					{
 						case "Name" :
-							nResult = m_rowB.Name.CompareTo(m_rowA.Name) ;
+							nResult = string.Compare(m_rowB.Name, m_rowA.Name) ;
 							break ;
 
 						case "UOMName" :
-							nResult = m_rowB.UOMDisplayName.CompareTo(m_rowA.UOMDisplayName) ;
+							nResult = string.Compare(m_rowB.UOMDisplayName, m_rowA.UOMDisplayName) ;
 							break ;
 					}
 				}

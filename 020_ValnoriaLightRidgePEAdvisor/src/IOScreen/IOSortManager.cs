@@ -183,10 +183,10 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
                     switch (sortcolumn)
                     {
                         case "Name":
-                            result = objMap1.Name.CompareTo(objMap2.Name);
+                            result = string.Compare(objMap1.Name, objMap2.Name);
                             break;
                         case "UOMName":
-                            result = objMap1.UOMDisplayName.CompareTo(objMap2.UOMDisplayName);
+                            result = string.Compare(objMap1.UOMDisplayName, objMap2.UOMDisplayName);
                             break;
                     }
                 }
@@ -195,10 +195,10 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
                     switch (sortcolumn)
                     {
                         case "Name":
-                            result = objMap2.Name.CompareTo(objMap1.Name);
+                            result = string.Compare(objMap2.Name, objMap1.Name);
                             break;
                         case "UOMName":
-                            result = objMap2.UOMDisplayName.CompareTo(objMap1.UOMDisplayName);
+                            result = string.Compare(objMap2.UOMDisplayName, objMap1.UOMDisplayName);
                             break;
                     }
                 }
