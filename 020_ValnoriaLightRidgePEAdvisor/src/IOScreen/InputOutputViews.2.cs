@@ -391,6 +391,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
         /// </summary>
         public void SaveQuery(string name, string desc, BELLATORSearchGroupLevel groupLevel, bool isPublished)
         {
+            if (iGridView == null) return;
             string searchCriteriaID = iGridView.SearchQuery.SearchQuery.ID;
             String settingsID = null;
             string deleteID = null;
@@ -515,14 +516,16 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
         {
             BELLATORSiteComponentPropertyValues mypc = Valnoria.LightRidge.BusinessObjects.BELLATORModel.PropertyValuesObj.GetChanges();
             BELLATORAggregatePropertyValues myAggProps = Valnoria.LightRidge.BusinessObjects.BELLATORModel.AggregatePropertyValuesObj.GetChanges();
-            // Aggregate changes are written only when there are component value changes as well;
-            // changes to aggregates alone report that nothing was saved.
-            if (mypc.Count > 0)
+            // Component and aggregate value changes are each written when present; only when
+            // neither has changes is the user told that nothing was saved.
+            if (mypc.Count > 0 || myAggProps.Count > 0)
             {
-                _bellatorApp.DBManagerObj.CommitCollection(mypc);
+                if (mypc.Count > 0)
+                    _bellatorApp.DBManagerObj.CommitCollection(mypc);
                 if (myAggProps.Count > 0)
                     _bellatorApp.DBManagerObj.CommitCollection(myAggProps);
                 Valnoria.LightRidge.BusinessObjects.BELLATORModel.PropertyValuesObj.RefreshCollection();
+                Valnoria.LightRidge.BusinessObjects.BELLATORModel.AggregatePropertyValuesObj.RefreshCollection();
                 BELLATORMessagBox.ShowMessage("SID_SAVEDINFO", true);
             }
             else
