@@ -51,9 +51,9 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
                 if (res == DialogResult.OK)
                 {
                     SaveQuery(dlg1.queryName, dlg1.queryDesc, dlg1.SelectedLevel, dlg1.IsPublished);
+                    // IsChanged is cleared only when the query was saved.
+                    IsChanged = false;
                 }
-                // IsChanged is cleared even when the dialog is cancelled.
-                IsChanged = false;
             }
         }
 
