@@ -54,10 +54,10 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 				e.Style.ReadOnly=false;
 				e.Style.CellAppearance = Syncfusion.Windows.Forms.Grid.GridCellAppearance.Flat;
 				bool chkBoxVal = false;
-				// The last element of the table is taken as the record behind the cell. If that
+				// The displayed element at the cell's row is taken as the record behind the cell. If that
 				// element carries no BELLATORSiteComponentProperty, the box shows unchecked.
-				int recordRow=e.TableCellIdentity.Table.Elements.Count-1;
-				BELLATORSiteComponentProperty _bellatorSiteCompprop=e.TableCellIdentity.Table.Elements[recordRow].GetData() as BELLATORSiteComponentProperty;
+				int recordRow=e.TableCellIdentity.RowIndex;
+				BELLATORSiteComponentProperty _bellatorSiteCompprop=e.TableCellIdentity.Table.DisplayElements[recordRow].GetData() as BELLATORSiteComponentProperty;
 				if(_bellatorSiteCompprop != null)
 				{
 					string indexKey= _bellatorSiteCompprop.ComponentID;
@@ -82,8 +82,8 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 			Syncfusion.Windows.Forms.Grid.Grouping.GridTableCellStyleInfo _cellStyleInfo=((Syncfusion.Windows.Forms.Grid.Grouping.GridTableCellStyleInfo)e.Style);
 			if (_cellStyleInfo.TableCellIdentity.TableCellType == Syncfusion.Windows.Forms.Grid.Grouping.GridTableCellType.Cell&&e.Style.CellType == "CheckBox")
 			{
-				int recordRow=_cellStyleInfo.TableCellIdentity.Table.Elements.Count-1;
-				BELLATORSiteComponentProperty _bellatorSiteCompprop=_cellStyleInfo.TableCellIdentity.Table.Elements[recordRow].GetData() as BELLATORSiteComponentProperty;
+				int recordRow=_cellStyleInfo.TableCellIdentity.RowIndex;
+				BELLATORSiteComponentProperty _bellatorSiteCompprop=_cellStyleInfo.TableCellIdentity.Table.DisplayElements[recordRow].GetData() as BELLATORSiteComponentProperty;
 				// e.Text is expected to be "True" or "False". Any other text makes bool.Parse
 				// throw before the dictionary is updated.
 				bool chkBoxState=bool.Parse(e.Text);
