@@ -418,6 +418,9 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
             catch (Exception ex)
             {
                 Logger.LogMessage(typeof(InputOutputViews), "TreeView:" + ex.Message, Logger.Level.ERROR);
+                this.trvLevels.EndUpdate();
+                this.gridPlantItems.ResumeLayout(true);
+                return;
             }
             // Refreshed and add columns to the grid when node is checked/unchecked
             if (flag && !isRootSelected)
