@@ -698,13 +698,15 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 		public void LeftColMovement()
 		{
 			IGridFactory _gridView = GridView as IGridFactory;
-			_gridView.LeftColMovement();
+			if (_gridView!=null)
+				_gridView.LeftColMovement();
 		}
 
 		public void RightColMovement()
 		{
 			IGridFactory _gridView = GridView as IGridFactory;
-			_gridView.RightColMovement();
+			if (_gridView!=null)
+				_gridView.RightColMovement();
 		}
 		public void PageSetup()
 		{
