@@ -578,7 +578,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 			// Cross-references are pushed into the shared model first (created ones added, deleted
 			// ones removed) and only then committed, so the shared collection matches what is
 			// written.
-			if (_indicesXrefsList.GetChanges().Count > 0)
+			if (_indicesXrefsList != null && _indicesXrefsList.GetChanges().Count > 0)
 			{
 				foreach (BELLATORIndicesXRef indxref in _indicesXrefsList.GetChanges())
 
