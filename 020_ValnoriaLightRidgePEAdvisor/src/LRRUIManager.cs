@@ -693,6 +693,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                     catch (Exception ex)
                     {
                         Logger.LogMessage(typeof(LRRUIManager), "frm_Closing Event:" + ex.Message, Logger.Level.NOTIMP);
+                        e.Cancel = true;
                     }
                 }
 				// Resetting the flag after all controls are visited lets the next close attempt
@@ -878,10 +879,10 @@ namespace Valnoria.LightRidge.PEAdvisor
 			{
 				_isCancel = false;
 				RollBackChangesDel rollBackChangesDel = new RollBackChangesDel( RollBackAllChanges );
-				// The rollback runs on a thread-pool delegate while this UI thread pumps messages
-				// every 10 ms. The window keeps repainting while the rollback runs. Events
+				// The rollback is posted to the grid's UI thread and runs while this loop pumps
+				// messages every 10 ms. The window keeps repainting while the rollback runs. Events
 				// processed by DoEvents can re-enter this manager during that time.
-				IAsyncResult async = rollBackChangesDel.BeginInvoke(ggc, null, null );
+				IAsyncResult async = ggc.BeginInvoke(rollBackChangesDel, new object[]{ ggc } );
 				while (!async.IsCompleted)
 				{
 					Application.DoEvents();
@@ -890,7 +891,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 				// The grid is refreshed before EndInvoke so the rolled-back values are redrawn.
 				// EndInvoke then rethrows any exception from the rollback into the caller's catch.
 				ggc.Refresh();
-				rollBackChangesDel.EndInvoke(async);
+				ggc.EndInvoke(async);
 				Valnoria.LightRidge.PEAdvisor.GridUtilities.GridChangedRecordLists.GetInstance().Remove(formName);
 				
 			}
@@ -926,8 +927,10 @@ namespace Valnoria.LightRidge.PEAdvisor
 		public void SelectNextChild()
 		{
 			// Cyclic navigation: from the last index it wraps to 0, and from 0 SelectPreviousChild
-			// wraps to Count-1. An empty list throws.
-			if (_lastActiveIndex == _windowList.Count - 1)
+			// wraps to Count-1. An empty list does nothing.
+			if (_windowList.Count == 0)
+				return;
+			if (_lastActiveIndex >= _windowList.Count - 1)
 				_lastActiveIndex = 0;
 			else
 			{
@@ -941,7 +944,9 @@ namespace Valnoria.LightRidge.PEAdvisor
 		/// </summary>
 		public void SelectPreviousChild()
 		{
-			if (_lastActiveIndex == 0)
+			if (_windowList.Count == 0)
+				return;
+			if (_lastActiveIndex == 0 || _lastActiveIndex > _windowList.Count - 1)
 				_lastActiveIndex = _windowList.Count - 1;
 			else
 			{
