@@ -53,12 +53,6 @@ namespace Valnoria.LightRidge.PEAdvisor
         public void UpdateSiteComponentsLookUpProperties()
         {
             BELLATORModel.UpdateSiteComponentsLookUpProperties(out createdSiteGroupProps, out deletedSiteGroupProps, out arrQValues);
-            //Determine the filtered Components from the SiteComponents
-            BELLATORSiteComponentGroupProperty lSiteCompPropObj = createdSiteGroupProps[0] as BELLATORSiteComponentGroupProperty;
-            string propertyID = lSiteCompPropObj.PropertyID;
-            // The filter uses the property ID of the first created entry. All created entries are
-            // then attached to those same components.
-            BELLATORSiteComponents filteredComponents = BELLATORModel.SiteComponentsObj.FilterSiteComponentsByPropertyType(propertyID);
             int k = 0;
             for (k = 0; k < createdSiteGroupProps.Count; k++)
             {
@@ -66,6 +60,8 @@ namespace Valnoria.LightRidge.PEAdvisor
                 BELLATORSiteComponentGroupProperty siteGroupProp = createdSiteGroupProps[k] as BELLATORSiteComponentGroupProperty;
                 siteCompGroupPropsInserted.Add(siteGroupProp);
                 lscgp.Add(siteGroupProp);
+                // Each created entry is attached to the components filtered by its own property ID.
+                BELLATORSiteComponents filteredComponents = BELLATORModel.SiteComponentsObj.FilterSiteComponentsByPropertyType(siteGroupProp.PropertyID);
                 // Every created group property is added to every property of each filtered
                 // component. With 3 components of 4 properties each, one new entry is added 12
                 // times.
@@ -80,30 +76,19 @@ namespace Valnoria.LightRidge.PEAdvisor
             for (k = 0; k < deletedSiteGroupProps.Count; k++)
             {
                 BELLATORSiteComponentGroupProperty siteGroupProp = deletedSiteGroupProps[k] as BELLATORSiteComponentGroupProperty;
-                siteCompGroupPropsDeleted.Remove(siteGroupProp);
+                siteCompGroupPropsDeleted.Add(siteGroupProp);
 
                 //Remove from the model
                 lscgp.Remove(siteGroupProp);
             }
 
-            // Qualifier values are attached only after the insert and delete loops. Each value
-            // then goes onto every group property the filtered components hold at that point,
-            // including ones that existed before this call, not just the new ones.
+            // The model has already attached each qualifier value to its own group property, so
+            // the values go only into the insert buffer and the model collection.
             for (k = 0; k < arrQValues.Count; k++)
             {
                 BELLATORSiteGroupPropertyQualifierValue qvalSvalue = arrQValues[k] as BELLATORSiteGroupPropertyQualifierValue;
                 createdQValues.Add(qvalSvalue);
                 qualiferValues.Add(qvalSvalue);
-                foreach (BELLATORSiteComponent comp in filteredComponents)
-                {
-                    foreach (BELLATORSiteComponentProperty compProperty in comp.Properties)
-                    {
-                        foreach (BELLATORSiteComponentGroupProperty siteGroupProp in compProperty.GroupPpties)
-                        {
-                            siteGroupProp.GroupPptiesQualifierValues.Add(qvalSvalue);
-                        }
-                    }
-                }
             }
             // The database is written only after the in-memory model has been changed. If a batch
             // call throws, the model keeps the changes without the matching rows.
@@ -133,7 +118,7 @@ namespace Valnoria.LightRidge.PEAdvisor
             for (i = 0; i < deletedMasterGroupProps.Count; i++)
             {
                 BELLATORGroupProperty grDelProp = deletedMasterGroupProps[i] as BELLATORGroupProperty;
-                groupPropsDeleted.Remove(grDelProp);
+                groupPropsDeleted.Add(grDelProp);
                 BELLATORModel.MasterGroupPropertiesObj.Remove(grDelProp);
             }
 
@@ -167,7 +152,7 @@ namespace Valnoria.LightRidge.PEAdvisor
             for (i = 0; i < deletedMasterGroupProps.Count; i++)
             {
                 BELLATORGroupProperty grDelProp = deletedMasterGroupProps[i] as BELLATORGroupProperty;
-                groupPropsDeleted.Remove(grDelProp);
+                groupPropsDeleted.Add(grDelProp);
                 BELLATORModel.MasterGroupPropertiesObj.Remove(grDelProp);
             }
 
@@ -181,7 +166,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 
         /// <summary>
         /// Unlike the parameterless overload, components are filtered by the given ID rather than
-        /// by the first created entry. This path does not read an element of the created list
+        /// by each created entry's own ID. This path does not read an element of the created list
         /// directly, so an empty result does not throw here.
         /// </summary>
         public void UpdateSiteComponentsLookUpProperties(string propertyID)
@@ -207,7 +192,7 @@ namespace Valnoria.LightRidge.PEAdvisor
             for (k = 0; k < deletedSiteGroupProps.Count; k++)
             {
                 BELLATORSiteComponentGroupProperty siteGroupProp = deletedSiteGroupProps[k] as BELLATORSiteComponentGroupProperty;
-                siteCompGroupPropsDeleted.Remove(siteGroupProp);
+                siteCompGroupPropsDeleted.Add(siteGroupProp);
 
                 //Remove from the model
                 lscgp.Remove(siteGroupProp);
