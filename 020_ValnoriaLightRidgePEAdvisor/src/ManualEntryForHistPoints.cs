@@ -479,8 +479,8 @@ namespace Valnoria.LightRidge.PEAdvisor
                 // text, unlike the run control set check in GetHistPointsForManualEntry.
                 if (manhistDataBase != null && manhistDataBase.Type == BELLATORHeaderText.GetHeaderString("SID_TUNING"))
                 {
-                    // If the configured store's assembly is not loaded, nothing is committed. The
-                    // code still refreshes the grid and reports the save as done.
+                    // If the configured store's assembly is not loaded, nothing is committed. An
+                    // error is shown and the grid keeps the user's edits.
                     if (_bellatorApp.LoadedOffLineHistorianAssemblies.ContainsKey(_bellatorApp.TUNNING))
                     {
                         TuningHistorian tuningHist = _bellatorApp.LoadedOffLineHistorianAssemblies[_bellatorApp.TUNNING] as TuningHistorian;
@@ -488,6 +488,13 @@ namespace Valnoria.LightRidge.PEAdvisor
                         // DataSetID.
                         tuningHist.CommitObject(histSet);  //Committing the manual entry dataset records
                         tuningHist.CommitCollection(changed);   //Committing the manual entry datasetdatas
+                    }
+                    else
+                    {
+                        BELLATORMessagBox.ShowMessage("SID_MANUAL_HISTDB_CONFIG", "SID_LABEL",
+                                                         MessageBoxButtons.OK,
+                                                         MessageBoxIcon.Error);
+                        return;
                     }
 
                 }
@@ -498,6 +505,13 @@ namespace Valnoria.LightRidge.PEAdvisor
                         OffLineHistorian offlineHist = _bellatorApp.LoadedOffLineHistorianAssemblies[_bellatorApp.OFFLINE] as OffLineHistorian;
                         offlineHist.CommitObject(histSet);  
                         offlineHist.CommitCollection(changed);   
+                    }
+                    else
+                    {
+                        BELLATORMessagBox.ShowMessage("SID_MANUAL_HISTDB_CONFIG", "SID_LABEL",
+                                                         MessageBoxButtons.OK,
+                                                         MessageBoxIcon.Error);
+                        return;
                     }
                 }
                 else
@@ -727,6 +741,8 @@ namespace Valnoria.LightRidge.PEAdvisor
 			// mouse.
 			Element _el=gridManualEntryHistPoints.TableControl.Table.CurrentElement;
 			GridRecord rec = _el as GridRecord;
+			if(_el == null || _el.GetRecord() == null)
+				return;
 			BELLATORManualEntryHistorianDataSetData historianData=(_el.GetRecord().GetData() as BELLATORManualEntryHistorianDataSetData);
 
 			ViewHistoryManualHistPoints historianForm=new ViewHistoryManualHistPoints(historianData);
