@@ -350,6 +350,11 @@ namespace Valnoria.LightRidge.PEAdvisor
                     return;
                 }
 
+                if (this.lstAvailableUsers.SelectedValue == null)
+                {
+                    return;
+                }
+
                 // The current source is dropped before the new one is added, so
                 // MessagingClient.Subscriptions holds at most one entry after this method.
                 if (MessagingClient.Subscriptions.Count > 0)
@@ -358,7 +363,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                     MessagingClient.Subscriptions.Clear();
                 }
 
-                // With no user selected, SelectedValue is null and the ToString call throws.
+                // A user is selected here, so SelectedValue is not null.
                 MessagingClient.Subscriptions.Add(this.lstAvailableUsers.SelectedItem);
                 MessagingClient.SrvObj.SubscribeCurrentClientForSource(this.lstAvailableUsers.SelectedValue.ToString(), _app.DBManagerObj.AccessControlModel.UserID, selectedModes);
 
@@ -468,7 +473,10 @@ namespace Valnoria.LightRidge.PEAdvisor
             {
                 // _arrayModes outlives list rebuilds; InitializeModes uses it to restore the
                 // checks after Reload clears lstModes.
-                _arrayModes.Add(item.Tag);
+                if (!_arrayModes.Contains(item.Tag))
+                {
+                    _arrayModes.Add(item.Tag);
+                }
             }
             // mode is being unchecked
             else if (e.NewValue == CheckState.Unchecked)
