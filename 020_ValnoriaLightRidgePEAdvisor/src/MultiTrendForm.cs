@@ -899,17 +899,19 @@ namespace Valnoria.LightRidge.PEAdvisor
                             _templateRows = templRows;
                             _trendInfo = multiAttributeTrendInfoEdit;
 
-                            // When the name already exists, the record is first committed as a
-                            // Modify. Its state is then set to New, so the commit after this block
-                            // runs again on the same object with state New.
+                            // When the name already exists, the record is committed as a Modify.
+                            // Its state is then set to New. A new name is committed only once, by
+                            // the else branch.
                             if (found)
                             {
                                 multiAttributeTrendInfoEdit.ObjectState = Valnoria.Globals.Enums.DBOperation.Modify;
                                 _bellatorApp.DBManagerObj.CommitObject(multiAttributeTrendInfoEdit);
                                 multiAttributeTrendInfoEdit.ObjectState = Valnoria.Globals.Enums.DBOperation.New;
                             }
-
-                            _bellatorApp.DBManagerObj.CommitObject(multiAttributeTrendInfoEdit);
+                            else
+                            {
+                                _bellatorApp.DBManagerObj.CommitObject(multiAttributeTrendInfoEdit);
+                            }
                             MessageDispatcher.BELLATORMessagBox.ShowMessage("SID_SAVEDINFO", true);
                         }
                     }
