@@ -689,7 +689,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 
         /// <summary>
         /// Each time the window regains focus, the formula panel reloads its data store. This
-        /// happens only when the selected node's key is "SID_10" and that panel has been created,
+        /// happens only when the selected node's key is "SID_UCF_DEF" and that panel has been created,
         /// so changes made elsewhere while the window was inactive show up.
         /// </summary>
         private void Options_Activated(object sender, EventArgs e)
@@ -697,7 +697,7 @@ namespace Valnoria.LightRidge.PEAdvisor
             if (this.tvOptions.SelectedNode != null)
             {
                 string nodeIndex = this.tvOptions.SelectedNode.Tag as string;
-                if (nodeIndex == "SID_10")
+                if (nodeIndex == "SID_UCF_DEF")
                 {
                     UserControl uc = this.userControlOptionsMain.GetControl(nodeIndex);
                     if (uc != null)
