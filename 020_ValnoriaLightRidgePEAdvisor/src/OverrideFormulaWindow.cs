@@ -627,7 +627,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 		{
 			foreach (BELLATORFormulaOverride fo in _bellatorFormulaOverrides)
 			{
-				if (fo.IsActive)
+				if (fo.IsActive || (fo.IsDefault && fo.FormulaID == formulaID))
 				{
 					_unBound.SetRecord(fo, true);
 				}
@@ -723,7 +723,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 					// indexes of the rows still to be visited unchanged.
 					for (num5 = num3; num5 > 0; num5--)
 					{
-						object data1 = this.gridFormulaOverrides.TableModel.Table.Records[num2].GetData();
+						object data1 = this.gridFormulaOverrides.TableModel.Table.Records[num1 + num5 - 1].GetData();
 						BELLATORFormulaOverride record = data1 as BELLATORFormulaOverride;
 						// The default formula can never be deleted. One default row in the range
 						// blocks the whole deletion.
