@@ -753,8 +753,8 @@ namespace Valnoria.LightRidge.PEAdvisor
         {
             // New rows added to the grid start in expanded groups.
             this.gridComponentHistMapping.ChildGroupOptions.IsExpandedInitialValue = true;
-            // The EnablePET option decides between the two mapping paths: the PET path ignores an
-            // existing pair without a message, and the other path reports a duplicate.
+            // The EnablePET option decides between the two mapping paths; both paths report an
+            // existing pair as a duplicate.
             if (!_lrrapp.GetOptions().EnablePET)           
                 MappingWithoutPET();
             else
@@ -838,8 +838,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                     gridComponentHistMapping.DataSource = null;
                     
                     // In PET mode a pair of tag and property that already has an override is
-                    // skipped with no message, and the grid stays unbound, since DataSource was
-                    // cleared above.
+                    // not added again; the grid is bound again and the user is told.
                     BELLATOROverrideHistMapping exRow = overrideHistPropMappings.GetOverrideMapingFromHistTagIDandPropID(selectedHistRecord.HistTagUID, selectedProperty.ID);
 
                     if (exRow == null)
@@ -861,6 +860,12 @@ namespace Valnoria.LightRidge.PEAdvisor
                         gridComponentHistMapping.DataSource = overrideHistPropMappings;
                         this.gridComponentHistMapping.Refresh();
                         SetFoucsOnLastMappingRecord(dataRow.MappingId);
+                    }
+                    else
+                    {
+                        gridComponentHistMapping.DataSource = overrideHistPropMappings;
+                        MessageDispatcher.BELLATORMessagBox.ShowMessage("SID_DUPLICATE_HISTMAPPING_ERROR",
+                            "SID_LABEL", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                 }
                 catch (Exception ex)
@@ -1283,8 +1288,13 @@ namespace Valnoria.LightRidge.PEAdvisor
 
         private void gridComponentHistMapping_TableControlCurrentCellChanging(object sender, GridTableControlCancelEventArgs e)
         {
+            Record currentRecord = ((Table)e.TableControl.Table).CurrentRecord;
+            if (currentRecord == null)
+            {
+                return;
+            }
             BELLATOROverrideHistMapping activeHistMap =
-            ((Table)e.TableControl.Table).CurrentRecord.GetData() as BELLATOROverrideHistMapping;
+            currentRecord.GetData() as BELLATOROverrideHistMapping;
 
             isActiveChanged = true;
             object[] recs = _unBound.GetSelectedRecords();
