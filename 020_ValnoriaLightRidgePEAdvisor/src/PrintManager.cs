@@ -42,8 +42,9 @@ namespace Valnoria.LightRidge.PEAdvisor
                     // across pages within one print job.
                     rowPrintCount = 0;
 
-                    // A new handler is attached on every OK, so each repeated Print call adds
-                    // another subscription to the same document.
+                    // Any earlier handler is removed before attaching, so the document keeps a
+                    // single subscription across repeated Print calls.
+                    docToPrint.PrintPage -= new PrintPageEventHandler(document_PrintPage);
                     docToPrint.PrintPage += new
                        PrintPageEventHandler(document_PrintPage);
                     docToPrint.Print();
@@ -98,12 +99,12 @@ namespace Valnoria.LightRidge.PEAdvisor
                 {
                     rowsOnThisPage += addRows;
                     float height = (addRows + 1) * row.ValuePrintFont.GetHeight(ev.Graphics);
-                    RectangleF rect = new RectangleF(xpos, yHopeFull, extraWidth+25, height);
+                    RectangleF rect = new RectangleF(xpos + row.LabelWidth, yHopeFull, extraWidth+25, height);
                     ev.Graphics.DrawString(row.ValueName, row.ValuePrintFont, Brushes.Black, rect);
                 }
                 else
                 {
-                    ev.Graphics.DrawString(row.ValueName, row.ValuePrintFont, Brushes.Black, xpos, yHopeFull);
+                    ev.Graphics.DrawString(row.ValueName, row.ValuePrintFont, Brushes.Black, xpos + row.LabelWidth, yHopeFull);
                 }
                 rowPrintCount++;
                 rowsOnThisPage++;
