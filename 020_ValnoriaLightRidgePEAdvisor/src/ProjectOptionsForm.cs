@@ -167,15 +167,18 @@ namespace Valnoria.LightRidge.PEAdvisor
         /// </summary>
         private void gridProjectOptions_RecordValueChanged(object sender, Syncfusion.Grouping.RecordValueChangedEventArgs e)
         {
-            // Counts entries whose OptionFileName differs from the edited one. With 4 entries and
-            // a unique name, that gives 3.
+            // Counts entries that come before the one whose OptionFileName matches the edited one,
+            // giving the edited entry's position.
             int _cnt = 0;
+            bool _found = false;
             ProjectInfo _prj = e.Record.GetData() as ProjectInfo;
             foreach ( ProjectInfo _prjInfo in _bellatorProjOptions.ProjectInfosObj )
             {
                 if (_prjInfo.Active)
                     _prjInfo.Active = false;
-                if ( _prj.OptionFileName != _prjInfo.OptionFileName )
+                if ( _prj.OptionFileName == _prjInfo.OptionFileName )
+                    _found = true;
+                else if ( !_found )
                     _cnt++;
             }
             _prj.Active = true;
