@@ -159,13 +159,19 @@ namespace Valnoria.LightRidge.PEAdvisor
             }
             else
             {
-                // When there are three or fewer parts, no equipment row is added, and every later
-                // index shifts down by one compared with _visibilityList.
+                // When there are three or fewer parts, the equipment row shows a placeholder so
+                // that every later index lines up with _visibilityList.
                 if (lbls.Length > 3)
                 {
                     string tag = lbls[3];
                     if (string.IsNullOrEmpty(tag)) tag = "Equipment tag not set";
                     checkedListBox1.Items.Add(tag);
+                    checkedListBox1.SetItemChecked(0, _visibilityList[0]);
+                    chbEquipmentName.Checked = false;
+                }
+                else
+                {
+                    checkedListBox1.Items.Add("Equipment tag not set");
                     checkedListBox1.SetItemChecked(0, _visibilityList[0]);
                     chbEquipmentName.Checked = false;
                 }
@@ -489,7 +495,8 @@ namespace Valnoria.LightRidge.PEAdvisor
                     Valnoria.Lightridge.LRRUI.Controls.BELLATORLabel lbl = mySymbol.Labels[x - 1] as Valnoria.Lightridge.LRRUI.Controls.BELLATORLabel;
                     {
                         mySymbol.Labels[x - 1].Text = "";
-                        lbl.ParentID = "";
+                        if (lbl != null)
+                            lbl.ParentID = "";
                     }
                 }
                 // Marks all four slots as empty again.
@@ -569,6 +576,8 @@ namespace Valnoria.LightRidge.PEAdvisor
             // Rebuilds row 0, the equipment label, first so that the property rows start at index
             // 1 and line up with _visibilityList.
             chbEquipmentTag_CheckedChanged(null,null);
+            if (checkedListBox1.Items.Count == 0)
+                checkedListBox1.Items.Add(mySymbol.GetPropertyContainerByName("PlantItem").ToString());
             foreach (BELLATORPlantItemProperty sp in SelectedProperties)
             {
                 if (sp.Name == "NullValue")
