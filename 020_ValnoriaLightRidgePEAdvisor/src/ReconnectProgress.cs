@@ -115,14 +115,19 @@ namespace Valnoria.LightRidge.PEAdvisor
 
 		private void InternalExecute()
 		{
-			_app.Reconnect();
-
-			// The filter is removed only after Reconnect returns, so input stays blocked for the
-			// whole reconnect.
-			Application.RemoveMessageFilter(filter);
-			// Setting DialogResult ends a modal ShowDialog loop before the form is disposed.
-			DialogResult = DialogResult.Cancel;
-			this.Dispose();
+			try
+			{
+				_app.Reconnect();
+			}
+			finally
+			{
+				// The filter is removed only after Reconnect returns or fails, so input stays blocked for the
+				// whole reconnect.
+				Application.RemoveMessageFilter(filter);
+				// Setting DialogResult ends a modal ShowDialog loop before the form is disposed.
+				DialogResult = DialogResult.Cancel;
+				this.Dispose();
+			}
 		}
 	}
 
