@@ -240,8 +240,8 @@ namespace Valnoria.LightRidge.PEAdvisor
         /// </summary>
         BELLATORUserSpecificRecordedProperties _bellatorUserSpecificRecordedProps;
         /// <summary>
-        /// Records marked for deletion accumulate here across edits and are committed again on each
-        /// deactivation; the list is never cleared after a commit.
+        /// Records marked for deletion accumulate here across edits and are committed on the next
+        /// deactivation, after which the list is emptied.
         /// </summary>
         BELLATORUserSpecificRecordedProperties removedUserSpecificRecordedProps = new BELLATORUserSpecificRecordedProperties();
         private void gridRecordedValues_QueryCellStyleInfo(object sender, GridTableCellStyleInfoEventArgs e)
@@ -305,6 +305,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                     {
                         _bellatorUserSpecificRecordedProps.Remove(bellatorUserSpecRecProp);
                     }
+                    removedUserSpecificRecordedProps = new BELLATORUserSpecificRecordedProperties();
                 }
                 else
                 {
@@ -397,6 +398,7 @@ namespace Valnoria.LightRidge.PEAdvisor
             if (removedUserSpecificRecordedProps.Count > 0)
             {
                 _bellatorApp.DBManagerObj.CommitCollection(removedUserSpecificRecordedProps);
+                removedUserSpecificRecordedProps = new BELLATORUserSpecificRecordedProperties();
             }
 
             if (changedSiteComponentProps.Count != 0)
