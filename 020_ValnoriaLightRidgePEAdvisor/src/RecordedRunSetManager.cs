@@ -164,6 +164,10 @@ namespace Valnoria.LightRidge.PEAdvisor
         private void btnConfig_Click(object sender, System.EventArgs e)
         {
             _activeRunSet = cmbRunSet.SelectedItem as BELLATORRunSet;
+            if (_activeRunSet == null)
+            {
+                return;
+            }
             //1.initialise run
             List<string> compPropIDs = new List<string>();
             _bellatorRunRecords = new BELLATORRunRecords();
