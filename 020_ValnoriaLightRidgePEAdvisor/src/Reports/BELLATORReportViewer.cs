@@ -230,6 +230,7 @@ namespace Valnoria.LightRidge.PEAdvisor.Reports
                         reportInfo.ReportPath = item.Path;
 
                         dataSources = rService.GetItemDataSources(item.Path);
+                        reportInfo.ReportServerURL = "http://" + rServerName + "/ReportServer";
                         foreach (DataSource ds in dataSources)
                         {
                             // The definition is always read from the first entry of dataSources,
@@ -237,31 +238,23 @@ namespace Valnoria.LightRidge.PEAdvisor.Reports
                             DataSourceDefinition def = (DataSourceDefinition)dataSources[0].Item;
 
                             string connectStr = def.ConnectString;
-                            // The connection string is read by position, not by key. The first
-                            // segment must be the server, the second the database, an optional
-                            // third the user and an optional fourth the password. For example,
+                            // The connection string is read by key, not by position, so the order
+                            // of the segments does not matter. For example,
                             // "Data Source=db01;Initial Catalog=Plant;User ID=rpt;Password=x"
                             // gives server "db01", database "Plant", user "rpt" and password "x".
-                            string[] connectionStrings = connectStr.Split(";".ToCharArray());
-                            
-                            reportInfo.ReportServerURL = "http://" + rServerName + "/ReportServer";
                             reportInfo.ReportPath = item.Path;
                             reportInfo.DataSourceName = item.Name;
-                            // Only the text between the first and second '=' is kept, so a value
-                            // that contains '=' is cut short. A segment with no '=' throws
-                            // IndexOutOfRangeException.
-                            string[] serverName = connectionStrings[0].Split("=".ToCharArray());
-                            reportInfo.DatabaseServer = serverName[1];
-                            string[] databaseName = connectionStrings[1].Split("=".ToCharArray());
-                            reportInfo.DBName = databaseName[1];
-                            if (connectionStrings.Length > 2)
+                            // Keyword synonyms are recognised. The user and password are only
+                            // taken when the connection string supplies them.
+                            SqlConnectionStringBuilder csb = new SqlConnectionStringBuilder(connectStr);
+                            reportInfo.DatabaseServer = csb.DataSource;
+                            reportInfo.DBName = csb.InitialCatalog;
+                            if (!String.IsNullOrEmpty(csb.UserID))
                             {
-                                string[] userName = connectionStrings[2].Split("=".ToCharArray());
-                                reportInfo.UserName = userName[1];
-                                if (connectionStrings.Length > 3)
+                                reportInfo.UserName = csb.UserID;
+                                if (!String.IsNullOrEmpty(csb.Password))
                                 {
-                                    string[] password = connectionStrings[3].Split("=".ToCharArray());
-                                    reportInfo.Password = password[1];
+                                    reportInfo.Password = csb.Password;
                                 }
                             }
                         }
