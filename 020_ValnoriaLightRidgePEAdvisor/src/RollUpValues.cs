@@ -492,12 +492,12 @@ namespace Valnoria.LightRidge.PEAdvisor
 
 		public void Save()
 		{
-			// Only changed price rows are written, then the collection is reloaded from the store.
-			BELLATOREffectivePrices changedObjects = BELLATORModel.EffectivePrices.GetChanges();
+			// Only changed roll-up value rows are written, then the collection is reloaded from the store.
+			BELLATORRollUPValues changedObjects = BELLATORModel.RollUpValues.GetChanges();
 			if (changedObjects.Count > 0)
 			{
                 _bellatorApp.DBManagerObj.CommitCollection(changedObjects);
-				BELLATORModel.EffectivePrices.RefreshCollection();
+				BELLATORModel.RollUpValues.RefreshCollection();
 				Valnoria.Utils.MessageDispatcher.BELLATORMessagBox.ShowMessage("SID_SAVEDINFO", true);
 			}
 			else
