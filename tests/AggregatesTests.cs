@@ -414,6 +414,53 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// P-101's "Flow", rolled up by "FuelRate", has no value yet in mode 2: working out the
+        /// roll-ups still saves the area's mode 1 roll-up as Flow's 12.5.
+        /// </summary>
+        [Fact]
+        public void AnEmptyValueOfARolledUpAttributeLeavesTheOthersRolledUp()
+        {
+            BELLATORSiteComponent item = BELLATORModel.SiteComponentsObj[0];
+            BELLATORSiteComponentPropertyValue flowValue = null;
+            foreach (BELLATORSiteComponentPropertyValue each in BELLATORModel.PropertyValuesObj)
+                if (each.PropertyValue == "12.5") flowValue = each;
+            var empty = new BELLATORSiteComponentPropertyValue();
+            empty.SiteComponentPropertyID = flowValue.SiteComponentPropertyID;
+            empty.ModeID = "2";
+            empty.Direction = flowValue.Direction;
+            empty.PropertyValue = "";
+            Commit(empty, BELLATORModel.PropertyValuesObj);
+            var type = new BELLATORRollUpType();
+            type.RollUpType = "FuelRate";
+            Commit(type, BELLATORModel.RollUpTypes);
+            try
+            {
+                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+                foreach (BELLATORMasterProperty property in BELLATORModel.MasterComponentPropertiesObj)
+                    if (property.Name == "Flow") property.RollUpTypeID = type.ID;
+                _pe.App.CalculateRollUpValues();
+                var values = new BELLATORRollUPValues();
+                _pe.App.DBManagerObj.PopulateCollection(values);
+                string rolledUp = null;
+                foreach (BELLATORRollUpValue each in values)
+                    if (each.RollUpTypeID == type.ID && each.LevelID == item.PlantUnit && each.ModeID == "1") rolledUp = each.RollUpValue;
+                Assert.Equal("12.5", rolledUp);
+            }
+            finally
+            {
+                var values = new BELLATORRollUPValues();
+                _pe.App.DBManagerObj.PopulateCollection(values);
+                foreach (BELLATORRollUpValue each in values) if (each.RollUpTypeID == type.ID) each.MarkForDeletion();
+                _pe.App.DBManagerObj.CommitCollection(values);
+                type.MarkForDeletion();
+                Commit(type, new BELLATORRollUpTypes());
+                empty.MarkForDeletion();
+                Commit(empty, new BELLATORSiteComponentPropertyValues());
+                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+            }
+        }
+
+        /// <summary>
         /// The plant item type has a data array attribute "Spectrum" (aggregatable, MAX). In 130 the user takes Edit >
         /// Copy Master Properties for P-101 and saves, then types a Flow value and saves; without a restart, in 190 a new
         /// aggregate over P-101 saved works out Spectrum's formula from P-101's grouped attributes (the first save's
