@@ -312,6 +312,80 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// Two composite views saved at the root folder, as 280's Save saves them. In 280's Open
+        /// Composite View dialog the user clicks the first, moves to the second with the keyboard
+        /// and deletes that row (Yes): only the second is gone from the database.
+        /// </summary>
+        [Fact]
+        public void DeletingACompositeViewsRowDeletesThatViewOnly()
+        {
+            var views = new List<BELLATORCompositeView>();
+            foreach (string name in new[] { "Composite A", "Composite B" })
+            {
+                var composite = new BELLATORCompositeView();
+                composite.Name = name;
+                _pe.App.DBManagerObj.CommitObject(composite);
+                BELLATORModel.ChildModel.CompositeViews.Add(composite);
+                var level = new BELLATORSearchGroupLevel();
+                level.LevelID = composite.ID;
+                level.Name = name;
+                level.Type = "CompositeViews";
+                level.ObjectState = Valnoria.Globals.Enums.DBOperation.Add;
+                _pe.App.DBManagerObj.CommitObject(level);
+                BELLATORModel.ChildModel.SearchGroupLevels.Add(level);
+                views.Add(composite);
+            }
+            bool started = false;
+            EventHandler idle = (sender, e) =>
+            {
+                foreach (Form form in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
+                    if (form.Visible && form.GetType().Name == "MessageBoxForm")
+                        foreach (Control button in form.Controls)
+                            if (button.Text == "Yes" || button.Text == "OK") ((Button)button).PerformClick();
+                foreach (Form form in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
+                    if (form.Visible && form is CompositeFileDialog && !started)
+                    {
+                        started = true;
+                        var grid = (Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl)Field(form, "gridCompositeViews");
+                        var rows = new Dictionary<string, int>();
+                        for (int r = 0; r <= grid.TableModel.RowCount; r++)
+                            if (grid.TableModel.GetDisplayElementAt(r) is Syncfusion.Grouping.Record rec)
+                                rows[((BELLATORCompositeView)rec.GetData()).Name] = r;
+                        grid.TableControl.CurrentCell.MoveTo(rows["Composite A"], 2);
+                        grid.TableControl.RaiseCellClick(rows["Composite A"], 2, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+                        grid.TableControl.CurrentCell.MoveTo(rows["Composite B"], 2);
+                        grid.Table.CurrentRecord.Delete();
+                        form.Close();
+                    }
+            };
+            Application.Idle += idle;
+            try
+            {
+                Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(280));
+                ((CompositeView)_pe.App.LRRUIManagerObj._windowStore[280]).OpenCompositeView();
+                Assert.True(started);
+                var saved = new BELLATORCompositeViews();
+                _pe.App.DBManagerObj.PopulateCollection(saved);
+                var names = new List<string>();
+                foreach (BELLATORCompositeView each in saved) names.Add(each.Name);
+                Assert.Contains("Composite A", names);
+                Assert.DoesNotContain("Composite B", names);
+            }
+            finally
+            {
+                Application.Idle -= idle;
+                Close(280);
+                foreach (BELLATORCompositeView composite in views)
+                {
+                    BELLATORModel.ChildModel.CompositeViews.Remove(composite);
+                    Delete("CompositeView", composite.ID, composite.UserSettingsID);
+                }
+                BELLATORModel.ChildModel.CompositeViews.RefreshCollection();
+                BELLATORModel.ChildModel.SearchGroupLevels.RefreshCollection();
+            }
+        }
+
+        /// <summary>
         /// In 280 the main window's Transpose View puts the two panes side by side, the splitter
         /// between them covering neither, and a second Transpose View puts them one above the other.
         /// </summary>
