@@ -170,6 +170,28 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// In 220 the user adds the complex equipment "Operator's train" and saves: the duplicate
+        /// check takes the apostrophe, and the name is in the database.
+        /// </summary>
+        [Fact]
+        public void A220NameWithAnApostropheIsSaved()
+        {
+            Form window = Open(220);
+            try
+            {
+                var equipment = (GridGroupingControl)Field(window, "gridComplexEquipment");
+                PlantItemEntryTests.AddRow(equipment, equipment.Table, "Name", "Operator's train");
+                Save(window);
+                Assert.Equal(1, Convert.ToInt32(Sql("SELECT COUNT(*) FROM [ComplexEquipment] WHERE [Name] = @value", "Operator's train")));
+            }
+            finally
+            {
+                Close(220);
+                Sql("DELETE FROM [ComplexEquipment] WHERE [Name] = @value", "Operator's train");
+            }
+        }
+
+        /// <summary>
         /// In 490 the user selects the area in the level tree and the fuel price, ticks the master
         /// plant item's attribute "Flow", maps it and saves: the area's fuel price is Flow in the
         /// database. The row is deleted again and the model reloaded at the end.

@@ -202,6 +202,35 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// In 130 the user types a description and a comment into P-101's row, selects both cells and
+        /// P-102's below them by dragging the mouse, and takes Selection Paste and Save: P-102 has
+        /// P-101's description and comment in the database.
+        /// </summary>
+        [Fact]
+        public void ASelectionPasteCopiesEachSelectedColumn()
+        {
+            try
+            {
+                var window = Open(130);
+                var grid = (GridGroupingControl)Field(window, "gridSiteComponent");
+                int description = grid.TableDescriptor.ColumnToRowColIndex("Description"), comments = grid.TableDescriptor.ColumnToRowColIndex("Comments");
+                foreach (int col in new[] { description, comments })
+                {
+                    PlantItemEntryTests.Click(grid, RowOf(grid, "P-101"), col);
+                    foreach (char c in col == description ? "Centrifugal" : "hot") User(grid.TableControl, "OnKeyPress", new KeyPressEventArgs(c));
+                    User(grid.TableControl, "OnKeyDown", new KeyEventArgs(Keys.Enter));
+                }
+                Drag(grid.TableControl, RowOf(grid, "P-101"), description, RowOf(grid, "P-102"), comments);
+                Command("tlbPasteSelection_Click");
+                Command("barSave_Click");
+                AssertNoFaults();
+                Assert.Equal("Centrifugal", Scalar("SELECT [Description] FROM [SiteComponents] WHERE [Name] = @value", "P-102"));
+                Assert.Equal("hot", Scalar("SELECT [Comments] FROM [SiteComponents] WHERE [Name] = @value", "P-102"));
+            }
+            finally { Close(130); }
+        }
+
+        /// <summary>
         /// In 130 the user drops down the filter bar's list of the plant item column and picks P-102:
         /// only P-102's row shows; the tool bar's Clear Filter shows P-101's again.
         /// </summary>
