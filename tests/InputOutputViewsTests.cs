@@ -123,5 +123,21 @@ namespace Valnoria.Tests
                 BELLATORModel.ProjectModes.Remove(measured);
             }
         }
+
+        /// <summary>A search that found plant items but no aggregates still gets its grid.</summary>
+        [Fact]
+        public void ASearchWithPlantItemsButNoAggregatesGetsItsGrid()
+        {
+            RunningApp();
+            var pump = new BELLATORSiteComponent();
+            pump.SiteComponentID = "SC-P102";
+            pump.Name = "P-102";
+            var pumps = new BELLATORSiteComponents();
+            pumps.Add(pump);
+            var view = new GridSimpleViewController();
+            view.LoadPanel(new ArrayList { pumps }, null);
+
+            Assert.Single(view.GetPanelCollection());
+        }
     }
 }
