@@ -182,6 +182,24 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// The history asked for from the manual entry window's menu with no row current (the
+        /// window just refreshed) opens nothing and fails nothing.
+        /// </summary>
+        [Fact]
+        public void ViewHistoryWithNoCurrentRowDoesNothing()
+        {
+            _pe.Log.Clear();
+            _pe.Errors.Clear();
+            Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(450));
+            var form = (ManualEntryForHistPoints)_pe.App.LRRUIManagerObj._windowStore[450];
+            form.Refresh();
+            var grid = (GridGroupingControl)Field(form, "gridManualEntryHistPoints");
+            Assert.Null(grid.Table.CurrentElement);
+            grid.ContextMenu.MenuItems[0].PerformClick();
+            AssertNoFaults();
+        }
+
+        /// <summary>
         /// A point's trend over a time window, asked for from the menu of the point's row in the
         /// historian points window (the window's dialog given the time window), opens and plots the
         /// point's average of each run's data set in the window.
