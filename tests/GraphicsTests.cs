@@ -235,6 +235,53 @@ namespace Valnoria.Tests
             }
         }
 
+        /// <summary>
+        /// A drawing saved over itself under a second level of the save-as dialog is filed under both
+        /// levels; the save-as dialog's tree and the organize-views tree still show the levels.
+        /// </summary>
+        [Fact]
+        public void ADrawingFiledUnderTwoLevelsLeavesTheLevelTreesWhole()
+        {
+            var folder = new BELLATORSearchGroupLevel();
+            folder.LevelID = Guid.NewGuid().ToString();
+            folder.Name = "Pumps";
+            folder.Type = "Level";
+            var drawing = new BELLATORSearchGroupLevel();
+            drawing.LevelID = Guid.NewGuid().ToString();
+            drawing.Name = _name;
+            drawing.Type = "Graphics";
+            var rows = new List<BaseObject> { folder, drawing };
+            foreach (string[] ids in new[] { new[] { "0", folder.LevelID }, new[] { "0", drawing.LevelID }, new[] { folder.LevelID, drawing.LevelID } })
+            {
+                var link = new BELLATORSearchGroupLevelLink();
+                link.ParentID = ids[0];
+                link.ChildID = ids[1];
+                rows.Add(link);
+            }
+            try
+            {
+                foreach (BaseObject row in rows)
+                {
+                    row.ObjectState = DBOperation.Create;
+                    _pe.App.DBManagerObj.CommitObject(row);
+                }
+                using (var dialog = new Valnoria.LightRidge.PEAdvisor.FileDialog(GraphicsManagers.FileDialogMode.SaveAs, GraphicsManagers.UserMode.IMPLEMENTOR))
+                    Assert.Contains("Pumps", ((TreeView)typeof(Valnoria.LightRidge.PEAdvisor.FileDialog).GetField("trvLvls", Private).GetValue(dialog)).Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
+                using (var organize = new ScreenListView((Syncfusion.Windows.Forms.Tools.XPMenus.ParentBarItem)typeof(PEMainWindow).GetField("parentBarItem18", Private).GetValue(_pe.MainFrame),
+                    (Syncfusion.Windows.Forms.Tools.XPMenus.MainFrameBarManager)typeof(PEMainWindow).GetField("mainFrameBarManager1", Private).GetValue(_pe.MainFrame)))
+                    Assert.Contains("Pumps", organize.trvSearchLevels.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
+            }
+            finally
+            {
+                rows.Reverse();
+                foreach (BaseObject row in rows)
+                {
+                    row.ObjectState = DBOperation.DELETE;
+                    _pe.App.DBManagerObj.CommitObject(row);
+                }
+            }
+        }
+
         /// <summary>The user names the dashboard in the save dialog and presses OK.</summary>
         private void NameTheDashboard(object sender, EventArgs e)
         {

@@ -286,6 +286,57 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// In the overrides dialog that a point's menu in the historian points window (150) opens,
+        /// clicks on the rows of the point's two saved overrides only select them: the dialog's
+        /// list, which its Save stores, keeps the two.
+        /// </summary>
+        [Fact]
+        public void ClicksOnTheRowsOfAPointsOverridesDialogAddNoOverride()
+        {
+            BELLATORHistData point = AddPoint("FI-151");
+            var saved = new List<BELLATORHistDataUserAndTime> { new BELLATORHistDataUserAndTime(), new BELLATORHistDataUserAndTime() };
+            int overrides = 0;
+            try
+            {
+                foreach (BELLATORHistDataUserAndTime item in saved)
+                {
+                    item.HistTagUID = point.HistTagUID;
+                    item.HistTag = point.HistTag;
+                    item.ObjectState = Valnoria.Globals.Enums.DBOperation.Create;
+                    _pe.App.DBManagerObj.CommitObject(item);
+                }
+                if (_pe.App.LRRUIManagerObj._windowStore.ContainsKey(150)) ((Form)_pe.App.LRRUIManagerObj._windowStore[150]).Close(); // opened before the point was added
+                Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(150));
+                var form = (Form)_pe.App.LRRUIManagerObj._windowStore[150];
+                RecordOf((GridGroupingControl)Field(form, "gridHistorianData"), "FI-151").SetCurrent();
+                var menu = (ContextMenu)Field(form, "gridContext");
+                typeof(ContextMenu).GetMethod("OnPopup", Private).Invoke(menu, new object[] { EventArgs.Empty });
+                using (InTheDialog<DataHistorianPointOverrides>(dialog =>
+                {
+                    var grid = (GridGroupingControl)Field(dialog, "gridHistDataOverrides");
+                    int first = PlantItemEntryTests.RowOf(grid, e => e.Kind == Syncfusion.Grouping.DisplayElementKind.Record);
+                    foreach (int row in new[] { first, first + 1 })
+                    {
+                        grid.TableControl.CurrentCell.MoveTo(row, 1);
+                        grid.TableControl.RaiseCellClick(row, 1, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+                    }
+                    overrides = ((CustomCollection)Field(dialog, "_objHistDatas")).Count;
+                    dialog.Close();
+                }))
+                    menu.MenuItems[1].PerformClick();
+                Assert.Equal(2, overrides);
+                form.Close();
+            }
+            finally
+            {
+                foreach (BELLATORHistDataUserAndTime item in saved)
+                    Delete(new BELLATORHistDataUserAndTimes(), item);
+                Delete(new BELLATORHistDatas(), point);
+                BELLATORModel.Initialize(_pe.App.DBManagerObj);
+            }
+        }
+
+        /// <summary>
         /// An online connection typed into Options' Online Historian Details and saved while the historian
         /// points window is open is offered by the window's Sourcetype drop-down at once (only after reopening before);
         /// so is a UOM type saved in UOM Type Definition by its Uomtype drop-down.
