@@ -182,6 +182,24 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// The history asked for from the manual entry window's menu with no row current (the
+        /// window just refreshed) opens nothing and fails nothing.
+        /// </summary>
+        [Fact]
+        public void ViewHistoryWithNoCurrentRowDoesNothing()
+        {
+            _pe.Log.Clear();
+            _pe.Errors.Clear();
+            Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(450));
+            var form = (ManualEntryForHistPoints)_pe.App.LRRUIManagerObj._windowStore[450];
+            form.Refresh();
+            var grid = (GridGroupingControl)Field(form, "gridManualEntryHistPoints");
+            Assert.Null(grid.Table.CurrentElement);
+            grid.ContextMenu.MenuItems[0].PerformClick();
+            AssertNoFaults();
+        }
+
+        /// <summary>
         /// A point's trend over a time window, asked for from the menu of the point's row in the
         /// historian points window (the window's dialog given the time window), opens and plots the
         /// point's average of each run's data set in the window.
@@ -263,6 +281,57 @@ namespace Valnoria.Tests
                 }
                 Delete(new BELLATORHistDatas(), point);
                 _pe.App.GetOptions().TuningConnectionObj.Remove(tuning);
+                BELLATORModel.Initialize(_pe.App.DBManagerObj);
+            }
+        }
+
+        /// <summary>
+        /// In the overrides dialog that a point's menu in the historian points window (150) opens,
+        /// clicks on the rows of the point's two saved overrides only select them: the dialog's
+        /// list, which its Save stores, keeps the two.
+        /// </summary>
+        [Fact]
+        public void ClicksOnTheRowsOfAPointsOverridesDialogAddNoOverride()
+        {
+            BELLATORHistData point = AddPoint("FI-151");
+            var saved = new List<BELLATORHistDataUserAndTime> { new BELLATORHistDataUserAndTime(), new BELLATORHistDataUserAndTime() };
+            int overrides = 0;
+            try
+            {
+                foreach (BELLATORHistDataUserAndTime item in saved)
+                {
+                    item.HistTagUID = point.HistTagUID;
+                    item.HistTag = point.HistTag;
+                    item.ObjectState = Valnoria.Globals.Enums.DBOperation.Create;
+                    _pe.App.DBManagerObj.CommitObject(item);
+                }
+                if (_pe.App.LRRUIManagerObj._windowStore.ContainsKey(150)) ((Form)_pe.App.LRRUIManagerObj._windowStore[150]).Close(); // opened before the point was added
+                Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(150));
+                var form = (Form)_pe.App.LRRUIManagerObj._windowStore[150];
+                RecordOf((GridGroupingControl)Field(form, "gridHistorianData"), "FI-151").SetCurrent();
+                var menu = (ContextMenu)Field(form, "gridContext");
+                typeof(ContextMenu).GetMethod("OnPopup", Private).Invoke(menu, new object[] { EventArgs.Empty });
+                using (InTheDialog<DataHistorianPointOverrides>(dialog =>
+                {
+                    var grid = (GridGroupingControl)Field(dialog, "gridHistDataOverrides");
+                    int first = PlantItemEntryTests.RowOf(grid, e => e.Kind == Syncfusion.Grouping.DisplayElementKind.Record);
+                    foreach (int row in new[] { first, first + 1 })
+                    {
+                        grid.TableControl.CurrentCell.MoveTo(row, 1);
+                        grid.TableControl.RaiseCellClick(row, 1, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+                    }
+                    overrides = ((CustomCollection)Field(dialog, "_objHistDatas")).Count;
+                    dialog.Close();
+                }))
+                    menu.MenuItems[1].PerformClick();
+                Assert.Equal(2, overrides);
+                form.Close();
+            }
+            finally
+            {
+                foreach (BELLATORHistDataUserAndTime item in saved)
+                    Delete(new BELLATORHistDataUserAndTimes(), item);
+                Delete(new BELLATORHistDatas(), point);
                 BELLATORModel.Initialize(_pe.App.DBManagerObj);
             }
         }

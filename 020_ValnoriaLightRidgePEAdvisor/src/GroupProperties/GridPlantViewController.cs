@@ -396,18 +396,21 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
             // A query with no settings yet takes the ID of the new settings object, so the saved
             // query and its settings are linked.
             if (SearchQuery.SearchQuery.UserSettingsID == null)
+            {
                 SearchQuery.SearchQuery.UserSettingsID = userSettings.ID;
+                // The settings bytes are taken after SaveGridSettings so they include the current
+                // layout.
+                userSettings.UserSettings = gridPersistanceInstance.GetUserSettingsXmlBytes();
+                userSettings.ObjectState = Valnoria.Globals.Enums.DBOperation.Insert;
+                _bellatorApp.DBManagerObj.CommitObject(userSettings, groupSearchCriteriaInstance.UserID);
+            }
             else
             {
                 _bellatorApp.DBManagerObj.PopulateObject(userSettings, typeof(BELLATORUserSetting), " WHERE ID='" + SearchQuery.SearchQuery.UserSettingsID.Replace("'", "''") + "'");
+                userSettings.UserSettings = gridPersistanceInstance.GetUserSettingsXmlBytes();
                 userSettings.ObjectState = Valnoria.Globals.Enums.DBOperation.Update;
                 _bellatorApp.DBManagerObj.CommitObject(userSettings);
             }
-            // The settings bytes are taken after SaveGridSettings so they include the current
-            // layout.
-            userSettings.UserSettings = gridPersistanceInstance.GetUserSettingsXmlBytes();
-            userSettings.ObjectState = Valnoria.Globals.Enums.DBOperation.Insert;
-            _bellatorApp.DBManagerObj.CommitObject(userSettings, groupSearchCriteriaInstance.UserID);
 
             searchGroupLevelObj.Name = name;
             searchGroupLevelObj.Description = desc;
@@ -474,10 +477,15 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
                         BELLATORSearchCriteriaUserSpecificUIUOM userSpecificUIUOMObj = _searchCriteriaUserSpecficUIUOMs.GetUIUOMObjectByPropertyID(uiUomObj.ID);
 
                         if (userSpecificUIUOMObj != null)
+                        {
+                            userSpecificUIUOMObj.UIUomID = colHeaderCellInstance.UIUOMId;
+                            userSpecificUIUOMObj.ObjectState = Valnoria.Globals.Enums.DBOperation.Update;
                             continue;
+                        }
 
                         userSpecificUIUOMObj = new BELLATORSearchCriteriaUserSpecificUIUOM();
                         userSpecificUIUOMObj.PropertyID = uiUomObj.ID;
+                        userSpecificUIUOMObj.UIUomID = colHeaderCellInstance.UIUOMId;
                         _searchCriteriaUserSpecficUIUOMs.Add(userSpecificUIUOMObj);
                     }
                 }
@@ -705,9 +713,10 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
             gridControlInstance.CommandStack.Enabled = true;
             gridControlInstance.Paint += new PaintEventHandler(gridControlInstance_Paint);
             gridControlInstance.KeyDown += new KeyEventHandler(gridControlInstance_KeyDown);
-            // Both application events are subscribed once per grid, so with several panels their
-            // handlers run once per panel.
+            // RunCycleCompleted is subscribed once per grid, so with several panels its handler
+            // runs once per panel; ReconnectCompleted stays subscribed once.
             _bellatorApp.RunControllerObj.RunCycleCompleted += new EventHandler(RunControllerObj_RunCycleCompleted);
+            _bellatorApp.ReconnectCompleted -= new EventHandler(_bellatorApp_ReconnectCompleted);
             _bellatorApp.ReconnectCompleted += new EventHandler(_bellatorApp_ReconnectCompleted);
             gridControlInstance.RowsMoving += new GridRangeMovingEventHandler(gridControlInstance_RowsMoving);
             gridControlInstance.RowsMoved += new GridRangeMovedEventHandler(gridControlInstance_RowsMoved);
@@ -789,7 +798,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
                         BELLATORQualifier qualifierObj = BELLATORModel.Qualifiers.getQualifierObjectForQualifierID(qualifierID);
                         qualifierCollection.Add(qualifierObj);
                     }
-                    else
+                    else if (qualifierID != null && qualifierID.Trim() != "")
                     {
                         BELLATORLookUpQualifiers lookupQualifiers = lookUpQualToLookUpProps[qualifierID] as BELLATORLookUpQualifiers;
                         lookupQualifiers.Add(objLookUpQual);
@@ -1652,7 +1661,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
         /// <summary>
         /// Writes an edited or pasted value to the model. The text is converted from culture format
         /// and from the column's UOM to the value's own UOM. Nothing changes when the value does
-        /// not support override or is equal to the current value. Always returns true.
+        /// not support override or is equal to the current value. Returns false when the value
+        /// does not fit the data type.
         /// </summary>
         private bool changePropertyValue(GridControl gridControl, GridGroupPropertiesManager gridControlManager, int iRow, int iCol, string currentCellValue)
         {
@@ -1686,6 +1696,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
             if (siteGroupPropObj != null)
             {
                 IPropertyValue iPropValue = siteGroupPropObj as IPropertyValue;
+                if (!inputOutputValidation(iPropValue, controlValue))
+                    return false;
                 string formatType = groupRowHeaderCellInstance.GroupPropertyType;
 
                 BELLATORLookUpQualifier lkUp = BELLATORModel.LookUpQualifiers.GetLookUpQualifierForPropTypeAndQualifierID(headerQualifierID, formatType);

@@ -60,8 +60,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 		public static ResultComponentsWindow rsComponentsTrend;
 		/// <summary>
 		/// These flags ensure the selection-changed handler is subscribed at most once per
-		/// controller. After the first subscription, later window instances are not subscribed
-		/// again.
+		/// window instance. Each new window instance resets its flag and is subscribed again.
 		/// </summary>
 		private bool isRecordEventSet = false;
 		private bool isTrendEventSet = false;
@@ -557,8 +556,9 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
             gridControlInstance.ResizingColumns += new Syncfusion.Windows.Forms.Grid.GridResizingColumnsEventHandler(this.gridControlInstance_ResizingColumns);
 			gridControlInstance.Paint +=new PaintEventHandler(gridControlInstance_Paint);
             gridControlInstance.Model.ClipboardPaste += new Syncfusion.Windows.Forms.Grid.GridCutPasteEventHandler(Model_ClipboardPaste);
-			// Added once per grid, so a reconnect re-renders every grid once for each
-			// subscription.
+			// Any earlier subscription is removed first, so the handler stays subscribed once
+			// however many grids are built.
+			_bellatorApp.ReconnectCompleted -= new EventHandler(this._bellatorApp_ReconnectCompleted);
 			_bellatorApp.ReconnectCompleted += new EventHandler(this._bellatorApp_ReconnectCompleted);
 
             ContextMenu curMenu = new ContextMenu();
@@ -2098,6 +2098,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
         public void recordValue(object sender, EventArgs e)
         {
 			rsComponents = new ResultComponentsWindow(false);
+			isRecordEventSet = false;
 			MenuItem mitem = sender as MenuItem;
 			GridControl gridControlInstance = mitem.Parent.GetContextMenu().SourceControl as GridControl;
 			
@@ -2174,6 +2175,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
         public void trendValue(object sender, EventArgs e)
 		{
 			rsComponentsTrend = new ResultComponentsWindow(true);
+			isTrendEventSet = false;
             MenuItem mitem = sender as MenuItem;
             GridControl gridControlInstance = mitem.Parent.GetContextMenu().SourceControl as GridControl ;
 			

@@ -104,9 +104,8 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 		/// </summary>
 		private GridPersistanceUtil					_gutil                              = new GridPersistanceUtil();
 		/// <summary>
-		/// These guard against subscribing more than once. They are checked only against the window
-		/// created on the first call, so later windows created by recordValue/trendValue get no
-		/// handler.
+		/// These guard against subscribing more than once. recordValue/trendValue reset them for each
+		/// new window, so every window gets its handler.
 		/// </summary>
 		private bool								isRecordEventSet                    = false;
 		private bool								isTrendEventSet                     = false;
@@ -1526,6 +1525,8 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 			if(propertyValueObject != null)
 			{
 				IPropertyValue iPropertyValue	= propertyValueObject as IPropertyValue;
+				if(!inputOutputValidation(iPropertyValue, propValue))
+					return false;
 
 				string propUomID				= iPropertyValue.GetUOMID();
 
@@ -1585,8 +1586,6 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 				}
 			}
 
-			// Always returns true. The validating handler's cancel branch runs only if this
-			// changes.
 			return true;
 		}
 		private bool cascadeChangesToPropValues(GridControl gridControl, GridControlManager gridControlManager, int iRow, int iCol )
@@ -1638,10 +1637,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 					if((oldOverrideState != newOverrideState) && (modeID != "1"))
 					{
 						iPropertyValue.SetTrustedState("-1");
-						// The argument order here is (rowID, colID), the reverse of
-						// changePropertyValue's (colID, rowID). The same holds for the lookup and
-						// PopulateOverrides call below.
-						_bellatorApp.RemoveCascadedBindings(propertyValueObject, rowType, rowID, colID, true);
+						_bellatorApp.RemoveCascadedBindings(propertyValueObject, rowType, colID, rowID, true);
 						iPropertyValue.SetOverrideValue(iPropertyValue.GetActualPropertyValue());
 					}
 
@@ -1650,12 +1646,12 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 					//Display changes in tool tip
 					SetCellToolTipText(iPropertyValue, gridControl.Model[iRow, iCol], rowUIUOM);
 
-					object propObjTemp = BELLATORModel.GetPropertyObject(rowType, rowID, colID);
+					object propObjTemp = BELLATORModel.GetPropertyObject(rowType, colID, rowID);
 					if(propObjTemp != null)
 					{
 						IProperty compObjTemp = propObjTemp as IProperty;
 						string propID		= compObjTemp.GetID();
-						PopulateOverrides(iPropertyValue, propID, colID, modeID, propUomID);
+						PopulateOverrides(iPropertyValue, propID, rowID, modeID, propUomID);
 					}
 				}
 			}
@@ -2774,6 +2770,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 		public void recordValue( object sender, EventArgs e )
 		{
 			rsComponents				= new ResultComponentsWindow( false );
+			isRecordEventSet = false;
 			COR.MenuItem itmMenuItem	= sender as COR.MenuItem;
 
 			GridControl grid			= ( itmMenuItem.Parent.GetContextMenu() ).SourceControl as GridControl;
@@ -2871,6 +2868,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 			// Same as recordValue, except the window is opened in trend mode and its result is
 			// routed to the trend handler.
 			rsComponentsTrend = new ResultComponentsWindow( true );
+			isTrendEventSet = false;
 			COR.MenuItem itmMenuItem	= sender as COR.MenuItem;
 
 			GridControl grid			= ( itmMenuItem.Parent.GetContextMenu() ).SourceControl as GridControl;
@@ -3207,7 +3205,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 								if(iPropertyValue.GetEditableState() == false)
 								{
 									e.Handled = true;
-									// The break only leaves the inner column loop.
+									DeleteStatus = false;
 									break;
 								}
 							}				
