@@ -1070,17 +1070,6 @@ namespace Valnoria.LightRidge.PEAdvisor
                             isEVV = true;
                         }
                     }
-                    else
-                    {
-                        pnlTxtCond1.Visible = true;
-                        pnlEVV1.Visible = false;
-                        pnlTxtCond2.Visible = true;
-                        pnlEVV2.Visible = false;
-                        pnlTxtComd3.Visible = true;
-                        pnlEVV3.Visible = false;
-                        
-                        isEVV = false;
-                    }
                 }
 
                 // Aggregate mappings read values by the grid record's ID, while other mappings go
