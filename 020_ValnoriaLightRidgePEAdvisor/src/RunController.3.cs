@@ -203,6 +203,8 @@ namespace Valnoria.LightRidge.PEAdvisor
                 {
                     BELLATORFormula formula = formulas[i];
                     // Historian tag formulas are left to the extraction passes.
+                    if (formula.SourceCollectionName == null)
+                        continue;
                     if (formula.SourceCollectionName.Trim() == typeof(BELLATORHistData).ToString())
                         continue;
                     BELLATORFormulaParams fParams = formula.Params;
@@ -428,9 +430,10 @@ namespace Valnoria.LightRidge.PEAdvisor
                             }
                             catch (Exception e)
                             {
-                                // A failed calculation leaves an empty result, which is still
-                                // converted, stored and filtered below.
-                                result = "";
+                                // A failed calculation is logged and the formula is skipped, so
+                                // the tag keeps its current value.
+                                Logger.LogMessage(typeof(RunController), "InitiatePostExtraction :" + e.Message + " : " + formula.ID, Logger.Level.ERROR);
+                                continue;
                             }
                             if (formula.SourceCollectionName.Trim() == typeof(BELLATORHistData).ToString())
                             {
