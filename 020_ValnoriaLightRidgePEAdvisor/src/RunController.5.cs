@@ -554,6 +554,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                     }
                     catch { }
 
+                    propVal.RunID = _runTrendID;
                     propVal.PropertyValue = qualVal.PropertyValue;
                     propVal.SiteComponentPropertyID = qualVal.SiteComponentPropID;
                     propVal.SiteComponentPropertyValueID = qualVal.SiteGroupPropertyQualifierValueID;
