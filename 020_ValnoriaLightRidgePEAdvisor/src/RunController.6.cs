@@ -346,7 +346,10 @@ namespace Valnoria.LightRidge.PEAdvisor
 							BELLATORModel.RebuildWaterModel = false; // clear the request
 							_app.StartExecutionEngine();
 						}
-						catch{};
+						catch(Exception ex)
+						{
+							Logger.LogMessage(typeof(RunController), "timer_tick :" + ex.Message, Logger.Level.RUNTIME);
+						};
 					}else
 					{
 						Logger.LogMessage(" Alex - After EndRunCycle call in timer_Tick ", Logger.Level.RUNTIME );
@@ -591,7 +594,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 									} 
 									else 
 									{
-										histData.InterfaceValue = histData.AverageValueForPeriodEntered;
+										histData.InterfaceValue = valueToBeSaved;
 									}
 								} 
 								else 
