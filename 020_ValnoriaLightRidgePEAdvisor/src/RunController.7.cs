@@ -676,9 +676,8 @@ namespace Valnoria.LightRidge.PEAdvisor
                     histTag = histData.HistTag;
                     BELLATORHistData histVar = BELLATORModel.HistDatas.GetHistDataFromHistTagUID(histData.HistTagUID);
                     serverName = histData.ServerID;
-                    // Formatting and then reparsing the current time drops sub-second precision,
-                    // and it depends on the process culture to read month-first dates.
-                    dtEndDate = Convert.ToDateTime(DateTime.Now.ToString("MM-dd-yyyy HH:mm:ss", SymConverter.Culture));
+                    // Formatting and then reparsing the current time drops sub-second precision.
+                    dtEndDate = DateTime.ParseExact(DateTime.Now.ToString("MM-dd-yyyy HH:mm:ss", SymConverter.Culture), "MM-dd-yyyy HH:mm:ss", SymConverter.Culture);
 
                     if (histData.ModeID == modePermission)
                     {
@@ -857,8 +856,8 @@ namespace Valnoria.LightRidge.PEAdvisor
                 succeded = false;
 			}
 
-            // This block runs even when rMsg is null, and in that case reading its times throws.
-            if (_bellatorOptions.UseTemplateOverrides)
+            // This block runs only when a run message was created.
+            if (rMsg != null && _bellatorOptions.UseTemplateOverrides)
             {
                 ProcessTuningOverrides(rMsg.StartTime, rMsg.EndTime, _app.LoggedUser);
             }
