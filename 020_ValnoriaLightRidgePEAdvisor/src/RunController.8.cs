@@ -168,8 +168,11 @@ namespace Valnoria.LightRidge.PEAdvisor
 							_bellatorSavedSets = _app.LoadedOffLineHistorianAssemblies[_app.TUNNING].GetSavedSets();
 							// The list is sorted by StartTime so that the counter walks the saved
 							// sets in time order across later runs.
-							_bellatorSavedSets.SortColumn = "StartTime";
-							_bellatorSavedSets.Sort();
+							if(_bellatorSavedSets != null)
+							{
+								_bellatorSavedSets.SortColumn = "StartTime";
+								_bellatorSavedSets.Sort();
+							}
 							// The counter restarts at 0 whenever there is no previous message, so
 							// a new auto run always begins with the earliest set.
 							_tuningRunCounter = 0;
@@ -237,8 +240,11 @@ namespace Valnoria.LightRidge.PEAdvisor
 						if (_app.LoadedOffLineHistorianAssemblies.ContainsKey(_app.OFFLINE) == true)
 						{
 							_bellatorSavedSets = _app.LoadedOffLineHistorianAssemblies[_app.OFFLINE].GetSavedSets();
-							_bellatorSavedSets.SortColumn = "StartTime";
-							_bellatorSavedSets.Sort();
+							if(_bellatorSavedSets != null)
+							{
+								_bellatorSavedSets.SortColumn = "StartTime";
+								_bellatorSavedSets.Sort();
+							}
 							_offlineRunCounter = 0;
 							if(_bellatorSavedSets != null)
 							{
@@ -366,11 +372,11 @@ namespace Valnoria.LightRidge.PEAdvisor
 							{
 								if(_bellatorSavedSets.Count > 0)
 								{
-									// The upper bound here is the index picked on the previous
-									// run, not the set count. Each pick therefore depends on the
-									// last one. The saved sets are reloaded from the tuning
+									// The upper bound here is the set count, as on the first run,
+									// so each pick is independent of the last one. The saved sets
+									// are reloaded from the tuning
 									// historian on every run.
-									_tuningRandomIndex=_bellatorSavedSets.Count - _tuningRandomCounter.Next(1, _tuningRandomIndex);
+									_tuningRandomIndex=_bellatorSavedSets.Count - _tuningRandomCounter.Next(1, _bellatorSavedSets.Count);
 									BELLATORHistSavedSet tmpSet = _bellatorSavedSets[_tuningRandomIndex];
 									foreach(IHistorian tmpHist in _app.LoadedOffLineHistorianAssemblies.Values)
 									{
@@ -429,10 +435,10 @@ namespace Valnoria.LightRidge.PEAdvisor
 							{
 								if(_bellatorSavedSets.Count > 0)
 								{
-									// The upper bound is the index picked on the previous run, as
+									// The upper bound is the set count, as
 									// in the tuning branch. The saved sets are reloaded from the
 									// offline historian before the pick.
-									_offlineRandomIndex=_bellatorSavedSets.Count - _offlineRandomCounter.Next(1, _offlineRandomIndex);
+									_offlineRandomIndex=_bellatorSavedSets.Count - _offlineRandomCounter.Next(1, _bellatorSavedSets.Count);
 									BELLATORHistSavedSet tmpSet = _bellatorSavedSets[_offlineRandomIndex];
 									foreach(IHistorian tmpHist in _app.LoadedOffLineHistorianAssemblies.Values)
 									{
@@ -484,7 +490,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 							startTime = endTime.Subtract(dataWindowSpan);
 							string tmpTime1 = prevRunMsg.StartTime;
 							string tmpTime2 = startTime.ToString("MM-dd-yyyy HH:mm:ss");
-							int time3 = (int.Parse(tmpTime1) - int.Parse(tmpTime2)) / timeIncrementSpan.Minutes;
+							int time3 = (int)((DateTime.Parse(tmpTime1, SymConverter.Culture) - DateTime.Parse(tmpTime2, SymConverter.Culture)).TotalMinutes / timeIncrementSpan.TotalMinutes);
 							time3 = time3 - timeIncrementSpan.Minutes;
 							int time4 = time3 * timeIncrementSpan.Minutes;
 							TimeSpan ts = new TimeSpan(0, time4, 0);
