@@ -53,12 +53,12 @@ namespace Valnoria.LightRidge.PEAdvisor
 							{
 								if (runMsg.RunType!=RunTypeEnum.SINGLE_RUN_ENTERED_WINDOW)
 								{
-									if (timeLeft.Minutes>_runControlSet.DataWindowObj.DataWindowSize)
+									if (timeLeft.TotalMinutes>_runControlSet.DataWindowObj.DataWindowSize)
 									{
 										System.TimeSpan rst = _runControlSet.GetTimeIncrementSpan();
 										System.TimeSpan dws = _runControlSet.GetDataWindowSpan();
-										int tsm = timeLeft.Minutes/rst.Minutes - 1;
-										System.TimeSpan ts = new TimeSpan(0,tsm,0);
+										int tsm = (int)(timeLeft.TotalMinutes/rst.TotalMinutes) - 1;
+										System.TimeSpan ts = new TimeSpan(rst.Ticks*tsm);
 										DateTime dn = DateTime.Parse(runMsg.StartTime,SymConverter.Culture);
 										dn = dn.Add(ts);
 										DateTime dt = dn.Add(dws);
@@ -107,11 +107,11 @@ namespace Valnoria.LightRidge.PEAdvisor
 							//Auto-skipping
 							if (_runControlSet.DataWindowObj.DataWindowUnits == "Min")
 							{
-								if (timeLeft.Minutes>rst.Minutes)
+								if (timeLeft.TotalMinutes>rst.TotalMinutes)
 								{
 									Logger.LogMessage(" Alex : Run Time Skipping Test 1: ts.Minutes " + timeLeft.Minutes.ToString(),Logger.Level.INFO); // To know if the run is skipping due to time lag.
-									int tsm = timeLeft.Minutes/rst.Minutes - 1;
-									System.TimeSpan ts = new TimeSpan(0,tsm,0);
+									int tsm = (int)(timeLeft.TotalMinutes/rst.TotalMinutes) - 1;
+									System.TimeSpan ts = new TimeSpan(rst.Ticks*tsm);
 									DateTime dn = DateTime.Parse(runMsg.StartTime,SymConverter.Culture);
 									dn = dn.Add(ts);
 									DateTime dt = dn.Add(dws);
