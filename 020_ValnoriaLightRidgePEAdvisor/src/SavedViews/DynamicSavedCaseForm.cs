@@ -299,8 +299,9 @@ namespace Valnoria.LightRidge.PEAdvisor.SavedViews
                             siteComponentProperty.PropertyID = dynProperty.PropertyID;
                             siteComponentProperty.IsTracked = dynProperty.IsTracked;
                             siteComponentProperty.IsTrended = dynProperty.IsTrended;
-                            // Nested properties are not given EffectivePlantTime here. Only
-                            // standalone properties copy it.
+                            // Nested properties copy EffectivePlantTime, as standalone
+                            // properties do.
+                            siteComponentProperty.EffectivePlantTime = dynProperty.EffectivePlantTime;
                             siteComponentProperty.IsDynamic = true;
                             siteComponentProperty.ObjectState = DBOperation.Add;
 
