@@ -771,7 +771,7 @@ namespace Valnoria.LightRidge.PEAdvisor.SavedViews
             BarItem objItems = sender as BarItem;
             if (objItems.ID == "MP")
             {
-                BELLATORSiteComponent objSiteComponents = (BELLATORSiteComponent)gridSiteComponent.CurrencyManager.Current;
+                BELLATORDynamicSiteComponent objSiteComponents = gridSiteComponent.CurrencyManager.Current as BELLATORDynamicSiteComponent;
                 BELLATORMasterProperties bellatorMasterProperties = new BELLATORMasterProperties();
 
                 // If the component Type is null then don't allow to select the masterproperties.
@@ -783,9 +783,11 @@ namespace Valnoria.LightRidge.PEAdvisor.SavedViews
                         {
                             // Quotes are doubled by EscapeSqlValue, because the component type is
                             // placed inside SQL string literals.
-                            _app.DBManagerObj.PopulateCollection(bellatorMasterProperties, " WHERE ComponentTypeID ='" + EscapeSqlValue(objSiteComponents.MasterComponentType) + "'" + " AND PropertyID NOT IN(SELECT PropertyID FROM SiteComponentProperties WHERE ComponentID = '" + EscapeSqlValue(objSiteComponents.MasterComponentType) + "')");
+                            _app.DBManagerObj.PopulateCollection(bellatorMasterProperties, " WHERE ComponentTypeID ='" + EscapeSqlValue(objSiteComponents.MasterComponentType) + "'" + " AND PropertyID NOT IN(SELECT PropertyID FROM SiteComponentProperties WHERE ComponentID = '" + EscapeSqlValue(objSiteComponents.SiteComponentID) + "' AND PropertyID IS NOT NULL)");
                         }
                 }
+                if (objSiteComponents == null)
+                    return;
                 AddMasterProperties lmpfrmObj = new AddMasterProperties(bellatorMasterProperties, objSiteComponents.SiteComponentID);
                 lmpfrmObj.ShowDialog(this);
 
@@ -794,7 +796,9 @@ namespace Valnoria.LightRidge.PEAdvisor.SavedViews
                     BaseObject baseObj = (BaseObject)lmpObj;
                     if (baseObj.IsSelected)
                     {
-                        objSiteComponents.Properties.Add(ConverMaterPropToSiteCompProp(lmpObj));
+                        BELLATORDynamicSiteComponentProperty newProperty = ConverMaterPropToSiteCompProp(lmpObj);
+                        newProperty.ComponentID = objSiteComponents.SiteComponentID;
+                        _siteCompProperties.Add(newProperty);
                        
                     }
                 }
@@ -1014,11 +1018,15 @@ namespace Valnoria.LightRidge.PEAdvisor.SavedViews
                         string sSiteCompPropID = objCompProp.PropertyID;
 
                         BELLATORDynamicSiteComponentPropertyValues objPropVal = new BELLATORDynamicSiteComponentPropertyValues();
-                        BELLATORDynamicSiteComponentGroupProperties objGroupProp = null;
+                        BELLATORDynamicSiteComponentGroupProperties objGroupProp = new BELLATORDynamicSiteComponentGroupProperties();
+                        foreach (BELLATORDynamicSiteComponentGroupProperty grpObj in _siteCompGroupedProperties)
+                        {
+                            if (grpObj.SiteComponentPropID == sPropID)
+                                objGroupProp.Add(grpObj);
+                        }
                         ArrayList childRecordsPropVal = new ArrayList();
-                        // Child value rows are collected only when the current element is not a
-                        // plain record.
-                        if (e.TableControl.Table.CurrentRecord.Kind != Syncfusion.Grouping.DisplayElementKind.Record)
+                        // Child value rows are collected from the current record.
+                        if (e.TableControl.Table.CurrentRecord.Kind == Syncfusion.Grouping.DisplayElementKind.Record)
                         {
                             childRecordsPropVal = GetChildRecords(e, "PropertyValues");
                         }
@@ -1158,7 +1166,7 @@ namespace Valnoria.LightRidge.PEAdvisor.SavedViews
                         {
                             return;
                         }
-                        if (e.TableControl.Table.CurrentRecord.Kind != Syncfusion.Grouping.DisplayElementKind.Record)
+                        if (e.TableControl.Table.CurrentRecord.Kind == Syncfusion.Grouping.DisplayElementKind.Record)
                         {
                             if (e.TableControl.Table.CurrentRecord.NestedTables["Properties"].ChildTable.Records.Count > 0)
                             {
@@ -1543,7 +1551,10 @@ namespace Valnoria.LightRidge.PEAdvisor.SavedViews
 					BELLATORDynamicSiteComponent dynamicComponent = item as BELLATORDynamicSiteComponent;
 					if (dynamicComponent.ObjectState != Valnoria.Globals.Enums.DBOperation.Delete)
 					{
-						BELLATORSiteComponent siteComponent = new BELLATORSiteComponent();
+						BELLATORSiteComponent siteComponent = BELLATORModel.SiteComponentsObj.GetSiteComponentByID(dynamicComponent.SiteComponentID);
+						bool isNewComponent = siteComponent == null;
+						if (isNewComponent)
+							siteComponent = new BELLATORSiteComponent();
 						siteComponent.SiteComponentID = dynamicComponent.SiteComponentID;
 						siteComponent.Name = dynamicComponent.Name;
 						siteComponent.MasterComponentType = dynamicComponent.MasterComponentType;
@@ -1553,8 +1564,11 @@ namespace Valnoria.LightRidge.PEAdvisor.SavedViews
 						siteComponent.EffectivePlantTime = dynamicComponent.EffectivePlantTime;
 						siteComponent.IsDynamic = true;
 						siteComponent.ObjectState = Valnoria.Globals.Enums.DBOperation.None;
-						BELLATORModel.SiteComponentsObj.Add(siteComponent);
-						BELLATORDynamicModel.DynamicSiteComponents.Add(dynamicComponent);
+						if (isNewComponent)
+						{
+							BELLATORModel.SiteComponentsObj.Add(siteComponent);
+							BELLATORDynamicModel.DynamicSiteComponents.Add(dynamicComponent);
+						}
 					}
 					else
 					{
@@ -1592,7 +1606,22 @@ namespace Valnoria.LightRidge.PEAdvisor.SavedViews
 				foreach (object item in changedProperties)
 				{
 					BELLATORDynamicSiteComponentProperty dynamicProperty = item as BELLATORDynamicSiteComponentProperty;
-					BELLATORSiteComponentProperty siteCompProperty = new BELLATORSiteComponentProperty();
+					BELLATORSiteComponentProperty existingProperty = null;
+					foreach (BELLATORSiteComponentProperty modelProperty in BELLATORModel.SiteComponentPropertiesObj)
+					{
+						if (modelProperty.ID == dynamicProperty.ID)
+						{
+							existingProperty = modelProperty;
+							break;
+						}
+					}
+					if (dynamicProperty.ObjectState == Valnoria.Globals.Enums.DBOperation.Delete)
+					{
+						if (existingProperty != null)
+							BELLATORModel.SiteComponentPropertiesObj.Remove(existingProperty);
+						continue;
+					}
+					BELLATORSiteComponentProperty siteCompProperty = existingProperty != null ? existingProperty : new BELLATORSiteComponentProperty();
 					siteCompProperty.ID = dynamicProperty.ID;
 					siteCompProperty.Name = dynamicProperty.Name;
 					siteCompProperty.Description = dynamicProperty.Description;
@@ -1607,7 +1636,8 @@ namespace Valnoria.LightRidge.PEAdvisor.SavedViews
 					siteCompProperty.EffectivePlantTime = dynamicProperty.EffectivePlantTime;
 					siteCompProperty.IsDynamic = true;
 					siteCompProperty.ObjectState = Valnoria.Globals.Enums.DBOperation.None;
-					BELLATORModel.SiteComponentPropertiesObj.Add(siteCompProperty);
+					if (existingProperty == null)
+						BELLATORModel.SiteComponentPropertiesObj.Add(siteCompProperty);
 				}
 				isDataSaved = true;
 			}
@@ -2376,7 +2406,7 @@ namespace Valnoria.LightRidge.PEAdvisor.SavedViews
 		{
 			string ptype = e.Record.GetValue("Type") == null ? "" : e.Record.GetValue("Type").ToString();
 			// Types other than "0", "1", "2" and "" keep their grouped properties table collapsed.
-			if (ptype != "0" && ptype != "1" && ptype !="2" && ptype != "")
+			if (ptype != "0" && ptype != "1" && ptype !="2" && ptype != "" && e.Record.GetRecord().NestedTables["GroupedProperties"] != null)
 				e.Record.GetRecord().NestedTables["GroupedProperties"].IsExpanded = false;
 			
 		}
