@@ -295,15 +295,16 @@ namespace Valnoria.LightRidge.PEAdvisor.SavedViews
 			Cursor.Current = Cursors.WaitCursor;
 			Cursor.Show();				
 
-			// A case this user has already opened is skipped entirely: nothing is applied and no
-			// new map row is written. The wait cursor set above stays in place on this path
-			// because the Hide call at the end is never reached.
+			// A case this user has already opened is applied again, but no new map row is written
+			// for it unless the open history is cleared below.
+			bool alreadyOpened = false;
 			foreach(BELLATORSavedCaseUserMap savedCaseUserMap in _savedCaseUserMaps)
 			{
 				if (savedCaseUserMap.SavedCaseID == caseID && 
 					savedCaseUserMap.CaseOpenedByUserID == _bellatorApp.DBManagerObj.AccessControlModel.UserID)
 				{
-					return;
+					alreadyOpened = true;
+					break;
 				}
 			}
 
@@ -521,16 +522,20 @@ namespace Valnoria.LightRidge.PEAdvisor.SavedViews
 			if (SelectedCase.Compare1 && SelectedCase.Reference && SelectedCase.Compare2)
 			{
 				_bellatorApp.DBManagerObj.ExecuteBatchDelete(_savedCaseUserMaps);
+				alreadyOpened = false;
 			}
 			#endregion
 
-			// Recording the open is what later blocks the owner from deleting the case and makes a
-			// second open by the same user a no-op.
-			BELLATORSavedCaseUserMap userMap = new BELLATORSavedCaseUserMap();
-			userMap.SavedCaseID = caseID;
-			userMap.CaseOpenedByUserID = _bellatorApp.DBManagerObj.AccessControlModel.UserID;
-			userMap.ObjectState = Valnoria.Globals.Enums.DBOperation.Add;
-			_bellatorApp.DBManagerObj.CommitObject(userMap);
+			// Recording the open is what later blocks the owner from deleting the case; a second
+			// open by the same user writes no extra row.
+			if (!alreadyOpened)
+			{
+				BELLATORSavedCaseUserMap userMap = new BELLATORSavedCaseUserMap();
+				userMap.SavedCaseID = caseID;
+				userMap.CaseOpenedByUserID = _bellatorApp.DBManagerObj.AccessControlModel.UserID;
+				userMap.ObjectState = Valnoria.Globals.Enums.DBOperation.Add;
+				_bellatorApp.DBManagerObj.CommitObject(userMap);
+			}
 
 			Logger.LogMessage("Open Case End Time:" + DateTime.Now.ToString("MM-dd-yyyy HH:mm:ss", SymConverter.Culture), Logger.Level.INFO);
 
