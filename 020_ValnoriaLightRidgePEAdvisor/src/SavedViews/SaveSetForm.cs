@@ -367,7 +367,10 @@ namespace Valnoria.LightRidge.PEAdvisor.SavedViews
 				{
 					DialogResult ovrWrite = MessageBox.Show(this,"Saved Case already exists? Do you want to overwrite?","Question",MessageBoxButtons.YesNo,MessageBoxIcon.Question);
 					if(ovrWrite==DialogResult.No)
+					{
+						this.DialogResult = DialogResult.None;
 						return;
+					}
 					saveSet.ObjectState = Valnoria.Globals.Enums.DBOperation.Delete;
 					_bellatorApp.DBManagerObj.CommitObject(saveSet);
 				}
