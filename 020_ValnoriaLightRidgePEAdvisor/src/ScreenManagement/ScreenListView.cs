@@ -1732,7 +1732,7 @@ namespace Valnoria.LightRidge.PEAdvisor.ScreenManagement
                 case "ExcelView":
                     BELLATORExcelView excelView = listItem.ListItemObject as BELLATORExcelView;
                     BELLATORChart chart = BELLATORModel.ChildModel.ExcelCharts.GetChartFromID(excelView.ViewID);
-                    Name = chart.DisplayName;
+                    Name = chart != null ? chart.DisplayName : trvNode.Text;
                     break;
                 case "UnifiedView":
                     BELLATORUnifiedViewSearchCrtiteria unifiedView = listItem.ListItemObject as BELLATORUnifiedViewSearchCrtiteria;
@@ -2411,14 +2411,14 @@ namespace Valnoria.LightRidge.PEAdvisor.ScreenManagement
 
         /// <summary>
         /// Sharing is set on the selected node's group level ID. An unfiled view gives a null level
-        /// here.
+        /// here, so its own view ID is used instead.
         /// </summary>
         private void mnuPublishToOtherUsers_Click(object sender, System.EventArgs e)
         {
             TreeNode selectedNode = trvSearchLevels.SelectedNode;
             BELLATORSearchGroupLevel grpLevel = GetLevel(selectedNode);
             
-            Valnoria.LightRidge.PEAdvisor.SharingPermissions.ViewSharingForm viewSharingForm = new Valnoria.LightRidge.PEAdvisor.SharingPermissions.ViewSharingForm(grpLevel.LevelID);
+            Valnoria.LightRidge.PEAdvisor.SharingPermissions.ViewSharingForm viewSharingForm = new Valnoria.LightRidge.PEAdvisor.SharingPermissions.ViewSharingForm(grpLevel != null ? grpLevel.LevelID : GetID(selectedNode));
             viewSharingForm.ShowDialog();
         }
 
