@@ -159,6 +159,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 		public BELLATORAggregates PopulateAggregates(string searchID)
 		{
 			BELLATORSearchCriteriaAggregateItems aggregateItemCollection   = _bellatorSearchCriteriaAggregateItems.FilterAggregateItemsBySearchCriteriaID(searchID);
+			BELLATORSearchCriteriaItemProperties searchItemProperties = _bellatorSearchCriteriaItemProperties.FilterItemsBySearchCriteriaID(searchID);
 			
 			BELLATORAggregates  resultAggregateCollection = new BELLATORAggregates();
 			
@@ -174,11 +175,10 @@ namespace Valnoria.LightRidge.PEAdvisor
 					
 					foreach(BELLATORAggregateProperty aggregateProperty in master_AggregateProperties)
 					{
-						// Unlike PopulateSiteComponents, this loop runs over every criteria item
-						// property and not only those for searchID. An aggregate property
-						// therefore picks up the UIUomID of the last matching criteria property
-						// from any search.
-						foreach(BELLATORSearchCriteriaItemProperty siteProps in _bellatorSearchCriteriaItemProperties)
+						// Like PopulateSiteComponents, this loop runs only over the criteria item
+						// properties for searchID. An aggregate property therefore picks up the
+						// UIUomID of the last matching criteria property of that search.
+						foreach(BELLATORSearchCriteriaItemProperty siteProps in searchItemProperties)
 						{
 							if(aggregateProperty.MasterPropertyID == siteProps.ItemPropertyID)
 							{
