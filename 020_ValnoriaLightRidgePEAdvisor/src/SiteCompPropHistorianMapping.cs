@@ -1964,8 +1964,9 @@ namespace Valnoria.LightRidge.PEAdvisor
                     BELLATORPlantItemProperty bellatorPlantItem = gridComponentProperties.Table.Records[i].GetData() as BELLATORPlantItemProperty;
                     if (bellatorHistpropMap.SiteComponentPropID.ToString(SymConverter.Culture) == bellatorPlantItem.ID)
                     {
-                        gridComponentProperties.TableControl.CurrentCell.Activate(i, 0);
-                        gridComponentProperties.TableModel.Selections.SelectRange(GridRangeInfo.Row(i), false);
+                        int rowIndex = gridComponentProperties.Table.DisplayElements.IndexOf(gridComponentProperties.Table.Records[i]);
+                        gridComponentProperties.TableControl.CurrentCell.Activate(rowIndex, 0);
+                        gridComponentProperties.TableModel.Selections.SelectRange(GridRangeInfo.Row(rowIndex), false);
                         gridComponentProperties.Table.Records[i].SetCurrent();
                         gridComponentProperties.Refresh();
                         break;
@@ -1977,8 +1978,9 @@ namespace Valnoria.LightRidge.PEAdvisor
                     BELLATORHistData lhd = gridHistTags.Table.Records[j].GetData() as BELLATORHistData;
                     if (bellatorHistpropMap.HistPropID == lhd.HistTagUID)
                     {
-                        gridHistTags.TableControl.CurrentCell.Activate(j, 0);
-                        gridHistTags.TableModel.Selections.SelectRange(GridRangeInfo.Row(j), false);
+                        int rowIndex = gridHistTags.Table.DisplayElements.IndexOf(gridHistTags.Table.Records[j]);
+                        gridHistTags.TableControl.CurrentCell.Activate(rowIndex, 0);
+                        gridHistTags.TableModel.Selections.SelectRange(GridRangeInfo.Row(rowIndex), false);
                         gridHistTags.Table.Records[j].SetCurrent();
                         gridHistTags.Refresh();
                         break;
@@ -2025,7 +2027,7 @@ namespace Valnoria.LightRidge.PEAdvisor
         /// when no dynamic object with the same MappingId exists and updated otherwise. Static
         /// mappings are checked against access rights, update tag importance and value derivation,
         /// and are then committed. A "saved" or "nothing saved" message is shown at the end, and
-        /// any exception is only logged at debug level.
+        /// any exception is logged and shown to the user.
         /// </summary>
         public void Save()
         {
@@ -2034,12 +2036,13 @@ namespace Valnoria.LightRidge.PEAdvisor
                 bool saved = false;
                 // histPropMappings is null until a tree node that carries a property or a
                 // component has been selected. Calling Save before that reaches the catch block
-                // below and only writes a log entry.
+                // below, which logs the error and shows it to the user.
                 if (histPropMappings.GetChanges().Count != 0)
                 {
                     BELLATORHistPropCompPropMappings bellatorChangedHistMap = null;
                     bellatorChangedHistMap = histPropMappings.GetChanges() as BELLATORHistPropCompPropMappings;
                     BELLATORHistPropCompPropMappings bellatorHistMaps = new BELLATORHistPropCompPropMappings();
+                    BELLATORHistPropCompPropMappings allowedHistMaps = new BELLATORHistPropCompPropMappings();
                     BELLATORDynamicHistPropCompPropMappings bellatorDynamicHistMaps = new BELLATORDynamicHistPropCompPropMappings();
                     foreach (BELLATORHistPropCompPropMapping bellatorChangedHistMapObj in bellatorChangedHistMap)
                     {
@@ -2078,10 +2081,8 @@ namespace Valnoria.LightRidge.PEAdvisor
                             }
                         }
                     }
-                    // Only static mappings go through this loop. The dynamic collection is
-                    // committed inside it, together with the static one, once for every static
-                    // mapping that passes the access check. If there are no static changes, the
-                    // dynamic collection is never committed here.
+                    // Only static mappings go through this loop. Those that pass the access check
+                    // are gathered and committed after it, together with the dynamic collection.
                     if (bellatorHistMaps.Count > 0)
                     {
                         for (int j = 0; j < bellatorHistMaps.Count; j++)
@@ -2197,8 +2198,8 @@ namespace Valnoria.LightRidge.PEAdvisor
                                     // derivation "2" when the tag has neither a formula nor a
                                     // custom formula, and "3" otherwise. Its Direction is set to
                                     // "1". Mode "2" and mode "3" siblings whose Direction is not
-                                    // "2" get "11" and "22". Only lhsv1 is committed here; the
-                                    // siblings are changed in memory only.
+                                    // "2" get "11" and "22". lhsv1 and those siblings are
+                                    // committed here.
                                     lrrscp.HistTagID = histMap.HistPropID;
                                     foreach (BELLATORSiteComponentPropertyValue lhsv1 in bellatorSiteCompPropertyValS)
                                     {
@@ -2245,6 +2246,11 @@ namespace Valnoria.LightRidge.PEAdvisor
                                                     }
                                                 }
                                                 _lrrapp.DBManagerObj.CommitObject(lhsv1);
+                                                foreach (BELLATORSiteComponentPropertyValue lhsvSibling in bellatorSiteCompPropertyValS)
+                                                {
+                                                    if (lhsvSibling.Direction != "2" && (lhsvSibling.ModeID == "2" || lhsvSibling.ModeID == "3"))
+                                                        _lrrapp.DBManagerObj.CommitObject(lhsvSibling);
+                                                }
                                                 break;
                                             }
                                         }
@@ -2412,11 +2418,17 @@ namespace Valnoria.LightRidge.PEAdvisor
                                         histMap.LookUpPropertiesID = "";
                                     }
                                 }
-                                _lrrapp.DBManagerObj.CommitCollection(bellatorHistMaps);
-                                _lrrapp.DBManagerObj.CommitCollection(bellatorDynamicHistMaps);
+                                allowedHistMaps.Add(histMap);
                                 saved = true;
                             }
                         }
+                    }
+                    if (allowedHistMaps.Count > 0)
+                        _lrrapp.DBManagerObj.CommitCollection(allowedHistMaps);
+                    if (bellatorDynamicHistMaps.Count > 0)
+                    {
+                        _lrrapp.DBManagerObj.CommitCollection(bellatorDynamicHistMaps);
+                        saved = true;
                     }
                 }
                 if (saved)
@@ -2443,6 +2455,7 @@ namespace Valnoria.LightRidge.PEAdvisor
             catch (Exception ex)
             {
                 Logger.LogMessage(this.GetType(), "Save:"+ex.Message, Valnoria.Utils.MessageLogger.Logger.Level.DEBUG);
+                MessageBox.Show(this, ex.Message);
             }                           
         }
 
@@ -2631,7 +2644,10 @@ namespace Valnoria.LightRidge.PEAdvisor
 
         public void Delete()
         {
+            _isDeletePress = true;
             SyncGridUtilities.DeleteRecords(gridComponentHistMapping);
+            _isDeletePress = false;
+            _isRecordeDel = false;
         }
 
         public void ArrangeColumns()
@@ -3226,7 +3242,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 
         /// <summary>
         /// Remembers that Delete was pressed, so the record-deleting handler asks for confirmation
-        /// only for keyboard deletes.
+        /// for keyboard deletes.
         /// </summary>
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
@@ -3242,8 +3258,9 @@ namespace Valnoria.LightRidge.PEAdvisor
 
         /// <summary>
         /// A keyboard delete asks once and remembers the answer. Later deleting events in the same
-        /// operation reuse it, so a multi-row delete is confirmed once. A delete that does not
-        /// start from the key uses the last answer given, and cancels if the user said No.
+        /// operation reuse it, so a multi-row delete is confirmed once. The toolbar Delete command
+        /// asks the same way. Any other delete uses the last answer given, and cancels if the user
+        /// said No.
         /// </summary>
         private void gridComponentHistMapping_RecordDeleting(object sender, RecordEventArgs e)
         {
