@@ -267,9 +267,11 @@ namespace Valnoria.LightRidge.PEAdvisor
 							// Single quotes are doubled because the component type is placed
 							// directly inside the SQL literal.
 							string componentType = equipment.MasterComponentType.Replace("'", "''");
-							_app.DBManagerObj.PopulateCollection(bellatorMasterProperty, " WHERE ComponentTypeID ='" + componentType+ "' AND PropertyID NOT IN(SELECT PropertyID FROM SiteComponentProperties WHERE ComponentID = '"+ componentType+"')");
+							_app.DBManagerObj.PopulateCollection(bellatorMasterProperty, " WHERE ComponentTypeID ='" + componentType+ "' AND PropertyID NOT IN(SELECT PropertyID FROM SiteComponentProperties WHERE ComponentID = '"+ equipment.SiteComponentID+"' AND PropertyID IS NOT NULL)");
 						}
 				}
+				if (equipment == null)
+					return;
 				AddMasterProperties am = new AddMasterProperties(bellatorMasterProperty,equipment.SiteComponentID);
 				am.ShowDialog(this);
 
