@@ -122,6 +122,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 					}
 				}
 			}
+			bool result=true;
 			foreach(BELLATORSiteComponentProperty scp in DeletedSCProperties)
 			{
 				BELLATORAggregateProperties Aggregateprops=BELLATORModel.AggregatePropertiesObj.FilterPropertiesByMasterProperty(scp.PropertyID);
@@ -134,10 +135,10 @@ namespace Valnoria.LightRidge.PEAdvisor
 				}
 				else
 				{
-					return false;
+					result=false;
 				}
 			}
-			return true;
+			return result;
 		}
 		#region "Grid Control Events"		
 		private void barShowProperties_Click(object sender, System.EventArgs e)
