@@ -552,7 +552,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 						}
 					}
 				}
-				else
+				else if(siteCompPropValue.FormulaObj!=null)
 				{
 					// A new formula marks the value as Derivation "5" in two cases: mode "1" whose
 					// tag has no historical data, or any other mode with Direction "1" or "3".
