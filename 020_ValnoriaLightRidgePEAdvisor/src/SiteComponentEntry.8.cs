@@ -207,9 +207,10 @@ namespace Valnoria.LightRidge.PEAdvisor
 		private void ChildTableDescriptor_GroupExpanding(object sender, Syncfusion.Grouping.GroupEventArgs e)
 		{
 			GridChildTable gridTableDescriptor1 = e.Group as GridChildTable;
-			// Grouped child tables open only under a parent record of Type "1". GetValue returning
-			// null would throw here.
-			string type = gridTableDescriptor1.ParentNestedTable.ParentRecord.GetValue("Type").ToString() ;
+			// Grouped child tables open only under a parent record of Type "1". A null Type
+			// counts as empty.
+			object typeValue = gridTableDescriptor1.ParentNestedTable.ParentRecord.GetValue("Type");
+			string type = typeValue == null ? "" : typeValue.ToString() ;
 			if (type != "1")
 				e.Cancel = true;
 		}

@@ -2302,7 +2302,7 @@ namespace Valnoria.LightRidge.PEAdvisor.SavedViews
 			Syncfusion.Windows.Forms.Grid.Grouping.GridChildTable childTable = e.Group as Syncfusion.Windows.Forms.Grid.Grouping.GridChildTable;
 
 			// Value groups expand only when the parent property's Type is "1".
-			string pTy = childTable.ParentNestedTable.ParentRecord.GetValue("Type").ToString();
+			string pTy = Convert.ToString(childTable.ParentNestedTable.ParentRecord.GetValue("Type"));
 			if (pTy != "1")
 				e.Cancel = true;
 		}
