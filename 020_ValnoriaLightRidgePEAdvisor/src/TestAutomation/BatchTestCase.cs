@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Xml;
 using System.Data;
+using System.Collections;
 namespace Valnoria.LightRidge.PEAdvisor.TestAutomation
 {
     /// <summary>
@@ -241,15 +242,22 @@ namespace Valnoria.LightRidge.PEAdvisor.TestAutomation
             DataRow datarow;
             XmlNodeList oNodeList=oXML.SelectNodes("//TestCase");
             // i is a 1-based counter. For the n-th TestCase node, the row is filled from the node
-            // whose SequenceNumber equals n if there is one, and otherwise from the n-th node
-            // itself. Example: with nodes numbered 2 and 1, the rows come out in order 1, 2.
+            // whose SequenceNumber equals n if there is one not yet used, and otherwise from the
+            // first node not yet used. Example: with nodes numbered 2 and 1, the rows come out in order 1, 2.
             int i=1;
+            ArrayList remaining=new ArrayList();
+            foreach(XmlNode oRemNode in oNodeList)
+                remaining.Add(oRemNode);
             foreach(XmlNode oNode in oNodeList)
             {
                 datarow=_dt.NewRow();
                 // Each lookup searches the whole document, so the loop takes quadratic time in the
                 // number of test cases.
                 XmlNode oNodeAvailable=oXML.SelectSingleNode("//TestCase[SequenceNumber = '"+i+"']");
+                if(oNodeAvailable!=null && !remaining.Contains(oNodeAvailable))
+                    oNodeAvailable=null;
+                XmlNode oNodeUsed=(oNodeAvailable!=null)?oNodeAvailable:(XmlNode)remaining[0];
+                remaining.Remove(oNodeUsed);
   
                 datarow[0]=false;
                 if(oNodeAvailable!=null)
@@ -259,8 +267,8 @@ namespace Valnoria.LightRidge.PEAdvisor.TestAutomation
                 }
                 else
                 {
-                    datarow[1]=oNode.SelectSingleNode("ID").InnerText;
-                    datarow[2]=oNode.SelectSingleNode("SequenceNumber").InnerText;
+                    datarow[1]=oNodeUsed.SelectSingleNode("ID").InnerText;
+                    datarow[2]=oNodeUsed.SelectSingleNode("SequenceNumber").InnerText;
                 }
                 _dt.Rows.Add(datarow);
                 i++;
