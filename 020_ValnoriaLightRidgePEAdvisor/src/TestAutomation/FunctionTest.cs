@@ -709,7 +709,7 @@ namespace Valnoria.LightRidge.PEAdvisor.TestAutomation
 				sPrimaryKey = oCurrElement.SelectSingleNode("PrimaryKey").InnerText;
 			
 			PropertyInfo[] oPropInfo = (typeof(Valnoria.LightRidge.BusinessObjects.BELLATORModel)).GetProperties();
-			XmlNodeList oXMLNodeList = oCurrElement.SelectSingleNode("Fields").SelectNodes("//Field");
+			XmlNodeList oXMLNodeList = oCurrElement.SelectSingleNode("Fields").SelectNodes("Field");
 			foreach(PropertyInfo obj in oPropInfo)
 			{
 				Type propertyInfoType = obj.PropertyType;
@@ -1317,13 +1317,16 @@ namespace Valnoria.LightRidge.PEAdvisor.TestAutomation
 			XmlDocument oXML = new XmlDocument();
 			oXML.Load(sCurrPath);
 
-			foreach(XmlNode oXMLNode1 in oXML.SelectNodes("//TestCase"))
+			XmlNodeList oTestCaseList = oXML.SelectNodes("//TestCase");
+			for(int nIdx = oTestCaseList.Count - 1; nIdx >= 0; nIdx--)
 			{
+				XmlNode oXMLNode1 = oTestCaseList[nIdx];
 				foreach(XmlNode oXMLNode in oXMLNode1.SelectNodes("TableName"))
 				{
 					if(oXMLNode.SelectSingleNode("Fields").SelectNodes("Field").Count ==0)
 					{
 						oXML.SelectSingleNode("TestCases").RemoveChild(oXMLNode1);
+						break;
 					}
 				}
 			}
