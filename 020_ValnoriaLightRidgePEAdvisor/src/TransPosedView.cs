@@ -903,6 +903,9 @@ namespace Valnoria.LightRidge.PEAdvisor
 			catch(Exception e)
 			{
 				Debug.Assert(false,e.Message);
+				this._showForm = false;
+				BELLATORWaitWindowUtility.EndProgressIndicator();
+				MessageBox.Show(e.Message);
 			}
 		}
 
