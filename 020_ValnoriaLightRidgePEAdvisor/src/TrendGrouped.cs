@@ -233,11 +233,18 @@ namespace Valnoria.LightRidge.PEAdvisor
 				// 12:00.
 				if (_ucGroupedTrend.IsDateInitialized == false)
 				{
+					DateTime startMax = _ucGroupedTrend.EndTime.AddMinutes(-1);
+					DateTime endMin = _ucGroupedTrend.StartTime.AddHours(1);
+					if (startMax < _ucGroupedTrend.StartTime) startMax = _ucGroupedTrend.StartTime;
+					if (endMin > _ucGroupedTrend.EndTime) endMin = _ucGroupedTrend.EndTime;
+
+					dtpStart.MaxDate = DateTimePicker.MaximumDateTime;
 					dtpStart.MinDate = _ucGroupedTrend.StartTime;
-					dtpStart.MaxDate = _ucGroupedTrend.EndTime.AddMinutes(-1);
+					dtpStart.MaxDate = startMax;
 					dtpStart.Value = _ucGroupedTrend.StartTime;
 
-					dtpEnd.MinDate = _ucGroupedTrend.StartTime.AddHours(1);
+					dtpEnd.MaxDate = DateTimePicker.MaximumDateTime;
+					dtpEnd.MinDate = endMin;
 					dtpEnd.MaxDate = _ucGroupedTrend.EndTime;
 					dtpEnd.Value = _ucGroupedTrend.EndTime;
 
