@@ -379,6 +379,10 @@ namespace Valnoria.LightRidge.PEAdvisor
 					// The header checkbox state is stored so QueryCellStyleInfo repaints it with
 					// the new value.
 					CheckBoxValue = System.Boolean.Parse(e.Text);
+					if (CheckBoxValue)
+					{
+						return;
+					}
 
 					foreach (BELLATORUserSpecificTrendedProperty userProp in _bellatorUserSpecificTrendedProps)
 					{
