@@ -217,6 +217,8 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 						// Panels are created lazily on first activation and stay alive, with any
 						// unsaved edits, until this control is disposed.
 						UserControl activate =CreateUserControl(id);
+						if (activate == null)
+							return;
 						_userControlHashMap.Add(id,activate);
 						panel2.Controls.Add(activate);
 						activate.BringToFront();
@@ -397,27 +399,28 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
             // It is reset before saving so that a true value left over from an earlier save cannot
             // report success for this one.
             saved = false;
-            try
+            bool failed = false;
+            // Every cached panel is saved, not just the visible one. An exception from one panel
+            // is logged as a warning and the remaining panels are still saved.
+            foreach (object ctl in _userControlHashMap.Values)
             {
-                // Every cached panel is saved, not just the visible one. An exception stops the
-                // loop, so later panels are not saved, and it is logged only as a warning.
-                foreach (object ctl in _userControlHashMap.Values)
+                Valnoria.BusinessObjects.ILRRUIContainer container = ctl as Valnoria.BusinessObjects.ILRRUIContainer;
+                if (container != null)
                 {
-                    Valnoria.BusinessObjects.ILRRUIContainer container = ctl as Valnoria.BusinessObjects.ILRRUIContainer;
-                    if (container != null)
+                    try
                     {
                         container.Save();
-
+                    }
+                    catch (Exception e)
+                    {
+                        Logger.LogMessage(typeof(OptionsUserControl), "Save:" + e.Message, Logger.Level.WARN);
+                        failed = true;
                     }
 
                 }
-            }
-            catch (Exception e)
-            {
-                Logger.LogMessage(typeof(OptionsUserControl), "Save:" + e.Message, Logger.Level.WARN);
 
             }
-            if (saved)
+            if (saved && !failed)
             {
                 BELLATORMessagBox.ShowMessage("SID_SAVEDINFO", true);
 				saved=false;
@@ -446,7 +449,8 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 		{
 			// Printing targets only the panel last passed to ActivateControl.
 			Valnoria.BusinessObjects.ILRRUIContainer ctl = _userControlHashMap[_activeID] as Valnoria.BusinessObjects.ILRRUIContainer;
-			ctl.Print();
+			if (ctl != null)
+				ctl.Print();
 		}
 
 
@@ -625,7 +629,8 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 		public void PrintPreview()
 		{
 			Valnoria.BusinessObjects.ILRRUIContainer ctl = _userControlHashMap[_activeID] as Valnoria.BusinessObjects.ILRRUIContainer;
-			ctl.PrintPreview();
+			if (ctl != null)
+				ctl.PrintPreview();
             
 		}
 
