@@ -48,6 +48,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 		private bool _uomXRef=false;
 		private string _recordValueChanged="0";
 		private LRRUOMTypeXRefs _orgUOMTypeXRefs=null;
+		private string _selTypeID=null;
 		#endregion
 		
 		/// <summary>
@@ -244,6 +245,16 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
             // Registered under "ParentTable" so the grouping engine can resolve the type list by
             // that name.
             gridUOMTye.Engine.SourceListSet.Add("ParentTable", _bellatorUOMTypes);
+            // The type current before a reload is made current again, so Save gives the units shown to it.
+            foreach (Record rec in gridUOMTye.Table.Records)
+            {
+                LRRUOMType recType = rec.GetData() as LRRUOMType;
+                if (_selTypeID != null && recType != null && recType.UOMTypeID == _selTypeID)
+                {
+                    rec.SetCurrent();
+                    break;
+                }
+            }
             // The Base flag stays on the record and is still used for cell styling and delete
             // blocking. Only its column is hidden.
             gridUOMTye.TableModel.Model.HideCols["Base"] = true;
@@ -343,6 +354,15 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 		/// </summary>
 		private void InitDataSource()
         {
+			_selTypeID = null;
+			if (gridUOMTye.DataSource != null && gridUOMTye.CurrencyManager.Position != -1)
+			{
+				LRRUOMType curType = gridUOMTye.CurrencyManager.Current as LRRUOMType;
+				if (curType != null)
+				{
+					_selTypeID = curType.UOMTypeID;
+				}
+			}
 			if (_bellatorUOMTypes!=null)
 			{
 				_bellatorUOMTypes.Clear();
@@ -373,7 +393,14 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 			// Only types whose IsEVV is false are listed and can be edited here.
 			_app.DBManagerObj.PopulateCollection(_bellatorUOMTypes," WHERE IsEVV=false", false);
 			_app.DBManagerObj.PopulateCollection(_orgUOMTypeXRefs, false);
-            _app.DBManagerObj.PopulateCollection(_bellatorUOMTypeXRefs, false);
+			if (_selTypeID != null)
+			{
+				_bellatorUOMTypeXRefs = _orgUOMTypeXRefs.getUOMsForUOMType(_selTypeID);
+			}
+			else
+			{
+				_app.DBManagerObj.PopulateCollection(_bellatorUOMTypeXRefs, false);
+			}
         }
 		#endregion
 
@@ -408,7 +435,14 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 			// ahead of the other changes.
 			if (_uomXRef)
 			{
-				LRRUOMTypeXRefs uomXRef= _bellatorUOMTypeXRefs.GetChanges();
+				LRRUOMTypeXRefs uomXRef= new LRRUOMTypeXRefs();
+				foreach (LRRUOMTypeXRef delRecord in _bellatorUOMTypeXRefs.GetChanges())
+				{
+					if (delRecord.ObjectState == DBOperation.Delete)
+					{
+						uomXRef.Add(delRecord);
+					}
+				}
 				if (uomXRef.Count>0)
 				{
 					_app.DBManagerObj.CommitCollection(uomXRef);
@@ -1163,9 +1197,9 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 		/// </summary>
 		private void gridUOMTye_RecordDeleting(object sender, Syncfusion.Grouping.RecordEventArgs e)
 		{
-			LRRUOMType defObj = this.gridUOMTye.CurrencyManager.Current as LRRUOMType;
+			LRRUOMType defObj = (e.Record == null) ? null : e.Record.GetData() as LRRUOMType;
 				
-			if (defObj.Base)
+			if (defObj != null && defObj.Base)
 			{
 				e.Cancel=true;
 			}
