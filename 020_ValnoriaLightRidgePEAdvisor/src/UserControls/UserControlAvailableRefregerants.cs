@@ -179,11 +179,10 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 			else
 			{
 				_bellatorRefregerants.RefreshCollection();	
+				// Reloading from the database after a clean save makes the grid show what is stored.
+				InitDataSource();
+				BIndGridAvailableRefrigerants();
 			}
-			// Reloading from the database after every save discards any unsaved edits that failed,
-			// so the grid shows what is stored.
-			InitDataSource();
-			BIndGridAvailableRefrigerants();
 		}
 
 		public void CopyMasterProperties()
@@ -397,7 +396,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 			// delete is cancelled.
 			if(this._isRecordeDel)
 			{
-				BELLATORRefrigerant bellatorRefregerant = gridAvailableRefrigerants.CurrencyManager.Current as BELLATORRefrigerant;
+				BELLATORRefrigerant bellatorRefregerant = e.Record.GetData() as BELLATORRefrigerant;
 				// Built-in (Base) refrigerants are never removed, even after the user confirms.
 				if(bellatorRefregerant.Base == true)
 					e.Cancel = true;
