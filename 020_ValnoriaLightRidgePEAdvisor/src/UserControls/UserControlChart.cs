@@ -33,8 +33,8 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 			_bellatorApp.SymExcelWrapperObj.OpenWorkBook(_chart.WorkBookName);
 			_img=_bellatorApp.SymExcelWrapperObj.GetChart(_chart.WorkBookName,_chart.SheetName,_chart.ChartName);
 			this.BackColor=System.Drawing.Color.White;
-			// A missing picture fails construction here, so LoadChart can always divide by the
-			// image size.
+			// A missing picture fails construction here; a later refresh may still leave no
+			// picture, which LoadChart skips.
 			if(_img==null)
 				throw new Exception();
 			pictureBoxChart.SizeMode=PictureBoxSizeMode.StretchImage;
@@ -117,6 +117,8 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 		{
 			
 			int w,h;
+			if(_img==null)
+				return;
 			
 			// Taking the smaller of the two ratios keeps the aspect ratio, so the whole chart
 			// fits. Example: a 464x360 control and an 800x400 image give 0.58 and 0.9, so scale
