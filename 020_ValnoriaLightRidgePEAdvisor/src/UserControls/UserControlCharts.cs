@@ -177,7 +177,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 			}
 
 			// The grid is indexed [column][row]. With no definitions both extents are 0, the grid
-			// is empty, and imgTemp[0] below throws IndexOutOfRangeException.
+			// is empty, and the loops over imgTemp[0] below are skipped.
 			ChartImage[][] imgTemp = new ChartImage[_maxStartCol +_maxStartRowSpan][];
 			for(int j = 0; j < imgTemp.Length; j++)
 			{
@@ -200,7 +200,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 
 			// A row with no chart in any column is filled with one shared dummy, so it becomes a
 			// single piece rather than one per column.
-			for(int k  = 0; k < imgTemp[0].Length; k++)
+			for(int k  = 0; imgTemp.Length > 0 && k < imgTemp[0].Length; k++)
 			{
 				if(imgTemp[0][k] == null)
 				{
@@ -217,7 +217,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 						chtImg.isDummy = true;
 						chtImg.startRow = k;
 						chtImg.startCol  =0;
-						chtImg.rowSpan = imgTemp[0].Length;
+						chtImg.rowSpan = imgTemp.Length;
 						chtImg.colSpan = 1;
 						for(int j = 0; j < imgTemp.Length; j++)
 						{
@@ -229,7 +229,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 			
 
 			// Any remaining hole gets its own 1x1 dummy, named "Dummy:row,col".
-			for(int k  = 0; k < imgTemp[0].Length; k++)
+			for(int k  = 0; imgTemp.Length > 0 && k < imgTemp[0].Length; k++)
 			{
 				for(int j = 0; j < imgTemp.Length; j++)
 				{
@@ -606,6 +606,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 
 				// Finds how many rows to step up: the largest span among charts whose rows end
 				// exactly where the previous row's chart starts.
+				ctr = 0;
 				for(int k = 0 ;k < j; k+=curColSpan)
 				{
 	
@@ -656,7 +657,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 				}
 
 
-				if(j==0)
+				if(j==0 || ctr == 0)
 					ctr = 1;
 
 
