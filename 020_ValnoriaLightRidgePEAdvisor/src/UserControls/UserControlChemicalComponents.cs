@@ -586,7 +586,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 			//Lookup property
 			_htLookUpProperties = null;
 			_htLookUpProperties = new System.Collections.Hashtable();
-			foreach(Valnoria.LightRidge.BusinessObjects.BELLATORLookUpProperty bellatorLookupProperty in _lookUpProperties)
+			foreach(Valnoria.LightRidge.BusinessObjects.BELLATORLookUpProperty bellatorLookupProperty in _orglookUpProperties)
 			{
 				// Hashtable.Add throws on a duplicate key, so IDs must be unique within each
 				// collection.
@@ -931,8 +931,10 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 								return;
 							}
 						}
-						// New qualifiers enter the shared model during validation, so a later
-						// validation failure still leaves earlier ones added there.
+					}
+					// New qualifiers enter the shared model only after all of them pass validation.
+					foreach(BELLATORLookUpQualifier qualifier in changes)
+					{
 						if(qualifier.ObjectState == Valnoria.Globals.Enums.DBOperation.New)
 						{
 							Valnoria.LightRidge.BusinessObjects.BELLATORModel.LookUpQualifiers.Add(qualifier);
