@@ -794,6 +794,10 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 						// attached again, so the grid rebinds to the grown collection.
 						this.gridConstantsHistMapping.DataSource =null;
 						this._bellatorConstHistMappings.Add(newMap);
+						// The new mapping is flagged for insertion only after it is in the
+						// collection. Save later commits it through GetChanges.
+						newMap.IsPersistent = true;
+						newMap.ObjectState = Valnoria.Globals.Enums.DBOperation.Add;
 						this.gridConstantsHistMapping.DataSource = this._bellatorConstHistMappings;
 
                         this.gridConstantsHistMapping.Refresh();
@@ -803,11 +807,6 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
                         this.gridConstantsHistMapping.Table.Records[this.gridConstantsHistMapping.TableModel.Model.RowCount - 4].SetSelected(true);
                         this.gridConstantsHistMapping.Table.Records[this.gridConstantsHistMapping.TableModel.Model.RowCount - 4].SetCurrent();
 						
-						// The new mapping is flagged for insertion only after it is in the
-						// collection. Save later commits it through GetChanges.
-						newMap.IsPersistent = true;
-						newMap.ObjectState = Valnoria.Globals.Enums.DBOperation.Add;
-
 					}
 				}
 				catch(Exception ex)
@@ -880,7 +879,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 					// position i.
 					this.gridConstantsHistMapping.TableControl.CurrentCell.Activate(i+4, 0);
 					this.gridConstantsHistMapping.TableModel.Selections.SelectRange(GridRangeInfo.Row(i+4), true);
-					this.gridHistTags.Table.Records[i+4].SetCurrent();
+					this.gridConstantsHistMapping.Table.Records[i].SetCurrent();
 					this.gridConstantsHistMapping.Refresh();
 					for(int j=0; j<this.gridHistTags.Table.Records.Count ; j++)
 					{
