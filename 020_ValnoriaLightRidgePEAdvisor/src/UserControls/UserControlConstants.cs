@@ -577,7 +577,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 			if(strColumn.StartsWith(BELLATORHeaderText.GetHeaderString("SID_INPUTSOURCE")))
 			{
 				string currentCellValue = e.TableControl.CurrentCell.Renderer.ControlValue == null ? "": e.TableControl.CurrentCell.Renderer.ControlValue.ToString();
-				BELLATORConstant constant=((Element)e.TableControl.Table.CurrentRecord).GetData() as BELLATORConstant;
+				BELLATORConstant constant = e.TableControl.Table.CurrentRecord == null ? null : ((Element)e.TableControl.Table.CurrentRecord).GetData() as BELLATORConstant;
 
 				if(constant!=null)
 				{
@@ -590,6 +590,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 						if(constant.ID==histMap.ConstID)
 						{
 							e.TableControl.CurrentCell.ResetCurrentCellWithoutDeactivate();
+							return;
 						}
 					}
 				}
