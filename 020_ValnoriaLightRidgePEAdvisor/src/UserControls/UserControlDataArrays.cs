@@ -199,17 +199,20 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 			
 			SyncGridUtilities.InitializeGridColumnsWidth(gridUserDefined, hashsizeCol);
 
+			string baseColumnName = null;
 			foreach(GridColumnDescriptor gridColumnDescriptor in gridUserDefined.TableDescriptor.Columns)
 			{
 				if(gridColumnDescriptor.HeaderText == BELLATORHeaderText.GetHeaderString( "SID_BASE" ))
 				{
-					gridUserDefined.TableDescriptor.Columns.Remove(gridColumnDescriptor.MappingName);
+					baseColumnName = gridColumnDescriptor.MappingName;
 				}
 				if(gridColumnDescriptor.HeaderText == BELLATORHeaderText.GetHeaderString( "SID_INPUTTYPE" ))
 				{
 					gridUserDefined.TableModel.Model.HideCols[gridColumnDescriptor.MappingName] = true;
 				}
 			}
+			if(baseColumnName != null)
+				gridUserDefined.TableDescriptor.Columns.Remove(baseColumnName);
 
 				gridUserDefined.TableDescriptor.AllowNew = true;
 				gridUserDefined.TableDescriptor.AllowRemove = true;
@@ -319,6 +322,27 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 		{
 			gridUserDefinedElements.DataSource = _bellatorUserDefinedElements;	
 			gridUserDefinedElements.Engine.SourceListSet.Add("ParentTable", _bellatorUserDefinedElements);				
+		}
+
+		private void FilterStandardElementsForCurrent()
+		{
+			if(gridStandard.CurrencyManager.Position == -1) return;
+			BELLATORPropertyType bellatorPropType = gridStandard.CurrencyManager.Current as BELLATORPropertyType;
+			if(bellatorPropType == null) return;
+			_bellatorStandardElements = _orgStdElements.getLookUpPropertiesForPropTypeID(bellatorPropType.ID);
+			RefreshStandardElements();
+		}
+
+		private void FilterUserDefinedElementsForCurrent()
+		{
+			if(gridUserDefined.CurrencyManager.Position == -1) return;
+			BELLATORPropertyType bellatorPropType = gridUserDefined.CurrencyManager.Current as BELLATORPropertyType;
+			if(bellatorPropType == null) return;
+			_bellatorUserDefinedElements = _orgUDElements.getLookUpPropertiesForPropTypeID(bellatorPropType.ID);
+			// Unlike the standard side, the filtered user-defined list is refreshed before
+			// rebinding, so the element grid does not start out with pending changes.
+			_bellatorUserDefinedElements.RefreshCollection();
+			RefreshUserDefinedElements();
 		}
 
 		private void RefreshStandardElements()
@@ -628,7 +652,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 			
 			if ( _isRecordeDel )
 			{
-				BELLATORLookUpProperty bellatorLkPropty = gridStandardElements.CurrencyManager.Current as BELLATORLookUpProperty;
+				BELLATORLookUpProperty bellatorLkPropty = e.Record.GetData() as BELLATORLookUpProperty;
 				// Rows marked Base are never deleted; the event is cancelled without a message.
 				if ( bellatorLkPropty.Base )
 				{
@@ -701,15 +725,11 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 			{
 				if(e.Action == CurrentRecordAction.RowExit && e.Table.CurrentRecord.Kind.ToString(SymConverter.Culture) != "AddNewRecord")
 				{
-					// When the row is left, the element grid is rebuilt for the array just exited,
-					// read from the currency manager before the move completes.
-					string propID = bellatorPropType.ID;
-					
+					// When the row is left, the element grid is rebuilt once the move completes,
+					// for the array the currency manager then holds.
 					// The filter is run on the full, unfiltered element list each time, so moving
 					// between arrays never narrows an already filtered subset.
-					_bellatorStandardElements = _orgStdElements;
-					_bellatorStandardElements = _bellatorStandardElements.getLookUpPropertiesForPropTypeID(propID);
-					RefreshStandardElements();
+					BeginInvoke(new MethodInvoker(FilterStandardElementsForCurrent));
 
 					return;
 				}
@@ -774,7 +794,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 			
 			if ( _isRecordeDel )
 			{
-				BELLATORPropertyType bellatorPropty = gridStandard.CurrencyManager.Current as BELLATORPropertyType;
+				BELLATORPropertyType bellatorPropty = e.Record.GetData() as BELLATORPropertyType;
 				if ( bellatorPropty.Base )
 				{
 					e.Cancel = true;
@@ -808,7 +828,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 			
 			if ( _isRecordeDel )
 			{
-				BELLATORLookUpProperty bellatorLkPropty = gridUserDefinedElements.CurrencyManager.Current as BELLATORLookUpProperty;
+				BELLATORLookUpProperty bellatorLkPropty = e.Record.GetData() as BELLATORLookUpProperty;
 				if ( bellatorLkPropty.Base )
 				{
 					e.Cancel = true;
@@ -843,14 +863,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 			{
 				if(e.Action == CurrentRecordAction.RowExit && e.Table.CurrentRecord.Kind.ToString(SymConverter.Culture) != "AddNewRecord")
 				{
-					string propID = bellatorPropType.ID;
-					
-					_bellatorUserDefinedElements = _orgUDElements;
-					_bellatorUserDefinedElements = _bellatorUserDefinedElements.getLookUpPropertiesForPropTypeID(propID);
-					// Unlike the standard side, the filtered user-defined list is refreshed before
-					// rebinding, so the element grid does not start out with pending changes.
-					_bellatorUserDefinedElements.RefreshCollection();
-					RefreshUserDefinedElements();
+					BeginInvoke(new MethodInvoker(FilterUserDefinedElementsForCurrent));
 
 					return;
 				}
@@ -909,7 +922,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 				
 			if ( _isRecordeDel )
 			{
-				BELLATORPropertyType bellatorPropty = gridUserDefined.CurrencyManager.Current as BELLATORPropertyType;
+				BELLATORPropertyType bellatorPropty = e.Record.GetData() as BELLATORPropertyType;
 				if ( bellatorPropty.Base )
 				{
 					e.Cancel = true;
