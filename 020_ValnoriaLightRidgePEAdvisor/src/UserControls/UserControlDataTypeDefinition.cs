@@ -521,10 +521,10 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 		/// </summary>
 		private void gridUOMDefinition_RecordDeleting(object sender, RecordEventArgs e)
 		{
-			// The record comes from the currency manager, not from e, so it is the row under the
-			// cursor that decides whether the deletion is allowed.
-			BELLATORDataType dataType = (gridUOMDefinition.CurrencyManager.Current as BELLATORDataType);
-			if(dataType.Base)
+			// The record comes from e, so it is the row being deleted that decides whether the
+			// deletion is allowed.
+			BELLATORDataType dataType = (e.Record == null ? null : e.Record.GetData() as BELLATORDataType);
+			if(dataType != null && dataType.Base)
 			{
 				e.Cancel = true;
 			}
