@@ -582,7 +582,6 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 
 				foreach(LRRUOMType uomType in uomChanges)
 				{
-					string curr = uomType.UOMTypeID;
 					// Removed types skip validation, so a row that is being deleted never blocks
 					// the save.
 					if(uomType.ObjectState != DBOperation.Remove)
@@ -622,6 +621,11 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 							}
 						}
 					}
+				}
+
+				foreach(LRRUOMType uomType in uomChanges)
+				{
+					string curr = uomType.UOMTypeID;
 					// A new type is always stored as an EVV type, so it shows up in this screen's
 					// filtered list after the refresh.
 					if(uomType.ObjectState == DBOperation.Add)
@@ -782,7 +786,10 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 			gridEVVs.TableControl.GetCellRenderer(e.Inner.RowIndex, e.Inner.ColIndex).AlwaysRaiseCellClick = true;
 			// Grid rows start after header rows; the offset of 3 turns the clicked row index into
 			// a record index.
-			gridEVVs.TableControl.Table.Records[e.Inner.RowIndex - 3].SetCurrent();
+			if(e.Inner.RowIndex - 3 < gridEVVs.TableControl.Table.Records.Count)
+				gridEVVs.TableControl.Table.Records[e.Inner.RowIndex - 3].SetCurrent();
+			else
+				gridEVVs.TableControl.Table.AddNewRecord.SetCurrent();
 			System.Windows.Forms.ColorDialog cd = new ColorDialog();
 			if (DialogResult.OK == cd.ShowDialog(this)) 
 			{
@@ -790,11 +797,14 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 				if(e.TableControl.Table.CurrentRecord != null)
 				{
 					LRREVV evv = e.TableControl.Table.CurrentRecord.GetData() as LRREVV;
-					// The colour is stored as a 32-bit ARGB integer, the same form
-					// PrepareViewStyleInfo compares against.
-					evv.Color = currColor.ToArgb();
-					e.TableControl.CurrentCell.Refresh();
-					e.TableControl.CurrentCell.Reactivate();
+					if(evv != null)
+					{
+						// The colour is stored as a 32-bit ARGB integer, the same form
+						// PrepareViewStyleInfo compares against.
+						evv.Color = currColor.ToArgb();
+						e.TableControl.CurrentCell.Refresh();
+						e.TableControl.CurrentCell.Reactivate();
+					}
 					
 				}
 			}
