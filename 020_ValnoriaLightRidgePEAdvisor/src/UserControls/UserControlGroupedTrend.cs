@@ -249,8 +249,6 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
             
 			chartControlTrend.SuspendLayout();
 
-			// The series is also kept in _seriesOrig, because the unit combo box handler rebuilds
-			// its points from it.
 			Syncfusion.Windows.Forms.Chart.ChartSeries series = 
 			_seriesOrig = chartControlTrend.Model.NewSeries("Series 0");
 
@@ -412,9 +410,8 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 
 			lowestDateTime = lowestDateTime.AddHours(-0.5);
 			highestDateTime = highestDateTime.AddMinutes(0.5);
-			// ErrorMsg is cleared here after the empty-data branch, so this overload reports
-			// missing data only through its return value.
-			_errorMsg = "";
+			if (retValue)
+				_errorMsg = "";
 			_startTime = lowestDateTime;
 			_endTime = highestDateTime;
 
@@ -493,11 +490,11 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 				ComboBox cb = sender as ComboBox;
 				string newUOMValue = cb.SelectedValue as string;
 
-				Syncfusion.Windows.Forms.Chart.ChartSeries oldSeries = _seriesOrig;
+				Syncfusion.Windows.Forms.Chart.ChartSeries oldSeries = chartControlTrend.Model.Series[0];
 				Syncfusion.Windows.Forms.Chart.ChartSeries oldSeriesT = chartControlTrend.Model.Series[0];
 
-				// The displayed series is removed, but the series in _seriesOrig stays the source
-				// of the points.
+				// The displayed series is removed, but its points, held in the current unit, stay
+				// the source of the new points.
 				chartControlTrend.Model.Series.Remove(oldSeriesT);
 
 				Syncfusion.Windows.Forms.Chart.ChartSeries newSeries = 
@@ -559,7 +556,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 			// A zero span leaves the chart's default labels in place.
 			if (_ts.TotalMilliseconds!=0)
 			{
-				if (args.IsAxisPrimary)
+				if (args.IsAxisPrimary && args.AxisOrientation == Syncfusion.Windows.Forms.Chart.ChartOrientation.Horizontal)
 				{
 					if (_ts.TotalDays*1152*(Screen.PrimaryScreen.Bounds.Width-(this.Width -  this.chartControlTrend.PrimaryXAxis.Size.Width))/(chartControlTrend.PrimaryXAxis.Size.Width*Screen.PrimaryScreen.Bounds.Width)<17)
 					{
