@@ -333,7 +333,8 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 				dataExists=false;
 			}
 
-			this._errorMsg = "";
+			if (dataExists)
+				this._errorMsg = "";
 			_startTime=minX;
 			_endTime=maxX;
         
@@ -453,7 +454,8 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 
 			minX.AddHours(-0.5);
 			maxX.AddMinutes(0.5);
-			this._errorMsg = "";
+			if (dataExists)
+				this._errorMsg = "";
 			_startTime=minX;
 			_endTime=maxX;
         
@@ -529,7 +531,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 		}
 
 		/// <summary>
-		/// The series is rebuilt from _seriesOrig and each value is converted from _currentUOM into
+		/// The series is rebuilt from the plotted one and each value is converted from _currentUOM into
 		/// the newly selected unit. _currentUOM is updated only after every point has converted.
 		/// Any parse failure leaves the chart as it is.
 		/// </summary>
@@ -539,7 +541,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 			{
 				ComboBox comboBoxUom=sender as ComboBox;
 				string selectedUOM = comboBoxUom.SelectedValue as string;
-				ChartSeries seriesOld=_seriesOrig;
+				ChartSeries seriesOld=chartControlTrend.Model.Series[0];
 				ChartSeries ser = chartControlTrend.Model.Series[0];
 				chartControlTrend.Model.Series.Remove(ser);
 				ChartSeries newSeries = chartControlTrend.Model.NewSeries("series 0");
@@ -584,7 +586,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 				return;
 			}
 
-			if (args.IsAxisPrimary)
+			if (args.IsAxisPrimary && args.AxisOrientation == ChartOrientation.Horizontal)
 			{
 				//Changed for resolution differences and scaling issues in 1152/480
 				if (this._ts.TotalDays*1152*(Screen.PrimaryScreen.Bounds.Width-(this.Width-chartControlTrend.PrimaryXAxis.Size.Width))/(chartControlTrend.PrimaryXAxis.Size.Width*Screen.PrimaryScreen.Bounds.Width)<1887)
