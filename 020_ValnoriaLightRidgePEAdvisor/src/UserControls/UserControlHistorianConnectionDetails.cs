@@ -99,6 +99,8 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
         private bool InitalizeSquareDBConnection()
         {
             bool success = false;
+                if (_squareDBoptions == null)
+                    _squareDBoptions = new DBInfo();
                 _squareDBoptions.DatabaseName = txtSquareDBName.Text;
                 _squareDBoptions.ServerName = txtSquareDServer.Text;
                 int port = 0;
@@ -136,12 +138,12 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
                     IHistorian historian = (IHistorian)Activator.CreateInstance
                                                                        (assembly.GetType
                                                                         ("Valnoria.LightRidge.SquareDAdapter"));
-                    // On this path Initialize is not called. The entry is replaced before the
-                    // check, so the new instance stays registered even when it reports it is not
-                    // initialized.
-                    loadedAssemblies[sourceInfo.AssemblyName] = historian;
+                    // The entry is replaced only when the new instance reports itself initialized;
+                    // otherwise the previous one stays.
+                    historian.Initialize(bellatorObj.AppPath, bellatorObj.DBManagerObj);
                     if (historian.Initialized == true)
                     {
+                        loadedAssemblies[sourceInfo.AssemblyName] = historian;
                         success = true;
                     }
                 }
@@ -172,6 +174,8 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
         private bool InitalizeBravoTixConnection()
         {
             bool success = false;
+            if (_wstngDBoptions == null)
+                _wstngDBoptions = new DBInfo();
             _wstngDBoptions.DatabaseName = txtBravoTixDBName.Text;
             _wstngDBoptions.ServerName = txtBravotixServer.Text;
             int port = 0;
@@ -219,6 +223,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
                 IHistorian historian = (IHistorian)Activator.CreateInstance
                                                                    (assembly.GetType
                                                                     (assemblyType));
+                historian.Initialize(bellatorObj.AppPath, bellatorObj.DBManagerObj);
                 if (historian.Initialized == true)
                 {
                     // Here the old entry is replaced only when the new adapter reports itself
@@ -1224,7 +1229,8 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
             foreach (IHistorian historian in bellatorObj.LoadedOnLineHistorianAssemblies.Values)
             {
                 LordaVexConnection bellatorHistDataProvider = historian.HistorianConnectionObj;
-                bellatorHistDataProvider.IsLocal = rbProviderLocal.Checked;
+                if (bellatorHistDataProvider != null)
+                    bellatorHistDataProvider.IsLocal = rbProviderLocal.Checked;
             }
         }
 
@@ -1236,7 +1242,8 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
             foreach (IHistorian historian in bellatorObj.LoadedOnLineHistorianAssemblies.Values)
             {
                 LordaVexConnection bellatorHistDataProvider = historian.HistorianConnectionObj;
-                bellatorHistDataProvider.IsRemote = rbRemoteProvider.Checked;
+                if (bellatorHistDataProvider != null)
+                    bellatorHistDataProvider.IsRemote = rbRemoteProvider.Checked;
             }
         }
 
