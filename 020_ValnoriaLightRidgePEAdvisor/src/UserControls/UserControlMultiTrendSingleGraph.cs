@@ -174,7 +174,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
                             // ConvertUOM returns an empty string for an empty value or a missing
                             // UOM, so TryParse fails and the point is skipped instead of plotted
                             // as zero.
-                            if(Double.TryParse(ConvertUOM(selUOMID,selUOMIDTemp, changeUserTime.PropertyValue),System.Globalization.NumberStyles.Float ,SymConverter.Culture,out val))
+                            if(Double.TryParse(ConvertUOM(selUOMID,_htOrigUOMS[i] as string, changeUserTime.PropertyValue),System.Globalization.NumberStyles.Float ,SymConverter.Culture,out val))
                             {
 
                                 //update the start and end time
@@ -237,7 +237,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 
                                 double val;
 
-                                if(Double.TryParse(ConvertUOM(selUOMID,selUOMIDTemp, changeUserTime.PropertyValue),System.Globalization.NumberStyles.Float ,SymConverter.Culture,out val))
+                                if(Double.TryParse(ConvertUOM(selUOMID,_htOrigUOMS[i] as string, changeUserTime.PropertyValue),System.Globalization.NumberStyles.Float ,SymConverter.Culture,out val))
                                 {
 
                                     //update the start and end time
@@ -304,7 +304,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 
                         // Each original Y value is converted from the UOM the points were stored
                         // in to the selected UOM.
-                        newChartSeries.Points.Add(pt.DateX ,Double.Parse(ConvertUOM(selUOMIDTemp,sUOM,pt.YValues[0].ToString())));
+                        newChartSeries.Points.Add(pt.DateX ,Double.Parse(ConvertUOM(_htOrigUOMS[i] as string,sUOM,pt.YValues[0].ToString())));
 
                     }
 
@@ -400,12 +400,12 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
             // With an empty or negative window the label is left to the chart's default.
             if(timeSpan.TotalMilliseconds>0)
             {
-                if(args.IsAxisPrimary && timeSpan.TotalDays*1152*(Screen.PrimaryScreen.Bounds.Width-(this.Width - chartControlTrend.PrimaryXAxis.Size.Width))/((chartControlTrend.PrimaryXAxis.Size.Width * Screen.PrimaryScreen.Bounds.Width))	<17 )
+                if(args.IsAxisPrimary && args.AxisOrientation == ChartOrientation.Horizontal && timeSpan.TotalDays*1152*(Screen.PrimaryScreen.Bounds.Width-(this.Width - chartControlTrend.PrimaryXAxis.Size.Width))/((chartControlTrend.PrimaryXAxis.Size.Width * Screen.PrimaryScreen.Bounds.Width))	<17 )
                 {
                     args.Label =args.ValueAsDate.ToString("M/d/yy\nHH:mm:ss"); 
                     args.Handled=true;
                 }
-                else if(args.IsAxisPrimary)
+                else if(args.IsAxisPrimary && args.AxisOrientation == ChartOrientation.Horizontal)
                 {
 
                     
@@ -422,15 +422,17 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 
 
         /// <summary>
-        /// Styles each point of a trend series from its TrendSetting. The series position in
-        /// Model.Series is used as the trend index, so that position must equal the key in
-        /// _htTrendSettings.
+        /// Styles each point of a trend series from its TrendSetting. The key under which the
+        /// series is held in _htCurrSeries is used as the trend index into _htTrendSettings.
         /// </summary>
         protected void ChartControlSeries_PrepareStyleMulti(object sender, ChartPrepareStyleInfoEventArgs args)
         {
             ChartSeries series = sender as ChartSeries ;
            //get the index of the series
-            int i = chartControlTrend.Model.Series.IndexOf(series);
+            int i = -1;
+            foreach(DictionaryEntry de in _htCurrSeries)
+                if(de.Value==series)
+                    i=(int)de.Key;
 
             TrendSetting tset= _htTrendSettings[i] as TrendSetting ;
 
@@ -481,6 +483,11 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
             _htOrigUOMS.Clear();
             _htOrigChartSeries.Clear();
             _htCurrSeries.Clear();
+            foreach(ChartAxis oldAxis in _htSecYAxis.Values)
+                chartControlTrend.Axes.Remove(oldAxis);
+            _htSeries.Clear();
+            _htAxisTitle.Clear();
+            _htSecYAxis.Clear();
             _htTemplatesRows = htTemplateRows;
 
             int nTrendSetting =  templateRows.TrendSettings.Length;
@@ -716,6 +723,8 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
                                 cbbxUOM.SelectedValue=selUOMIDTemp;
                             }
                             catch{}
+
+                            cbbxUOM.SelectedIndexChanged+= new System.EventHandler(this.comboBoxUOM_SelectedIndexChanged);
                         }
                         else
                         {
@@ -1012,7 +1021,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
             {
 
                 TimeSpan dt=_endTime-_startTime;
-                if(dt.TotalMilliseconds !=0)
+                if(dt.TotalMilliseconds >0)
                 {
 
                     if(dt.TotalDays*1152*(Screen.PrimaryScreen.Bounds.Width-(this.Width - chartControlTrend.PrimaryXAxis.Size.Width))/((chartControlTrend.PrimaryXAxis.Size.Width * Screen.PrimaryScreen.Bounds.Width))<17 )
