@@ -209,8 +209,8 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
         /// </summary>
         private void DoCompression()
         {
-            // Runs on a thread-pool thread; any exception is only reported through Debug.Assert,
-            // so a failure in a release build passes silently.
+            // Runs on a thread-pool thread; any exception is reported through Debug.Assert and a
+            // message box shown on the main frame.
             try
             {
                 ShowMessageDel showMessageDel = ShowMessage;
@@ -219,9 +219,12 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
                 _bellatorApp.MainFrame.BeginInvoke(showMessageDel, new object[] { "SID_COMPRESSION_STARTED" });
 
                 Valnoria.LightRidge.Options.TrendCompressionOptions.BELLATORTrendCompressionDetails trendCompDetails = new Valnoria.LightRidge.Options.TrendCompressionOptions.BELLATORTrendCompressionDetails();
+                int counter = 0;
+                bool valid = true;
+                this.Invoke((MethodInvoker)delegate
+                {
                 int count = panelResolutionDetails.Controls.Count;
                 trendCompDetails.PeriodsDetails = new Valnoria.LightRidge.Options.TrendCompressionOptions.BELLATORTrendCompressionPeriodDetails[count];
-                int counter = 0;
 
                 // Walks the panel in reverse so PeriodsDetails[0] is period 1; the same order is
                 // used in Save and in the constructor.
@@ -230,7 +233,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
                     UserControlTrendCompressionResolution obj = panelResolutionDetails.Controls[i] as UserControlTrendCompressionResolution;
                     // A row that fails validation stops the whole run after the started message
                     // has already been shown, and no completion message follows.
-                    if (!obj.Validate()) return;
+                    if (!obj.Validate()) { valid = false; return; }
                     
                     Valnoria.LightRidge.Options.TrendCompressionOptions.BELLATORTrendCompressionPeriodDetails periodDetails;
                     periodDetails = trendCompDetails.PeriodsDetails[counter] = new Valnoria.LightRidge.Options.TrendCompressionOptions.BELLATORTrendCompressionPeriodDetails();
@@ -254,6 +257,8 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
                     periodDetails.NumberOfPoints = Int32.Parse(obj.textBoxNoOfPoints.Text);
                     counter++;
                 }
+                });
+                if (!valid) return;
 
                 BELLATORSiteComponentPropertyValueChangeUserAndTimes datas = new BELLATORSiteComponentPropertyValueChangeUserAndTimes();
                 _bellatorApp.RecordingValuesManagerObj.PopulateCollection(datas);
@@ -332,6 +337,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
             catch (Exception ex)
             {
                 System.Diagnostics.Debug.Assert(false, ex.Message, ex.StackTrace);
+                _bellatorApp.MainFrame.BeginInvoke((MethodInvoker)delegate { MessageBox.Show(ex.Message); });
             }
         }
 
