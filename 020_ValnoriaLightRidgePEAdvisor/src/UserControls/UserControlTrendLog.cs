@@ -54,7 +54,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
         private TrendSetting _trendSetting;
         /// <summary>
         /// Holds the series as first loaded, in split X coordinates and in the unit that was
-        /// current at load time. The unit combo box rebuilds the plotted series from it.
+        /// current at load time. The unit combo box rebuilds from the plotted series instead.
         /// </summary>
         private ChartSeries _seriesOrig;
         /// <summary>
@@ -304,7 +304,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
             _bellatorApp.RecordingValuesManagerObj.PopulateCollection(collection, " WHERE SiteComponentPropertyValueID='" + EscapeSqlValue(_siteCompPropValueID) + "'" + "  AND IsRecorded='False'");
             
             this.chartControlTrend.SuspendLayout();
-            // The same series is also kept in _seriesOrig for later unit changes. Its X values are
+            // The same series is also kept in _seriesOrig. Its X values are
             // split in place below, so the stored copy holds split coordinates.
             ChartSeries List = _seriesOrig = chartControlTrend.Model.NewSeries("Series 0");
             
@@ -589,7 +589,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
         }
 
         /// <summary>
-        /// Rebuilds the plotted series from _seriesOrig in the newly selected unit. The conversion
+        /// Rebuilds the plotted series from the current one in the newly selected unit. The conversion
         /// uses _currentUOM as the source, so _currentUOM is only updated after the loop. Any
         /// failure leaves the chart without its series and is swallowed.
         /// </summary>
@@ -599,7 +599,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
             {
                 ComboBox comboBoxUOM = sender as ComboBox;
                 string newUOM = comboBoxUOM.SelectedValue as string;
-                ChartSeries plotSeriesOrig = _seriesOrig;
+                ChartSeries plotSeriesOrig = chartControlTrend.Model.Series[0];
                 ChartSeries plotSeriesOld = chartControlTrend.Model.Series[0];
                 chartControlTrend.Model.Series.Remove(plotSeriesOld);
                 ChartSeries plotSeries = chartControlTrend.Model.NewSeries("series 0");
@@ -639,7 +639,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
         {
             if (_ts.TotalMilliseconds != 0)
             {
-                if (args.IsAxisPrimary)
+                if (args.IsAxisPrimary && args.AxisOrientation == ChartOrientation.Horizontal)
                 {
                     // Shows time of day when the span per unit of axis width, scaled to the
                     // screen, is under 1887. Otherwise only the date is shown.

@@ -197,6 +197,12 @@ namespace Syncfusion.Windows.Forms.Chart
         public bool Handled { get; set; }
     }
 
+    public enum ChartOrientation
+    {
+        Horizontal,
+        Vertical
+    }
+
     public delegate void ChartFormatAxisLabelEventHandler(object sender, ChartFormatAxisLabelEventArgs args);
 
     /// <summary>Lets a handler replace the text of an axis label.</summary>
@@ -214,6 +220,10 @@ namespace Syncfusion.Windows.Forms.Chart
         public double Value { get; }
         public string Label { get; set; }
         public bool IsAxisPrimary { get; }
+        public ChartOrientation AxisOrientation
+        {
+            get { return Axis.IsVertical ? ChartOrientation.Vertical : ChartOrientation.Horizontal; }
+        }
         public bool Handled { get; set; }
 
         public DateTime ValueAsDate
@@ -650,7 +660,7 @@ namespace Syncfusion.Windows.Forms.Chart
         {
             string label = isDate ? DateTime.FromOADate(value).ToString(axis.SmartDateZoomDayLevelLabelFormat)
                                   : value.ToString("G5");
-            ChartFormatAxisLabelEventArgs args = new ChartFormatAxisLabelEventArgs(axis, value, label, axis == PrimaryXAxis);
+            ChartFormatAxisLabelEventArgs args = new ChartFormatAxisLabelEventArgs(axis, value, label, axis == PrimaryXAxis || axis == PrimaryYAxis);
             ChartFormatAxisLabel?.Invoke(this, args);
             return args.Label;
         }
