@@ -742,8 +742,8 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
                     }
                     if (dlgResult == DialogResult.Yes)
                     {
-                        // The flag is cleared before the database work, so a failure swallowed by
-                        // the catch below leaves the edits marked as saved; the No answer keeps it
+                        // The flag is cleared before the database work and set again by the catch
+                        // below on failure; the No answer keeps it
                         // set so a later Save asks again.
                         _toSave = false;
                         if (templateExists)
@@ -773,8 +773,8 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
                             // int.Parse and Color.FromArgb.
                             trendSetting.SeriesInteriorColor = row.labelSeriesColor.BackColor.ToArgb().ToString();
                             // SelectedItem is dereferenced directly, so a row with no series style
-                            // or symbol shape chosen throws and the save is silently abandoned by
-                            // the catch.
+                            // or symbol shape chosen throws and the save is abandoned and reported
+                            // by the catch.
                             trendSetting.SeriesType = row.comboBoxSeriesStyle.SelectedItem.ToString();
                             trendSetting.SymbolColor = row.labelSymbolColor.BackColor.ToArgb().ToString();
                             trendSetting.SymbolShape = row.comboBoxSymbolShape.SelectedItem.ToString();
@@ -811,8 +811,10 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
                         OptionsUserControl.saved = true;
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
+                    _toSave = true;
+                    MessageBox.Show(this, ex.Message);
                 }
             }
 		}
