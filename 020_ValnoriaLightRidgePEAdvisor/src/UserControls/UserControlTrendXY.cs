@@ -362,9 +362,10 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 
             LRRUOMs standardUOMsX = BELLATORModel.ChildModel.GetUOMsFromUOMTypeID(recordedUOMIDX);
             LRRUOMs standardUOMsY = BELLATORModel.ChildModel.GetUOMsFromUOMTypeID(recordedUOMIDY);
-            // Assigning DataSource and SelectedValue can raise SelectedIndexChanged. On the first
-            // call _allowUOMChange is still false, so these events do not rebuild the series that
-            // was just plotted in the standard unit.
+            // Assigning DataSource and SelectedValue can raise SelectedIndexChanged. _allowUOMChange
+            // is cleared first, so these events do not rebuild the series that was just plotted in
+            // the standard unit.
+            _allowUOMChange = false;
             comboBoxXUOM.DataSource = standardUOMsX;
             comboBoxXUOM.DisplayMember = "Name";
             comboBoxXUOM.ValueMember = "ID";
