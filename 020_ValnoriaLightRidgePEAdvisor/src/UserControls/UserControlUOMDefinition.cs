@@ -414,11 +414,11 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 
 		private void gridUOMDefinition_RecordDeleting(object sender, Syncfusion.Grouping.RecordEventArgs e)
 		{
-			LRRUOM selUom = gridUOMDefinition.CurrencyManager.Current as LRRUOM;
+			LRRUOM selUom = e.Record != null ? e.Record.GetData() as LRRUOM : null;
 			#region Check whether delete or not
 			// Built-in base rows can never be removed; the cancel comes before the prompt so the
 			// user is not asked about them.
-			if(selUom.Base)
+			if(selUom != null && selUom.Base)
 			{
 				e.Cancel = true;
 				return;
