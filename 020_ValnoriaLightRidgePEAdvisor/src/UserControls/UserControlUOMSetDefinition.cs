@@ -772,7 +772,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
         /// <summary>
         /// Greys out and locks every column of a base set except UIUOM, so a base set can still be
         /// chosen as the interface set. For other rows it re-enables editing in the bottom grid on
-        /// each paint.
+        /// each paint, unless the current set is the model set.
         /// </summary>
         private void gridMeasurementSystems_TableControlPrepareViewStyleInfo(object sender, Syncfusion.Windows.Forms.Grid.Grouping.GridTableControlPrepareViewStyleInfoEventArgs e)
         {            
@@ -813,7 +813,10 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
                 }
                 else
                 {
-                    gridUOMSetDefinitions.TableDescriptor.AllowEdit = true;
+                    Syncfusion.Grouping.Record currentRec = gridMeasurementSystems.Table.CurrentRecord;
+                    LightRidgeBusinessObjects.BELLATORMeasurementSystem currentMeasSys = currentRec != null ? currentRec.GetData() as LightRidgeBusinessObjects.BELLATORMeasurementSystem : null;
+                    if (currentMeasSys == null || !currentMeasSys.ModelUOM)
+                        gridUOMSetDefinitions.TableDescriptor.AllowEdit = true;
                     gridUOMSetDefinitions.TableDescriptor.Columns[gridUOMSetDefinitions.TableDescriptor.Columns.IndexOf("UOMTypeID_Name")].Appearance.AnyRecordFieldCell.Clickable = false;
                     gridUOMSetDefinitions.TableDescriptor.Columns[gridUOMSetDefinitions.TableDescriptor.Columns.IndexOf("UOMID")].Appearance.AnyRecordFieldCell.ExclusiveChoiceList = true;
                 }
