@@ -350,12 +350,14 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
                     if (colHeaderCell.UIUOMId != null && colHeaderCell.UIUOMId.Trim() != "")
                     {
                         string grpPropID = colHeaderCell.ID;
-                        // The lookup assumes the query already holds an item record for this
-                        // column. A null result here throws on the next line.
+                        // A column without an item record in the query is skipped.
                         BELLATORSearchCriteriaItemGroupPropertiesUIUOM srchCriteriaItmGrpPropsUIUOM = srchCriteriaItemGroupPropsUIUOMs.GetUIUOMObject(grpPropID, null, pType);
+                        if (srchCriteriaItmGrpPropsUIUOM == null)
+                            continue;
                         BELLATORSearchCriteriaUserSpecificUIUOM srchCriteriaUserSpecificUIUOM = _searchCriteriaUserSpecficUIUOMs.GetUIUOMObjectByPropertyID(srchCriteriaItmGrpPropsUIUOM.ID);
                         if (srchCriteriaUserSpecificUIUOM != null)
                         {
+                            srchCriteriaUserSpecificUIUOM.ObjectState = DBOperation.Update;
                         }
                         else
                         {
@@ -363,6 +365,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 				            srchCriteriaUserSpecificUIUOM.PropertyID = srchCriteriaItmGrpPropsUIUOM.ID;
 				            _searchCriteriaUserSpecficUIUOMs.Add(srchCriteriaUserSpecificUIUOM);
 			            }
+                        srchCriteriaUserSpecificUIUOM.UIUomID = colHeaderCell.UIUOMId;
                     }
                 }
             }

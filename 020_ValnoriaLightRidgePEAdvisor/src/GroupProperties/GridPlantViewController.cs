@@ -471,9 +471,11 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
                         string qualifierID = colHeaderCellInstance.QualifierID;
                         string propType = colHeaderCellInstance.PropertyType;
 
-                        // This assumes the search criteria already holds a UOM item for every
-                        // column with a display UOM, as written by the other Save overload.
+                        // A column without the UOM item that the other Save overload writes is
+                        // skipped.
                         BELLATORSearchCriteriaItemGroupPropertiesUIUOM uiUomObj = searchCriteriaUIUOMsCollection.GetUIUOMObject(itemID, qualifierID, propType);
+                        if (uiUomObj == null)
+                            continue;
                         BELLATORSearchCriteriaUserSpecificUIUOM userSpecificUIUOMObj = _searchCriteriaUserSpecficUIUOMs.GetUIUOMObjectByPropertyID(uiUomObj.ID);
 
                         if (userSpecificUIUOMObj != null)

@@ -404,7 +404,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
             else
             {
                 _bellatorApp.DBManagerObj.PopulateObject(userSettings, typeof(BELLATORUserSetting), " WHERE ID='" + SearchQuery.SearchQuery.UserSettingsID.Replace("'", "''") + "'");
-                userSettings.ObjectState = Valnoria.Globals.Enums.DBOperation.Update;
+                userSettings.ObjectState = Valnoria.Globals.Enums.DBOperation.Delete;
                 _bellatorApp.DBManagerObj.CommitObject(userSettings);
             }
             // The settings bytes are taken after SaveGridSettings so they include the current
@@ -472,16 +472,23 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
                         string qualifierID = colHeaderCellInstance.QualifierID;
                         string propType = colHeaderCellInstance.PropertyType;
 
-                        // This assumes the search criteria already holds a UOM item for every
-                        // column with a display UOM, as written by the other Save overload.
+                        // A column without the UOM item that the other Save overload writes is
+                        // skipped.
                         BELLATORSearchCriteriaItemGroupPropertiesUIUOM uiUomObj = searchCriteriaUIUOMsCollection.GetUIUOMObject(itemID, qualifierID, propType);
+                        if (uiUomObj == null)
+                            continue;
                         BELLATORSearchCriteriaUserSpecificUIUOM userSpecificUIUOMObj = _searchCriteriaUserSpecficUIUOMs.GetUIUOMObjectByPropertyID(uiUomObj.ID);
 
                         if (userSpecificUIUOMObj != null)
+                        {
+                            userSpecificUIUOMObj.UIUomID = colHeaderCellInstance.UIUOMId;
+                            userSpecificUIUOMObj.ObjectState = Valnoria.Globals.Enums.DBOperation.Update;
                             continue;
+                        }
 
                         userSpecificUIUOMObj = new BELLATORSearchCriteriaUserSpecificUIUOM();
                         userSpecificUIUOMObj.PropertyID = uiUomObj.ID;
+                        userSpecificUIUOMObj.UIUomID = colHeaderCellInstance.UIUOMId;
                         _searchCriteriaUserSpecficUIUOMs.Add(userSpecificUIUOMObj);
                     }
                 }

@@ -216,7 +216,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 			// With no settings ID, the new settings object's ID is assigned to the query. With an
 			// existing ID, the stored settings are loaded and committed as an update before the
 			// new bytes are written.
-			if(SearchQuery.SearchQuery.UserSettingsID == null)
+			bool bNewUserSetting = SearchQuery.SearchQuery.UserSettingsID == null;
+			if(bNewUserSetting)
 			{
 				SearchQuery.SearchQuery.UserSettingsID = objUserSetting.ID;
 			}
@@ -227,7 +228,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 				_bellatorApp.DBManagerObj.CommitObject(objUserSetting);
 			}
 			objUserSetting.UserSettings = objGridPersistanceUtil.GetUserSettingsXmlBytes();
-			objUserSetting.ObjectState = DBOperation.Add;
+			objUserSetting.ObjectState = bNewUserSetting ? DBOperation.Add : DBOperation.Update;
 			_bellatorApp.DBManagerObj.CommitObject(objUserSetting, dataArrayCriteria.UserID);
 			srchGroupLevelTemp.Name = name;
 			srchGroupLevelTemp.Description = desc;
@@ -266,6 +267,15 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 						// Existing criteria unit records are matched by item and property type.
 						// Missing user-specific entries are added before the bulk commit.
 						BELLATORSearchCriteriaItemGroupPropertiesUIUOM objSearchCriteriaUIUOM = objCollSearchCriteriaUIUOMs.GetUIUOMObject(strItemID, null, propType);
+						if (objSearchCriteriaUIUOM == null)
+						{
+							objSearchCriteriaUIUOM = new BELLATORSearchCriteriaItemGroupPropertiesUIUOM();
+							objSearchCriteriaUIUOM.SearchCriteriaID = SearchQuery.SearchQuery.ID;
+							objSearchCriteriaUIUOM.ItemID = strItemID;
+							objSearchCriteriaUIUOM.PropertyType = propType;
+							objCollSearchCriteriaUIUOMs.Add(objSearchCriteriaUIUOM);
+							_bellatorApp.DBManagerObj.CommitObject(objSearchCriteriaUIUOM);
+						}
 						BELLATORSearchCriteriaUserSpecificUIUOM objUserSpecificUIUOM = _searchCriteriaUserSpecficUIUOMs.GetUIUOMObjectByPropertyID(objSearchCriteriaUIUOM.ID);
 						if (objUserSpecificUIUOM == null)
 						{
@@ -273,6 +283,11 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 							objUserSpecificUIUOM.PropertyID = objSearchCriteriaUIUOM.ID;
 							_searchCriteriaUserSpecficUIUOMs.Add(objUserSpecificUIUOM);
 						}
+						else
+						{
+							objUserSpecificUIUOM.ObjectState = DBOperation.Update;
+						}
+						objUserSpecificUIUOM.UIUomID = colHeaderCell.UIUOMId;
 					}
 				}
 			}
