@@ -205,9 +205,8 @@ namespace Valnoria.LightRidge.PEAdvisor
 
 			gridViewHistory.TableDescriptor.Columns.Remove("PlantUnit_Name");
 
-			// This column is looked up by its localized header text, so the lookup only works when
-			// that text matches the column name.
-			Syncfusion.Windows.Forms.Grid.Grouping.GridTableCellStyleInfo c1 =	gridViewHistory.TableDescriptor.Columns[BELLATORHeaderText.GetHeaderString("SID_UOM")].Appearance.AnyRecordFieldCell;
+			// The unit column is looked up by its field name, as the tag column is.
+			Syncfusion.Windows.Forms.Grid.Grouping.GridTableCellStyleInfo c1 =	gridViewHistory.TableDescriptor.Columns["UOM"].Appearance.AnyRecordFieldCell;
 			c1.ShowButtons = Syncfusion.Windows.Forms.Grid.GridShowButtons.Hide;
 			c1.ExclusiveChoiceList = false;
 			c1.ReadOnly = true;
