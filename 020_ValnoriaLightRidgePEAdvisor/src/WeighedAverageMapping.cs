@@ -431,7 +431,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 				int newNodeIndex = trNode.Index;
 
 				// Tip text is built only when the pointer moves onto a node with a different
-				// Index; on the same node it stays empty and SetToolTip below clears the tooltip.
+				// Index; on the same node the current tooltip is left as it is.
 				// Index is relative to the parent, so the root and the first child share index 0.
 				if (newNodeIndex != oldNodeIndex)
 				{
@@ -457,6 +457,8 @@ namespace Valnoria.LightRidge.PEAdvisor
 					
 					tip = "Desc:" + desc + "\nUOM:" +uom;
 				}
+				else
+					return;
                 // Toggling Active off and on makes the new text show at once instead of after the
                 // tooltip's usual delay.
                 if (this.toolTip1 != null && toolTip1.Active)
