@@ -57,9 +57,9 @@ namespace Valnoria.LightRidge
 			set{_originalEndValue = value;}
 		}
 		/// <summary>
-		/// Sets the search bounds used when no sample sits exactly on a period bound. The centre is
-		/// the period start plus half the window, e.g. a 10 "Min" window from 08:00 centres on
-		/// 08:05, and the bounds are that centre plus and minus _intervalUnits minutes. An unknown
+		/// Sets the search bounds used when no sample sits exactly on a period bound. The period is
+		/// widened by half the window and then by _intervalUnits minutes on each side, e.g. a 10
+		/// "Min" window and 5 interval units make 08:00 to 09:00 into 07:50 to 09:10. An unknown
 		/// unit leaves half the window at zero.
 		/// </summary>
 		public void GetExpandedDataWnd(DateTime dtStartTime,DateTime dtEndTime, int dataWndSize, string dataWndUnit, string runType)
@@ -79,19 +79,21 @@ namespace Valnoria.LightRidge
 			{
 				tsHalfWndSize = new TimeSpan(_halfWinSize,0,0);
 			}
-			DateTime dtCalculatedEndTime = dtStartTime.Add(tsHalfWndSize);
-			// In this run type only the start bound moves, to four hours before the period end;
-			// CalculatedEDataTime keeps its previous value.
+			DateTime dtCalculatedStartTime = dtStartTime.Subtract(tsHalfWndSize);
+			DateTime dtCalculatedEndTime = dtEndTime.Add(tsHalfWndSize);
+			// In this run type the start bound moves to four hours before the period end;
+			// CalculatedEDataTime is the period end itself.
 			if (runType == "SINGLE_RUN_ADVANCE_NOW")
 			{
 				tsHalfWndSize = new TimeSpan(4,0,0);
 				CalculatedSDataTime = dtEndTime.Subtract(tsHalfWndSize);
+				CalculatedEDataTime = dtEndTime;
 			}
 			else		
 			{
 				tsHalfWndSize = new TimeSpan(0,_intervalUnits,0);
 				CalculatedEDataTime = dtCalculatedEndTime.Add(tsHalfWndSize);
-				CalculatedSDataTime = dtCalculatedEndTime.Subtract(tsHalfWndSize);
+				CalculatedSDataTime = dtCalculatedStartTime.Subtract(tsHalfWndSize);
 			}
 		}
 		public void BackFill(IHistorian onLineHistorian, AsyncCallback callback)
@@ -180,6 +182,8 @@ namespace Valnoria.LightRidge
 			// than from its arguments.
 			_originalStartTime = dtStartTime;
 			_originalEndTime = dtEndTime;
+			OriginalStartValue = null;
+			OriginalEndValue = null;
 			try
 			{
 				// A failed reopen marks the adaptor uninitialised and returns null, unlike the
@@ -226,7 +230,7 @@ namespace Valnoria.LightRidge
 				_dr.Close();
 				// The exact-timestamp lookups above need a sample stamped precisely at the period
 				// start and end. If either is missing, both are looked up again over a widened
-				// window, which can replace a value that was found exactly.
+				// window.
 				if (!_startFetched || !_endFetched)
 				{
 					GetExpandedDataWnd(dtStartTime,dtEndTime,dataWndSize,dataWndUnit, runType);
@@ -255,10 +259,9 @@ namespace Valnoria.LightRidge
 						"                   FROM MCPEData as a \r\n" +
 						"                   Where (a.TimeStamp \r\n" +
 						"                   BETWEEN @fromTime AND @toTime) "+
-						"And PropertyName = @tagName  ORDER BY a.TimeStamp DESC ";
-					// This window runs from the period end to CalculatedEDataTime, also newest
-					// first, so the sample taken is the latest one in that window, not the first
-					// after the end.
+						"And PropertyName = @tagName  ORDER BY a.TimeStamp ASC ";
+					// This window runs from the period end to CalculatedEDataTime, oldest first,
+					// so the sample taken is the first one at or after the end.
 					SetCommand(sCommandEnd, tagName, dtEndTime, CalculatedEDataTime);
 					_dr=_command.ExecuteReader();
 					while(_dr.Read()==true)
@@ -303,10 +306,10 @@ namespace Valnoria.LightRidge
 						" AND @toTime) " + "AND a.PropertyName = @tagName";
 					SetCommand(sCommandStart, tagName, dtStartTime, dtEndTime);
 				
-					// AVG over no rows returns DBNull rather than null, so an empty period still
-					// counts as fetched and yields an empty average string.
+					// AVG over no rows returns DBNull rather than null, which counts as not
+					// fetched.
 					object oDBAvgVal = _command.ExecuteScalar();
-					if (oDBAvgVal != null) 
+					if (oDBAvgVal != null && oDBAvgVal != DBNull.Value) 
 					{
 						_HistPoint.AverageValueForPeriodEntered = oDBAvgVal.ToString();
 						_isAvgValFetched = true;
@@ -382,8 +385,7 @@ namespace Valnoria.LightRidge
 		/// Rebuilds the start and end of the requested period by straight-line interpolation
 		/// between the two sample values found around it. The fraction is (wanted time - first
 		/// sample) / (second sample - first sample) in hours; e.g. samples 10 at 08:00 and 20 at
-		/// 10:00 give 15 for 09:00. Equal sample times make the divisor zero, so the result is then
-		/// "NaN" or "Infinity".
+		/// 10:00 give 15 for 09:00. Equal sample times give the sample value itself.
 		/// </summary>
 		private string InterpolateValue(string startvalue,string endValue,string valueType,string sampleStarttime,string sampleEndTime)
 		{
@@ -391,6 +393,8 @@ namespace Valnoria.LightRidge
 
 			DateTime dtSampleStartTime = DateTime.Parse(sampleStarttime,SymConverter.Culture);
 			DateTime dtSampleEndTime = DateTime.Parse(sampleEndTime,SymConverter.Culture);
+			if (dtSampleEndTime == dtSampleStartTime)
+				return valueType == "End" ? endValue : startvalue;
 			TimeSpan ts1; TimeSpan ts2;
 
 			// These four hour counts are built from weekday, hour, minute and second but the
