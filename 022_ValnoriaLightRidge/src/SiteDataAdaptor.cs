@@ -98,9 +98,9 @@ namespace Valnoria.LightRidge
 
 		/// <summary>
 		/// Sets the bounds of the search window used when no sample exists at the exact start or
-		/// end time. Half of dataWndSize is added to the start time, and the result is moved
-		/// _intervalUnits minutes either way. Example: start 08:00, window 30 "Min", interval 15
-		/// gives a middle point of 08:15, so the window runs 08:00 to 08:30. Units other than
+		/// end time. The period is widened by half of dataWndSize and then by _intervalUnits
+		/// minutes on each side. Example: 08:00 to 09:00, window 30 "Min", interval 15 gives a
+		/// window of 07:30 to 09:30. Units other than
 		/// "Min", "Sec" or "Hr" leave the half window at zero.
 		/// </summary>
 		public void GetExpandedDataWnd(DateTime dtStartTime,DateTime dtEndTime,int dataWndSize,string dataWndUnit,string runType)
@@ -122,20 +122,22 @@ namespace Valnoria.LightRidge
 			{
 				tsStart = new TimeSpan(dataWindowSize,0,0);
 			}
-			DateTime tmpfEndTime = dtStartTime.Add(tsStart);
+			DateTime tmpfStartTime = dtStartTime.Subtract(tsStart);
+			DateTime tmpfEndTime = dtEndTime.Add(tsStart);
 			
-			// In this run type only the start bound is set, four hours before the end time.
-			// CalculatedEDataTime keeps its previous value.
+			// In this run type the start bound is four hours before the end time and the end
+			// bound is the end time itself.
 			if(runType == "SINGLE_RUN_ADVANCE_NOW")
 			{
 				tsStart = new TimeSpan(4,0,0);
 				CalculatedSDataTime = dtEndTime.Subtract(tsStart);
+				CalculatedEDataTime = dtEndTime;
 			}
 			else
 			{
 				tsStart = new TimeSpan(0,_intervalUnits,0);
 				CalculatedEDataTime = tmpfEndTime.Add(tsStart) ;
-				CalculatedSDataTime =  tmpfEndTime.Subtract(tsStart);
+				CalculatedSDataTime =  tmpfStartTime.Subtract(tsStart);
 
 			}
 
@@ -270,6 +272,8 @@ namespace Valnoria.LightRidge
                 _originalStartTime = dtStartTime;
                 
                 _originalEndTime = dtEndTime;
+                OriginalStartValue = null;
+                OriginalEndValue = null;
 
 
                 try
@@ -329,8 +333,8 @@ namespace Valnoria.LightRidge
                     
                     reader.Close();
                     // Falls back to a wider window only when an exact timestamp match is missing
-                    // for either end. Both searches then run again, so an end that already matched
-                    // exactly can be replaced by the window result when that result has rows.
+                    // for either end. Both searches then run again and find an exact match again as
+                    // the nearest sample.
                     if (!endValuefound || !startValuefound)
                     {
                         // Must run before the window queries because it sets CalculatedSDataTime
@@ -361,13 +365,12 @@ namespace Valnoria.LightRidge
                         }
                         reader.Close();
 
-                        // Looks forward from the requested end to CalculatedEDataTime. Ordering is
-                        // descending here too, so it picks the latest sample in the window, not
-                        // the one nearest the end.
+                        // Looks forward from the requested end to CalculatedEDataTime and takes the
+                        // earliest sample, the one nearest the end.
                         string CmdMinStr1 = @"SELECT top 1 a.SampleValue,a.TimeStamp
                                         FROM WeatherData as a 
                                         Where (a.TimeStamp 
-                                        BETWEEN @FromTime AND @ToTime) And PropertyName = @PropertyName ORDER BY a.TimeStamp DESC ";
+                                        BETWEEN @FromTime AND @ToTime) And PropertyName = @PropertyName ORDER BY a.TimeStamp ASC ";
                         _command.CommandText = CmdMinStr1;
                         _command.Parameters.Clear();
                         _command.Parameters.AddWithValue("@FromTime", dtEndTime);
@@ -431,9 +434,9 @@ namespace Valnoria.LightRidge
                             _command.Parameters.AddWithValue("@ToTime", dtEndTime);
                             _command.Parameters.AddWithValue("@PropertyName", (object)tagName ?? string.Empty);
                              object retVal = _command.ExecuteScalar();
-                             // When no rows match, AVG returns DBNull rather than null. DBNull
-                             // passes this check and gives an empty average string.
-                             if (retVal != null)
+                             // When no rows match, AVG returns DBNull rather than null, which is
+                             // treated as no average found.
+                             if (retVal != null && retVal != DBNull.Value)
                              {
                                 histPoint.AverageValueForPeriodEntered = retVal.ToString();
                                 isArithmaticCalValueFound = true;
@@ -516,14 +519,16 @@ namespace Valnoria.LightRidge
         /// Computes a value on the straight line through (sample start time, startvalue) and
         /// (sample end time, endValue) at the requested start or end time. Example: samples 10 at
         /// 08:00 and 20 at 10:00, requested 09:30, gives 1.5/2 of the way, so 10 + 0.75 * 10 =
-        /// 17.5. If both sample times are equal the span is zero and the result is not a finite
-        /// number. Any valueType other than "Start" or "End" returns an empty string.
+        /// 17.5. If both sample times are equal the sample value is used as it is. Any valueType
+        /// other than "Start" or "End" returns an empty string.
         /// </summary>
         private string InterpolateValue(string startvalue,string endValue,string valueType,string sampleStarttime,string sampleEndTime)
         {
             string calculatedValue = "";
             DateTime oriStartTime = DateTime.Parse(sampleStarttime,SymConverter.Culture);
             DateTime oriEndTime = DateTime.Parse(sampleEndTime,SymConverter.Culture);
+            if (oriEndTime == oriStartTime)
+                return valueType == "End" ? endValue : startvalue;
 
             TimeSpan localtimespan = new TimeSpan();
             TimeSpan sampletimespan = new TimeSpan();
