@@ -91,24 +91,27 @@ namespace Valnoria.LightRidge
             {
                 newTimeSpan = new TimeSpan(dataWnd, 0, 0);
             }
-            // The start time shifted forward by half the window, e.g. 10:00 with a 30 Min window
-            // gives 10:15; the search window is built around this point.
-            DateTime realEndTime = dtStartTime.Add(newTimeSpan);
-            // In this run type only the lower bound moves, to four hours before the end time;
-            // CalculatedEDataTime keeps whatever value it held before.
+            // The start time moved back and the end time moved forward by half the window, e.g.
+            // 10:00 to 11:00 with a 30 Min window gives 09:45 to 11:15; the search window is built
+            // around these points.
+            DateTime realStartTime = dtStartTime.Subtract(newTimeSpan);
+            DateTime realEndTime = dtEndTime.Add(newTimeSpan);
+            // In this run type the lower bound moves to four hours before the end time and the
+            // upper bound is the widened end time.
             if (runType == "SINGLE_RUN_ADVANCE_NOW")
             {
                 newTimeSpan = new TimeSpan(4, 0, 0);        // 4 hour interval
                 CalculatedSDataTime = dtEndTime.Subtract(newTimeSpan);
+                CalculatedEDataTime = realEndTime;
             }
             else
             {
                 // IntervalUnits from the configuration is always read as minutes here, whatever
                 // dataWndUnit is.
                 newTimeSpan = new TimeSpan(0, _intervalUnits, 0);
-                // E.g. realEndTime 10:15 with 5 interval units gives a window of 10:10 to 10:20.
+                // E.g. 09:45 to 11:15 with 5 interval units gives a window of 09:40 to 11:20.
                 CalculatedEDataTime = realEndTime.Add(newTimeSpan);
-                CalculatedSDataTime = realEndTime.Subtract(newTimeSpan);
+                CalculatedSDataTime = realStartTime.Subtract(newTimeSpan);
             }
             
         }
@@ -717,18 +720,24 @@ namespace Valnoria.LightRidge
             if (valueType == "Start")
             {
                 timeDiffOrigStTi = _originalStartTime - interpolatedStartTime;
-                // If both sample times are equal, this divides by zero hours. Double division
-                // gives Infinity or NaN rather than throwing.
+                // If both sample times are equal, the sample value is used as it is instead of
+                // dividing by zero hours.
                 timeDiffIntTime = interpolatedEndTime - interpolatedStartTime;
                 // The values must parse as doubles under the current culture. A non-numeric sample
                 // throws, and GetPoint turns that into its timeout markers.
-                interpolateValue = ((timeDiffOrigStTi.TotalHours) / timeDiffIntTime.TotalHours) * ((double.Parse(endValue)) - (double.Parse(startvalue))) + double.Parse(startvalue);
+                if (timeDiffIntTime.TotalHours == 0)
+                    interpolateValue = double.Parse(startvalue);
+                else
+                    interpolateValue = ((timeDiffOrigStTi.TotalHours) / timeDiffIntTime.TotalHours) * ((double.Parse(endValue)) - (double.Parse(startvalue))) + double.Parse(startvalue);
             }
             else if (valueType == "End")
             {
                 timeDiffOrigStTi = _originalEndTime - interpolatedStartTime;
                 timeDiffIntTime = interpolatedEndTime - interpolatedStartTime;
-                interpolateValue = ((timeDiffOrigStTi.TotalHours) / timeDiffIntTime.TotalHours) * ((double.Parse(endValue)) - (double.Parse(startvalue))) + double.Parse(startvalue);
+                if (timeDiffIntTime.TotalHours == 0)
+                    interpolateValue = double.Parse(endValue);
+                else
+                    interpolateValue = ((timeDiffOrigStTi.TotalHours) / timeDiffIntTime.TotalHours) * ((double.Parse(endValue)) - (double.Parse(startvalue))) + double.Parse(startvalue);
             }
             // An unknown valueType returns "0".
             return interpolateValue.ToString();
