@@ -133,13 +133,13 @@ namespace Valnoria.LightRidge
                             return null;
                         }
                     }
-                    // AVG over no matching rows yields a DBNull row, not a null reference, so the
-                    // average is stored as DBNull's text instead of setting averageFlag.
+                    // AVG over no matching rows yields a DBNull row, not a null reference, so both
+                    // null and DBNull set averageFlag.
                     object retVal = _command.ExecuteScalar();
                     // query records the last step that passed, so the error log names how far the
                     // sequence got.
                     query = "Average Query Passed";
-                    if (retVal == null)
+                    if (retVal == null || retVal == DBNull.Value)
                     {
                         averageFlag = true;
                     }
