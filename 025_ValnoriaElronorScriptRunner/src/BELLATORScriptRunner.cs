@@ -36,6 +36,7 @@ namespace Valnoria.Elronor.ScriptRunner
         {
 
             //-------------------------------------------------------
+            VsaScriptingHost host = null;
             try
             {
                 //Hier werden Exception gefangen!
@@ -51,7 +52,7 @@ namespace Valnoria.Elronor.ScriptRunner
                 // share one.
                 string contextId = string.Format("{0}://{1}", hostname, Guid.NewGuid().ToString());
 
-                VsaScriptingHost host = new VsaScriptingHost(VsaScriptingLanguages.VBASIC, "MyScriptingHost", contextId, @"Scripting", true);
+                host = new VsaScriptingHost(VsaScriptingLanguages.VBASIC, "MyScriptingHost", contextId, @"Scripting", true);
                 bool ouptut_result = false;
 
 
@@ -72,10 +73,10 @@ namespace Valnoria.Elronor.ScriptRunner
                     {
                         string paraname = paramNames[i];
                         object paravalue = paramValues[i];
+                        valuestring = null;
 
                         // Types are matched by full name, so a renamed or moved class falls
-                        // through and leaves valuestring holding whatever the previous parameter
-                        // set.
+                        // through and leaves valuestring null.
                         if (paramValues[i].GetType().ToString() == "Valnoria.Elronor.ScriptRunner.BELLATORPropertyValueTransferObject")
                         {
                             
@@ -157,6 +158,7 @@ namespace Valnoria.Elronor.ScriptRunner
                     // Zugriff auf das Scripting VS ensorgen...
                     //
                     host.Dispose();
+                    host = null;
                 }
 
                 // When no RESULT was given, no script runs but the last parameter value is still
@@ -166,6 +168,13 @@ namespace Valnoria.Elronor.ScriptRunner
             catch (Exception err)
             {
                 throw err;
+            }
+            finally
+            {
+                if (host != null)
+                {
+                    host.Dispose();
+                }
             }
 
 
