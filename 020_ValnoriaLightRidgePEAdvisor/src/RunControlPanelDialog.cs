@@ -362,6 +362,10 @@ namespace Valnoria.LightRidge.PEAdvisor
             ClearBindings(this);
             if (disposing)
             {
+                _runController.RunStarted -= new RunStartedDel(_runController_RunStarted);
+                _runController.ReceivedPoint -= new Valnoria.LightRidge.PEAdvisor.ReceivedPointDataDel(_runController_ReceivedPoint);
+                _runController.RunCompleted -= new EventHandler(_runController_RunCompleted);
+                _runController.RunStopped -= new EventHandler(_runController_RunStopped);
                 if (components != null)
                 {
                     components.Dispose();
@@ -1466,8 +1470,8 @@ namespace Valnoria.LightRidge.PEAdvisor
         }
         /// <summary>
         /// With an unsaved new set (btnSave enabled), any change of selection first asks whether to
-        /// drop it. Answering No keeps the combo on the new index but leaves the form bound to the
-        /// earlier set.
+        /// drop it. Answering No returns the combo to the set that is still bound; Yes binds the
+        /// newly chosen set.
         /// </summary>
         private void cmbRunControlSet_SelectedIndexChanged(object sender, EventArgs e)
         {
@@ -1486,11 +1490,15 @@ namespace Valnoria.LightRidge.PEAdvisor
                     btnSave.Enabled = false;
                     btnNew.Enabled = true;
                     btnDelete.Text = HeaderDispatcher.BELLATORHeaderText.GetHeaderString("SID_DELETE");
+                    cmbRunControlSet_SelectedIndexChanged(sender, e);
 
 
                 }
                 else
                 {
+                    cmbRunControlSet.SelectedIndexChanged -= new EventHandler(cmbRunControlSet_SelectedIndexChanged);
+                    cmbRunControlSet.SelectedIndex = _runOptionsObj.SelectedRunControlIndex;
+                    cmbRunControlSet.SelectedIndexChanged += new EventHandler(cmbRunControlSet_SelectedIndexChanged);
                     return;
                 }
 
@@ -1619,7 +1627,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 
         /// <summary>
         /// Commits pending edits and removes the tuning database subscription. The run controller
-        /// handlers stay subscribed.
+        /// handlers are removed at Dispose, as a cancelled close keeps the dialog open.
         /// </summary>
         private void RunControlPanelDialog_Closing(object sender, CancelEventArgs e)
         {
@@ -2042,7 +2050,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                 else
                 {
                     if (this.cmbDataWindowUnits.Text == "Sec")
-                        this.txtDataWindowSize.Text = Convert.ToInt16(sp.TotalSeconds).ToString();
+                        this.txtDataWindowSize.Text = Convert.ToInt32(sp.TotalSeconds).ToString();
                     else if (this.cmbDataWindowUnits.Text == "Min")
                         this.txtDataWindowSize.Text = Convert.ToInt16(sp.TotalMinutes).ToString();
                     else
@@ -2053,10 +2061,8 @@ namespace Valnoria.LightRidge.PEAdvisor
                     if (rc.DataWindowObj.EndTime != this.dateTimeDataWindowEnd.Value) 
                         rc.DataWindowObj.EndTime = this.dateTimeDataWindowEnd.Value;
 
-                    // Convert.ToInt16 caps the size at 32767, while 86400 s is allowed above; a
-                    // seconds value over 32767 overflows here.
-                    if (rc.DataWindowObj.DataWindowSize != (int)Convert.ToInt16(this.txtDataWindowSize.Text)) 
-                        rc.DataWindowObj.DataWindowSize = (int)Convert.ToInt16(this.txtDataWindowSize.Text);
+                    if (rc.DataWindowObj.DataWindowSize != Convert.ToInt32(this.txtDataWindowSize.Text)) 
+                        rc.DataWindowObj.DataWindowSize = Convert.ToInt32(this.txtDataWindowSize.Text);
 
                     if (rc.DataWindowObj.DataWindowUnits != this.cmbDataWindowUnits.Text) 
                         rc.DataWindowObj.DataWindowUnits = this.cmbDataWindowUnits.Text;
@@ -2151,7 +2157,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                 else
                 {
                     if (this.cmbDataWindowUnits.Text == "Sec")
-                        this.txtDataWindowSize.Text = Convert.ToInt16(sp.TotalSeconds).ToString();
+                        this.txtDataWindowSize.Text = Convert.ToInt32(sp.TotalSeconds).ToString();
                     else if (this.cmbDataWindowUnits.Text == "Min")
                         this.txtDataWindowSize.Text = Convert.ToInt16(sp.TotalMinutes).ToString();
                     else
@@ -2162,8 +2168,8 @@ namespace Valnoria.LightRidge.PEAdvisor
                     if (rc.DataWindowObj.EndTime != this.dateTimeDataWindowEnd.Value)
                         rc.DataWindowObj.EndTime = this.dateTimeDataWindowEnd.Value;
 
-                    if (rc.DataWindowObj.DataWindowSize != (int)Convert.ToInt16(this.txtDataWindowSize.Text))
-                        rc.DataWindowObj.DataWindowSize = (int)Convert.ToInt16(this.txtDataWindowSize.Text);
+                    if (rc.DataWindowObj.DataWindowSize != Convert.ToInt32(this.txtDataWindowSize.Text))
+                        rc.DataWindowObj.DataWindowSize = Convert.ToInt32(this.txtDataWindowSize.Text);
 
                     if (rc.DataWindowObj.DataWindowUnits != this.cmbDataWindowUnits.Text)
                         rc.DataWindowObj.DataWindowUnits = this.cmbDataWindowUnits.Text;
