@@ -59,15 +59,15 @@ namespace Valnoria.LightRidge.PEAdvisor
                                         propertyValueScript.PropertyName = "TimeStamp";
                                     }
 
-                                    // If the member the script refers to is null, the break stops
-                                    // collecting all remaining parameters, not just this one. The
-                                    // script then runs with a shorter list.
+                                    // If the member the script refers to is null, this parameter
+                                    // and its name are left out, and the remaining parameters are
+                                    // still collected.
                                     if (propertyValueScript.PropertyValue != null || propertyValueScript.TimeStamp != null)
                                     {
                                         scriptingData.Add(propertyValueScript);
                                     }
                                     else
-                                        break;
+                                        scriptingParams.RemoveAt(scriptingParams.Count - 1);
                                 }
                             }
                         }
@@ -125,7 +125,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                                         scriptingData.Add(propertyValueScript);
                                     }
                                     else
-                                        break;
+                                        scriptingParams.RemoveAt(scriptingParams.Count - 1);
                                 }
                             }
                         }
@@ -546,10 +546,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                                 }
                                 else
                                 {
-                                    // The existence check uses the aggregate value collection, but
-                                    // the lookup that follows uses the aggregate property
-                                    // collection, with the same SourceOBJID for both.
-                                    if (BELLATORModel.AggregatePropertyValuesObj.FindAggregatePropertyValueByID(bellatorFormulaParam.SourceOBJID) != null)
+                                    if (BELLATORModel.AggregatePropertiesObj.GetAggregatePropFromID(bellatorFormulaParam.SourceOBJID) != null)
                                     {
                                         BELLATORAggregateProperty aggregateProperty = BELLATORModel.AggregatePropertiesObj.GetAggregatePropFromID(bellatorFormulaParam.SourceOBJID);
                                         if (aggregateProperty != null)
