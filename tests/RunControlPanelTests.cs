@@ -81,6 +81,38 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// A data window of 40000 Sec, within the panel's 86400 s limit, becomes the set's size.
+        /// </summary>
+        [Fact]
+        public void ADataWindowOfMoreThan32767SecondsIsTaken()
+        {
+            Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(310, new ArrayList { _pe.App.RunOptionsObj, null }));
+            var panel = (Form)_pe.App.LRRUIManagerObj._windowStore[310];
+            var set = _pe.App.ActiveRunControlSet;
+            var window = set.DataWindowObj;
+            int size = window.DataWindowSize;
+            string units = window.DataWindowUnits;
+            DateTime end = window.EndTime;
+            try
+            {
+                ((ComboBox)Field(panel, "cmbDataWindowUnits")).SelectedItem = "Sec";
+                ((TextBox)Field(panel, "txtDataWindowSize")).Text = "40000";
+                Assert.Equal(40000, window.DataWindowSize);
+                Assert.Equal("40000", ((TextBox)Field(panel, "txtDataWindowSize")).Text);
+            }
+            finally
+            {
+                // Back to the set's own window, through the boxes bound to it.
+                ((TextBox)Field(panel, "txtDataWindowSize")).Text = size.ToString();
+                ((ComboBox)Field(panel, "cmbDataWindowUnits")).Text = units;
+                window.DataWindowSize = size;
+                window.DataWindowUnits = units;
+                window.EndTime = end;
+                panel.Close();
+            }
+        }
+
+        /// <summary>
         /// An offline run of the panel's entered window calculates the formula of a plant item's
         /// attribute before the models run, and the end of the run cycle saves the value.
         /// </summary>

@@ -50,5 +50,40 @@ namespace Valnoria.Tests
             new RunController().InitiatePreExtraction();
             Assert.Equal(42.0, double.Parse(_derived.InterfaceValue));
         }
+
+        [Fact]
+        public void PreCalcGoesOnPastAFormulaWithNoSourceCollection()
+        {
+            // A pre-calc formula that names no source collection, run first, and an attribute's
+            // formula "A * 2" over the measured tag after it.
+            var first = new BELLATORFormula();
+            first.Expression = "A * 3";
+            first.IsFormula = true;
+            first.PreCalc = true;
+            first.Priority = 1;
+            first.Params = _formula.Params;
+            var value = new BELLATORSiteComponentPropertyValue();
+            var second = new BELLATORFormula();
+            second.Expression = "A * 2";
+            second.IsFormula = true;
+            second.PreCalc = true;
+            second.Params = _formula.Params;
+            second.SourceCollectionName = typeof(BELLATORSiteComponentPropertyValue).ToString();
+            second.SourceObjectID = value.ID;
+            BELLATORModel.PropertyValuesObj.Add(value);
+            BELLATORModel.FormulasObj.Add(first);
+            BELLATORModel.FormulasObj.Add(second);
+            try
+            {
+                new RunController().InitiatePreCalc();
+                Assert.Equal(42.0, double.Parse(value.PropertyValue));
+            }
+            finally
+            {
+                BELLATORModel.FormulasObj.Remove(first);
+                BELLATORModel.FormulasObj.Remove(second);
+                BELLATORModel.PropertyValuesObj.Remove(value);
+            }
+        }
     }
 }
