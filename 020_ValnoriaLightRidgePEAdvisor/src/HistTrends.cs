@@ -697,7 +697,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 		/// </summary>
 		private void chartControlTrends_ChartFormatAxisLabelEventHandler(object sender, ChartFormatAxisLabelEventArgs args)
 		{
-			if(args.IsAxisPrimary)
+			if(args.IsAxisPrimary && args.AxisOrientation == ChartOrientation.Horizontal)
 			{
                 if (_ts.TotalDays * 1152 *
                     (Screen.PrimaryScreen.Bounds.Width - (Width - this.chartControlTrends.PrimaryXAxis.Size.Width)) / (this.chartControlTrends.PrimaryXAxis.Size.Width * Screen.PrimaryScreen.Bounds.Width)
