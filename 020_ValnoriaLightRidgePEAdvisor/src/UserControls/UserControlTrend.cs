@@ -419,7 +419,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
             _ts = _endTime - _startTime;
             if (_ts.TotalMilliseconds != 0)
             {
-                if (args.IsAxisPrimary)
+                if (args.IsAxisPrimary && args.AxisOrientation == ChartOrientation.Horizontal)
                 {
                     // Label width rule: days across the axis, scaled by 1152 and by the ratio of
                     // screen width to axis width (adjusted for the panel margin), must stay under
