@@ -181,6 +181,50 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// The logarithmic-time trend of P-101's Flow (MultiTrend's for a row with Log ticked),
+        /// drawn, labels its time axis with dates and its value axis with values.
+        /// </summary>
+        [Fact]
+        public void ALogTrendLabelsItsValueAxisWithValues()
+        {
+            var recorded = new BELLATORSiteComponentPropertyValueChangeUserAndTime();
+            foreach (BELLATORSiteComponentPropertyValue value in BELLATORModel.PropertyValuesObj)
+                if (value.PropertyValue == "12.5") recorded.SiteComponentPropertyValueID = value.ID;
+            recorded.RunID = "1";
+            recorded.SiteComponentPropertyID = "Flow";
+            recorded.PropertyValue = "12.5";
+            recorded.StartTime = DateTime.Now.ToString(SymConverter.Culture);
+            _pe.App.RecordingValuesManagerObj.CommitObject(recorded);
+            try
+            {
+                var setting = new TrendSetting();
+                setting.SchemeName = recorded.SiteComponentPropertyValueID;
+                setting.SeriesType = "Line";
+                setting.SymbolShape = "Circle";
+                setting.SeriesInteriorColor = setting.SymbolColor = "-65536";
+                using (var trend = new UserControlTrendLog())
+                {
+                    trend.InitTrend(setting, null);
+                    var chart = (Syncfusion.Windows.Forms.Chart.ChartControl)Field(trend, "chartControlTrend");
+                    Assert.Equal(1, chart.Series[0].Points.Count);
+                    var labels = new List<Syncfusion.Windows.Forms.Chart.ChartFormatAxisLabelEventArgs>();
+                    chart.ChartFormatAxisLabel += (sender, args) => labels.Add(args);
+                    using (var shot = new System.Drawing.Bitmap(chart.Width, chart.Height))
+                    using (var g = System.Drawing.Graphics.FromImage(shot))
+                        typeof(Control).GetMethod("OnPaint", Private).Invoke(chart, new object[] { new PaintEventArgs(g, chart.ClientRectangle) });
+                    Assert.Contains(labels, l => l.Axis == chart.PrimaryXAxis && l.Label.Contains("/"));
+                    Assert.NotEmpty(labels.FindAll(l => l.Axis == chart.PrimaryYAxis));
+                    Assert.All(labels.FindAll(l => l.Axis == chart.PrimaryYAxis), l => Assert.Equal(l.Value, double.Parse(l.Label), 3));
+                }
+            }
+            finally
+            {
+                recorded.ObjectState = Valnoria.Globals.Enums.DBOperation.Delete;
+                _pe.App.RecordingValuesManagerObj.CommitObject(recorded);
+            }
+        }
+
+        /// <summary>
         /// A trend saved in 480 is listed in the organize-views list (as the main window's menu
         /// opens it); ticked there it gets its entry in the views menu, which reopens it.
         /// </summary>
