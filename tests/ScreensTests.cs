@@ -77,5 +77,27 @@ namespace Valnoria.Tests
             Assert.Equal(1, PrintPages(pd, out printed));
             Assert.Equal(0, printed);
         }
+
+        /// <summary>
+        /// The batch dialog of the functional test lists each test case of the document once, in
+        /// execution order, also when one of them has no sequence number yet.
+        /// </summary>
+        [Fact]
+        public void TheBatchDialogListsEachTestCaseOnce()
+        {
+            var xml = new System.Xml.XmlDocument();
+            xml.LoadXml("<TestCases><TestCase><ID>Unnumbered</ID><SequenceNumber></SequenceNumber></TestCase>"
+                + "<TestCase><ID>First</ID><SequenceNumber>1</SequenceNumber></TestCase></TestCases>");
+            using (var dialog = new Valnoria.LightRidge.PEAdvisor.TestAutomation.BatchTestCase())
+            {
+                dialog.SourceXML = xml;
+                dialog.CreateDataSource();
+                var rows = ((System.Data.DataTable)typeof(Valnoria.LightRidge.PEAdvisor.TestAutomation.BatchTestCase)
+                    .GetField("_dt", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog)).Rows;
+                Assert.Equal(2, rows.Count);
+                Assert.Equal("First", rows[0][1]);
+                Assert.Equal("Unnumbered", rows[1][1]);
+            }
+        }
     }
 }
