@@ -443,6 +443,41 @@ namespace Valnoria.Tests
             }
         }
 
+        /// <summary>
+        /// UOM Type Definition: the user stays on a type that is not the first, saves, edits one of the units the unit grid
+        /// then shows and saves again: the unit keeps its type (the grid showed every unit, or that type's units while the
+        /// save gave the edited unit to the first type).
+        /// </summary>
+        [Fact]
+        public void AUnitEditedAfterASaveKeepsItsType()
+        {
+            Sql("INSERT INTO [UOMType] ([ID], [Name], [Base], [IsEVV], [UID]) VALUES ('ut61a', 'Pressure61', 0, 0, '1'), ('ut61b', 'Mass61', 0, 0, '1');"
+                + " INSERT INTO [UOM] ([ID], [Name], [Base], [UID]) VALUES ('u61a', 'bar61', 0, '1'), ('u61b', 'kg61', 0, '1');"
+                + " INSERT INTO [UOMTypeXRef] ([ID], [UOM], [UOMType], [Multiplier], [UID]) VALUES ('x61a', 'u61a', 'ut61a', '1', '1'), ('x61b', 'u61b', 'ut61b', '1', '1')", "");
+            UserControl page;
+            Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl grid;
+            Options form = OpenPage("SID_UOM_TYPE_DEF", "gridUOMTye", out page, out grid);
+            try
+            {
+                var units = (Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl)page.Controls.Find("gridUOM", true)[0];
+                Assert.NotEqual("Mass61", ((Valnoria.LightRidge.BusinessObjects.LRRUOMType)grid.Table.Records[0].GetData()).Name);
+                PlantItemEntryTests.Click(grid, PlantItemEntryTests.RowOf(grid, e => e.GetData() is Valnoria.LightRidge.BusinessObjects.LRRUOMType t && t.Name == "Mass61"), grid.TableDescriptor.ColumnToRowColIndex("Name"));
+                form.Save();
+                int row = PlantItemEntryTests.RowOf(units, e => e.GetData() is Valnoria.LightRidge.BusinessObjects.LRRUOMTypeXRef x && x.ID == "x61b");
+                PlantItemEntryTests.Click(units, row, units.TableDescriptor.ColumnToRowColIndex("Description"));
+                foreach (char c in "Kilogram") User(units.TableControl, "OnKeyPress", new KeyPressEventArgs(c));
+                User(units.TableControl, "OnKeyDown", new KeyEventArgs(Keys.Enter));
+                form.Save();
+                Assert.Equal("Kilogram", Sql("SELECT [Description] FROM [UOMTypeXRef] WHERE [ID] = @value", "x61b"));
+                Assert.Equal("ut61b", Sql("SELECT [UOMType] FROM [UOMTypeXRef] WHERE [ID] = @value", "x61b"));
+            }
+            finally
+            {
+                Sql("DELETE FROM [UOMTypeXRef] WHERE [ID] IN ('x61a', 'x61b'); DELETE FROM [UOM] WHERE [ID] IN ('u61a', 'u61b'); DELETE FROM [UOMType] WHERE [ID] IN ('ut61a', 'ut61b')", "");
+                ClosePage(form);
+            }
+        }
+
         /// <summary>Runs SQL with @value; returns the first column of the first row.</summary>
         private object Sql(string sql, string value)
         {
