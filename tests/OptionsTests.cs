@@ -478,6 +478,48 @@ namespace Valnoria.Tests
             }
         }
 
+        /// <summary>
+        /// UOM Type Definition: the user clicks a base type's row header, Ctrl-clicks another type's, presses Delete and
+        /// answers Yes: the other type goes, the base type stays (the current row, not the row deleted, was checked).
+        /// </summary>
+        [Fact]
+        public void DeletingSeveralTypesKeepsTheBaseTypeAmongThem()
+        {
+            Sql("INSERT INTO [UOMType] ([ID], [Name], [Base], [IsEVV], [UID]) VALUES ('ut61c', 'Volume61', 1, 0, '1'), ('ut61d', 'Area61', 0, 0, '1')", "");
+            UserControl page;
+            Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl grid;
+            Options form = OpenPage("SID_UOM_TYPE_DEF", "gridUOMTye", out page, out grid);
+            void Yes(Control parent) { foreach (Control c in parent.Controls) if (c is Button b && b.Text == "Yes") b.PerformClick(); else Yes(c); }
+            EventHandler answerYes = (s, e) =>
+            {
+                var open = new Form[Application.OpenForms.Count];
+                ((System.Collections.ICollection)Application.OpenForms).CopyTo(open, 0);
+                foreach (Form dialog in open) if (dialog.Visible && dialog.Modal) Yes(dialog);
+            };
+            Predicate<Syncfusion.Grouping.Element> volume = e => e.GetData() is Valnoria.LightRidge.BusinessObjects.LRRUOMType t && t.Name == "Volume61";
+            Predicate<Syncfusion.Grouping.Element> area = e => e.GetData() is Valnoria.LightRidge.BusinessObjects.LRRUOMType t && t.Name == "Area61";
+            try
+            {
+                PlantItemEntryTests.Click(grid, PlantItemEntryTests.RowOf(grid, volume), 0);
+                // Ctrl and a press on a row header: the current cell moves to that row, which joins the selection.
+                int areaRow = PlantItemEntryTests.RowOf(grid, area);
+                grid.TableControl.CurrentCell.MoveTo(areaRow, 1);
+                grid.TableModel.Selections.Add(Syncfusion.Windows.Forms.Grid.GridRangeInfo.Row(areaRow));
+                Application.Idle += answerYes;
+                Message key = Message.Create(grid.TableControl.Handle, 0x100, (IntPtr)Keys.Delete, IntPtr.Zero);
+                grid.TableControl.PreProcessMessage(ref key);
+                User(grid.TableControl, "OnKeyDown", new KeyEventArgs(Keys.Delete));
+                Assert.Equal(-1, PlantItemEntryTests.RowOf(grid, area));
+                Assert.NotEqual(-1, PlantItemEntryTests.RowOf(grid, volume));
+            }
+            finally
+            {
+                Application.Idle -= answerYes;
+                Sql("DELETE FROM [UOMType] WHERE [ID] IN ('ut61c', 'ut61d')", "");
+                ClosePage(form);
+            }
+        }
+
         /// <summary>Runs SQL with @value; returns the first column of the first row.</summary>
         private object Sql(string sql, string value)
         {
