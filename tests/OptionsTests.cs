@@ -520,6 +520,62 @@ namespace Valnoria.Tests
             }
         }
 
+        /// <summary>
+        /// UOM Type Definition: on a type, the user deletes one unit row (Yes), adds another unit with its multiplier and
+        /// saves: the added unit is stored under the type (the delete step committed it before it was given its type).
+        /// </summary>
+        [Fact]
+        public void AUnitAddedBesideADeletedOneIsSavedUnderItsType()
+        {
+            bool wasTracking = Valnoria.BusinessObjects.CustomCollection.IsInitialized;
+            Valnoria.BusinessObjects.CustomCollection.IsInitialized = true;
+            var units = Valnoria.LightRidge.BusinessObjects.BELLATORModel.ChildModel.UOMs;
+            var kg = new Valnoria.LightRidge.BusinessObjects.LRRUOM { Name = "kg62" };
+            var g = new Valnoria.LightRidge.BusinessObjects.LRRUOM { Name = "g62" };
+            units.Add(kg);
+            units.Add(g);
+            _pe.App.DBManagerObj.CommitCollection(units.GetChanges());
+            Sql("INSERT INTO [UOMType] ([ID], [Name], [Base], [IsEVV], [UID]) VALUES ('ut62', 'Mass62', 0, 0, '1');"
+                + " INSERT INTO [UOMTypeXRef] ([ID], [UOM], [UOMType], [Multiplier], [UID]) VALUES ('x62', @value, 'ut62', '1', '1')", kg.ID);
+            UserControl page;
+            Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl grid;
+            Options form = OpenPage("SID_UOM_TYPE_DEF", "gridUOMTye", out page, out grid);
+            void Yes(Control parent) { foreach (Control c in parent.Controls) if (c is Button b && b.Text == "Yes") b.PerformClick(); else Yes(c); }
+            EventHandler answerYes = (s, e) =>
+            {
+                var open = new Form[Application.OpenForms.Count];
+                ((System.Collections.ICollection)Application.OpenForms).CopyTo(open, 0);
+                foreach (Form dialog in open) if (dialog.Visible && dialog.Modal) Yes(dialog);
+            };
+            try
+            {
+                var xrefs = (Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl)page.Controls.Find("gridUOM", true)[0];
+                PlantItemEntryTests.Click(grid, PlantItemEntryTests.RowOf(grid, e => e.GetData() is Valnoria.LightRidge.BusinessObjects.LRRUOMType t && t.Name == "Mass62"), grid.TableDescriptor.ColumnToRowColIndex("Name"));
+                PlantItemEntryTests.Click(xrefs, PlantItemEntryTests.RowOf(xrefs, e => e.GetData() is Valnoria.LightRidge.BusinessObjects.LRRUOMTypeXRef x && x.ID == "x62"), 0);
+                Application.Idle += answerYes;
+                Message key = Message.Create(xrefs.TableControl.Handle, 0x100, (IntPtr)Keys.Delete, IntPtr.Zero);
+                xrefs.TableControl.PreProcessMessage(ref key);
+                User(xrefs.TableControl, "OnKeyDown", new KeyEventArgs(Keys.Delete));
+                Application.Idle -= answerYes;
+                PlantItemEntryTests.AddRow(xrefs, xrefs.Table, "UOM", "g62", "Multiplier", "0.001");
+                form.Save();
+                Assert.Null(Sql("SELECT [ID] FROM [UOMTypeXRef] WHERE [ID] = @value", "x62"));
+                Assert.Equal("ut62", Sql("SELECT [UOMType] FROM [UOMTypeXRef] WHERE [UOM] = @value", g.ID));
+            }
+            finally
+            {
+                Application.Idle -= answerYes;
+                Sql("DELETE FROM [UOMTypeXRef] WHERE [UOM] = @value", g.ID);
+                Sql("DELETE FROM [UOMTypeXRef] WHERE [UOMType] = @value; DELETE FROM [UOMType] WHERE [ID] = @value", "ut62");
+                units.Remove(kg);
+                units.Remove(g);
+                _pe.App.DBManagerObj.CommitCollection(units.GetChanges());
+                units.RefreshCollection();
+                ClosePage(form);
+                Valnoria.BusinessObjects.CustomCollection.IsInitialized = wasTracking;
+            }
+        }
+
         /// <summary>Runs SQL with @value; returns the first column of the first row.</summary>
         private object Sql(string sql, string value)
         {
