@@ -1512,10 +1512,9 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 			string propertyVal = iPropValue.GetActualPropertyValue();			
 			string propertyID = iPropValue.GetPropertyID();
             BELLATORSiteComponentProperty siteCompProp = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromID(propertyID);
-            // The value's property must resolve to a site component property and a site component;
-            // otherwise this throws.
-            BELLATORSiteComponent siteComp = BELLATORModel.SiteComponentsObj.GetSiteComponentByID(siteCompProp.ComponentID);
-			string equipmentTag = siteComp.EquipmentTag;
+            // Values that do not belong to a site component property have no component.
+            BELLATORSiteComponent siteComp = siteCompProp == null ? null : BELLATORModel.SiteComponentsObj.GetSiteComponentByID(siteCompProp.ComponentID);
+			string equipmentTag = siteComp == null ? null : siteComp.EquipmentTag;
 			string equipmentTagText = null;
 
             BELLATORHistPropCompPropMapping histMap = BELLATORModel.HistPropMaps.GetHistMapObjFromValID(propertyID);

@@ -1485,10 +1485,9 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
             string sActualValue = iPropValue.GetActualPropertyValue();
             string sPropID = iPropValue.GetPropertyID();
             BELLATORSiteComponentProperty objSiteCompProp = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromID(sPropID);
-            // Assumes the property's site component exists. A missing component would throw on
-            // EquipmentTag.
-            BELLATORSiteComponent siteComp = BELLATORModel.SiteComponentsObj.GetSiteComponentByID(objSiteCompProp.ComponentID);
-            string sEqTag = siteComp.EquipmentTag;
+            // Values that do not belong to a site component property have no component.
+            BELLATORSiteComponent siteComp = objSiteCompProp == null ? null : BELLATORModel.SiteComponentsObj.GetSiteComponentByID(objSiteCompProp.ComponentID);
+            string sEqTag = siteComp == null ? null : siteComp.EquipmentTag;
             string sHistTag = null;
 
             BELLATORHistPropCompPropMapping objHistMap = BELLATORModel.HistPropMaps.GetHistMapObjFromValID(sPropID);

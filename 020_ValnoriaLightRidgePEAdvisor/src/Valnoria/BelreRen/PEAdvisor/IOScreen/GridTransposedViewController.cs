@@ -2004,18 +2004,18 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 
 			BELLATORSiteComponentProperty siteComponentPropObj = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromID(propertyID);
 
-			// Assumes the value belongs to a site component property. If no property or component
-			// is found, the calls below throw.
-			BELLATORSiteComponent siteComponent = BELLATORModel.SiteComponentsObj.GetSiteComponentByID(siteComponentPropObj.ComponentID);
+			// Values that do not belong to a site component property have no component and no
+			// historian tag.
+			BELLATORSiteComponent siteComponent = siteComponentPropObj == null ? null : BELLATORModel.SiteComponentsObj.GetSiteComponentByID(siteComponentPropObj.ComponentID);
 
-			string equipmentTag = siteComponent.EquipmentTag; 
+			string equipmentTag = siteComponent == null ? null : siteComponent.EquipmentTag; 
 
 			string sHistDataTag = null;
 			
 
 			BELLATORHistPropCompPropMapping histMapping = BELLATORModel.HistPropMaps.GetHistMapObjFromValID(propertyID);
 
-			if(histMapping != null)
+			if(histMapping != null && siteComponentPropObj != null)
 			{
 				BELLATORHistData histData	= BELLATORModel.HistDatas.GetHistDataFromHistTagUID(siteComponentPropObj.HistTagID);
 
@@ -3161,8 +3161,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 		{
 			try
 			{
-				// Always true, so the confirmation prompt always follows, even after a
-				// non-editable cell sets Handled.
+				// A non-editable selected value clears this, which skips the prompt.
 				bool  DeleteStatus = true;
 				GridControl gridControl		=	sender as GridControl;	
 				if (e.KeyCode == Keys.Delete && !gridControl.CurrentCell.IsEditing) 
@@ -3221,9 +3220,8 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 						}
 						else
 						{
-							// Clears the selected columns in every data row, not only in the
-							// selected rows.
-							for(int i=DATA_ROW_START;i<=gridControl.RowCount;i++)
+							// Clears the selected cells only.
+							for(int i=top;i<=bottom;i++)
 							{
 								for(int j=left;j<=right;j++)
 								{
