@@ -166,6 +166,36 @@ namespace Valnoria.Tests
             Assert.Equal("8", point.AverageValueForPeriodEntered);
         }
 
+        /// <summary>
+        /// A period with no sample at its bounds (06:30 to 06:45, samples each hour) is worked out
+        /// from the samples nearest around it, 06:00 and 07:00, inside the 180 Min data window.
+        /// </summary>
+        [Theory]
+        [InlineData("Valnoria.LightRidge.SquareDAdapter.dll", "Valnoria.LightRidge.SquareDAdapter", "1090+1621", "N", "12", "13")]
+        [InlineData("Valnoria.LightRidge.SiteDataAdaptor.dll", "Valnoria.LightRidge.SiteDataAdaptor", "AMB-TEMP", "I", "30", "40")]
+        [InlineData("Valnoria.LightRidge.SiteDataAdaptor.dll", "Valnoria.LightRidge.ContractDataAdaptor", "MCPE", "I", "43", "44.5")]
+        public void APeriodBetweenSamplesIsInterpolatedFromTheNearestSamples(string assemblyName, string typeName, string tag, string dataType, string startValue, string endValue)
+        {
+            IHistorian historian = Connect(assemblyName, typeName, false);
+
+            LordaVexPoint point = historian.GetPoint(tag, "03/01/2024 06:30:00", "03/01/2024 06:45:00", "", dataType, null, "SINGLE_RUN", 180, "Min");
+
+            Assert.Equal(startValue, point.StartOfPeriodValue);
+            Assert.Equal(endValue, point.EndOfPeriodValue);
+        }
+
+        /// <summary>A period without samples gives no point, as a tag without data does.</summary>
+        [Theory]
+        [InlineData("Valnoria.LightRidge.SiteDataAdaptor.dll", "Valnoria.LightRidge.SiteDataAdaptor", "AMB-TEMP")]
+        [InlineData("Valnoria.LightRidge.SiteDataAdaptor.dll", "Valnoria.LightRidge.ContractDataAdaptor", "MCPE")]
+        [InlineData("Valnoria.LightRidge.BravoTixAdapter.dll", "Valnoria.LightRidge.BravoTixAdapter", "FT-201")]
+        public void APeriodWithoutSamplesGivesNoPoint(string assemblyName, string typeName, string tag)
+        {
+            IHistorian historian = Connect(assemblyName, typeName, false);
+
+            Assert.Null(historian.GetPoint(tag, "03/02/2024 06:00:00", "03/02/2024 08:00:00", "", "T", null, "SINGLE_RUN", 30, "Min"));
+        }
+
         [Fact]
         public void OvationAdaptorSimulatorAnswersEachTagOfABatch()
         {
