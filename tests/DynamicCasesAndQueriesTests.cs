@@ -141,6 +141,45 @@ namespace Valnoria.Tests
             }
         }
 
+        /// <summary>
+        /// A plant item saved in 440, its description edited and saved again, is still one plant
+        /// item in the model, carrying the new description.
+        /// </summary>
+        [Fact]
+        public void APlantItemEditedAndSavedAgainIn440StaysOneItemInTheModel()
+        {
+            _pe.Log.Clear();
+            _pe.Errors.Clear();
+            InDialog<CreateDynamicCaseForm>(() => Click(_pe.MainFrame, "barItemCreateDynamicCase_Click"), dialog =>
+            {
+                ((TextBox)Field(dialog, "txtName")).Text = "Case " + Guid.NewGuid().ToString("N");
+                Click(dialog, "btnOK_Click");
+            });
+            string caseID = _pe.App.DynamicCaseID;
+            try
+            {
+                var entry = Assert.IsType<DynamicSiteComponentEntry>(_pe.App.LRRUIManagerObj._windowStore[440]);
+                var item = new BELLATORDynamicSiteComponent();
+                item.Name = "P-103";
+                item.MasterComponentType = BELLATORModel.Model.Cast<BELLATORMasterComponent>().First(m => m.ComponentName == "Pump").ID;
+                ((BELLATORDynamicSiteComponents)Field(entry, "_siteComponents")).Add(item);
+                InDialog<Form>(() => entry.Save(), dialog => { });
+                item.Description = "Standby pump";
+                InDialog<Form>(() => entry.Save(), dialog => { });
+                AssertNoFaults();
+                var inModel = BELLATORModel.SiteComponentsObj.Cast<BELLATORSiteComponent>().Where(c => c.Name == "P-103").ToList();
+                Assert.Single(inModel);
+                Assert.Equal("Standby pump", inModel[0].Description);
+            }
+            finally
+            {
+                InDialog<Form>(() => Click(_pe.MainFrame, "barItemClearDynamicCase_Click"), dialog => { });
+                Execute("DELETE FROM [DynamicSiteComponents] WHERE [DynamicCaseID] = @id", caseID);
+                Execute("DELETE FROM [DynamicSavedCases] WHERE [ID] = @id", caseID);
+                BELLATORDynamicModel.Initialize(_pe.App.DBManagerObj);
+            }
+        }
+
         /// <summary>The entry of the views menu (or of its folders) for a view.</summary>
         private static BarItem Entry(BarItem menu, string id)
         {
