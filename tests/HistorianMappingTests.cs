@@ -141,6 +141,60 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// P-101's Flow, with a value for mode 2 too, mapped to a historian point in 140 and saved:
+        /// the mode 2 value is stored as derived from the point's history ("11").
+        /// </summary>
+        [Fact]
+        public void AMappingSavedIn140StoresTheMode2ValueAsDerivedFromThePoint()
+        {
+            var point = new BELLATORHistData();
+            point.HistTag = "FI-142";
+            Commit(new BELLATORHistDatas(), point);
+            string itemID = BELLATORModel.SiteComponentsObj.GetSiteComponentByName("P-101").SiteComponentID;
+            BELLATORSiteComponentProperty flow = null;
+            foreach (BELLATORSiteComponentProperty p in BELLATORModel.SiteComponentPropertiesObj)
+                if (p.Name == "Flow" && p.ComponentID == itemID) flow = p;
+            var mode2 = new BELLATORSiteComponentPropertyValue();
+            mode2.SiteComponentPropertyID = flow.ID;
+            mode2.ModeID = "2";
+            mode2.Direction = "1";
+            Commit(new BELLATORSiteComponentPropertyValues(), mode2);
+            var saved = new BELLATORHistPropCompPropMappings();
+            try
+            {
+                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+                Form view = Open(140);
+                view.GetType().GetMethod("Refresh").Invoke(view, null);
+                var tree = (TreeViewAdv)Field(view, "treeViewAdv1");
+                tree.SelectedNode = Find(tree.Nodes, "P-101");
+                Pick(view, "gridComponentProperties", "Name", "Flow");
+                Pick(view, "gridHistTags", "HistTag", "FI-142");
+                ((ToolStripItem)Field(view, "btnMap")).PerformClick();
+                view.GetType().GetMethod("Save").Invoke(view, null);
+                AssertNoFaults(view);
+                _pe.App.DBManagerObj.PopulateCollection(saved);
+                var values = new BELLATORSiteComponentPropertyValues();
+                _pe.App.DBManagerObj.PopulateCollection(values);
+                string derivation = null;
+                foreach (BELLATORSiteComponentPropertyValue v in values)
+                    if (v.ID == mode2.ID) derivation = v.Derivation;
+                Assert.Equal("11", derivation);
+            }
+            finally
+            {
+                foreach (BELLATORHistPropCompPropMapping m in saved)
+                    if (m.HistPropID == point.HistTagUID) m.MarkForDeletion();
+                _pe.App.DBManagerObj.CommitCollection(saved);
+                point.MarkForDeletion();
+                Commit(new BELLATORHistDatas(), point);
+                (_pe.App.LRRUIManagerObj._windowStore[140] as Form)?.Close();
+                mode2.MarkForDeletion();
+                Commit(new BELLATORSiteComponentPropertyValues(), mode2);
+                BELLATORModel.Initialize(_pe.App.DBManagerObj);
+            }
+        }
+
+        /// <summary>
         /// The user types a time into the Effective Plant Time cell of P-101's Flow mapping in 140 and presses Tab (a
         /// text that is no date first): Save writes the time, and the window refreshed shows it in the cell.
         /// </summary>
