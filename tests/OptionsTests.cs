@@ -443,6 +443,139 @@ namespace Valnoria.Tests
             }
         }
 
+        /// <summary>
+        /// UOM Type Definition: the user stays on a type that is not the first, saves, edits one of the units the unit grid
+        /// then shows and saves again: the unit keeps its type (the grid showed every unit, or that type's units while the
+        /// save gave the edited unit to the first type).
+        /// </summary>
+        [Fact]
+        public void AUnitEditedAfterASaveKeepsItsType()
+        {
+            Sql("INSERT INTO [UOMType] ([ID], [Name], [Base], [IsEVV], [UID]) VALUES ('ut61a', 'Pressure61', 0, 0, '1'), ('ut61b', 'Mass61', 0, 0, '1');"
+                + " INSERT INTO [UOM] ([ID], [Name], [Base], [UID]) VALUES ('u61a', 'bar61', 0, '1'), ('u61b', 'kg61', 0, '1');"
+                + " INSERT INTO [UOMTypeXRef] ([ID], [UOM], [UOMType], [Multiplier], [UID]) VALUES ('x61a', 'u61a', 'ut61a', '1', '1'), ('x61b', 'u61b', 'ut61b', '1', '1')", "");
+            UserControl page;
+            Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl grid;
+            Options form = OpenPage("SID_UOM_TYPE_DEF", "gridUOMTye", out page, out grid);
+            try
+            {
+                var units = (Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl)page.Controls.Find("gridUOM", true)[0];
+                Assert.NotEqual("Mass61", ((Valnoria.LightRidge.BusinessObjects.LRRUOMType)grid.Table.Records[0].GetData()).Name);
+                PlantItemEntryTests.Click(grid, PlantItemEntryTests.RowOf(grid, e => e.GetData() is Valnoria.LightRidge.BusinessObjects.LRRUOMType t && t.Name == "Mass61"), grid.TableDescriptor.ColumnToRowColIndex("Name"));
+                form.Save();
+                int row = PlantItemEntryTests.RowOf(units, e => e.GetData() is Valnoria.LightRidge.BusinessObjects.LRRUOMTypeXRef x && x.ID == "x61b");
+                PlantItemEntryTests.Click(units, row, units.TableDescriptor.ColumnToRowColIndex("Description"));
+                foreach (char c in "Kilogram") User(units.TableControl, "OnKeyPress", new KeyPressEventArgs(c));
+                User(units.TableControl, "OnKeyDown", new KeyEventArgs(Keys.Enter));
+                form.Save();
+                Assert.Equal("Kilogram", Sql("SELECT [Description] FROM [UOMTypeXRef] WHERE [ID] = @value", "x61b"));
+                Assert.Equal("ut61b", Sql("SELECT [UOMType] FROM [UOMTypeXRef] WHERE [ID] = @value", "x61b"));
+            }
+            finally
+            {
+                Sql("DELETE FROM [UOMTypeXRef] WHERE [ID] IN ('x61a', 'x61b'); DELETE FROM [UOM] WHERE [ID] IN ('u61a', 'u61b'); DELETE FROM [UOMType] WHERE [ID] IN ('ut61a', 'ut61b')", "");
+                ClosePage(form);
+            }
+        }
+
+        /// <summary>
+        /// UOM Type Definition: the user clicks a base type's row header, Ctrl-clicks another type's, presses Delete and
+        /// answers Yes: the other type goes, the base type stays (the current row, not the row deleted, was checked).
+        /// </summary>
+        [Fact]
+        public void DeletingSeveralTypesKeepsTheBaseTypeAmongThem()
+        {
+            Sql("INSERT INTO [UOMType] ([ID], [Name], [Base], [IsEVV], [UID]) VALUES ('ut61c', 'Volume61', 1, 0, '1'), ('ut61d', 'Area61', 0, 0, '1')", "");
+            UserControl page;
+            Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl grid;
+            Options form = OpenPage("SID_UOM_TYPE_DEF", "gridUOMTye", out page, out grid);
+            void Yes(Control parent) { foreach (Control c in parent.Controls) if (c is Button b && b.Text == "Yes") b.PerformClick(); else Yes(c); }
+            EventHandler answerYes = (s, e) =>
+            {
+                var open = new Form[Application.OpenForms.Count];
+                ((System.Collections.ICollection)Application.OpenForms).CopyTo(open, 0);
+                foreach (Form dialog in open) if (dialog.Visible && dialog.Modal) Yes(dialog);
+            };
+            Predicate<Syncfusion.Grouping.Element> volume = e => e.GetData() is Valnoria.LightRidge.BusinessObjects.LRRUOMType t && t.Name == "Volume61";
+            Predicate<Syncfusion.Grouping.Element> area = e => e.GetData() is Valnoria.LightRidge.BusinessObjects.LRRUOMType t && t.Name == "Area61";
+            try
+            {
+                PlantItemEntryTests.Click(grid, PlantItemEntryTests.RowOf(grid, volume), 0);
+                // Ctrl and a press on a row header: the current cell moves to that row, which joins the selection.
+                int areaRow = PlantItemEntryTests.RowOf(grid, area);
+                grid.TableControl.CurrentCell.MoveTo(areaRow, 1);
+                grid.TableModel.Selections.Add(Syncfusion.Windows.Forms.Grid.GridRangeInfo.Row(areaRow));
+                Application.Idle += answerYes;
+                Message key = Message.Create(grid.TableControl.Handle, 0x100, (IntPtr)Keys.Delete, IntPtr.Zero);
+                grid.TableControl.PreProcessMessage(ref key);
+                User(grid.TableControl, "OnKeyDown", new KeyEventArgs(Keys.Delete));
+                Assert.Equal(-1, PlantItemEntryTests.RowOf(grid, area));
+                Assert.NotEqual(-1, PlantItemEntryTests.RowOf(grid, volume));
+            }
+            finally
+            {
+                Application.Idle -= answerYes;
+                Sql("DELETE FROM [UOMType] WHERE [ID] IN ('ut61c', 'ut61d')", "");
+                ClosePage(form);
+            }
+        }
+
+        /// <summary>
+        /// UOM Type Definition: on a type, the user deletes one unit row (Yes), adds another unit with its multiplier and
+        /// saves: the added unit is stored under the type (the delete step committed it before it was given its type).
+        /// </summary>
+        [Fact]
+        public void AUnitAddedBesideADeletedOneIsSavedUnderItsType()
+        {
+            bool wasTracking = Valnoria.BusinessObjects.CustomCollection.IsInitialized;
+            Valnoria.BusinessObjects.CustomCollection.IsInitialized = true;
+            var units = Valnoria.LightRidge.BusinessObjects.BELLATORModel.ChildModel.UOMs;
+            var kg = new Valnoria.LightRidge.BusinessObjects.LRRUOM { Name = "kg62" };
+            var g = new Valnoria.LightRidge.BusinessObjects.LRRUOM { Name = "g62" };
+            units.Add(kg);
+            units.Add(g);
+            _pe.App.DBManagerObj.CommitCollection(units.GetChanges());
+            Sql("INSERT INTO [UOMType] ([ID], [Name], [Base], [IsEVV], [UID]) VALUES ('ut62', 'Mass62', 0, 0, '1');"
+                + " INSERT INTO [UOMTypeXRef] ([ID], [UOM], [UOMType], [Multiplier], [UID]) VALUES ('x62', @value, 'ut62', '1', '1')", kg.ID);
+            UserControl page;
+            Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl grid;
+            Options form = OpenPage("SID_UOM_TYPE_DEF", "gridUOMTye", out page, out grid);
+            void Yes(Control parent) { foreach (Control c in parent.Controls) if (c is Button b && b.Text == "Yes") b.PerformClick(); else Yes(c); }
+            EventHandler answerYes = (s, e) =>
+            {
+                var open = new Form[Application.OpenForms.Count];
+                ((System.Collections.ICollection)Application.OpenForms).CopyTo(open, 0);
+                foreach (Form dialog in open) if (dialog.Visible && dialog.Modal) Yes(dialog);
+            };
+            try
+            {
+                var xrefs = (Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl)page.Controls.Find("gridUOM", true)[0];
+                PlantItemEntryTests.Click(grid, PlantItemEntryTests.RowOf(grid, e => e.GetData() is Valnoria.LightRidge.BusinessObjects.LRRUOMType t && t.Name == "Mass62"), grid.TableDescriptor.ColumnToRowColIndex("Name"));
+                PlantItemEntryTests.Click(xrefs, PlantItemEntryTests.RowOf(xrefs, e => e.GetData() is Valnoria.LightRidge.BusinessObjects.LRRUOMTypeXRef x && x.ID == "x62"), 0);
+                Application.Idle += answerYes;
+                Message key = Message.Create(xrefs.TableControl.Handle, 0x100, (IntPtr)Keys.Delete, IntPtr.Zero);
+                xrefs.TableControl.PreProcessMessage(ref key);
+                User(xrefs.TableControl, "OnKeyDown", new KeyEventArgs(Keys.Delete));
+                Application.Idle -= answerYes;
+                PlantItemEntryTests.AddRow(xrefs, xrefs.Table, "UOM", "g62", "Multiplier", "0.001");
+                form.Save();
+                Assert.Null(Sql("SELECT [ID] FROM [UOMTypeXRef] WHERE [ID] = @value", "x62"));
+                Assert.Equal("ut62", Sql("SELECT [UOMType] FROM [UOMTypeXRef] WHERE [UOM] = @value", g.ID));
+            }
+            finally
+            {
+                Application.Idle -= answerYes;
+                Sql("DELETE FROM [UOMTypeXRef] WHERE [UOM] = @value", g.ID);
+                Sql("DELETE FROM [UOMTypeXRef] WHERE [UOMType] = @value; DELETE FROM [UOMType] WHERE [ID] = @value", "ut62");
+                units.Remove(kg);
+                units.Remove(g);
+                _pe.App.DBManagerObj.CommitCollection(units.GetChanges());
+                units.RefreshCollection();
+                ClosePage(form);
+                Valnoria.BusinessObjects.CustomCollection.IsInitialized = wasTracking;
+            }
+        }
+
         /// <summary>Runs SQL with @value; returns the first column of the first row.</summary>
         private object Sql(string sql, string value)
         {
