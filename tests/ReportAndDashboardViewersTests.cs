@@ -61,8 +61,11 @@ namespace Valnoria.Tests
             string reports = Path.Combine(Path.GetTempPath(), "reports-" + Guid.NewGuid().ToString("N"));
             var manager = (AppManager.BELLATORApp)FormatterServices.GetUninitializedObject(typeof(AppManager.BELLATORApp));
             manager.DBManagerObj = _pe.App.DBManagerObj;
-            bool selected = false, chosen = false, deployed = false;
+            bool selected = false, chosen = false, deploying = false, deployed = false;
+            var seen = new System.Collections.Generic.List<string>();
+            DateTime start = DateTime.Now;
             EventHandler idle = null;
+            var ticks = new Timer { Interval = 200 };
             try
             {
                 using (ReportServer server = new ReportServer(0, reports))
@@ -83,8 +86,21 @@ namespace Valnoria.Tests
                                 foreach (Form open in Application.OpenForms.Cast<Form>().ToArray())
                                 {
                                     if (!open.Visible) continue;
-                                    if (open.GetType().Name == "MessageBoxForm") { deployed = true; open.Close(); }
-                                    else if (open.GetType().Name == "DialogForm" && !chosen)
+                                    string name = open.GetType().Name;
+                                    bool step = name == "MessageBoxForm" || name == "DialogForm" || open is AppManager.AddReportDialog;
+                                    if (step && DateTime.Now - start > TimeSpan.FromMinutes(2))
+                                    {
+                                        // A step that does not end fails the test, naming what stayed on screen.
+                                        seen.Add(name + " stayed open");
+                                        open.Close();
+                                    }
+                                    else if (name == "MessageBoxForm")
+                                    {
+                                        if (deploying) deployed = true;
+                                        else seen.Add("a message box before Deploy");
+                                        open.Close();
+                                    }
+                                    else if (name == "DialogForm" && !chosen)
                                     {
                                         // The file dialog: the file's name typed, then Open.
                                         chosen = true;
@@ -95,14 +111,18 @@ namespace Valnoria.Tests
                                     {
                                         selected = true;
                                         Field<Button>(open, "btnFileDialog").PerformClick();
+                                        deploying = true;
                                         Field<Button>(open, "btnDeploy").PerformClick();
                                     }
                                 }
                             };
-                            // The message boxes are closed throughout, so a failing step fails the test.
+                            // The message boxes are closed throughout, so a failing step fails the test; the timer
+                            // takes the steps as well, so that a dialog left open ends the test after 2 minutes.
                             Application.Idle += idle;
+                            ticks.Tick += idle;
+                            ticks.Start();
                             Field<Button>(container.ActivePane, "btnAddReports").PerformClick();
-                            Assert.True(deployed);
+                            Assert.True(deployed, string.Join("; ", seen));
                         }
                     }
                     finally
@@ -129,6 +149,7 @@ namespace Valnoria.Tests
             finally
             {
                 Application.Idle -= idle;
+                ticks.Dispose();
                 BELLATORDefaultRSInfo rsInfo = new BELLATORDefaultRSInfo();
                 _pe.App.DBManagerObj.PopulateObject(rsInfo, typeof(BELLATORDefaultRSInfo), "");
                 rsInfo.MarkForDeletion();
