@@ -170,7 +170,7 @@ class G {
     texts["SID_OFFLINE_FEEDBACK_ONLINE"] = "PE-Advisor Online Plant Data";
     texts["SID_ONLINE"] = "Online";
     // The column headers the plant item screens spell out where they compare a column's header with these keys'
-    // texts (SiteComponentEntry.4.cs, DynamicSiteComponentEntry.cs): a Simple/Grouped pick rebuilds the values,
+    // texts (SiteComponentEntry.CellCloseDropDown.cs, DynamicSiteComponentEntry.cs): a Simple/Grouped pick rebuilds the values,
     // a UI UOM pick converts them. They take any header that starts with SID_MODE's text ("Mode") for the Mode
     // column, so the unit column (SID_MODELUOM) is headed "UOM": a unit picked there does not rebuild the values.
     texts["SID_SIMPLEGROUP"] = "Simple/Grouped";
