@@ -164,13 +164,13 @@ class G {
       if (ft.Success && fx.Success && !texts.ContainsKey(ft.Groups[1].Value)) texts[ft.Groups[1].Value] = Regex.Unescape(fx.Groups[1].Value);
     }
     // The texts the code spells out where it compares a run set's data source with these keys' texts
-    // (RunController.2.cs, BELLATORApp.4.cs): "Offline" reads the offline store, "PE-Advisor Online Plant Data"
+    // (RunController.InternalRun.cs, BELLATORApp.4.cs): "Offline" reads the offline store, "PE-Advisor Online Plant Data"
     // the offline store that an online run saves to, with the run's lag; the online source reads the adapters.
     texts["SID_OFFLINE"] = "Offline";
     texts["SID_OFFLINE_FEEDBACK_ONLINE"] = "PE-Advisor Online Plant Data";
     texts["SID_ONLINE"] = "Online";
     // The column headers the plant item screens spell out where they compare a column's header with these keys'
-    // texts (SiteComponentEntry.4.cs, DynamicSiteComponentEntry.cs): a Simple/Grouped pick rebuilds the values,
+    // texts (SiteComponentEntry.CellCloseDropDown.cs, DynamicSiteComponentEntry.cs): a Simple/Grouped pick rebuilds the values,
     // a UI UOM pick converts them. They take any header that starts with SID_MODE's text ("Mode") for the Mode
     // column, so the unit column (SID_MODELUOM) is headed "UOM": a unit picked there does not rebuild the values.
     texts["SID_SIMPLEGROUP"] = "Simple/Grouped";
