@@ -164,7 +164,7 @@ class G {
       if (ft.Success && fx.Success && !texts.ContainsKey(ft.Groups[1].Value)) texts[ft.Groups[1].Value] = Regex.Unescape(fx.Groups[1].Value);
     }
     // The texts the code spells out where it compares a run set's data source with these keys' texts
-    // (RunController.2.cs, BELLATORApp.4.cs): "Offline" reads the offline store, "PE-Advisor Online Plant Data"
+    // (RunController.2.cs, BELLATORApp.RunAndRollBack.cs): "Offline" reads the offline store, "PE-Advisor Online Plant Data"
     // the offline store that an online run saves to, with the run's lag; the online source reads the adapters.
     texts["SID_OFFLINE"] = "Offline";
     texts["SID_OFFLINE_FEEDBACK_ONLINE"] = "PE-Advisor Online Plant Data";
