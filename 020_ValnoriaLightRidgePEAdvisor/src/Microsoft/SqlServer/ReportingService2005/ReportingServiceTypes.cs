@@ -1,4 +1,4 @@
-// The report server proxy's own types (ReportingService2005.cs and .2.cs name them; they are
+// The report server proxy's own types (ReportingService2005.cs and ReportingServiceDelegatesAndEnums.cs name them; they are
 // generated from the service description with the proxy): the calls the report window makes and
 // the one ApplicationManager's AddReportDialog deploys with (CreateReport), the items and data
 // sources the report window reads, the header and definition types the proxy's signatures name, and the
