@@ -37,7 +37,7 @@ namespace Valnoria.LightRidge.ApplicationManager
             }
             // ModeID is compared as a string, so an ascending sort visits single-digit modes in
             // the order "0", "1", "2", "3". Mode 2 rows read the Derivation of their mode "1"
-            // counterpart (line 337), so this order decides whether that counterpart has already
+            // counterpart (myQualGrpValueObj), so this order decides whether that counterpart has already
             // been given its default in this pass.
             BELLATORModel.SiteGroupPropertyQualifierValuesObj.SortColumn = "ModeID";
             BELLATORModel.SiteGroupPropertyQualifierValuesObj.SortingOrder =Valnoria.BusinessObjects.GenericComparer.SortOrder.Ascending;
@@ -561,11 +561,6 @@ namespace Valnoria.LightRidge.ApplicationManager
             
         }
 
-        /// <summary>
-        /// Doubles each single quote so the value can sit inside a '...' SQL literal. Null is
-        /// returned unchanged. When String.Replace gets null as the new value it removes the
-        /// placeholder, so a null field becomes an empty literal ''.
-        /// </summary>
         private void btnDABrowse_Click(object sender, EventArgs e)
         {
             OpenFileDialog openFileDialog1 = new OpenFileDialog();

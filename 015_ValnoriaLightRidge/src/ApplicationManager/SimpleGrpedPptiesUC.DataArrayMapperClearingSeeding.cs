@@ -12,10 +12,6 @@ namespace Valnoria.LightRidge.ApplicationManager
 {
     public partial class SimpleGrpedPptiesUC : System.Windows.Forms.UserControl
     {
-        /// <summary>
-        /// Doubles single quotes so a value can sit inside a '...' SQL literal. Null passes through
-        /// as null, and string concatenation then turns it into an empty literal.
-        /// </summary>
         private void btnDADirectionExcelMapper_Click(object sender, System.EventArgs e)
         {
             System.IO.StreamWriter stream = null;

@@ -258,10 +258,6 @@ namespace Valnoria.LightRidge.ApplicationManager
         }
 
         /// <summary>
-        /// Doubles single quotes so the value stays inside a quoted SQL literal. Null is returned
-        /// unchanged.
-        /// </summary>
-        /// <summary>
         /// Appends correction statements, never executes them, to the data-array fix file in
         /// Unicode. Repeated runs accumulate in that file. Only qualifier values whose mode equals
         /// modeID are checked.
