@@ -1,5 +1,5 @@
-// Writes the .resources that 015's forms read through their ResourceManagers (the first commit
-// holds no .resx for them): the image lists hold as many blank 16x16 images as the forms name.
+// Writes the .resources that 015's forms read through their ResourceManagers (no .resx came
+// with them): the image lists hold as many blank 16x16 images as the forms name.
 // Mono cannot serialize an ImageListStreamer, so its "Data" is written in the image list stream
 // layout that the ImageListStreamer deserializer reads ("MSFt", run-length pairs, header, bitmap).
 // Run from this folder: mcs WriteResources.cs -r:System.Windows.Forms -r:System.Drawing && mono WriteResources.exe .
