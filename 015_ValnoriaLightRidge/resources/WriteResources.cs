@@ -10,7 +10,7 @@ class StreamerData : ISerializable {
   public StreamerData(byte[] d) { data = d; }
   public void GetObjectData(SerializationInfo info, StreamingContext c) { info.SetType(typeof(ImageListStreamer)); info.AddValue("Data", data); }
 }
-class G {
+class WriteResources {
   static byte[] Blank(int n) {
     int cols = 4, rows = (n + cols - 1) / cols;
     var bmp = new Bitmap(cols * 16, rows * 16, PixelFormat.Format24bppRgb);
@@ -35,8 +35,8 @@ class G {
     new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(ms, new StreamerData(data));
     return ms.ToArray();
   }
-  static void Main(string[] a) {
-    string dir = a[0];
+  static void Main(string[] args) {
+    string dir = args[0];
     using (var w = new ResourceWriter(dir + "/MainWindow.resources")) {
       w.AddResourceData("imageListAdmin.ImageStream", typeof(ImageListStreamer).AssemblyQualifiedName, Serialized(Blank(33)));
       w.AddResourceData("imageList1.ImageStream", typeof(ImageListStreamer).AssemblyQualifiedName, Serialized(Blank(3)));
