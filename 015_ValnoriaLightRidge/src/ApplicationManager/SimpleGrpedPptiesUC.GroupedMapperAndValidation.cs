@@ -65,59 +65,59 @@ namespace Valnoria.LightRidge.ApplicationManager
                 _progressValue = 0;
                 Hashtable dataContainer = new Hashtable();
                 // Rows 0 to 3 are never read; the data starts at row 4. The columns used are 0 for
-                // the group id, 2 for the mode, 4 for the master property id, 11 for the
-                // derivation and 13 for the direction.
+                // the group id, 2 for the lookup qualifier, 4 for the master property id, 11 for
+                // the direction and 13 for the mode.
                 for (int currentRow = 4; currentRow < noofGporupedProperties; currentRow++)
                 {
                     progressBarGrouped.Value = currentRow;
-                    string modeID = dbGroupPptiesAppl.Rows[currentRow][2].ToString();
-                    string direction = dbGroupPptiesAppl.Rows[currentRow][13].ToString().ToUpper();
-                    string derivation = dbGroupPptiesAppl.Rows[currentRow][11].ToString().ToUpper();
-                    string masterempid = dbGroupPptiesAppl.Rows[currentRow][4].ToString().Trim();
+                    string lookUpQualifierID = dbGroupPptiesAppl.Rows[currentRow][2].ToString();
+                    string modeID = dbGroupPptiesAppl.Rows[currentRow][13].ToString().ToUpper();
+                    string direction = dbGroupPptiesAppl.Rows[currentRow][11].ToString().ToUpper();
+                    string masterPropID = dbGroupPptiesAppl.Rows[currentRow][4].ToString().Trim();
                     // When the id reads as a number it is rewritten in the validator's double
                     // form, so "007" becomes "7", to match the stored master property ids. Any
-                    // exception is swallowed, and masterempid then keeps its trimmed sheet text.
+                    // exception is swallowed, and masterPropID then keeps its trimmed sheet text.
                     try
                     {
                         object output = 0.00;
-                        bool outputbool = Valnoria.Utils.Validator.Validator.CanConvertToDouble(masterempid, out output);
-                        masterempid = output.ToString();
+                        bool outputbool = Valnoria.Utils.Validator.Validator.CanConvertToDouble(masterPropID, out output);
+                        masterPropID = output.ToString();
                     }
                     catch { }
                     try
                     {
                         object output = 0.00;
-                        bool outputbool = Valnoria.Utils.Validator.Validator.CanConvertToDouble(modeID, out output);
-                        modeID = output.ToString();
+                        bool outputbool = Valnoria.Utils.Validator.Validator.CanConvertToDouble(lookUpQualifierID, out output);
+                        lookUpQualifierID = output.ToString();
                     }
                     catch { }
-                    BELLATORMasterProperty masterPropertyObj = BELLATORModel.MasterComponentPropertiesObj.GetMasterPropertyByID(masterempid);
-                    BELLATORLookUpQualifier lookUpQuaObj = BELLATORModel.LookUpQualifiers.getLookUpQualifierForLkupQualifierID(modeID);
-                    if (derivation == "I")
+                    BELLATORMasterProperty masterPropertyObj = BELLATORModel.MasterComponentPropertiesObj.GetMasterPropertyByID(masterPropID);
+                    BELLATORLookUpQualifier lookUpQuaObj = BELLATORModel.LookUpQualifiers.getLookUpQualifierForLkupQualifierID(lookUpQualifierID);
+                    if (direction == "I")
                     {
-                        derivation = "1";//User Supplied
+                        direction = "1";//Input
                     }
-                    else if (derivation == "O")
+                    else if (direction == "O")
                     {
-                        derivation = "2";//Measurement Supplied
+                        direction = "2";//Output
                     }                    
-                    // Rows with an unknown mode, an unknown master property, or an empty direction
-                    // or derivation never enter the table. The second pass then skips them too.
-                    if ((lookUpQuaObj != null) && (direction != "") && (derivation != "") && (masterPropertyObj != null))
+                    // Rows with an unknown lookup qualifier, an unknown master property, or an empty
+                    // mode or direction never enter the table. The second pass then skips them too.
+                    if ((lookUpQuaObj != null) && (modeID != "") && (direction != "") && (masterPropertyObj != null))
                     {
-                        if (dataContainer.ContainsKey(modeID + "|" + masterempid + "|" + direction))
+                        if (dataContainer.ContainsKey(lookUpQualifierID + "|" + masterPropID + "|" + modeID))
                         {
-                            string valConflict = (string)dataContainer[lookUpQuaObj.LookUpQualifierID + "|" + masterPropertyObj.PropID + "|" + direction];
-                            // When one key carries two different derivations it is marked "3".
+                            string valConflict = (string)dataContainer[lookUpQuaObj.LookUpQualifierID + "|" + masterPropertyObj.PropID + "|" + modeID];
+                            // When one key carries two different directions it is marked "3".
                             // Once a key is "3" it stays "3" whatever later rows hold.
-                            if ((valConflict != derivation) && (valConflict != "3"))
+                            if ((valConflict != direction) && (valConflict != "3"))
                             {
-                                dataContainer[lookUpQuaObj.LookUpQualifierID + "|" + masterPropertyObj.PropID + "|" + direction] = "3";//conflict
+                                dataContainer[lookUpQuaObj.LookUpQualifierID + "|" + masterPropertyObj.PropID + "|" + modeID] = "3";//conflict
                             }
                         }
                         else
                         {
-                            dataContainer.Add(lookUpQuaObj.LookUpQualifierID + "|" + masterPropertyObj.PropID + "|" + direction, derivation);
+                            dataContainer.Add(lookUpQuaObj.LookUpQualifierID + "|" + masterPropertyObj.PropID + "|" + modeID, direction);
                         }
                     }
                 }
@@ -140,39 +140,39 @@ namespace Valnoria.LightRidge.ApplicationManager
                 {
                     _progressValue++;
                     progressBarGrouped.Value = _progressValue;
-                    string derivation = dbGroupPptiesAppl.Rows[currentRow][11].ToString().ToUpper();
+                    string direction = dbGroupPptiesAppl.Rows[currentRow][11].ToString().ToUpper();
                     string sgrpid = dbGroupPptiesAppl.Rows[currentRow][0].ToString();
-                    string modeID = dbGroupPptiesAppl.Rows[currentRow][2].ToString();
-                    string direction = dbGroupPptiesAppl.Rows[currentRow][13].ToString().ToUpper();
-                    string masterempid = dbGroupPptiesAppl.Rows[currentRow][4].ToString().Trim();
+                    string lookUpQualifierID = dbGroupPptiesAppl.Rows[currentRow][2].ToString();
+                    string modeID = dbGroupPptiesAppl.Rows[currentRow][13].ToString().ToUpper();
+                    string masterPropID = dbGroupPptiesAppl.Rows[currentRow][4].ToString().Trim();
                     try
                     {
                         object output = 0.00;
-                        bool outputbool = Valnoria.Utils.Validator.Validator.CanConvertToDouble(masterempid, out output);
-                        masterempid = output.ToString();
+                        bool outputbool = Valnoria.Utils.Validator.Validator.CanConvertToDouble(masterPropID, out output);
+                        masterPropID = output.ToString();
                     }
                     catch { }
-                    // In this pass the mode id is normalised the same way as the master id before
-                    // the lookup.
+                    // In this pass the lookup qualifier id is normalised the same way as the master
+                    // id before the lookup.
                     try
                     {
                         object output = 0.00;
-                        bool outputbool = Valnoria.Utils.Validator.Validator.CanConvertToDouble(modeID, out output);
-                        modeID = output.ToString();
+                        bool outputbool = Valnoria.Utils.Validator.Validator.CanConvertToDouble(lookUpQualifierID, out output);
+                        lookUpQualifierID = output.ToString();
                     }
                     catch { }
-                    BELLATORMasterProperty masterPropertyObj = BELLATORModel.MasterComponentPropertiesObj.GetMasterPropertyByID(masterempid);
-                    BELLATORLookUpQualifier lookUpQuaObj = BELLATORModel.LookUpQualifiers.getLookUpQualifierForLkupQualifierID(modeID);
-                    // Only rows with a group id, a known mode, a known master property, a
-                    // direction and a derivation are applied or validated.
-                    if ((derivation != null) && (derivation != "") && (sgrpid != null)
+                    BELLATORMasterProperty masterPropertyObj = BELLATORModel.MasterComponentPropertiesObj.GetMasterPropertyByID(masterPropID);
+                    BELLATORLookUpQualifier lookUpQuaObj = BELLATORModel.LookUpQualifiers.getLookUpQualifierForLkupQualifierID(lookUpQualifierID);
+                    // Only rows with a group id, a known lookup qualifier, a known master property,
+                    // a mode and a direction are applied or validated.
+                    if ((direction != null) && (direction != "") && (sgrpid != null)
                         && (sgrpid != "") && (lookUpQuaObj != null) && (masterPropertyObj != null)
-                        && (direction != "") && (direction != null))
+                        && (modeID != "") && (modeID != null))
                     {
-                        // The row's own derivation is replaced by the merged value for its key.
-                        // Every row that shares a mode, property and direction therefore gets the
-                        // same value, including "3" when the rows conflicted.
-                        derivation = (string)dataContainer[lookUpQuaObj.LookUpQualifierID + "|" + masterPropertyObj.PropID + "|" + direction];
+                        // The row's own direction is replaced by the merged value for its key.
+                        // Every row that shares a lookup qualifier, property and mode therefore gets
+                        // the same value, including "3" when the rows conflicted.
+                        direction = (string)dataContainer[lookUpQuaObj.LookUpQualifierID + "|" + masterPropertyObj.PropID + "|" + modeID];
                         BELLATORPropertyType ptObj = BELLATORModel.ChildModel.PropertyTypes.getPropertyTypeForID(sgrpid);
                         if (!cheBoxValidateGP2.Checked)
                         {
@@ -180,10 +180,10 @@ namespace Valnoria.LightRidge.ApplicationManager
                             // is doubled rather than ending the literal. If a value is null,
                             // Replace drops the placeholder and leaves empty quotes.
                             string qstr = updateqstrFormat;
-                            qstr = qstr.Replace("#", EscapeSqlValue(derivation));
+                            qstr = qstr.Replace("#", EscapeSqlValue(direction));
                             qstr = qstr.Replace("^", EscapeSqlValue(sgrpid));
                             qstr = qstr.Replace("*", EscapeSqlValue(lookUpQuaObj.LookUpQualifierID));
-                            qstr = qstr.Replace("$", EscapeSqlValue(direction));
+                            qstr = qstr.Replace("$", EscapeSqlValue(modeID));
                             qstr = qstr.Replace("@", EscapeSqlValue(masterPropertyObj.PropID));
                             // The statement is written to the script before it runs, so the script
                             // lists it even when the commit fails. A failure only adds an ERROR
@@ -199,13 +199,13 @@ namespace Valnoria.LightRidge.ApplicationManager
                             }
                             // The derivation routine runs after this row's update has been
                             // attempted, whether or not the commit succeeded.
-                            RunDerivationRoutineForDBMapGroupedProps(masterPropertyObj, lookUpQuaObj, ptObj, direction);
+                            RunDerivationRoutineForDBMapGroupedProps(masterPropertyObj, lookUpQuaObj, ptObj, modeID);
                         }
                         else
                         {
                             // Validation changes nothing in the database. It only appends
                             // correction statements to the fix file.
-                            ValidateForDBMapGroupedProps(masterPropertyObj, lookUpQuaObj, ptObj, direction, derivation);
+                            ValidateForDBMapGroupedProps(masterPropertyObj, lookUpQuaObj, ptObj, modeID, direction);
                         }
                     }
                 }
