@@ -236,9 +236,9 @@ namespace Valnoria.LightRidge.ApplicationManager
                     {
                         sw.WriteLine("ERROR in - " + qstr);
                     }
-                    string gg = filepath + "\r\n";
-                    MessageBox.Show("Done Saved Files " + gg);
-                    string[] savedfiles = { gg };
+                    string msg = filepath + "\r\n";
+                    MessageBox.Show("Done Saved Files " + msg);
+                    string[] savedfiles = { msg };
                     // The writer is closed only on this path, which is the only path that opened
                     // it.
                     sw.Close();
@@ -274,49 +274,49 @@ namespace Valnoria.LightRidge.ApplicationManager
                 BELLATORSiteComponentGroupProperties sgpptiesObjs = BELLATORModel.SiteComponentGroupPropertiesObj.GetSiteCompGroupPropFromSiteCompPropID(spobj.ID);
                 foreach (BELLATORSiteComponentGroupProperty sgpptyObj in sgpptiesObjs)
                 {
-                    BELLATORSiteGroupPropertyQualifierValues kkobjs = BELLATORModel.SiteGroupPropertyQualifierValuesObj.
+                    BELLATORSiteGroupPropertyQualifierValues qualValObjs = BELLATORModel.SiteGroupPropertyQualifierValuesObj.
                         GetGroupQualifierValuesFromLkupPropIDAndGrpPropID(lookUpPropObj.LookUpPropertiesID, sgpptyObj.GroupPropertyID);
-                    foreach (BELLATORSiteGroupPropertyQualifierValue kkobj in kkobjs)
+                    foreach (BELLATORSiteGroupPropertyQualifierValue qualValObj in qualValObjs)
                     {
-                        if (kkobj.ModeID == modeID)
+                        if (qualValObj.ModeID == modeID)
                         {
-                            BELLATORSiteComponentProperty ll = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromID(kkobj.SiteComponentPropID);
-                            BELLATORSiteComponent lSite = BELLATORModel.SiteComponentsObj.GetSiteComponentByID(ll.ComponentID);
+                            BELLATORSiteComponentProperty siteCompProp = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromID(qualValObj.SiteComponentPropID);
+                            BELLATORSiteComponent lSite = BELLATORModel.SiteComponentsObj.GetSiteComponentByID(siteCompProp.ComponentID);
                             string updateqstrDirection = bqstrFormatDirection;
                             string updateqstrDerivation = bqstrFormatDerivation;
                             // A direction fix is written only when the stored direction differs
                             // from the mapped one. The comment line records the old value and the
                             // new value.
-                            if (kkobj.Direction != direction)
+                            if (qualValObj.Direction != direction)
                             {
                                 updateqstrDirection = updateqstrDirection.Replace("#", direction);
-                                updateqstrDirection = updateqstrDirection.Replace("^", kkobj.SiteGroupPropertyQualifierValueID);
+                                updateqstrDirection = updateqstrDirection.Replace("^", qualValObj.SiteGroupPropertyQualifierValueID);
                                 writer.WriteLine("/*Using DBMapDataArrays:  Mode " + modeID + " SiteItem: " + lSite.Name + " MasterProperty: " + masterPropertyObj.PropID + "(" + masterPropertyObj.Name +
-                                    ") PropertyType: " + propertyTypeObj.PropertyType + " Constituent : " + lookUpPropObj.Name + "(" + lookUpPropObj.LookUpPropertiesID + ") Set Direction " + kkobj.Direction + " Connector Direction: " + direction + "*/");
+                                    ") PropertyType: " + propertyTypeObj.PropertyType + " Constituent : " + lookUpPropObj.Name + "(" + lookUpPropObj.LookUpPropertiesID + ") Set Direction " + qualValObj.Direction + " Connector Direction: " + direction + "*/");
                                 writer.WriteLine(updateqstrDirection);
                             }
                             // The mode "1" value for the same group property, constituent and
                             // qualifier acts as the parent. Its derivation and hist mapping decide
                             // the derivation expected for mode 2.
-                            BELLATORSiteGroupPropertyQualifierValue pqltyvalObjCA = BELLATORModel.SiteGroupPropertyQualifierValuesObj.GetQualifierValueObjectForPropertyMode(
-                                kkobj.GroupPropertyID, kkobj.LookUpPropertiesID, kkobj.QualifierID, "1");
+                            BELLATORSiteGroupPropertyQualifierValue parentQualValObj = BELLATORModel.SiteGroupPropertyQualifierValuesObj.GetQualifierValueObjectForPropertyMode(
+                                qualValObj.GroupPropertyID, qualValObj.LookUpPropertiesID, qualValObj.QualifierID, "1");
                             // For mode 2, a parent with a hist mapping means the derivation should
                             // be 11. Otherwise, a parent derivation of 1 or 4 means it should be
                             // 4.
-                            if (kkobj.ModeID == "2")
+                            if (qualValObj.ModeID == "2")
                             {
-                                BELLATORHistPropCompPropMapping hObj = BELLATORModel.HistPropMaps.GetHistMapObjFromGrpValID(pqltyvalObjCA.SiteGroupPropertyQualifierValueID);
+                                BELLATORHistPropCompPropMapping hObj = BELLATORModel.HistPropMaps.GetHistMapObjFromGrpValID(parentQualValObj.SiteGroupPropertyQualifierValueID);
                                 if (hObj != null)
                                 {
                                     // Only directions 1 and 3 get derivation fixes, and only when
                                     // the stored value differs from the target. A value already
                                     // correct produces no statement.
-                                    if (((kkobj.Direction == "1") || (kkobj.Direction == "3")) && (kkobj.Derivation != "11"))
+                                    if (((qualValObj.Direction == "1") || (qualValObj.Direction == "3")) && (qualValObj.Derivation != "11"))
                                     {
                                         updateqstrDerivation = updateqstrDerivation.Replace("%", "11");
-                                        updateqstrDerivation = updateqstrDerivation.Replace("^", kkobj.SiteGroupPropertyQualifierValueID);
+                                        updateqstrDerivation = updateqstrDerivation.Replace("^", qualValObj.SiteGroupPropertyQualifierValueID);
                                         writer.WriteLine("/*Using DBMapDataArrays|Parent Mapped :  Mode " + modeID + " SiteItem: " + lSite.Name + " MasterProperty: " + masterPropertyObj.PropID + "(" + masterPropertyObj.Name +
-                                    ") PropertyType: " + propertyTypeObj.PropertyType + " Constituent : " + lookUpPropObj.Name + "(" + lookUpPropObj.LookUpPropertiesID + ") Set Derivation " + kkobj.Derivation + " Connector Derivation: MeasurementSupplied*/");
+                                    ") PropertyType: " + propertyTypeObj.PropertyType + " Constituent : " + lookUpPropObj.Name + "(" + lookUpPropObj.LookUpPropertiesID + ") Set Derivation " + qualValObj.Derivation + " Connector Derivation: MeasurementSupplied*/");
                                         writer.WriteLine(updateqstrDerivation);
                                     }
                                 }
@@ -324,14 +324,14 @@ namespace Valnoria.LightRidge.ApplicationManager
                                 {
                                     // A parent with any other derivation produces no derivation
                                     // statement for this value.
-                                    if (pqltyvalObjCA.Derivation == "1" || pqltyvalObjCA.Derivation == "4")
+                                    if (parentQualValObj.Derivation == "1" || parentQualValObj.Derivation == "4")
                                     {
-                                        if (((kkobj.Direction == "1") || (kkobj.Direction == "3")) && (kkobj.Derivation != "4"))
+                                        if (((qualValObj.Direction == "1") || (qualValObj.Direction == "3")) && (qualValObj.Derivation != "4"))
                                         {
                                             updateqstrDerivation = updateqstrDerivation.Replace("%", "4");
-                                            updateqstrDerivation = updateqstrDerivation.Replace("^", kkobj.SiteGroupPropertyQualifierValueID);
+                                            updateqstrDerivation = updateqstrDerivation.Replace("^", qualValObj.SiteGroupPropertyQualifierValueID);
                                             writer.WriteLine("/*Using DBMapDataArrays|Parent Not Mapped :  Mode " + modeID + " SiteItem: " + lSite.Name + " MasterProperty: " + masterPropertyObj.PropID + "(" + masterPropertyObj.Name +
-                                    ") PropertyType: " + propertyTypeObj.PropertyType + " Constituent : " + lookUpPropObj.Name + "(" + lookUpPropObj.LookUpPropertiesID + ") Set Derivation " + kkobj.Derivation + " Connector Derivation: UserSupplied*/");
+                                    ") PropertyType: " + propertyTypeObj.PropertyType + " Constituent : " + lookUpPropObj.Name + "(" + lookUpPropObj.LookUpPropertiesID + ") Set Derivation " + qualValObj.Derivation + " Connector Derivation: UserSupplied*/");
                                             writer.WriteLine(updateqstrDerivation);
                                         }
                                     }
@@ -339,14 +339,14 @@ namespace Valnoria.LightRidge.ApplicationManager
                             }
                             // Mode 3 values with direction 1 or 3 are expected to hold 22,
                             // whatever the parent is.
-                            if (kkobj.ModeID == "3")
+                            if (qualValObj.ModeID == "3")
                             {
-                                if (((kkobj.Direction == "1") || (kkobj.Direction == "3")) && (kkobj.Derivation != "22"))
+                                if (((qualValObj.Direction == "1") || (qualValObj.Direction == "3")) && (qualValObj.Derivation != "22"))
                                 {
                                     updateqstrDerivation = updateqstrDerivation.Replace("%", "22");
-                                    updateqstrDerivation = updateqstrDerivation.Replace("^", kkobj.SiteGroupPropertyQualifierValueID);
+                                    updateqstrDerivation = updateqstrDerivation.Replace("^", qualValObj.SiteGroupPropertyQualifierValueID);
                                     writer.WriteLine("/*Using DBMapDataArrays|Parent Mapped :  Mode " + modeID + " SiteItem: " + lSite.Name + " MasterProperty: " + masterPropertyObj.PropID + "(" + masterPropertyObj.Name +
-                                    ") PropertyType: " + propertyTypeObj.PropertyType + " Constituent : " + lookUpPropObj.Name + "(" + lookUpPropObj.LookUpPropertiesID + ") Set Derivation " + kkobj.Derivation + " Connector Derivation: SystemStatusSupplied*/");
+                                    ") PropertyType: " + propertyTypeObj.PropertyType + " Constituent : " + lookUpPropObj.Name + "(" + lookUpPropObj.LookUpPropertiesID + ") Set Derivation " + qualValObj.Derivation + " Connector Derivation: SystemStatusSupplied*/");
                                     writer.WriteLine(updateqstrDerivation);
                                 }
                             }
@@ -386,70 +386,70 @@ namespace Valnoria.LightRidge.ApplicationManager
                         // and group property filter.
                         foreach (BELLATORLookUpProperty lpptyobj in lpptyObjs)
                         {
-                            BELLATORSiteGroupPropertyQualifierValues kkobjs = BELLATORModel.SiteGroupPropertyQualifierValuesObj.
+                            BELLATORSiteGroupPropertyQualifierValues qualValObjs = BELLATORModel.SiteGroupPropertyQualifierValuesObj.
                                 GetGroupQualifierValuesFromLkupQualID(lookUpQuaObj.LookUpQualifierID).GetGroupQualifierValuesFromLkupPropIDAndGrpPropID(
                                 lpptyobj.LookUpPropertiesID,
                                 sgpptyObj.GroupPropertyID);
-                            foreach (BELLATORSiteGroupPropertyQualifierValue kkobj in kkobjs)
+                            foreach (BELLATORSiteGroupPropertyQualifierValue qualValObj in qualValObjs)
                             {
-                                if (kkobj.ModeID == modeID)
+                                if (qualValObj.ModeID == modeID)
                                 {
-                                    BELLATORSiteComponentProperty ll = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromID(kkobj.SiteComponentPropID);
-                                    BELLATORSiteComponent lSite = BELLATORModel.SiteComponentsObj.GetSiteComponentByID(ll.ComponentID);
+                                    BELLATORSiteComponentProperty siteCompProp = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromID(qualValObj.SiteComponentPropID);
+                                    BELLATORSiteComponent lSite = BELLATORModel.SiteComponentsObj.GetSiteComponentByID(siteCompProp.ComponentID);
                                     // The qualifier name is looked up only so it can appear in the
                                     // comment line written to the file.
-                                    BELLATORQualifier lQual = BELLATORModel.Qualifiers.getQualifierObjectForQualifierID(kkobj.QualifierID);
+                                    BELLATORQualifier lQual = BELLATORModel.Qualifiers.getQualifierObjectForQualifierID(qualValObj.QualifierID);
                                     string updateqstrDirection = bqstrFormatDirection;
                                     string updateqstrDerivation = bqstrFormatDerivation;
-                                    if (kkobj.Direction != direction)
+                                    if (qualValObj.Direction != direction)
                                     {
                                         updateqstrDirection = updateqstrDirection.Replace("#", direction);
-                                        updateqstrDirection = updateqstrDirection.Replace("^", kkobj.SiteGroupPropertyQualifierValueID);
+                                        updateqstrDirection = updateqstrDirection.Replace("^", qualValObj.SiteGroupPropertyQualifierValueID);
                                         writer.WriteLine("/*Using DBMapGroupedProps:  Mode " + modeID + " SiteItem: " + lSite.Name + " MasterProperty: " + masterPropertyObj.PropID + "(" + masterPropertyObj.Name +
-                                    ") PropertyType: " + propertyTypeObj.PropertyType + " Qualifier " + lQual.Name + " Constituent : " + lpptyobj.Name + " Set Direction " + kkobj.Direction + " Connector Direction: " + direction + "*/");
+                                    ") PropertyType: " + propertyTypeObj.PropertyType + " Qualifier " + lQual.Name + " Constituent : " + lpptyobj.Name + " Set Direction " + qualValObj.Direction + " Connector Direction: " + direction + "*/");
                                         writer.WriteLine(updateqstrDirection);
                                     }
                                     // Parent rule as above: the mode "1" value with the same group
                                     // property, constituent and qualifier.
-                                    BELLATORSiteGroupPropertyQualifierValue pqltyvalObjCA = BELLATORModel.SiteGroupPropertyQualifierValuesObj.GetQualifierValueObjectForPropertyMode(
-                                        kkobj.GroupPropertyID, kkobj.LookUpPropertiesID, kkobj.QualifierID, "1");
-                                    if (kkobj.ModeID == "2")
+                                    BELLATORSiteGroupPropertyQualifierValue parentQualValObj = BELLATORModel.SiteGroupPropertyQualifierValuesObj.GetQualifierValueObjectForPropertyMode(
+                                        qualValObj.GroupPropertyID, qualValObj.LookUpPropertiesID, qualValObj.QualifierID, "1");
+                                    if (qualValObj.ModeID == "2")
                                     {
-                                        BELLATORHistPropCompPropMapping hObj = BELLATORModel.HistPropMaps.GetHistMapObjFromGrpValID(pqltyvalObjCA.SiteGroupPropertyQualifierValueID);
+                                        BELLATORHistPropCompPropMapping hObj = BELLATORModel.HistPropMaps.GetHistMapObjFromGrpValID(parentQualValObj.SiteGroupPropertyQualifierValueID);
                                         if (hObj != null)
                                         {
-                                            if (((kkobj.Direction == "1") || (kkobj.Direction == "3")) && (kkobj.Derivation != "11"))
+                                            if (((qualValObj.Direction == "1") || (qualValObj.Direction == "3")) && (qualValObj.Derivation != "11"))
                                             {
                                                 updateqstrDerivation = updateqstrDerivation.Replace("%", "11");
-                                                updateqstrDerivation = updateqstrDerivation.Replace("^", kkobj.SiteGroupPropertyQualifierValueID);
+                                                updateqstrDerivation = updateqstrDerivation.Replace("^", qualValObj.SiteGroupPropertyQualifierValueID);
                                                 writer.WriteLine("/*Using DBMapGroupedProps|Parent Mapped :  Mode " + modeID + " SiteItem: " + lSite.Name + " MasterProperty: " + masterPropertyObj.PropID + "(" + masterPropertyObj.Name +
-                                    ") PropertyType: " + propertyTypeObj.PropertyType + " Qualifier " + lQual.Name + " Constituent : " + lpptyobj.Name + " Set Derivation " + kkobj.Derivation + " Connector Derivation: MeasurementSupplied*/");
+                                    ") PropertyType: " + propertyTypeObj.PropertyType + " Qualifier " + lQual.Name + " Constituent : " + lpptyobj.Name + " Set Derivation " + qualValObj.Derivation + " Connector Derivation: MeasurementSupplied*/");
                                                 writer.WriteLine(updateqstrDerivation);
                                             }
                                         }
                                         else
                                         {
-                                            if (pqltyvalObjCA.Derivation == "1" || pqltyvalObjCA.Derivation == "4")
+                                            if (parentQualValObj.Derivation == "1" || parentQualValObj.Derivation == "4")
                                             {
-                                                if (((kkobj.Direction == "1") || (kkobj.Direction == "3")) && (kkobj.Derivation != "4"))
+                                                if (((qualValObj.Direction == "1") || (qualValObj.Direction == "3")) && (qualValObj.Derivation != "4"))
                                                 {
                                                     updateqstrDerivation = updateqstrDerivation.Replace("%", "4");
-                                                    updateqstrDerivation = updateqstrDerivation.Replace("^", kkobj.SiteGroupPropertyQualifierValueID);
+                                                    updateqstrDerivation = updateqstrDerivation.Replace("^", qualValObj.SiteGroupPropertyQualifierValueID);
                                                     writer.WriteLine("/*Using DBMapGroupedProps|Parent Not Mapped :  Mode " + modeID + " SiteItem: " + lSite.Name + " MasterProperty: " + masterPropertyObj.PropID + "(" + masterPropertyObj.Name +
-                                    ") PropertyType: " + propertyTypeObj.PropertyType + " Qualifier " + lQual.Name + " Constituent : " + lpptyobj.Name + " Set Derivation " + kkobj.Derivation + " Connector Derivation: UserSupplied*/");
+                                    ") PropertyType: " + propertyTypeObj.PropertyType + " Qualifier " + lQual.Name + " Constituent : " + lpptyobj.Name + " Set Derivation " + qualValObj.Derivation + " Connector Derivation: UserSupplied*/");
                                                     writer.WriteLine(updateqstrDerivation);
                                                 }
                                             }
                                         }                                        
                                     }
-                                    if (kkobj.ModeID == "3")
+                                    if (qualValObj.ModeID == "3")
                                     {
-                                        if (((kkobj.Direction == "1") || (kkobj.Direction == "3")) && (kkobj.Derivation != "22"))
+                                        if (((qualValObj.Direction == "1") || (qualValObj.Direction == "3")) && (qualValObj.Derivation != "22"))
                                         {
                                             updateqstrDerivation = updateqstrDerivation.Replace("%", "22");
-                                            updateqstrDerivation = updateqstrDerivation.Replace("^", kkobj.SiteGroupPropertyQualifierValueID);
+                                            updateqstrDerivation = updateqstrDerivation.Replace("^", qualValObj.SiteGroupPropertyQualifierValueID);
                                             writer.WriteLine("/*Using DBMapGroupedProps|Parent Mapped :  Mode " + modeID + " SiteItem: " + lSite.Name + " MasterProperty: " + masterPropertyObj.PropID + "(" + masterPropertyObj.Name +
-                                    ") PropertyType: " + propertyTypeObj.PropertyType + " Qualifier " + lQual.Name + " Constituent : " + lpptyobj.Name + " Set Derivation " + kkobj.Derivation + " Connector Derivation: SystemStatusSupplied*/");
+                                    ") PropertyType: " + propertyTypeObj.PropertyType + " Qualifier " + lQual.Name + " Constituent : " + lpptyobj.Name + " Set Derivation " + qualValObj.Derivation + " Connector Derivation: SystemStatusSupplied*/");
                                             writer.WriteLine(updateqstrDerivation);
                                         }
                                     }
