@@ -25,8 +25,8 @@ namespace Valnoria.LightRidge.ApplicationManager
 		{
 			BELLATORSiteComponentProperties siteCompPropsObj;
 			BELLATORSiteComponentGroupProperty siteCompGrpPropObj;
-			BELLATORSiteGroupPropertyQualifierValue grpQualValObjs;
-			BELLATORSiteGroupPropertyQualifierValue grpQualValObj,qualValueObjForDM;
+			BELLATORSiteGroupPropertyQualifierValue grpQualValObj;
+			BELLATORSiteGroupPropertyQualifierValue grpQualValObjOuter,qualValueObjForDM;
 			BELLATORHistPropCompPropMapping histCompObj;
 			string siteGrpPropID;
 			List<IPropertyValue> cpgQualValObjs;
@@ -59,14 +59,14 @@ namespace Valnoria.LightRidge.ApplicationManager
 						
                          foreach(IPropertyValue val in cpgQualValObjs)
 						{
-							grpQualValObj = (BELLATORSiteGroupPropertyQualifierValue)val;
+							grpQualValObjOuter = (BELLATORSiteGroupPropertyQualifierValue)val;
 							// Only values in the chosen mode are touched; modeID decides which of
 							// the "2" and "3" branches below can run.
-							if(grpQualValObj.ModeID == modeID)
+							if(grpQualValObjOuter.ModeID == modeID)
 							{
                                 // Looks the value up again by its ID; the mode checks below read
                                 // this object, not the one from the loop.
-                                grpQualValObjs = BELLATORModel.SiteGroupPropertyQualifierValuesObj.GetSiteCompGroupPropFracValFromID(grpQualValObj.SiteGroupPropertyQualifierValueID);
+                                grpQualValObj = BELLATORModel.SiteGroupPropertyQualifierValuesObj.GetSiteCompGroupPropFracValFromID(grpQualValObjOuter.SiteGroupPropertyQualifierValueID);
 							
 								// query holds the '%' and '^' placeholders unchanged, so each
 								// value starts from a fresh copy; replacing on query itself would
@@ -75,9 +75,9 @@ namespace Valnoria.LightRidge.ApplicationManager
 								// The mode "1" counterpart of the same group property, lookup and
 								// qualifier; its history mapping and derivation decide how a mode
 								// "2" value is marked.
-								qualValueObjForDM = BELLATORModel.SiteGroupPropertyQualifierValuesObj.GetQualifierValueObjectForPropertyMode(grpQualValObjs.GroupPropertyID,grpQualValObjs.LookUpPropertiesID,grpQualValObjs.QualifierID,"1");
+								qualValueObjForDM = BELLATORModel.SiteGroupPropertyQualifierValuesObj.GetQualifierValueObjectForPropertyMode(grpQualValObj.GroupPropertyID,grpQualValObj.LookUpPropertiesID,grpQualValObj.QualifierID,"1");
 
-								if(grpQualValObjs.ModeID == "2")
+								if(grpQualValObj.ModeID == "2")
 								{
 								//check for the hist mappings
 
@@ -85,7 +85,7 @@ namespace Valnoria.LightRidge.ApplicationManager
 								if(histCompObj != null)
 								{
                                     query2 = query2.Replace("%","11");
-                                    query2 = query2.Replace("^",EscapeSqlLiteral(grpQualValObjs.SiteGroupPropertyQualifierValueID));
+                                    query2 = query2.Replace("^",EscapeSqlLiteral(grpQualValObj.SiteGroupPropertyQualifierValueID));
                                     try
                                     {
                                         // Each statement is committed on its own, so one failure
@@ -106,7 +106,7 @@ namespace Valnoria.LightRidge.ApplicationManager
 									if(qualValueObjForDM.Derivation == "1" || qualValueObjForDM.Derivation == "4")
 									{
 										query2 = query2.Replace("%","4");
-										query2 = query2.Replace("^",EscapeSqlLiteral(grpQualValObjs.SiteGroupPropertyQualifierValueID));
+										query2 = query2.Replace("^",EscapeSqlLiteral(grpQualValObj.SiteGroupPropertyQualifierValueID));
                                         try
                                         {
                                             _app.DBManagerObj.CommitSQL(query2);
@@ -120,10 +120,10 @@ namespace Valnoria.LightRidge.ApplicationManager
 								}
 								
 								//Empty Screen Derivations - Set the derivation to 22 to retain on screen value.
-								if(grpQualValObjs.ModeID == "3")
+								if(grpQualValObj.ModeID == "3")
 								{
 										query2 = query2.Replace("%","22");
-										query2 = query2.Replace("^",EscapeSqlLiteral(grpQualValObjs.SiteGroupPropertyQualifierValueID));
+										query2 = query2.Replace("^",EscapeSqlLiteral(grpQualValObj.SiteGroupPropertyQualifierValueID));
                                         try
                                         {
                                             _app.DBManagerObj.CommitSQL(query2);
