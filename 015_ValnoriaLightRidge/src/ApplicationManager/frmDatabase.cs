@@ -48,7 +48,7 @@ namespace Valnoria.LightRidge.ApplicationManager
             // If it is absent, _app is null and the next line throws.
             _app = AppDomain.CurrentDomain.GetData("AppObject") as BELLATORApp;
          
-            _bellatorOptionsObj = (BELLATOROptions)_app.GetOptions();
+            _bellatorOptionsObj = _app.GetOptions();
             _bellatorOptionsObj.DataBaseConnectionInfosObj.RefreshCollection();
           
             // The "EllipsisText" cell model has to be registered before QueryCellStyleInfo can

@@ -90,7 +90,7 @@ namespace Valnoria.LightRidge.ApplicationManager.DataStore
 			{
 				//
 				// Extract data object based on key
-				return (object)_typedObjectStore[type];
+				return _typedObjectStore[type];
 			}
 			catch(Exception exp)
 			{					
@@ -237,7 +237,7 @@ namespace Valnoria.LightRidge.ApplicationManager.DataStore
 			{
 				//
 				// Extract data object based on key
-				return (object)_typedObjectStore[sName];
+				return _typedObjectStore[sName];
 			}
 			catch(Exception exp)
 			{					
