@@ -491,9 +491,7 @@ namespace Valnoria.LightRidge.ApplicationManager
 
 		private bool CheckExist(string type, string path, string folderName)
 		{
-			bool flag = false;
-
-			return flag;
+			return false;
 		}
 		#endregion
 	}

@@ -363,8 +363,7 @@ namespace Valnoria.LightRidge.ApplicationManager
             {
                 // Activator chooses the constructor that matches the types of the parameters
                 // array. A missing or failing constructor ends in the catch below.
-                Form frm = (Form)Activator.CreateInstance(type, parameters);
-                return frm;
+                return (Form)Activator.CreateInstance(type, parameters);
             }
             catch
             {

@@ -115,8 +115,7 @@ namespace Valnoria.LightRidge.ApplicationManager.DataStore
             // Extract data object based on key
             CustomCollection obj = _typedObjectStore[type] as CustomCollection;
             // Make a copy of it
-            CustomCollection clonedObj = (CustomCollection) obj.Clone();
-            return clonedObj;
+            return (CustomCollection) obj.Clone();
 			  }
 			  catch(Exception exp)
 			  {					
@@ -174,8 +173,7 @@ namespace Valnoria.LightRidge.ApplicationManager.DataStore
 				//
 				// Extract base object based on key
 				CustomCollection obj = _typedObjectStore[type] as CustomCollection;
-				CustomCollection clonedObj = (CustomCollection) obj.Clone();
-				return clonedObj;
+				return (CustomCollection) obj.Clone();
 			}
 			catch(Exception exp)
 			{					
