@@ -91,14 +91,14 @@ namespace Valnoria.LightRidge.ApplicationManager
                                 // becomes "12") so it can match stored IDs. If conversion fails,
                                 // the out value replaces the text, and any exception is swallowed.
                                 object ModelID1 = 0.0;
-                                bool b1 = Validator.CanConvertToDouble(ModelID, out ModelID1);
+                                Validator.CanConvertToDouble(ModelID, out ModelID1);
                                 ModelID = ModelID1.ToString();
                             }
                             catch { }
                             try
                             {
                                 object LkupPropID1 = 0.0;
-                                bool b1 = Validator.CanConvertToDouble(LkupPropID, out LkupPropID1);
+                                Validator.CanConvertToDouble(LkupPropID, out LkupPropID1);
                                 LkupPropID = LkupPropID1.ToString();
                             }
                             catch { }
@@ -175,14 +175,14 @@ namespace Valnoria.LightRidge.ApplicationManager
                             try
                             {
                                 object ModelID1 = 0.0;
-                                bool b1 = Validator.CanConvertToDouble(ModelID, out ModelID1);
+                                Validator.CanConvertToDouble(ModelID, out ModelID1);
                                 ModelID = ModelID1.ToString();
                             }
                             catch { }
                             try
                             {
                                 object LkupPropID1 = 0.0;
-                                bool b1 = Validator.CanConvertToDouble(LkupPropID, out LkupPropID1);
+                                Validator.CanConvertToDouble(LkupPropID, out LkupPropID1);
                                 LkupPropID = LkupPropID1.ToString();
                             }
                             catch { }

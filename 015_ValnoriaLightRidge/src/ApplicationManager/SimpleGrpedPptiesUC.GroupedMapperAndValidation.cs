@@ -80,14 +80,14 @@ namespace Valnoria.LightRidge.ApplicationManager
                     try
                     {
                         object output = 0.00;
-                        bool outputbool = Valnoria.Utils.Validator.Validator.CanConvertToDouble(masterPropID, out output);
+                        Valnoria.Utils.Validator.Validator.CanConvertToDouble(masterPropID, out output);
                         masterPropID = output.ToString();
                     }
                     catch { }
                     try
                     {
                         object output = 0.00;
-                        bool outputbool = Valnoria.Utils.Validator.Validator.CanConvertToDouble(lookUpQualifierID, out output);
+                        Valnoria.Utils.Validator.Validator.CanConvertToDouble(lookUpQualifierID, out output);
                         lookUpQualifierID = output.ToString();
                     }
                     catch { }
@@ -148,7 +148,7 @@ namespace Valnoria.LightRidge.ApplicationManager
                     try
                     {
                         object output = 0.00;
-                        bool outputbool = Valnoria.Utils.Validator.Validator.CanConvertToDouble(masterPropID, out output);
+                        Valnoria.Utils.Validator.Validator.CanConvertToDouble(masterPropID, out output);
                         masterPropID = output.ToString();
                     }
                     catch { }
@@ -157,7 +157,7 @@ namespace Valnoria.LightRidge.ApplicationManager
                     try
                     {
                         object output = 0.00;
-                        bool outputbool = Valnoria.Utils.Validator.Validator.CanConvertToDouble(lookUpQualifierID, out output);
+                        Valnoria.Utils.Validator.Validator.CanConvertToDouble(lookUpQualifierID, out output);
                         lookUpQualifierID = output.ToString();
                     }
                     catch { }

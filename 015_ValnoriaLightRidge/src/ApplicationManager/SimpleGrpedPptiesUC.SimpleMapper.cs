@@ -150,7 +150,7 @@ namespace Valnoria.LightRidge.ApplicationManager
 						try
 						{
 							object d = 0d;
-							bool isConvert = Validator.CanConvertToDouble(propID, out d);
+							Validator.CanConvertToDouble(propID, out d);
 							propID = d.ToString();
 						}
 						catch
@@ -223,7 +223,7 @@ namespace Valnoria.LightRidge.ApplicationManager
 						try
 						{
 							object d = 0d;
-							bool isConvert = Validator.CanConvertToDouble(propID, out d);
+							Validator.CanConvertToDouble(propID, out d);
 							propID = d.ToString();
 						}
 						catch
