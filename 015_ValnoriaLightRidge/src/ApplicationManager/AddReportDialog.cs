@@ -293,9 +293,9 @@ namespace Valnoria.LightRidge.ApplicationManager
 		private void Deploy()
 		{
 			byte[] reportDefinition = null;
-			foreach(Object oo in ConnectionStrings)
+			foreach(Object entry in ConnectionStrings)
 			{
-				_connectString=oo.ToString();
+				_connectString=entry.ToString();
 				if(_connectString.Length > 0)
 				{
 					SetReportInfo();

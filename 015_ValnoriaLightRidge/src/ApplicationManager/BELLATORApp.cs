@@ -502,10 +502,10 @@ namespace Valnoria.LightRidge.ApplicationManager
 			// Encrypts every non-empty password in place; null and empty passwords are left
 			// unchanged. Calling this twice encrypts the already encrypted text again.
 			int i = 0;
-			int J;
+			int connectionCount;
             DBConnectionInfos dbconninfo = bellatorOptionsObj.DataBaseConnectionInfosObj;
-			J = dbconninfo.Count;
-			for(i=0;i<J;i++)
+			connectionCount = dbconninfo.Count;
+			for(i=0;i<connectionCount;i++)
 			{
                 string strDBpwd = (dbconninfo[i].DatabasePWD == null) ? "" : dbconninfo[i].DatabasePWD.ToString();
 				if(strDBpwd != "")
@@ -524,10 +524,10 @@ namespace Valnoria.LightRidge.ApplicationManager
 			// Decrypts in place. Called from LoadOptions, so passwords stay plain text in memory
 			// until Terminate encrypts them.
 			int i = 0;
-			int J;
+			int connectionCount;
             DBConnectionInfos dbconninfo = _bellatorOptions.DataBaseConnectionInfosObj;
-			J = dbconninfo.Count;
-			for(i=0;i<J;i++)
+			connectionCount = dbconninfo.Count;
+			for(i=0;i<connectionCount;i++)
 			{
                 string strDBpwd = (dbconninfo[i].DatabasePWD == null) ? "" : dbconninfo[i].DatabasePWD.ToString();
 				if(strDBpwd != "")

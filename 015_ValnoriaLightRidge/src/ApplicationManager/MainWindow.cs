@@ -748,7 +748,7 @@ namespace Valnoria.LightRidge.ApplicationManager
 			}
 			catch(Exception ex)
 			{
-				string ml = ex.ToString();
+				string errorText = ex.ToString();
 			}
 			this.Cursor = Cursors.Default;
 		}

@@ -426,11 +426,11 @@ namespace Valnoria.LightRidge.ApplicationManager
 
 			for (int k = 0; k < strSheets.Length; k++)
 			{
-				DataTable dt1;
+				DataTable sheetTable;
 				// GetTable gets the sheet name without its '$'. It is called without a path and
 				// relies on the workbook that GetExcelSheetNames opened just before.
-				dt1 = ExcelUtils.GetTable(strSheets[k].Replace("$",""));
-				lblprogress1.Text = dt1.TableName;
+				sheetTable = ExcelUtils.GetTable(strSheets[k].Replace("$",""));
+				lblprogress1.Text = sheetTable.TableName;
 				lblprogress1.Refresh();
 				string strDataSetID = null;
 				string strTagName = null;
@@ -441,13 +441,13 @@ namespace Valnoria.LightRidge.ApplicationManager
 				{
 					// Row 0 holds the tag names and is used as the header for every data row, so
 					// the data rows start at 1.
-					for (int l = 1; l < dt1.Rows.Count; l++)
+					for (int l = 1; l < sheetTable.Rows.Count; l++)
 					{
 						strDataSetID = null;
 						strTagName = null;
 						strcellvalue = null;
-						strStartTime = dt1.Rows[l][1].ToString();
-						strEndTime = dt1.Rows[l][2].ToString();
+						strStartTime = sheetTable.Rows[l][1].ToString();
+						strEndTime = sheetTable.Rows[l][2].ToString();
 						if(strStartTime != null && strStartTime != "" && strEndTime != null
 							&& strEndTime != "")
 						{
@@ -463,8 +463,8 @@ namespace Valnoria.LightRidge.ApplicationManager
 								// columns throws and the rest of that sheet is skipped.
 								for (int m = 3; m < 236; m++)
 								{
-									strTagName = dt1.Rows[0][m].ToString();
-									strcellvalue = dt1.Rows[l][m].ToString();
+									strTagName = sheetTable.Rows[0][m].ToString();
+									strcellvalue = sheetTable.Rows[l][m].ToString();
 									lblprogress.Text = strTagName;
 									lblprogress.Refresh();
 									if(strTagName != null && strTagName != "")

@@ -513,16 +513,16 @@ namespace Valnoria.LightRidge.ApplicationManager
 			BELLATORMessagingServerInfos tmpMessagingServerInfos = new BELLATORMessagingServerInfos();
 			this.dbManager.PopulateCollection(tmpMessagingServerInfos," where uid='1'",false);
 			this.Invoke(new ResetProgressDelegate(ResetProgress), new Object[]{tmpMessagingServerInfos.Count});
-			BELLATORMessagingServerInfos temp = new BELLATORMessagingServerInfos();
+			BELLATORMessagingServerInfos infoCopies = new BELLATORMessagingServerInfos();
 			foreach(BELLATORMessagingServerInfo tmpPv in tmpMessagingServerInfos)
 			{
 				tmpPv.ID = Guid.NewGuid().ToString();
 				tmpPv.ObjectState = Valnoria.Globals.Enums.DBOperation.New;
-				temp.Add(tmpPv);
+				infoCopies.Add(tmpPv);
 			}
 			try
 			{
-				this.dbManager.CommitCollection(temp,userId);
+				this.dbManager.CommitCollection(infoCopies,userId);
 			}
 			catch(Exception e)
 			{
@@ -537,16 +537,16 @@ namespace Valnoria.LightRidge.ApplicationManager
 			LordaVexConnections tmpconnections = new LordaVexConnections();
 			this.dbManager.PopulateCollection(tmpconnections," where uid='1'",false);
 			this.Invoke(new ResetProgressDelegate(ResetProgress), new Object[]{tmpconnections.Count});
-			LordaVexConnections temp = new LordaVexConnections();
+			LordaVexConnections connectionCopies = new LordaVexConnections();
 			foreach(LordaVexConnection tmpPv in tmpconnections)
 			{
 				tmpPv.ID = Guid.NewGuid().ToString();
 				tmpPv.ObjectState = Valnoria.Globals.Enums.DBOperation.New;
-				temp.Add(tmpPv);
+				connectionCopies.Add(tmpPv);
 			}
 			try
 			{
-				this.dbManager.CommitCollection(temp,userId);
+				this.dbManager.CommitCollection(connectionCopies,userId);
 			}
 			catch(Exception e)
 			{

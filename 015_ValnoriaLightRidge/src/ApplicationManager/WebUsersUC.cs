@@ -412,7 +412,7 @@ namespace Valnoria.LightRidge.ApplicationManager
             if(currentRecord != null)
             {
                 BELLATORLogin login = currentRecord.GetData() as BELLATORLogin;
-                string x = login.UserName;
+                string currentLoginName = login.UserName;
 
                 UserPropertiesDialog frmchgpwd = new UserPropertiesDialog(login);
                 frmchgpwd.ShowDialog();
