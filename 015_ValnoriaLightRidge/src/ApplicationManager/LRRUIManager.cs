@@ -324,7 +324,7 @@ namespace Valnoria.LightRidge.ApplicationManager
 			// Ids with no matching case leave frm null, and null is returned without a Tag being
 			// set.
 			Form frm;
-			string tag;
+			string errorText;
 
 			try
 			{
@@ -352,7 +352,7 @@ namespace Valnoria.LightRidge.ApplicationManager
 			{
 				// The exception text is kept only in a local and null is returned, so the failure
 				// is handled by the caller.
-				tag = e.ToString();
+				errorText = e.ToString();
 				return null;
 			}
 		}
@@ -384,7 +384,7 @@ namespace Valnoria.LightRidge.ApplicationManager
         private Form CreateForm(int id, ArrayList arrParams)
         {
             Form frm;
-            string tag;
+            string errorText;
 
             try
             {
@@ -430,7 +430,7 @@ namespace Valnoria.LightRidge.ApplicationManager
             }
             catch(Exception e)
             {
-                tag = e.ToString();
+                errorText = e.ToString();
                 return null;
             }
         }
