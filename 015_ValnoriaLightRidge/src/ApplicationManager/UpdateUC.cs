@@ -491,20 +491,20 @@ namespace Valnoria.LightRidge.ApplicationManager
 											}
 										}
 										// Update the Row
-										string insertredundant = strUpdateHDSD;
+										string updatequery = strUpdateHDSD;
 										// An empty cell leaves the existing values alone,
 										// including those of a row that was just inserted with
 										// NULLs.
 										if(strcellvalue != null && strcellvalue != "")
 										{
-											insertredundant = insertredundant.Replace("#",EscapeSqlValue(strcellvalue));
-											insertredundant = insertredundant.Replace("^",EscapeSqlValue(strDataSetID));
+											updatequery = updatequery.Replace("#",EscapeSqlValue(strcellvalue));
+											updatequery = updatequery.Replace("^",EscapeSqlValue(strDataSetID));
 											// The '$' is replaced last, after the cell value and
 											// data set ID are already in the text. A '$' inside
 											// either of those would also be replaced with the tag
 											// name.
-											insertredundant = insertredundant.Replace("$",EscapeSqlValue(strTagName));
-											_command.CommandText = insertredundant;
+											updatequery = updatequery.Replace("$",EscapeSqlValue(strTagName));
+											_command.CommandText = updatequery;
 											try
 											{
 												_command.ExecuteNonQuery();
