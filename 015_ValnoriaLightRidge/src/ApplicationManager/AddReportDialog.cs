@@ -355,13 +355,13 @@ namespace Valnoria.LightRidge.ApplicationManager
 		/// </summary>
 		private void SetReportInfo()
 		{
-			string[] tempstr;
+			string[] keyValue;
 			string[] connstr = _connectString.Split(";".ToCharArray());
 			string[] propertyValue=new string[connstr.Length];
 			for (int i=0;i<connstr.Length;i++)
 			{
-				tempstr=connstr[i].Split("=".ToCharArray());
-				propertyValue[i]=tempstr[1];
+				keyValue=connstr[i].Split("=".ToCharArray());
+				propertyValue[i]=keyValue[1];
 			}
 			if(propertyValue.Length == 3)
 			{
@@ -396,14 +396,14 @@ namespace Valnoria.LightRidge.ApplicationManager
 			{
 				// The "//" searches the whole document, not just appSettings. A missing key leaves
 				// the element null, and GetAttribute then throws NullReferenceException.
-				XmlElement element =(XmlElement) node.SelectSingleNode(string.Format("//add[@key='{0}']","Extension"));
-				XmlElement element1 =(XmlElement) node.SelectSingleNode(string.Format("//add[@key='{0}']","DataSourceLocation"));
-				XmlElement element2 =(XmlElement) node.SelectSingleNode(string.Format("//add[@key='{0}']","Parent"));
-				XmlElement element3 =(XmlElement) node.SelectSingleNode(string.Format("//add[@key='{0}']","Folder"));
-				_extension = element.GetAttribute("value");
-				_datasourceLocation = element1.GetAttribute("value");
-				_parent = element2.GetAttribute("value");
-				_folder = element3.GetAttribute("value");
+				XmlElement extensionElement =(XmlElement) node.SelectSingleNode(string.Format("//add[@key='{0}']","Extension"));
+				XmlElement dataSourceLocationElement =(XmlElement) node.SelectSingleNode(string.Format("//add[@key='{0}']","DataSourceLocation"));
+				XmlElement parentElement =(XmlElement) node.SelectSingleNode(string.Format("//add[@key='{0}']","Parent"));
+				XmlElement folderElement =(XmlElement) node.SelectSingleNode(string.Format("//add[@key='{0}']","Folder"));
+				_extension = extensionElement.GetAttribute("value");
+				_datasourceLocation = dataSourceLocationElement.GetAttribute("value");
+				_parent = parentElement.GetAttribute("value");
+				_folder = folderElement.GetAttribute("value");
 			}
 		}
 

@@ -760,8 +760,8 @@ namespace Valnoria.LightRidge.ApplicationManager
                     if ((permissions==null) || (permissions=="")) permissions="Not Assigned";
                     // Only the DB entity is passed; the UI argument is null. The UI handler passes
                     // the reverse, so each call carries exactly one entity.
-                    ChangePermissionsDialog dig1=new ChangePermissionsDialog(permissions,accControlDBEntity,null);
-                    dig1.ShowDialog(this);
+                    ChangePermissionsDialog dialog=new ChangePermissionsDialog(permissions,accControlDBEntity,null);
+                    dialog.ShowDialog(this);
                 }
             }
             // The reload always runs, even when no row was selected or the dialog was closed
@@ -779,8 +779,8 @@ namespace Valnoria.LightRidge.ApplicationManager
                 if (accControlUIEntity!=null){
                     string permissions=accControlUIEntity.AccessPermissions;
                     if ((permissions==null) || (permissions=="")) permissions="Not Assigned";
-                    ChangePermissionsDialog dig1=new ChangePermissionsDialog(permissions,null,accControlUIEntity);
-                    dig1.ShowDialog(this);
+                    ChangePermissionsDialog dialog=new ChangePermissionsDialog(permissions,null,accControlUIEntity);
+                    dialog.ShowDialog(this);
                 }
             }
             // As in the DB handler, the reload runs regardless of what the dialog did.
