@@ -897,7 +897,7 @@ namespace Valnoria.LightRidge.ApplicationManager
 					this.lblSimpleProgress.Refresh();
 				}
 
-				Hashtable cDM = new Hashtable();
+				Hashtable conflation_DM = new Hashtable();
 		   
 				if(cheBoxValidateSimple3.Checked || cheBoxUpdateSimple3.Checked)
 				{
@@ -929,10 +929,10 @@ namespace Valnoria.LightRidge.ApplicationManager
 						if(propID != "" && modeID != "" && connDir != "")
 						{
 
-							if(cDM.ContainsKey(propID + "|" + modeID) == true)
+							if(conflation_DM.ContainsKey(propID + "|" + modeID) == true)
 							{
 					
-								string connDirRet = (string)cDM[propID + "|" + modeID];
+								string connDirRet = (string)conflation_DM[propID + "|" + modeID];
 
 								if(connDirRet == connDir || connDirRet== "3")
 								{
@@ -941,12 +941,12 @@ namespace Valnoria.LightRidge.ApplicationManager
 								else
 								{
                     		
-									cDM[propID + "|" + modeID] = "3";
+									conflation_DM[propID + "|" + modeID] = "3";
 								}                                    
 							}
 							else
 							{
-								cDM.Add(propID + "|" + modeID ,connDir);
+								conflation_DM.Add(propID + "|" + modeID ,connDir);
 							}
 						}          
 
@@ -985,7 +985,7 @@ namespace Valnoria.LightRidge.ApplicationManager
 
 						if(propID != "" && modeID != "" && connDir != "")
 						{
-									connDir = (string)cDM[propID + "|" + modeID];
+									connDir = (string)conflation_DM[propID + "|" + modeID];
 
 									if(modeID == "2" || modeID == "3" || modeID == "0")
 									{
