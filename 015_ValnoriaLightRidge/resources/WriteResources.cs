@@ -1,5 +1,5 @@
-// Writes the .resources that 015's forms read through their ResourceManagers (the first commit
-// holds no .resx for them): the image lists hold as many blank 16x16 images as the forms name.
+// Writes the .resources that 015's forms read through their ResourceManagers (no .resx came
+// with them): the image lists hold as many blank 16x16 images as the forms name.
 // Mono cannot serialize an ImageListStreamer, so its "Data" is written in the image list stream
 // layout that the ImageListStreamer deserializer reads ("MSFt", run-length pairs, header, bitmap).
 // Run from this folder: mcs WriteResources.cs -r:System.Windows.Forms -r:System.Drawing && mono WriteResources.exe .
@@ -10,7 +10,7 @@ class StreamerData : ISerializable {
   public StreamerData(byte[] d) { data = d; }
   public void GetObjectData(SerializationInfo info, StreamingContext c) { info.SetType(typeof(ImageListStreamer)); info.AddValue("Data", data); }
 }
-class G {
+class WriteResources {
   static byte[] Blank(int n) {
     int cols = 4, rows = (n + cols - 1) / cols;
     var bmp = new Bitmap(cols * 16, rows * 16, PixelFormat.Format24bppRgb);
@@ -35,8 +35,8 @@ class G {
     new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(ms, new StreamerData(data));
     return ms.ToArray();
   }
-  static void Main(string[] a) {
-    string dir = a[0];
+  static void Main(string[] args) {
+    string dir = args[0];
     using (var w = new ResourceWriter(dir + "/MainWindow.resources")) {
       w.AddResourceData("imageListAdmin.ImageStream", typeof(ImageListStreamer).AssemblyQualifiedName, Serialized(Blank(33)));
       w.AddResourceData("imageList1.ImageStream", typeof(ImageListStreamer).AssemblyQualifiedName, Serialized(Blank(3)));
