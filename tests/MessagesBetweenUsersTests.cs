@@ -1,4 +1,4 @@
-// Messages between users (issue 26): the message server stand-in (stubs/MessageServer) started as
+// Messages between users: the message server stand-in (stubs/MessageServer) started as
 // the README says, PEAdvisor's Msg Server options page pointed at it, and MessagingClient joined
 // to it as the program's start joins it.
 using System;
