@@ -80,7 +80,7 @@ def write_group(holder, items):
     if COND in t:
         t = re.sub(re.escape(COND) + r'.*?</ItemGroup>', lambda m: block, t, count=1, flags=re.S)
     else:
-        t = t.replace('</Project>', '  <!-- Files that do not compile yet, with the reason; build with -p:NoExclusions=true to list every gap. -->\n  ' + block + '\n</Project>')
+        t = t.replace('</Project>', '  <!-- Files that do not compile yet, with the reason; build with -p:NoExclusions=true to list every error. -->\n  ' + block + '\n</Project>')
     open(holder, 'w').write(t)
 
 def main():
