@@ -135,8 +135,7 @@ namespace Syncfusion.Grouping
         public string Expression { get; set; }
         public RecordFilterDescriptor Clone()
         {
-            var c = new RecordFilterDescriptor(Name, LogicalOperator, Conditions.ToArray()) { Expression = Expression };
-            return c;
+            return new RecordFilterDescriptor(Name, LogicalOperator, Conditions.ToArray()) { Expression = Expression };
         }
         internal bool Matches(Record r)
         {

@@ -763,8 +763,7 @@ namespace Syncfusion.Windows.Forms.Diagram
 
         internal Port Copy()
         {
-            Port copy = (Port)MemberwiseClone();
-            return copy;
+            return (Port)MemberwiseClone();
         }
     }
 
