@@ -480,7 +480,7 @@ namespace Syncfusion.Grouping
         /// <summary>The current record, or the nested table that holds the current record further down.</summary>
         public Element CurrentElement => (Element)current ?? currentNested;
         NestedTable currentNested;
-        public Element GetInnerMostCurrentElement() => current ?? (Element)(currentNested?.Table.GetInnerMostCurrentElement()) ?? currentNested;
+        public Element GetInnerMostCurrentElement() => current ?? currentNested?.Table.GetInnerMostCurrentElement() ?? currentNested;
         Table Root => ParentRecord == null ? this : ParentRecord.ParentTable.Root;
         public Record CurrentRecordManager => current;
         /// <summary>The record the currency manager is at: the record current last.</summary>

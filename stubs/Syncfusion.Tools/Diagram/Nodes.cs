@@ -587,7 +587,7 @@ namespace Syncfusion.Windows.Forms.Diagram
             base.GetObjectData(info, context);
             Node[] children = new Node[nodes.Count];
             for (int i = 0; i < children.Length; i++)
-                children[i] = (Node)nodes[i];
+                children[i] = nodes[i];
             info.AddValue("Nodes", children);
         }
 
