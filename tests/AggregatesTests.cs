@@ -515,7 +515,7 @@ namespace Valnoria.Tests
                 foreach (Syncfusion.Grouping.Record r in p101.NestedTables["Properties"].ChildTable.Records)
                     if ((string)r.GetValue("Name") == "Flow") flow = r;
                 PlantItemEntryTests.Click(grid, PlantItemEntryTests.RowOf(grid, e => e == flow), 0);
-                var value = (Syncfusion.Grouping.Record)flow.NestedTables["PropertyValues"].ChildTable.Records[0];
+                var value = flow.NestedTables["PropertyValues"].ChildTable.Records[0];
                 typed = (BELLATORSiteComponentPropertyValue)value.GetData();
                 flowValue = typed.PropertyValue;
                 var td = (GridTableDescriptor)value.ParentTableDescriptor;

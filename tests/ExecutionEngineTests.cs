@@ -71,7 +71,7 @@ namespace Valnoria.Tests
             Assert.Equal((42.5).ToString(), pvt.PropertyValue);
 
             // A value the user has overridden keeps its own value: no transfer is made for it.
-            ((BELLATORSiteComponentPropertyValue)_prop.Values[0]).IsOverrided = true;
+            _prop.Values[0].IsOverrided = true;
             transfers = new ArrayList();
             engine.ReadSingleCellValues(ref transfers);
             Assert.Empty(transfers);

@@ -216,7 +216,7 @@ namespace Valnoria.Tests
                 Pick(view, "gridHistTags", "HistTag", "FI-141");
                 ((ToolStripItem)Field(view, "btnMap")).PerformClick();
                 var mappings = (GridGroupingControl)Field(view, "gridComponentHistMapping");
-                int row = PlantItemEntryTests.RowOf(mappings, e => e is Syncfusion.Grouping.Record), col = ((GridTableDescriptor)mappings.TableDescriptor).ColumnToRowColIndex("EffectivePlantTime");
+                int row = PlantItemEntryTests.RowOf(mappings, e => e is Syncfusion.Grouping.Record), col = mappings.TableDescriptor.ColumnToRowColIndex("EffectivePlantTime");
                 TypeAndTab(mappings, row, col, "soon");
                 TypeAndTab(mappings, row, col, "03/01/2024 06:00:00");
                 view.GetType().GetMethod("Save").Invoke(view, null);

@@ -365,7 +365,7 @@ namespace Valnoria.Tests
                 page.Save();
                 var grid = (GridGroupingControl)Field(window, "gridHistorianData");
                 int row = PlantItemEntryTests.RowOf(grid, e => e.Kind == Syncfusion.Grouping.DisplayElementKind.AddNewRecord);
-                PlantItemEntryTests.Click(grid, row, ((GridTableDescriptor)grid.Table.TableDescriptor).ColumnToRowColIndex("SourceType_AdaptorName"), true);
+                PlantItemEntryTests.Click(grid, row, grid.Table.TableDescriptor.ColumnToRowColIndex("SourceType_AdaptorName"), true);
                 var list = ((Syncfusion.Windows.Forms.Grid.GridComboBoxCellRenderer)grid.TableControl.CurrentCell.Renderer).ListBoxPart;
                 Assert.True(list.FindStringExact("PI") >= 0);
                 // So is a UOM type saved in UOM Type Definition, by the Uomtype drop-down.
@@ -375,7 +375,7 @@ namespace Valnoria.Tests
                 PlantItemEntryTests.AddRow(types, types.Table, "Name", "Flowrate150", "Description", "Volume flow");
                 uomPage.Save();
                 typeof(Control).GetMethod("OnKeyDown", Private).Invoke(list, new object[] { new KeyEventArgs(Keys.Escape) }); // closes the Sourcetype list
-                PlantItemEntryTests.Click(grid, row, ((GridTableDescriptor)grid.Table.TableDescriptor).ColumnToRowColIndex("UOMTypeID_Name"), true);
+                PlantItemEntryTests.Click(grid, row, grid.Table.TableDescriptor.ColumnToRowColIndex("UOMTypeID_Name"), true);
                 list = ((Syncfusion.Windows.Forms.Grid.GridComboBoxCellRenderer)grid.TableControl.CurrentCell.Renderer).ListBoxPart;
                 Assert.True(list.FindStringExact("Flowrate150") >= 0);
                 // And a unit saved in UOM Definition, by the Hist Units drop-down (a point with no historian UOM type lists every unit).
@@ -385,7 +385,7 @@ namespace Valnoria.Tests
                 PlantItemEntryTests.AddRow(units, units.Table, "Name", "m3/h150", "Description", "Cubic metres per hour");
                 unitPage.Save();
                 typeof(Control).GetMethod("OnKeyDown", Private).Invoke(list, new object[] { new KeyEventArgs(Keys.Escape) });
-                PlantItemEntryTests.Click(grid, row, ((GridTableDescriptor)grid.Table.TableDescriptor).ColumnToRowColIndex("HistUnits"), true);
+                PlantItemEntryTests.Click(grid, row, grid.Table.TableDescriptor.ColumnToRowColIndex("HistUnits"), true);
                 list = ((Syncfusion.Windows.Forms.Grid.GridComboBoxCellRenderer)grid.TableControl.CurrentCell.Renderer).ListBoxPart;
                 Assert.True(list.FindStringExact("m3/h150") >= 0);
             }

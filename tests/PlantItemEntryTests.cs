@@ -263,9 +263,9 @@ namespace Valnoria.Tests
                     if ((string)r.GetValue("Name") == "P-101") p101 = r;
                 // The user opens P-101's attributes and Flow's values with their pluses and types into the first value.
                 Click(grid, RowOf(grid, e => e == p101), 0);
-                Record flow = (Record)p101.NestedTables["Properties"].ChildTable.Records[0];
+                Record flow = p101.NestedTables["Properties"].ChildTable.Records[0];
                 Click(grid, RowOf(grid, e => e == flow), 0);
-                Record value = (Record)flow.NestedTables["PropertyValues"].ChildTable.Records[0];
+                Record value = flow.NestedTables["PropertyValues"].ChildTable.Records[0];
                 var td = (GridTableDescriptor)value.ParentTableDescriptor;
                 int row = RowOf(grid, e => e == value), col = td.ColumnToRowColIndex(td.VisibleColumns.Find(c => c.MappingName == "PropertyValue").Name);
                 Click(grid, row, col);
@@ -376,7 +376,7 @@ namespace Valnoria.Tests
                     if ((string)r.GetValue("Name") == "P-401") item = r;
                 Click(grid, RowOf(grid, e => e == item), 0);
                 AddRow(grid, item.NestedTables["Properties"].ChildTable.Table, "Name", "Speed");
-                Record speed = (Record)item.NestedTables["Properties"].ChildTable.Records[0];
+                Record speed = item.NestedTables["Properties"].ChildTable.Records[0];
                 var td = (GridTableDescriptor)speed.ParentTableDescriptor;
                 int row = RowOf(grid, e => e == speed), col = td.ColumnToRowColIndex(td.VisibleColumns.Find(c => c.MappingName == "Type" || c.MappingName.StartsWith("Type_")).Name);
                 Click(grid, row, col);
@@ -437,7 +437,7 @@ namespace Valnoria.Tests
                 _pe.Log.Clear();
                 AddRow(grid, item.NestedTables["Properties"].ChildTable.Table, "Name", "Speed", "Type", "Simple");
                 Assert.DoesNotContain(_pe.Log.GetEvents(), e => e.Level >= log4net.Core.Level.Warn);
-                Record speed = (Record)item.NestedTables["Properties"].ChildTable.Records[0];
+                Record speed = item.NestedTables["Properties"].ChildTable.Records[0];
                 Assert.NotEmpty(speed.NestedTables["PropertyValues"].ChildTable.Records);
                 var td = (GridTableDescriptor)speed.ParentTableDescriptor;
                 Syncfusion.Windows.Forms.Grid.GridComboBoxCellRenderer Open(string field)
@@ -494,7 +494,7 @@ namespace Valnoria.Tests
                     if ((string)r.GetValue("Name") == "P-511") item = r;
                 Click(grid, RowOf(grid, e => e == item), 0);
                 AddRow(grid, item.NestedTables["Properties"].ChildTable.Table, "Name", "Flow", "Type", "Simple");
-                Record flow = (Record)item.NestedTables["Properties"].ChildTable.Records[0];
+                Record flow = item.NestedTables["Properties"].ChildTable.Records[0];
                 var values = flow.NestedTables["PropertyValues"].ChildTable.Records;
                 Assert.Equal(2, values.Count); // the project's modes: Measurement, SystemStatus
                 var td = (GridTableDescriptor)flow.ParentTableDescriptor;
@@ -568,7 +568,7 @@ namespace Valnoria.Tests
             foreach (Record r in grid.Table.Records)
                 if ((string)r.GetValue("Name") == plantItem) item = r;
             if (!item.IsExpanded) Click(grid, RowOf(grid, e => e == item), 0);
-            Record flow = (Record)item.NestedTables["Properties"].ChildTable.Records[0];
+            Record flow = item.NestedTables["Properties"].ChildTable.Records[0];
             if (!flow.IsExpanded) Click(grid, RowOf(grid, e => e == flow), 0);
             Record value = null;
             foreach (Record r in flow.NestedTables["PropertyValues"].ChildTable.Records)
@@ -705,7 +705,7 @@ namespace Valnoria.Tests
                 foreach (Record r in mastersGrid.Table.Records)
                     if ((string)r.GetValue("ComponentName") == "Sump pump") pump = r;
                 Click(mastersGrid, RowOf(mastersGrid, e => e == pump), 0);
-                Record flow = (Record)pump.NestedTables["Properties"].ChildTable.Records[0];
+                Record flow = pump.NestedTables["Properties"].ChildTable.Records[0];
                 var td = (GridTableDescriptor)flow.ParentTableDescriptor;
                 int row = RowOf(mastersGrid, e => e == flow), col = td.ColumnToRowColIndex(td.VisibleColumns.Find(c => c.MappingName == "Type" || c.MappingName.StartsWith("Type_")).Name);
                 Click(mastersGrid, row, col);
@@ -799,7 +799,7 @@ namespace Valnoria.Tests
                 masterID = (string)blower.GetValue("ID");
                 Click(grid, RowOf(grid, e => e == blower), 0);
                 AddRow(grid, blower.NestedTables["Properties"].ChildTable.Table, "Name", "Speed");
-                Record speed = (Record)blower.NestedTables["Properties"].ChildTable.Records[0];
+                Record speed = blower.NestedTables["Properties"].ChildTable.Records[0];
                 var td = (GridTableDescriptor)speed.ParentTableDescriptor;
                 _pe.Log.Clear();
                 Click(grid, RowOf(grid, e => e == speed), td.ColumnToRowColIndex(td.VisibleColumns.Find(c => c.MappingName == "AggregationRule_Expression").Name));
@@ -845,7 +845,7 @@ namespace Valnoria.Tests
                 AddRow(grid, mixer.NestedTables["Properties"].ChildTable.Table, "Name", "Inflow");
                 AddRow(grid, mixer.NestedTables["Properties"].ChildTable.Table, "Name", "Outflow");
                 var attributes = mixer.NestedTables["Properties"].ChildTable;
-                Record inflow = (Record)attributes.Records[0], outflow = (Record)attributes.Records[1];
+                Record inflow = attributes.Records[0], outflow = attributes.Records[1];
                 var td = (GridTableDescriptor)inflow.ParentTableDescriptor;
                 int row = RowOf(grid, e => e == inflow), col = td.ColumnToRowColIndex(td.VisibleColumns.Find(c => c.MappingName == "Type" || c.MappingName.StartsWith("Type_")).Name);
                 Click(grid, row, col);
