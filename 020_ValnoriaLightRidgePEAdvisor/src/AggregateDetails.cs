@@ -120,12 +120,12 @@ namespace Valnoria.LightRidge.PEAdvisor
             // fixed name strings, 4 is the aggregate property collection and 5 the aggregate
             // collection. Changing an index or its order changes what the formula editor finds in
             // each slot.
-            bellatorFormulaSiteComponents.Add((int)0, bellatorSiteCompsO);
-            bellatorFormulaSiteComponents.Add((int)1, "MasterComponents");
-            bellatorFormulaSiteComponents.Add((int)2, "SiteComponentsObj");
-            bellatorFormulaSiteComponents.Add((int)3, "Properties");
-            bellatorFormulaSiteComponents.Add((int)4, _bellatorAggregateProperties);
-            bellatorFormulaSiteComponents.Add((int)5, _bellatorAggregates);
+            bellatorFormulaSiteComponents.Add(0, bellatorSiteCompsO);
+            bellatorFormulaSiteComponents.Add(1, "MasterComponents");
+            bellatorFormulaSiteComponents.Add(2, "SiteComponentsObj");
+            bellatorFormulaSiteComponents.Add(3, "Properties");
+            bellatorFormulaSiteComponents.Add(4, _bellatorAggregateProperties);
+            bellatorFormulaSiteComponents.Add(5, _bellatorAggregates);
             
             // BELLATORFormulaDataStore is static shared state. AggregateDetails_Activated sets the same
             // values again, so every open screen leaves its own data in place when it gets focus.
@@ -1252,12 +1252,12 @@ namespace Valnoria.LightRidge.PEAdvisor
             aggregateRelationDescriptor.ChildTableDescriptor.Engine.SourceListSet.Add("Values", _bellatorAggregatePropertyValues);
 
             GridStyleInfo ModeStyleInfo = aggPropsValuesDescriptor.ChildTableDescriptor.Columns["ModeID_ModeName"].Appearance.AnyRecordFieldCell;
-            ((GridStyleInfo)ModeStyleInfo).ShowButtons = GridShowButtons.Hide;
+            ModeStyleInfo.ShowButtons = GridShowButtons.Hide;
             aggPropsValuesDescriptor.ChildTableDescriptor.Columns["ModeID_ModeName"].ReadOnly = true;
             ((GridStyleInfo)aggPropsValuesDescriptor.ChildTableDescriptor.Columns["ModeID_ModeName"].Appearance.AnyRecordFieldCell).ExclusiveChoiceList = false;
             GridStyleInfo UOMStyleInfo = aggPropsValuesDescriptor.ChildTableDescriptor.Columns["ModelUOM"].Appearance.AnyRecordFieldCell;
-            ((GridStyleInfo)UOMStyleInfo).ShowButtons = GridShowButtons.Hide;
-            ((GridStyleInfo)UOMStyleInfo).ExclusiveChoiceList = false;
+            UOMStyleInfo.ShowButtons = GridShowButtons.Hide;
+            UOMStyleInfo.ExclusiveChoiceList = false;
             //Setting the Nested tables to have a filterbar
             gridAggregates.NestedTableGroupOptions.ShowFilterBar = true;
             gridAggregates.NestedTableGroupOptions.ShowAddNewRecordBeforeDetails = false;

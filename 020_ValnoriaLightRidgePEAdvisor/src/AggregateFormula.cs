@@ -98,12 +98,12 @@ namespace Valnoria.LightRidge.PEAdvisor
             sAggPropName = (objAggregateProperty.Name == null ? "" : objAggregateProperty.Name.ToString(SymConverter.Culture));
             // This reads the generic formula left by the filter the caller set, so the expression
             // keyword matches the requested formula.
-            sExpression = (string)_genericFormulas[0].Expression == null ? "" : _genericFormulas[0].Expression.ToString(SymConverter.Culture);
-            sMasterProp = (string)objAggregateProperty.MasterPropertyID == null ? "" : objAggregateProperty.MasterPropertyID.ToString(SymConverter.Culture);
+            sExpression = _genericFormulas[0].Expression == null ? "" : _genericFormulas[0].Expression.ToString(SymConverter.Culture);
+            sMasterProp = objAggregateProperty.MasterPropertyID == null ? "" : objAggregateProperty.MasterPropertyID.ToString(SymConverter.Culture);
 
             if (aggPropVal != null)
             {
-                string sArrAggFormulaID = (string)aggPropVal.FormulaID == null ? "" : aggPropVal.FormulaID.ToString(SymConverter.Culture); ;
+                string sArrAggFormulaID = aggPropVal.FormulaID == null ? "" : aggPropVal.FormulaID.ToString(SymConverter.Culture); ;
                 // An existing formula is reused and emptied only when overwriting is requested.
                 // Otherwise a new formula is created, even if the value already points to one.
                 if (sArrAggFormulaID != "" && bOverwriteExisting == true)
@@ -318,8 +318,8 @@ namespace Valnoria.LightRidge.PEAdvisor
                     {
                         if (aggPropVal != null)
                         {
-                            string aggPropValID = (string)aggPropVal.ID == null ? "" : aggPropVal.ID.ToString(SymConverter.Culture);
-                            string aggPropID = (string)aggPropVal.AggregateID == null ? "" : aggPropVal.AggregateID.ToString(SymConverter.Culture);
+                            string aggPropValID = aggPropVal.ID == null ? "" : aggPropVal.ID.ToString(SymConverter.Culture);
+                            string aggPropID = aggPropVal.AggregateID == null ? "" : aggPropVal.AggregateID.ToString(SymConverter.Culture);
                             aggPropVal.FormulaID = formula.ID;
                             formula.SourceCollectionName = aggPropVal.TypeOfObject.ToString();
                             // The static BELLATORFormulaDataStore context is set just before
@@ -446,10 +446,10 @@ namespace Valnoria.LightRidge.PEAdvisor
                 // The name is rebuilt from scratch for each grouped property, so the attribute
                 // suffixes do not pile up across iterations.
                 sAggPropName = (objAggregateProperty.Name == null ? "" : objAggregateProperty.Name.ToString(SymConverter.Culture));
-                string strPropName = (string)objAggregatedGroupProp.AttributeName == null ? "" : objAggregatedGroupProp.AttributeName.ToString(SymConverter.Culture);
+                string strPropName = objAggregatedGroupProp.AttributeName == null ? "" : objAggregatedGroupProp.AttributeName.ToString(SymConverter.Culture);
                 sAggPropName = sAggPropName + "[" + strPropName + "]";
-                sExpression = (string)_genericFormulas[0].Expression == null ? "" : _genericFormulas[0].Expression.ToString(SymConverter.Culture); ;
-                sMasterProp = (string)objAggregateProperty.MasterPropertyID == null ? "" : objAggregateProperty.MasterPropertyID.ToString(SymConverter.Culture);
+                sExpression = _genericFormulas[0].Expression == null ? "" : _genericFormulas[0].Expression.ToString(SymConverter.Culture); ;
+                sMasterProp = objAggregateProperty.MasterPropertyID == null ? "" : objAggregateProperty.MasterPropertyID.ToString(SymConverter.Culture);
                 BELLATORLookUpQualifiers objLkupQuals = BELLATORModel.LookUpQualifiers.getLookUpQualifiersForPropType(sType);
                 string sGrpPropID = objAggregatedGroupProp.AggregateGroupedPropertyID;
 
@@ -525,7 +525,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 
             if (objAggPropVal != null)
             {
-                sArrAggFormulaID = (string)objAggPropVal.FormulaID == null ? "" : objAggPropVal.FormulaID.ToString(SymConverter.Culture);
+                sArrAggFormulaID = objAggPropVal.FormulaID == null ? "" : objAggPropVal.FormulaID.ToString(SymConverter.Culture);
                 if (sArrAggFormulaID != "" && bOverwriteExisting == true)
                 {
                     bellatorFormula = BELLATORModel.FormulasObj.GetFormulaObjFromID(sArrAggFormulaID);
@@ -778,9 +778,9 @@ namespace Valnoria.LightRidge.PEAdvisor
                 {
                     // From here on, sFormulaExpression holds the expression keyword (SUM, AVG,
                     // COUNT, MAX, MIN or WEIGHTED-AVERAGE), not the formula ID the caller passed.
-                    sFormulaExpression = (string)_genericFormulas[0].Expression == null ? "" : _genericFormulas[0].Expression.ToString(SymConverter.Culture);
-                    string aggPropID = (string)objAggProperty.ID == null ? "" : objAggProperty.ID.ToString(SymConverter.Culture);
-                    strMasterProp = (string)objAggProperty.MasterPropertyID == null ? "" : objAggProperty.MasterPropertyID.ToString(SymConverter.Culture);
+                    sFormulaExpression = _genericFormulas[0].Expression == null ? "" : _genericFormulas[0].Expression.ToString(SymConverter.Culture);
+                    string aggPropID = objAggProperty.ID == null ? "" : objAggProperty.ID.ToString(SymConverter.Culture);
+                    strMasterProp = objAggProperty.MasterPropertyID == null ? "" : objAggProperty.MasterPropertyID.ToString(SymConverter.Culture);
 
 
                     foreach (BELLATORMode mode in _bellatorModes)

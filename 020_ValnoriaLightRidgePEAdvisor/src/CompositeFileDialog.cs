@@ -271,7 +271,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 				if (e.Inner.RowIndex == 1) return;
 				// Any failure here, such as having no current record, is logged and the earlier
 				// selection is kept.
-				ObjSelected	= ((GridTableControl)e.TableControl).Table.CurrentRecord.GetData();
+				ObjSelected	= e.TableControl.Table.CurrentRecord.GetData();
 			}
 			catch(Exception err)
 			{

@@ -1225,7 +1225,7 @@ namespace Valnoria.LightRidge.PEAdvisor
         {
             // Double-clicking a label does not follow a link. Only other node hits go on to the
             // link lookup.
-            if (((Valnoria.Lightridge.LRRUI.Controls.Canvas)this.gmsType1.ActiveManager.CanvasObj).Controller.NodesHit.Last.GetType() != typeof(Valnoria.Lightridge.LRRUI.Controls.BELLATORLabel))
+            if (this.gmsType1.ActiveManager.CanvasObj.Controller.NodesHit.Last.GetType() != typeof(Valnoria.Lightridge.LRRUI.Controls.BELLATORLabel))
             {
                 // Only nodes whose direct base type is Symbol are considered. Deeper subclasses
                 // are skipped.
@@ -1272,7 +1272,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 		{
             // The hit test is read from gmsType2's canvas, so the handler assumes that manager
             // currently has an active canvas.
-            if (((Valnoria.Lightridge.LRRUI.Controls.Canvas)this.gmsType2.ActiveManager.CanvasObj).Controller.NodesHit.Last.GetType() != typeof(Valnoria.Lightridge.LRRUI.Controls.BELLATORLabel))
+            if (this.gmsType2.ActiveManager.CanvasObj.Controller.NodesHit.Last.GetType() != typeof(Valnoria.Lightridge.LRRUI.Controls.BELLATORLabel))
             {
                 if (evtArgs.Node.GetType().BaseType == typeof(Syncfusion.Windows.Forms.Diagram.Symbol))
                 {
@@ -1999,14 +1999,14 @@ namespace Valnoria.LightRidge.PEAdvisor
 		/// </summary>
 		private void gmsType1_SelectDisplayUOM(object sender, EventArgs e)
 		{
-			object hitNode = ((Valnoria.Lightridge.LRRUI.Controls.Canvas)this.gmsType1.ActiveManager.CanvasObj).Controller.NodesHit.Last;
+			object hitNode = this.gmsType1.ActiveManager.CanvasObj.Controller.NodesHit.Last;
 			
 			if(hitNode.GetType()== typeof(Valnoria.Lightridge.LRRUI.Controls.GridCell))
 			{
 				return;
 			}
 
-			Valnoria.Lightridge.LRRUI.Controls.BELLATORLabel bellatorLblName = ((PathNode)((Valnoria.Lightridge.LRRUI.Controls.Canvas)this.gmsType1.ActiveManager.CanvasObj).Controller.NodesHit.Last).Labels[0] as Valnoria.Lightridge.LRRUI.Controls.BELLATORLabel;
+			Valnoria.Lightridge.LRRUI.Controls.BELLATORLabel bellatorLblName = ((PathNode)this.gmsType1.ActiveManager.CanvasObj.Controller.NodesHit.Last).Labels[0] as Valnoria.Lightridge.LRRUI.Controls.BELLATORLabel;
 			PathNode p = bellatorLblName.Container.Parent as PathNode;
 
 			if (bellatorLblName != null)
@@ -2038,16 +2038,16 @@ namespace Valnoria.LightRidge.PEAdvisor
 			if (mitem != null)
 			{
 				string trendKey = mitem.Text;
-				if (((Valnoria.Lightridge.LRRUI.Controls.Canvas)this.gmsType1.ActiveManager.CanvasObj).Controller.NodesHit.Last.GetType() == typeof(Valnoria.Lightridge.LRRUI.Controls.GridCell))
+				if (this.gmsType1.ActiveManager.CanvasObj.Controller.NodesHit.Last.GetType() == typeof(Valnoria.Lightridge.LRRUI.Controls.GridCell))
 				{	
 					//Show the trend for site components
-					Valnoria.Lightridge.LRRUI.Controls.GridCell gridCell = (Valnoria.Lightridge.LRRUI.Controls.GridCell)((PathNode)((Valnoria.Lightridge.LRRUI.Controls.Canvas)this.gmsType1.ActiveManager.CanvasObj).Controller.NodesHit.Last).Labels[0];
+					Valnoria.Lightridge.LRRUI.Controls.GridCell gridCell = (Valnoria.Lightridge.LRRUI.Controls.GridCell)((PathNode)this.gmsType1.ActiveManager.CanvasObj.Controller.NodesHit.Last).Labels[0];
 					Valnoria.LightRidge.BusinessObjects.IProperty property = Valnoria.LightRidge.BusinessObjects.BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromID(gridCell.PropertyID);
 					_bellatorApp.LRRUIManagerObj.ShowTrend(trendKey, property, gridCell.ModeID, gridCell.UIUOMID);
 				}
 				else
 				{
-					Valnoria.Lightridge.LRRUI.Controls.BELLATORLabel lblName = (Valnoria.Lightridge.LRRUI.Controls.BELLATORLabel)((PathNode)((Valnoria.Lightridge.LRRUI.Controls.Canvas)this.gmsType1.ActiveManager.CanvasObj).Controller.NodesHit.Last).Labels[0];
+					Valnoria.Lightridge.LRRUI.Controls.BELLATORLabel lblName = (Valnoria.Lightridge.LRRUI.Controls.BELLATORLabel)((PathNode)this.gmsType1.ActiveManager.CanvasObj.Controller.NodesHit.Last).Labels[0];
 					GraphicsUtilities.OnVeiwTrend(trendKey,lblName);
 				}
 			}
@@ -2066,9 +2066,9 @@ namespace Valnoria.LightRidge.PEAdvisor
 		/// </summary>
 		private void gmsType1_OverrideValueClick(object sender, System.EventArgs e)
 		{
-			if (((Valnoria.Lightridge.LRRUI.Controls.Canvas)this.gmsType1.ActiveManager.CanvasObj).Controller.NodesHit.Last.GetType() == typeof(Valnoria.Lightridge.LRRUI.Controls.GridCell))
+			if (this.gmsType1.ActiveManager.CanvasObj.Controller.NodesHit.Last.GetType() == typeof(Valnoria.Lightridge.LRRUI.Controls.GridCell))
 			{	
-				Valnoria.Lightridge.LRRUI.Controls.GridCell gridCell = (Valnoria.Lightridge.LRRUI.Controls.GridCell)((PathNode)((Valnoria.Lightridge.LRRUI.Controls.Canvas)this.gmsType1.ActiveManager.CanvasObj).Controller.NodesHit.Last).Labels[0];
+				Valnoria.Lightridge.LRRUI.Controls.GridCell gridCell = (Valnoria.Lightridge.LRRUI.Controls.GridCell)((PathNode)this.gmsType1.ActiveManager.CanvasObj.Controller.NodesHit.Last).Labels[0];
 				object objValue = gridCell.Tag;
 				Valnoria.LightRidge.BusinessObjects.IPropertyValue property = gridCell.Tag as Valnoria.LightRidge.BusinessObjects.IPropertyValue;
 				System.Windows.Forms.MenuItem mitem = sender as System.Windows.Forms.MenuItem;
@@ -2090,7 +2090,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 			}
 			else
 			{
-				Valnoria.Lightridge.LRRUI.Controls.BELLATORLabel lblName = ((PathNode)((Valnoria.Lightridge.LRRUI.Controls.Canvas)this.gmsType1.ActiveManager.CanvasObj).Controller.NodesHit.Last).Labels[0] as Valnoria.Lightridge.LRRUI.Controls.BELLATORLabel;
+				Valnoria.Lightridge.LRRUI.Controls.BELLATORLabel lblName = ((PathNode)this.gmsType1.ActiveManager.CanvasObj.Controller.NodesHit.Last).Labels[0] as Valnoria.Lightridge.LRRUI.Controls.BELLATORLabel;
 				object objValue = lblName.Tag;
 
 				Valnoria.LightRidge.BusinessObjects.IPropertyValue property = lblName.Tag as Valnoria.LightRidge.BusinessObjects.IPropertyValue;
@@ -2140,14 +2140,14 @@ namespace Valnoria.LightRidge.PEAdvisor
 
 		private void gmsType2_SelectDisplayUOM(object sender, EventArgs e)
 		{
-            object hitNode = ((Valnoria.Lightridge.LRRUI.Controls.Canvas)this.gmsType2.ActiveManager.CanvasObj).Controller.NodesHit.Last;
+            object hitNode = this.gmsType2.ActiveManager.CanvasObj.Controller.NodesHit.Last;
 
             if (hitNode.GetType() == typeof(Valnoria.Lightridge.LRRUI.Controls.GridCell))
             {
                 return;
             }
 
-            Valnoria.Lightridge.LRRUI.Controls.BELLATORLabel bellatorLblName = ((PathNode)((Valnoria.Lightridge.LRRUI.Controls.Canvas)this.gmsType2.ActiveManager.CanvasObj).Controller.NodesHit.Last).Labels[0] as Valnoria.Lightridge.LRRUI.Controls.BELLATORLabel;
+            Valnoria.Lightridge.LRRUI.Controls.BELLATORLabel bellatorLblName = ((PathNode)this.gmsType2.ActiveManager.CanvasObj.Controller.NodesHit.Last).Labels[0] as Valnoria.Lightridge.LRRUI.Controls.BELLATORLabel;
             PathNode p = bellatorLblName.Container.Parent as PathNode;
             if (bellatorLblName != null)
             {
@@ -2176,16 +2176,16 @@ namespace Valnoria.LightRidge.PEAdvisor
 		{
 			System.Windows.Forms.MenuItem mitem = sender as System.Windows.Forms.MenuItem;
             string trendKey = mitem.Text;
-            if (((Valnoria.Lightridge.LRRUI.Controls.Canvas)this.gmsType2.ActiveManager.CanvasObj).Controller.NodesHit.Last.GetType() == typeof(Valnoria.Lightridge.LRRUI.Controls.GridCell))
+            if (this.gmsType2.ActiveManager.CanvasObj.Controller.NodesHit.Last.GetType() == typeof(Valnoria.Lightridge.LRRUI.Controls.GridCell))
             {
                 //Show the trend for site components
-                Valnoria.Lightridge.LRRUI.Controls.GridCell gridCell = (Valnoria.Lightridge.LRRUI.Controls.GridCell)((PathNode)((Valnoria.Lightridge.LRRUI.Controls.Canvas)this.gmsType2.ActiveManager.CanvasObj).Controller.NodesHit.Last).Labels[0];
+                Valnoria.Lightridge.LRRUI.Controls.GridCell gridCell = (Valnoria.Lightridge.LRRUI.Controls.GridCell)((PathNode)this.gmsType2.ActiveManager.CanvasObj.Controller.NodesHit.Last).Labels[0];
                 Valnoria.LightRidge.BusinessObjects.IProperty property = Valnoria.LightRidge.BusinessObjects.BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromID(gridCell.PropertyID);
                 _bellatorApp.LRRUIManagerObj.ShowTrend(trendKey, property, gridCell.ModeID, gridCell.UIUOMID);
 			}
 			else
 			{
-				Valnoria.Lightridge.LRRUI.Controls.BELLATORLabel lblName = (Valnoria.Lightridge.LRRUI.Controls.BELLATORLabel)((PathNode)((Valnoria.Lightridge.LRRUI.Controls.Canvas)this.gmsType2.ActiveManager.CanvasObj).Controller.NodesHit.Last).Labels[0];
+				Valnoria.Lightridge.LRRUI.Controls.BELLATORLabel lblName = (Valnoria.Lightridge.LRRUI.Controls.BELLATORLabel)((PathNode)this.gmsType2.ActiveManager.CanvasObj.Controller.NodesHit.Last).Labels[0];
 				GraphicsUtilities.OnVeiwTrend(trendKey,lblName);
 			}
 		}
@@ -2198,9 +2198,9 @@ namespace Valnoria.LightRidge.PEAdvisor
 
 		private void gmsType2_OverrideValueClick(object sender, System.EventArgs e)
 		{
-            if (((Valnoria.Lightridge.LRRUI.Controls.Canvas)this.gmsType2.ActiveManager.CanvasObj).Controller.NodesHit.Last.GetType() == typeof(Valnoria.Lightridge.LRRUI.Controls.GridCell))
+            if (this.gmsType2.ActiveManager.CanvasObj.Controller.NodesHit.Last.GetType() == typeof(Valnoria.Lightridge.LRRUI.Controls.GridCell))
             {
-                Valnoria.Lightridge.LRRUI.Controls.GridCell gridCell = (Valnoria.Lightridge.LRRUI.Controls.GridCell)((PathNode)((Valnoria.Lightridge.LRRUI.Controls.Canvas)this.gmsType2.ActiveManager.CanvasObj).Controller.NodesHit.Last).Labels[0];
+                Valnoria.Lightridge.LRRUI.Controls.GridCell gridCell = (Valnoria.Lightridge.LRRUI.Controls.GridCell)((PathNode)this.gmsType2.ActiveManager.CanvasObj.Controller.NodesHit.Last).Labels[0];
                 object objValue = gridCell.Tag;
                 Valnoria.LightRidge.BusinessObjects.IPropertyValue property = gridCell.Tag as Valnoria.LightRidge.BusinessObjects.IPropertyValue;
                 System.Windows.Forms.MenuItem mitem = sender as System.Windows.Forms.MenuItem;
@@ -2223,7 +2223,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 		
 			else
 			{
-				Valnoria.Lightridge.LRRUI.Controls.BELLATORLabel lblName = ((PathNode)((Valnoria.Lightridge.LRRUI.Controls.Canvas)this.gmsType2.ActiveManager.CanvasObj).Controller.NodesHit.Last).Labels[0] as Valnoria.Lightridge.LRRUI.Controls.BELLATORLabel;
+				Valnoria.Lightridge.LRRUI.Controls.BELLATORLabel lblName = ((PathNode)this.gmsType2.ActiveManager.CanvasObj.Controller.NodesHit.Last).Labels[0] as Valnoria.Lightridge.LRRUI.Controls.BELLATORLabel;
 				object objValue = lblName.Tag;
 
 				Valnoria.LightRidge.BusinessObjects.IPropertyValue property = lblName.Tag as Valnoria.LightRidge.BusinessObjects.IPropertyValue;

@@ -201,7 +201,7 @@ namespace Valnoria.LightRidge.PEAdvisor
         {
             // Only changed records are committed. The form closes after the message whether or not
             // the save had errors.
-            BELLATORHistDataUserAndTimes _histDataUserAndTimes = (BELLATORHistDataUserAndTimes)_objHistDatas.GetChanges();
+            BELLATORHistDataUserAndTimes _histDataUserAndTimes = _objHistDatas.GetChanges();
             _app.DBManagerObj.CommitCollection(_histDataUserAndTimes);
             if (_histDataUserAndTimes.HasError)
             {

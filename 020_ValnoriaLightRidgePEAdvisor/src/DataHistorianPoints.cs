@@ -1189,7 +1189,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 				{
 					int row = gridHistorianData.TableControl.CurrentCell.RowIndex;
 					int col = gridHistorianData.TableControl.CurrentCell.ColIndex;
-					string ss = (string)gridHistorianData.TableControl.Table.TableModel.GetColumnDescriptorAt(row,col).HeaderText;
+					string ss = gridHistorianData.TableControl.Table.TableModel.GetColumnDescriptorAt(row,col).HeaderText;
 					if ( ss == BELLATORHeaderText.GetHeaderString("SID_INTERFACEUOM"))
 					{					
 						GridRangeInfoList gridRangeInfoList = gridHistorianData.TableControl.Model.SelectedRanges;			

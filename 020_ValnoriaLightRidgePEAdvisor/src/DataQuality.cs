@@ -369,7 +369,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 
             if(objDQDetail.Count > 0)
             {
-                htPercent = (Hashtable)objDQDetail.Percent;
+                htPercent = objDQDetail.Percent;
                 string sPercentage = "...";
                 // All four severity keys must be in the table once it is not empty, since each
                 // value is read without a check. An empty table leaves "..." in place.
@@ -411,7 +411,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 
             if(objDQDetail.Count > 0)
             {
-                htPercent = (Hashtable)objDQDetail.Percent;
+                htPercent = objDQDetail.Percent;
                 
                 string sPercentage = "...";
                 if(htPercent.Count > 0)
@@ -449,7 +449,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 
             if(objDQDetail.Count > 0)
             {
-                htPercent = (Hashtable)objDQDetail.Percent;
+                htPercent = objDQDetail.Percent;
                 string sPercentage = "...";
                 if(htPercent.Count > 0)
                 {
@@ -487,7 +487,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 
             if(objDQDetail.Count > 0)
             {
-                htPercent = (Hashtable)objDQDetail.Percent;
+                htPercent = objDQDetail.Percent;
 
                 string sPercentage = "...";
                 if(htPercent.Count > 0)

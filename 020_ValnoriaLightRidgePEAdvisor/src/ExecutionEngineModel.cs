@@ -128,7 +128,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 			gridExecutionEngineModel.SuspendLayout();
 			// Columns must be set up from the item type before the data source is assigned, while
 			// layout is suspended.
-			SyncGridUtilities.InitializeGridColumns(gridExecutionEngineModel,gridExecutionEngineModel.TableDescriptor,((BELLATORExecutionEngineModels)_bellatorExecutionEngineModels).ItemType,null,true,null,null,true);
+			SyncGridUtilities.InitializeGridColumns(gridExecutionEngineModel,gridExecutionEngineModel.TableDescriptor,_bellatorExecutionEngineModels.ItemType,null,true,null,null,true);
 			gridExecutionEngineModel.DataSource = _bellatorExecutionEngineModels;
 			gridExecutionEngineModel.ResumeLayout(true);
 			// Limits ModelDescription to 255 characters; the Validations object attaches itself to

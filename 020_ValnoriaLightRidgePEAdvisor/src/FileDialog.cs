@@ -547,8 +547,8 @@ namespace Valnoria.LightRidge.PEAdvisor
 				{
 					try
 					{
-						object o = ((GridGroupingControl)_gridSavedViews).TableModel.Table.Records [h].GetData() ;
-						_selections.Add(((GridGroupingControl)_gridSavedViews).TableModel.Table.Records [h].GetData() );
+						object o = _gridSavedViews.TableModel.Table.Records [h].GetData() ;
+						_selections.Add(_gridSavedViews.TableModel.Table.Records [h].GetData() );
 						h--;
 					}
 					catch(Exception exc)

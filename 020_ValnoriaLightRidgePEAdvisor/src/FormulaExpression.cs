@@ -872,7 +872,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                     case ItemType.Variable:
                         if (htFormulaParam.ContainsKey(execItem.ItemString))
                         {
-                            var formulaParam = (BELLATORFormulaParam) htFormulaParam[execItem.ItemString];
+                            var formulaParam = htFormulaParam[execItem.ItemString];
                             if(!formulaParam.IsPESteamParam)
                             {
                                 string sValue = GetCurrentValueInUIUOM(formulaParam);

@@ -546,7 +546,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                         String value;
                         foreach (BELLATORMode selmode in mySelectedModes)
                         {
-                            mode = (BELLATORMode)selmode;
+                            mode = selmode;
                             // Modes without a value for this property are skipped, so they do not
                             // affect the value width.
                             aggValue = aggProp.GetPropertyValueForMode(mode.ModeId) as BELLATORAggregatePropertyValue;

@@ -126,7 +126,7 @@ namespace Valnoria.LightRidge.PEAdvisor
             // takes the aggregate path. Everything else is treated as a site component.
             if (selectedSymbol.GetType().Name == "Aggregates")
             {
-                CustomCollection aggregateAttributeDefinitions = (CustomCollection) selectedProperties;
+                CustomCollection aggregateAttributeDefinitions = selectedProperties;
                 // CreateGraphics makes a new Graphics object on every call.
                 GraphicsAggregatesUtilities.UpdateSymbolPropertiesMap(selectedSymbol, selectedModes, aggregateAttributeDefinitions, this, propertiesMappingMode, userMode, CanvasObj.CreateGraphics());
             }

@@ -207,7 +207,7 @@ namespace Valnoria.LightRidge.PEAdvisor
         private void WireGMEvents(GraphicsManager gm)
         {
             
-                ((EventSink)gm.CanvasObj.Model.EventSink).NodeCollectionChanged += new CollectionExEventHandler(diagram1_ChildrenChangeComplete);
+                gm.CanvasObj.Model.EventSink.NodeCollectionChanged += new CollectionExEventHandler(diagram1_ChildrenChangeComplete);
                 gm.MapProperties += new EventHandler(gm_MapProperties);
                 gm.ShowAttributeDetails += new EventHandler(gm_ShowAttributeDetails);
                 gm.SelectedAttributeDetails += new EventHandler(gm_SelectedAttributeDetails);
@@ -276,7 +276,7 @@ namespace Valnoria.LightRidge.PEAdvisor
         {
             // The canvas is terminated before the handlers are detached.
             gm.TerminateCanvas();
-            ((EventSink)gm.CanvasObj.Model.EventSink).NodeCollectionChanged -= new CollectionExEventHandler(diagram1_ChildrenChangeComplete);
+            gm.CanvasObj.Model.EventSink.NodeCollectionChanged -= new CollectionExEventHandler(diagram1_ChildrenChangeComplete);
             gm.MapProperties -= new EventHandler(gm_MapProperties);
             gm.ShowAttributeDetails -= new EventHandler(gm_ShowAttributeDetails);
             gm.SelectedAttributeDetails -= new EventHandler(gm_SelectedAttributeDetails);

@@ -231,7 +231,7 @@ namespace Valnoria.LightRidge.PEAdvisor
             ArrayList updatedspQualifierValues = new ArrayList();
             BELLATORSiteGroupPropertyQualifierValues updatedspqvSet = new BELLATORSiteGroupPropertyQualifierValues();
 
-            BELLATORSiteComponents fsset = (BELLATORSiteComponents)BELLATORModel.SiteComponentsObj.FilterSiteComponentsByPropertyType(sPropertyTypeID);
+            BELLATORSiteComponents fsset = BELLATORModel.SiteComponentsObj.FilterSiteComponentsByPropertyType(sPropertyTypeID);
 
             BELLATORModel.UpdateGroupPropsForQualifiers(sPropertyTypeID, out updatedspQualifierValues);
 

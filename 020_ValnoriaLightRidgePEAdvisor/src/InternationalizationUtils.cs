@@ -87,7 +87,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 				{
 					if(objToolBar.Items[i].Tag != null)
 					{
-					string strIndex = ((System.Object)objToolBar.Items[i].Tag).ToString();		
+					string strIndex = objToolBar.Items[i].Tag.ToString();		
 					objToolBar.Items[i].Text = BELLATORHeaderText.GetHeaderString(strIndex);
 					}
 				}
@@ -105,7 +105,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 						{
 							if( ((Syncfusion.Windows.Forms.Tools.XPMenus.BarManager)objBarManager).Items[j].Tag != null)
 							{
-							string strIndex1 = ((System.Object)((Syncfusion.Windows.Forms.Tools.XPMenus.BarManager)objBarManager).Items[j].Tag).ToString();
+							string strIndex1 = ((Syncfusion.Windows.Forms.Tools.XPMenus.BarManager)objBarManager).Items[j].Tag.ToString();
 							((Syncfusion.Windows.Forms.Tools.XPMenus.BarManager)objBarManager).Items[j].Text = BELLATORHeaderText.GetHeaderString(strIndex1);				
 							}
 						}
@@ -119,7 +119,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 						{							
 							if(((Control)objStatusBar).Controls[j].Tag != null)
 							{
-								string strIndex2 = ((System.Object)((Control)objStatusBar).Controls[j].Tag).ToString();
+								string strIndex2 = ((Control)objStatusBar).Controls[j].Tag.ToString();
 								((Control)objStatusBar).Controls[j].Text = BELLATORHeaderText.GetHeaderString(strIndex2);				
 							}
 						}
@@ -131,7 +131,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 						{
 							if( ((Syncfusion.Windows.Forms.Tools.XPMenus.BarManager)objBarManager).Items[j].Tag != null)
 							{
-								string strIndex1 = ((System.Object)((Syncfusion.Windows.Forms.Tools.XPMenus.BarManager)objBarManager).Items[j].Tag).ToString();
+								string strIndex1 = ((Syncfusion.Windows.Forms.Tools.XPMenus.BarManager)objBarManager).Items[j].Tag.ToString();
 								((Syncfusion.Windows.Forms.Tools.XPMenus.BarManager)objBarManager).Items[j].Text = BELLATORHeaderText.GetHeaderString(strIndex1);				
 							}
 						}

@@ -1831,7 +1831,7 @@ namespace Valnoria.LightRidge.PEAdvisor
         /// </summary>
         private bool CheckForMapping()
         {
-            GridTable gNT = ((Element)gridMasterPlantItems.Table.GetInnerMostCurrentElement()).ParentTable as GridTable;
+            GridTable gNT = gridMasterPlantItems.Table.GetInnerMostCurrentElement().ParentTable as GridTable;
             BELLATORMasterProperties bellatorMasterPropertiesSelected = new BELLATORMasterProperties();
             if (gNT != null)
             {

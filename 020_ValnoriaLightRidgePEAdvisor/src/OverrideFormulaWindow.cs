@@ -483,7 +483,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 						// missing default leaves nothing active.
 						if (formulaOverride.IsActive)
 						{
-							BELLATORFormulaOverride defaultFormulaOverride = (BELLATORFormulaOverride)this._bellatorFormulaOverrideModelObject.GetDefaultFormulaObj(formulaOverride.FormulaID);
+							BELLATORFormulaOverride defaultFormulaOverride = this._bellatorFormulaOverrideModelObject.GetDefaultFormulaObj(formulaOverride.FormulaID);
 							if (defaultFormulaOverride != null)
 							{
 

@@ -1331,7 +1331,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                 gridComponentHistMapping.Refresh();
             }
 
-            ((Syncfusion.Windows.Forms.Grid.Grouping.GridTableControl)(e.TableControl)).CurrentCell.Deactivate(false);
+            e.TableControl.CurrentCell.Deactivate(false);
        }
 
 

@@ -79,7 +79,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 		{
 			get
 			{
-				return (GridDropDownContainer) base.DropDownContainer;
+				return base.DropDownContainer;
 			}
 		}
 

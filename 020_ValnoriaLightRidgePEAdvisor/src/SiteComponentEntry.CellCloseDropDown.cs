@@ -179,7 +179,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 									
 										// A null conversion result is stored as null instead of
 										// calling ToString on it.
-										string newValue1=hset[tempModeProp] == null ? null : (string)hset[tempModeProp].ToString() ;
+										string newValue1=hset[tempModeProp] == null ? null : hset[tempModeProp].ToString() ;
                                         tempModeProp.PropertyValue = newValue1;
 									}
 								}

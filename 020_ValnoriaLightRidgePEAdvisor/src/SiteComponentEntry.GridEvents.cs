@@ -27,7 +27,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 			if (((Table)gridGroupingControl.TableControl.Table).CurrentRecord == null)
 			{
 				//Get the innermost control
-				Element innermostControl = (Element)((Table)gridGroupingControl.TableControl.Table).CurrentElement;
+				Element innermostControl = ((Table)gridGroupingControl.TableControl.Table).CurrentElement;
 
 				//If the innermode control is a Group Row, then enumerate to the innermost table
 				GridNestedTable gridNestedTable = innermostControl as GridNestedTable;

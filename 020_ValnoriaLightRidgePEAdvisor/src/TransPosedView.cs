@@ -143,7 +143,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 				object recordObj=null;
 				string prop = "";		
 				string id = "";
-				string savedCellVal = ((object)e.Style.CellValue).ToString();
+				string savedCellVal = e.Style.CellValue.ToString();
 				string updatedLevelID="";
 				string updatedLevelName = "";
 				// An empty tree value leaves both the record and the cell unchanged.
@@ -155,7 +155,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 					prop = rowHeaderInfo.PropertyName;
 					recordObj = this.recordHash[id];
 
-					string localeCellVal = ((object)this.gridControl1.CurrentCell.Renderer.ControlValue).ToString();
+					string localeCellVal = this.gridControl1.CurrentCell.Renderer.ControlValue.ToString();
 					// The saved value is a level ID, and it is looked up again here to get the
 					// display name.
 					BELLATORLevel level = Valnoria.LightRidge.BusinessObjects.BELLATORModel.ChildModel.Levels.getLevelByLevelID(savedCellVal);
@@ -472,11 +472,11 @@ namespace Valnoria.LightRidge.PEAdvisor
 							false);
 						if(foreignKeys.Length >0)
 						{
-							SymForeignKeyFieldAttribute foreignKey =(SymForeignKeyFieldAttribute) foreignKeys[0];
+							SymForeignKeyFieldAttribute foreignKey =foreignKeys[0];
 							// The combo data source and its display and value members carry over
 							// to later properties until another foreign key attribute replaces
 							// them.
-							fkCustomCollection =(CustomCollection) Valnoria.LightRidge.BusinessObjects.BELLATORModel.GetObjectCopy(foreignKey.CollectionType);
+							fkCustomCollection =Valnoria.LightRidge.BusinessObjects.BELLATORModel.GetObjectCopy(foreignKey.CollectionType);
 							startingDisplayPropertyName = foreignKey.DisplayMemeber;
 							startingValuePropertyName = foreignKey.ValueMemeber;
 							this._isFkField = true;
@@ -737,8 +737,8 @@ namespace Valnoria.LightRidge.PEAdvisor
 							false);
 						if(foreignKeys.Length >0)
 						{
-							SymForeignKeyFieldAttribute foreignKey =(SymForeignKeyFieldAttribute) foreignKeys[0];
-							fkCustomCollection =(CustomCollection) Valnoria.LightRidge.BusinessObjects.BELLATORModel.GetObjectCopy(foreignKey.CollectionType);
+							SymForeignKeyFieldAttribute foreignKey =foreignKeys[0];
+							fkCustomCollection =Valnoria.LightRidge.BusinessObjects.BELLATORModel.GetObjectCopy(foreignKey.CollectionType);
 							startingDisplayPropertyName = foreignKey.DisplayMemeber;
 							startingValuePropertyName = foreignKey.ValueMemeber;
 							this._isFkField = true;
@@ -1108,7 +1108,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 			int colIndex = grid.Model.CurrentCellInfo.ColIndex;
 			string originalTxt=grid.Model[rowIndex,colIndex].Text;
 			string localeCellVal = grid.CurrentCell.Renderer.ControlText.ToString();
-			string savedCellVal = ((object)grid.CurrentCell.Renderer.ControlValue).ToString();
+			string savedCellVal = grid.CurrentCell.Renderer.ControlValue.ToString();
 			if(savedCellVal != null && savedCellVal.Trim() !="")
 			{
 				// Nothing is written when the text shown by the closing dropdown equals the cell's

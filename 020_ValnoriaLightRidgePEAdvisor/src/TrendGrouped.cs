@@ -58,7 +58,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 			// control added docks first, so the top panel takes its strip and the Fill chart gets
 			// the rest.
 			this.Controls.Clear();
-			this.Controls.Add((Control)(_ucGroupedTrend as Control));
+			this.Controls.Add(_ucGroupedTrend as Control);
 			this.Controls.Add(panel1);
 		}
 
@@ -273,7 +273,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 				LoadChart(_trendScheme, _iPropValue, _currentUOM);
 
 				((Control)_ucGroupedTrend).Dock = DockStyle.Fill;
-				this.Controls.Add((Control)(_ucGroupedTrend as Control));
+				this.Controls.Add(_ucGroupedTrend as Control);
 				this.Controls.Add(panel1);
 			}
 			else
@@ -284,7 +284,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 				LoadChart(_trendScheme, _iPropValue, _currentUOM);
 
 				((Control)_ucGroupedTrend).Dock = DockStyle.Fill;
-				this.Controls.Add((Control)(_ucGroupedTrend as Control));
+				this.Controls.Add(_ucGroupedTrend as Control);
 				this.Controls.Add(panel1);
 			}
 		}
@@ -377,7 +377,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 				LoadChart(_trendScheme, _iPropValue, _currentUOM);
 				((Control)_ucGroupedTrend).Dock = DockStyle.Fill;
 				this.Controls.Clear();
-				this.Controls.Add((Control)(_ucGroupedTrend as Control));
+				this.Controls.Add(_ucGroupedTrend as Control);
 				this.Controls.Add(panel1);
 			}
 			else
@@ -387,7 +387,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 				LoadChart(_trendScheme, _iPropValue, _currentUOM);
 				((Control)_ucGroupedTrend).Dock = DockStyle.Fill;
 				this.Controls.Clear();
-				this.Controls.Add((Control)(_ucGroupedTrend as Control));
+				this.Controls.Add(_ucGroupedTrend as Control);
 				this.Controls.Add(panel1);
 			}
 		}

@@ -299,7 +299,7 @@ namespace Valnoria.LightRidge.PEAdvisor
             BELLATORBusinessObjectUtilities.GetObjectInfo(_bellatorUserHistData.ItemType, out foreignKeys, out childData);
             foreach (string propName in foreignKeys.Keys)
             {
-                SymForeignKeyFieldAttribute foreignKeyAttrib = (SymForeignKeyFieldAttribute)foreignKeys[propName];
+                SymForeignKeyFieldAttribute foreignKeyAttrib = foreignKeys[propName];
                 object items = System.Activator.CreateInstance(foreignKeyAttrib.CollectionType);
                 _app.DBManagerObj.PopulateCollection(items, false);
                 additionalDataMap.Add(propName, items);

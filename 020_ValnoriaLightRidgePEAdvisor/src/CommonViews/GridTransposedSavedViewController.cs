@@ -4131,7 +4131,7 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
                                     colData.ID, rowData.ID, false);
                             if (objType.ObjType == typeof(BELLATORSiteGroupPropertyQualifierValue))
                             {
-                                if (((object)propValue).GetType() ==
+                                if (propValue.GetType() ==
                                  typeof(BELLATORAggregateGroupedPropertyValue))
                                 {
                                     BELLATORAggregateGroupedPropertyValue qual = propValue as BELLATORAggregateGroupedPropertyValue;
@@ -4165,7 +4165,7 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
                         }
                         else
                         {
-                            if (((object)propValue).GetType() ==
+                            if (propValue.GetType() ==
                           typeof(BELLATORAggregateGroupedPropertyValue))
                             {
                                 BELLATORAggregateGroupedPropertyValue grpProp = propValue as BELLATORAggregateGroupedPropertyValue;

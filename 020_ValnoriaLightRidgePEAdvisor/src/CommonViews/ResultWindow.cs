@@ -67,7 +67,7 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
 
 
 			InternationalizationUtils.GetControlText(this, null);
-			((GridTableControl)this.gridResultProperties.TableControl).MouseUp+=new MouseEventHandler(TableControl_MouseUp);
+			this.gridResultProperties.TableControl.MouseUp+=new MouseEventHandler(TableControl_MouseUp);
 		}
 
 		/// <summary>

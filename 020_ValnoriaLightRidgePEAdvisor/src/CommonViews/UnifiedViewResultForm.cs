@@ -54,7 +54,7 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
 		{
 			this._bellatorApp = AppDomain.CurrentDomain.GetData("AppObject") as BELLATORApp;
 
-			BELLATORUnifiedViewSearchCrtiteria bellatorUnifiedView = (BELLATORUnifiedViewSearchCrtiteria)BELLATORModel.ChildModel.UnifiedViewSearchCrtiterias.GetUnifiedViewByID(bellatorUnifiedViewID);
+			BELLATORUnifiedViewSearchCrtiteria bellatorUnifiedView = BELLATORModel.ChildModel.UnifiedViewSearchCrtiterias.GetUnifiedViewByID(bellatorUnifiedViewID);
 			this.OpenUnifiedView(bellatorUnifiedView);
 			this.Text = BELLATORHeaderText.GetHeaderString("SID_RESULT") + "-[" + bellatorUnifiedView.Name + "]";
 		}

@@ -109,7 +109,7 @@ namespace Valnoria.LightRidge.PEAdvisor.DashBoard
 
 			string strSelectionID = e.SiteCompPropValID;
 			//Get the Attribute for the ID
-			BELLATORSiteComponentPropertyValue objComponentSelected = (BELLATORSiteComponentPropertyValue) Valnoria.LightRidge.BusinessObjects.BELLATORModel.PropertyValuesObj.FindBySiteComponentPropID(strSelectionID);
+			BELLATORSiteComponentPropertyValue objComponentSelected = Valnoria.LightRidge.BusinessObjects.BELLATORModel.PropertyValuesObj.FindBySiteComponentPropID(strSelectionID);
 			if(objComponentSelected !=null)
 			{
 				//Get the parent Component fro the Attribute

@@ -178,7 +178,7 @@ namespace Valnoria.LightRidge.PEAdvisor.DashBoard
             // detaches it.
             _app.RunControllerObj.RunCycleCompleted += new EventHandler(RunControllerObj_RunCycleCompleted);
 
-            ((EventSink)this.diagram1.Model.EventSink).NodeCollectionChanged += new CollectionExEventHandler(diagram1_ChildrenChangeComplete);
+            this.diagram1.Model.EventSink.NodeCollectionChanged += new CollectionExEventHandler(diagram1_ChildrenChangeComplete);
             diagram1.EventSink.NodeDoubleClick += new NodeMouseEventHandler(diagram1_NodeDoubleClick);
             _attrDetDialog = new AttributeDetailsDialog();
         }

@@ -81,7 +81,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 					{
 						if(e.TableControl.TableDescriptor.Columns.Contains(chkDuplicateForParent))
 						{
-							object fkid = ((Syncfusion.Grouping.Record)e.TableControl.Table.CurrentRecord).GetData();
+							object fkid = e.TableControl.Table.CurrentRecord.GetData();
 							// The edited row's key is read by reflection; a missing property or a
 							// null key throws and is logged, and the edit goes through.
 							string fkID = fkid.GetType().GetProperty(parentKeyField).GetValue(fkid, null).ToString();

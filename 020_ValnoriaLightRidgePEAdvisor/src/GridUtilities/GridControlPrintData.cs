@@ -236,18 +236,18 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 							{
 								if(TheRange[3] == 0 && HeaderBottom[1] != 0)
 								{
-									g.DrawLine(TheLinePen, LEFT_MARGIN + xpos, (float)HeaderBottom[0], LEFT_MARGIN + xpos, (float)HeaderBottom[1]);
+									g.DrawLine(TheLinePen, LEFT_MARGIN + xpos, HeaderBottom[0], LEFT_MARGIN + xpos, HeaderBottom[1]);
 								}
 								if(TheRange[2] == 0 && HeaderBottom[2] != 0)
 								{
-									g.DrawLine(TheLinePen, LEFT_MARGIN + xpos, (float)HeaderBottom[1], LEFT_MARGIN + xpos, (float)HeaderBottom[2]);
+									g.DrawLine(TheLinePen, LEFT_MARGIN + xpos, HeaderBottom[1], LEFT_MARGIN + xpos, HeaderBottom[2]);
 								}
 								if(TheRange[1] == 0 && HeaderBottom[3] != 0)
 								{
-									g.DrawLine(TheLinePen, LEFT_MARGIN + xpos, (float)HeaderBottom[2], LEFT_MARGIN + xpos, (float)HeaderBottom[3]);
+									g.DrawLine(TheLinePen, LEFT_MARGIN + xpos, HeaderBottom[2], LEFT_MARGIN + xpos, HeaderBottom[3]);
 								}
 								if(TheDataGrid.RowCount > 3)
-									g.DrawLine(TheLinePen, LEFT_MARGIN + xpos, (float)HeaderBottom[3], LEFT_MARGIN + xpos, bottom);
+									g.DrawLine(TheLinePen, LEFT_MARGIN + xpos, HeaderBottom[3], LEFT_MARGIN + xpos, bottom);
 							}
 							xpos += columnwidth[h];
 							h++;

@@ -71,7 +71,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
                         while (currParentTable != null && currParentTable.ChildTable != null)
                         {
                             parentTable = currParentTable;
-                            currParentTable = ((GridTable)parentTable.ChildTable.ParentTable).CurrentElement as GridNestedTable;
+                            currParentTable = parentTable.ChildTable.ParentTable.CurrentElement as GridNestedTable;
                             parentDescriptor = parentTable.ParentTable.ParentTableDescriptor;
                         }
 

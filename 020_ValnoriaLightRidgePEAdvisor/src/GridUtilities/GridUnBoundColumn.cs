@@ -113,8 +113,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 			{
 				// The same object can appear in the main table and in a child table, and both
 				// share this single map, so checking it in one place checks it in the other.
-				checkboxvalues[((Record)e.Record).GetData()]= e.Value;
-				this.LastRecord=((Record)e.Record).GetData();
+				checkboxvalues[e.Record.GetData()]= e.Value;
+				this.LastRecord=e.Record.GetData();
 			}
 		}
 
@@ -124,7 +124,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 			{
 				// A record that was never toggled has no entry and gets null, so e.Value is left
 				// at the grid's default and the box shows unchecked.
-				object value = checkboxvalues[((Record)e.Record).GetData()];
+				object value = checkboxvalues[e.Record.GetData()];
 				if(value != null)
 					e.Value=value;
 			}
@@ -350,7 +350,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 		{
 			if(e.Field.Name == BELLATORHeaderText.GetHeaderString("SID_SELECT"))
 			{
-				object value = checkboxvalues[((Record)e.Record).GetData()];
+				object value = checkboxvalues[e.Record.GetData()];
 				if(value != null)
 					e.Value=value;
 			}
@@ -360,8 +360,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 		{
 			if(e.Field.Name == BELLATORHeaderText.GetHeaderString("SID_SELECT"))
 			{
-				checkboxvalues[((Record)e.Record).GetData()]= e.Value;
-				this.LastRecord=((Record)e.Record).GetData();
+				checkboxvalues[e.Record.GetData()]= e.Value;
+				this.LastRecord=e.Record.GetData();
 			}
 		}
 

@@ -648,13 +648,13 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 				// lines throw. Callers reach this only with no current record, meaning the cursor
 				// is on a nested table.
 				string t = nt.ChildTable.ParentTableDescriptor.Name ;
-				relation = ((GridRelationDescriptor)ptd.Relations[t]).RelationKeys[0].ChildKeyFieldName;
-				strParentKeyFieldName = ((GridRelationDescriptor)ptd.Relations[t]).RelationKeys[0].ParentKeyFieldName;
+				relation = ptd.Relations[t].RelationKeys[0].ChildKeyFieldName;
+				strParentKeyFieldName = ptd.Relations[t].RelationKeys[0].ParentKeyFieldName;
 				// The parent key value is kept as a string in the shared static field, whatever
 				// its real type.
-				parentID = ((Record)nt.ParentRecord).GetValue(strParentKeyFieldName).ToString();
+				parentID = nt.ParentRecord.GetValue(strParentKeyFieldName).ToString();
 
-				string relatedTableName = ((GridRelationDescriptor)ptd.Relations[t]).ChildTableName;
+				string relatedTableName = ptd.Relations[t].ChildTableName;
 
 				foreach (SourceListSetEntry sle in gridGroupControl.Engine.SourceListSet)
 				{
@@ -1209,7 +1209,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 
 				if (u.ObjectState == DBOperation.INSERT)
 				{
-					CustomCollection o = (CustomCollection) u.Collection;
+					CustomCollection o = u.Collection;
 					o.RollBackChanges(changedObject);
 				}
 				else
@@ -1298,7 +1298,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 
 					if (u.ObjectState == DBOperation.INSERT)
 					{
-						CustomCollection o = (CustomCollection) u.Collection;
+						CustomCollection o = u.Collection;
 						o.RollBackChanges(changedObject);
 					}
 					else

@@ -1025,10 +1025,10 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
             ClearHeaders(gridGroupPropsManager);
 
             // Set heading - Attributes text
-            if (!(rowHeaderNames.Contains((int)0)))
+            if (!(rowHeaderNames.Contains(0)))
                 rowHeaderNames.Add(0, GroupPropertiesSchemes.ATTRIBUTE_HEADER_NAME);
 
-            if (!(colHeaderNames.Contains((int)0)))
+            if (!(colHeaderNames.Contains(0)))
                 colHeaderNames.Add(0, GroupPropertiesSchemes.ATTRIBUTE_HEADER_NAME);
 
             #region Render Headers

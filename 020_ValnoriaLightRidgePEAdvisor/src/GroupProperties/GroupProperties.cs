@@ -598,7 +598,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 
 				if( attributes.Length > 0 )
 				{
-					SymRelativeDataAttribute attib =(SymRelativeDataAttribute)attributes[0];
+					SymRelativeDataAttribute attib =attributes[0];
 					_relativeFieldInfo.Add(info.Name, attib );
 				}
 			}

@@ -466,7 +466,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 			Hashtable htForeignKeyCollections = new Hashtable();
 			foreach(string sectionName in foreignKeys.Keys)
 			{
-				string key = (string)sectionName;
+				string key = sectionName;
 				SymForeignKeyFieldAttribute attribute = foreignKeys[key];
 				object collection = Activator.CreateInstance(attribute.CollectionType);					
 				_bellatorApp.DBManagerObj.PopulateCollection(collection);				
@@ -523,7 +523,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 			htForeignKeyCollections = new Hashtable();
 			foreach(string sectionName in foreignKeys.Keys)
 			{
-				string key = (string)sectionName;
+				string key = sectionName;
 				SymForeignKeyFieldAttribute attribute = foreignKeys[key];
 				object collection = Activator.CreateInstance(attribute.CollectionType);					
 				_bellatorApp.DBManagerObj.PopulateCollection(collection);				
@@ -608,7 +608,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 			htForeignKeyCollections = new Hashtable();
 			foreach(string sectionName in foreignKeys.Keys)
 			{
-				string key = (string)sectionName;
+				string key = sectionName;
 				SymForeignKeyFieldAttribute attribute = foreignKeys[key];
 				object collection = Activator.CreateInstance(attribute.CollectionType);					
 				_bellatorApp.DBManagerObj.PopulateCollection(collection);				
@@ -663,7 +663,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 
             foreach (string sectionName in foreignKeys.Keys)
             {
-                string key = (string)sectionName;
+                string key = sectionName;
                 SymForeignKeyFieldAttribute attribute = foreignKeys[key];
                 object collection = Activator.CreateInstance(attribute.CollectionType);
                 _bellatorApp.DBManagerObj.PopulateCollection(collection);
@@ -712,7 +712,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 
             foreach (string sectionName in foreignKeys.Keys)
             {
-                string key = (string)sectionName;
+                string key = sectionName;
                 SymForeignKeyFieldAttribute attribute = foreignKeys[key];
                 object collection = Activator.CreateInstance(attribute.CollectionType);
                 _bellatorApp.DBManagerObj.PopulateCollection(collection);

@@ -2877,7 +2877,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 			else
 			{
 				_bellatorApp.DBManagerObj.PopulateObject(compUserSetting, typeof(BELLATORUserSetting), " WHERE ID='" + SearchQuery.SearchQuery.UserSettingsID.Replace("'", "''") + "'");
-				compUserSetting.ObjectState = (DBOperation)(DBOperation.DELETE);
+				compUserSetting.ObjectState = DBOperation.DELETE;
 				_bellatorApp.DBManagerObj.CommitObject(compUserSetting);
 			}
 			string userId = "";
@@ -2890,7 +2890,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 				userId = SearchQuery.SearchQuery.UserID;
 			}
 			compUserSetting.UserSettings = _gutil.GetUserSettingsXmlBytes();
-			compUserSetting.ObjectState = (DBOperation)(DBOperation.INSERT);
+			compUserSetting.ObjectState = DBOperation.INSERT;
 			_bellatorApp.DBManagerObj.CommitObject(compUserSetting, userId);
 
 			IOScreenUtilities.SaveQuery(name, desc, srchGroupLevel, GridManagerHash, this.SearchQuery, isPublished);
@@ -2918,7 +2918,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
             else
             {
                 _bellatorApp.DBManagerObj.PopulateObject(compUserSetting, typeof(BELLATORUserSetting), " WHERE ID='" + SearchQuery.SearchQuery.UserSettingsID.Replace("'", "''") + "'");
-                compUserSetting.ObjectState = (DBOperation)(DBOperation.DELETE);
+                compUserSetting.ObjectState = DBOperation.DELETE;
                 _bellatorApp.DBManagerObj.CommitObject(compUserSetting);
             }
             string userId = "";
@@ -2931,7 +2931,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
                 userId = SearchQuery.SearchQuery.UserID;
             }
             compUserSetting.UserSettings = _gutil.GetUserSettingsXmlBytes();
-            compUserSetting.ObjectState = (DBOperation)(DBOperation.INSERT);
+            compUserSetting.ObjectState = DBOperation.INSERT;
             _bellatorApp.DBManagerObj.CommitObject(compUserSetting, userId);
 
             IOScreenUtilities.Save(searchCriteriaID, GridManagerHash, false);

@@ -399,7 +399,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 
             // The width is set after layout resumes and after the column setup, so 170 overrides
             // the width given by the column initialisation.
-            Syncfusion.Windows.Forms.Grid.Grouping.GridColumnDescriptor col = (Syncfusion.Windows.Forms.Grid.Grouping.GridColumnDescriptor)this.gridProperties2.TableDescriptor.Columns["ComponentName"];
+            Syncfusion.Windows.Forms.Grid.Grouping.GridColumnDescriptor col = this.gridProperties2.TableDescriptor.Columns["ComponentName"];
             col.Width = 170;
            
             // The plant items sort handler is shared, so sorting rules for this grid follow the
@@ -470,7 +470,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
             
             this.gridSiteSpecificProperties.ResumeLayout(false);
             // The width of 168 is applied last and overrides the initialised width for Name.
-            Syncfusion.Windows.Forms.Grid.Grouping.GridColumnDescriptor col = (Syncfusion.Windows.Forms.Grid.Grouping.GridColumnDescriptor)this.gridSiteSpecificProperties.TableDescriptor.Columns["Name"];
+            Syncfusion.Windows.Forms.Grid.Grouping.GridColumnDescriptor col = this.gridSiteSpecificProperties.TableDescriptor.Columns["Name"];
             col.Width = 168;
 
             this.gridSiteSpecificProperties.TableControlQueryAllowSortColumn += new GridQueryAllowSortColumnEventHandler(this.gridPlantItems_TableControlQueryAllowSortColumn);

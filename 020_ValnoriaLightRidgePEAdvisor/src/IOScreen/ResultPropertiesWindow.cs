@@ -236,7 +236,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 			column.MappingName = "Name";
 			column.AllowFilter = true;
 			column.Width = 250;
-			GridTableCellStyleInfo gridTableCellStyleInfo = (GridTableCellStyleInfo)column.Appearance.GetStyle(GridTableCellType.RecordFieldCell);
+			GridTableCellStyleInfo gridTableCellStyleInfo = column.Appearance.GetStyle(GridTableCellType.RecordFieldCell);
 			gridTableCellStyleInfo.ReadOnly = true;
 			gridResultProperties.TableDescriptor.Columns.Add(column);
 			gridResultProperties.TableDescriptor.SortedColumns.Clear();

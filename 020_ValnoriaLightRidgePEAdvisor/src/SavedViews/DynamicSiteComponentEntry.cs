@@ -395,7 +395,7 @@ namespace Valnoria.LightRidge.PEAdvisor.SavedViews
             foreach (string tmpForeignObject in oFks.Keys)
             {
                 string sFK = tmpForeignObject;
-                SymForeignKeyFieldAttribute op = (SymForeignKeyFieldAttribute)oFks[tmpForeignObject];
+                SymForeignKeyFieldAttribute op = oFks[tmpForeignObject];
                 object oCol = Activator.CreateInstance(op.CollectionType);
                 _app.DBManagerObj.PopulateCollection(oCol, false);
                 Col2ListDataSource.Add(tmpForeignObject, oCol);
@@ -559,7 +559,7 @@ namespace Valnoria.LightRidge.PEAdvisor.SavedViews
 				{
                     for (int i = 0; i < BELLATORModel.ProjectModes.Count; i++)
 					{
-                        BELLATORMode bellatorMode = (BELLATORMode)BELLATORModel.ProjectModes[i];
+                        BELLATORMode bellatorMode = BELLATORModel.ProjectModes[i];
 						BELLATORDynamicSiteGroupPropertyQualifierValue bellatorSiteGrpPropQualValues = new BELLATORDynamicSiteGroupPropertyQualifierValue();
 						bellatorSiteGrpPropQualValues.GroupPropertyID = objSiteCompGrpProp.GroupPropertyID;
 						bellatorSiteGrpPropQualValues.LookUpQualifierID = bellatorQual.LookUpQualifierID;
@@ -623,7 +623,7 @@ namespace Valnoria.LightRidge.PEAdvisor.SavedViews
 				{
                     for (int i = 0; i < BELLATORModel.ProjectModes.Count; i++)
 					{
-                        BELLATORMode bellatorMode = (BELLATORMode)BELLATORModel.ProjectModes[i];
+                        BELLATORMode bellatorMode = BELLATORModel.ProjectModes[i];
 						BELLATORDynamicSiteGroupPropertyQualifierValue bellatorSiteGrpPropQualValues = new BELLATORDynamicSiteGroupPropertyQualifierValue();
 						bellatorSiteGrpPropQualValues.GroupPropertyID = objSiteCompGrpProp.GroupPropertyID;
 						bellatorSiteGrpPropQualValues.LookUpQualifierID = bellatorQual.LookUpQualifierID;
@@ -679,7 +679,7 @@ namespace Valnoria.LightRidge.PEAdvisor.SavedViews
             {
                 for (int i = 0; i < BELLATORModel.ProjectModes.Count; i++)
                 {
-                    BELLATORMode bellatorMode = (BELLATORMode)BELLATORModel.ProjectModes[i];
+                    BELLATORMode bellatorMode = BELLATORModel.ProjectModes[i];
                     BELLATORDynamicSiteGroupPropertyQualifierValue bellatorSitegroupPrpQualVal = new BELLATORDynamicSiteGroupPropertyQualifierValue();
                     bellatorSitegroupPrpQualVal.GroupPropertyID = bellatorSiteCompGrpProp.GroupPropertyID;
                     bellatorSitegroupPrpQualVal.LookUpPropertiesID = bellatorSiteCompGrpProp.LookUpPropertiesID;
@@ -733,7 +733,7 @@ namespace Valnoria.LightRidge.PEAdvisor.SavedViews
             {
                 for (int i = 0; i < BELLATORModel.ProjectModes.Count; i++)
                 {
-                    BELLATORMode bellatorMode = (BELLATORMode)BELLATORModel.ProjectModes[i];
+                    BELLATORMode bellatorMode = BELLATORModel.ProjectModes[i];
                     BELLATORDynamicSiteGroupPropertyQualifierValue bellatorSiteGrpPropQualValues = new BELLATORDynamicSiteGroupPropertyQualifierValue();
                     bellatorSiteGrpPropQualValues.GroupPropertyID = bellatorSiteCompGrpProp.GroupPropertyID;
                     bellatorSiteGrpPropQualValues.LookUpPropertiesID = bellatorSiteCompGrpProp.LookUpPropertiesID;
@@ -1320,7 +1320,7 @@ namespace Valnoria.LightRidge.PEAdvisor.SavedViews
             {
                 for (int i = 0; i < BELLATORModel.ProjectModes.Count; i++)
                 {
-                    BELLATORMode bellatorMode = (BELLATORMode)BELLATORModel.ProjectModes[i];
+                    BELLATORMode bellatorMode = BELLATORModel.ProjectModes[i];
                     // Mode "0" is kept for the non-mode value, so it is skipped here to avoid a
                     // duplicate row.
                     if (bellatorMode.ModeId != "0")

@@ -273,8 +273,8 @@ namespace Valnoria.LightRidge.PEAdvisor.SavedViews
 
 			// Pending override edits are offered for saving before the case values overwrite the
 			// model; answering No leaves them uncommitted.
-			BELLATOROverrides changedOverrides = (BELLATOROverrides)BELLATORModel.ChildModel.Overrides.GetChanges();
-			BELLATORGroupOverrides changedGroupOverrides = (BELLATORGroupOverrides)BELLATORModel.ChildModel.GroupOverrides.GetChanges();
+			BELLATOROverrides changedOverrides = BELLATORModel.ChildModel.Overrides.GetChanges();
+			BELLATORGroupOverrides changedGroupOverrides = BELLATORModel.ChildModel.GroupOverrides.GetChanges();
 
 			if (changedOverrides.Count>0 || changedGroupOverrides.Count>0)
 			{
@@ -418,7 +418,7 @@ namespace Valnoria.LightRidge.PEAdvisor.SavedViews
 				BELLATORAggregateProperty bellatorAggregateProp = BELLATORModel.AggregatePropertiesObj.GetAggregatePropFromID(aggPropID);
 				// A property with no value object for the mode is skipped rather than failing the
 				// whole case.
-				BELLATORAggregatePropertyValue bellatorAggrPropVal = (BELLATORAggregatePropertyValue) bellatorAggregateProp.GetValueObjectForPropertyMode(modeID);
+				BELLATORAggregatePropertyValue bellatorAggrPropVal = bellatorAggregateProp.GetValueObjectForPropertyMode(modeID);
 
 				if (bellatorAggrPropVal != null)
 					bellatorAggrPropVal.PropertyValue = aps.PropertyValue;

@@ -1035,7 +1035,7 @@ namespace Valnoria.LightRidge.PEAdvisor.TestAutomation
 			if(sType.IndexOf("BATCHTESTCASE", 0) != -1)
 			{
 				oSelectedNode = new TreeNode();
-				oSelectedNode = (TreeNode)treeView1.SelectedNode;
+				oSelectedNode = treeView1.SelectedNode;
 				oNode = oSelectedNode.Tag as XmlNode;
 				_dtBatchCases = CreateDataSource(oNode);
 				if(_dtBatchCases.Rows.Count > 0)
@@ -1056,7 +1056,7 @@ namespace Valnoria.LightRidge.PEAdvisor.TestAutomation
 			if(sType.IndexOf("TESTCASE", 0) != -1  && chkUseTestSequence.Checked == false)
 			{
 				oSelectedNode = new TreeNode();
-				oSelectedNode = (TreeNode)treeView1.SelectedNode;
+				oSelectedNode = treeView1.SelectedNode;
 				oNode = oSelectedNode.Tag as XmlNode;
 				if(oNode.HasChildNodes)
 				{

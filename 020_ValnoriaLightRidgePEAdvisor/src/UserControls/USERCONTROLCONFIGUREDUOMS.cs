@@ -392,7 +392,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 			if (gridActiveUOMSetUI.TableControl.CurrentCell.IsActive)
 			{
 				GridGroupingPrint _objGridGroupingPrint = new GridGroupingPrint();
-				_objGridGroupingPrint.PrintData(((GridGroupingControl)gridActiveUOMSetUI),false);
+				_objGridGroupingPrint.PrintData(gridActiveUOMSetUI,false);
 			}
 
 		}
@@ -581,7 +581,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 			if (gridActiveUOMSetUI.TableControl.CurrentCell.IsActive)
 			{
 				GridGroupingPrint _objGridGroupingPrint = new GridGroupingPrint();
-				_objGridGroupingPrint.PrintData(((GridGroupingControl)gridActiveUOMSetUI),true);
+				_objGridGroupingPrint.PrintData(gridActiveUOMSetUI,true);
 			}
 		}
 

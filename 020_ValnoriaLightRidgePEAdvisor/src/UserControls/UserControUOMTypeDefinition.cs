@@ -236,7 +236,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
             } // for each key in keyFields.
             // The lookup table built above is handed over here. Each key must match a foreign-key
             // field name of the item type.
-            SyncGridUtilities.InitializeGridColumns(this.gridUOMTye, ((GridTableDescriptor)gridUOMTye.TableDescriptor), _bellatorUOMTypes.ItemType, null, true, st, null, false);
+            SyncGridUtilities.InitializeGridColumns(this.gridUOMTye, gridUOMTye.TableDescriptor, _bellatorUOMTypes.ItemType, null, true, st, null, false);
             this.gridUOMTye.TopLevelGroupOptions.CaptionText = HeaderDispatcher.BELLATORHeaderText.GetHeaderString("SID_LRRUOM_TYPES") + "{RecordCount}" + HeaderDispatcher.BELLATORHeaderText.GetHeaderString("SID_ITEMS");
             #region BELLATOR Specific Code
             gridUOMTye.DataSource = _bellatorUOMTypes;
@@ -283,7 +283,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
                 _app.DBManagerObj.PopulateCollection(coll, false);
                 st.Add(key, coll);
             } // for each key in keyFields.
-            SyncGridUtilities.InitializeGridColumns(this.gridUOMTye, ((GridTableDescriptor)gridUOMTye.TableDescriptor),
+            SyncGridUtilities.InitializeGridColumns(this.gridUOMTye, gridUOMTye.TableDescriptor,
             _bellatorUOMTypes.ItemType, null, true, st, null, false);
 
             #region BELLATOR Specific Code

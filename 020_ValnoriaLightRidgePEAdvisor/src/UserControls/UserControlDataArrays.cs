@@ -375,9 +375,9 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 
 			// The standard grid gets no shared look and feel and is not wired for Excel
 			// formatting; it stays read-only and static.
-			SyncGridUtilities.InitializeGridLookAndFeel((GridGroupingControl)this.gridUserDefined );
-			SyncGridUtilities.InitializeGridLookAndFeel( (GridGroupingControl)this.gridStandardElements );
- 			SyncGridUtilities.InitializeGridLookAndFeel((GridGroupingControl)this.gridUserDefinedElements );
+			SyncGridUtilities.InitializeGridLookAndFeel(this.gridUserDefined );
+			SyncGridUtilities.InitializeGridLookAndFeel( this.gridStandardElements );
+ 			SyncGridUtilities.InitializeGridLookAndFeel(this.gridUserDefinedElements );
 		  
 			BindGridStandard();
 			BindGridStandardElements();
@@ -1044,7 +1044,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 								System.Collections.ArrayList siteGroupPropertyQualifierValues = new System.Collections.ArrayList();
 								// This is an unboxing cast, so ModeID must hold a bool here; a
 								// null or another type throws before anything is cascaded.
-								bool propMode = (bool)pt.ModeID;
+								bool propMode = pt.ModeID;
 
 								BELLATORModel.CascadeGPChanges(pt, propMode, out siteGroupPropertyQualifierValues, out changedSiteGroupPropertyQualifierValues);
 
@@ -1172,7 +1172,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 				{
 					BELLATORPropertyType prop = gridUserDefined.CurrencyManager.Current as BELLATORPropertyType;
 
-					BELLATORLookUpProperties bellatorLookUpProperties = (BELLATORLookUpProperties) _bellatorUserDefinedElements.GetChanges();
+					BELLATORLookUpProperties bellatorLookUpProperties = _bellatorUserDefinedElements.GetChanges();
 					if(bellatorLookUpProperties.Count > 0)
 					{
 						_app.DBManagerObj.CommitCollection(bellatorLookUpProperties);

@@ -250,7 +250,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 			j = dbConnectinosInfoObj.Count;
 			for(i=0;i<j;i++)
 			{
-				string DBPwd = (dbConnectinosInfoObj[i].DatabasePWD == null) ? "" : (string)dbConnectinosInfoObj[i].DatabasePWD; 
+				string DBPwd = (dbConnectinosInfoObj[i].DatabasePWD == null) ? "" : dbConnectinosInfoObj[i].DatabasePWD; 
 				if(DBPwd != "" )
 				{
 					DBPwd = CryptographyUtils.EncryptedPassword(DBPwd);
@@ -273,7 +273,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 			j = dbConnectinosInfoObj.Count;
 			for(i=0;i<j;i++)
 			{
-				string DBPwd = (dbConnectinosInfoObj[i].DatabasePWD == null) ? "" : (string)dbConnectinosInfoObj[i].DatabasePWD; 
+				string DBPwd = (dbConnectinosInfoObj[i].DatabasePWD == null) ? "" : dbConnectinosInfoObj[i].DatabasePWD; 
 				if(DBPwd != "" )
 				{
 					DBPwd = CryptographyUtils.DecryptPassword(DBPwd);

@@ -396,7 +396,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
             if (hashLiveHist.ContainsKey(actOnlineAdeptor.ConnectID))
             {
                 DialogResult res;
-                res = (DialogResult)(MessageBox.Show((IWin32Window)this, "Do You wish to Reset Previous Connection", "Connection Already Exists", MessageBoxButtons.YesNo));
+                res = MessageBox.Show((IWin32Window)this, "Do You wish to Reset Previous Connection", "Connection Already Exists", MessageBoxButtons.YesNo);
                 if (res != DialogResult.Yes)
                 {
                     return true;

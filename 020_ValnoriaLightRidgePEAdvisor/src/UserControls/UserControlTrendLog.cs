@@ -125,10 +125,10 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 
             for (int x = 0; x < g.Points.Count; x++)
             {
-                TimeSpan ts1 = (TimeSpan)(g.Points[x].DateX - _startTime);
+                TimeSpan ts1 = g.Points[x].DateX - _startTime;
                 // Uses the old _startTime and _dblMaxRangeX. Both must still hold their previous
                 // values here.
-                g.Points[x].DateX = _startTime.AddSeconds(SplitScaleAxis.Split2DToValue((double)ts1.TotalSeconds, _dblMaxRangeX));
+                g.Points[x].DateX = _startTime.AddSeconds(SplitScaleAxis.Split2DToValue(ts1.TotalSeconds, _dblMaxRangeX));
             }
 
             try
@@ -162,13 +162,13 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
                 _startTime = _endTime.Subtract(_ts);
             }
             // From here on, the split mapping and the strip line use the new range.
-            _dblMaxRangeX = (double)_ts.TotalSeconds;
+            _dblMaxRangeX = _ts.TotalSeconds;
             _actualStartTime = _startTime;
             _actualEndTime = _endTime;
             for (int x = 0; x < g.Points.Count; x++)
             {
-                TimeSpan ts1 = (TimeSpan)(g.Points[x].DateX - _startTime);
-                g.Points[x].DateX = _startTime.AddSeconds(SplitScaleAxis.ValueToSplit2D((double)ts1.TotalSeconds, _dblMaxRangeX));            
+                TimeSpan ts1 = g.Points[x].DateX - _startTime;
+                g.Points[x].DateX = _startTime.AddSeconds(SplitScaleAxis.ValueToSplit2D(ts1.TotalSeconds, _dblMaxRangeX));            
             }
             chartControlTrend.Model.Series.Add(g);
            
@@ -361,14 +361,14 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
                 _ts = TimeSpan.FromHours(11);
                 _startTime = max.Subtract(_ts);
             }
-            _dblMaxRangeX = (double)_ts.TotalSeconds;
+            _dblMaxRangeX = _ts.TotalSeconds;
             
             for (int x = 0; x < List.Points.Count; x++)
             {
-                TimeSpan ts1 = (TimeSpan)(List.Points[x].DateX - _startTime);
+                TimeSpan ts1 = List.Points[x].DateX - _startTime;
                 // Converts each real offset from _startTime into a position on the split axis,
                 // then stores it back as a DateTime.
-                List.Points[x].DateX = _startTime.AddSeconds(SplitScaleAxis.ValueToSplit2D((double)ts1.TotalSeconds, _dblMaxRangeX));
+                List.Points[x].DateX = _startTime.AddSeconds(SplitScaleAxis.ValueToSplit2D(ts1.TotalSeconds, _dblMaxRangeX));
             }
 
             List.PrepareStyle+= new ChartPrepareStyleInfoHandler(this.ChartControlSeries_PrepareStyleMulti);            
@@ -514,12 +514,12 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
                 _ts = TimeSpan.FromHours(11);
                 _startTime = max.Subtract(_ts);
             }
-            _dblMaxRangeX = (double)_ts.TotalSeconds;
+            _dblMaxRangeX = _ts.TotalSeconds;
 
             for (int x = 0; x < plotSeries.Points.Count; x++)
             {
-                TimeSpan ts1 = (TimeSpan)(plotSeries.Points[x].DateX - _startTime);
-                plotSeries.Points[x].DateX = _startTime.AddSeconds(SplitScaleAxis.ValueToSplit2D((double)ts1.TotalSeconds, _dblMaxRangeX));        
+                TimeSpan ts1 = plotSeries.Points[x].DateX - _startTime;
+                plotSeries.Points[x].DateX = _startTime.AddSeconds(SplitScaleAxis.ValueToSplit2D(ts1.TotalSeconds, _dblMaxRangeX));        
             }
 
             plotSeries.PrepareStyle += new ChartPrepareStyleInfoHandler(this.ChartControlSeries_PrepareStyle);
@@ -645,11 +645,11 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
                     // screen, is under 1887. Otherwise only the date is shown.
                     if (_ts.TotalDays * 1152 * (Screen.PrimaryScreen.Bounds.Width - (this.Width - chartControlTrend.PrimaryXAxis.Size.Width)) / (chartControlTrend.PrimaryXAxis.Size.Width * Screen.PrimaryScreen.Bounds.Width) < 1887)
                     {
-                        args.Label = _startTime.AddSeconds(SplitScaleAxis.Split2DToValue((double)(args.ValueAsDate - _startTime).TotalSeconds, _dblMaxRangeX)).ToString("M/d/yy\nHH:mm:ss");
+                        args.Label = _startTime.AddSeconds(SplitScaleAxis.Split2DToValue((args.ValueAsDate - _startTime).TotalSeconds, _dblMaxRangeX)).ToString("M/d/yy\nHH:mm:ss");
                     }
                     else
                     {
-                        args.Label = _startTime.AddSeconds(SplitScaleAxis.Split2DToValue((double)(args.ValueAsDate - _startTime).TotalSeconds, _dblMaxRangeX)).ToString("M/d/yy");
+                        args.Label = _startTime.AddSeconds(SplitScaleAxis.Split2DToValue((args.ValueAsDate - _startTime).TotalSeconds, _dblMaxRangeX)).ToString("M/d/yy");
                     }
                     args.Handled = true;
                 }
@@ -688,7 +688,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
                 args.Style.DisplayShadow = true;
                 // The tooltip time is mapped back from split coordinates to the real start time of
                 // the point.
-                args.Style.ToolTip = Valnoria.Utils.HeaderDispatcher.BELLATORHeaderText.GetHeaderString("SID_STARTTIME") + ": " + _startTime.AddSeconds(SplitScaleAxis.Split2DToValue((double)(series.Points[args.Index].DateX - _startTime).TotalSeconds, _dblMaxRangeX)).ToString(SymConverter.Culture) +
+                args.Style.ToolTip = Valnoria.Utils.HeaderDispatcher.BELLATORHeaderText.GetHeaderString("SID_STARTTIME") + ": " + _startTime.AddSeconds(SplitScaleAxis.Split2DToValue((series.Points[args.Index].DateX - _startTime).TotalSeconds, _dblMaxRangeX)).ToString(SymConverter.Culture) +
                     "\n" + Valnoria.Utils.HeaderDispatcher.BELLATORHeaderText.GetHeaderString("SID_PROPERTYVALUE") + ": " + series.Points[args.Index].YValues[0];
                 args.Handled = true;
             }
@@ -724,7 +724,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
                     catch { }
                 }
                 args.Style.DisplayShadow = true;
-                args.Style.ToolTip = Valnoria.Utils.HeaderDispatcher.BELLATORHeaderText.GetHeaderString("SID_STARTTIME") + ": " + _startTime.AddSeconds(SplitScaleAxis.Split2DToValue((double)(series.Points[args.Index].DateX - _startTime).TotalSeconds, _dblMaxRangeX)).ToString(SymConverter.Culture) +
+                args.Style.ToolTip = Valnoria.Utils.HeaderDispatcher.BELLATORHeaderText.GetHeaderString("SID_STARTTIME") + ": " + _startTime.AddSeconds(SplitScaleAxis.Split2DToValue((series.Points[args.Index].DateX - _startTime).TotalSeconds, _dblMaxRangeX)).ToString(SymConverter.Culture) +
                        "\n" + Valnoria.Utils.HeaderDispatcher.BELLATORHeaderText.GetHeaderString("SID_PROPERTYVALUE") + ": " + series.Points[args.Index].YValues[0];
                 args.Handled = true;
             }
@@ -885,7 +885,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
                 // No 11-hour padding is applied here. The range is exactly EndTime minus
                 // StartTime.
                 _ts = _endTime - _startTime;
-                _dblMaxRangeX = (double)_ts.TotalSeconds;
+                _dblMaxRangeX = _ts.TotalSeconds;
                 
                 ChartSeries plotSeries = chartControlTrend.Model.NewSeries("Series 0");
 
@@ -912,12 +912,12 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 
                 for (int x = 0; x < plotSeries.Points.Count; x++)
                 {
-                    TimeSpan ts1 = (TimeSpan)(plotSeries.Points[x].DateX - _startTime);
+                    TimeSpan ts1 = plotSeries.Points[x].DateX - _startTime;
                     // Only points no later than the range end are mapped. Points earlier than
                     // StartTime give negative offsets and are still kept.
                     if (ts1.TotalSeconds <= _dblMaxRangeX)
                     {
-                        plotSeries.Points[x].DateX = _startTime.AddSeconds(SplitScaleAxis.ValueToSplit2D((double)ts1.TotalSeconds, _dblMaxRangeX));
+                        plotSeries.Points[x].DateX = _startTime.AddSeconds(SplitScaleAxis.ValueToSplit2D(ts1.TotalSeconds, _dblMaxRangeX));
                     }
                     else
                     {

@@ -48,15 +48,15 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
             _bellatorApp = AppDomain.CurrentDomain.GetData("AppObject") as BELLATORApp;
 
             //Apply the header dispatcher
-            buttonShowAll.Text = (string)(BELLATORHeaderText.GetHeaderString(buttonShowAll.Text));
+            buttonShowAll.Text = BELLATORHeaderText.GetHeaderString(buttonShowAll.Text);
             // Designer texts are header keys that are swapped here for the display strings. Labels
             // then get a trailing colon.
-            buttonApply.Text = (string)(BELLATORHeaderText.GetHeaderString(buttonApply.Text));
-            labelDTEnd.Text = (string)(BELLATORHeaderText.GetHeaderString(labelDTEnd.Text))+":";
-            labelDTStart.Text = (string)(BELLATORHeaderText.GetHeaderString(labelDTStart.Text))+":";
-            labelXUOM.Text = (string)(BELLATORHeaderText.GetHeaderString(labelXUOM.Text))+":";
-            labelYUOM.Text = (string)(BELLATORHeaderText.GetHeaderString(labelYUOM.Text))+":";
-            this.chartControlTrend.Text = (string)(BELLATORHeaderText.GetHeaderString(this.chartControlTrend.Text));
+            buttonApply.Text = BELLATORHeaderText.GetHeaderString(buttonApply.Text);
+            labelDTEnd.Text = BELLATORHeaderText.GetHeaderString(labelDTEnd.Text)+":";
+            labelDTStart.Text = BELLATORHeaderText.GetHeaderString(labelDTStart.Text)+":";
+            labelXUOM.Text = BELLATORHeaderText.GetHeaderString(labelXUOM.Text)+":";
+            labelYUOM.Text = BELLATORHeaderText.GetHeaderString(labelYUOM.Text)+":";
+            this.chartControlTrend.Text = BELLATORHeaderText.GetHeaderString(this.chartControlTrend.Text);
             chartControlTrend.DisplayChartContextMenu = false;
 
             // Dispose removes this handler so the run controller does not keep the control alive

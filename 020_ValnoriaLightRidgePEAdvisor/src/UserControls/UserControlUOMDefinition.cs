@@ -122,7 +122,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 		private void BindGridUOMDefinition()
 		{
 			this.gridUOMDefinition.SuspendLayout();
-			SyncGridUtilities.InitializeGridColumns(gridUOMDefinition,gridUOMDefinition.TableDescriptor, (Type)_bellatorUOMs.ItemType, (Hashtable) null, true, (Hashtable) null, (Hashtable) null, true);
+			SyncGridUtilities.InitializeGridColumns(gridUOMDefinition,gridUOMDefinition.TableDescriptor, _bellatorUOMs.ItemType, (Hashtable) null, true, (Hashtable) null, (Hashtable) null, true);
 			this.gridUOMDefinition.DataSource=_bellatorUOMs;
 			gridUOMDefinition.TableDescriptor.AllowNew = true;
 			gridUOMDefinition.TableDescriptor.AllowRemove = true;

@@ -641,7 +641,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
             // every rebind queries once per key.
             foreach (string fkField in foreignKeyFields.Keys)
             {
-                Valnoria.BusinessObjects.SymForeignKeyFieldAttribute fkAttribute = (Valnoria.BusinessObjects.SymForeignKeyFieldAttribute)foreignKeyFields[fkField];
+                Valnoria.BusinessObjects.SymForeignKeyFieldAttribute fkAttribute = foreignKeyFields[fkField];
                 object fkCollection = Activator.CreateInstance(fkAttribute.CollectionType);
                 _app.DBManagerObj.PopulateCollection(fkCollection, false);
                 fkCollections.Add(fkField, fkCollection);
