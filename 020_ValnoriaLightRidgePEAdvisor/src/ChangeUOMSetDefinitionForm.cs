@@ -231,7 +231,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 		{
 			// Nothing is done when there is no current record or its data is not an
 			// BELLATORMeasurementSystem.
-			Record currentRecord = e.TableControl.Table.CurrentRecord as Record;
+			Record currentRecord = e.TableControl.Table.CurrentRecord;
 			if (currentRecord == null)
 				return;
 			BELLATORMeasurementSystem measSys = currentRecord.GetData() as BELLATORMeasurementSystem;

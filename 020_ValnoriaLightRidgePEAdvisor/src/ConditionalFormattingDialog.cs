@@ -1541,7 +1541,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                     if (chkCondition2.Checked) noOfConditions++;
                     if (chkCondition3.Checked) noOfConditions++;
                     
-                    IProperty tmpSCProp = _selectedItem as IProperty;
+                    IProperty tmpSCProp = _selectedItem;
                     ConditionalFormats tmpCondFormats = new ConditionalFormats();
                     ConditionalFormat[] tmpFormat = new ConditionalFormat[noOfConditions];
                     tmpFormat[0] = new ConditionalFormat();

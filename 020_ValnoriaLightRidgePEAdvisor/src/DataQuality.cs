@@ -566,7 +566,7 @@ namespace Valnoria.LightRidge.PEAdvisor
             foreach(BELLATORComponentType objTemp in this._bellatorCompTypes)
             {
                 Valnoria.LightRidge.BusinessObjects.BELLATORMasterComponents bellatorMasterCompFilterForNA = new  Valnoria.LightRidge.BusinessObjects.BELLATORMasterComponents();
-                Valnoria.LightRidge.BusinessObjects.BELLATORComponentType componentType = objTemp as Valnoria.LightRidge.BusinessObjects.BELLATORComponentType;
+                Valnoria.LightRidge.BusinessObjects.BELLATORComponentType componentType = objTemp;
 
                 // A fresh enumerator per type; the full model is scanned once for every component
                 // type.
@@ -700,7 +700,7 @@ namespace Valnoria.LightRidge.PEAdvisor
             foreach(BELLATORComponentType objTemp in this._bellatorCompTypes)
             {
                 Valnoria.LightRidge.BusinessObjects.BELLATORMasterComponents bellatorMasterCompFilterForNA = new  Valnoria.LightRidge.BusinessObjects.BELLATORMasterComponents();
-                Valnoria.LightRidge.BusinessObjects.BELLATORComponentType componentType = objTemp as Valnoria.LightRidge.BusinessObjects.BELLATORComponentType;
+                Valnoria.LightRidge.BusinessObjects.BELLATORComponentType componentType = objTemp;
 
                 IEnumerator masterCompEnum = masterComponent.GetEnumerator();
 

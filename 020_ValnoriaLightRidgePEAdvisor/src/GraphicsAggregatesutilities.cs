@@ -224,7 +224,7 @@ namespace Valnoria.LightRidge.PEAdvisor
             Node n = (Node)smbl;
             DashBoardControlProperties dProps = n as DashBoardControlProperties;
             ControlNode nProp = smbl.Nodes.Last as ControlNode;
-            Control propControl = nProp.HostingControl as Control;
+            Control propControl = nProp.HostingControl;
             BindingInfo bindingInfo = new BindingInfo();
             
             string sourceObjectName = "";
@@ -613,7 +613,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                     // Remove.
                     for (; count > 0; count--)
                     {
-                        Ps = propertyTable.Properties[count] as PropertySpec;
+                        Ps = propertyTable.Properties[count];
                         if (Ps.Category == "Bound Properties")
                         {
                             propertyTable.Properties.Remove(Ps);

@@ -132,7 +132,7 @@ namespace Valnoria.LightRidge.PEAdvisor
             }
             else
             {
-                CustomCollection attributeDefinitions = selectedProperties as CustomCollection;
+                CustomCollection attributeDefinitions = selectedProperties;
                 GraphicsSiteComponentUtilities.UpdateSymbolPropertiesMap(selectedSymbol, selectedModes, attributeDefinitions, this, propertiesMappingMode, userMode, CanvasObj.CreateGraphics(), setEquipmentName);
             }
         }

@@ -721,7 +721,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                                 gridCell.FontStyle.Style=System.Drawing.FontStyle.Regular;
 
                                 // for repeating prop-values clearing the proptable and modifying nevalue accordingly
-                                PropertyTable PT = dynamicGridObj.PT as PropertyTable;
+                                PropertyTable PT = dynamicGridObj.PT;
                                 // Iterates from the end so that removing an entry does not shift
                                 // the indices still to be visited. For example, with 3 entries it
                                 // visits 2, then 1, then 0.
@@ -1016,7 +1016,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                                     string unitId = BELLATORModel.ChildModel.MeasSysDef.GetLocaleUOM(measSysID, cell.UOMTypeID);
                                     IPropertyValue propVal = cell.Tag as IPropertyValue;
                                     cell.Text = GraphicsUtilities.ChangeUOM(propVal.GetUOMID(), unitId, propVal.GetPropertyValue(), propVal.GetDataType());
-                                    PropertyTable propertyTableObj = cell.PT as PropertyTable;
+                                    PropertyTable propertyTableObj = cell.PT;
                                     for (int counter = ((PropertyBag)propertyTableObj).Properties.Count; counter > 0; counter--)
                                     {
                                         PropertySpec property = ((PropertyBag)propertyTableObj).Properties[counter - 1];

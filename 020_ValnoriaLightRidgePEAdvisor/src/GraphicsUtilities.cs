@@ -838,7 +838,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 			// The dialog receives both the unit type passed in and the label's own ID, which holds
 			// the currently selected unit.
 			string uomTypeid = lbl.ID;
-			Group symbol = lbl.Container.Parent as Group;
+			Group symbol = lbl.Container.Parent;
 			string labelHeader = GetSiteItemNameForSymbol(symbol);
 			// The header is the site item name followed by the part of the label name after its
 			// last '-'; when the name has no '-', the whole name is used.
@@ -944,7 +944,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 		{
 			try
 			{
-				Group mySymbol = smblLabel.Container.Parent as Group;
+				Group mySymbol = smblLabel.Container.Parent;
 				BELLATORLabel parentLabel = GetParentLabel(smblLabel);
 				IProperty prop = parentLabel.Tag as IProperty;
 				foreach(BELLATORLabel myLabel in mySymbol.Labels)

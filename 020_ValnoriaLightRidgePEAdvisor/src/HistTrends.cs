@@ -100,7 +100,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 
             // Without an active tuning database or a historian that initializes, no window is
             // created and the constructor throws.
-            DBInfo dbInfo = _bellatorApp.GetOptions().TuningConnectionObj.GetActiveTuningDBInfo() as DBInfo;
+            DBInfo dbInfo = _bellatorApp.GetOptions().TuningConnectionObj.GetActiveTuningDBInfo();
 
             if (dbInfo != null)
             {

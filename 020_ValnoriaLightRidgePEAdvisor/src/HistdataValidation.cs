@@ -590,7 +590,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                         BELLATORProjectConfiguration proj = _bellatorProjConfigs[0];
                         string strProjectUOMTypeID = _bellatorMeasSystemDefs.GetLocaleUOM(proj.MeasurementSystemCEID, newValueKey);
                         string strProjectUserInterfaceUOMTypeID = _bellatorMeasSystemDefs.GetLocaleUOM(proj.MeasurementSystemUserInterfaceID, newValueKey);
-                        LRRUOM uom = BELLATORModel.ChildModel.UOMs.GetUOMObjectFromID(strProjectUserInterfaceUOMTypeID) as LRRUOM;
+                        LRRUOM uom = BELLATORModel.ChildModel.UOMs.GetUOMObjectFromID(strProjectUserInterfaceUOMTypeID);
                         LRRUOMs uoms = BELLATORModel.ChildModel.GetUOMsFromUOMTypeID(newValueKey);
 
                         // These stay 0, the header column, when no header with that text is found

@@ -73,11 +73,11 @@ namespace Valnoria.LightRidge.PEAdvisor
 			_runStatusDialog = new RunStatusDialog();
 			// The helper dialogs are owned by the main frame, so they stay above it and minimize
 			// with it.
-			_runStatusDialog.Owner = _mainFrame as PEMainWindow;
-			_propertyDetailsDialog.Owner = _mainFrame as PEMainWindow;
-			_dataQuality.Owner = _mainFrame as PEMainWindow;
-			_timeWindow.Owner = _mainFrame as PEMainWindow;
-			_overridesWindow.Owner = mainFrame as PEMainWindow;
+			_runStatusDialog.Owner = _mainFrame;
+			_propertyDetailsDialog.Owner = _mainFrame;
+			_dataQuality.Owner = _mainFrame;
+			_timeWindow.Owner = _mainFrame;
+			_overridesWindow.Owner = mainFrame;
 			// The application object must already be stored in the AppDomain under "AppObject"
 			// before this constructor runs. The next line dereferences it.
 			_app = AppDomain.CurrentDomain.GetData("AppObject") as BELLATORApp;
@@ -190,7 +190,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 					// The form is stored before Show so that the Load and Activated handlers
 					// raised by Show can already find it in the store.
 					_windowStore.Add(id, frm);
-					frm.MdiParent = _mainFrame as PEMainWindow;
+					frm.MdiParent = _mainFrame;
 					frm.Show();
 					
 					return true;
@@ -237,7 +237,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 					tp.Show();
 					container.ParentTabPage = tp;
 					_windowStore.Add(guid, frm);
-					frm.MdiParent = _mainFrame as PEMainWindow;
+					frm.MdiParent = _mainFrame;
 					// The guid is stored as the Tag so frm_Load and frm_Closing look up grid
 					// settings by guid, not by a numeric id.
 					frm.Tag = guid;
@@ -305,13 +305,13 @@ namespace Valnoria.LightRidge.PEAdvisor
                     tp.Text = frm.Text;
                     tp.Show();
                     container.ParentTabPage = tp;
-                    frm.MdiParent = _mainFrame as PEMainWindow;
+                    frm.MdiParent = _mainFrame;
                 }
                 else
                 {
                     string headerText = BELLATORHeaderText.GetHeaderString(frm.Tag.ToString());
                     frm.Text = headerText;
-                    frm.Owner = _mainFrame as PEMainWindow;
+                    frm.Owner = _mainFrame;
                 }
                 // The store entry is added only after the tab and parent are set up. If anything
                 // above throws, the id is not registered and the next call tries to create the
@@ -360,7 +360,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 				tp.Text = frm.Text +"-["+name+"]";
 				tp.Show();
 				container.ParentTabPage = tp;
-				frm.MdiParent = _mainFrame as PEMainWindow;
+				frm.MdiParent = _mainFrame;
 
 				_windowStore.Add(id+name, frm);
 				frm.Show();
@@ -400,7 +400,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 			{
 				_runStatusDialog = new RunStatusDialog();
 				_runStatusDialog.Closing += new System.ComponentModel.CancelEventHandler(_runStatusDialog_Closing);
-				_runStatusDialog.Owner = _mainFrame as PEMainWindow;
+				_runStatusDialog.Owner = _mainFrame;
 			}
 
 			// The progress bar is reset even when the ShowRunStatus option hides the dialog, so a
@@ -409,7 +409,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 
 			if(_app.GetOptions().ShowRunStatus)
 			{
-				_runStatusDialog.Owner = _mainFrame as PEMainWindow;
+				_runStatusDialog.Owner = _mainFrame;
 				_runStatusDialog.Show();
 				RunStatusWindowVisible = true;
 			}
@@ -434,14 +434,14 @@ namespace Valnoria.LightRidge.PEAdvisor
 			{
 				_runStatusDialog = new RunStatusDialog();
 				_runStatusDialog.Closing += new System.ComponentModel.CancelEventHandler(_runStatusDialog_Closing);
-				_runStatusDialog.Owner = _mainFrame as PEMainWindow;
+				_runStatusDialog.Owner = _mainFrame;
 			}
 
 			_runStatusDialog.ResetProgressBar();
 
 			if(_app.GetOptions().ShowRunStatus)
 			{
-				_runStatusDialog.Owner = _mainFrame as PEMainWindow;
+				_runStatusDialog.Owner = _mainFrame;
 				_runStatusDialog.SetContentOnDialog(startTime, endTime, dataWindowSize);
 				_runStatusDialog.Show();
 				RunStatusWindowVisible = true;
@@ -615,7 +615,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 			if (_modesDialog == null)
 			{
 				_modesDialog = new ModesDialog();
-				_modesDialog.Owner = _mainFrame as PEMainWindow;
+				_modesDialog.Owner = _mainFrame;
 				InitializeModesDialog();
 			}
 			_modesDialog.Show();
@@ -716,13 +716,13 @@ namespace Valnoria.LightRidge.PEAdvisor
 		{
 			if (ctl.GetType() == typeof(Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl))
 			{
-				ILRRUIContainer formToClose = container as ILRRUIContainer;
+				ILRRUIContainer formToClose = container;
 				if (formToClose.ParentTabPage == null)
 					return true;
 				string formName = formToClose.ParentTabPage.Text;
 				if(Valnoria.LightRidge.PEAdvisor.GridUtilities.GridChangedRecordLists.GetInstance().Count > 0)
 				{
-					IEnumerator enumerator = Valnoria.LightRidge.PEAdvisor.GridUtilities.GridChangedRecordLists.GetInstance().GetEnumerator() as IEnumerator;
+					IEnumerator enumerator = Valnoria.LightRidge.PEAdvisor.GridUtilities.GridChangedRecordLists.GetInstance().GetEnumerator();
 					while(enumerator.MoveNext())
 					{
 						string name = ((Valnoria.LightRidge.PEAdvisor.GridUtilities.GridChangedRecord)enumerator.Current).ScreenName.ToString();
@@ -735,7 +735,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 								while(ssEnumerator.MoveNext())
 								{
 									formToClose.ParentTabPage.BringToFront();
-									Syncfusion.Grouping.SourceListSetEntry sourceListSet = ssEnumerator.Current as Syncfusion.Grouping.SourceListSetEntry;
+									Syncfusion.Grouping.SourceListSetEntry sourceListSet = ssEnumerator.Current;
 									CustomCollection changedList = sourceListSet.List as CustomCollection;
 									if ( changedList != null )
 									{
@@ -796,13 +796,13 @@ namespace Valnoria.LightRidge.PEAdvisor
 		{
 			if (ctl.GetType() == typeof(Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl))
 			{
-				ILRRUIContainer formToClose = container as ILRRUIContainer;
+				ILRRUIContainer formToClose = container;
 				if (formToClose.ParentTabPage == null)
 					return true;
 				string formName = formToClose.ParentTabPage.Text;
 				if(Valnoria.LightRidge.PEAdvisor.GridUtilities.GridChangedRecordLists.GetInstance().Count > 0)
 				{
-					IEnumerator enumerator = Valnoria.LightRidge.PEAdvisor.GridUtilities.GridChangedRecordLists.GetInstance().GetEnumerator() as IEnumerator;
+					IEnumerator enumerator = Valnoria.LightRidge.PEAdvisor.GridUtilities.GridChangedRecordLists.GetInstance().GetEnumerator();
 					while(enumerator.MoveNext())
 					{
 						string name = ((Valnoria.LightRidge.PEAdvisor.GridUtilities.GridChangedRecord)enumerator.Current).ScreenName.ToString();
@@ -826,7 +826,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 								Syncfusion.Grouping.SourceListSetEnumerator ssEnumerator = ggc.Engine.SourceListSet.GetEnumerator();
 								while(ssEnumerator.MoveNext())
 								{
-									Syncfusion.Grouping.SourceListSetEntry sourceListSet = ssEnumerator.Current as Syncfusion.Grouping.SourceListSetEntry;
+									Syncfusion.Grouping.SourceListSetEntry sourceListSet = ssEnumerator.Current;
 									CustomCollection changedList = sourceListSet.List as CustomCollection;
 									// The !_bChangeAlertFlashed guard allows one prompt per close
 									// attempt. The flag is set before the prompt opens, so a grid
@@ -1481,7 +1481,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 			{
 				//Initialize and then show
 				_recordedPropsWindow = new RecordedProperties();
-				_recordedPropsWindow.Owner = _mainFrame as PEMainWindow;
+				_recordedPropsWindow.Owner = _mainFrame;
 			}
 			else _mainFrame.tlbExport.Enabled = true;
 			_recordedPropsWindow.Show();
@@ -1497,7 +1497,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 			{
 				//Initialize and then show
 				_trendedPropsDialog = new TrendedPropertiesDialog();
-				_trendedPropsDialog.Owner = _mainFrame as PEMainWindow;
+				_trendedPropsDialog.Owner = _mainFrame;
 			}
 			_mainFrame.tlbExport.Enabled = true;
 			_trendedPropsDialog.Show();
@@ -1530,7 +1530,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 			if(_messageSubscriptionDialog == null)
 			{
 				_messageSubscriptionDialog = new MessageSubscriptionDialog();
-				_messageSubscriptionDialog.Owner = _mainFrame as PEMainWindow;
+				_messageSubscriptionDialog.Owner = _mainFrame;
 			}
 			_messageSubscriptionDialog.Show();
 		}

@@ -598,14 +598,14 @@ namespace Valnoria.LightRidge.PEAdvisor
 					if(type == _bellatorApp.TUNNING)
 					{
 						if(_bellatorApp.LoadedOffLineHistorianAssemblies.ContainsKey(_bellatorApp.TUNNING))
-							hist = _bellatorApp.LoadedOffLineHistorianAssemblies[_bellatorApp.TUNNING] as IHistorian;
+							hist = _bellatorApp.LoadedOffLineHistorianAssemblies[_bellatorApp.TUNNING];
 
 						
 					}
 					else if(type == _bellatorApp.OFFLINE)
 					{
 						if(_bellatorApp.LoadedOffLineHistorianAssemblies.ContainsKey(_bellatorApp.OFFLINE))
-							hist = _bellatorApp.LoadedOffLineHistorianAssemblies[_bellatorApp.OFFLINE] as IHistorian;
+							hist = _bellatorApp.LoadedOffLineHistorianAssemblies[_bellatorApp.OFFLINE];
 					}
 					else
 					{
@@ -615,7 +615,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 						if(srcType != null && srcType.Trim() != "")
 						{
 							if(_bellatorApp.LoadedOnLineHistorianAssemblies.ContainsKey(srcType))
-								hist = _bellatorApp.LoadedOnLineHistorianAssemblies[srcType] as IHistorian;
+								hist = _bellatorApp.LoadedOnLineHistorianAssemblies[srcType];
 						}
 					}
 				}

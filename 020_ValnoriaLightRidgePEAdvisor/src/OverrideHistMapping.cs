@@ -133,7 +133,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                 string propID = _histPropCompMapping.SiteComponentPropID;
 
                 BELLATORSiteComponentProperty property =
-                BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromID(propID) as BELLATORSiteComponentProperty;
+                BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromID(propID);
 
                 BELLATORPlantItemProperty plantItemProp = new BELLATORPlantItemProperty();
                 plantItemProp.ID = property.ID;
@@ -148,11 +148,10 @@ namespace Valnoria.LightRidge.PEAdvisor
                 string groupPropID = _histPropCompMapping.GroupPropertyID;
 
                 BELLATORSiteComponentGroupProperty grpPropery =
-                BELLATORModel.SiteComponentGroupPropertiesObj.GetSiteCompGroupPropFromID(groupPropID) as BELLATORSiteComponentGroupProperty;
+                BELLATORModel.SiteComponentGroupPropertiesObj.GetSiteCompGroupPropFromID(groupPropID);
 
                 BELLATORSiteGroupPropertyQualifierValue fracProp = 
-                    BELLATORModel.SiteGroupPropertyQualifierValuesObj.GetSiteCompGroupPropFracValFromID(_histPropCompMapping.GroupPropertyValID)
-                    as BELLATORSiteGroupPropertyQualifierValue;
+                    BELLATORModel.SiteGroupPropertyQualifierValuesObj.GetSiteCompGroupPropFracValFromID(_histPropCompMapping.GroupPropertyValID);
 
 
                 BELLATORPlantItemProperty plantItemProp = new BELLATORPlantItemProperty();

@@ -153,7 +153,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 
             // Assumes the active manager's canvas is an LRRUI Canvas; any other canvas type leaves
             // c null and the loop below throws.
-            Valnoria.Lightridge.LRRUI.Controls.Canvas c = gms.ActiveManager.CanvasObj as Valnoria.Lightridge.LRRUI.Controls.Canvas;
+            Valnoria.Lightridge.LRRUI.Controls.Canvas c = gms.ActiveManager.CanvasObj;
             BELLATORSiteComponents siteComponents = new BELLATORSiteComponents();
             BELLATORAggregates aggregates = new BELLATORAggregates();
 

@@ -50,7 +50,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 			{ 
 				// Only the first project configuration is used; an empty collection makes this
 				// line fail.
-				BELLATORProjectConfiguration bellatorProjCfg = _bellatorProjConfigs[0] as BELLATORProjectConfiguration;
+				BELLATORProjectConfiguration bellatorProjCfg = _bellatorProjConfigs[0];
 				string modelUOM = _bellatorMeasSystemDefs.GetLocaleUOM(bellatorProjCfg.MeasurementSystemCEID, newValue); 
 				string interfaceUOM = _bellatorMeasSystemDefs.GetLocaleUOM(bellatorProjCfg.MeasurementSystemUserInterfaceID, newValue);
 		

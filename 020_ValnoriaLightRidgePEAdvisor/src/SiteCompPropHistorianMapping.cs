@@ -2040,7 +2040,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                 if (histPropMappings.GetChanges().Count != 0)
                 {
                     BELLATORHistPropCompPropMappings bellatorChangedHistMap = null;
-                    bellatorChangedHistMap = histPropMappings.GetChanges() as BELLATORHistPropCompPropMappings;
+                    bellatorChangedHistMap = histPropMappings.GetChanges();
                     BELLATORHistPropCompPropMappings bellatorHistMaps = new BELLATORHistPropCompPropMappings();
                     BELLATORHistPropCompPropMappings allowedHistMaps = new BELLATORHistPropCompPropMappings();
                     BELLATORDynamicHistPropCompPropMappings bellatorDynamicHistMaps = new BELLATORDynamicHistPropCompPropMappings();

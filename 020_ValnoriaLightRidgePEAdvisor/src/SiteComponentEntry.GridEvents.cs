@@ -45,7 +45,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 												
 				//get the TableModel for the innermost control
 				GridChildTable gridChildTable =  prevgridNestedTable.ChildTable;
-				GridTableModel tableModel = gridChildTable.ParentTable.TableModel as GridTableModel;
+				GridTableModel tableModel = gridChildTable.ParentTable.TableModel;
 				int rowIndex = e.TableControl.CurrentCell.RowIndex;
 				int ColIndex =  e.TableControl.CurrentCell.ColIndex;
 				string colHeaderText = "" ;

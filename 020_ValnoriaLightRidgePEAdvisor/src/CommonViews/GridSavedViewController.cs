@@ -3506,8 +3506,8 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
 
                     if (firstColHeader.ModeID == firstSelectedModeId && lastColHeader.ModeID == lastSelectedModeId)
                     {
-                        var firstMode = BELLATORModel.ProjectModes[0] as BELLATORMode;
-                        var lastMode = BELLATORModel.ProjectModes[BELLATORModel.ProjectModes.Count - 1] as BELLATORMode;
+                        var firstMode = BELLATORModel.ProjectModes[0];
+                        var lastMode = BELLATORModel.ProjectModes[BELLATORModel.ProjectModes.Count - 1];
 
                         // The offsets assume mode IDs are consecutive integers in ProjectModes
                         // order. Example: with modes 1 to 4 and only 2 and 3 visible, each side

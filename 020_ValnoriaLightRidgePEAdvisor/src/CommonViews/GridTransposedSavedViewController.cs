@@ -1050,7 +1050,7 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
                                     _bellatorApp.DBManagerObj.PopulateCollection(uomSpecificSVCColID, " WHERE PropertyID = '" + EscapeSql(item.ID) + "'");
                                     foreach (BELLATORSearchCriteriaUserSpecificUIUOM uomSpecificSVCCol in uomSpecificSVCColID)
                                     {
-                                        condition = uomSpecificSVCCol as BELLATORSearchCriteriaUserSpecificUIUOM;
+                                        condition = uomSpecificSVCCol;
                                         break;
                                     }
                                 }
@@ -1080,7 +1080,7 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
                                     _bellatorApp.DBManagerObj.PopulateCollection(uomSpecificSVCColID, " WHERE PropertyID = '" + EscapeSql(item.ID) + "'");
                                     foreach (BELLATORSearchCriteriaUserSpecificUIUOM uomSpecificSVCCol in uomSpecificSVCColID)
                                     {
-                                        condition = uomSpecificSVCCol as BELLATORSearchCriteriaUserSpecificUIUOM;
+                                        condition = uomSpecificSVCCol;
                                         break;
                                     }
                                 }

@@ -415,7 +415,7 @@ namespace Valnoria.LightRidge.PEAdvisor.DashBoard
             // Builds the full hierarchy: component type > master component > site component >
             // property subtree. A level with no children stays as a leaf with no Tag, so it cannot
             // be bound.
-            foreach( BELLATORComponentType pi in _bellatorCompTypes as BELLATORComponentTypes)
+            foreach( BELLATORComponentType pi in _bellatorCompTypes)
             {
                 // this will be added to the tree
                 TreeNode plantItem = new TreeNode(pi.Name);
@@ -424,7 +424,7 @@ namespace Valnoria.LightRidge.PEAdvisor.DashBoard
                 // The master components are filtered from the collection that InitDataSource
                 // assigned, which replaces the one created in the field initializer.
                 BELLATORMasterComponents masterComponents = _bellatorMasterComps.FilterMasterComponentsByComponentTypeID(pi.ID);
-                foreach( BELLATORMasterComponent masterItem in masterComponents as BELLATORMasterComponents )
+                foreach( BELLATORMasterComponent masterItem in masterComponents )
                 {
                     TreeNode plantItemMaster = new TreeNode( masterItem.ComponentName );
                     plantItem.Nodes.Add(plantItemMaster);
@@ -432,13 +432,13 @@ namespace Valnoria.LightRidge.PEAdvisor.DashBoard
                     // Site components are filtered per master component. A master component with
                     // none keeps an empty node.
                     BELLATORSiteComponents siteComponents = BELLATORModel.SiteComponentsObj.FilterSiteComponentsByMasterComponentID(masterItem.ID);
-                    foreach( BELLATORSiteComponent siteCompItem in siteComponents as BELLATORSiteComponents)
+                    foreach( BELLATORSiteComponent siteCompItem in siteComponents)
                     {
                         TreeNode siteCompTree = new TreeNode(siteCompItem.Name);
                         plantItemMaster.Nodes.Add(siteCompTree);
 
                         BELLATORSiteComponentProperties siteCompProps = siteCompItem.Properties;
-                        foreach(BELLATORSiteComponentProperty siteCompProp in siteCompProps as BELLATORSiteComponentProperties)
+                        foreach(BELLATORSiteComponentProperty siteCompProp in siteCompProps)
                         {
                             // if pType == 1 is a normal property (non-lookup) - otherwise the type is a lookup
                             if (siteCompProp.Type == "1") 

@@ -117,7 +117,7 @@ namespace Valnoria.LightRidge.PEAdvisor.DashBoard
                                 for (int modeCount = 1; modeCount < BELLATORModel.ProjectModes.Count; modeCount++)
                                 {
 
-                                    BELLATORMode mode = BELLATORModel.ProjectModes[modeCount] as BELLATORMode;
+                                    BELLATORMode mode = BELLATORModel.ProjectModes[modeCount];
 
                                     BELLATORSiteComponentPropertyValue sitePropValue = siteCompProp.GetValueObjectForPropertyMode(mode.ModeId); ;
                                     // A mode with no stored value adds no leaf, so the leaf count
@@ -193,7 +193,7 @@ namespace Valnoria.LightRidge.PEAdvisor.DashBoard
                                             for (int modeCount = 1; modeCount < BELLATORModel.ProjectModes.Count; modeCount++)
                                             {
 
-                                                BELLATORMode mode = BELLATORModel.ProjectModes[modeCount] as BELLATORMode;
+                                                BELLATORMode mode = BELLATORModel.ProjectModes[modeCount];
                                                 // The group property ID depends on neither the mode
                                                 // nor the qualifier, yet it is looked up on every
                                                 // pass of the mode loop.
@@ -238,7 +238,7 @@ namespace Valnoria.LightRidge.PEAdvisor.DashBoard
                                         for (int modeCount = 1; modeCount < BELLATORModel.ProjectModes.Count; modeCount++)
                                         {
 
-                                            BELLATORMode mode = BELLATORModel.ProjectModes[modeCount] as BELLATORMode;
+                                            BELLATORMode mode = BELLATORModel.ProjectModes[modeCount];
                                             string siteGroupPropID = BELLATORModel.SiteComponentGroupPropertiesObj.GetSiteGroupPropID(siteCompProp.ID, lookUpProp.LookUpPropertiesID);
                                             BELLATORSiteGroupPropertyQualifierValue sitePropQualValue =
                                             BELLATORModel.SiteGroupPropertyQualifierValuesObj.GetQualifierValueObjectForPropertyMode(siteGroupPropID, lookUpProp.LookUpPropertiesID, null, mode.ModeId);

@@ -54,7 +54,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
                 int numOfRelations = _gridGrouping.TableDescriptor.Relations.Count;
                 for (int i = 0; i < numOfRelations; i++)
                 {
-                    GridRelationDescriptor relDesc = _gridGrouping.TableDescriptor.Relations[i] as GridRelationDescriptor;
+                    GridRelationDescriptor relDesc = _gridGrouping.TableDescriptor.Relations[i];
                     if (relDesc.RelationKind == RelationKind.ChildList)
                     {
                         try
@@ -214,7 +214,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
             int numOfRelations = grd.ChildTableDescriptor.Relations.Count;
             for (int i = 0; i < numOfRelations; i++)
             {
-                GridRelationDescriptor relDesc = grd.ChildTableDescriptor.Relations[i] as GridRelationDescriptor;
+                GridRelationDescriptor relDesc = grd.ChildTableDescriptor.Relations[i];
                 if (relDesc.RelationKind == RelationKind.ChildList)
                 {
                     try
@@ -245,7 +245,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
             int numOfRelations = grd.ChildTableDescriptor.Relations.Count;
             for (int i = 0; i < numOfRelations; i++)
             {
-                GridRelationDescriptor relDesc = grd.ChildTableDescriptor.Relations[i] as GridRelationDescriptor;
+                GridRelationDescriptor relDesc = grd.ChildTableDescriptor.Relations[i];
                 if (relDesc.RelationKind == RelationKind.ChildList)
                 {
                     try
@@ -333,7 +333,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
             if ((Control.ModifierKeys & Keys.Control) != 0)
             {
                 e.Inner.Cancel = true; //To avoid Edit mode at ctrl+mouse click
-                GridTableDescriptor tableDesc = e.TableControl.TableDescriptor as GridTableDescriptor;
+                GridTableDescriptor tableDesc = e.TableControl.TableDescriptor;
 
                 // The table "PropertyValues" is never sorted. The click is only swallowed.
                 if (e.TableControl.TableDescriptor.Name == "PropertyValues")
@@ -343,7 +343,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
                 else
                 {
 
-                    GridColumnDescriptor colDesc = e.TableControl.Table.GetColumnDescriptorAt(e.Inner.RowIndex, e.Inner.ColIndex) as GridColumnDescriptor;
+                    GridColumnDescriptor colDesc = e.TableControl.Table.GetColumnDescriptorAt(e.Inner.RowIndex, e.Inner.ColIndex);
                     if (colDesc == null)
                     {
                         return;

@@ -2576,8 +2576,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
                         if (leftSidecolHeaderCell.ModeID == leftSidemodeID && rightSidecolHeaderCell.ModeID == rightSidemodeId)
                         {
 
-                            BELLATORMode firstMode = BELLATORModel.ProjectModes[0] as BELLATORMode;
-                            BELLATORMode lastMode = BELLATORModel.ProjectModes[BELLATORModel.ProjectModes.Count - 1] as BELLATORMode;
+                            BELLATORMode firstMode = BELLATORModel.ProjectModes[0];
+                            BELLATORMode lastMode = BELLATORModel.ProjectModes[BELLATORModel.ProjectModes.Count - 1];
 
                             int diffLeft = Int32.Parse(leftSidemodeID, SymConverter.Culture) - Int32.Parse(firstMode.ModeId, SymConverter.Culture);
                             int diffRight = Int32.Parse(lastMode.ModeId, SymConverter.Culture) - Int32.Parse(rightSidemodeId, SymConverter.Culture);

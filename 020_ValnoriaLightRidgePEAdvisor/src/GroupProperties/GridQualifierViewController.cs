@@ -1873,7 +1873,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 
             for (int i = 0; i < contMenu.MenuItems.Count; i++)
             {
-                MenuItem currMI = contMenu.MenuItems[i] as MenuItem;
+                MenuItem currMI = contMenu.MenuItems[i];
 
                 switch (currMI.Index)
                 {                                        

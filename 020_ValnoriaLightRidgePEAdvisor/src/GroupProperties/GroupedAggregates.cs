@@ -1449,7 +1449,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 			bool savedResult = false;
 			if(_bellatorAggregatePropertyValues.GetChanges().Count > 0)
 			{
-				BELLATORAggregateGroupedPropertyValues changedChildren = _bellatorAggregatePropertyValues.GetChanges() as BELLATORAggregateGroupedPropertyValues;
+				BELLATORAggregateGroupedPropertyValues changedChildren = _bellatorAggregatePropertyValues.GetChanges();
 				_bellatorApp.DBManagerObj.CommitCollection(changedChildren);
 				if(changedChildren.HasError)
 				{

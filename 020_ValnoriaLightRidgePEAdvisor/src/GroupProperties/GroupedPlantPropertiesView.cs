@@ -1043,7 +1043,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 			int col;
 			GridTableControl current = sender as GridTableControl;
 			current.PointToRowCol(new Point(e.X, e.Y), out row, out col);
-			GridTableCellStyleInfo info = current.Model[row, col] as GridTableCellStyleInfo;
+			GridTableCellStyleInfo info = current.Model[row, col];
 			IMouseController mouseController;
 			current.MouseControllerDispatcher.HitTest(new Point(e.X, e.Y), e.Button, e.Clicks, out mouseController);
 			if ((mouseController != null) && (mouseController.Name == "DragGroupHeader") && (info.CellType == "CheckBox"))
@@ -1349,7 +1349,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 			Hashtable collect = new Hashtable();
 			foreach(string fkey in fks.Keys)
 			{
-				SymForeignKeyFieldAttribute attr = fks[fkey] as SymForeignKeyFieldAttribute;
+				SymForeignKeyFieldAttribute attr = fks[fkey];
 				object cltn = Activator.CreateInstance(attr.CollectionType);
 				this._bellatorApp.DBManagerObj.PopulateCollection(cltn,false);
 				collect.Add(fkey,cltn);
@@ -1640,7 +1640,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 			int col;
 			GridTableControl current = this.gridQualifiers.GetTableControl("LookUpQualifiers");
 			current.PointToRowCol(new Point(e.X, e.Y), out row, out col);
-			GridTableCellStyleInfo info = current.Model[row, col] as GridTableCellStyleInfo;
+			GridTableCellStyleInfo info = current.Model[row, col];
 			IMouseController mouseController;
 			current.MouseControllerDispatcher.HitTest(new Point(e.X, e.Y), e.Button, e.Clicks, out mouseController);
 			if ((mouseController != null) && (mouseController.Name == "DragGroupHeader") && (info.CellType == "CheckBox"))

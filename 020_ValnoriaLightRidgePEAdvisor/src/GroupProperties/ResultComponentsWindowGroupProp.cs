@@ -525,7 +525,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
                 foreach (BELLATORLookUpQualifier item in _bellatorLookUpQualifiers)
                 {
                     string id = item.PropertyID;
-                    BELLATORPropertyType propertyType = BELLATORModel.ChildModel.PropertyTypes.getPropertyTypeForID(id) as BELLATORPropertyType;
+                    BELLATORPropertyType propertyType = BELLATORModel.ChildModel.PropertyTypes.getPropertyTypeForID(id);
 
                     if (propertyType != null)
                         if (!_bellatorPropertyTypes.Contains(propertyType))

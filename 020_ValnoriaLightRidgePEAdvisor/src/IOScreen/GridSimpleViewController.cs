@@ -2195,7 +2195,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 					string propId = iosortManager.ID;
 
 					BELLATORSiteComponentProperty siteCompProp = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromMasterPropertyID(
-						siteComp.SiteComponentID, propId ) as BELLATORSiteComponentProperty;
+						siteComp.SiteComponentID, propId );
 		
 					if(siteCompProp!= null)
 					{
@@ -2471,7 +2471,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 					string propId = iosortManager.ID;
 
 					BELLATORSiteComponentProperty siteCompProp = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromMasterPropertyID(
-						siteComp.SiteComponentID, propId ) as BELLATORSiteComponentProperty;
+						siteComp.SiteComponentID, propId );
 		
 					if(siteCompProp!= null)
 					{

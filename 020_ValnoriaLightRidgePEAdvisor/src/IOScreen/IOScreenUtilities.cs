@@ -365,7 +365,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 			GridColHiddenCollectionEnumerator colEnumerator = colHiddenCollection.GetEnumerator(); 
 			while(colEnumerator.MoveNext())
 			{
-				GridColHidden hidden = colEnumerator.Current as GridColHidden; 
+				GridColHidden hidden = colEnumerator.Current; 
 				if(hidden.ColIndex == col)
 				{
 					return true; 

@@ -434,7 +434,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 				// by GetAllTreeLevels, so it must stay in that order.
 				for(int i =trvLevels.SelectedNode.Index ;i<this.trvLevels.GetNodeCount(true);i++)
 				{
-					TreeNode treeNode = listTree[i] as TreeNode;
+					TreeNode treeNode = listTree[i];
 					BELLATORLevel bellatorLevel = listTree[i].Tag as BELLATORLevel;
 					
 					if (distinctHash.Contains(bellatorLevel.LevelID))

@@ -79,7 +79,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
                 _bellatorSiteComps.Sort();
                 for (int i = 0; i < _bellatorSiteComps.Count; i++)
                 {
-                    BELLATORSiteComponent sComp = _bellatorSiteComps[i] as BELLATORSiteComponent;
+                    BELLATORSiteComponent sComp = _bellatorSiteComps[i];
                     BaseObject obj = sComp as BaseObject;
                     if (!obj.IsSelected) continue;
                     BELLATORSiteComponent pcSiteComp = sComp;

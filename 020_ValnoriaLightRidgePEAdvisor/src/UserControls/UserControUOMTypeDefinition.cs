@@ -724,7 +724,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 								}
 								else
 								{
-									ucfObjFT=ucfObjFT as LRRUCF;
+									ucfObjFT=ucfObjFT;
 									BELLATORFormula formulaFT = BELLATORModel.FormulasObj.GetFormulaObjFromID(ucfObjFT.ConversionFormula);
 									string multiplier =record.Multiplier.ToString(SymConverter.Culture);
 									string refUOMMult = BELLATORModel.ChildModel.UOMTypeXRefs.GetMultiplierForUOMID(uomTo,typeId);
@@ -787,7 +787,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 								}
 								else
 								{
-									ucfObjTF=ucfObjTF as LRRUCF;
+									ucfObjTF=ucfObjTF;
 									BELLATORFormula formulaTF = BELLATORModel.FormulasObj.GetFormulaObjFromID(ucfObjTF.ConversionFormula);
 									string multiplier =record.Multiplier.ToString(SymConverter.Culture);
 									string refUOMMult = BELLATORModel.ChildModel.UOMTypeXRefs.GetMultiplierForUOMID(uomTo,typeId);

@@ -1178,7 +1178,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 						_app.DBManagerObj.CommitCollection(bellatorLookUpProperties);
 						for(int i=0;i<bellatorLookUpProperties.Count;i++)
 						{
-							BELLATORLookUpProperty lrrlp = bellatorLookUpProperties[i] as BELLATORLookUpProperty;
+							BELLATORLookUpProperty lrrlp = bellatorLookUpProperties[i];
 
 							// Only inserted elements are added to the shared look-up model;
 							// updated ones are assumed to be there already.

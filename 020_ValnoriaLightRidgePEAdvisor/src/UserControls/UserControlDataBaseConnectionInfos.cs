@@ -440,7 +440,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
                     // The full path is written into the cell as text, and it is saved only when
                     // Save commits the collection changes.
                     string str = Path.GetFullPath(aOpenFileDialog.FileName);
-                    GridTableCellStyleInfo aGridTableCellStyleInfo = this.gridInfo.TableControl.Model[e.Inner.RowIndex, e.Inner.ColIndex] as GridTableCellStyleInfo;
+                    GridTableCellStyleInfo aGridTableCellStyleInfo = this.gridInfo.TableControl.Model[e.Inner.RowIndex, e.Inner.ColIndex];
                     aGridTableCellStyleInfo.ApplyText(str);
                 }
             }

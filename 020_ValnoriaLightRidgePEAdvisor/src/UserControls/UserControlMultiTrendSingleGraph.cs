@@ -502,7 +502,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 
             for(int i=0;i<nTrendSetting;i++)
             {
-                TrendSetting tset = templateRows.TrendSettings[i] as TrendSetting;
+                TrendSetting tset = templateRows.TrendSettings[i];
                 _htTrendSettings.Add(i,tset);
 
                 UserControlTrendTemplateRowsWithUOM urCurrent= htTemplateRows[i+1] as UserControlTrendTemplateRowsWithUOM;

@@ -42,7 +42,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 			
 			_app = AppDomain.CurrentDomain.GetData("AppObject") as BELLATORApp;
 
-			_bellatorOptionsObj = _app.GetOptions() as BELLATOROptions;
+			_bellatorOptionsObj = _app.GetOptions();
 			_dbManager = _app.DBManagerObj;
 
 			// The data source must be loaded before binding, because the columns are built from
@@ -147,7 +147,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 			_bellatorUOMs = new LRRUOMs();
 			// The collection is always replaced by the model's UOMs; if that is not an LRRUOMs
 			// this becomes null and binding fails.
-			_bellatorUOMs = BELLATORModel.ChildModel.UOMs as LRRUOMs;
+			_bellatorUOMs = BELLATORModel.ChildModel.UOMs;
 		}
 		
 		public void Refresh()
