@@ -2319,8 +2319,7 @@ namespace Valnoria.LightRidge.PEAdvisor
         //To Filter the BELLATORAggregateEquipments to only those required by the GroupedGridControl being viewed
         private BELLATORAggregateEquipments FilterAggregateEquipment(bool blnParent, string sAggregateID)
         {
-            BELLATORAggregateEquipments bellatorAggEquips = _bellatorAggregateEquipments.GetAggregateEquipsFromParentAggregateID(sAggregateID);
-            return bellatorAggEquips;
+            return _bellatorAggregateEquipments.GetAggregateEquipsFromParentAggregateID(sAggregateID);
         }
 
        #endregion BELLATORAggregateEquipment

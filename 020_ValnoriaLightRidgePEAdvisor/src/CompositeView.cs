@@ -1311,9 +1311,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 				string strfilter = " WHERE ID = '" + EscapeSqlValue(fileID) + "'";
 				BELLATORSavedViewDatas savedViewDatas = new BELLATORSavedViewDatas();
 				_bellatorApp.DBManagerObj.PopulateCollection(savedViewDatas, strfilter);
-				BELLATORSavedViewData savedViewDataFromFile = savedViewDatas[0];
-
-				return savedViewDataFromFile;
+				return savedViewDatas[0];
 			}
 			catch (Exception ex)
 			{

@@ -1302,8 +1302,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 					if(sourceStrVal == colValue.ToString())
 					{
 						//Found the display name then get the Actual Value for the Lookup Text
-						object iDVal = obj.GetType().GetProperty(valueMember).GetValue(obj,null);
-						return iDVal;
+						return obj.GetType().GetProperty(valueMember).GetValue(obj,null);
 					}
 				}
 			}
@@ -1337,8 +1336,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 					if(colValue != null && id == colValue.ToString())
 					{
 						//Found the actual value then get the Display Name for it
-						object sourceVal = obj.GetType().GetProperty(displayMember).GetValue(obj,null);
-						return sourceVal;
+						return obj.GetType().GetProperty(displayMember).GetValue(obj,null);
 					}
 				}
 			}

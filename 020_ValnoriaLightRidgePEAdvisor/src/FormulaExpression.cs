@@ -488,16 +488,14 @@ namespace Valnoria.LightRidge.PEAdvisor
         {
             if (FormulaObj.IsFormula)
             {
-                string result = Calculate(input, localCopyOfParams, FormulaObj);
-                return result;
+                return Calculate(input, localCopyOfParams, FormulaObj);
             }
             else
             {
                 InbuildFormulas objFormulFun = new InbuildFormulas(paramsArray, dataSource);
                 objFormulFun.ScriptWnd = frmScriptEditor;
                 objFormulFun.EvaluteFunction(input);
-                string scriptValue = frmScriptEditor.ScriptValue;
-                return scriptValue;
+                return frmScriptEditor.ScriptValue;
             }
         }
 

@@ -1407,8 +1407,7 @@ namespace Valnoria.LightRidge.PEAdvisor
         /// <returns></returns>
         private static PropertyTable GetPropertyTableForsymbol(Group symbol)
         {
-            PropertyTable pt = symbol.GetPropertyContainerByName("PT") as PropertyTable;
-            return pt;
+            return symbol.GetPropertyContainerByName("PT") as PropertyTable;
         }
         /// <summary>
         /// Returns the BELLATOR aggregate for a symbol
@@ -1419,8 +1418,7 @@ namespace Valnoria.LightRidge.PEAdvisor
         {
             String aggregateID = GraphicsUtilities.GetSiteItemIdForSymbol(symbol);
             BELLATORAggregates aggregates = BELLATORModel.AggregatesObj;
-            BELLATORAggregate currentAggregate = aggregates.GetAggregateFromID(aggregateID);
-            return currentAggregate;
+            return aggregates.GetAggregateFromID(aggregateID);
         }
 
         /// <summary>

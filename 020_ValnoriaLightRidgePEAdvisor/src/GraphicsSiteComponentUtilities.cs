@@ -1938,8 +1938,7 @@ namespace Valnoria.LightRidge.PEAdvisor
         /// <returns> The property table of the symbol.</returns>
         static PropertyTable GetPropertyTableForsymbol(Group symbol)
         {
-            PropertyTable myProps = symbol.GetPropertyContainerByName("PT") as PropertyTable;
-            return myProps;
+            return symbol.GetPropertyContainerByName("PT") as PropertyTable;
         }
 
         /// <summary>  This method gets the Site Component corresponding to a symbol.</summary>
@@ -1950,8 +1949,7 @@ namespace Valnoria.LightRidge.PEAdvisor
             string mySip = GraphicsUtilities.GetSiteItemIdForSymbol(symbol);
 
             BELLATORSiteComponents sComps = BELLATORModel.SiteComponentsObj;
-            BELLATORSiteComponent currSiteComponent = sComps.GetSiteComponentByID(mySip);
-            return currSiteComponent;
+            return sComps.GetSiteComponentByID(mySip);
         }
 
         /// <summary> This method provides the font, color and size of the label text.</summary>

@@ -46,8 +46,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 				_app.DBManagerObj.PopulateCollection(bellatorData,strWhere);
 				// Indexing an empty result throws; the catch below logs the error and returns
 				// null. Callers must treat null as "no saved view".
-				BELLATORSavedViewData bellatorSavedViewData = bellatorData[0];
-				return bellatorSavedViewData;
+				return bellatorData[0];
 			}
 			catch(Exception ex)
 			{
@@ -516,8 +515,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 
 		private static Valnoria.Lightridge.LRRUI.PropertyTable GetPropertyTableForsymbol(Group symbol)
 		{
-			Valnoria.Lightridge.LRRUI.PropertyTable pTable = symbol.GetPropertyContainerByName("PT") as Valnoria.Lightridge.LRRUI.PropertyTable;
-			return pTable;			
+			return symbol.GetPropertyContainerByName("PT") as Valnoria.Lightridge.LRRUI.PropertyTable;
 		}
 
 		public static void LoadSavedView(string fID, Valnoria.Lightridge.LRRUI.Controls.Canvas canvas)
@@ -893,8 +891,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 			{
 				if (myLabel.ParentID == parentID)
 				{
-					BELLATORLabel UomLabel = GetUOMLabel(myLabel);
-					return UomLabel;
+					return GetUOMLabel(myLabel);
 				}
 			}
 

@@ -440,9 +440,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 
         private int getGridRowCount()
         {
-            int _count = _histDatasValidateFalied.Count;
-
-            return _count;
+            return _histDatasValidateFalied.Count;
         }
 
         /// <summary>

@@ -1172,8 +1172,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 		{
 			try
 			{
-				Form frm = (Form)Activator.CreateInstance(type, parameters);
-				return frm;
+				return (Form)Activator.CreateInstance(type, parameters);
 			}
 			catch (Exception ex)
 			{

@@ -476,8 +476,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 						{
 							// Values are compared as strings against true formatted in
 							// SymConverter.Culture. This matches the check in SetSelectedModes.
-							bool b = cellData.ToString() == true.ToString(SymConverter.Culture);
-							if(b)
+							if(cellData.ToString() == true.ToString(SymConverter.Culture))
 							{
 								// A ReadOnly cell type with a grey background stops a locked
 								// (default) mode from being unticked.

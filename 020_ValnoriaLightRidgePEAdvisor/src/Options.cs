@@ -306,8 +306,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 
 		private TreeNode CreateParentNode(string name)
 		{
-            TreeNode tParentNode=new TreeNode(name);
-			return tParentNode;
+            return new TreeNode(name);
 		}
 
 

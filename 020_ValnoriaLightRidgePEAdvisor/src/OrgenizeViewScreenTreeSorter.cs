@@ -38,16 +38,14 @@ namespace Valnoria.LightRidge.PEAdvisor
 					ListItem yLItem = yItem.Tag as ListItem;
 					if (xtLItem.ListItemType != yLItem.ListItemType)
 					{
-						int flagResult = xtLItem.ListItemType.CompareTo (yLItem.ListItemType);				
-						return flagResult;
+						return xtLItem.ListItemType.CompareTo (yLItem.ListItemType);
 					}
 					else
 						return Compare (x, y, 1);				
 				}
 				else if (flag == 1)
 				{
-					int textSorter = xItem.Text.CompareTo (yItem.Text);
-					return textSorter;
+					return xItem.Text.CompareTo (yItem.Text);
 				}
 				// Should never go here
 				return 0;
@@ -61,8 +59,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 					// The counts are reversed so a node with children sorts first. For example,
 					// with x=3 children and y=0, 0.CompareTo(3) is -1, so x comes first. Two nodes
 					// that both have children are not ordered by count.
-					int flagResult = yNode.Nodes.Count.CompareTo (xNode.Nodes.Count);
-					return flagResult;
+					return yNode.Nodes.Count.CompareTo (xNode.Nodes.Count);
 				}
 				else
 				{
@@ -77,8 +74,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 				ListItem yLItem = yNode.Tag as ListItem;
 				if (xtLItem.ListItemType != yLItem.ListItemType)
 				{
-					int flagResult = xtLItem.ListItemType.CompareTo (yLItem.ListItemType);				
-					return flagResult;
+					return xtLItem.ListItemType.CompareTo (yLItem.ListItemType);
 				}
 				else
 					return Compare (x, y, 2);				
@@ -86,8 +82,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 			else if (flag == 2)
 			{
 				//Finnally sort by text
-				int textSorter = xNode.Text.CompareTo (yNode.Text);
-				return textSorter;
+				return xNode.Text.CompareTo (yNode.Text);
 			}
 			// Should never go here
 			return 0;

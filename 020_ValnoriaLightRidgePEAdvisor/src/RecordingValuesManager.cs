@@ -155,8 +155,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 					//Check for existance of db file
 					if(objDBInfo.DatabaseType == Valnoria.Globals.Enums.DBType.Access)
 					{
-						bool exists1 = File.Exists(objDBInfo.DatabaseFilePath);
-						if(!exists1)
+						if(!File.Exists(objDBInfo.DatabaseFilePath))
 							return false;
 					}
 
@@ -172,8 +171,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 							return false;
 						}
 					}
-					bool exists = this.RecordingValuesDBManagerObj.TestConnection(objDBInfo);
-					return exists;
+					return this.RecordingValuesDBManagerObj.TestConnection(objDBInfo);
 				}
 			}
 			return false;

@@ -27,8 +27,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 				if((treeNodeY.Nodes.Count == 0 && treeNodeX.Nodes.Count != 0) ||
 					(treeNodeX.Nodes.Count == 0 && treeNodeY.Nodes.Count != 0) )
 				{
-					int compareResult = treeNodeY.Nodes.Count.CompareTo(treeNodeX.Nodes.Count);
-					return compareResult;
+					return treeNodeY.Nodes.Count.CompareTo(treeNodeX.Nodes.Count);
 				}
 				else
 				{
@@ -41,8 +40,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 			{
 				// The text comparison uses string.CompareTo, which is culture-sensitive. Both
 				// nodes must be TreeNodes, or the casts give null.
-				int compareResult = treeNodeX.Text.CompareTo(treeNodeY.Text);
-				return compareResult;
+				return treeNodeX.Text.CompareTo(treeNodeY.Text);
 			}
 
 			// Flag values other than 0 and 1 treat the nodes as equal. Only 0 is passed in from

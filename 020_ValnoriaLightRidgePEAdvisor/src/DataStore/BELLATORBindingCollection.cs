@@ -42,8 +42,7 @@ namespace Valnoria.LightRidge.PEAdvisor.DataStore
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			get
 			{
-				ArrayList ali = Dictionary[PropName] as ArrayList;
-				return ali;
+				return Dictionary[PropName] as ArrayList;
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			set

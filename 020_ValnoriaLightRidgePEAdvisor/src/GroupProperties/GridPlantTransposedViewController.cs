@@ -1797,9 +1797,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 
             string siteCompGroupPropID = BELLATORModel.SiteComponentGroupPropertiesObj.GetSiteGroupPropID(groupPropID, lookUpPropIDForQualifier);
 
-            Object propValueObj = BELLATORModel.SiteGroupPropertyQualifierValuesObj.GetQualifierValueObjectForPropertyMode(siteCompGroupPropID, lookUpPropIDForQualifier, qualifierID, modeID);
-            
-            return propValueObj;
+            return BELLATORModel.SiteGroupPropertyQualifierValuesObj.GetQualifierValueObjectForPropertyMode(siteCompGroupPropID, lookUpPropIDForQualifier, qualifierID, modeID);
             
         }
         #endregion GetGroupPropertyValueObject

@@ -1542,9 +1542,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
                 lookUpPropertyID = BELLATORModel.LookUpProperties.GetLkUpPropByMaterialIDAndPropType(headerLookUpMaterialID, siteCompPropType).LookUpPropertiesID;
             }
             string siteCompGroupPropID = BELLATORModel.SiteComponentGroupPropertiesObj.GetSiteGroupPropID(siteCompPropID, lookUpPropertyID);
-            object siteGroupPropObj = BELLATORModel.SiteGroupPropertyQualifierValuesObj.GetQualifierValueObjectForPropertyMode(siteCompGroupPropID, lookUpPropertyID, headerQualifierID, headerModeID);
-
-            return siteGroupPropObj;
+            return BELLATORModel.SiteGroupPropertyQualifierValuesObj.GetQualifierValueObjectForPropertyMode(siteCompGroupPropID, lookUpPropertyID, headerQualifierID, headerModeID);
         }
 
         private bool changePropertyValue(GridControl gridControl, GridGroupPropertiesManager gridControlManager, int iRow, int iCol)

@@ -1709,8 +1709,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 
 			if (iRow >= DATA_ROW_START && iCol >= DATA_COL_START)
             {
-                bool bResult = changePropertyValue(gridControlInstance, gridManager, iRow, iCol);
-				if (!bResult)
+				if (!changePropertyValue(gridControlInstance, gridManager, iRow, iCol))
                 {
                     gridControlInstance.CurrentCell.ResetCurrentCellWithoutDeactivate();
                     gridControlInstance.CurrentCell.Refresh();

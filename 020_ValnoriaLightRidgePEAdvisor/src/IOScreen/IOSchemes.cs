@@ -124,8 +124,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 		/// </summary>
 		public static Color GetModeTextColor(String modeID)
 		{
-			Color foreColor = IOSchemes.MODE_TEXT_COLOR ;
-			return foreColor ;
+			return IOSchemes.MODE_TEXT_COLOR;
 		}
 	}
 }

@@ -1828,9 +1828,7 @@ namespace Valnoria.LightRidge.PEAdvisor.ScreenManagement
                     pID = searchGrpLevel.LevelID;
                     break;
             }
-            BELLATORSearchGroupLevel grpLevel = _bellatorSearchGroupLevels.GetLevelFromID(pID);
-
-            return grpLevel;
+            return _bellatorSearchGroupLevels.GetLevelFromID(pID);
         }
 
         /// <summary>

@@ -183,8 +183,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 			{
 				if(_userControlHashMap.ContainsKey(id))
 				{
-					System.Windows.Forms.UserControl retControl=_userControlHashMap[id] as System.Windows.Forms.UserControl;
-					return retControl;
+					return _userControlHashMap[id] as System.Windows.Forms.UserControl;
 				}
 			}
 			return null;

@@ -694,8 +694,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 					{
 						// Compares the cell text with true formatted in the grid's culture, so the
 						// check holds whatever the display culture is.
-						bool chk = val.ToString() == true.ToString(SymConverter.Culture );
-						if( chk )
+						if( val.ToString() == true.ToString(SymConverter.Culture ))
 						{
 							e.Inner.Style.ReadOnly = true;
 							e.Inner.Style.BackColor = Color.LightGray;
