@@ -203,7 +203,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 							// 
 							// window opened recently
 							//
-							int i1 = 0;
+							int newIndex = 0;
 
 							BELLATORApplicationSettings newAppSettings = new BELLATORApplicationSettings();
 							// The new settings object starts empty, so the canvas lists, active
@@ -217,8 +217,8 @@ namespace Valnoria.LightRidge.PEAdvisor
 
 							if (_appSettings.openedWindows != null)
 							{
-								i1 = _appSettings.openedWindows.Length;
-								newAppSettings.openedWindows = new OpenedWindow[i1 + 1];
+								newIndex = _appSettings.openedWindows.Length;
+								newAppSettings.openedWindows = new OpenedWindow[newIndex + 1];
 								_appSettings.openedWindows.CopyTo(newAppSettings.openedWindows, 0);
 							}
 							else
@@ -226,17 +226,17 @@ namespace Valnoria.LightRidge.PEAdvisor
 								newAppSettings.openedWindows = new OpenedWindow[1];
 							}
 
-							newAppSettings.openedWindows[i1] = new OpenedWindow();
-							newAppSettings.openedWindows[i1].WindowType = windowType;
-							newAppSettings.openedWindows[i1].WindowID = windowID;
-                            newAppSettings.openedWindows[i1].Width = frm.Width;
-							newAppSettings.openedWindows[i1].Height = frm.Height;
-							newAppSettings.openedWindows[i1].LocationX = frm.Location.X;
-							newAppSettings.openedWindows[i1].LocationY = frm.Location.Y;
-							newAppSettings.openedWindows[i1].WindowState = frm.WindowState;
+							newAppSettings.openedWindows[newIndex] = new OpenedWindow();
+							newAppSettings.openedWindows[newIndex].WindowType = windowType;
+							newAppSettings.openedWindows[newIndex].WindowID = windowID;
+                            newAppSettings.openedWindows[newIndex].Width = frm.Width;
+							newAppSettings.openedWindows[newIndex].Height = frm.Height;
+							newAppSettings.openedWindows[newIndex].LocationX = frm.Location.X;
+							newAppSettings.openedWindows[newIndex].LocationY = frm.Location.Y;
+							newAppSettings.openedWindows[newIndex].WindowState = frm.WindowState;
 							// Index is 1-based stacking order among the recorded windows. 0 is
 							// reserved for "not open", which the load loop skips.
-							newAppSettings.openedWindows[i1].Index = list.Count + 1;
+							newAppSettings.openedWindows[newIndex].Index = list.Count + 1;
 
 							list.Add(windowID);
 

@@ -150,13 +150,13 @@ namespace Valnoria.LightRidge.PEAdvisor
                     BELLATORRollUpType rollupType = BELLATORModel.RollUpTypes.GetRollUpTypeByID(value.RollUpTypeID);
                     if (rollupType != null)
                     {
-                        BELLATORRollUpValue value2 = null;
+                        BELLATORRollUpValue rateValue = null;
                         double valueCost = 0.0;
                         if (rollupType.RollUpType == "FuelCost")
                         {
                             BELLATORRollUpType rollupTypeRate = BELLATORModel.RollUpTypes.GetRollUpTypeByName("FuelRate");
-                            value2 = BELLATORModel.RollUpValues.GetRollUpValueObjByLevelAndRollUpTypeAndMode(value.LevelID, rollupTypeRate.ID, value.ModeID);
-                            if (value2.RollUpValue != null && value2.RollUpValue != "")
+                            rateValue = BELLATORModel.RollUpValues.GetRollUpValueObjByLevelAndRollUpTypeAndMode(value.LevelID, rollupTypeRate.ID, value.ModeID);
+                            if (rateValue.RollUpValue != null && rateValue.RollUpValue != "")
                             {
                                 //detemine the fule effective site property for the level
                                 BELLATOREffectivePrice effectivePirce = BELLATORModel.EffectivePrices.GetEffectivePriceObjForLevel(value.LevelID);
@@ -172,7 +172,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                                             if (propValue != null)
                                             {
 
-                                                valueCost = Convert.ToDouble(value2.RollUpValue) * Convert.ToDouble(propValue.PropertyValue);
+                                                valueCost = Convert.ToDouble(rateValue.RollUpValue) * Convert.ToDouble(propValue.PropertyValue);
                                                 value.RollUpValue = valueCost.ToString();
                                             }
                                         }
@@ -183,8 +183,8 @@ namespace Valnoria.LightRidge.PEAdvisor
                         else if (rollupType.RollUpType == "SteamCost")
                         {
                             BELLATORRollUpType rollupTypeRate = BELLATORModel.RollUpTypes.GetRollUpTypeByName("SteamRate");
-                            value2 = BELLATORModel.RollUpValues.GetRollUpValueObjByLevelAndRollUpTypeAndMode(value.LevelID, rollupTypeRate.ID, value.ModeID);
-                            if (value2.RollUpValue != null && value2.RollUpValue != "")
+                            rateValue = BELLATORModel.RollUpValues.GetRollUpValueObjByLevelAndRollUpTypeAndMode(value.LevelID, rollupTypeRate.ID, value.ModeID);
+                            if (rateValue.RollUpValue != null && rateValue.RollUpValue != "")
                             {
                                 BELLATOREffectivePrice effectivePirce = BELLATORModel.EffectivePrices.GetEffectivePriceObjForLevel(value.LevelID);
                                 if (effectivePirce != null)
@@ -199,7 +199,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                                             if (propValue != null)
                                             {
 
-                                                valueCost = Convert.ToDouble(value2.RollUpValue) * Convert.ToDouble(propValue.PropertyValue);
+                                                valueCost = Convert.ToDouble(rateValue.RollUpValue) * Convert.ToDouble(propValue.PropertyValue);
                                                 value.RollUpValue = valueCost.ToString();
                                             }
                                         }
@@ -211,8 +211,8 @@ namespace Valnoria.LightRidge.PEAdvisor
                         else if (rollupType.RollUpType == "PowereCost")
                         {
                             BELLATORRollUpType rollupTypeRate = BELLATORModel.RollUpTypes.GetRollUpTypeByName("PowerRate");
-                            value2 = BELLATORModel.RollUpValues.GetRollUpValueObjByLevelAndRollUpTypeAndMode(value.LevelID, rollupTypeRate.ID, value.ModeID);
-                            if (value2.RollUpValue != null && value2.RollUpValue != "")
+                            rateValue = BELLATORModel.RollUpValues.GetRollUpValueObjByLevelAndRollUpTypeAndMode(value.LevelID, rollupTypeRate.ID, value.ModeID);
+                            if (rateValue.RollUpValue != null && rateValue.RollUpValue != "")
                             {
                                 BELLATOREffectivePrice effectivePirce = BELLATORModel.EffectivePrices.GetEffectivePriceObjForLevel(value.LevelID);
                                 if (effectivePirce != null)
@@ -227,7 +227,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                                             if (propValue != null)
                                             {
 
-                                                valueCost = Convert.ToDouble(value2.RollUpValue) * Convert.ToDouble(propValue.PropertyValue);
+                                                valueCost = Convert.ToDouble(rateValue.RollUpValue) * Convert.ToDouble(propValue.PropertyValue);
                                                 value.RollUpValue = valueCost.ToString();
                                             }
                                         }
@@ -239,8 +239,8 @@ namespace Valnoria.LightRidge.PEAdvisor
                         else if (rollupType.RollUpType == "FuelConsumptionIndex")
                         {
                             BELLATORRollUpType rollupTypeRate = BELLATORModel.RollUpTypes.GetRollUpTypeByName("FuelRate");
-                            value2 = BELLATORModel.RollUpValues.GetRollUpValueObjByLevelAndRollUpTypeAndMode(value.LevelID, rollupTypeRate.ID, value.ModeID);
-                            if (value2.RollUpValue != null && value2.RollUpValue != "")
+                            rateValue = BELLATORModel.RollUpValues.GetRollUpValueObjByLevelAndRollUpTypeAndMode(value.LevelID, rollupTypeRate.ID, value.ModeID);
+                            if (rateValue.RollUpValue != null && rateValue.RollUpValue != "")
                             {
                                 BELLATOREffectivePrice effectivePirce = BELLATORModel.EffectivePrices.GetEffectivePriceObjForLevel(value.LevelID);
                                 if (effectivePirce != null)
@@ -255,7 +255,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                                             if (propValue != null)
                                             {
 
-                                                valueCost = Convert.ToDouble(value2.RollUpValue) / Convert.ToDouble(propValue.PropertyValue);
+                                                valueCost = Convert.ToDouble(rateValue.RollUpValue) / Convert.ToDouble(propValue.PropertyValue);
                                                 value.RollUpValue = valueCost.ToString();
                                             }
                                         }
@@ -267,8 +267,8 @@ namespace Valnoria.LightRidge.PEAdvisor
                         else if (rollupType.RollUpType == "SteamConsumptionIndex")
                         {
                             BELLATORRollUpType rollupTypeRate = BELLATORModel.RollUpTypes.GetRollUpTypeByName("SteamRate");
-                            value2 = BELLATORModel.RollUpValues.GetRollUpValueObjByLevelAndRollUpTypeAndMode(value.LevelID, rollupTypeRate.ID, value.ModeID);
-                            if (value2.RollUpValue != null && value2.RollUpValue != "")
+                            rateValue = BELLATORModel.RollUpValues.GetRollUpValueObjByLevelAndRollUpTypeAndMode(value.LevelID, rollupTypeRate.ID, value.ModeID);
+                            if (rateValue.RollUpValue != null && rateValue.RollUpValue != "")
                             {
                                 BELLATOREffectivePrice effectivePirce = BELLATORModel.EffectivePrices.GetEffectivePriceObjForLevel(value.LevelID);
                                 if (effectivePirce != null)
@@ -283,7 +283,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                                             if (propValue != null)
                                             {
 
-                                                valueCost = Convert.ToDouble(value2.RollUpValue) / Convert.ToDouble(propValue.PropertyValue);
+                                                valueCost = Convert.ToDouble(rateValue.RollUpValue) / Convert.ToDouble(propValue.PropertyValue);
                                                 value.RollUpValue = valueCost.ToString();
                                             }
                                         }
@@ -296,8 +296,8 @@ namespace Valnoria.LightRidge.PEAdvisor
                         else if (rollupType.RollUpType == "PowerConsumptionIndex")
                         {
                             BELLATORRollUpType rollupTypeRate = BELLATORModel.RollUpTypes.GetRollUpTypeByName("PowerRate");
-                            value2 = BELLATORModel.RollUpValues.GetRollUpValueObjByLevelAndRollUpTypeAndMode(value.LevelID, rollupTypeRate.ID, value.ModeID);
-                            if (value2.RollUpValue != null && value2.RollUpValue != "")
+                            rateValue = BELLATORModel.RollUpValues.GetRollUpValueObjByLevelAndRollUpTypeAndMode(value.LevelID, rollupTypeRate.ID, value.ModeID);
+                            if (rateValue.RollUpValue != null && rateValue.RollUpValue != "")
                             {
                                 BELLATOREffectivePrice effectivePirce = BELLATORModel.EffectivePrices.GetEffectivePriceObjForLevel(value.LevelID);
                                 if (effectivePirce != null)
@@ -312,7 +312,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                                             if (propValue != null)
                                             {
 
-                                                valueCost = Convert.ToDouble(value2.RollUpValue) / Convert.ToDouble(propValue.PropertyValue);
+                                                valueCost = Convert.ToDouble(rateValue.RollUpValue) / Convert.ToDouble(propValue.PropertyValue);
                                                 value.RollUpValue = valueCost.ToString();
                                             }
                                         }

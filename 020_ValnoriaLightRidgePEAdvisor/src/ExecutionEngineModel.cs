@@ -161,13 +161,13 @@ namespace Valnoria.LightRidge.PEAdvisor
 				{
 					if(gridExecutionEngineModel.TableModel[e.Inner.RowIndex,e.Inner.ColIndex].CellType == "CheckBox")
 					{
-						object obj1 = gridExecutionEngineModel.TableModel[e.Inner.RowIndex,e.Inner.ColIndex].CellValue;
-						if(obj1 != null)
+						object cellValue = gridExecutionEngineModel.TableModel[e.Inner.RowIndex,e.Inner.ColIndex].CellValue;
+						if(cellValue != null)
 						{
 							// The stored value is compared as text against "True" formatted with
 							// the culture of SymConverter, so checkbox values must be written with
 							// that same culture to match.
-							bool result = (obj1.ToString() == true.ToString(SymConverter.Culture));
+							bool result = (cellValue.ToString() == true.ToString(SymConverter.Culture));
 							if(result)
 							{
 								// A checked yes/no cell is painted green and an unchecked one

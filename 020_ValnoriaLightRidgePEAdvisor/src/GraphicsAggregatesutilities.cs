@@ -422,27 +422,27 @@ namespace Valnoria.LightRidge.PEAdvisor
             Graphics g = objControl.CreateGraphics();
             attrLabel.Text = value;
             attrLabel.Visible = true;
-            SizeF tmp1 = g.MeasureString(value, objControl.Font);
+            SizeF valueSize = g.MeasureString(value, objControl.Font);
             // The measured widths are padded and capped at 150. For example, an attribute 60 wide
             // becomes 75 and a mode name 60 wide becomes 65. The label's height is taken from its
             // OffsetY.
-            if (tmp1.Width > 150)
+            if (valueSize.Width > 150)
             {
                 attrLabel.Size = new SizeF(150,attrLabel.OffsetY);
             }
             else
             {
-                attrLabel.Size = new SizeF(tmp1.Width + 15, attrLabel.OffsetY);
+                attrLabel.Size = new SizeF(valueSize.Width + 15, attrLabel.OffsetY);
             }
 
-            SizeF tmp2 = g.MeasureString(modeName, objControl.Font);
-            if (tmp2.Width > 150)
+            SizeF modeSize = g.MeasureString(modeName, objControl.Font);
+            if (modeSize.Width > 150)
             {
                 modeLabel.Size = new SizeF(150, modeLabel.OffsetY);
             }
             else
             {
-                modeLabel.Size = new SizeF(tmp2.Width + 5, modeLabel.OffsetY);
+                modeLabel.Size = new SizeF(modeSize.Width + 5, modeLabel.OffsetY);
             }                
             modeLabel.Text = modeName;
             modeLabel.Visible = true;
@@ -450,14 +450,14 @@ namespace Valnoria.LightRidge.PEAdvisor
             uomLabel.Tag = bellatorUOMType;
             uomLabel.Visible = true;
             uomName = GraphicsUtilities.GetUomName(localeBasedUOM);
-            SizeF tmp3 = g.MeasureString(uomName, objControl.Font);
-            if (tmp3.Width > 150)
+            SizeF uomSize = g.MeasureString(uomName, objControl.Font);
+            if (uomSize.Width > 150)
             {
                 uomLabel.Size = new SizeF(150, uomLabel.OffsetY);
             }
             else
             {
-                uomLabel.Size = new SizeF(tmp3.Width + 5, uomLabel.OffsetY);
+                uomLabel.Size = new SizeF(uomSize.Width + 5, uomLabel.OffsetY);
             }
             uomLabel.Text = uomName;
             uomLabel.Name = "UOM(" + uomName + ")-" + attribute;

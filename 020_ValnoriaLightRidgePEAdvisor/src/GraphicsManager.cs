@@ -463,7 +463,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                     string UOM = propertyValue.GetUOMID();
                     BELLATORMode mode = BELLATORModel.Modes.GetModeByID(propertyValue.GetModeID());
 
-                    string value1 = propertyValue.GetPropertyValue();
+                    string displayValue = propertyValue.GetPropertyValue();
                     BELLATORSiteComponentProperty sitecompObj = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromID(propertyValue.SiteComponentPropertyID);
                     string UOMTypeID = sitecompObj.UOMTypeID;
                     BELLATORMeasurementSystemDefinitions measureObj=(BELLATORMeasurementSystemDefinitions)_app.BELLATORDataStoreObj.GetDataStoreObject(typeof(BELLATORMeasurementSystemDefinitions));
@@ -473,16 +473,16 @@ namespace Valnoria.LightRidge.PEAdvisor
                     // value is kept.
                     if (uomStr != null && uomStr.Trim() != "" && uomStr != UOM)
                     {
-                        value1 = propertyValue.GetPropertyValueForUOM(UOM, uomStr, value1);
+                        displayValue = propertyValue.GetPropertyValueForUOM(UOM, uomStr, displayValue);
                     }
                     string dt = propertyValue.GetDataType();
                     // A null or blank data type means numeric, so the value gets the app's number
                     // format.
                     if (dt == null || dt.Trim() == "")
                     {
-                        value1 = GridUtilities.Utilities.FormatNumber(value1, _app);
+                        displayValue = GridUtilities.Utilities.FormatNumber(displayValue, _app);
                     }
-                    objControl.GetType().GetProperty("TargetValue").SetValue(objControl, value1, null);
+                    objControl.GetType().GetProperty("TargetValue").SetValue(objControl, displayValue, null);
                 }
             }
             catch

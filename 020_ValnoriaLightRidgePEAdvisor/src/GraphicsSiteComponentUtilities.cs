@@ -975,9 +975,9 @@ namespace Valnoria.LightRidge.PEAdvisor
                             // This removes entries from SymbolsCollection while iterating
                             // SymbolObjectBinding, and collects the keys to remove afterwards;
                             // removing them inside the foreach would break the enumeration.
-                            foreach (DictionaryEntry item10 in labCon.SymbolObjectBinding)
+                            foreach (DictionaryEntry bindingEntry in labCon.SymbolObjectBinding)
                             {
-                                LabelLookup sh = item10.Key as LabelLookup;
+                                LabelLookup sh = bindingEntry.Key as LabelLookup;
                                 if (sh.SymbolID == mySymbol.GetPropertyContainerByName("ID").ToString()
                                     && sh.PropertyName == myProp.GetName() + "(" + mode.ModeName + ")")
                                 {

@@ -619,9 +619,9 @@ namespace Valnoria.LightRidge.PEAdvisor
                             {
                                 for (int m = 1; m <= 1; m++)
                                 {
-                                    string s = gridUser.TableModel[j, k].Text;
-                                    string s1 = gridHistTag.TableModel[l, m].Text;
-                                    if (s != "" && s1 != "")
+                                    string userCell = gridUser.TableModel[j, k].Text;
+                                    string tagCell = gridHistTag.TableModel[l, m].Text;
+                                    if (userCell != "" && tagCell != "")
                                     {
                                         BELLATORHistTagUserPermission _bellatorHistTagUserPermissionss = new BELLATORHistTagUserPermission();
                                         // Grid rows are offset by 3 from record indexes here: the

@@ -21,7 +21,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 		{
 			 return Compare (x, y, 0);
 		}
-		private int Compare (object x, object y, int flag)
+		private int Compare (object x, object y, int sortKey)
 		{
 			TreeNode xNode = x as TreeNode;
 			TreeNode yNode = y as TreeNode;
@@ -31,7 +31,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 				BarItem xItem = x as BarItem;
 				BarItem yItem = y as BarItem;
 				// For BarItems the order is ListItemType first, then Text.
-				if (flag == 0)
+				if (sortKey == 0)
 				{
 					//First sort by ListItem type
 					ListItem xtLItem = xItem.Tag as ListItem;
@@ -43,7 +43,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 					else
 						return Compare (x, y, 1);				
 				}
-				else if (flag == 1)
+				else if (sortKey == 1)
 				{
 					return xItem.Text.CompareTo (yItem.Text);
 				}
@@ -51,7 +51,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 				return 0;
 			}
 			// For tree nodes the order is child count, then ListItemType, then Text.
-			if (flag == 0)
+			if (sortKey == 0)
 			{
 				//Screen group with out any screen is to be displayed at the end
 				if ( (yNode.Nodes.Count == 0 && xNode.Nodes.Count != 0) || (xNode.Nodes.Count == 0 && yNode.Nodes.Count != 0))
@@ -67,7 +67,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 				}
 				
 			}
-			else if (flag == 1)
+			else if (sortKey == 1)
 			{
 				//Sort by list item type
 				ListItem xtLItem = xNode.Tag as ListItem;
@@ -79,7 +79,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 				else
 					return Compare (x, y, 2);				
 			}
-			else if (flag == 2)
+			else if (sortKey == 2)
 			{
 				//Finnally sort by text
 				return xNode.Text.CompareTo (yNode.Text);

@@ -693,38 +693,38 @@ namespace Valnoria.LightRidge.PEAdvisor
 
 		private void btnDelete_Click(object sender, System.EventArgs e)
 		{
-			int num1;
-			int num2;
+			int firstRecord;
+			int lastRecord;
 			bool isDefault = false;
 			// Deletion works on the single selected range only. A multi-range selection, or no
 			// active current cell, does nothing.
 			if (gridFormulaOverrides.TableControl.CurrentCell.IsActive)
 			{
-				GridRangeInfoList list1 = this.gridFormulaOverrides.TableControl.Model.SelectedRanges;
-				if (list1.Count == 1)
+				GridRangeInfoList selectedRanges = this.gridFormulaOverrides.TableControl.Model.SelectedRanges;
+				if (selectedRanges.Count == 1)
 				{
-					GridRangeInfo info1 = list1.ActiveRange;
-					int num3 = info1.Height;
+					GridRangeInfo range = selectedRanges.ActiveRange;
+					int rowCount = range.Height;
 					if (this.gridFormulaOverrides.TopLevelGroupOptions.ShowFilterBar)
 					{
 						// Converts grid row numbers to indexes into Table.Records by subtracting
 						// the rows above the records. When the filter bar is shown it takes one
 						// more row, so the offset is one larger.
-						num1 = (info1.Top - 4);
-						num2 = (info1.Bottom - 4);
+						firstRecord = (range.Top - 4);
+						lastRecord = (range.Bottom - 4);
 					}
 					else
 					{
-						num1 = (info1.Top - 3);
-						num2 = (info1.Bottom - 3);
+						firstRecord = (range.Top - 3);
+						lastRecord = (range.Bottom - 3);
 					}
-					int num5;
-					// Walks from the bottom of the range (num2) upward, so each removal leaves the
+					int rowsLeft;
+					// Walks from the bottom of the range (lastRecord) upward, so each removal leaves the
 					// indexes of the rows still to be visited unchanged.
-					for (num5 = num3; num5 > 0; num5--)
+					for (rowsLeft = rowCount; rowsLeft > 0; rowsLeft--)
 					{
-						object data1 = this.gridFormulaOverrides.TableModel.Table.Records[num1 + num5 - 1].GetData();
-						BELLATORFormulaOverride record = data1 as BELLATORFormulaOverride;
+						object recordData = this.gridFormulaOverrides.TableModel.Table.Records[firstRecord + rowsLeft - 1].GetData();
+						BELLATORFormulaOverride record = recordData as BELLATORFormulaOverride;
 						// The default formula can never be deleted. One default row in the range
 						// blocks the whole deletion.
 						if (record.IsDefault)
@@ -739,16 +739,16 @@ namespace Valnoria.LightRidge.PEAdvisor
 						DialogResult resutl = BELLATORMessagBox.ShowMessage("SID_DELETE_RECORD", "SID_LABEL", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 						if (resutl == DialogResult.Yes)
 						{
-							for (num5 = num3; num5 > 0; num5--)
+							for (rowsLeft = rowCount; rowsLeft > 0; rowsLeft--)
 							{
 								// A row that fails to resolve or remove is skipped silently and
 								// the loop goes on with the rest.
 								try
 								{
-									object data1 = this.gridFormulaOverrides.TableModel.Table.Records[num2].GetData();
-									this._bellatorFormulaOverrides.Remove(data1);
-									BELLATORModel.FormulaOverridesObj.Remove(data1);
-									num2--;
+									object recordData = this.gridFormulaOverrides.TableModel.Table.Records[lastRecord].GetData();
+									this._bellatorFormulaOverrides.Remove(recordData);
+									BELLATORModel.FormulaOverridesObj.Remove(recordData);
+									lastRecord--;
 								}
 								catch
 								{
@@ -756,7 +756,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 							}
 							// Clearing the selection stops a second click from reusing the stale
 							// range after the rows have shifted.
-							list1.Clear();
+							selectedRanges.Clear();
 						}
 						else
 						{

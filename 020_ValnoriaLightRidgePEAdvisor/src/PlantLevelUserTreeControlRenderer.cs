@@ -240,9 +240,9 @@ namespace Valnoria.LightRidge.PEAdvisor
 						// A link naming an ID missing from levels gives null here, and the build
 						// fails.
 						BELLATORLevel l = levelHash[link.ChildID] as BELLATORLevel;
-						TreeNode tmp1 = new TreeNode(l.Name);
-						tmp1.Tag = l;
-						tmpNode.Nodes.Add(tmp1);
+						TreeNode childNode = new TreeNode(l.Name);
+						childNode.Tag = l;
+						tmpNode.Nodes.Add(childNode);
 					}
 					else
 					{

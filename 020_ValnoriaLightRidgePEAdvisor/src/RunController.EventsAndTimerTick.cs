@@ -438,17 +438,17 @@ namespace Valnoria.LightRidge.PEAdvisor
 			// SmartDataFilter returns at least three strings: [0] is the data quality, [1] is the
 			// filtered value and [2] is the meter on/off flag. Everything below indexes into this
 			// array, so its order must not change.
-			string[] result1 = HistorianUtilities.SmartDataFilter("C", histPoint.StartTime, histPoint.EndTime,histData);
+			string[] filterResult = HistorianUtilities.SmartDataFilter("C", histPoint.StartTime, histPoint.EndTime,histData);
 			if (histData != null) 
 			{
-				histData.LastValidAverageValue = result1[1];
-				histData.ActiveFilterReturnValue = result1[1];
-				histData.MeterOnOffStatusFlag = result1[2];
-				histData.DataQuality = result1[0];
-				string valueToBeSaved = result1[1];
+				histData.LastValidAverageValue = filterResult[1];
+				histData.ActiveFilterReturnValue = filterResult[1];
+				histData.MeterOnOffStatusFlag = filterResult[2];
+				histData.DataQuality = filterResult[0];
+				string valueToBeSaved = filterResult[1];
 				// A meter flag of "0" means the meter is off. The off-condition substitute value,
 				// calibrated, replaces the filtered reading. "S" and "D" types skip calibration,
-				// so they keep the raw filtered value from result1[1].
+				// so they keep the raw filtered value from filterResult[1].
 				if (histData.MeterOnOffStatusFlag != "0") 
 				{
 					if (histData.MeasType != "S" && histData.MeasType != "D") 
@@ -637,19 +637,19 @@ namespace Valnoria.LightRidge.PEAdvisor
 											BELLATORHistTagSourceInfo info = BELLATORModel.ChildModel.TagSourceInfos.GetSourceInfoByID(onlineAdaptorConnection.SourceType);
 											// Readings from this adaptor assembly take the
 											// calibrated value. All other sources take the raw
-											// filtered value from result1[1].
+											// filtered value from filterResult[1].
 											if(info.AssemblyName == "Valnoria.LightRidge.SiteDataAdaptor.dll")
 											{
 												histData.InterfaceValue = valueToBeSaved;
 											}
 											else
 											{
-												histData.InterfaceValue = result1[1];
+												histData.InterfaceValue = filterResult[1];
 											}
 										}
 										else
 										{
-											histData.InterfaceValue = result1[1];
+											histData.InterfaceValue = filterResult[1];
 										}
 										
 									}
@@ -666,12 +666,12 @@ namespace Valnoria.LightRidge.PEAdvisor
 										}
 										else
 										{
-											histData.InterfaceValue = result1[1];
+											histData.InterfaceValue = filterResult[1];
 										}
 									}
 									else
 									{
-										histData.InterfaceValue = result1[1];
+										histData.InterfaceValue = filterResult[1];
 									}
 								}
 							}
@@ -694,10 +694,10 @@ namespace Valnoria.LightRidge.PEAdvisor
 										} 
 										else 
 										{
-											// flag2 stays true unless a usable conversion formula
+											// useUnitConversion stays true unless a usable conversion formula
 											// ran. In that case the code falls back to UCF unit
 											// conversion from HistUnits to ModelUOM.
-											bool flag2 = true;
+											bool useUnitConversion = true;
 											if (histData.ConversionFormulaID != null && histData.ConversionFormulaID != "") 
 											{
 												BELLATORFormula formulaObj = BELLATORModel.FormulasObj.GetFormulaObjFromID(histData.ConversionFormulaID);
@@ -708,13 +708,13 @@ namespace Valnoria.LightRidge.PEAdvisor
 														if(formulaObj.Params != null) 
 														{
 															histData.InterfaceValue = UOMConversionUtility.CalculateHistorianConversionFormula(formulaObj.Params, formulaObj.Expression,formulaObj);
-															flag2 = false;
+															useUnitConversion = false;
 														}
 													}
 												}
 												
 											}
-											if (flag2) 
+											if (useUnitConversion) 
 											{			
 												histData.ErrorStatus = "";
 												bool ucfExists = false;
@@ -742,17 +742,17 @@ namespace Valnoria.LightRidge.PEAdvisor
 												}
 												else
 												{
-													histData.InterfaceValue = result1[1];
+													histData.InterfaceValue = filterResult[1];
 												}
 											}
 											else
 											{
-												histData.InterfaceValue = result1[1];
+												histData.InterfaceValue = filterResult[1];
 											}
 										}
 										else
 										{
-											histData.InterfaceValue = result1[1];
+											histData.InterfaceValue = filterResult[1];
 										}
 										if (histData.ConversionFormulaID != null && histData.ConversionFormulaID != "") 
 										{

@@ -32,7 +32,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 				List<String> scriptingParams = new List<string>();
 				List<object> scriptingData = new List<object>();
                 // Ensures at most one "RESULT" slot is appended by the target-type block below.
-                bool flag = true;
+                bool resultPending = true;
 				foreach (BELLATORFormulaParam param in bellatorFormulaParams)
 				{
                     #region BELLATORSiteComponentPropertyValue
@@ -155,7 +155,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 					{
 						BELLATORAggregatePropertyValue bellatorAggregatePropertyValue = BELLATORModel.AggregatePropertyValuesObj.FindAggregatePropertyValueByID(bellatorFormula.SourceObjectID);
 
-						if (bellatorAggregatePropertyValue != null && flag)
+						if (bellatorAggregatePropertyValue != null && resultPending)
 						{
 							scriptingParams.Add("RESULT");
 							// This reuses the transfer object built for the last property
@@ -163,7 +163,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 							// RESULT.
 							propertyValueScript.PropertyValue = bellatorAggregatePropertyValue.PropertyValue;
 							scriptingData.Add(propertyValueScript);
-                            flag = false;
+                            resultPending = false;
                         }
 					}
                     #endregion
@@ -173,12 +173,12 @@ namespace Valnoria.LightRidge.PEAdvisor
 					{
 						BELLATORSiteComponentPropertyValue bellatorSiteComponentPropertyValue = BELLATORModel.PropertyValuesObj.FindBySiteComponentPropID(bellatorFormula.SourceObjectID);
 
-						if (bellatorSiteComponentPropertyValue != null && flag)
+						if (bellatorSiteComponentPropertyValue != null && resultPending)
 						{
 							scriptingParams.Add("RESULT");
 							propertyValueScript.PropertyValue = bellatorSiteComponentPropertyValue.PropertyValue;
 							scriptingData.Add(propertyValueScript);
-                            flag = false;
+                            resultPending = false;
                         }
 					}
                     #endregion
@@ -188,12 +188,12 @@ namespace Valnoria.LightRidge.PEAdvisor
 					{
 						BELLATORHistData bellatorHistData = BELLATORModel.HistDatas.GetHistDataFromHistTagUID(bellatorFormula.SourceObjectID);
 						
-						if (bellatorHistData != null && flag)
+						if (bellatorHistData != null && resultPending)
 						{
 							scriptingParams.Add("RESULT");
 							histDataScript.InterfaceValue = bellatorHistData.InterfaceValue;
 							scriptingData.Add(histDataScript);
-                            flag = false;
+                            resultPending = false;
                         }
 					}
                     #endregion
@@ -203,12 +203,12 @@ namespace Valnoria.LightRidge.PEAdvisor
 					{
 						BELLATORAggregateGroupedPropertyValue bellatorAggregateGroupedPropertyValue = BELLATORModel.AggregateGroupedPropertyValuesObj.GetAggregateGroupedPropertyValueFromID(bellatorFormula.SourceObjectID);
 
-						if (bellatorAggregateGroupedPropertyValue != null && flag)
+						if (bellatorAggregateGroupedPropertyValue != null && resultPending)
 						{
 							scriptingParams.Add("RESULT");
 							propertyValueScript.PropertyValue = bellatorAggregateGroupedPropertyValue.PropertyValue;
 							scriptingData.Add(propertyValueScript);
-                            flag = false;
+                            resultPending = false;
                         }
 					}
                     #endregion
@@ -218,12 +218,12 @@ namespace Valnoria.LightRidge.PEAdvisor
 					{
 						BELLATORSiteGroupPropertyQualifierValue bellatorAggregateGroupedPropertyValue = BELLATORModel.SiteGroupPropertyQualifierValuesObj.GetSiteCompGroupPropFracValFromID(bellatorFormula.SourceObjectID);
 
-						if (bellatorAggregateGroupedPropertyValue != null && flag)
+						if (bellatorAggregateGroupedPropertyValue != null && resultPending)
 						{
 							scriptingParams.Add("RESULT");
 							propertyValueScript.PropertyValue = bellatorAggregateGroupedPropertyValue.PropertyValue;
 							scriptingData.Add(propertyValueScript);
-                            flag = false;
+                            resultPending = false;
                         }
 					}
                     #endregion
@@ -288,14 +288,14 @@ namespace Valnoria.LightRidge.PEAdvisor
 					histDataScript = scriptReturn as BELLATORHistDataTransferObject;
 					propertyValueScript = scriptReturn as BELLATORPropertyValueTransferObject;
 
-                    // flag is reset so exactly one write-back branch applies. Each branch is
+                    // resultPending is reset so exactly one write-back branch applies. Each branch is
                     // chosen only by SourceCollectionName.
-                    flag = true;
+                    resultPending = true;
 					if (bellatorFormula.SourceCollectionName == "Valnoria.LightRidge.BusinessObjects.BELLATORAggregatePropertyValue")
 					{
 						BELLATORAggregatePropertyValue bellatorAggregatePropertyValue = BELLATORModel.AggregatePropertyValuesObj.FindAggregatePropertyValueByID(bellatorFormula.SourceObjectID);
 
-						if (bellatorAggregatePropertyValue != null && flag)
+						if (bellatorAggregatePropertyValue != null && resultPending)
 						{
 							bellatorAggregatePropertyValue.PropertyValue = propertyValueScript.PropertyValue;
 						}
@@ -304,7 +304,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 					{
 						BELLATORSiteComponentPropertyValue bellatorSiteComponentPropertyValue = BELLATORModel.PropertyValuesObj.FindBySiteComponentPropID(bellatorFormula.SourceObjectID);
 
-						if (bellatorSiteComponentPropertyValue != null && flag)
+						if (bellatorSiteComponentPropertyValue != null && resultPending)
 						{
 							bellatorSiteComponentPropertyValue.PropertyValue = propertyValueScript.PropertyValue;
 						}
@@ -313,7 +313,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 					{
 						BELLATORHistData bellatorHistData = BELLATORModel.HistDatas.GetHistDataFromHistTagUID(bellatorFormula.SourceObjectID);
 
-						if (bellatorHistData != null && flag)
+						if (bellatorHistData != null && resultPending)
 						{
 							bellatorHistData.InterfaceValue = histDataScript.InterfaceValue;
 						}
@@ -322,7 +322,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 					{
 						BELLATORAggregateGroupedPropertyValue bellatorAggregateGroupedPropertyValue = BELLATORModel.AggregateGroupedPropertyValuesObj.GetAggregateGroupedPropertyValueFromID(bellatorFormula.SourceObjectID);
 
-						if (bellatorAggregateGroupedPropertyValue != null && flag)
+						if (bellatorAggregateGroupedPropertyValue != null && resultPending)
 						{
 							bellatorAggregateGroupedPropertyValue.PropertyValue = propertyValueScript.PropertyValue;
 						}
@@ -331,7 +331,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 					{
 						BELLATORSiteGroupPropertyQualifierValue bellatorAggregateGroupedPropertyValue = BELLATORModel.SiteGroupPropertyQualifierValuesObj.GetSiteCompGroupPropFracValFromID(bellatorFormula.SourceObjectID);
 
-						if (bellatorAggregateGroupedPropertyValue != null && flag)
+						if (bellatorAggregateGroupedPropertyValue != null && resultPending)
 						{
 							bellatorAggregateGroupedPropertyValue.PropertyValue = propertyValueScript.PropertyValue;
 						}

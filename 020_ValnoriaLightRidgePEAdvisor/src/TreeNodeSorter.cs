@@ -14,12 +14,12 @@ namespace Valnoria.LightRidge.PEAdvisor
 			return Compare(x,y,0);
 		}
 
-		private int Compare(object x,object y, int flag)
+		private int Compare(object x,object y, int sortKey)
 		{
 			TreeNode treeNodeX = x as TreeNode;
 			TreeNode treeNodeY = y as TreeNode;
 
-			if (flag == 0)
+			if (sortKey == 0)
 			{
 				// When exactly one of the two nodes has children, the node with children sorts
 				// first. For example, counts 3 and 0 give 0.CompareTo(3), which is -1, so x comes
@@ -36,14 +36,14 @@ namespace Valnoria.LightRidge.PEAdvisor
 					return Compare(x, y, 1);
 				}
 			}
-			else if (flag == 1)
+			else if (sortKey == 1)
 			{
 				// The text comparison uses string.CompareTo, which is culture-sensitive. Both
 				// nodes must be TreeNodes, or the casts give null.
 				return treeNodeX.Text.CompareTo(treeNodeY.Text);
 			}
 
-			// Flag values other than 0 and 1 treat the nodes as equal. Only 0 is passed in from
+			// Sort keys other than 0 and 1 treat the nodes as equal. Only 0 is passed in from
 			// outside.
 			return 0;
 		}

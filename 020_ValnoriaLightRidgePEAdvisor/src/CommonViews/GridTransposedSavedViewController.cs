@@ -1976,15 +1976,15 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
                 // the same value again does nothing.
                 if (iPropValue.SupportsOverride() && iPropValue.GetPropertyValue() != actualPropertyValue)
                 {
-                    bool s1 = iPropValue.GetOverrideState();
+                    bool wasOverridden = iPropValue.GetOverrideState();
 
                     iPropValue.SetOverrideState(actualPropertyValue);
-                    bool s2 = iPropValue.GetOverrideState();
+                    bool isOverridden = iPropValue.GetOverrideState();
 
                     // When the override state flips, mode "1" swaps the value's bindings, while
                     // other modes remove cascaded bindings. In both cases the pre-override value
                     // is kept through SetOverrideValue.
-                    if (s1 != s2 && modeID == "1")
+                    if (wasOverridden != isOverridden && modeID == "1")
                     {
 
                         if (((object)iPropValue).GetType() ==
@@ -2010,7 +2010,7 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
                         }
 
                     }
-                    if (s1 != s2 && modeID != "1")
+                    if (wasOverridden != isOverridden && modeID != "1")
                     {
                         if (((object)iPropValue).GetType() ==
                             typeof(BELLATORAggregatePropertyValue))
@@ -2146,12 +2146,12 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
                     newUOM, oldUOM, changedValue);
                 if (iPropValue.SupportsOverride() && iPropValue.GetPropertyValue() != actualPropertyValue)
                 {
-                    bool s1 = iPropValue.GetOverrideState();
+                    bool wasOverridden = iPropValue.GetOverrideState();
 
                     iPropValue.SetOverrideState(actualPropertyValue);
-                    bool s2 = iPropValue.GetOverrideState();
+                    bool isOverridden = iPropValue.GetOverrideState();
 
-                    if (s1 != s2 && modeID == "1")
+                    if (wasOverridden != isOverridden && modeID == "1")
                     {
                         // A value cleared through Delete has its trusted state reset to "-1" when
                         // its override state flips.
@@ -2159,7 +2159,7 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
                         _bellatorApp.SwapBindings(propValue, true);
                         iPropValue.SetOverrideValue(iPropValue.GetActualPropertyValue());
                     }
-                    if (s1 != s2 && modeID != "1")
+                    if (wasOverridden != isOverridden && modeID != "1")
                     {
                         iPropValue.SetTrustedState("-1");
                         _bellatorApp.RemoveCascadedBindings(propValue,
@@ -2838,21 +2838,21 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
                 {
                     GridRangeInfo gri = gridControl1.Selections.Ranges.ActiveRange;
                     int englgth = gri.Right - gri.Left;
-                    int i1 = gri.Right;
-                    int i2 = gri.Left;
+                    int rightCol = gri.Right;
+                    int leftCol = gri.Left;
                     // A block moves by one attribute group, which is ProjectModes.Count columns.
                     // The move is refused if it would land before DATA_COL_START or if the
                     // selection does not start on HEADER_ROW, which the selection handler ensures
                     // for full-column selections.
-                    int i3 = i2 - BELLATORModel.ProjectModes.Count;
-                    if (i3 < DATA_COL_START || gri.Top != HEADER_ROW)
+                    int targetCol = leftCol - BELLATORModel.ProjectModes.Count;
+                    if (targetCol < DATA_COL_START || gri.Top != HEADER_ROW)
                         return;
 
                     gridControl1.ResetVolatileData();
                     gridControl1.BeginUpdate();
                     System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
                     System.Windows.Forms.Cursor.Show();
-                    gridControl1.Cols.MoveRange(i2, (englgth + 1), i3);
+                    gridControl1.Cols.MoveRange(leftCol, (englgth + 1), targetCol);
                     GridControlManager gridControlManager =
                       GridManagerHash[gridControl1] as GridControlManager;
                     // Values are rebound after the move because bindings hold cell styles by
@@ -2883,12 +2883,12 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
                 {
                     GridRangeInfo gri = gridControl1.Selections.Ranges.ActiveRange;
                     int englgth = gri.Right - gri.Left;
-                    int i1 = gri.Right;
-                    int i2 = gri.Left;
-                    int j1 = i1 + BELLATORModel.ProjectModes.Count; 
+                    int rightCol = gri.Right;
+                    int leftCol = gri.Left;
+                    int newRightCol = rightCol + BELLATORModel.ProjectModes.Count; 
                     // The right move is refused when the shifted block would go past the last
                     // column.
-                    if (j1 > gridControl1 .ColCount) 
+                    if (newRightCol > gridControl1 .ColCount) 
                         return;
 
                     gridControl1.ResetVolatileData();
@@ -2897,8 +2897,8 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
                     System.Windows.Forms.Cursor.Show();
                     // The target is the left edge plus one group width, so the block swaps with
                     // the attribute group to its right.
-                    int iRange = i2 + BELLATORModel.ProjectModes.Count;
-                    gridControl1.Cols.MoveRange(i2, (englgth + 1), iRange);
+                    int iRange = leftCol + BELLATORModel.ProjectModes.Count;
+                    gridControl1.Cols.MoveRange(leftCol, (englgth + 1), iRange);
                     GridControlManager gridControlManager =
                       GridManagerHash[gridControl1] as GridControlManager;
                     InitializePropertyValues(gridControl1, gridControlManager);

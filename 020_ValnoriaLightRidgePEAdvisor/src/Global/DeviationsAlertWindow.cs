@@ -139,7 +139,7 @@ namespace Valnoria.LightRidge.PEAdvisor.Global
 			// whose code is not NoLimitCheck.
 			foreach(BELLATORSiteComponentProperty scp in BELLATORModel.SiteComponentPropertiesObj)
 			{
-				bool flag = false;
+				bool hasLimitCheck = false;
 
 				foreach (BELLATORMode mode in BELLATORModel.ProjectModes) 
 				{
@@ -149,13 +149,13 @@ namespace Valnoria.LightRidge.PEAdvisor.Global
 					{
 						if(scpv.DeviationCode != PropertyDeviation.NoLimitCheck)
 						{
-							flag = true;
+							hasLimitCheck = true;
 							break;
 						}
 					}
 				}
 
-				if(flag)
+				if(hasLimitCheck)
 				{
 					this.AddAlert(scp);
 				}
@@ -289,7 +289,7 @@ namespace Valnoria.LightRidge.PEAdvisor.Global
 				{
 					if(_arrIPropIDs[i].Equals(scp.ID))
 					{
-						bool flag = true;
+						bool noLimitCheck = true;
 					    foreach (BELLATORMode mode in BELLATORModel.ProjectModes) 
 					    {
 						   
@@ -299,12 +299,12 @@ namespace Valnoria.LightRidge.PEAdvisor.Global
 						    {
 							    if(scpv.DeviationCode != PropertyDeviation.NoLimitCheck)
 							    {
-								    flag = false;
+								    noLimitCheck = false;
 								    break;
 							    }
 						    }
 					    }
-					    if(flag)
+					    if(noLimitCheck)
 					    {
 						    // List index i matches grid row i+1, so this removes only that row.
 						    this.gridControl1.Rows.RemoveRange(i+1, i+1 );

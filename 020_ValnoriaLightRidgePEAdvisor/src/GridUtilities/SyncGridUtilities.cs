@@ -791,8 +791,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 									{
 										try
 										{
-											BaseObject o3 = parentTable.TableModel.GetDisplayElementAt(i).GetData() as BaseObject;
-											arrRowIndex.Add(o3);
+											BaseObject rowObject = parentTable.TableModel.GetDisplayElementAt(i).GetData() as BaseObject;
+											arrRowIndex.Add(rowObject);
 										}
 										catch (Exception e)
 										{
@@ -803,8 +803,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 
 									for (int k = 0; k < arrRowIndex.Count; k++)
 									{
-										BaseObject o4 = arrRowIndex[k] as BaseObject;
-										o4.GetType().GetProperty(cpyFieldName).SetValue(o4, d, null);
+										BaseObject targetObject = arrRowIndex[k] as BaseObject;
+										targetObject.GetType().GetProperty(cpyFieldName).SetValue(targetObject, d, null);
 									}
 
 								}
@@ -891,8 +891,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 								{
 									try
 									{
-										BaseObject o3 = gridGroupingControl.TableControl.Model.GetDisplayElementAt(i).GetData() as BaseObject;
-										arrRowIndex.Add(o3);
+										BaseObject rowObject = gridGroupingControl.TableControl.Model.GetDisplayElementAt(i).GetData() as BaseObject;
+										arrRowIndex.Add(rowObject);
 									}
 									catch (Exception e)
 									{
@@ -903,8 +903,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 
 								for (int k = 0; k < arrRowIndex.Count; k++)
 								{
-									BaseObject o4 = arrRowIndex[k] as BaseObject;
-									o4.GetType().GetProperty(cpyFieldName).SetValue(o4, d, null);
+									BaseObject targetObject = arrRowIndex[k] as BaseObject;
+									targetObject.GetType().GetProperty(cpyFieldName).SetValue(targetObject, d, null);
 								}
 							}
 						}
@@ -1072,9 +1072,9 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 										// Rows are removed from the bottom of the selection
 										// upwards, so each removal leaves the positions of the
 										// rows still to be removed unchanged.
-										object o1 = (((Group)gtd).Records[iBottomRow] as Element).GetData();
+										object rowData = (((Group)gtd).Records[iBottomRow] as Element).GetData();
 										
-										o.Remove(o1);
+										o.Remove(rowData);
 										iBottomRow--;
 									}
 									// The selection is cleared so its old row numbers do not point
@@ -1127,8 +1127,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 									{
 										// A failing index is swallowed, but iBottomRow is then not
 										// decremented, so later passes retry the same index.
-										object o1 = (gridInstance.TableModel.Table.Records[iBottomRow] as Element).GetData();
-										o.Remove(o1);
+										object rowData = (gridInstance.TableModel.Table.Records[iBottomRow] as Element).GetData();
+										o.Remove(rowData);
 										iBottomRow--;
 									}
 									catch

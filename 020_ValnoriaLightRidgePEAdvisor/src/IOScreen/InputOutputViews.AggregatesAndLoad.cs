@@ -102,7 +102,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 		private void checkPlantItems()
 		{
 			int selectCount = 0;
-			bool flag=false;
+			bool isDuplicate=false;
 			BELLATORSiteComponents bellatorSitendPlantCollection = new BELLATORSiteComponents();
 			BELLATORSiteComponents bellatorSiteCollection = new BELLATORSiteComponents();
 			// Without a source collection the grid is left as it is.
@@ -117,7 +117,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 			foreach (BELLATORSiteComponent bellatorSite1 in this._bellatorSiteComp)
 			{
 				BELLATORSiteComponent bellatorSite = bellatorSite1;
-				flag = false;
+				isDuplicate = false;
 				foreach (BELLATORSiteComponent bellatorSitendPlant in bellatorSiteCollection)
 				{
 					//null pointer exception when the master has null component
@@ -125,12 +125,12 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 					{
 						if (bellatorSite.SiteComponentID.Equals(bellatorSitendPlant.SiteComponentID))
 						{
-							flag = true;
+							isDuplicate = true;
 							break;
 						}
 					}
 				}
-				if (!flag) bellatorSiteCollection.Add(bellatorSite);
+				if (!isDuplicate) bellatorSiteCollection.Add(bellatorSite);
 			}
 
 			// Records every known master ID so that items of an unknown type can be found below.

@@ -942,9 +942,9 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
             // otherwise that controller takes the click and the checkbox never toggles.
             tableControl.PointToRowCol(new Point(e.X, e.Y), out r, out c);
             GridTableCellStyleInfo cell = tableControl.Model[r, c];
-            Syncfusion.Windows.Forms.IMouseController c1;
-            tableControl.MouseControllerDispatcher.HitTest(new Point(e.X, e.Y), e.Button, e.Clicks, out c1);
-            if (c1 != null && c1.Name == "DragGroupHeader" && cell.CellType == "CheckBox")
+            Syncfusion.Windows.Forms.IMouseController controller;
+            tableControl.MouseControllerDispatcher.HitTest(new Point(e.X, e.Y), e.Button, e.Clicks, out controller);
+            if (controller != null && controller.Name == "DragGroupHeader" && cell.CellType == "CheckBox")
             {
                 tableControl.GetCellRenderer(r, c).RaiseMouseUp(r, c, e);
             }
@@ -960,9 +960,9 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
             GridTableControl tableControl = gridProperties2.GetTableControl("Properties");
             tableControl.PointToRowCol(new Point(e.X, e.Y), out r, out c);
             GridTableCellStyleInfo cell = tableControl.Model[r, c];
-            Syncfusion.Windows.Forms.IMouseController c1;
-            tableControl.MouseControllerDispatcher.HitTest(new Point(e.X, e.Y), e.Button, e.Clicks, out c1);
-            if (c1 != null && c1.Name == "DragGroupHeader" && cell.CellType == "CheckBox")
+            Syncfusion.Windows.Forms.IMouseController controller;
+            tableControl.MouseControllerDispatcher.HitTest(new Point(e.X, e.Y), e.Button, e.Clicks, out controller);
+            if (controller != null && controller.Name == "DragGroupHeader" && cell.CellType == "CheckBox")
             {
                 tableControl.GetCellRenderer(r, c).RaiseMouseUp(r, c, e);
             }
@@ -978,9 +978,9 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
             GridTableControl tableControl = gridSiteSpecificProperties.GetTableControl("Properties");
             tableControl.PointToRowCol(new Point(e.X, e.Y), out r, out c);
             GridTableCellStyleInfo cell = tableControl.Model[r, c];
-            Syncfusion.Windows.Forms.IMouseController c1;
-            tableControl.MouseControllerDispatcher.HitTest(new Point(e.X, e.Y), e.Button, e.Clicks, out c1);
-            if (c1 != null && c1.Name == "DragGroupHeader" && cell.CellType == "CheckBox")
+            Syncfusion.Windows.Forms.IMouseController controller;
+            tableControl.MouseControllerDispatcher.HitTest(new Point(e.X, e.Y), e.Button, e.Clicks, out controller);
+            if (controller != null && controller.Name == "DragGroupHeader" && cell.CellType == "CheckBox")
             {
                 tableControl.GetCellRenderer(r, c).RaiseMouseUp(r, c, e);
             }

@@ -218,8 +218,8 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
                 }
                 // The root is the node built for the parent ID "0"; with no link under it, the
                 // plant level "0" alone.
-                TreeNode t1 = htableTree["0"] as TreeNode ?? new TreeNode(((BELLATORLevel)htableLevel["0"]).Name) { Tag = htableLevel["0"] };
-                treeView.Nodes.Add(t1);
+                TreeNode rootNode = htableTree["0"] as TreeNode ?? new TreeNode(((BELLATORLevel)htableLevel["0"]).Name) { Tag = htableLevel["0"] };
+                treeView.Nodes.Add(rootNode);
                 return true;
             }
             catch (Exception ex)

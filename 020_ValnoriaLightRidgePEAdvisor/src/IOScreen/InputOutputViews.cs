@@ -121,7 +121,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
         private System.Windows.Forms.Splitter splitter3;
         private TabPage _parentTabPage;
 
-        bool flag = true;
+        bool rebuildGrid = true;
         private System.Windows.Forms.Panel panel2;
         private Splitter splitter5;
         private Panel pnlAggregates;
@@ -250,7 +250,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
         /// <summary>
         /// Reacts to a user or programmatic check change on a level node. Keeps arLevels in step
         /// with the checked levels, then rebuilds the plant items grid from them. Programmatic
-        /// checks made here re-enter this handler, so flag is cleared while cascading to hold back
+        /// checks made here re-enter this handler, so rebuildGrid is cleared while cascading to hold back
         /// the rebuild until the outer call finishes.
         /// </summary>
         private void trvLevels_AfterCheck(object sender, TreeViewEventArgs e)
@@ -288,7 +288,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 
                             foreach (TreeNode tn in e.Node.Nodes)
                             {
-                                flag = false;
+                                rebuildGrid = false;
                             }
 
                             // Only a user action cascades. Checks set by CheckNodes arrive with
@@ -299,9 +299,9 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
                                 CheckNodes(e.Node);
                             }
 
-                            flag = false;
+                            rebuildGrid = false;
 
-                            flag = true;
+                            rebuildGrid = true;
                         }
 
                     }
@@ -309,11 +309,11 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
                     {
                         foreach (TreeNode tn in e.Node.Nodes)
                         {
-                            flag = false;
+                            rebuildGrid = false;
                             tn.Checked = true;
                         }
 
-                        flag = true;
+                        rebuildGrid = true;
                     }
                     #region Color management for node
                     // color for nodes
@@ -348,7 +348,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
                 }
 
                 // displays the mis components list for multiple chkboxes checked
-                if (flag && !isRootSelected)
+                if (rebuildGrid && !isRootSelected)
                 {
                     // Settings are saved before the data source is cleared and restored after
                     // rebinding, so column layout and filters survive the reload.
@@ -423,7 +423,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
                 return;
             }
             // Refreshed and add columns to the grid when node is checked/unchecked
-            if (flag && !isRootSelected)
+            if (rebuildGrid && !isRootSelected)
             {
                 gridPlantItems.DataSource = _bellatorSiteComps;
                 gridPlantItems.Engine.SourceListSet.Add(_bellatorSiteComps);

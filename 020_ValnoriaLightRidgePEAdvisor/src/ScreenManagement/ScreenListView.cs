@@ -1499,14 +1499,14 @@ namespace Valnoria.LightRidge.PEAdvisor.ScreenManagement
 				// swap in PopulateTreeView fills them.
 				default:
 					// Do not link levels to objects					
-					TreeNode node1 = new TreeNode(level.Name);
-					ListItem item1 = new ListItem();
-					item1.ListItemType = "Level";
-					item1.ListItemObject = level;
-					node1.Tag = item1;
-                    node1.ImageIndex = 24;
-                    node1.SelectedImageIndex = 24;
-					trvNode.Nodes.Add(node1);
+					TreeNode levelNode = new TreeNode(level.Name);
+					ListItem levelItem = new ListItem();
+					levelItem.ListItemType = "Level";
+					levelItem.ListItemObject = level;
+					levelNode.Tag = levelItem;
+                    levelNode.ImageIndex = 24;
+                    levelNode.SelectedImageIndex = 24;
+					trvNode.Nodes.Add(levelNode);
 					break;
 			}
 		}

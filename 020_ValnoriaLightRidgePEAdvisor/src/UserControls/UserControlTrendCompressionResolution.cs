@@ -189,8 +189,8 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 				// give the same message.
 				try
 				{
-					int result1=int.Parse(textBoxNoOfPoints.Text);
-					if(result1<0)
+					int pointCount=int.Parse(textBoxNoOfPoints.Text);
+					if(pointCount<0)
 					{	
 						throw new Exception(BELLATORHeaderText.GetHeaderString("SID_INVALID_POINTS_NUMBER"));
 					}

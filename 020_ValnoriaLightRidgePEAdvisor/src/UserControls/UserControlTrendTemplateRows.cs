@@ -48,13 +48,13 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 			arrlist.Remove("SplineArea");
 			this.comboBoxSeriesStyle.DataSource = arrlist;
 			
-			string[] str1 = System.Enum.GetNames(typeof(Syncfusion.Windows.Forms.Chart.ChartSymbolShape));
-			string[] SymbolStrings = new string[str1.Length-1];
+			string[] shapeNames = System.Enum.GetNames(typeof(Syncfusion.Windows.Forms.Chart.ChartSymbolShape));
+			string[] SymbolStrings = new string[shapeNames.Length-1];
 			// Starts at 1, so the first declared shape name is skipped; the array is sized one
 			// smaller to match. An empty enum would make the size -1 and throw.
-			for(int i=1;i < str1.Length;i++)
+			for(int i=1;i < shapeNames.Length;i++)
 			{
-				SymbolStrings[i-1] = str1[i];
+				SymbolStrings[i-1] = shapeNames[i];
 			}
 			this.comboBoxSymbolShape.DataSource = SymbolStrings;
 
