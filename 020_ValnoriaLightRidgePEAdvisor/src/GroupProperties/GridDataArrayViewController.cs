@@ -17,6 +17,7 @@ using Valnoria.Utils.HeaderDispatcher;
 using Utilities = Valnoria.LightRidge.PEAdvisor.GridUtilities.Utilities;
 using MessageLogger = Valnoria.Utils.MessageLogger;
 using MessageDispatcher = Valnoria.Utils.MessageDispatcher;
+using ErrorCode = Valnoria.LightRidge.BusinessObjects.Utilities.ErrorCode;
 
 namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 {
@@ -1503,42 +1504,42 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 						// Items 2–4 reflect error-code bits 16384, 4096 and 8192 only while the
 						// value is not overridden. Items 5–7 reflect the same bits only while it
 						// is overridden.
-						if (((int) bellatorErrCode & 16384) == 16384 && !bIsOverriden)
+						if (((int) bellatorErrCode & (int) ErrorCode.VALIDATION_UNCERTAIN) == (int) ErrorCode.VALIDATION_UNCERTAIN && !bIsOverriden)
 						{
 							mItem.Checked = true;
 						}
 						break;
 					case 3 :
 						mItem.Enabled = !bIsOverriden;
-						if (((int) bellatorErrCode & 4096) == 4096 && !bIsOverriden)
+						if (((int) bellatorErrCode & (int) ErrorCode.VALIDATION_TRUSTED) == (int) ErrorCode.VALIDATION_TRUSTED && !bIsOverriden)
 						{
 							mItem.Checked = true;
 						}
 						break;
 					case 4 :
 						mItem.Enabled = !bIsOverriden;
-						if (((int) bellatorErrCode & 8192) == 8192 && !bIsOverriden)
+						if (((int) bellatorErrCode & (int) ErrorCode.VALIDATION_TEMPTRUSTED) == (int) ErrorCode.VALIDATION_TEMPTRUSTED && !bIsOverriden)
 						{
 							mItem.Checked = true;
 						}
 						break;
 					case 5 :
 						mItem.Enabled = bIsOverriden;
-						if (((int) bellatorErrCode & 16384) == 16384 && bIsOverriden)
+						if (((int) bellatorErrCode & (int) ErrorCode.VALIDATION_UNCERTAIN) == (int) ErrorCode.VALIDATION_UNCERTAIN && bIsOverriden)
 						{
 							mItem.Checked = true;
 						}
 						break;
 					case 6 :
 						mItem.Enabled = bIsOverriden;
-						if (((int) bellatorErrCode & 4096) == 4096 && bIsOverriden)
+						if (((int) bellatorErrCode & (int) ErrorCode.VALIDATION_TRUSTED) == (int) ErrorCode.VALIDATION_TRUSTED && bIsOverriden)
 						{
 							mItem.Checked = true;
 						}
 						break;
 					case 7 :
 						mItem.Enabled = bIsOverriden;
-						if (((int) bellatorErrCode & 8192) == 8192 && bIsOverriden)
+						if (((int) bellatorErrCode & (int) ErrorCode.VALIDATION_TEMPTRUSTED) == (int) ErrorCode.VALIDATION_TEMPTRUSTED && bIsOverriden)
 						{
 							mItem.Checked = true;
 						}
