@@ -1,5 +1,5 @@
-// Writes the resources that the PEAdvisor assembly's forms and classes read at run time (the first commit
-// holds no .resx, images or palettes for them). Each <Namespace>.<Class>.resources (in this folder, embedded
+// Writes the resources that the PEAdvisor assembly's forms and classes read at run time (no .resx, images
+// or palettes came with them). Each <Namespace>.<Class>.resources (in this folder, embedded
 // under its file name) holds exactly the keys that the class's code reads through its ResourceManager, each in
 // its plainest form: image lists hold as many blank images as the code indexes (sized as the form names them),
 // icons are one plain icon, images a small blank image. Layout streams (DockLayoutStream, BarPositionInfo) are

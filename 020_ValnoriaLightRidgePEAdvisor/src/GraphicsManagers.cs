@@ -331,7 +331,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                 gm.Dispose();
                 gm = null;
             }
-            // LR:: Bug # 7214
+            // With no manager left, none is active.
             if (_hashGraphicsManagerList.Count == 0)
             {
                 ActiveManager = null;

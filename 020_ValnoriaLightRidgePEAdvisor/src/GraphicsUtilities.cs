@@ -675,7 +675,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 						thresholdMin = refValue - refValue * tolValue;
 						thresholdMax = refValue + refValue * tolValue;
 					}
-					// Bug #10001 We are having a case of negative deviation
+					// The deviation band can be negative.
 					double tempMin = 0;
 					// A negative reference value or tolerance makes thresholdMin larger than
 					// thresholdMax (reference -200 with tolerance 0.05 gives -190 and -210), so

@@ -634,7 +634,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                     {
                         if (bellatorHistpropMapObj.SiteComponentPropID == bellatorSiteCompProperty.ID)
                         {
-                            //Bug Fix to overcome converting old mapping to new mapping upon edit. On edit everything saves as new object and old object's key does not match new mapping.
+                            // Keeps an edit from turning an old mapping into a new one: on edit everything saves as a new object, and the old object's key does not match the new mapping.
                             if (bellatorHistpropMapObj.GroupPropertyValID != null && bellatorHistpropMapObj.GroupPropertyValID != "")
                             {
                                 // Reassigning SiteComponentPropID may change ObjectState through
@@ -660,7 +660,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                         {
                             if (bellatorHistpropMapObj.GroupPropertyID == bellatorSiteGrpPpty.GroupPropertyID)
                             {
-                                //Bug Fix to overcome converting old mapping to new mapping upon edit. On edit everything saves as new object and old object's key does not match new mapping.
+                                // Keeps an edit from turning an old mapping into a new one: on edit everything saves as a new object, and the old object's key does not match the new mapping.
                                 if (bellatorHistpropMapObj.GroupPropertyValID != null && bellatorHistpropMapObj.GroupPropertyValID != "")
                                 {
                                     DBOperation tempOpertaion = bellatorHistpropMapObj.ObjectState;
@@ -803,7 +803,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                             // the deleted state in the list.
                             if (bellatorHistpropMapObj.ComponentID == bellatorSiteComponent.SiteComponentID)
                             {
-                                //Bug Fix to overcome converting old mapping to new mapping upon edit. On edit everything saves as new object and old object's key does not match new mapping.
+                                // Keeps an edit from turning an old mapping into a new one: on edit everything saves as a new object, and the old object's key does not match the new mapping.
                                 if (bellatorHistpropMapObj.GroupPropertyValID != null && bellatorHistpropMapObj.GroupPropertyValID != "")
                                 {
                                     DBOperation tempOpertaion = bellatorHistpropMapObj.ObjectState;
@@ -844,7 +844,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                         {
                             if (dynHistPropMap.ComponentID == bellatorSiteComponent.SiteComponentID)
                             {
-                                //Bug Fix to overcome converting old mapping to new mapping upon edit. On edit everything saves as new object and old object's key does not match new mapping.
+                                // Keeps an edit from turning an old mapping into a new one: on edit everything saves as a new object, and the old object's key does not match the new mapping.
                                 if (dynHistPropMap.GroupPropertyValID != null && dynHistPropMap.GroupPropertyValID != "")
                                 {
                                     DBOperation tempOpertaion = dynHistPropMap.ObjectState;

@@ -1200,7 +1200,7 @@ namespace Valnoria.LightRidge.PEAdvisor
             if (e.Inner.ColIndex == PostFiltercellIndex + e.TableControl.TableDescriptor.GetColumnIndentCount())
             {
                 toolTip2.Active = false;
-                //Bug Fix :26579
+                // With no current record the tooltip shows the label alone.
                 if(this.gridHistorianData.CurrencyManager.Position==-1)
                 {
                     toolTip1.Active=true;
@@ -1230,7 +1230,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                 BELLATORFormulaDataStore.ShowGroupedAttributes = false; BELLATORFormulaDataStore.SourceLookupPropertyID = null; BELLATORFormulaDataStore.SourceLookupQualifierID = null;
                 BELLATORConversionFormulaDataStore.SourceObjectID = e.Record.GetRecord().GetValue("HistTagUID") == null ? "" : e.Record.GetRecord().GetValue("HistTagUID").ToString();
                 
-                //Bug Fix 30246-Conversion formula 
+                // The conversion formula store gets the historian and model UOM names, the interface value and the user constants.
                 string histUomID = null == e.Record.GetRecord().GetValue("HistUnits") ? "" : e.Record.GetRecord().GetValue("HistUnits").ToString();
                 string histUom = "";
                 if (histUomID.Trim() != "") histUom = BELLATORModel.ChildModel.GetUOMNameFromID(histUomID);

@@ -133,7 +133,7 @@ namespace Valnoria.LightRidge.PEAdvisor.DashBoard
                             ((CustomCollection)bindInfo.SelectedModes).Add(BELLATORModel.ProjectModes.GetModeByID(aggregatePropertyValue.ModeID));                            
                             bindInfo.SourceObjectID = aggregatePropertyValue.ID;
                             bindInfo.SourceProperty = "PropertyValue";
-                            //fixed JIRA BELLATOR-334
+                            // The binding names its mode by the mode's display name.
                             bindInfo.ModeName = BELLATORModel.ProjectModes.GetModeByID(aggregatePropertyValue.ModeID).ModeDisplayName;
                             bindInfo.SiteComponentProperty = aggregateProperty.Name;
                             bindInfo.SiteComponentName = aggregate.Name;
@@ -196,7 +196,7 @@ namespace Valnoria.LightRidge.PEAdvisor.DashBoard
                                         bindInfo.SourceProperty = "PropertyValue";
                                         bindInfo.SelectedSiteCompGroups.Add(aggregateGroupProp);
                                         ((CustomCollection)bindInfo.SelectedModes).Add(BELLATORModel.ProjectModes.GetModeByID(aggregateGroupPropValue.ModeID));
-                                        //fixed JIRA BELLATOR-334
+                                        // The binding names its mode by the mode's display name.
                                         bindInfo.ModeName = BELLATORModel.ProjectModes.GetModeByID(aggregateGroupPropValue.ModeID).ModeDisplayName;
                                         // The label reads "Property / LookUp / Qualifier" followed
                                         // by the localized group suffix. The qualifier is resolved
@@ -237,7 +237,7 @@ namespace Valnoria.LightRidge.PEAdvisor.DashBoard
                                     bindInfo.SourceObjectName = "BELLATORAggregateGroupedPropertyValueID";
                                     bindInfo.SourceObjectID = aggregateGroupPropValue.AggregateGroupedPropertyValueID;
                                     bindInfo.SourceProperty = "PropertyValue";
-                                    //fixed JIRA BELLATOR-334
+                                    // The binding names its mode by the mode's display name.
                                     bindInfo.ModeName = BELLATORModel.ProjectModes.GetModeByID(aggregateGroupPropValue.ModeID).ModeDisplayName;
                                     // Data-array labels join with "/" without spaces and end with
                                     // the localized data-array suffix, which keeps them distinct
@@ -294,7 +294,7 @@ namespace Valnoria.LightRidge.PEAdvisor.DashBoard
                             ((CustomCollection)bindInfo.SelectedModes).Add(BELLATORModel.ProjectModes.GetModeByID(siteCompPropValue.ModeID));
                             bindInfo.SourceObjectID = siteCompPropValue.ID;
                             bindInfo.SourceProperty = "PropertyValue";
-                            //fixed JIRA BELLATOR-334
+                            // The binding names its mode by the mode's display name.
                             bindInfo.ModeName = BELLATORModel.ProjectModes.GetModeByID(siteCompPropValue.ModeID).ModeDisplayName;
                             bindInfo.SiteComponentProperty = siteCompProp.Name;
                             bindInfo.SiteComponentName = siteComponent.Name;
@@ -347,7 +347,7 @@ namespace Valnoria.LightRidge.PEAdvisor.DashBoard
                                         bindInfo.SourceProperty = "PropertyValue";
                                         bindInfo.SelectedSiteCompGroups.Add(siteCompGroupProp);
                                         ((CustomCollection)bindInfo.SelectedModes).Add(BELLATORModel.ProjectModes.GetModeByID(siteCompGroupPropValue.ModeID));
-                                        //fixed JIRA BELLATOR-334
+                                        // The binding names its mode by the mode's display name.
                                         bindInfo.ModeName = BELLATORModel.ProjectModes.GetModeByID(siteCompGroupPropValue.ModeID).ModeDisplayName;
                                         // The label format matches the aggregate group case:
                                         // "Property / LookUp / Qualifier" plus the group suffix.
@@ -386,7 +386,7 @@ namespace Valnoria.LightRidge.PEAdvisor.DashBoard
                                     bindInfo.SourceObjectName = "BELLATORSiteGroupPropertyQualifierValueID";
                                     bindInfo.SourceObjectID = siteCompGroupPropValue.SiteGroupPropertyQualifierValueID;
                                     bindInfo.SourceProperty = "PropertyValue";
-                                    //fixed JIRA BELLATOR-334
+                                    // The binding names its mode by the mode's display name.
                                     bindInfo.ModeName = BELLATORModel.ProjectModes.GetModeByID(siteCompGroupPropValue.ModeID).ModeDisplayName;
                                     bindInfo.SiteComponentProperty = siteCompProp.Name + "/" + lookupProp.Name + MessageDispatcher.BELLATORMessages.GetMessageString("SID_DATA_ARRAY_MAPPING");
                                     bindInfo.SiteComponentName = siteComponent.Name;
@@ -462,7 +462,7 @@ namespace Valnoria.LightRidge.PEAdvisor.DashBoard
                                         ((CustomCollection)bindInfo.SelectedModes).Add(BELLATORModel.ProjectModes.GetModeByID(siteCompPropValue.ModeID));
                                         bindInfo.SourceObjectID = siteCompPropValue.ID;
                                         bindInfo.SourceProperty = "PropertyValue";
-                                        //fixed JIRA BELLATOR-334
+                                        // The binding names its mode by the mode's display name.
                                         bindInfo.ModeName = BELLATORModel.ProjectModes.GetModeByID(siteCompPropValue.ModeID).ModeDisplayName;
                                         bindInfo.SiteComponentProperty = siteCompProp.Name;
                                         bindInfo.SiteComponentName = siteCompItem.Name;
@@ -514,7 +514,7 @@ namespace Valnoria.LightRidge.PEAdvisor.DashBoard
                                                     bindInfo.SourceProperty = "PropertyValue";
                                                     bindInfo.SelectedSiteCompGroups.Add(siteCompGroupProp);
                                                     ((CustomCollection)bindInfo.SelectedModes).Add(BELLATORModel.ProjectModes.GetModeByID(siteCompGroupPropValue.ModeID));
-                                                    //fixed JIRA BELLATOR-334
+                                                    // The binding names its mode by the mode's display name.
                                                     bindInfo.ModeName = BELLATORModel.ProjectModes.GetModeByID(siteCompGroupPropValue.ModeID).ModeDisplayName;
                                                     bindInfo.SiteComponentProperty = siteCompProp.Name + " / " + lookupProp.Name + " / " + BELLATORModel.Qualifiers.getQualifierObjectForQualifierID(siteCompGroupPropValue.QualifierID).Name + MessageDispatcher.BELLATORMessages.GetMessageString("SID_GROUP_MAPPING");
                                                     bindInfo.SiteComponentName = siteCompItem.Name;
@@ -552,7 +552,7 @@ namespace Valnoria.LightRidge.PEAdvisor.DashBoard
                                                 bindInfo.SourceObjectName = "BELLATORSiteGroupPropertyQualifierValueID";
                                                 bindInfo.SourceObjectID = siteCompGroupPropValue.SiteGroupPropertyQualifierValueID;
                                                 bindInfo.SourceProperty = "PropertyValue";
-                                                //fixed JIRA BELLATOR-334
+                                                // The binding names its mode by the mode's display name.
                                                 bindInfo.ModeName = BELLATORModel.ProjectModes.GetModeByID(siteCompGroupPropValue.ModeID).ModeDisplayName;
                                                 bindInfo.SiteComponentProperty = siteCompProp.Name + "/" + lookupProp.Name + MessageDispatcher.BELLATORMessages.GetMessageString("SID_DATA_ARRAY_MAPPING");
                                                 bindInfo.SiteComponentName = siteCompItem.Name;
@@ -588,7 +588,7 @@ namespace Valnoria.LightRidge.PEAdvisor.DashBoard
             _bellatorApp.DBManagerObj.PopulateCollection(_bellatorCompTypes);
         }
 
-        //fixex bug QLR-162
+        // Lists only the properties of the given aggregate.
         private void InitDataSource(BELLATORAggregate aggregate)
         {
             // Only the properties of this aggregate are listed. The tree builder iterates this
@@ -601,7 +601,7 @@ namespace Valnoria.LightRidge.PEAdvisor.DashBoard
             _bellatorApp.DBManagerObj.PopulateCollection(_bellatorCompTypes);
         }
 
-        //fixex bug QLR-162
+        // Lists only the properties of the given plant item.
         private void InitDataSource(BELLATORSiteComponent siteComponent)
         {
             //set property for buildTree

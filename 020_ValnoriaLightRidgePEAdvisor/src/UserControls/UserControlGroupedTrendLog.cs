@@ -925,7 +925,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 				if(!this.IsDateInitialized)
 				{
 					LoadChart(trendScheme);
-					//Add for scaling bug
+					// Sets the time axis range for the newly loaded chart.
 					InitScale();
 				}
 				else

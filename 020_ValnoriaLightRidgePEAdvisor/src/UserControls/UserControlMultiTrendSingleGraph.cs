@@ -151,7 +151,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
                         IProperty paramProp=BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromID(propVal.SiteComponentPropertyID);
                         string paramPropModeID=propVal.ModeID;
 
-                        //SPP-2886 - Lightridge:  Unmark Divide By Missing Data in TrendChart - if local UOM is empty default US UOM;
+                        // If the local UOM is empty, the default US UOM is used.
                         if(localUOM==null)
                             localUOM=selUOMIDTemp;
 
@@ -179,7 +179,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 
                                 //update the start and end time
 
-                                //SPP-1924. Fix for trend change which added an extra point to show start of trend data
+                                // A change that starts before the trend moves the trend's start back to it.
                                 if (DateTime.Parse(changeUserTime.StartTime, SymConverter.Culture) < _startTime)
                                     _startTime = DateTime.Parse(changeUserTime.StartTime, SymConverter.Culture);
 
@@ -217,7 +217,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
                             string localUOM=BELLATORModel.ChildModel.MeasSysDef.GetLocaleUOM(measSys,uomTypeID);
                         
 
-                            //SPP-2886 - Lightridge:  Unmark Divide By Missing Data in TrendChart - if local UOM is empty default US UOM;
+                            // If the local UOM is empty, the default US UOM is used.
                             if(localUOM==null)
                                 localUOM=selUOMIDTemp;
 
@@ -242,7 +242,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 
                                     //update the start and end time
 
-                                    //SPP-1924. Fix for trend change which added an extra point to show start of trend data
+                                    // A change that starts before the trend moves the trend's start back to it.
                                     if (DateTime.Parse(changeUserTime.StartTime, SymConverter.Culture) < _startTime)
                                         _startTime = DateTime.Parse(changeUserTime.StartTime, SymConverter.Culture);
 
