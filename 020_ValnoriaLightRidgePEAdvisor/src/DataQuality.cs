@@ -1024,9 +1024,8 @@ namespace Valnoria.LightRidge.PEAdvisor
 
             BELLATORLevelLinks objLevelLinks = this._bellatorLevelLinks.GetAllChildLevels(compTypeID);
 
-            foreach(BELLATORLevelLink objTemp in objLevelLinks)
+            foreach(BELLATORLevelLink objLevelLink in objLevelLinks)
             {
-                BELLATORLevelLink objLevelLink = objTemp;
                 TreeNode child = new TreeNode();
                 child.Tag = this._bellatorLevels.getLevelByLevelID(objLevelLink.ChildID );
                 child.Text = this._bellatorLevels.getLevelByLevelID( objLevelLink.ChildID ).Name;

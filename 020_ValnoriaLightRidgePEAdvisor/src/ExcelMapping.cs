@@ -1016,10 +1016,9 @@ namespace Valnoria.LightRidge.PEAdvisor
 							Logger.LogMessage(this.GetType(), "Blank key found for workbook: " + txtFile.Text + " Sheet: " + cmbSheets.SelectedText +" at Row: "+ j, Logger.Level.Debug);
 						}
 
-						object temp = excelValue;
 						bool isPKDuplicateExists = false;
 						//Check for Duplicates in the source ie. PK/CK duplicates
-						if(temp != null && htdupCheck.ContainsKey(temp))
+						if(excelValue != null && htdupCheck.ContainsKey(excelValue))
 						{
 							arrDuplicates.Add(excelTable.Rows[j]);
 							isPKDuplicateExists = true;

@@ -218,9 +218,8 @@ namespace Valnoria.LightRidge.PEAdvisor
                           // same name with that final letter dropped.
                           string modUOMName = tmpName.Remove(tmpName.LastIndexOf('h'));
                           List<string> aLstModelUOMIDs = BELLATORModel.ChildModel.UOMTypeXRefs.GetUOMIDsFromUOMTypeID(histData.UOMTypeID);
-                          foreach (string uomID in aLstModelUOMIDs)
+                          foreach (string UOMID in aLstModelUOMIDs)
                           {
-                            string UOMID = uomID;
                             LRRUOM defaultUOM = BELLATORModel.ChildModel.UOMs.GetUOMObjectFromID(UOMID);
                             if (defaultUOM.Name == modUOMName)
                             {
@@ -258,9 +257,8 @@ namespace Valnoria.LightRidge.PEAdvisor
                         {
                           string modUOMName = tmpName.Remove(tmpName.LastIndexOf('H'));
                           List<string> aLstModelUOMIDs = BELLATORModel.ChildModel.UOMTypeXRefs.GetUOMIDsFromUOMTypeID(histData.UOMTypeID);
-                          foreach (string uomID in aLstModelUOMIDs)
+                          foreach (string UOMID in aLstModelUOMIDs)
                           {
-                            string UOMID = uomID;
                             LRRUOM defaultUOM = BELLATORModel.ChildModel.UOMs.GetUOMObjectFromID(UOMID);
                             if (defaultUOM.Name == modUOMName)
                             {
@@ -297,9 +295,8 @@ namespace Valnoria.LightRidge.PEAdvisor
                           // "/hr" appended.
                           tmpName = tmpName + "/hr";
                           List<string> aLstModelUOMIDs = BELLATORModel.ChildModel.UOMTypeXRefs.GetUOMIDsFromUOMTypeID(histData.UOMTypeID);
-                          foreach (string uomID in aLstModelUOMIDs)
+                          foreach (string UOMID in aLstModelUOMIDs)
                           {
-                            string UOMID = uomID;
                             LRRUOM defaultUOM = BELLATORModel.ChildModel.UOMs.GetUOMObjectFromID(UOMID);
                             if (defaultUOM.Name == tmpName)
                             {

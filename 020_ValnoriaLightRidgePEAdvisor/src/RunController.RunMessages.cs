@@ -184,9 +184,8 @@ namespace Valnoria.LightRidge.PEAdvisor
 									// Every loaded offline historian, not just the tuning one, is
 									// prepared with the chosen set ID. The window is taken from
 									// the set itself, not from the data window settings.
-									foreach(IHistorian tmpHist in _app.LoadedOffLineHistorianAssemblies.Values)
+									foreach(IHistorian incHist in _app.LoadedOffLineHistorianAssemblies.Values)
 									{
-										IHistorian incHist = tmpHist;
 										//Prepare IHistorians With First Set.
 										incHist.PrepareCollection(tmpSet.ID);
 										startTime = tmpSet.StartTime;
@@ -216,9 +215,8 @@ namespace Valnoria.LightRidge.PEAdvisor
 									// and the index is 0.
 									_tuningRandomIndex = _bellatorSavedSets.Count - _tuningRandomCounter.Next(1,_tuningRandomIndex );
 									BELLATORHistSavedSet tmpSet = _bellatorSavedSets[_tuningRandomIndex];
-									foreach(IHistorian tmpHist in _app.LoadedOffLineHistorianAssemblies.Values)
+									foreach(IHistorian incHist in _app.LoadedOffLineHistorianAssemblies.Values)
 									{
-										IHistorian incHist = tmpHist;
 										//Prepare IHistorians With First Set.
 										incHist.PrepareCollection(tmpSet.ID);
 										startTime = tmpSet.StartTime;
@@ -251,9 +249,8 @@ namespace Valnoria.LightRidge.PEAdvisor
 								if(_bellatorSavedSets.Count > 0)
 								{									
 									BELLATORHistSavedSet tmpSet = _bellatorSavedSets[_offlineRunCounter];
-									foreach(IHistorian tmpHist in _app.LoadedOffLineHistorianAssemblies.Values)
+									foreach(IHistorian incHist in _app.LoadedOffLineHistorianAssemblies.Values)
 									{
-										IHistorian incHist = tmpHist;
 										//Prepare IHistorians With First Set.
 										incHist.PrepareCollection(tmpSet.ID);
 										startTime = tmpSet.StartTime;
@@ -279,9 +276,8 @@ namespace Valnoria.LightRidge.PEAdvisor
 									_offlineRandomIndex = _bellatorSavedSets.Count;
 									_offlineRandomIndex = _bellatorSavedSets.Count-_offlineRandomCounter.Next(1,_offlineRandomIndex );
 									BELLATORHistSavedSet tmpSet = _bellatorSavedSets[_offlineRandomIndex];
-									foreach(IHistorian tmpHist in _app.LoadedOffLineHistorianAssemblies.Values)
+									foreach(IHistorian incHist in _app.LoadedOffLineHistorianAssemblies.Values)
 									{
-										IHistorian incHist = tmpHist;
 										//Prepare IHistorians With First Set.
 										incHist.PrepareCollection(tmpSet.ID);
 										startTime = tmpSet.StartTime;
@@ -348,9 +344,8 @@ namespace Valnoria.LightRidge.PEAdvisor
 								if (_tuningRunCounter < _bellatorSavedSets.Count)
 								{
 									BELLATORHistSavedSet tmpSet = _bellatorSavedSets[_tuningRunCounter];
-									foreach(IHistorian tmpHist in _app.LoadedOffLineHistorianAssemblies.Values)
+									foreach(IHistorian incHist in _app.LoadedOffLineHistorianAssemblies.Values)
 									{
-										IHistorian incHist = tmpHist;
 										incHist.PrepareCollection(tmpSet.ID);
 										startTime = tmpSet.StartTime;
 										endTime = tmpSet.EndTime;
@@ -378,9 +373,8 @@ namespace Valnoria.LightRidge.PEAdvisor
 									// historian on every run.
 									_tuningRandomIndex=_bellatorSavedSets.Count - _tuningRandomCounter.Next(1, _bellatorSavedSets.Count);
 									BELLATORHistSavedSet tmpSet = _bellatorSavedSets[_tuningRandomIndex];
-									foreach(IHistorian tmpHist in _app.LoadedOffLineHistorianAssemblies.Values)
+									foreach(IHistorian incHist in _app.LoadedOffLineHistorianAssemblies.Values)
 									{
-										IHistorian incHist = tmpHist;
 										incHist.PrepareCollection(tmpSet.ID);
 										startTime = tmpSet.StartTime;
 										endTime = tmpSet.EndTime;
@@ -411,9 +405,8 @@ namespace Valnoria.LightRidge.PEAdvisor
 								if (_offlineRunCounter < _bellatorSavedSets.Count)
 								{
 									BELLATORHistSavedSet tmpSet = _bellatorSavedSets[_offlineRunCounter];
-									foreach(IHistorian tmpHist in _app.LoadedOffLineHistorianAssemblies.Values)
+									foreach(IHistorian incHist in _app.LoadedOffLineHistorianAssemblies.Values)
 									{
-										IHistorian incHist = tmpHist;
 										incHist.PrepareCollection(tmpSet.ID);
 										startTime = tmpSet.StartTime;
 										endTime = tmpSet.EndTime;
@@ -440,9 +433,8 @@ namespace Valnoria.LightRidge.PEAdvisor
 									// offline historian before the pick.
 									_offlineRandomIndex=_bellatorSavedSets.Count - _offlineRandomCounter.Next(1, _bellatorSavedSets.Count);
 									BELLATORHistSavedSet tmpSet = _bellatorSavedSets[_offlineRandomIndex];
-									foreach(IHistorian tmpHist in _app.LoadedOffLineHistorianAssemblies.Values)
+									foreach(IHistorian incHist in _app.LoadedOffLineHistorianAssemblies.Values)
 									{
-										IHistorian incHist = tmpHist;
 										incHist.PrepareCollection(tmpSet.ID);
 										startTime = tmpSet.StartTime;
 										endTime = tmpSet.EndTime;

@@ -1751,9 +1751,8 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
                                 }
                                 else if (sCond2.ObjType == typeof(BELLATORSiteComponentPropertyValue))
                                 {
-                                    foreach (BELLATORMasterProperty bellatorMastProp2 in bellatorMasterProperties)
+                                    foreach (BELLATORMasterProperty bellatorMastProp in bellatorMasterProperties)
                                     {
-                                        BELLATORMasterProperty bellatorMastProp = bellatorMastProp2;
                                         // Master attribute nodes are matched on name and PropID
                                         // together.
                                         if (bellatorMastProp.Name == text && bellatorMastProp.PropID == sCond2.Value)
@@ -1766,9 +1765,8 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
                                 }
                                 else if (sCond2.ObjType == typeof(BELLATORAggregate))
                                 {
-                                    foreach (BELLATORAggregate bellatorAgg2 in bellatorAggregates)
+                                    foreach (BELLATORAggregate bellatorAgg in bellatorAggregates)
                                     {
-                                        BELLATORAggregate bellatorAgg = bellatorAgg2;
                                         // Aggregate nodes are matched on name and AggregateID
                                         // together.
                                         if (bellatorAgg.Name == text && bellatorAgg.AggregateID == sCond2.Value)

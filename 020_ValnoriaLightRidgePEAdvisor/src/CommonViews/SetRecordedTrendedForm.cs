@@ -155,17 +155,14 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
             // entry for this user.
             foreach (string masterPropId in mpList)
             {
-                
-                string mp = masterPropId;
 
 
                 foreach (string siteCompId in siteCompList)
                 {
 
-                    string sc = siteCompId;
-                    BELLATORSiteComponentProperty scp = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromMasterPropertyID(sc, mp);
+                    BELLATORSiteComponentProperty scp = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromMasterPropertyID(siteCompId, masterPropId);
 
-                    BELLATORSiteComponent siteCompObj = BELLATORModel.SiteComponentsObj.GetSiteComponentByID(sc);
+                    BELLATORSiteComponent siteCompObj = BELLATORModel.SiteComponentsObj.GetSiteComponentByID(siteCompId);
                     TreeNode siteCompNode = null;
                     // An unknown plant item ID gets no node, but its attribute can still count as
                     // recorded below.
@@ -178,7 +175,7 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
                             // left check handler reads the Tag, and Nodes.Find and ht use the
                             // name.
                             siteCompNode = new TreeNode(siteCompObj.Name);
-                            siteCompNode.Tag = sc;
+                            siteCompNode.Tag = siteCompId;
                             siteCompNode.Name = siteCompObj.Name;
                             headerSiteCompNode.Nodes.Add(siteCompNode);
                             ht.Add(siteCompObj.Name, siteCompNode);
@@ -205,20 +202,20 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
                                         if (!siteCompNode.Checked) siteCompNode.Checked = true;
                                     }
 
-                                    if (!sitCompIDWithRecordedAttributes.Contains(sc))
+                                    if (!sitCompIDWithRecordedAttributes.Contains(siteCompId))
                                     {
-                                        sitCompIDWithRecordedAttributes.Add(sc);
+                                        sitCompIDWithRecordedAttributes.Add(siteCompId);
                                     }
-                                    if (!recordedMasterPropList.Contains(mp))
+                                    if (!recordedMasterPropList.Contains(masterPropId))
                                     {
-                                        recordedMasterPropList.Add(mp);
+                                        recordedMasterPropList.Add(masterPropId);
                                     }
-                                    if (!mpS.Contains(mp))
+                                    if (!mpS.Contains(masterPropId))
                                     {
                                         // mpS collects recorded master attribute IDs. The
                                         // left-tree check handler creates pending recorded entries
                                         // for each of them when a plant item is toggled.
-                                        mpS.Add(mp);
+                                        mpS.Add(masterPropId);
                                     }
 
                                 }
@@ -238,18 +235,18 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
 
                                     if (!siteCompNode.Checked) siteCompNode.Checked = true;
                                 }
-                                if (!sitCompIDWithRecordedAttributes.Contains(sc))
+                                if (!sitCompIDWithRecordedAttributes.Contains(siteCompId))
                                 {
-                                    sitCompIDWithRecordedAttributes.Add(sc);
+                                    sitCompIDWithRecordedAttributes.Add(siteCompId);
                                 }
-                                if (!recordedMasterPropList.Contains(mp))
+                                if (!recordedMasterPropList.Contains(masterPropId))
                                 {
-                                    recordedMasterPropList.Add(mp);
+                                    recordedMasterPropList.Add(masterPropId);
                                 }
-                                if (!tMps.Contains(mp))
+                                if (!tMps.Contains(masterPropId))
                                 {
                                     // tMps plays the same role as mpS for trended entries.
-                                    tMps.Add(mp);
+                                    tMps.Add(masterPropId);
                                 }
                             }
                         }
@@ -269,17 +266,15 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
 
             foreach (string masterPropId in mpList)
             {
-                string mp = masterPropId;
 
                 bool isAnyScpHasNoTrackedAttribute = true;
                 bool isAnyScpHasTrackedAttribute = true;
                 foreach (string siteCompId in sitCompIDWithRecordedAttributes)
                 {
                     
-                    string sc = siteCompId;
-                    BELLATORSiteComponentProperty scp = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromMasterPropertyID(sc, mp);
+                    BELLATORSiteComponentProperty scp = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromMasterPropertyID(siteCompId, masterPropId);
                     
-                    BELLATORSiteComponent siteCompObj = BELLATORModel.SiteComponentsObj.GetSiteComponentByID(sc);
+                    BELLATORSiteComponent siteCompObj = BELLATORModel.SiteComponentsObj.GetSiteComponentByID(siteCompId);
 
                     // siteCompObj is not null-checked here. Every ID in
                     // sitCompIDWithRecordedAttributes came from a lookup that returned a plant
@@ -297,7 +292,7 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
                                 // A plant item missing an attribute that some other plant item
                                 // records is marked partial, by name, for orange-red colouring
                                 // below.
-                                if (!parialScp.Contains(siteCompObj.Name) && recordedMasterPropList.Contains(mp)) 
+                                if (!parialScp.Contains(siteCompObj.Name) && recordedMasterPropList.Contains(masterPropId)) 
                                     parialScp.Add(siteCompObj.Name);                               
                             }
                             else
@@ -314,7 +309,7 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
                             if (usTrAtt == null)
                             {
                                 isAnyScpHasTrackedAttribute = false;
-                                if (!parialScp.Contains(siteCompObj.Name) && recordedMasterPropList.Contains(mp)) parialScp.Add(siteCompObj.Name);
+                                if (!parialScp.Contains(siteCompObj.Name) && recordedMasterPropList.Contains(masterPropId)) parialScp.Add(siteCompObj.Name);
                             }
                             else
                             {
@@ -326,7 +321,7 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
                     }
                 }
 
-                BELLATORMasterProperty masterPropObj = BELLATORModel.MasterComponentPropertiesObj.GetMasterPropertyByID(mp);
+                BELLATORMasterProperty masterPropObj = BELLATORModel.MasterComponentPropertiesObj.GetMasterPropertyByID(masterPropId);
                 if (masterPropObj != null)
                 {
                     // Name is set to the display name so RefreshScreen can find this node again
@@ -343,8 +338,8 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
                         // already right.
                         if (attrNode.Checked != isAnyScpHasTrackedAttribute)
                             attrNode.Checked = isAnyScpHasTrackedAttribute;
-                        if (!allRecordedList.Contains(mp))
-                            allRecordedList.Add(mp);
+                        if (!allRecordedList.Contains(masterPropId))
+                            allRecordedList.Add(masterPropId);
 
                         Valnoria.LightRidge.PEAdvisor.Global.TreeViewUtility.TreeViewColorConversionOnLoad(attrNode);
 
@@ -353,7 +348,7 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
                     {
                         attrNode.ForeColor = System.Drawing.Color.OrangeRed;
                         foundOneRecored = true;
-                        partiallyRecordedList.Add(mp);
+                        partiallyRecordedList.Add(masterPropId);
 
                     }
 
@@ -361,7 +356,7 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
                     {
                                                  
 
-                        notRecordedList.Add(mp);
+                        notRecordedList.Add(masterPropId);
 
 
                     }
@@ -454,17 +449,14 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
             // property. The user-specific trended table is not used.
             foreach (string masterPropId in mpList)
             {
-                
-                string mp = masterPropId;
 
 
                 foreach (string siteCompId in siteCompList)
                 {
 
-                    string sc = siteCompId;
-                    BELLATORSiteComponentProperty scp = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromMasterPropertyID(sc, mp);
+                    BELLATORSiteComponentProperty scp = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromMasterPropertyID(siteCompId, masterPropId);
 
-                    BELLATORSiteComponent siteCompObj = BELLATORModel.SiteComponentsObj.GetSiteComponentByID(sc);
+                    BELLATORSiteComponent siteCompObj = BELLATORModel.SiteComponentsObj.GetSiteComponentByID(siteCompId);
                     if (scp != null)
                     {
                         
@@ -482,7 +474,7 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
                             siteCompNode = headerSiteCompNode.Nodes.Find(siteCompObj.Name, false)[0];
 
 
-                            siteCompNode.Tag = sc;
+                            siteCompNode.Tag = siteCompId;
                             if (!ht.ContainsKey(siteCompObj.Name))
                             {
                                 ht.Add(siteCompObj.Name, siteCompNode);
@@ -506,14 +498,14 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
                                     
                                     // sitCompIDWithRecordedAttributes is not cleared here, so IDs
                                     // added by the left-tree handler stay in it.
-                                    if (!sitCompIDWithRecordedAttributes.Contains(sc))
+                                    if (!sitCompIDWithRecordedAttributes.Contains(siteCompId))
                                     {
-                                        sitCompIDWithRecordedAttributes.Add(sc);
+                                        sitCompIDWithRecordedAttributes.Add(siteCompId);
                                     }
                                 
-                                if (!recordedMasterPropList.Contains(mp))
+                                if (!recordedMasterPropList.Contains(masterPropId))
                                 {
-                                    recordedMasterPropList.Add(mp);
+                                    recordedMasterPropList.Add(masterPropId);
                                 }
                             }
                         }
@@ -527,14 +519,14 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
                                     refreshScreen = false;
                                     if (!siteCompNode.Checked) siteCompNode.Checked = true;
                                 }
-                                    if (!sitCompIDWithRecordedAttributes.Contains(sc))
+                                    if (!sitCompIDWithRecordedAttributes.Contains(siteCompId))
                                     {
-                                        sitCompIDWithRecordedAttributes.Add(sc);
+                                        sitCompIDWithRecordedAttributes.Add(siteCompId);
                                     }
                                 
-                                if (!recordedMasterPropList.Contains(mp))
+                                if (!recordedMasterPropList.Contains(masterPropId))
                                 {
-                                    recordedMasterPropList.Add(mp);
+                                    recordedMasterPropList.Add(masterPropId);
                                 }
                             }
                         }
@@ -547,17 +539,15 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
 
             foreach (string masterPropId in mpList)
             {
-                string mp = masterPropId;
 
                 // Both flags start true, as in BindTree.
                 bool isAnyScpHasNoTrackedAttribute = true;
                 bool isAnyScpHasTrackedAttribute = true;
                 foreach (string siteCompId in sitCompIDWithRecordedAttributes)
                 {
-                    string sc = siteCompId;
-                    BELLATORSiteComponentProperty scp = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromMasterPropertyID(sc, mp);
+                    BELLATORSiteComponentProperty scp = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromMasterPropertyID(siteCompId, masterPropId);
 
-                    BELLATORSiteComponent siteCompObj = BELLATORModel.SiteComponentsObj.GetSiteComponentByID(sc);
+                    BELLATORSiteComponent siteCompObj = BELLATORModel.SiteComponentsObj.GetSiteComponentByID(siteCompId);
 
                     if (scp != null)
                     {
@@ -568,7 +558,7 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
                             {
                                 isAnyScpHasTrackedAttribute = false;
                                 
-                                if (!parialScp.Contains(siteCompObj.Name) && recordedMasterPropList.Contains(mp)) parialScp.Add(siteCompObj.Name);
+                                if (!parialScp.Contains(siteCompObj.Name) && recordedMasterPropList.Contains(masterPropId)) parialScp.Add(siteCompObj.Name);
                                
                             }
                             else
@@ -596,7 +586,7 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
 
                 }
 
-                BELLATORMasterProperty masterPropObj = BELLATORModel.MasterComponentPropertiesObj.GetMasterPropertyByID(mp);
+                BELLATORMasterProperty masterPropObj = BELLATORModel.MasterComponentPropertiesObj.GetMasterPropertyByID(masterPropId);
                 if (masterPropObj != null)
                 {
                     
@@ -615,7 +605,7 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
                         if (attrNode.Checked != isAnyScpHasTrackedAttribute)
                             attrNode.Checked = isAnyScpHasTrackedAttribute;
 
-                        allRecordedList.Add(mp);
+                        allRecordedList.Add(masterPropId);
 
                         Valnoria.LightRidge.PEAdvisor.Global.TreeViewUtility.TreeViewColorConversionOnLoad(attrNode);
 
@@ -626,13 +616,13 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
 
                         foundOneRecored = true;
 
-                        partiallyRecordedList.Add(mp);
+                        partiallyRecordedList.Add(masterPropId);
 
                     }
 
                     else if (!isAnyScpHasTrackedAttribute && isAnyScpHasNoTrackedAttribute)
                     {
-                        notRecordedList.Add(mp);
+                        notRecordedList.Add(masterPropId);
 
 
                     }

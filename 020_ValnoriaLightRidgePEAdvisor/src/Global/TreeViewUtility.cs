@@ -130,9 +130,8 @@ namespace Valnoria.LightRidge.PEAdvisor.Global
                 // instead.
                 if (parentNodeList.Count != 0)
                 {
-                    foreach (TreeNode item in parentNodeList)
+                    foreach (TreeNode tn in parentNodeList)
                     {
-                        TreeNode tn = item;
                         tn.ForeColor = Color.Blue;
                         if (tn.Nodes.Count > 0)
                         {
@@ -163,9 +162,8 @@ namespace Valnoria.LightRidge.PEAdvisor.Global
                 }
                 // Ancestors are walked upward and turned black until one is found that still has a
                 // checked leaf below it; that ancestor and everything above it keep their colour.
-                foreach (TreeNode item in checkParentNodeList)
+                foreach (TreeNode tn in checkParentNodeList)
                 {
-                    TreeNode tn = item;
                     bool boolVal = false;
                     if (!CheckForChildCheck(tn, ref boolVal))
                         tn.ForeColor = Color.Black;
@@ -191,9 +189,8 @@ namespace Valnoria.LightRidge.PEAdvisor.Global
                 GetParentList(winTreeNode, ref parentNodeList);
                 if (parentNodeList.Count != 0)
                 {
-                    foreach (TreeNode item in parentNodeList)
+                    foreach (TreeNode tn in parentNodeList)
                     {
-                        TreeNode tn = item;
                         tn.ForeColor = Color.Blue;
                         if (tn.Nodes.Count > 0)
                         {
@@ -218,9 +215,8 @@ namespace Valnoria.LightRidge.PEAdvisor.Global
                     // that need blue as well as unchecked ones that need black.
                     ChangeColorForChecked(winTreeNode);
                 }
-                foreach (TreeNode item in checkParentNodeList)
+                foreach (TreeNode tn in checkParentNodeList)
                 {
-                    TreeNode tn = item;
                     bool boolVal = false;
                     if (!CheckForChildCheck(tn, ref boolVal))
                         tn.ForeColor = Color.Black;

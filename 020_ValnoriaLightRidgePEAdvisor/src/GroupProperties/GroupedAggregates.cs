@@ -464,9 +464,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
             // build the drop-downs.
             BELLATORBusinessObjectUtilities.GetObjectInfo(_bellatorAggregates.ItemType, out foreignKeys, out childCollections);
 			Hashtable htForeignKeyCollections = new Hashtable();
-			foreach(string sectionName in foreignKeys.Keys)
+			foreach(string key in foreignKeys.Keys)
 			{
-				string key = sectionName;
 				SymForeignKeyFieldAttribute attribute = foreignKeys[key];
 				object collection = Activator.CreateInstance(attribute.CollectionType);					
 				_bellatorApp.DBManagerObj.PopulateCollection(collection);				
@@ -521,9 +520,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 			//Prepare grid for BELLATORAggregateProperty Collection
 			BELLATORBusinessObjectUtilities.GetObjectInfo(_bellatorAggregateProperties.ItemType, out foreignKeys, out childCollections);			
 			htForeignKeyCollections = new Hashtable();
-			foreach(string sectionName in foreignKeys.Keys)
+			foreach(string key in foreignKeys.Keys)
 			{
-				string key = sectionName;
 				SymForeignKeyFieldAttribute attribute = foreignKeys[key];
 				object collection = Activator.CreateInstance(attribute.CollectionType);					
 				_bellatorApp.DBManagerObj.PopulateCollection(collection);				
@@ -606,9 +604,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 			//Prepare grid for BELLATORAggregatePropertyValue Collection
 			BELLATORBusinessObjectUtilities.GetObjectInfo(_bellatorAggregatePropertyValues.ItemType, out foreignKeys, out childCollections);			
 			htForeignKeyCollections = new Hashtable();
-			foreach(string sectionName in foreignKeys.Keys)
+			foreach(string key in foreignKeys.Keys)
 			{
-				string key = sectionName;
 				SymForeignKeyFieldAttribute attribute = foreignKeys[key];
 				object collection = Activator.CreateInstance(attribute.CollectionType);					
 				_bellatorApp.DBManagerObj.PopulateCollection(collection);				
@@ -661,9 +658,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
             BELLATORBusinessObjectUtilities.GetObjectInfo(_siteComponentsList.ItemType, out foreignKeys, out childCollections);
             Hashtable htForeignKeyCollections = new Hashtable();
 
-            foreach (string sectionName in foreignKeys.Keys)
+            foreach (string key in foreignKeys.Keys)
             {
-                string key = sectionName;
                 SymForeignKeyFieldAttribute attribute = foreignKeys[key];
                 object collection = Activator.CreateInstance(attribute.CollectionType);
                 _bellatorApp.DBManagerObj.PopulateCollection(collection);
@@ -710,9 +706,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
             BELLATORBusinessObjectUtilities.GetObjectInfo(_bellatorAggregatesforAggregates.ItemType, out foreignKeys, out childCollections);
             Hashtable htForeignKeyCollections = new Hashtable();
 
-            foreach (string sectionName in foreignKeys.Keys)
+            foreach (string key in foreignKeys.Keys)
             {
-                string key = sectionName;
                 SymForeignKeyFieldAttribute attribute = foreignKeys[key];
                 object collection = Activator.CreateInstance(attribute.CollectionType);
                 _bellatorApp.DBManagerObj.PopulateCollection(collection);

@@ -114,9 +114,8 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 
 			// Removes duplicates by SiteComponentID; an item with a null ID never matches and is
 			// always kept.
-			foreach (BELLATORSiteComponent bellatorSite1 in this._bellatorSiteComp)
+			foreach (BELLATORSiteComponent bellatorSite in this._bellatorSiteComp)
 			{
-				BELLATORSiteComponent bellatorSite = bellatorSite1;
 				isDuplicate = false;
 				foreach (BELLATORSiteComponent bellatorSitendPlant in bellatorSiteCollection)
 				{
