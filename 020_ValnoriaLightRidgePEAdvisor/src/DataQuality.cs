@@ -369,7 +369,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 
             if(objDQDetail.Count > 0)
             {
-                htPercent = (Hashtable)objDQDetail.Percent;
+                htPercent = objDQDetail.Percent;
                 string sPercentage = "...";
                 // All four severity keys must be in the table once it is not empty, since each
                 // value is read without a check. An empty table leaves "..." in place.
@@ -411,7 +411,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 
             if(objDQDetail.Count > 0)
             {
-                htPercent = (Hashtable)objDQDetail.Percent;
+                htPercent = objDQDetail.Percent;
                 
                 string sPercentage = "...";
                 if(htPercent.Count > 0)
@@ -449,7 +449,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 
             if(objDQDetail.Count > 0)
             {
-                htPercent = (Hashtable)objDQDetail.Percent;
+                htPercent = objDQDetail.Percent;
                 string sPercentage = "...";
                 if(htPercent.Count > 0)
                 {
@@ -487,7 +487,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 
             if(objDQDetail.Count > 0)
             {
-                htPercent = (Hashtable)objDQDetail.Percent;
+                htPercent = objDQDetail.Percent;
 
                 string sPercentage = "...";
                 if(htPercent.Count > 0)
@@ -566,7 +566,7 @@ namespace Valnoria.LightRidge.PEAdvisor
             foreach(BELLATORComponentType objTemp in this._bellatorCompTypes)
             {
                 Valnoria.LightRidge.BusinessObjects.BELLATORMasterComponents bellatorMasterCompFilterForNA = new  Valnoria.LightRidge.BusinessObjects.BELLATORMasterComponents();
-                Valnoria.LightRidge.BusinessObjects.BELLATORComponentType componentType = objTemp as Valnoria.LightRidge.BusinessObjects.BELLATORComponentType;
+                Valnoria.LightRidge.BusinessObjects.BELLATORComponentType componentType = objTemp;
 
                 // A fresh enumerator per type; the full model is scanned once for every component
                 // type.
@@ -700,7 +700,7 @@ namespace Valnoria.LightRidge.PEAdvisor
             foreach(BELLATORComponentType objTemp in this._bellatorCompTypes)
             {
                 Valnoria.LightRidge.BusinessObjects.BELLATORMasterComponents bellatorMasterCompFilterForNA = new  Valnoria.LightRidge.BusinessObjects.BELLATORMasterComponents();
-                Valnoria.LightRidge.BusinessObjects.BELLATORComponentType componentType = objTemp as Valnoria.LightRidge.BusinessObjects.BELLATORComponentType;
+                Valnoria.LightRidge.BusinessObjects.BELLATORComponentType componentType = objTemp;
 
                 IEnumerator masterCompEnum = masterComponent.GetEnumerator();
 
@@ -1024,9 +1024,8 @@ namespace Valnoria.LightRidge.PEAdvisor
 
             BELLATORLevelLinks objLevelLinks = this._bellatorLevelLinks.GetAllChildLevels(compTypeID);
 
-            foreach(BELLATORLevelLink objTemp in objLevelLinks)
+            foreach(BELLATORLevelLink objLevelLink in objLevelLinks)
             {
-                BELLATORLevelLink objLevelLink = objTemp;
                 TreeNode child = new TreeNode();
                 child.Tag = this._bellatorLevels.getLevelByLevelID(objLevelLink.ChildID );
                 child.Text = this._bellatorLevels.getLevelByLevelID( objLevelLink.ChildID ).Name;

@@ -1016,10 +1016,9 @@ namespace Valnoria.LightRidge.PEAdvisor
 							Logger.LogMessage(this.GetType(), "Blank key found for workbook: " + txtFile.Text + " Sheet: " + cmbSheets.SelectedText +" at Row: "+ j, Logger.Level.Debug);
 						}
 
-						object temp = excelValue;
 						bool isPKDuplicateExists = false;
 						//Check for Duplicates in the source ie. PK/CK duplicates
-						if(temp != null && htdupCheck.ContainsKey(temp))
+						if(excelValue != null && htdupCheck.ContainsKey(excelValue))
 						{
 							arrDuplicates.Add(excelTable.Rows[j]);
 							isPKDuplicateExists = true;
@@ -1302,8 +1301,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 					if(sourceStrVal == colValue.ToString())
 					{
 						//Found the display name then get the Actual Value for the Lookup Text
-						object iDVal = obj.GetType().GetProperty(valueMember).GetValue(obj,null);
-						return iDVal;
+						return obj.GetType().GetProperty(valueMember).GetValue(obj,null);
 					}
 				}
 			}
@@ -1337,8 +1335,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 					if(colValue != null && id == colValue.ToString())
 					{
 						//Found the actual value then get the Display Name for it
-						object sourceVal = obj.GetType().GetProperty(displayMember).GetValue(obj,null);
-						return sourceVal;
+						return obj.GetType().GetProperty(displayMember).GetValue(obj,null);
 					}
 				}
 			}

@@ -224,7 +224,7 @@ namespace Valnoria.LightRidge.PEAdvisor
             Node n = (Node)smbl;
             DashBoardControlProperties dProps = n as DashBoardControlProperties;
             ControlNode nProp = smbl.Nodes.Last as ControlNode;
-            Control propControl = nProp.HostingControl as Control;
+            Control propControl = nProp.HostingControl;
             BindingInfo bindingInfo = new BindingInfo();
             
             string sourceObjectName = "";
@@ -422,27 +422,27 @@ namespace Valnoria.LightRidge.PEAdvisor
             Graphics g = objControl.CreateGraphics();
             attrLabel.Text = value;
             attrLabel.Visible = true;
-            SizeF tmp1 = g.MeasureString(value, objControl.Font);
+            SizeF valueSize = g.MeasureString(value, objControl.Font);
             // The measured widths are padded and capped at 150. For example, an attribute 60 wide
             // becomes 75 and a mode name 60 wide becomes 65. The label's height is taken from its
             // OffsetY.
-            if (tmp1.Width > 150)
+            if (valueSize.Width > 150)
             {
                 attrLabel.Size = new SizeF(150,attrLabel.OffsetY);
             }
             else
             {
-                attrLabel.Size = new SizeF(tmp1.Width + 15, attrLabel.OffsetY);
+                attrLabel.Size = new SizeF(valueSize.Width + 15, attrLabel.OffsetY);
             }
 
-            SizeF tmp2 = g.MeasureString(modeName, objControl.Font);
-            if (tmp2.Width > 150)
+            SizeF modeSize = g.MeasureString(modeName, objControl.Font);
+            if (modeSize.Width > 150)
             {
                 modeLabel.Size = new SizeF(150, modeLabel.OffsetY);
             }
             else
             {
-                modeLabel.Size = new SizeF(tmp2.Width + 5, modeLabel.OffsetY);
+                modeLabel.Size = new SizeF(modeSize.Width + 5, modeLabel.OffsetY);
             }                
             modeLabel.Text = modeName;
             modeLabel.Visible = true;
@@ -450,14 +450,14 @@ namespace Valnoria.LightRidge.PEAdvisor
             uomLabel.Tag = bellatorUOMType;
             uomLabel.Visible = true;
             uomName = GraphicsUtilities.GetUomName(localeBasedUOM);
-            SizeF tmp3 = g.MeasureString(uomName, objControl.Font);
-            if (tmp3.Width > 150)
+            SizeF uomSize = g.MeasureString(uomName, objControl.Font);
+            if (uomSize.Width > 150)
             {
                 uomLabel.Size = new SizeF(150, uomLabel.OffsetY);
             }
             else
             {
-                uomLabel.Size = new SizeF(tmp3.Width + 5, uomLabel.OffsetY);
+                uomLabel.Size = new SizeF(uomSize.Width + 5, uomLabel.OffsetY);
             }
             uomLabel.Text = uomName;
             uomLabel.Name = "UOM(" + uomName + ")-" + attribute;
@@ -546,7 +546,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                         String value;
                         foreach (BELLATORMode selmode in mySelectedModes)
                         {
-                            mode = (BELLATORMode)selmode;
+                            mode = selmode;
                             // Modes without a value for this property are skipped, so they do not
                             // affect the value width.
                             aggValue = aggProp.GetPropertyValueForMode(mode.ModeId) as BELLATORAggregatePropertyValue;
@@ -613,7 +613,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                     // Remove.
                     for (; count > 0; count--)
                     {
-                        Ps = propertyTable.Properties[count] as PropertySpec;
+                        Ps = propertyTable.Properties[count];
                         if (Ps.Category == "Bound Properties")
                         {
                             propertyTable.Properties.Remove(Ps);
@@ -1407,8 +1407,7 @@ namespace Valnoria.LightRidge.PEAdvisor
         /// <returns></returns>
         private static PropertyTable GetPropertyTableForsymbol(Group symbol)
         {
-            PropertyTable pt = symbol.GetPropertyContainerByName("PT") as PropertyTable;
-            return pt;
+            return symbol.GetPropertyContainerByName("PT") as PropertyTable;
         }
         /// <summary>
         /// Returns the BELLATOR aggregate for a symbol
@@ -1419,8 +1418,7 @@ namespace Valnoria.LightRidge.PEAdvisor
         {
             String aggregateID = GraphicsUtilities.GetSiteItemIdForSymbol(symbol);
             BELLATORAggregates aggregates = BELLATORModel.AggregatesObj;
-            BELLATORAggregate currentAggregate = aggregates.GetAggregateFromID(aggregateID);
-            return currentAggregate;
+            return aggregates.GetAggregateFromID(aggregateID);
         }
 
         /// <summary>

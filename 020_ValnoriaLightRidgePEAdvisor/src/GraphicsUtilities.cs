@@ -46,8 +46,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 				_app.DBManagerObj.PopulateCollection(bellatorData,strWhere);
 				// Indexing an empty result throws; the catch below logs the error and returns
 				// null. Callers must treat null as "no saved view".
-				BELLATORSavedViewData bellatorSavedViewData = bellatorData[0];
-				return bellatorSavedViewData;
+				return bellatorData[0];
 			}
 			catch(Exception ex)
 			{
@@ -516,8 +515,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 
 		private static Valnoria.Lightridge.LRRUI.PropertyTable GetPropertyTableForsymbol(Group symbol)
 		{
-			Valnoria.Lightridge.LRRUI.PropertyTable pTable = symbol.GetPropertyContainerByName("PT") as Valnoria.Lightridge.LRRUI.PropertyTable;
-			return pTable;			
+			return symbol.GetPropertyContainerByName("PT") as Valnoria.Lightridge.LRRUI.PropertyTable;
 		}
 
 		public static void LoadSavedView(string fID, Valnoria.Lightridge.LRRUI.Controls.Canvas canvas)
@@ -677,7 +675,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 						thresholdMin = refValue - refValue * tolValue;
 						thresholdMax = refValue + refValue * tolValue;
 					}
-					// Bug #10001 We are having a case of negative deviation
+					// The deviation band can be negative.
 					double tempMin = 0;
 					// A negative reference value or tolerance makes thresholdMin larger than
 					// thresholdMax (reference -200 with tolerance 0.05 gives -190 and -210), so
@@ -838,7 +836,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 			// The dialog receives both the unit type passed in and the label's own ID, which holds
 			// the currently selected unit.
 			string uomTypeid = lbl.ID;
-			Group symbol = lbl.Container.Parent as Group;
+			Group symbol = lbl.Container.Parent;
 			string labelHeader = GetSiteItemNameForSymbol(symbol);
 			// The header is the site item name followed by the part of the label name after its
 			// last '-'; when the name has no '-', the whole name is used.
@@ -893,8 +891,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 			{
 				if (myLabel.ParentID == parentID)
 				{
-					BELLATORLabel UomLabel = GetUOMLabel(myLabel);
-					return UomLabel;
+					return GetUOMLabel(myLabel);
 				}
 			}
 
@@ -944,7 +941,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 		{
 			try
 			{
-				Group mySymbol = smblLabel.Container.Parent as Group;
+				Group mySymbol = smblLabel.Container.Parent;
 				BELLATORLabel parentLabel = GetParentLabel(smblLabel);
 				IProperty prop = parentLabel.Tag as IProperty;
 				foreach(BELLATORLabel myLabel in mySymbol.Labels)

@@ -21,7 +21,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 		{
 			 return Compare (x, y, 0);
 		}
-		private int Compare (object x, object y, int flag)
+		private int Compare (object x, object y, int sortKey)
 		{
 			TreeNode xNode = x as TreeNode;
 			TreeNode yNode = y as TreeNode;
@@ -31,29 +31,27 @@ namespace Valnoria.LightRidge.PEAdvisor
 				BarItem xItem = x as BarItem;
 				BarItem yItem = y as BarItem;
 				// For BarItems the order is ListItemType first, then Text.
-				if (flag == 0)
+				if (sortKey == 0)
 				{
 					//First sort by ListItem type
 					ListItem xtLItem = xItem.Tag as ListItem;
 					ListItem yLItem = yItem.Tag as ListItem;
 					if (xtLItem.ListItemType != yLItem.ListItemType)
 					{
-						int flagResult = xtLItem.ListItemType.CompareTo (yLItem.ListItemType);				
-						return flagResult;
+						return xtLItem.ListItemType.CompareTo (yLItem.ListItemType);
 					}
 					else
 						return Compare (x, y, 1);				
 				}
-				else if (flag == 1)
+				else if (sortKey == 1)
 				{
-					int textSorter = xItem.Text.CompareTo (yItem.Text);
-					return textSorter;
+					return xItem.Text.CompareTo (yItem.Text);
 				}
 				// Should never go here
 				return 0;
 			}
 			// For tree nodes the order is child count, then ListItemType, then Text.
-			if (flag == 0)
+			if (sortKey == 0)
 			{
 				//Screen group with out any screen is to be displayed at the end
 				if ( (yNode.Nodes.Count == 0 && xNode.Nodes.Count != 0) || (xNode.Nodes.Count == 0 && yNode.Nodes.Count != 0))
@@ -61,8 +59,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 					// The counts are reversed so a node with children sorts first. For example,
 					// with x=3 children and y=0, 0.CompareTo(3) is -1, so x comes first. Two nodes
 					// that both have children are not ordered by count.
-					int flagResult = yNode.Nodes.Count.CompareTo (xNode.Nodes.Count);
-					return flagResult;
+					return yNode.Nodes.Count.CompareTo (xNode.Nodes.Count);
 				}
 				else
 				{
@@ -70,24 +67,22 @@ namespace Valnoria.LightRidge.PEAdvisor
 				}
 				
 			}
-			else if (flag == 1)
+			else if (sortKey == 1)
 			{
 				//Sort by list item type
 				ListItem xtLItem = xNode.Tag as ListItem;
 				ListItem yLItem = yNode.Tag as ListItem;
 				if (xtLItem.ListItemType != yLItem.ListItemType)
 				{
-					int flagResult = xtLItem.ListItemType.CompareTo (yLItem.ListItemType);				
-					return flagResult;
+					return xtLItem.ListItemType.CompareTo (yLItem.ListItemType);
 				}
 				else
 					return Compare (x, y, 2);				
 			}
-			else if (flag == 2)
+			else if (sortKey == 2)
 			{
 				//Finnally sort by text
-				int textSorter = xNode.Text.CompareTo (yNode.Text);
-				return textSorter;
+				return xNode.Text.CompareTo (yNode.Text);
 			}
 			// Should never go here
 			return 0;

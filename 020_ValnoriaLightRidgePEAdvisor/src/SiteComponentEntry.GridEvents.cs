@@ -27,7 +27,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 			if (((Table)gridGroupingControl.TableControl.Table).CurrentRecord == null)
 			{
 				//Get the innermost control
-				Element innermostControl = (Element)((Table)gridGroupingControl.TableControl.Table).CurrentElement;
+				Element innermostControl = ((Table)gridGroupingControl.TableControl.Table).CurrentElement;
 
 				//If the innermode control is a Group Row, then enumerate to the innermost table
 				GridNestedTable gridNestedTable = innermostControl as GridNestedTable;
@@ -45,7 +45,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 												
 				//get the TableModel for the innermost control
 				GridChildTable gridChildTable =  prevgridNestedTable.ChildTable;
-				GridTableModel tableModel = gridChildTable.ParentTable.TableModel as GridTableModel;
+				GridTableModel tableModel = gridChildTable.ParentTable.TableModel;
 				int rowIndex = e.TableControl.CurrentCell.RowIndex;
 				int ColIndex =  e.TableControl.CurrentCell.ColIndex;
 				string colHeaderText = "" ;

@@ -981,10 +981,10 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
             ClearHeaders(gridGroupPropsManager);
 
             // Set heading - Attributes text
-            if (!(rowHeaderNames.Contains((int)0)))
+            if (!(rowHeaderNames.Contains(0)))
                 rowHeaderNames.Add(0, GroupPropertiesSchemes.ATTRIBUTE_HEADER_NAME);
 
-            if (!(colHeaderNames.Contains((int)0)))
+            if (!(colHeaderNames.Contains(0)))
                 colHeaderNames.Add(0, GroupPropertiesSchemes.ATTRIBUTE_HEADER_NAME);
 
             #region Render Headers
@@ -1542,9 +1542,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
                 lookUpPropertyID = BELLATORModel.LookUpProperties.GetLkUpPropByMaterialIDAndPropType(headerLookUpMaterialID, siteCompPropType).LookUpPropertiesID;
             }
             string siteCompGroupPropID = BELLATORModel.SiteComponentGroupPropertiesObj.GetSiteGroupPropID(siteCompPropID, lookUpPropertyID);
-            object siteGroupPropObj = BELLATORModel.SiteGroupPropertyQualifierValuesObj.GetQualifierValueObjectForPropertyMode(siteCompGroupPropID, lookUpPropertyID, headerQualifierID, headerModeID);
-
-            return siteGroupPropObj;
+            return BELLATORModel.SiteGroupPropertyQualifierValuesObj.GetQualifierValueObjectForPropertyMode(siteCompGroupPropID, lookUpPropertyID, headerQualifierID, headerModeID);
         }
 
         private bool changePropertyValue(GridControl gridControl, GridGroupPropertiesManager gridControlManager, int iRow, int iCol)
@@ -1873,7 +1871,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 
             for (int i = 0; i < contMenu.MenuItems.Count; i++)
             {
-                MenuItem currMI = contMenu.MenuItems[i] as MenuItem;
+                MenuItem currMI = contMenu.MenuItems[i];
 
                 switch (currMI.Index)
                 {                                        

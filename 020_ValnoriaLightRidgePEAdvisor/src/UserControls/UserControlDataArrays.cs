@@ -375,9 +375,9 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 
 			// The standard grid gets no shared look and feel and is not wired for Excel
 			// formatting; it stays read-only and static.
-			SyncGridUtilities.InitializeGridLookAndFeel((GridGroupingControl)this.gridUserDefined );
-			SyncGridUtilities.InitializeGridLookAndFeel( (GridGroupingControl)this.gridStandardElements );
- 			SyncGridUtilities.InitializeGridLookAndFeel((GridGroupingControl)this.gridUserDefinedElements );
+			SyncGridUtilities.InitializeGridLookAndFeel(this.gridUserDefined );
+			SyncGridUtilities.InitializeGridLookAndFeel( this.gridStandardElements );
+ 			SyncGridUtilities.InitializeGridLookAndFeel(this.gridUserDefinedElements );
 		  
 			BindGridStandard();
 			BindGridStandardElements();
@@ -694,8 +694,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 					{
 						// Compares the cell text with true formatted in the grid's culture, so the
 						// check holds whatever the display culture is.
-						bool chk = val.ToString() == true.ToString(SymConverter.Culture );
-						if( chk )
+						if( val.ToString() == true.ToString(SymConverter.Culture ))
 						{
 							e.Inner.Style.ReadOnly = true;
 							e.Inner.Style.BackColor = Color.LightGray;
@@ -1044,7 +1043,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 								System.Collections.ArrayList siteGroupPropertyQualifierValues = new System.Collections.ArrayList();
 								// This is an unboxing cast, so ModeID must hold a bool here; a
 								// null or another type throws before anything is cascaded.
-								bool propMode = (bool)pt.ModeID;
+								bool propMode = pt.ModeID;
 
 								BELLATORModel.CascadeGPChanges(pt, propMode, out siteGroupPropertyQualifierValues, out changedSiteGroupPropertyQualifierValues);
 
@@ -1172,13 +1171,13 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 				{
 					BELLATORPropertyType prop = gridUserDefined.CurrencyManager.Current as BELLATORPropertyType;
 
-					BELLATORLookUpProperties bellatorLookUpProperties = (BELLATORLookUpProperties) _bellatorUserDefinedElements.GetChanges();
+					BELLATORLookUpProperties bellatorLookUpProperties = _bellatorUserDefinedElements.GetChanges();
 					if(bellatorLookUpProperties.Count > 0)
 					{
 						_app.DBManagerObj.CommitCollection(bellatorLookUpProperties);
 						for(int i=0;i<bellatorLookUpProperties.Count;i++)
 						{
-							BELLATORLookUpProperty lrrlp = bellatorLookUpProperties[i] as BELLATORLookUpProperty;
+							BELLATORLookUpProperty lrrlp = bellatorLookUpProperties[i];
 
 							// Only inserted elements are added to the shared look-up model;
 							// updated ones are assumed to be there already.
