@@ -462,7 +462,7 @@ namespace Valnoria.LightRidge.BusinessObjects
                         // like "03-15-2024 14:05:09". TimeID is not used for it.
                         DateTime dt = DateTime.Now;
                         string myDate = dt.ToString("MM-dd-yyyy HH:mm:ss");
-                        param.Value = (string)myDate; break;
+                        param.Value = myDate; break;
                 }
 
                 // ADO.NET parameters need DBNull rather than null to send a database NULL. Unset

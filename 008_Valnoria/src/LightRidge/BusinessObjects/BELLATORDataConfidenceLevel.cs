@@ -30,7 +30,7 @@ namespace Valnoria.LightRidge.BusinessObjects
         [SymKeyField("ID")]
         public String ID
         {
-            get { return (String)_id; }
+            get { return _id; }
             set
             {
                 this._id = value;
@@ -41,7 +41,7 @@ namespace Valnoria.LightRidge.BusinessObjects
         [SymDataField("ConfidenceLevel", "ConfidenceLevel", "Confidence Level", false, 0, DisplayTypes.None, DisplayEditTypes.Text, 0.2f)]
         public String ConfidenceLevel
         {
-            get { return (String)_confidenceLevel; }
+            get { return _confidenceLevel; }
             set
             {
                 this._confidenceLevel = value;
@@ -52,7 +52,7 @@ namespace Valnoria.LightRidge.BusinessObjects
         [SymDataField("Description", "Description", "SID_DESCRIPTION", false, 1, DisplayTypes.None, DisplayEditTypes.Text, 0.2f)]
         public String Description
         {
-            get { return (String)_description; }
+            get { return _description; }
             set
             {
                 // The previous description is recorded only when it was non-empty, so loading a

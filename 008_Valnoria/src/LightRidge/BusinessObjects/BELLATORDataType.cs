@@ -43,7 +43,7 @@ namespace Valnoria.LightRidge.BusinessObjects
         [SymDataField("ID", "ID", "UOM ID", false, 0, DisplayTypes.None, DisplayEditTypes.ReadOnly)]
         public string ID
         {
-            get { return (string)_id; }
+            get { return _id; }
             set
             {
                 this._id = value;

@@ -381,7 +381,7 @@ namespace Valnoria.LightRidge.BusinessObjects
                 }
                 // The "" check compares references, so it matches only a string that is the same
                 // instance as the literal "", such as an interned one, not every empty string.
-                if (param.Value == null || (object)param.Value == (object)"")
+                if (param.Value == null || param.Value == (object)"")
                     param.Value = System.DBNull.Value;
             }
         }

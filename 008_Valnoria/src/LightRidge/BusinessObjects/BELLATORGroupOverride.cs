@@ -299,9 +299,9 @@ namespace Valnoria.LightRidge.BusinessObjects
         /// </summary>
         public override void CopyRecord(IDataRecord drec)
         {
-            if (!(drec["ID"] == (object)System.DBNull.Value)) ID = (string)drec["ID"];
+            if (!(drec["ID"] == System.DBNull.Value)) ID = (string)drec["ID"];
             if (drec["ModeID"] != System.DBNull.Value) ModeID = (string)drec["ModeID"];
-            if (!(drec["SiteComponentID"] == (object)System.DBNull.Value)) SiteComponentID = (string)drec["SiteComponentID"];
+            if (!(drec["SiteComponentID"] == System.DBNull.Value)) SiteComponentID = (string)drec["SiteComponentID"];
             if (drec["SiteComponentPropertyID"] != System.DBNull.Value) SiteComponentPropertyID = (string)drec["SiteComponentPropertyID"];
             if (drec["GroupPropertyID"] != System.DBNull.Value) GroupPropertyID = (string)drec["GroupPropertyID"];
             if (drec["QualifierID"] != System.DBNull.Value) QualifierID = (string)drec["QualifierID"];

@@ -2349,7 +2349,7 @@ namespace Valnoria.LightRidge.BusinessObjects
                                         arrDeleteQValues.Add(qualifierVal);
                                     }
                                 }
-                                arrInsertQValues = CreateQValuesForDefaultMode((BELLATORSiteComponentGroupProperty)bellatorSCGP, arrInsertQValues);
+                                arrInsertQValues = CreateQValuesForDefaultMode(bellatorSCGP, arrInsertQValues);
                             }
 
                         }
@@ -2377,7 +2377,7 @@ namespace Valnoria.LightRidge.BusinessObjects
                                             arrDeleteQValues.Add(qualifierVal);
                                         }
                                     }
-                                    arrInsertQValues = CreateQvaluesForModeTrue((BELLATORSiteComponentGroupProperty)bellatorSCGP, arrInsertQValues);
+                                    arrInsertQValues = CreateQvaluesForModeTrue(bellatorSCGP, arrInsertQValues);
                                 }
                             }
                         }
@@ -2418,7 +2418,7 @@ namespace Valnoria.LightRidge.BusinessObjects
                                             arrDeleteQValues.Add(qualifierVal);
                                         }
                                     }
-                                    arrInsertQValues = CreateQValuesForDefaultMode((BELLATORSiteComponentGroupProperty)bellatorSCGP, arrInsertQValues);
+                                    arrInsertQValues = CreateQValuesForDefaultMode(bellatorSCGP, arrInsertQValues);
                                 }
                             }
                         }
@@ -2444,7 +2444,7 @@ namespace Valnoria.LightRidge.BusinessObjects
                                             arrDeleteQValues.Add(qualifierVal);
                                         }
                                     }
-                                    arrInsertQValues = CreateQvaluesForModeTrue((BELLATORSiteComponentGroupProperty)bellatorSCGP, arrInsertQValues);
+                                    arrInsertQValues = CreateQvaluesForModeTrue(bellatorSCGP, arrInsertQValues);
                                 }
                             }
                         }

@@ -513,7 +513,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 		{
 			get
 			{
-				return (BELLATORFormula)formulaObj;
+				return formulaObj;
 			}
 			set
 			{
@@ -687,7 +687,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 				BELLATORHistDatas bellatorHistDatas = BELLATORModel.HistDatas;
 				BELLATORHistData bellatorHistData = bellatorHistDatas.GetHistDataFromHistTagUID(bellatorFormulaParam.SourceOBJID);
 				if(bellatorHistData != null)
-					varValue = (string)bellatorHistData.InterfaceValue;
+					varValue = bellatorHistData.InterfaceValue;
 			}
 			// Empty or missing values become "0" so that later numeric use has a value.
 			if(varValue == null || varValue.Trim() == "")

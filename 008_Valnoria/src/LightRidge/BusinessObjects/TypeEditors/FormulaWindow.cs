@@ -987,8 +987,8 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 						{
 							for(int k = 0;k < coll.Count; k++) 
 							{
-								object cColl = ((object)coll[k]).GetType().GetProperty("Name").GetValue((object)coll[k],null);
-								object siteCompID = ((object)coll[k]).GetType().GetProperty("SiteComponentID").GetValue((object)coll[k],null);
+								object cColl = coll[k].GetType().GetProperty("Name").GetValue(coll[k],null);
+								object siteCompID = coll[k].GetType().GetProperty("SiteComponentID").GetValue(coll[k],null);
 								string siteCompName = siteCompID == null? "": siteCompID.ToString();
 								string cCaption = cColl == null? "": cColl.ToString();
 								CustomCollection coll1 = null;
@@ -1004,7 +1004,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 											tnChild = new TreeNode(cCaption);	
 											tnChild.Tag = coll[k];
 											root.Nodes.Add(tnChild);
-											coll1 = ((object)coll[k]).GetType().GetProperty("Properties").GetValue((object)coll[k],null) as CustomCollection;
+											coll1 = coll[k].GetType().GetProperty("Properties").GetValue(coll[k],null) as CustomCollection;
 											ChildTree(coll1,tnChild,htdataSource,j + 1,"Values");
 										}
 									}
@@ -1014,7 +1014,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 									tnChild = new TreeNode(cCaption);	
 									tnChild.Tag = coll[k];
 									root.Nodes.Add(tnChild);
-									coll1 = ((object)coll[k]).GetType().GetProperty("Properties").GetValue((object)coll[k],null) as CustomCollection;
+									coll1 = coll[k].GetType().GetProperty("Properties").GetValue(coll[k],null) as CustomCollection;
 									ChildTree(coll1,tnChild,htdataSource,j + 1,"Values");
 								}
 							}
@@ -1044,7 +1044,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 							// out of the tree.
 							if(flag1)
 							{
-								string keyHD = ((object)dataSource[i]).GetType().GetProperty("HistTagUID").GetValue((object)dataSource[i],null).ToString();
+								string keyHD = dataSource[i].GetType().GetProperty("HistTagUID").GetValue(dataSource[i],null).ToString();
 								// Dictionary.Add throws on a repeated HistTagUID. The catch below
 								// then ends the loop, and later tags are not added.
 								objectIDNodeMap.Add(keyHD,tnChild);
@@ -1123,10 +1123,10 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 					{
 						for(j = 0;j < coll.Count; j++) 
 						{
-							string cCaption = ((object)coll[j]).GetType().GetProperty("Name").GetValue((object)coll[j],null) == null? "":
-								((object)coll[j]).GetType().GetProperty("Name").GetValue((object)coll[j],null).ToString();
-							string aggID = ((object)coll[j]).GetType().GetProperty("AggregateID").GetValue((object)coll[j],null) == null? "":
-								((object)coll[j]).GetType().GetProperty("AggregateID").GetValue((object)coll[j],null).ToString();
+							string cCaption = coll[j].GetType().GetProperty("Name").GetValue(coll[j],null) == null? "":
+								coll[j].GetType().GetProperty("Name").GetValue(coll[j],null).ToString();
+							string aggID = coll[j].GetType().GetProperty("AggregateID").GetValue(coll[j],null) == null? "":
+								coll[j].GetType().GetProperty("AggregateID").GetValue(coll[j],null).ToString();
 							// Aggregates are de-duplicated by display name. A second aggregate
 							// with the same name is not shown.
 							if(!hash.ContainsKey(cCaption))
@@ -1141,7 +1141,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 											tnChild = new TreeNode(cCaption);
 											tnChild.Tag = coll[j];
 											root.Nodes.Add(tnChild);
-											coll1 = ((object)coll[j]).GetType().GetProperty("AggregateProperties").GetValue((object)coll[j],null) as CustomCollection;
+											coll1 = coll[j].GetType().GetProperty("AggregateProperties").GetValue(coll[j],null) as CustomCollection;
 											ChildTree(coll1,tnChild,htdataSource,ind + 1,"Values");
 										}
 									}
@@ -1151,7 +1151,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 									tnChild = new TreeNode(cCaption);
 									tnChild.Tag = coll[j];
 									root.Nodes.Add(tnChild);
-									coll1 = ((object)coll[j]).GetType().GetProperty("AggregateProperties").GetValue((object)coll[j],null) as CustomCollection;
+									coll1 = coll[j].GetType().GetProperty("AggregateProperties").GetValue(coll[j],null) as CustomCollection;
 									ChildTree(coll1,tnChild,htdataSource,ind + 1,"Values");
 								}
 							}
@@ -1177,38 +1177,38 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 				// collection.
 				if(childData.ItemType == typeof(BELLATORSiteComponentGroupProperty))
 				{
-					obj1 = ((object)childData[i]).GetType().GetProperty("AttributeName").GetValue((object)childData[i],null);
-					obj2 = ((object)childData[i]).GetType().GetProperty("GroupPropertyID").GetValue((object)childData[i],null);
+					obj1 = childData[i].GetType().GetProperty("AttributeName").GetValue(childData[i],null);
+					obj2 = childData[i].GetType().GetProperty("GroupPropertyID").GetValue(childData[i],null);
 				}
 				else if(childData.ItemType == typeof(BELLATORSiteGroupPropertyQualifierValue))
 				{
-					obj3 = ((object)childData[i]).GetType().GetProperty("LookUpQualifierID").GetValue((object)childData[i],null);
+					obj3 = childData[i].GetType().GetProperty("LookUpQualifierID").GetValue(childData[i],null);
                     // A qualifier value without a qualifier is captioned by its lookup property
                     // name.
                     if (obj3 == null)//i.e no qualifier for the particular lkuPropertyID
                     {
-                        obj4 = ((object)childData[i]).GetType().GetProperty("LookUpPropertiesID").GetValue((object)childData[i], null);
+                        obj4 = childData[i].GetType().GetProperty("LookUpPropertiesID").GetValue(childData[i], null);
                         obj1 = BELLATORModel.ChildModel.LookUpProperties.getLookUpPropertyForLkupPropID(obj4.ToString()).Name.ToString(SymConverter.Culture);
                     }
                     else
                     {
                         BELLATORLookUpQualifier lQObj = _bellatorLkupQualifiers.getLookUpQualifierForLkupQualifierID(obj3.ToString());
                         objText = _bellatorQualifiers.getQualifierObjectForQualifierID(lQObj.QualifierID.ToString(SymConverter.Culture)).Name.ToString(SymConverter.Culture);
-                        obj1 = ((object)childData[i]).GetType().GetProperty("LookUpQualifierID").GetValue((object)childData[i], null);
+                        obj1 = childData[i].GetType().GetProperty("LookUpQualifierID").GetValue(childData[i], null);
                     }
-					obj2 = ((object)childData[i]).GetType().GetProperty("SiteGroupPropertyQualifierValueID").GetValue((object)childData[i],null);
+					obj2 = childData[i].GetType().GetProperty("SiteGroupPropertyQualifierValueID").GetValue(childData[i],null);
 				}
 				else
 				{
-					obj1 = ((object)childData[i]).GetType().GetProperty("Name").GetValue((object)childData[i],null);
-					obj2 = ((object)childData[i]).GetType().GetProperty("ID").GetValue((object)childData[i],null);
+					obj1 = childData[i].GetType().GetProperty("Name").GetValue(childData[i],null);
+					obj2 = childData[i].GetType().GetProperty("ID").GetValue(childData[i],null);
 				}
 				if(childData.ItemType == typeof(BELLATORSiteComponentProperty))
 				{
-					CustomCollection coll = ((object)childData[i]).GetType().GetProperty(sValues).GetValue((object)childData[i],null) as CustomCollection;
+					CustomCollection coll = childData[i].GetType().GetProperty(sValues).GetValue(childData[i],null) as CustomCollection;
 					for(int j = 0;j < coll.Count; j++)
 					{
-						object modeID = ((object)coll[j]).GetType().GetProperty("ModeID").GetValue((object)coll[j],null);
+						object modeID = coll[j].GetType().GetProperty("ModeID").GetValue(coll[j],null);
 						if(modesHash.ContainsKey(modeID))
 						{
 							if(obj1 != null)
@@ -1231,10 +1231,10 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 					{
 						if(htdataSource[index + 1] != null)
 						{
-							obj1 = ((object)childData[i]).GetType().GetProperty("Name").GetValue((object)childData[i],null);
+							obj1 = childData[i].GetType().GetProperty("Name").GetValue(childData[i],null);
 							string objstrName = obj1.ToString();
-							CustomCollection GrpProp = ((object)childData[i]).GetType().GetProperty(htdataSource[index + 1].ToString()).GetValue((object)childData[i],null) as CustomCollection;
-							object typeID = ((object)childData[i]).GetType().GetProperty("Type").GetValue((object)childData[i],null);
+							CustomCollection GrpProp = childData[i].GetType().GetProperty(htdataSource[index + 1].ToString()).GetValue(childData[i],null) as CustomCollection;
+							object typeID = childData[i].GetType().GetProperty("Type").GetValue(childData[i],null);
 							bool bTypeID = false;
 							if(typeID != null)
                             bTypeID = BELLATORModel.ChildModel.PropertyTypes.getPropertyTypeForID(typeID.ToString()).IsDataArray;
@@ -1242,24 +1242,24 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 							{
 								for(int j = 0;j < GrpProp.Count; j++)
 								{
-									obj1 = ((object)GrpProp[j]).GetType().GetProperty("AttributeName").GetValue((object)GrpProp[j],null);
-									obj2 = ((object)GrpProp[j]).GetType().GetProperty("GroupPropertyID").GetValue((object)GrpProp[j],null);
+									obj1 = GrpProp[j].GetType().GetProperty("AttributeName").GetValue(GrpProp[j],null);
+									obj2 = GrpProp[j].GetType().GetProperty("GroupPropertyID").GetValue(GrpProp[j],null);
 									if(htdataSource[index] != null)
 									{
-										CustomCollection GrpColl = ((object)GrpProp[j]).GetType().GetProperty(htdataSource[index + 2].ToString()).GetValue((object)GrpProp[j],null) as CustomCollection;
+										CustomCollection GrpColl = GrpProp[j].GetType().GetProperty(htdataSource[index + 2].ToString()).GetValue(GrpProp[j],null) as CustomCollection;
 										// Data-array property types list their qualifier values
 										// directly under the component, one node per selected
 										// mode. Other types get an attribute node and recurse into
 										// it.
 										if(bTypeID)
 										{
-											CustomCollection grpPptiesQualifierValues = ((object)GrpProp[j]).GetType().GetProperty("GroupPptiesQualifierValues").GetValue((object)GrpProp[j],null) as CustomCollection;
+											CustomCollection grpPptiesQualifierValues = GrpProp[j].GetType().GetProperty("GroupPptiesQualifierValues").GetValue(GrpProp[j],null) as CustomCollection;
 											for(int k = 0;k < grpPptiesQualifierValues.Count; k++)
 											{
-												object grpPptiesQualifierValuesModeID = ((object)grpPptiesQualifierValues[k]).GetType().GetProperty("ModeID").GetValue((object)grpPptiesQualifierValues[k],null);
-												object grpPptiesQualifierValuesGrpPropertyID = ((object)grpPptiesQualifierValues[k]).GetType().GetProperty("GroupPropertyID").GetValue((object)grpPptiesQualifierValues[k],null);
-                                                object grpPptiesQualifierValuesLkupQualID = ((object)grpPptiesQualifierValues[k]).GetType().GetProperty("LookUpQualifierID").GetValue((object)grpPptiesQualifierValues[k], null);
-                                                object grpPptiesQualifierValuesLkupPropID = ((object)grpPptiesQualifierValues[k]).GetType().GetProperty("LookUpPropertiesID").GetValue((object)grpPptiesQualifierValues[k], null);
+												object grpPptiesQualifierValuesModeID = grpPptiesQualifierValues[k].GetType().GetProperty("ModeID").GetValue(grpPptiesQualifierValues[k],null);
+												object grpPptiesQualifierValuesGrpPropertyID = grpPptiesQualifierValues[k].GetType().GetProperty("GroupPropertyID").GetValue(grpPptiesQualifierValues[k],null);
+                                                object grpPptiesQualifierValuesLkupQualID = grpPptiesQualifierValues[k].GetType().GetProperty("LookUpQualifierID").GetValue(grpPptiesQualifierValues[k], null);
+                                                object grpPptiesQualifierValuesLkupPropID = grpPptiesQualifierValues[k].GetType().GetProperty("LookUpPropertiesID").GetValue(grpPptiesQualifierValues[k], null);
                                                 string grpPptiesQualifyValuesLkupQualID = grpPptiesQualifierValuesLkupQualID == null ? "" : grpPptiesQualifierValuesLkupQualID.ToString();
                                                 if (modesHash.ContainsKey(grpPptiesQualifierValuesModeID))
                                                 {
@@ -1300,12 +1300,12 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 				{
 					if(sValues == "GroupPptiesQualifierValues")
 					{
-						object modeID = ((object)childData[i]).GetType().GetProperty("ModeID").GetValue((object)childData[i],null);
-                        object grpPropObj = ((object)childData[i]).GetType().GetProperty("GroupPropertyID").GetValue((object)childData[i],null);
+						object modeID = childData[i].GetType().GetProperty("ModeID").GetValue(childData[i],null);
+                        object grpPropObj = childData[i].GetType().GetProperty("GroupPropertyID").GetValue(childData[i],null);
                         // In BELLATORSiteGroupPropertyQualifierValue (newly created one), the LookUpQualifierID will be NULL
-                        object grpPptiesQualifierValuesLkupQualID = ((object)childData[i]).GetType().GetProperty("LookUpQualifierID").GetValue((object)childData[i], null);
+                        object grpPptiesQualifierValuesLkupQualID = childData[i].GetType().GetProperty("LookUpQualifierID").GetValue(childData[i], null);
                         
-                        object grpPptiesQualifierValuesLkupPropID = ((object)childData[i]).GetType().GetProperty("LookUpPropertiesID").GetValue((object)childData[i],null);
+                        object grpPptiesQualifierValuesLkupPropID = childData[i].GetType().GetProperty("LookUpPropertiesID").GetValue(childData[i],null);
 						string grpPptiesQualifyValuesLkupQualID = grpPptiesQualifierValuesLkupQualID == null ? "" : grpPptiesQualifierValuesLkupQualID.ToString();
 						if(modesHash.ContainsKey(modeID))
 						{
@@ -1323,12 +1323,12 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 				}
 				else if(childData.ItemType == typeof(BELLATORAggregateProperty))
 				{
-					CustomCollection coll = ((object)childData[i]).GetType().GetProperty(sValues).GetValue((object)childData[i],null) as CustomCollection;
+					CustomCollection coll = childData[i].GetType().GetProperty(sValues).GetValue(childData[i],null) as CustomCollection;
 					for(int j = 0;j < coll.Count; j++)
 					{
-						object modeID = ((object)coll[j]).GetType().GetProperty("ModeID").GetValue((object)coll[j],null);
-						obj1 = ((object)childData[i]).GetType().GetProperty("Name").GetValue((object)childData[i],null);
-						obj2 = ((object)childData[i]).GetType().GetProperty("ID").GetValue((object)childData[i],null);
+						object modeID = coll[j].GetType().GetProperty("ModeID").GetValue(coll[j],null);
+						obj1 = childData[i].GetType().GetProperty("Name").GetValue(childData[i],null);
+						obj2 = childData[i].GetType().GetProperty("ID").GetValue(childData[i],null);
 						if(modesHash.ContainsKey(modeID))
 						{
 							if(obj1 != null)
@@ -1354,7 +1354,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 						objectIDNodeMap.Add(obj2,t);
 						if(htdataSource[index] != null)
 						{
-							CustomCollection coll = ((object)childData[i]).GetType().GetProperty(htdataSource[index].ToString()).GetValue((object)childData[i],null) as CustomCollection;
+							CustomCollection coll = childData[i].GetType().GetProperty(htdataSource[index].ToString()).GetValue(childData[i],null) as CustomCollection;
 							// The next level's collection property name is read from
 							// htdataSource[index], one level deeper on each call.
 							ChildTree(coll,t,htdataSource,index + 1,"");
@@ -1552,7 +1552,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 						CustomCollection hashColls = obj.GetType().GetProperty(valuesProp).GetValue(obj, null) as CustomCollection;
 						for (int k = 0; k < hashColls.Count; k++)
 						{
-							object modeValueID = ((object)hashColls[k]).GetType().GetProperty("ModeID").GetValue((object)hashColls[k], null);
+							object modeValueID = hashColls[k].GetType().GetProperty("ModeID").GetValue(hashColls[k], null);
 							//Get the real Mode name from _bellatorModes based on Modeid.
 							string realModeName = "";
 							foreach (BELLATORMode bellatorMode in _bellatorModes)
@@ -1568,8 +1568,8 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 							if (modesHash.ContainsKey(modeValueID) && prevSelNode.Text.EndsWith(realModeName))
 							{
 								param.CurrentValue =
-									((object)hashColls[k]).GetType().GetProperty("ActualPropertyValue").GetValue((object)hashColls[k], null) == null ? "" :
-									((object)hashColls[k]).GetType().GetProperty("ActualPropertyValue").GetValue((object)hashColls[k], null).ToString();
+									hashColls[k].GetType().GetProperty("ActualPropertyValue").GetValue(hashColls[k], null) == null ? "" :
+									hashColls[k].GetType().GetProperty("ActualPropertyValue").GetValue(hashColls[k], null).ToString();
 								param.ModeID = modeValueID.ToString();
 								param.ModeName = realModeName;
 								string temp2 = obj.GetType().GetProperty("UOM").GetValue(obj, null) == null ? "" : obj.GetType().GetProperty("UOM").GetValue(obj, null).ToString();
@@ -3299,7 +3299,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 					CustomCollection coll = obj.GetType().GetProperty(valuesProp).GetValue(obj,null) as CustomCollection;
 					for(int k = 0;k < coll.Count; k++)
 					{
-						object modeValueID = ((object)coll[k]).GetType().GetProperty("ModeID").GetValue((object)coll[k],null);
+						object modeValueID = coll[k].GetType().GetProperty("ModeID").GetValue(coll[k],null);
 						string modeValueName = "";
 						//Get the real Mode name from _bellatorModes based on Modeid.
 						foreach (BELLATORMode bellatorMode in _bellatorModes)
@@ -3314,8 +3314,8 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 						// selected, the rest are ignored.
 						if(modesHash.ContainsKey(modeValueID))
 						{
-							lfp.CurrentValue = ((object)coll[k]).GetType().GetProperty("PropertyValue").GetValue((object)coll[k],null) == null? "":
-								((object)coll[k]).GetType().GetProperty("PropertyValue").GetValue((object)coll[k],null).ToString();
+							lfp.CurrentValue = coll[k].GetType().GetProperty("PropertyValue").GetValue(coll[k],null) == null? "":
+								coll[k].GetType().GetProperty("PropertyValue").GetValue(coll[k],null).ToString();
 							lfp.ModeID = modeValueID.ToString();
 							lfp.ModeName = modeValueName;
 							string temp2 = obj.GetType().GetProperty("UOM").GetValue(obj,null) == null? "":
