@@ -163,8 +163,7 @@ namespace Valnoria.BusinessObjects
         {
             get
             {
-                ArrayList targets = Dictionary[PropName] as ArrayList;
-                return targets;
+                return Dictionary[PropName] as ArrayList;
             }
             set { Dictionary[PropName] = value; }
 

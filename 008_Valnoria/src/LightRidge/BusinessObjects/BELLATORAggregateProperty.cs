@@ -576,8 +576,7 @@ namespace Valnoria.LightRidge.BusinessObjects
             if (UIUomID == null || UIUomID.Trim() == "")
             {
                 BELLATORProjectConfiguration prjconfig = BELLATORModel.ChildModel.BELLATORProjConfigObj;
-                string ruomid = BELLATORModel.ChildModel.MeasSysDef.GetLocaleUOM(prjconfig.MeasurementSystemUserInterfaceID, UOMTypeID);
-                return ruomid;
+                return BELLATORModel.ChildModel.MeasSysDef.GetLocaleUOM(prjconfig.MeasurementSystemUserInterfaceID, UOMTypeID);
             }
             else
                 return UIUomID;

@@ -933,8 +933,7 @@ namespace Valnoria.LightRidge.BusinessObjects
 
         public Boolean GetOverrideState()
         {
-            Boolean temp = this.IsOverrided;
-            return temp;
+            return this.IsOverrided;
         }
 
         public Boolean GetEditableState()

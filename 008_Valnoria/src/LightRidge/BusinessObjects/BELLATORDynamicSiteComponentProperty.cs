@@ -596,8 +596,7 @@ namespace Valnoria.LightRidge.BusinessObjects
 
 
                 BELLATORProjectConfiguration projConfig = BELLATORModel.ChildModel.BELLATORProjConfigObj;
-                string uom = BELLATORModel.ChildModel.MeasSysDef.GetLocaleUOM(projConfig.MeasurementSystemUserInterfaceID, UOMTypeID);
-                return uom;
+                return BELLATORModel.ChildModel.MeasSysDef.GetLocaleUOM(projConfig.MeasurementSystemUserInterfaceID, UOMTypeID);
             }
             else
                 return UIUomID;

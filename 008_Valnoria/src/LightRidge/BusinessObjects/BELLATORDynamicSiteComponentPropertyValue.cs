@@ -682,8 +682,7 @@ namespace Valnoria.LightRidge.BusinessObjects
 
 		public bool GetOverrideState()
 		{
-			bool state = IsOverrided;
-			return state;
+			return IsOverrided;
 		}
 
 		public bool GetEditableState()

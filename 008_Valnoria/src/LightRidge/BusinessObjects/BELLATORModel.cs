@@ -2012,8 +2012,7 @@ namespace Valnoria.LightRidge.BusinessObjects
 		{
             if(_referencedObject.ContainsKey(type))
             {
-                CustomCollection retColl = _referencedObject[type] as CustomCollection ;
-                return retColl ; 
+                return _referencedObject[type] as CustomCollection ; 
             }
             else
             {
@@ -2062,8 +2061,7 @@ namespace Valnoria.LightRidge.BusinessObjects
                 if (lrrscp == null)
                     return null;
 
-                BELLATORAggregatePropertyValue lrrscpv = lrrscp.GetValueObjectForPropertyMode(modeID);
-                return lrrscpv;
+                return lrrscp.GetValueObjectForPropertyMode(modeID);
             }
             else
                 return null;
@@ -2100,13 +2098,11 @@ namespace Valnoria.LightRidge.BusinessObjects
         {
             if (objectType == typeof(BELLATORSiteComponent))
             {
-                BELLATORSiteComponent lscComponent = SiteComponentsObj.GetSiteComponentByID(compID);
-                return lscComponent;
+                return SiteComponentsObj.GetSiteComponentByID(compID);
             }
             else if (objectType == typeof(BELLATORAggregate))
             {
-                BELLATORAggregate lscComponent = AggregatesObj.GetAggregateFromID(compID);
-                return lscComponent;
+                return AggregatesObj.GetAggregateFromID(compID);
             }
             else
                 return null;

@@ -324,8 +324,7 @@ namespace Valnoria.LightRidge.BusinessObjects
                 LROC = e.Current as BELLATOROfflineConnection;
                 if (LROC.IsActive)
                 {
-                    BELLATOROfflineConnection clone = LROC.Clone() as BELLATOROfflineConnection;
-                    return clone;
+                    return LROC.Clone() as BELLATOROfflineConnection;
                 }
             }
             return null;

@@ -25,8 +25,7 @@ namespace Valnoria.LightRidge.BusinessObjects
             {
                 // The cast throws InvalidCastException if a different object type was stored at
                 // this index.
-                BELLATORResultViewSubTemplate obj = (BELLATORResultViewSubTemplate)base[index];
-                return obj;
+                return (BELLATORResultViewSubTemplate)base[index];
             }
             set
             {

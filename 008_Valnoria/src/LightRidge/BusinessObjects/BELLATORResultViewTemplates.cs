@@ -19,8 +19,7 @@ namespace Valnoria.LightRidge.BusinessObjects
         {
             get
             {
-                BELLATORResultViewTemplate obj = (BELLATORResultViewTemplate)base[index];
-                return obj;
+                return (BELLATORResultViewTemplate)base[index];
             }
             set
             {

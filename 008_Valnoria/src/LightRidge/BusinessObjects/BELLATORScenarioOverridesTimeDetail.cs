@@ -192,8 +192,7 @@ namespace Valnoria.LightRidge.BusinessObjects
         {
             try
             {
-                BELLATORScenarioOverridesTimeDetail scenarioOverrideTimeDetail = scenarioOverrideTimeDetailFinder[startTime + endTime];
-                return scenarioOverrideTimeDetail;
+                return scenarioOverrideTimeDetailFinder[startTime + endTime];
             }
             catch (Exception ex)
             {

@@ -450,8 +450,7 @@ namespace Valnoria.LightRidge.BusinessObjects
         public string GetUIUOMID()
         {
             BELLATORProjectConfiguration obj = LightRidge.BusinessObjects.BELLATORModel.ChildModel.BELLATORProjConfigObj;
-            string miUOMID = LightRidge.BusinessObjects.BELLATORModel.ChildModel.MeasSysDef.GetLocaleUOM(obj.MeasurementSystemUserInterfaceID, this.UOMTypeID);
-            return miUOMID;
+            return LightRidge.BusinessObjects.BELLATORModel.ChildModel.MeasSysDef.GetLocaleUOM(obj.MeasurementSystemUserInterfaceID, this.UOMTypeID);
         }
 
         /// <summary>

@@ -616,8 +616,7 @@ namespace Valnoria.LightRidge.BusinessObjects
             if (UIUomID == null || UIUomID.Trim() == "")
             {
                 BELLATORProjectConfiguration config = BELLATORModel.ChildModel.BELLATORProjConfigObj;
-                string _uiUOMID = BELLATORModel.ChildModel.MeasSysDef.GetLocaleUOM(config.MeasurementSystemUserInterfaceID, UOMTypeID);
-                return _uiUOMID;
+                return BELLATORModel.ChildModel.MeasSysDef.GetLocaleUOM(config.MeasurementSystemUserInterfaceID, UOMTypeID);
             }
             else
                 return UIUomID;

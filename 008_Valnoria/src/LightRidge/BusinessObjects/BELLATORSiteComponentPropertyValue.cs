@@ -921,8 +921,7 @@ namespace Valnoria.LightRidge.BusinessObjects
 
 		public bool GetOverrideState()
 		{
-			bool val = this.IsOverrided;
-            return val;
+            return this.IsOverrided;
 		}
 
         public bool GetEditableState()

@@ -617,8 +617,7 @@ namespace Valnoria.LightRidge.BusinessObjects
                 Dictionary<string, BELLATORSiteComponentPropertyValueChangeUserAndTimeRecording> dictSCPUAT = _dictLSCPVUAT[runID];
                 if (dictSCPUAT.ContainsKey(lscpID))
                 {
-                    BELLATORSiteComponentPropertyValueChangeUserAndTimeRecording lROut = dictSCPUAT[lscpID];
-                    return lROut;
+                    return dictSCPUAT[lscpID];
                 }
             }
             return null;

@@ -268,8 +268,7 @@ namespace Valnoria.LightRidge.BusinessObjects
                 Dictionary<string, BELLATORSiteComponentPropertyValueChangeUserAndTime> dictSCPUAT = _dictLSCPVUAT[runID];
                 if (dictSCPUAT.ContainsKey(lscpID))
                 {
-                    BELLATORSiteComponentPropertyValueChangeUserAndTime lROut = dictSCPUAT[lscpID];
-                    return lROut;
+                    return dictSCPUAT[lscpID];
                 }
             }
             return null;

@@ -64,8 +64,7 @@ namespace Valnoria.LightRidge.BusinessObjects
 				if (conn.IsActive)
 				{
 					// A clone is returned, so changes to the result do not reach the stored item.
-					BELLATORTuningConnection dc = conn.Clone() as BELLATORTuningConnection;
-					return dc;
+					return conn.Clone() as BELLATORTuningConnection;
 				}
 			}
 			// Returns null when no connection is active or the collection is empty.

@@ -61,8 +61,7 @@ namespace Valnoria.LightRidge.BusinessObjects
             {
                 // The argument order differs from the key order: user name comes before plant item
                 // here, matching how the key is built when items are added.
-                BELLATORTuningOverride bellatorTuningOverride = tuningOverrideFinder[starTime + endtime + userName + plantItem + mode + attribute];
-                return bellatorTuningOverride;
+                return tuningOverrideFinder[starTime + endtime + userName + plantItem + mode + attribute];
             }
             catch (Exception)
             { 

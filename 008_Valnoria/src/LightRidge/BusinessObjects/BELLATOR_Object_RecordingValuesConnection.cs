@@ -365,8 +365,7 @@ namespace Valnoria.LightRidge.BusinessObjects
                 BELLATORRecordingValuesConnection conn = e.Current as BELLATORRecordingValuesConnection;
                 if (conn.IsActive)
                 {
-                    BELLATORRecordingValuesConnection returnConn = conn.Clone() as BELLATORRecordingValuesConnection;
-                    return returnConn;
+                    return conn.Clone() as BELLATORRecordingValuesConnection;
                 }
             }
 

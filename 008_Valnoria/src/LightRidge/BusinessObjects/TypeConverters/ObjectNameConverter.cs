@@ -94,8 +94,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeConverters
             if (value.GetType() == typeof(string))
             {
                 // Returns null for a name that is not in the list.
-                SiteItem myobject = GetSiteItemFromName(value.ToString());
-                return myobject;
+                return GetSiteItemFromName(value.ToString());
             }
             else
                 return base.ConvertFrom(context, culture, value);

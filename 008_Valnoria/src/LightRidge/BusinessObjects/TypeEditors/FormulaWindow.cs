@@ -1423,16 +1423,14 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 				return;
 			}
 			//Check whether he name is having a number = if number then ERROR
-			bool b = Valnoria.Utils.Validator.Validator.IsNumber(paramNameCode);
-			if(b)
+			if(Valnoria.Utils.Validator.Validator.IsNumber(paramNameCode))
 			{
 				Valnoria.Utils.MessageDispatcher.BELLATORMessagBox.ShowMessage("SID_VALID_CODE");//"Code has to be an alphanumeric.\n No space, and starting with a number is not allowed"
 				return;
 			}
 			//For checking whether name is not a number. Because if it is a number then for the Validate(string input) method, it will make  localCopyOfParams.Add(nameCode) BLOCK
 			//but actual no Param has been added.  So Validation may fail in some cases.
-			bool flag = Valnoria.Utils.Validator.Validator.IsAlphaNumeric(paramNameCode);
-			if(flag == false)
+			if(Valnoria.Utils.Validator.Validator.IsAlphaNumeric(paramNameCode) == false)
 			{
 				Valnoria.Utils.MessageDispatcher.BELLATORMessagBox.ShowMessage("SID_VALID_CODE");//"Code has to be an alphanumeric.\n No space, and starting with a number is not allowed"
 				return;
@@ -2110,8 +2108,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 			if(rdFormula.Checked)
 			{
 				// Only formula mode is syntax-checked. Scripts are saved without validation.
-				bool isValid = this.Validate(synTaxBox.Text);
-				if(!isValid)
+				if(!this.Validate(synTaxBox.Text))
 				{
 					Valnoria.Utils.MessageDispatcher.BELLATORMessagBox.ShowMessage("SID_INVAL_EXP");//"Invalid Expression.\nPlease validate.\nCorrect any error messages"
 					return;
@@ -2160,23 +2157,20 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 				Valnoria.Utils.MessageDispatcher.BELLATORMessagBox.ShowMessage("SID_DUPL");//There is a Name with the same code already in the collection.\nPlease enter a different Name
 				return;
 			}
-			bool b = Valnoria.Utils.Validator.Validator.IsNumber(nameCode);
-			if(b)
+			if(Valnoria.Utils.Validator.Validator.IsNumber(nameCode))
 			{
 				Valnoria.Utils.MessageDispatcher.BELLATORMessagBox.ShowMessage("SID_VALID_VAL");//"Constant Name has to be an alphanumeric.\n No space, and starting with a number is not allowed.Please give valid Name"
 				return;
 			}
 			//For checking whether name is not a number. Because if it is a number then for the Validate(string input) method, it will make  localCopyOfParams.Add(nameCode) BLOCK
 			//but actual no Param has been added.  So Validation may fail in some cases.
-			bool flag = Valnoria.Utils.Validator.Validator.IsAlphaNumeric(nameCode);
-			if(flag == false)
+			if(Valnoria.Utils.Validator.Validator.IsAlphaNumeric(nameCode) == false)
 			{
 				Valnoria.Utils.MessageDispatcher.BELLATORMessagBox.ShowMessage("SID_VALID_VAL");//Constant Name has to be an alphanumeric.\n No space, and starting with a number is not allowed.Please give valid Name"
 				return;
 			}
 			//For checking whether Value is a number.
-			 bool o = Valnoria.Utils.Validator.Validator.IsNumber(value);
-			if(o == false)
+			if(Valnoria.Utils.Validator.Validator.IsNumber(value) == false)
 			{
 				Valnoria.Utils.MessageDispatcher.BELLATORMessagBox.ShowMessage("SID_ENTER_NO");//"Please Enter number in Value"
 				return;

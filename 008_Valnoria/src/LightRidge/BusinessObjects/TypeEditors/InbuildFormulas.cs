@@ -1087,8 +1087,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 				SEObj.ScriptValue =script;
 				//call compile method
 				//if successful then Run
-				bool success = SEObj.CompileScript();
-				if(success==true)
+				if(SEObj.CompileScript()==true)
 				{
 					if(flag)
 					{
@@ -1450,14 +1449,12 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 				if(isConditionApplyOn)
 				{
 					//Evalute if criteria is apply on numbers
-					int ret = evaluteCountIF(condition , arrIntValues , null , criteria , isConditionApplyOn);
-					return ret;
+					return evaluteCountIF(condition , arrIntValues , null , criteria , isConditionApplyOn);
 				}
 				else
 				{
 					//Evalute if criteria is apply on strings
-					int ret = evaluteCountIF(condition , null , arrStringValues , criteria , isConditionApplyOn);
-					return ret;
+					return evaluteCountIF(condition , null , arrStringValues , criteria , isConditionApplyOn);
 				}
 			}
 			else

@@ -583,16 +583,14 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
             }
             // A code that is purely numeric is rejected, so that it cannot be confused with a
             // numeric literal in the expression.
-            bool isDecimalVal = Validator.IsNumber(param);
-            if (isDecimalVal)
+            if (Validator.IsNumber(param))
             {
                 BELLATORMessagBox.ShowMessage("SID_VALID_CODE");
                 return;
             }
             // The code must be alphanumeric, since it is used as a variable name in the
             // expression. txtCode also limits it to 4 characters.
-            bool isAlhaNumeric = Validator.IsAlphaNumeric(param);
-            if (!isAlhaNumeric)
+            if (!Validator.IsAlphaNumeric(param))
             {
                 BELLATORMessagBox.ShowMessage("SID_VALID_CODE");
                 return;

@@ -585,8 +585,7 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
 										try
 										{											
 											object resDouble = 0;
-											bool b = Valnoria.Utils.Validator.Validator.CanConvertToDouble(strOutVal, out resDouble);
-											if(b)
+											if(Valnoria.Utils.Validator.Validator.CanConvertToDouble(strOutVal, out resDouble))
 											{
 												double res = Math.Round((double)resDouble, decFormat);												
 												strOutVal = res.ToString("N", Valnoria.BusinessObjects.SymConverter.Culture);
@@ -618,8 +617,7 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
 								// example "1234" gives "1,234".
 								string strOutVal = numToConvert;
 								object resDouble = 0;
-								bool b = Valnoria.Utils.Validator.Validator.CanConvertToDouble(strOutVal, out resDouble);
-								if(b)
+								if(Valnoria.Utils.Validator.Validator.CanConvertToDouble(strOutVal, out resDouble))
 								{
 									int temp6 = Valnoria.BusinessObjects.SymConverter.Culture.NumberFormat.NumberDecimalDigits;
 									Valnoria.BusinessObjects.SymConverter.Culture.NumberFormat.NumberDecimalDigits = 0;
@@ -723,8 +721,7 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
 										try
 										{											
 											object resDouble = 0;
-											bool b = Valnoria.Utils.Validator.Validator.CanConvertToDouble(strOutVal, out resDouble);
-											if(b)
+											if(Valnoria.Utils.Validator.Validator.CanConvertToDouble(strOutVal, out resDouble))
 											{
 												double res = Math.Round((double)resDouble, decFormat);												
 												strOutVal = res.ToString("N", Valnoria.BusinessObjects.SymConverter.Culture);
@@ -749,8 +746,7 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
 							{
 								string strOutVal = numToConvert;
 								object resDouble = 0;
-								bool b = Valnoria.Utils.Validator.Validator.CanConvertToDouble(strOutVal, out resDouble);
-								if(b)
+								if(Valnoria.Utils.Validator.Validator.CanConvertToDouble(strOutVal, out resDouble))
 								{
 									int temp6 = Valnoria.BusinessObjects.SymConverter.Culture.NumberFormat.NumberDecimalDigits;
 									Valnoria.BusinessObjects.SymConverter.Culture.NumberFormat.NumberDecimalDigits = 0;

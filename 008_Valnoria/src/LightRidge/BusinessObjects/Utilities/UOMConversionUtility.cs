@@ -453,8 +453,7 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
                 }
             }
             Fenvevel.Evaluator.Variant variant = Fenvevel.Evaluator.Evaluator.CalcIt(calculatedExecutionQueue);
-            string str = variant.oValue.ToString();
-            return str;
+            return variant.oValue.ToString();
         }
 
         /// <summary>
@@ -667,8 +666,7 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
                 }
             }
             Fenvevel.Evaluator.Variant variant = Fenvevel.Evaluator.Evaluator.CalcIt(calculatedExecutionQueue);
-            string str = variant.oValue.ToString();
-            return str;
+            return variant.oValue.ToString();
         }
 
         /// <summary>

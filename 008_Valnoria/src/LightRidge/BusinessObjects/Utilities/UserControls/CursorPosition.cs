@@ -44,8 +44,7 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities.UserControls
             // line starting at 20 gives column 6.
             pos.X = 0;
             int num1 = e.GetCharIndexFromPosition(pos);
-            int num2 = (index1 - num1) + 1;
-            return num2;
+            return (index1 - num1) + 1;
         }
     }
 }
