@@ -905,10 +905,10 @@ namespace Valnoria.LightRidge.BusinessObjects
         public event PropertyChanged ErrCodeChanged;
         void FormulaObj_FormulaChanged(object sender, EventArgs e)
         {
-            BELLATORFormula temp = sender as BELLATORFormula;
+            BELLATORFormula formula = sender as BELLATORFormula;
             // Follows the formula object's ID when it changes, keeping FormulaID in step with
             // FormulaObj.
-            FormulaID = temp.ID;
+            FormulaID = formula.ID;
         }
 
         public String GetPropertyValue()

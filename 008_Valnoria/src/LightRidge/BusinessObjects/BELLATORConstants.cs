@@ -63,16 +63,16 @@ namespace Valnoria.LightRidge.BusinessObjects
 
         void BELLATORConstants_ItemAdded(object sender, EventArgs e)
         {
-            BELLATORConstant temp = sender as BELLATORConstant;        
+            BELLATORConstant constant = sender as BELLATORConstant;        
             // A null sender throws here. A null name is left out of the name lookup, and a
             // duplicate name keeps the earlier item.
-            if (temp.Name!=null&&!ConstantName.ContainsKey(temp.Name))
-                ConstantName.Add(temp.Name, temp);
+            if (constant.Name!=null&&!ConstantName.ContainsKey(constant.Name))
+                ConstantName.Add(constant.Name, constant);
 
             // A duplicate ID keeps the first item. An item whose ID is null would make ContainsKey
             // throw.
-            if (!ConstantHash.ContainsKey(temp.ID))
-                ConstantHash.Add(temp.ID, temp);
+            if (!ConstantHash.ContainsKey(constant.ID))
+                ConstantHash.Add(constant.ID, constant);
         }
 
         public BELLATORConstant GetConstantFromID(string sID)

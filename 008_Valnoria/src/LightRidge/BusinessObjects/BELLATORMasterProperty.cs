@@ -316,17 +316,17 @@ namespace Valnoria.LightRidge.BusinessObjects
                 // same ID without marking the object dirty.
                 if (value != null)
                 {
-                    bool flag = false;
+                    bool isChanged = false;
                     if (_indexRuleFormulaID != value)
                     {
-                        flag = true;
+                        isChanged = true;
                     }
                     if (_indexRuleFormulaID != "" && _indexRuleFormulaID != null)
                     {
                         MarkForUpdation("IndexRuleFormulaID", "IndexRuleFormulaID", DateTime.Now.Ticks, _indexRuleFormulaID.ToString());
                     }
                     _indexRuleFormulaID = value;
-                    if (flag)
+                    if (isChanged)
                         SetDirtyFlag("IndexRuleFormulaID");
                 }
             }
@@ -345,13 +345,13 @@ namespace Valnoria.LightRidge.BusinessObjects
                 // with a null ID.
                 if (value == null)
                     return;
-                bool flag = false;
+                bool isChanged = false;
 
                 // This is a reference comparison. Reassigning the same instance keeps its ID but
                 // does not flag IndexRuleFormulaObj as dirty.
                 if (_indexRulFormulaObj != value)
                 {
-                    flag = true;
+                    isChanged = true;
                 }
                 _indexRulFormulaObj = value;
                 // The field is never null here because a null value returns above.
@@ -360,7 +360,7 @@ namespace Valnoria.LightRidge.BusinessObjects
                 // same formula never subscribe it twice.
                 _indexRulFormulaObj.FormulaChanged -= new EventHandler(IndexRuleFormulaObj_FormulaChanged);
                 _indexRulFormulaObj.FormulaChanged += new EventHandler(IndexRuleFormulaObj_FormulaChanged);
-                if (flag)
+                if (isChanged)
                     SetDirtyFlag("IndexRuleFormulaObj");
             }
         }

@@ -107,29 +107,29 @@ namespace Valnoria.LightRidge.BusinessObjects
 
 		public override void SetData(IDataParameterCollection IParams)
 		{
-            foreach (IDataParameter row in IParams)
+            foreach (IDataParameter param in IParams)
             {
                 // Parameters match by name with "@" removed, so "@ID" and "ID" both bind to ID.
-                string temp = row.ParameterName.Replace("@", "");
-                switch (temp)
+                string paramName = param.ParameterName.Replace("@", "");
+                switch (paramName)
                 {
                     case "ID":
-                        row.Value = this.ID;
+                        param.Value = this.ID;
                         break;
                     case "ViewName":
-                        row.Value = this.ViewName;
+                        param.Value = this.ViewName;
                         break;
                     case "XAxis":
-                        row.Value = this.XAxis;
+                        param.Value = this.XAxis;
                         break;
                     case "YAxis":
-                        row.Value = this.YAxis;
+                        param.Value = this.YAxis;
                         break;
                 }
                 // Parameters this class does not know keep their value; any null value becomes
                 // DBNull before it reaches the database.
-                if (row.Value == null)
-                    row.Value = DBNull.Value;
+                if (param.Value == null)
+                    param.Value = DBNull.Value;
             }
 		}
 	}

@@ -118,22 +118,22 @@ namespace Valnoria.LightRidge.BusinessObjects
 
 		public override void SetData(IDataParameterCollection IParams)
 		{
-            foreach (IDataParameter row in IParams)            
+            foreach (IDataParameter param in IParams)            
             {                                                  
-                string temp = row.ParameterName.Replace("@", "");
-                switch (temp)                                  
+                string paramName = param.ParameterName.Replace("@", "");
+                switch (paramName)                                  
                 {                                              
                     case "ID":                                 
-                        row.Value = this.ID;                   
+                        param.Value = this.ID;                   
                         break;                                 
                     case "RollUpType":                                 
-                        row.Value = this.RollUpType;                   
+                        param.Value = this.RollUpType;                   
                         break;                                 
                     case "UOMTypeID":                                 
-                        row.Value = this.UOMTypeID;                   
+                        param.Value = this.UOMTypeID;                   
                         break;                                 
                     case "UOM":                                 
-                        row.Value = this.UOM;                   
+                        param.Value = this.UOM;                   
                         break;                                 
                     
                     // TID is always written as the current local time in MM-dd-yyyy HH:mm:ss form,
@@ -141,12 +141,12 @@ namespace Valnoria.LightRidge.BusinessObjects
                     case "TID":                                
                         DateTime TimeID = DateTime.Now;         
                         string time = TimeID.ToString("MM-dd-yyyy HH:mm:ss");
-                        row.Value = time;                      
+                        param.Value = time;                      
                         break;                                 
                 }                                              
                 // Any null parameter value becomes DBNull.
-                if(row.Value == null)                          
-                    row.Value = DBNull.Value;                  
+                if(param.Value == null)                          
+                    param.Value = DBNull.Value;                  
             }                                                  
 		}
 	}

@@ -935,11 +935,11 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 		private void InitializeTree()
 		{
 			TreeNode root = null;
-			bool flag = false;
+			bool isAggregateSource = false;
 			if(BELLATORFormulaDataStore.ObjectSource == typeof(BELLATORAggregatePropertyValue).ToString())
-				flag = true;
+				isAggregateSource = true;
             if (BELLATORFormulaDataStore.ObjectSource == typeof(BELLATORAggregateGroupedPropertyValue).ToString())
-                flag = true;
+                isAggregateSource = true;
 			if(dataSource.ItemType == typeof(BELLATORHistData))
 				root = new TreeNode(htdataSource[1].ToString());
 			else
@@ -995,7 +995,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 								// For aggregate sources, only site components listed in
 								// BELLATORFormulaDataStore.SiteComponents with a non-null entry are
 								// shown.
-								if(flag)
+								if(isAggregateSource)
 								{
 									if(BELLATORFormulaDataStore.SiteComponents.ContainsKey(siteCompName))
 									{
@@ -1028,7 +1028,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 							//interface, if it is interface then it should have the interface value default
 							BELLATORHistData hData = dataSource[i] as BELLATORHistData;
 							string hFormulaID = hData.FormulaID;
-							bool flag1 = true;
+							bool addToTree = true;
 							if(hFormulaID != null && hFormulaID != "")
 							{
 								BELLATORFormula formula = BELLATORModel.FormulasObj.GetFormulaObjFromID(hFormulaID);
@@ -1036,13 +1036,13 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 								{
 									if(formula.Expression == null || formula.Expression == "")
 									{
-										flag1  = false;
+										addToTree  = false;
 									}
 								}
 							}
 							// Hist tags whose formula exists but has an empty expression are left
 							// out of the tree.
-							if(flag1)
+							if(addToTree)
 							{
 								string keyHD = dataSource[i].GetType().GetProperty("HistTagUID").GetValue(dataSource[i],null).ToString();
 								// Dictionary.Add throws on a repeated HistTagUID. The catch below
@@ -1065,11 +1065,11 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 		private void InitializeAggTree()
 		{
 			TreeNode root = null;
-			bool flag = false;
+			bool isAggregateSource = false;
 			if(BELLATORFormulaDataStore.ObjectSource == typeof(BELLATORAggregatePropertyValue).ToString())
-				flag = true;
+				isAggregateSource = true;
             if (BELLATORFormulaDataStore.ObjectSource == typeof(BELLATORAggregateGroupedPropertyValue).ToString())
-                flag = true;
+                isAggregateSource = true;
 			CustomCollection coll = null;
 			
 			Hashtable hash = new Hashtable();
@@ -1132,7 +1132,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 							if(!hash.ContainsKey(cCaption))
 							{
 								hash.Add(cCaption,aggID);
-								if(flag)
+								if(isAggregateSource)
 								{
 									if(BELLATORFormulaDataStore.Aggregates.ContainsKey(aggID))
 									{
@@ -1453,23 +1453,23 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 					param.CurrentValue = obj.GetType().GetProperty("InterfaceValue").GetValue(obj,null) == null? "":
 							obj.GetType().GetProperty("InterfaceValue").GetValue(obj,null).ToString();
 					string uOM = "";
-					string  temp= obj.GetType().GetProperty("InterfaceUnits").GetValue(obj,null) == null?"null":obj.GetType().GetProperty("InterfaceUnits").GetValue(obj,null).ToString();
-					string  temp1= obj.GetType().GetProperty("HistUnits").GetValue(obj,null) == null? "null":obj.GetType().GetProperty("HistUnits").GetValue(obj,null).ToString();
+					string  interfaceUnits= obj.GetType().GetProperty("InterfaceUnits").GetValue(obj,null) == null?"null":obj.GetType().GetProperty("InterfaceUnits").GetValue(obj,null).ToString();
+					string  histUnits= obj.GetType().GetProperty("HistUnits").GetValue(obj,null) == null? "null":obj.GetType().GetProperty("HistUnits").GetValue(obj,null).ToString();
 					string  modelUOMID= obj.GetType().GetProperty("ModelUOM").GetValue(obj,null) == null? "null":obj.GetType().GetProperty("ModelUOM").GetValue(obj,null).ToString();
-					if(temp == "null")
+					if(interfaceUnits == "null")
 					{
-						if(temp1 != "null")
-							uOM = temp1;
+						if(histUnits != "null")
+							uOM = histUnits;
 					}
 					else
 					{
-						uOM = temp;
+						uOM = interfaceUnits;
 					}
 					param.UOM = uOM;
 					// The hist value is converted from the model unit to the interface unit, or to
 					// hist units when interface units are missing. The display unit follows the
 					// same fallback.
-					param.CurrentValueInUIUOM = ConvertUOM(modelUOMID, temp, param.CurrentValue);
+					param.CurrentValueInUIUOM = ConvertUOM(modelUOMID, interfaceUnits, param.CurrentValue);
 					param.UIUOM = uOM;
 					param.SourceCollectioName = typeof(BELLATORHistData).ToString();
 				}
@@ -1570,13 +1570,13 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 									hashColls[k].GetType().GetProperty("ActualPropertyValue").GetValue(hashColls[k], null).ToString();
 								param.ModeID = modeValueID.ToString();
 								param.ModeName = realModeName;
-								string temp2 = obj.GetType().GetProperty("UOM").GetValue(obj, null) == null ? "" : obj.GetType().GetProperty("UOM").GetValue(obj, null).ToString();
-								param.UOM = temp2;
+								string uomID = obj.GetType().GetProperty("UOM").GetValue(obj, null) == null ? "" : obj.GetType().GetProperty("UOM").GetValue(obj, null).ToString();
+								param.UOM = uomID;
 								string UOMTypeID = obj.GetType().GetProperty("UOMTypeID").GetValue(obj, null) == null ? "" : obj.GetType().GetProperty("UOMTypeID").GetValue(obj, null).ToString();
 								BELLATORProjectConfiguration BELLATORProjConfigObj = BELLATORModel.ChildModel.BELLATORProjConfigObj;
 								string uiUOMID = BELLATORModel.ChildModel.MeasSysDef.GetLocaleUOM(
 												BELLATORProjConfigObj.MeasurementSystemUserInterfaceID, UOMTypeID);
-								param.CurrentValueInUIUOM = ConvertUOM(temp2, uiUOMID, param.CurrentValue);
+								param.CurrentValueInUIUOM = ConvertUOM(uomID, uiUOMID, param.CurrentValue);
 								param.UIUOM = uiUOMID;
 								break;
 							}
@@ -2228,70 +2228,70 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 				
 				if (obj.GetType().Name.Equals("BELLATORHistData"))
 				{					
-					string field1 = "null";
-					string  temp= obj.GetType().GetProperty("GeneralDesc").GetValue(obj,null) == null?"null":obj.GetType().GetProperty("GeneralDesc").GetValue(obj,null).ToString();
-					string  temp1= obj.GetType().GetProperty("InterfaceUnits").GetValue(obj,null) == null?"null":obj.GetType().GetProperty("InterfaceUnits").GetValue(obj,null).ToString();
-					string  temp2= obj.GetType().GetProperty("HistUnits").GetValue(obj,null) == null? "null":obj.GetType().GetProperty("HistUnits").GetValue(obj,null).ToString();
-					if(temp1 == "null")
+					string uomName = "null";
+					string  description= obj.GetType().GetProperty("GeneralDesc").GetValue(obj,null) == null?"null":obj.GetType().GetProperty("GeneralDesc").GetValue(obj,null).ToString();
+					string  interfaceUnits= obj.GetType().GetProperty("InterfaceUnits").GetValue(obj,null) == null?"null":obj.GetType().GetProperty("InterfaceUnits").GetValue(obj,null).ToString();
+					string  histUnits= obj.GetType().GetProperty("HistUnits").GetValue(obj,null) == null? "null":obj.GetType().GetProperty("HistUnits").GetValue(obj,null).ToString();
+					if(interfaceUnits == "null")
 					{
-						if(temp2 != "null" && temp2.Trim() != "")
+						if(histUnits != "null" && histUnits.Trim() != "")
 						{
-							LRRUOM uom = BELLATORModel.ChildModel.UOMs.GetUOMObjectFromID(temp2);
+							LRRUOM uom = BELLATORModel.ChildModel.UOMs.GetUOMObjectFromID(histUnits);
 							if(uom != null)
 							{
-								field1 = uom.Name;
+								uomName = uom.Name;
 							}
 						}
 					}
 					else
 					{
-						LRRUOM uom = BELLATORModel.ChildModel.UOMs.GetUOMObjectFromID(temp1);
+						LRRUOM uom = BELLATORModel.ChildModel.UOMs.GetUOMObjectFromID(interfaceUnits);
 						if(uom != null)
 						{
-							field1 = uom.Name;
+							uomName = uom.Name;
 						}
 					}
-					strDescUOM = "Desc:" + temp + "\nUOM:" + field1;
+					strDescUOM = "Desc:" + description + "\nUOM:" + uomName;
 				}
 
 				if (obj.GetType().Name.Equals("BELLATORSiteComponentProperty"))
 				{
-					string field2 = "null";
-					string  temp = obj.GetType().GetProperty("Description").GetValue(obj,null) == null?"null":obj.GetType().GetProperty("Description").GetValue(obj,null).ToString();
-					string  temp1 = obj.GetType().GetProperty("UOM").GetValue(obj,null) == null?"null":obj.GetType().GetProperty("UOM").GetValue(obj,null).ToString();
-					if(temp1 != "null")
+					string uomName = "null";
+					string  description = obj.GetType().GetProperty("Description").GetValue(obj,null) == null?"null":obj.GetType().GetProperty("Description").GetValue(obj,null).ToString();
+					string  uomID = obj.GetType().GetProperty("UOM").GetValue(obj,null) == null?"null":obj.GetType().GetProperty("UOM").GetValue(obj,null).ToString();
+					if(uomID != "null")
 					{
-						if(temp1.Trim() != "")
+						if(uomID.Trim() != "")
 						{
-							LRRUOM uom = _bellatorChildModel.UOMs.GetUOMObjectFromID(temp1);
+							LRRUOM uom = _bellatorChildModel.UOMs.GetUOMObjectFromID(uomID);
 							if(uom != null)
 							{
-								field2 = uom.Name;
+								uomName = uom.Name;
 							}
 						}
 					}
-					strDescUOM = "Desc:" + temp + "\nUOM:" + field2;
+					strDescUOM = "Desc:" + description + "\nUOM:" + uomName;
 				}
 				if (obj.GetType().Name.Equals("BELLATORSiteComponent"))
 				{
-					string  temp = obj.GetType().GetProperty("Description").GetValue(obj,null) == null?"null":obj.GetType().GetProperty("Description").GetValue(obj,null).ToString();
+					string  description = obj.GetType().GetProperty("Description").GetValue(obj,null) == null?"null":obj.GetType().GetProperty("Description").GetValue(obj,null).ToString();
 
-					string field1 = "null";
-					string temp1 = obj.GetType().GetProperty("PlantUnit").GetValue(obj,null) == null?"null":obj.GetType().GetProperty("PlantUnit").GetValue(obj,null).ToString();
-					if(temp1 != "null")
+					string levelName = "null";
+					string plantUnit = obj.GetType().GetProperty("PlantUnit").GetValue(obj,null) == null?"null":obj.GetType().GetProperty("PlantUnit").GetValue(obj,null).ToString();
+					if(plantUnit != "null")
 					{
-						if(temp1.Trim() != "")
+						if(plantUnit.Trim() != "")
 						{
-							BELLATORLevel lvl  = _bellatorChildModel.Levels.getLevelByLevelID(temp1);
+							BELLATORLevel lvl  = _bellatorChildModel.Levels.getLevelByLevelID(plantUnit);
 							if(lvl != null)
 							{
-								field1 = lvl.Name;
+								levelName = lvl.Name;
 							}
 						}
 					}
 					string ID = obj.GetType().GetProperty("EquipmentTag").GetValue(obj,null) == null?"null":obj.GetType().GetProperty("EquipmentTag").GetValue(obj,null).ToString();
 
- 					strDescUOM = "Desc:" + temp + "\nLevel:" + field1 + "\nEquipment Tag:" + ID;
+ 					strDescUOM = "Desc:" + description + "\nLevel:" + levelName + "\nEquipment Tag:" + ID;
 				}
 				if (obj.GetType().Name.Equals("BELLATORSiteGroupPropertyQualifierValue"))
 				{
@@ -2299,20 +2299,20 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 					BELLATORSiteComponentGroupProperty objAttr = BELLATORModel.SiteComponentGroupPropertiesObj.GetSiteCompGroupPropFromID(cmbVlaue);
 					if(objAttr == null)return;
 					
-					string temp = objAttr.AttributeDescription == null?"null":objAttr.AttributeDescription.ToString(SymConverter.Culture);
-					string temp1 = objAttr.UOM == null?"null":objAttr.UOM.ToString(SymConverter.Culture);
+					string description = objAttr.AttributeDescription == null?"null":objAttr.AttributeDescription.ToString(SymConverter.Culture);
+					string uomID = objAttr.UOM == null?"null":objAttr.UOM.ToString(SymConverter.Culture);
 
-					string field1 = "null";
-					if(temp1 != "")
+					string uomName = "null";
+					if(uomID != "")
 					{
 						LRRUOMs uOMObj = _bellatorChildModel.UOMs;
-						LRRUOM uom = uOMObj.GetUOMObjectFromID(temp1);
+						LRRUOM uom = uOMObj.GetUOMObjectFromID(uomID);
 						if(uom != null)
 						{
-							field1 = uom.Name;
+							uomName = uom.Name;
 						}
 					}
-					strDescUOM = "Desc:" + temp + "\nUOM:" + field1;
+					strDescUOM = "Desc:" + description + "\nUOM:" + uomName;
 				}
 				//Adding strDescUOM to the ToolTip
 				if(toolTip1!=null)
@@ -3205,21 +3205,21 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 				lfp.CurrentValue = obj.GetType().GetProperty("InterfaceValue").GetValue(obj,null) == null? "":
 					obj.GetType().GetProperty("InterfaceValue").GetValue(obj,null).ToString();
 				string uOM = "";
-				string  temp= obj.GetType().GetProperty("InterfaceUnits").GetValue(obj,null) == null?"null":obj.GetType().GetProperty("InterfaceUnits").GetValue(obj,null).ToString();
-				string  temp1= obj.GetType().GetProperty("HistUnits").GetValue(obj,null) == null? "null":obj.GetType().GetProperty("HistUnits").GetValue(obj,null).ToString();
-				if(temp == "null")
+				string  interfaceUnits= obj.GetType().GetProperty("InterfaceUnits").GetValue(obj,null) == null?"null":obj.GetType().GetProperty("InterfaceUnits").GetValue(obj,null).ToString();
+				string  histUnits= obj.GetType().GetProperty("HistUnits").GetValue(obj,null) == null? "null":obj.GetType().GetProperty("HistUnits").GetValue(obj,null).ToString();
+				if(interfaceUnits == "null")
 				{
-					if(temp1 != "null")
-						uOM = temp1;
+					if(histUnits != "null")
+						uOM = histUnits;
 				}
 				else
 				{
-					uOM = temp;
+					uOM = interfaceUnits;
 				}
 				lfp.UOM = uOM;
 				// Hist values are converted from hist units to interface units here.
 				// btnselect_Click converts from the model unit instead.
-				lfp.CurrentValueInUIUOM = ConvertUOM(temp1,temp, lfp.CurrentValue);
+				lfp.CurrentValueInUIUOM = ConvertUOM(histUnits,interfaceUnits, lfp.CurrentValue);
 				lfp.UIUOM = uOM;
 				lfp.SourceCollectioName = typeof(BELLATORHistData).ToString();
 			}
@@ -3276,12 +3276,12 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
                         string returnUOM1 = MeasObj.GetLocaleUOM(BELLATORModel.ChildModel.BELLATORProjConfigObj.MeasurementSystemUserInterfaceID, qualUOMTypeID);
 						lfp.UIUOM = returnUOM1;
 					}
-					string temp2 = 
+					string modelUOM = 
 						obj.GetType().GetProperty("ModelUOM").GetValue(obj,null) == null? "":
 						obj.GetType().GetProperty("ModelUOM").GetValue(obj,null).ToString();
-					if(temp2 != "")
+					if(modelUOM != "")
 					{
-						lfp.UOM = temp2;
+						lfp.UOM = modelUOM;
 					}
 					lfp.CurrentValueInUIUOM = this.ConvertUOM(lfp.UOM, lfp.UIUOM, lfp.CurrentValue);
 				}
@@ -3312,9 +3312,9 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 								coll[k].GetType().GetProperty("PropertyValue").GetValue(coll[k],null).ToString();
 							lfp.ModeID = modeValueID.ToString();
 							lfp.ModeName = modeValueName;
-							string temp2 = obj.GetType().GetProperty("UOM").GetValue(obj,null) == null? "":
+							string uomID = obj.GetType().GetProperty("UOM").GetValue(obj,null) == null? "":
 								obj.GetType().GetProperty("UOM").GetValue(obj,null).ToString();
-							lfp.UOM = temp2;
+							lfp.UOM = uomID;
 							string UOMTypeID = obj.GetType().GetProperty("UOMTypeID").GetValue(obj,null) == null? "":
 								obj.GetType().GetProperty("UOMTypeID").GetValue(obj,null).ToString();
 							BELLATORProjectConfiguration BELLATORProjConfigObj = BELLATORModel.ChildModel.BELLATORProjConfigObj;

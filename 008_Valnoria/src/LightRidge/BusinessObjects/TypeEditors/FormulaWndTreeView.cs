@@ -330,7 +330,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
             {
                 object propName = null;
                 object propNameID = null;
-                string str1 = "";
+                string qualifierName = "";
                 if (childData.ItemType == typeof(BELLATORSiteComponentGroupProperty))
                 {
                     propName = childData[i].GetType().GetProperty("AttributeName").GetValue(childData[i], null);
@@ -340,7 +340,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
                 {
                     object oLookID = childData[i].GetType().GetProperty("LookUpQualifierID").GetValue(childData[i], null);
                     // Without a lookup qualifier, the caption comes from the lookup property's
-                    // name. With one, the qualifier name goes into str1, and that is what the
+                    // name. With one, the qualifier name goes into qualifierName, and that is what the
                     // group qualifier branch shows.
                     if (oLookID == null)
                     {
@@ -350,7 +350,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
                     else
                     {
                         BELLATORLookUpQualifier lkQ = _bellatorLkupQualifiers.getLookUpQualifierForLkupQualifierID(oLookID.ToString());
-                        str1 = _bellatorQualifiers.getQualifierObjectForQualifierID(lkQ.QualifierID.ToString(SymConverter.Culture)).Name.ToString(SymConverter.Culture);
+                        qualifierName = _bellatorQualifiers.getQualifierObjectForQualifierID(lkQ.QualifierID.ToString(SymConverter.Culture)).Name.ToString(SymConverter.Culture);
                         propName = childData[i].GetType().GetProperty("LookUpQualifierID").GetValue(childData[i], null);
                     }
                     propNameID = childData[i].GetType().GetProperty("SiteGroupPropertyQualifierValueID").GetValue(childData[i], null);
@@ -458,7 +458,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
                 else if (childData.ItemType == typeof(BELLATORSiteComponentGroupProperty) || childData.ItemType == typeof(BELLATORSiteGroupPropertyQualifierValue))
                 {
                     // Group items reach here only as qualifier values. Nodes are added only when a
-                    // qualifier name was resolved into str1, so values without a qualifier add
+                    // qualifier name was resolved into qualifierName, so values without a qualifier add
                     // nothing.
                     if (sValues == "GroupPptiesQualifierValues")
                     {
@@ -470,9 +470,9 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
                         if (modesHash.ContainsKey(oModeID))
                         {
                            
-                            if (str1 != "")
+                            if (qualifierName != "")
                             {
-                                TreeNode tn = new TreeNode(str1 + " -" + modesHash[oModeID]);
+                                TreeNode tn = new TreeNode(qualifierName + " -" + modesHash[oModeID]);
                                 tn.Tag = childData[i];
                                 sc.Nodes.Add(tn);
                                 tn.Expand();

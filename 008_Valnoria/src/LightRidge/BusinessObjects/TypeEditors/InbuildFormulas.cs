@@ -957,7 +957,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 		/// </summary>
 		public void EvaluteFunction()
 		{
-			bool flag = true;//Flag to indicate all Params have values
+			bool allParamsHaveValues = true;//Flag to indicate all Params have values
 			   
 			if(txtScriptBox.Text!="")
 			{
@@ -973,12 +973,12 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 				
 					//ADD to Object	that can be Passed
 					LocalParams.Add(fParams);
-					// A parameter whose value is null or whitespace clears flag. That blocks the
+					// A parameter whose value is null or whitespace clears allParamsHaveValues. That blocks the
 					// run, though compilation still happens.
 					if(fParams.CurrentValue==null||fParams.CurrentValue.Trim()=="")
 					{
 						//Set flag to indicate that All values are not defined so skip compilation
-						flag = false;
+						allParamsHaveValues = false;
 					}
 				}
 
@@ -1001,7 +1001,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 						// The script is compiled even when some parameter has no value, but it is
 						// run only when every parameter has one. Otherwise the label shows a
 						// failure text.
-						if(flag)
+						if(allParamsHaveValues)
 						{
 							lblResult.Text = scriptEditor.RunScript();
 						}
@@ -1033,7 +1033,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 					bool success = scriptEditor.CompileScript();
 					if(success==true)
 					{
-						if(flag)
+						if(allParamsHaveValues)
 						{
 							lblResult.Text = scriptEditor.RunScript();
 						}
@@ -1061,7 +1061,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 		{
 			if(s!="")
 			{
-				bool flag = true;
+				bool allParamsHaveValues = true;
 				string function = s;
 				ScriptEditor SEObj = new ScriptEditor();
 				BELLATORFormulaParams BELLATORFormulaParamsObj  =new BELLATORFormulaParams();
@@ -1073,7 +1073,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 					BELLATORFormulaParamsObj.Add(fParams);
 					if(fParams.CurrentValue==null||fParams.CurrentValue.Trim()=="")
 					{
-						flag=false;
+						allParamsHaveValues=false;
 					}
 				}
 				function = BELLATORScriptParser.ScriptParser(function , BELLATORFormulaParamsObj , dataSource);
@@ -1089,7 +1089,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 				//if successful then Run
 				if(SEObj.CompileScript()==true)
 				{
-					if(flag)
+					if(allParamsHaveValues)
 					{
 						lblResult.Text = SEObj.RunScript();
 					}
@@ -1588,7 +1588,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 		/// <param name="e"></param>
 		private void comboBox1_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			bool flag = true;
+			bool selectedParamHasValue = true;
 			ComboBox cmbBox = sender as ComboBox;
 			//To Get property name from selected control
 			string propertyName = cmbBox.SelectedItem.ToString();
@@ -1612,7 +1612,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 					if(fParams.CurrentValue == "" || fParams.CurrentValue == null)
 					{
 						MessageDispatcher.BELLATORMessagBox.ShowMessage("SID_ENTER_VALUE" , "SID_LABLE" ,MessageBoxButtons.OK , MessageBoxIcon.Information );
-						flag = false;
+						selectedParamHasValue = false;
 						break;
 					}
 					//Reading Values
@@ -1631,7 +1631,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 				}
 			}
 			//Read next control
-			if(flag)
+			if(selectedParamHasValue)
 			AddNextControl(intCount+1);
 		}
 		/// <summary>

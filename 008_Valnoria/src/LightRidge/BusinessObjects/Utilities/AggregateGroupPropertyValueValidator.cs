@@ -670,9 +670,9 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
 
                                             if (success)
                                             {
-                                                double temp = Math.Round((double)result, minPrecision);
+                                                double roundedValue = Math.Round((double)result, minPrecision);
 
-                                                propVal = temp.ToString("N", SymConverter.Culture);
+                                                propVal = roundedValue.ToString("N", SymConverter.Culture);
                                             }
                                             SymConverter.Culture.NumberFormat.NumberDecimalDigits = currentPrecision;
                                         }
@@ -710,9 +710,9 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
                                     int currentPrecision = SymConverter.Culture.NumberFormat.NumberDecimalDigits;
 
                                     SymConverter.Culture.NumberFormat.NumberDecimalDigits = 0;
-                                    double temp = Math.Round((double)result, 0);
+                                    double roundedValue = Math.Round((double)result, 0);
 
-                                    propVal = temp.ToString("N", SymConverter.Culture);
+                                    propVal = roundedValue.ToString("N", SymConverter.Culture);
 
                                     SymConverter.Culture.NumberFormat.NumberDecimalDigits = currentPrecision;
                                 }
@@ -863,9 +863,9 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
                                             
                                             if (success)
                                             {
-                                                double temp = Math.Round((double)result, minPrecision);
+                                                double roundedValue = Math.Round((double)result, minPrecision);
 
-                                                propVal = temp.ToString("N", SymConverter.Culture);
+                                                propVal = roundedValue.ToString("N", SymConverter.Culture);
                                             }
                                             SymConverter.Culture.NumberFormat.NumberDecimalDigits = currentPrecision;
                                         }
@@ -892,9 +892,9 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
                                     int currentPrecision = SymConverter.Culture.NumberFormat.NumberDecimalDigits;
 
                                     SymConverter.Culture.NumberFormat.NumberDecimalDigits = 0;
-                                    double temp = Math.Round((double)result, 0);
+                                    double roundedValue = Math.Round((double)result, 0);
                                     
-                                    propVal = temp.ToString("N", SymConverter.Culture);
+                                    propVal = roundedValue.ToString("N", SymConverter.Culture);
 
                                     SymConverter.Culture.NumberFormat.NumberDecimalDigits = currentPrecision;
                                 }

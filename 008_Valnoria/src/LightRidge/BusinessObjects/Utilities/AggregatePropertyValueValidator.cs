@@ -576,7 +576,7 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
 									if(decomposedNums[1].Length > decFormat)
 									{
 										string strOutVal = numToConvert;
-										int temp6 = Valnoria.BusinessObjects.SymConverter.Culture.NumberFormat.NumberDecimalDigits;
+										int savedDecimalDigits = Valnoria.BusinessObjects.SymConverter.Culture.NumberFormat.NumberDecimalDigits;
 										// The "N" format without a digit count uses
 										// NumberDecimalDigits. It is changed here on the shared
 										// culture and set back afterwards.
@@ -593,7 +593,7 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
 
 											//this is done to to restore culture after setting...
 											
-											Valnoria.BusinessObjects.SymConverter.Culture.NumberFormat.NumberDecimalDigits = temp6;
+											Valnoria.BusinessObjects.SymConverter.Culture.NumberFormat.NumberDecimalDigits = savedDecimalDigits;
 											
 										}
 										catch {}
@@ -619,11 +619,11 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
 								object resDouble = 0;
 								if(Valnoria.Utils.Validator.Validator.CanConvertToDouble(strOutVal, out resDouble))
 								{
-									int temp6 = Valnoria.BusinessObjects.SymConverter.Culture.NumberFormat.NumberDecimalDigits;
+									int savedDecimalDigits = Valnoria.BusinessObjects.SymConverter.Culture.NumberFormat.NumberDecimalDigits;
 									Valnoria.BusinessObjects.SymConverter.Culture.NumberFormat.NumberDecimalDigits = 0;
 									double res = Math.Round((double)resDouble, 0);																		
 									strOutVal = res.ToString("N", Valnoria.BusinessObjects.SymConverter.Culture);
-									Valnoria.BusinessObjects.SymConverter.Culture.NumberFormat.NumberDecimalDigits = temp6;
+									Valnoria.BusinessObjects.SymConverter.Culture.NumberFormat.NumberDecimalDigits = savedDecimalDigits;
 								}
 								return strOutVal;
 							}
@@ -715,7 +715,7 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
 									if(decomposedNums[1].Length > decFormat)
 									{
 										string strOutVal = numToConvert;
-										int temp6 = Valnoria.BusinessObjects.SymConverter.Culture.NumberFormat.NumberDecimalDigits;
+										int savedDecimalDigits = Valnoria.BusinessObjects.SymConverter.Culture.NumberFormat.NumberDecimalDigits;
 										Valnoria.BusinessObjects.SymConverter.Culture.NumberFormat.NumberDecimalDigits = decFormat;
 
 										try
@@ -729,7 +729,7 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
 											
 											//this is done to to restore culture after setting...
 											
-											Valnoria.BusinessObjects.SymConverter.Culture.NumberFormat.NumberDecimalDigits = temp6;
+											Valnoria.BusinessObjects.SymConverter.Culture.NumberFormat.NumberDecimalDigits = savedDecimalDigits;
 											
 										}
 										catch {}
@@ -748,11 +748,11 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
 								object resDouble = 0;
 								if(Valnoria.Utils.Validator.Validator.CanConvertToDouble(strOutVal, out resDouble))
 								{
-									int temp6 = Valnoria.BusinessObjects.SymConverter.Culture.NumberFormat.NumberDecimalDigits;
+									int savedDecimalDigits = Valnoria.BusinessObjects.SymConverter.Culture.NumberFormat.NumberDecimalDigits;
 									Valnoria.BusinessObjects.SymConverter.Culture.NumberFormat.NumberDecimalDigits = 0;
 									double res = Math.Round((double)resDouble, 0);																		
 									strOutVal = res.ToString("N", Valnoria.BusinessObjects.SymConverter.Culture);
-									Valnoria.BusinessObjects.SymConverter.Culture.NumberFormat.NumberDecimalDigits = temp6;
+									Valnoria.BusinessObjects.SymConverter.Culture.NumberFormat.NumberDecimalDigits = savedDecimalDigits;
 								}
 								return strOutVal;
 							}

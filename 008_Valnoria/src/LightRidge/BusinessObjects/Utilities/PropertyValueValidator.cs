@@ -187,12 +187,12 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
                     if (bellatorSiteCompPropValue.ModeID == "1")
                     {
                         // Get the error code from DH Tag.
-                        ErrorCode temp = this.setCodeBasedOnDHTagImportance(bellatorSiteCompPropValue);
+                        ErrorCode tagErrorCode = this.setCodeBasedOnDHTagImportance(bellatorSiteCompPropValue);
                         // When historian quality is available for a measured value, it replaces
                         // the trust code of a non-overridden value. An overridden value keeps
                         // OVERRIDED and its confidence bits, and the quality bits are added to
                         // them.
-                        if (temp != ErrorCode.NONE)// if error code not null
+                        if (tagErrorCode != ErrorCode.NONE)// if error code not null
                         {
                             if (bellatorSiteCompPropValue.GetOverrideState() == false)//If value not overrided then
                             {
@@ -211,7 +211,7 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
                                     errCode ^= ErrorCode.TRUSTED;
                                 }
                             }
-                            errCode |= temp;// Add error code
+                            errCode |= tagErrorCode;// Add error code
                         }
                         // Every measured value gets the measured background flag, even when no
                         // historian tag is mapped.
