@@ -246,24 +246,24 @@ namespace Valnoria.LightRidge.BusinessObjects
         //Returns BELLATORAggregateProperty corresponding to the given master property id
         public BELLATORAggregateProperty GetPropertyFromMasterPropID(string masterPropID)
         {
-            BELLATORAggregateProperty obj = null; int i;
+            BELLATORAggregateProperty foundProp = null; int i;
            
             if (AggregateProperties != null && AggregateProperties.Count > 0)
             {
                 for (i = 0; i < AggregateProperties.Count; i++)
                 {
-                    BELLATORAggregateProperty obj1 = AggregateProperties[i];
-                    if (obj1.MasterPropertyID == masterPropID)
+                    BELLATORAggregateProperty aggProp = AggregateProperties[i];
+                    if (aggProp.MasterPropertyID == masterPropID)
                     {   
-                        obj = obj1;
+                        foundProp = aggProp;
                         break; 
                     }
                 }
-                return obj;
+                return foundProp;
             }
             else
             {
-                return obj;
+                return foundProp;
             }
         }
 

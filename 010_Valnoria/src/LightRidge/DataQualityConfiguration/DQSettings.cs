@@ -143,10 +143,10 @@ namespace Valnoria.LightRidge.DataQualityConfiguration
 			// itself raises nothing.
 			if(oldValue != newValue)
 			{
-				DQSetting obj1 = (DQSetting)oldValue;
-				DQSetting obj2 = (DQSetting)newValue;
-				obj1.Parent = null;
-				obj2.Parent = this;
+				DQSetting oldSetting = (DQSetting)oldValue;
+				DQSetting newSetting = (DQSetting)newValue;
+				oldSetting.Parent = null;
+				newSetting.Parent = this;
 				OnListChanged(new ListChangedEventArgs(ListChangedType.ItemChanged, index));
 			}
 		}

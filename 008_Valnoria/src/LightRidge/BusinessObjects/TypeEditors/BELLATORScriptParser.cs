@@ -187,7 +187,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
         private static ArrayList LocalVariable(string strValue, int startingIndex, ArrayList localVariable)
         {
             string str = strValue;
-            string temp = "";
+            string variableName = "";
             char[] locVariableCharArray = str.ToCharArray();
             if (str.IndexOf("var", startingIndex) > -1)
             {
@@ -200,9 +200,9 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
                     {
                         local = local.Replace(" ", "");
                         local = local.Replace("var", "");
-                        temp = local.Replace("=", "");
+                        variableName = local.Replace("=", "");
                         LogicalOperationProperties lop = new LogicalOperationProperties();
-                        lop.LocalVariable = temp;
+                        lop.LocalVariable = variableName;
                         localVariable.Add(lop);
                         break;
                     }
@@ -210,9 +210,9 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
                     {
                         local = local.Replace(" ", "");
                         local = local.Replace("var", "");
-                        temp = local.Replace(";", "");
+                        variableName = local.Replace(";", "");
                         LogicalOperationProperties lop = new LogicalOperationProperties();
-                        lop.LocalVariable = temp;
+                        lop.LocalVariable = variableName;
                         localVariable.Add(lop);
                         break;
                     }
@@ -242,8 +242,8 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
             for (int i = 0; i < logicalFunctions.Count; i++)
             {
                 LogicalOperationProperties obj = logicalFunctions[i] as LogicalOperationProperties;
-                string temp = obj.LogicalOperation;
-                value = value.Replace(temp, "FunctionsLib." + temp);
+                string functionName = obj.LogicalOperation;
+                value = value.Replace(functionName, "FunctionsLib." + functionName);
             }
             return value;
         }
@@ -306,10 +306,10 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
             for (int i = 0; i < localsVariableList.Count; i++)
             {
                 LogicalOperationProperties lopObj = localsVariableList[i] as LogicalOperationProperties;
-                string temp = lopObj.LocalVariable;
+                string variableName = lopObj.LocalVariable;
                 // Local variables keep a stray ')' once "Double.Parse(" is gone, so "x)" is cut
                 // back to "x".
-                parseStr = parseStr.Replace(temp + ")", temp);
+                parseStr = parseStr.Replace(variableName + ")", variableName);
             }
             char[] charsString = new char[] { '}' };
             // Assumes at least two '}' remain; with fewer, LastIndexOfAny gives -1 and Remove

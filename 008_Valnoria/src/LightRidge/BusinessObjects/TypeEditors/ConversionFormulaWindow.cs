@@ -106,8 +106,8 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 			lblUOM.Text=BELLATORHeaderText.GetHeaderString("SID_USE_UOM_CONSTANT");
 			// The name of the constant with ID "0" becomes both part of the hint text and the name
 			// of the default parameter. An empty string is used when no such constant exists.
-			String temp= BELLATORModel.ChildModel.ConstantsDefined.GetConstantFromID("0")==null ? "":BELLATORModel.ChildModel.ConstantsDefined.GetConstantFromID("0").Name.ToString(SymConverter.Culture);
-			lblUOM.Text = lblUOM.Text + temp + BELLATORHeaderText.GetHeaderString("SID_CONVERSION_FORMULA");
+			String defaultParamName= BELLATORModel.ChildModel.ConstantsDefined.GetConstantFromID("0")==null ? "":BELLATORModel.ChildModel.ConstantsDefined.GetConstantFromID("0").Name.ToString(SymConverter.Culture);
+			lblUOM.Text = lblUOM.Text + defaultParamName + BELLATORHeaderText.GetHeaderString("SID_CONVERSION_FORMULA");
 			
 			//add the 'A' as a parameter to defaultly enable UOM conversions
 			bool hasParamA = false;
@@ -117,14 +117,14 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 			foreach(BELLATORFormulaParam bellatorFormulaParam in bellatorFormulaParams)
 			{
 				if(bellatorFormulaParam.SourceCollectioName == typeof(LRRUCF).ToString()
-					|| (bellatorFormulaParam.SourceCollectioName == typeof(BELLATORHistData).ToString() && bellatorFormulaParam.ParamName == temp))
+					|| (bellatorFormulaParam.SourceCollectioName == typeof(BELLATORHistData).ToString() && bellatorFormulaParam.ParamName == defaultParamName))
 					hasParamA = true;                    
 			}
 			if(!hasParamA)
 			{
 				BELLATORFormulaParam bellatorFormulaParam = new BELLATORFormulaParam();
 
-				bellatorFormulaParam.ParamName = temp;
+				bellatorFormulaParam.ParamName = defaultParamName;
 				// The default parameter is only created when that constant is named "A". Any other
 				// name adds nothing.
 				if(bellatorFormulaParam.ParamName == "A")

@@ -1170,38 +1170,38 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 		{
 			for(int i = 0;i < childData.Count; i++) 
 			{
-				Object obj1,obj2;
+				Object propName,propNameID;
 				string objText = "";
-				object obj3,obj4;
+				object oLookID,lkPropID;
 				// How the node caption and ID are read depends on the element type of the
 				// collection.
 				if(childData.ItemType == typeof(BELLATORSiteComponentGroupProperty))
 				{
-					obj1 = childData[i].GetType().GetProperty("AttributeName").GetValue(childData[i],null);
-					obj2 = childData[i].GetType().GetProperty("GroupPropertyID").GetValue(childData[i],null);
+					propName = childData[i].GetType().GetProperty("AttributeName").GetValue(childData[i],null);
+					propNameID = childData[i].GetType().GetProperty("GroupPropertyID").GetValue(childData[i],null);
 				}
 				else if(childData.ItemType == typeof(BELLATORSiteGroupPropertyQualifierValue))
 				{
-					obj3 = childData[i].GetType().GetProperty("LookUpQualifierID").GetValue(childData[i],null);
+					oLookID = childData[i].GetType().GetProperty("LookUpQualifierID").GetValue(childData[i],null);
                     // A qualifier value without a qualifier is captioned by its lookup property
                     // name.
-                    if (obj3 == null)//i.e no qualifier for the particular lkuPropertyID
+                    if (oLookID == null)//i.e no qualifier for the particular lkuPropertyID
                     {
-                        obj4 = childData[i].GetType().GetProperty("LookUpPropertiesID").GetValue(childData[i], null);
-                        obj1 = BELLATORModel.ChildModel.LookUpProperties.getLookUpPropertyForLkupPropID(obj4.ToString()).Name.ToString(SymConverter.Culture);
+                        lkPropID = childData[i].GetType().GetProperty("LookUpPropertiesID").GetValue(childData[i], null);
+                        propName = BELLATORModel.ChildModel.LookUpProperties.getLookUpPropertyForLkupPropID(lkPropID.ToString()).Name.ToString(SymConverter.Culture);
                     }
                     else
                     {
-                        BELLATORLookUpQualifier lQObj = _bellatorLkupQualifiers.getLookUpQualifierForLkupQualifierID(obj3.ToString());
+                        BELLATORLookUpQualifier lQObj = _bellatorLkupQualifiers.getLookUpQualifierForLkupQualifierID(oLookID.ToString());
                         objText = _bellatorQualifiers.getQualifierObjectForQualifierID(lQObj.QualifierID.ToString(SymConverter.Culture)).Name.ToString(SymConverter.Culture);
-                        obj1 = childData[i].GetType().GetProperty("LookUpQualifierID").GetValue(childData[i], null);
+                        propName = childData[i].GetType().GetProperty("LookUpQualifierID").GetValue(childData[i], null);
                     }
-					obj2 = childData[i].GetType().GetProperty("SiteGroupPropertyQualifierValueID").GetValue(childData[i],null);
+					propNameID = childData[i].GetType().GetProperty("SiteGroupPropertyQualifierValueID").GetValue(childData[i],null);
 				}
 				else
 				{
-					obj1 = childData[i].GetType().GetProperty("Name").GetValue(childData[i],null);
-					obj2 = childData[i].GetType().GetProperty("ID").GetValue(childData[i],null);
+					propName = childData[i].GetType().GetProperty("Name").GetValue(childData[i],null);
+					propNameID = childData[i].GetType().GetProperty("ID").GetValue(childData[i],null);
 				}
 				if(childData.ItemType == typeof(BELLATORSiteComponentProperty))
 				{
@@ -1211,17 +1211,17 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 						object modeID = coll[j].GetType().GetProperty("ModeID").GetValue(coll[j],null);
 						if(modesHash.ContainsKey(modeID))
 						{
-							if(obj1 != null)
+							if(propName != null)
 							{
-								TreeNode childInside = new TreeNode(obj1.ToString() + " -" + modesHash[modeID]);//for Mode. Mode Name is also shown in the Tree node.
+								TreeNode childInside = new TreeNode(propName.ToString() + " -" + modesHash[modeID]);//for Mode. Mode Name is also shown in the Tree node.
 								childInside.Tag = childData[i];
 								sc.Nodes.Add(childInside);
 								// The key is the property ID followed by the mode ID.
 								// gridFormulaParams_CurrentRecordContextChange rebuilds the same
 								// key from SourceOBJID + ModeID to reselect the node, so both
 								// places must build it the same way.
-								if(!this.objectIDNodeMap.ContainsKey(obj2.ToString() + modeID.ToString()))
-									this.objectIDNodeMap.Add(obj2.ToString()  + modeID.ToString(),childInside);
+								if(!this.objectIDNodeMap.ContainsKey(propNameID.ToString() + modeID.ToString()))
+									this.objectIDNodeMap.Add(propNameID.ToString()  + modeID.ToString(),childInside);
 							}
 						}
 					}
@@ -1231,8 +1231,8 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 					{
 						if(htdataSource[index + 1] != null)
 						{
-							obj1 = childData[i].GetType().GetProperty("Name").GetValue(childData[i],null);
-							string objstrName = obj1.ToString();
+							propName = childData[i].GetType().GetProperty("Name").GetValue(childData[i],null);
+							string objstrName = propName.ToString();
 							CustomCollection GrpProp = childData[i].GetType().GetProperty(htdataSource[index + 1].ToString()).GetValue(childData[i],null) as CustomCollection;
 							object typeID = childData[i].GetType().GetProperty("Type").GetValue(childData[i],null);
 							bool bTypeID = false;
@@ -1242,8 +1242,8 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 							{
 								for(int j = 0;j < GrpProp.Count; j++)
 								{
-									obj1 = GrpProp[j].GetType().GetProperty("AttributeName").GetValue(GrpProp[j],null);
-									obj2 = GrpProp[j].GetType().GetProperty("GroupPropertyID").GetValue(GrpProp[j],null);
+									propName = GrpProp[j].GetType().GetProperty("AttributeName").GetValue(GrpProp[j],null);
+									propNameID = GrpProp[j].GetType().GetProperty("GroupPropertyID").GetValue(GrpProp[j],null);
 									if(htdataSource[index] != null)
 									{
 										CustomCollection GrpColl = GrpProp[j].GetType().GetProperty(htdataSource[index + 2].ToString()).GetValue(GrpProp[j],null) as CustomCollection;
@@ -1263,9 +1263,9 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
                                                 string grpPptiesQualifyValuesLkupQualID = grpPptiesQualifierValuesLkupQualID == null ? "" : grpPptiesQualifierValuesLkupQualID.ToString();
                                                 if (modesHash.ContainsKey(grpPptiesQualifierValuesModeID))
                                                 {
-                                                    if (obj1 != null)
+                                                    if (propName != null)
                                                     {
-                                                        TreeNode tnGrpPtyQualValues = new TreeNode(obj1.ToString() + " [" + objstrName + "]" + " -" + modesHash[grpPptiesQualifierValuesModeID]);//for Mode. Mode Name is also shown in the Tree node.
+                                                        TreeNode tnGrpPtyQualValues = new TreeNode(propName.ToString() + " [" + objstrName + "]" + " -" + modesHash[grpPptiesQualifierValuesModeID]);//for Mode. Mode Name is also shown in the Tree node.
                                                         tnGrpPtyQualValues.Tag = grpPptiesQualifierValues[k];
                                                         sc.Nodes.Add(tnGrpPtyQualValues);
                                                         // The key joins group property ID, lookup property
@@ -1282,7 +1282,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 										}
 										else
 										{
-											TreeNode tnObj1 = new TreeNode(obj1.ToString() + " [" + objstrName + "]");
+											TreeNode tnObj1 = new TreeNode(propName.ToString() + " [" + objstrName + "]");
 											tnObj1.Tag = GrpProp[j];
 											sc.Nodes.Add(tnObj1);
 											tnObj1.Expand();
@@ -1327,31 +1327,31 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 					for(int j = 0;j < coll.Count; j++)
 					{
 						object modeID = coll[j].GetType().GetProperty("ModeID").GetValue(coll[j],null);
-						obj1 = childData[i].GetType().GetProperty("Name").GetValue(childData[i],null);
-						obj2 = childData[i].GetType().GetProperty("ID").GetValue(childData[i],null);
+						propName = childData[i].GetType().GetProperty("Name").GetValue(childData[i],null);
+						propNameID = childData[i].GetType().GetProperty("ID").GetValue(childData[i],null);
 						if(modesHash.ContainsKey(modeID))
 						{
-							if(obj1 != null)
+							if(propName != null)
 							{
-								TreeNode childInside = new TreeNode(obj1.ToString() + " -" + modesHash[modeID]);//for Mode. Mode Name is also shown in the Tree node.
+								TreeNode childInside = new TreeNode(propName.ToString() + " -" + modesHash[modeID]);//for Mode. Mode Name is also shown in the Tree node.
 								childInside.Tag = childData[i];
 								sc.Nodes.Add(childInside);
-								if(!this.objectIDNodeMap.ContainsKey(obj2.ToString() + modeID.ToString()))
-								this.objectIDNodeMap.Add(obj2.ToString() + modeID.ToString(),childInside);
+								if(!this.objectIDNodeMap.ContainsKey(propNameID.ToString() + modeID.ToString()))
+								this.objectIDNodeMap.Add(propNameID.ToString() + modeID.ToString(),childInside);
 							}
 						}
 					}
 				}
 				else
 				{
-					if(obj1 != null)
+					if(propName != null)
 					{
-						TreeNode t = new TreeNode(obj1.ToString());
+						TreeNode t = new TreeNode(propName.ToString());
 						t.Tag = childData[i];
 						sc.Nodes.Add(t);
 						// Dictionary.Add throws on a repeated ID here, unlike the
 						// ContainsKey-guarded adds above.
-						objectIDNodeMap.Add(obj2,t);
+						objectIDNodeMap.Add(propNameID,t);
 						if(htdataSource[index] != null)
 						{
 							CustomCollection coll = childData[i].GetType().GetProperty(htdataSource[index].ToString()).GetValue(childData[i],null) as CustomCollection;

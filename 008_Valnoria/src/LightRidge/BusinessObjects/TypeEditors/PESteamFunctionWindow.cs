@@ -530,7 +530,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
                         pNode = new TreeNode(nodename);
                         pNode.Tag = dataSource[i];
                     }
-                    Object obj1 = dataSource[i];
+                    Object rootItem = dataSource[i];
                     CustomCollection ChildData = null;
                     int htIndex = 2;
                     // A child level exists only when the hashtable holds more than the root
@@ -538,7 +538,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
                     // collection.
                     if (htdataSource.Count > 2)
                     {
-                        ChildData = (obj1.GetType().GetProperty(htdataSource[htIndex].ToString()).GetValue(obj1, null)) as CustomCollection;
+                        ChildData = (rootItem.GetType().GetProperty(htdataSource[htIndex].ToString()).GetValue(rootItem, null)) as CustomCollection;
                         if (ChildData.ItemType == typeof(BELLATORSiteComponent))
                         {
                             for (int j = 0; j < ChildData.Count; j++)
@@ -658,7 +658,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
                         pNode = new TreeNode(nodename);
                         pNode.Tag = dataSource[i];
                     }
-                    Object obj1 = dataSource[i];
+                    Object rootItem = dataSource[i];
                     CustomCollection ChildData = null;
                     CustomCollection ChildData1 = null;
                     int htIndex = 0;

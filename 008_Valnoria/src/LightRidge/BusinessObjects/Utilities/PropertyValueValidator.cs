@@ -255,13 +255,13 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
                             {
                                 for (int i = 0; i < list.Count; i++)
                                 {
-                                    EVVsObject obj1 = list[i] as EVVsObject;
+                                    EVVsObject evvsObject = list[i] as EVVsObject;
                                     // This is an exact, case-sensitive text match against the
                                     // displayed value. If several entries match, the last one with
                                     // a colour wins.
-                                    if (obj1.EVVValue == bellatorSiteCompPropValue.PropertyValue)
+                                    if (evvsObject.EVVValue == bellatorSiteCompPropValue.PropertyValue)
                                     {
-                                        LRREVV bellatorEVVObj = BELLATORModel.ChildModel.EVVs.GetEVVObjectFromID(obj1.EVVID);
+                                        LRREVV bellatorEVVObj = BELLATORModel.ChildModel.EVVs.GetEVVObjectFromID(evvsObject.EVVID);
 
                                         int color = bellatorEVVObj.Color;
 
