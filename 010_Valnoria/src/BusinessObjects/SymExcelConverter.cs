@@ -44,7 +44,7 @@ namespace Valnoria.BusinessObjects
                     double d;
                     // Accepts thousands separators, exponents and a trailing sign, e.g. "1,234.5"
                     // gives 1234.5 and "12-" gives -12.
-                    bool flag = double.TryParse((string)sourceValue,
+                    double.TryParse((string)sourceValue,
                         NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint |
                         NumberStyles.AllowThousands | NumberStyles.AllowExponent |
                         NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite |
