@@ -423,7 +423,7 @@ namespace Valnoria.LightRidge.BusinessObjects
         /// <param name="objQuals">The list of Qualifiers to filter .</param>
         public BELLATORSiteComponentProperties FilterPropertiesByQualifier(BELLATORQualifiers objQuals, BELLATORLookUpQualifiers lookUpQualifiers)
         {
-            BELLATORSiteComponentProperties lobjBELLATORSiteComponentProperties1 = new BELLATORSiteComponentProperties();
+            BELLATORSiteComponentProperties filteredProperties = new BELLATORSiteComponentProperties();
             System.Collections.IEnumerator loIEEnumerator = objQuals.GetEnumerator();
             while (loIEEnumerator.MoveNext())
             {
@@ -453,11 +453,11 @@ namespace Valnoria.LightRidge.BusinessObjects
                     {
                         BELLATORSiteGroupPropertyQualifierValues vpGroupPptiesQualifierValues = lobjBELLATORSiteComponentGroupProperty.GroupPptiesQualifierValues;
                         if (vpGroupPptiesQualifierValues.GetGroupQualifierValuesFromLkupQualID(lookUpQualID).Count > 0)
-                            lobjBELLATORSiteComponentProperties1.Add(siteComponentProp);
+                            filteredProperties.Add(siteComponentProp);
                     }
                 }
             }
-            return lobjBELLATORSiteComponentProperties1;
+            return filteredProperties;
         }
         #endregion
     }

@@ -2745,7 +2745,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 		/// <returns></returns>
 		private string GetCurrentValue(BELLATORFormulaParam bellatorFormulaParam)
 		{
-			string s = "";
+			string currentValue = "";
 			if(!bellatorFormulaParam.IsPESteamParam)
 			{
 				// The value is read from the model by source type. Parameters with no source ID
@@ -2754,19 +2754,19 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 				{
 					if(bellatorFormulaParam.SourceOBJID == null || bellatorFormulaParam.SourceOBJID.Trim() == "")
 					{
-						s = bellatorFormulaParam.CurrentValue;
+						currentValue = bellatorFormulaParam.CurrentValue;
 					}
 					else
 					{
 						if(BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromID(bellatorFormulaParam.SourceOBJID) != null)
-							s = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromID(bellatorFormulaParam.SourceOBJID).GetValueForPropertyMode(bellatorFormulaParam.ModeID);
+							currentValue = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromID(bellatorFormulaParam.SourceOBJID).GetValueForPropertyMode(bellatorFormulaParam.ModeID);
 					}
 				}
 				else if(bellatorFormulaParam.SourceCollectioName.Trim() == typeof(BELLATORSiteGroupPropertyQualifierValue).ToString())
 				{
 					if(bellatorFormulaParam.SourceOBJID == null || bellatorFormulaParam.SourceOBJID.Trim() == "")
 					{
-						s = bellatorFormulaParam.CurrentValue;
+						currentValue = bellatorFormulaParam.CurrentValue;
 					}
 					else
 					{
@@ -2786,7 +2786,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 
 							if(gpQualVal != null)
 							{
-							s = gpQualVal.PropertyValue;
+							currentValue = gpQualVal.PropertyValue;
 							}
 						}
 					}
@@ -2795,7 +2795,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 				{
 					if(bellatorFormulaParam.SourceOBJID == null || bellatorFormulaParam.SourceOBJID.Trim() == "")
 					{
-						s = bellatorFormulaParam.CurrentValue;
+						currentValue = bellatorFormulaParam.CurrentValue;
 					}
 					else
 					{
@@ -2803,33 +2803,33 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 						BELLATORHistData hData = hds.GetHistDataFromHistTagUID(bellatorFormulaParam.SourceOBJID);
 						// GetHistDataFromHistTagUID can return null for a tag that has been
 						// removed, and dereferencing it here throws.
-						s = hData.InterfaceValue;
+						currentValue = hData.InterfaceValue;
 					}
 				}
 				else
-					s = bellatorFormulaParam.CurrentValue;
+					currentValue = bellatorFormulaParam.CurrentValue;
 			}
 			else
 			{
-				s = PESteamFunctionCalculation.CalulatePESteamFunction(bellatorFormulaParam);
+				currentValue = PESteamFunctionCalculation.CalulatePESteamFunction(bellatorFormulaParam);
 			}
 			// An empty or null value becomes "0", so a missing source value takes part in formulas
 			// as zero.
-			if(s == null || s.Trim() == "") s = "0";
-			return s;
+			if(currentValue == null || currentValue.Trim() == "") currentValue = "0";
+			return currentValue;
 		}
 
 
 		private string GetCurrentValueInUIUOM(BELLATORFormulaParam bellatorFormulaParam)
 		{
-			string s = "";
+			string currentValue = "";
 			if(!bellatorFormulaParam.IsPESteamParam)
 			{
 				if(bellatorFormulaParam.SourceCollectioName.Trim() == typeof(BELLATORSiteComponentPropertyValue).ToString())
 				{
 					if(bellatorFormulaParam.SourceOBJID == null || bellatorFormulaParam.SourceOBJID.Trim() == "")
 					{
-					s = bellatorFormulaParam.CurrentValue;
+					currentValue = bellatorFormulaParam.CurrentValue;
 					}
 					else
 					{
@@ -2843,7 +2843,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 							// The value is converted from the stored unit to the property's
 							// user-interface unit, and that unit is recorded on the parameter so
 							// the grid shows the matching UOM.
-							s = propVal.GetPropertyValueForUOM(propVal.GetUOMID(),compProp.GetUIUOMID(),propVal.ActualPropertyValue);
+							currentValue = propVal.GetPropertyValueForUOM(propVal.GetUOMID(),compProp.GetUIUOMID(),propVal.ActualPropertyValue);
 							bellatorFormulaParam.UIUOM = compProp.GetUIUOMID();
 							}
 						}
@@ -2853,7 +2853,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 				{
 						if(bellatorFormulaParam.SourceOBJID == null || bellatorFormulaParam.SourceOBJID.Trim() == "")
 						{
-							s = bellatorFormulaParam.CurrentValue;
+							currentValue = bellatorFormulaParam.CurrentValue;
 						}
 						else
 						{
@@ -2881,7 +2881,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 										string qualUOMTypeID = LQObj.UOMTypeID;
 										string returnUOM = BELLATORModel.ChildModel.MeasSysDef.GetLocaleUOM(BELLATORModel.ChildModel.BELLATORProjConfigObj.MeasurementSystemUserInterfaceID,
 											qualUOMTypeID);
-										s= ConvertUOM(gpQualVal.GetUOMID(),returnUOM,gpQualVal.ActualPropertyValue);
+										currentValue= ConvertUOM(gpQualVal.GetUOMID(),returnUOM,gpQualVal.ActualPropertyValue);
 										bellatorFormulaParam.UIUOM = returnUOM;
 									}
 									else
@@ -2896,7 +2896,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 											{
 												string returnUOM = BELLATORModel.ChildModel.MeasSysDef.GetLocaleUOM(BELLATORModel.ChildModel.BELLATORProjConfigObj.MeasurementSystemUserInterfaceID,
 													propType.UOMTypeID);
-												s= ConvertUOM(gpQualVal.GetUOMID(),returnUOM,gpQualVal.ActualPropertyValue);
+												currentValue= ConvertUOM(gpQualVal.GetUOMID(),returnUOM,gpQualVal.ActualPropertyValue);
 												bellatorFormulaParam.UIUOM = returnUOM;
 												
 											}
@@ -2910,7 +2910,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 				{
 					if(bellatorFormulaParam.SourceOBJID == null || bellatorFormulaParam.SourceOBJID.Trim() == "")
 					{
-						s = bellatorFormulaParam.CurrentValue;
+						currentValue = bellatorFormulaParam.CurrentValue;
 					}
 					else
 					{
@@ -2920,7 +2920,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 						string interfaceUnit = hData.InterfaceUnits;
 						// Hist values are converted from the model unit to the interface unit.
 						// Updateformulas converts in the opposite direction when it writes back.
-						s = ConvertUOM(modelUnit, interfaceUnit, hData.InterfaceValue);
+						currentValue = ConvertUOM(modelUnit, interfaceUnit, hData.InterfaceValue);
 						bellatorFormulaParam.UIUOM = interfaceUnit;
 					}
 				}
@@ -2928,7 +2928,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 				{
 					if(bellatorFormulaParam.SourceOBJID == null || bellatorFormulaParam.SourceOBJID.Trim() == "")
 					{
-						s = bellatorFormulaParam.CurrentValue;
+						currentValue = bellatorFormulaParam.CurrentValue;
 					}
 					else
 					{
@@ -2939,7 +2939,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 							BELLATORAggregatePropertyValue aggPropVal = aggProp.GetValueObjectForPropertyMode(bellatorFormulaParam.ModeID);
 							if(aggPropVal != null)
 							{
-							s = aggPropVal.GetPropertyValueForUOM(aggPropVal.GetUOMID(),
+							currentValue = aggPropVal.GetPropertyValueForUOM(aggPropVal.GetUOMID(),
 								aggProp.GetUIUOMID(),aggPropVal.ActualPropertyValue);
 							bellatorFormulaParam.UIUOM = aggProp.GetUIUOMID();
 							}
@@ -2947,17 +2947,17 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 					}
 				}
 				else
-					s = bellatorFormulaParam.CurrentValue;
+					currentValue = bellatorFormulaParam.CurrentValue;
 			}
 			else
 			{
 				// For PE steam parameters the stored CurrentValue is used. The steam function is
 				// only run during evaluation.
-				s= bellatorFormulaParam.CurrentValue;
+				currentValue= bellatorFormulaParam.CurrentValue;
 			}
 			// An empty or null value becomes "0" here as well.
-			if(s == null || s.Trim() == "") s = "0";
-			return s;
+			if(currentValue == null || currentValue.Trim() == "") currentValue = "0";
+			return currentValue;
 		}
 
 		private void SetCurrentValue(BELLATORFormulaParams localCopyOfParams)
@@ -3387,13 +3387,13 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 			InbuildFormulas fInbuildFormulas = new InbuildFormulas(formulaParmas, dataSource);
 			fInbuildFormulas.FormulaWnd = this;
 			fInbuildFormulas.ScriptWnd = frmScriptEditor;
-			string str = "";
+			string scriptText = "";
 			if(frmScriptEditor.ScriptValue!= "")
 			{
-				str = BELLATORScriptParser.ReverseParser(frmScriptEditor.ScriptValue);
-				str = str.Trim();
+				scriptText = BELLATORScriptParser.ReverseParser(frmScriptEditor.ScriptValue);
+				scriptText = scriptText.Trim();
 			}
-			fInbuildFormulas.txtScriptBox.Text = str;
+			fInbuildFormulas.txtScriptBox.Text = scriptText;
 			fInbuildFormulas.rButtonScript.Checked = true;
 			FormulaObj.SourceCollectionName = BELLATORFormulaDataStore.ObjectSource;
 			// The formula is registered before the built-in formula dialog opens, which works on
