@@ -171,9 +171,9 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
                         // The combo gets the method name for every matching MethodInfo, but the
                         // table keeps only the first MethodInfo per name. Overloads therefore all
                         // resolve to that first one.
-                        if (!peFunctionMethodHash.Contains((Object)mi.Name))
+                        if (!peFunctionMethodHash.Contains(mi.Name))
                         {
-                           peFunctionMethodHash.Add((Object)mi.Name, mi);
+                           peFunctionMethodHash.Add(mi.Name, mi);
                         }
                     }
                 }
