@@ -185,7 +185,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeConverters
                 link = new GraphicalLink();
                 link.Name = savedView.SavedViewName;
                 link.ID = savedView.ID;
-                link.LinkTypeID = 1;//SavedView
+                link.LinkTypeID = GraphicalLink.LinkType.VIEW;//SavedView
                 items.Add(link);
 
             }
@@ -201,7 +201,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeConverters
                     link = new GraphicalLink();
                     link.Name = searchCriteria.Name;
                     link.ID = searchCriteria.ID;
-                    link.LinkTypeID = 2;//Query
+                    link.LinkTypeID = GraphicalLink.LinkType.QUERY;//Query
                     items.Add(link);
 
                 }
@@ -219,7 +219,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeConverters
                     link = new GraphicalLink();
                     link.Name = unifiedViewSearchCrtiteria.Name;
                     link.ID = unifiedViewSearchCrtiteria.ID;
-                    link.LinkTypeID = 3;//Unified Views
+                    link.LinkTypeID = GraphicalLink.LinkType.UNIFIEDVIEW;//Unified Views
                     items.Add(link);
                 }
             }
@@ -234,7 +234,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeConverters
                     link = new GraphicalLink();
                     link.Name = compositeView.Name;
                     link.ID = compositeView.ID;
-                    link.LinkTypeID = 4;//Composite Views
+                    link.LinkTypeID = GraphicalLink.LinkType.COMPOSITEVIEW;//Composite Views
                     items.Add(link);
                 }
 
@@ -257,7 +257,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeConverters
                         // The link ID is the Excel view's ID, not the chart's, while the name
                         // comes from the chart.
                         link.ID = excelView.ID;
-                        link.LinkTypeID = 5;//Excel Views
+                        link.LinkTypeID = GraphicalLink.LinkType.EXCELVIEW;//Excel Views
                         items.Add(link);
                     }
                 }
@@ -274,7 +274,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeConverters
                     link = new GraphicalLink();
                     link.Name = multiAttributeTrend.Name;
                     link.ID = multiAttributeTrend.ID;
-                    link.LinkTypeID = 6;//Trend Views
+                    link.LinkTypeID = GraphicalLink.LinkType.MULTITREND;//Trend Views
                     items.Add(link);
                 }
             }

@@ -33,7 +33,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeConverters
                 link = new DashboardLink();
                 link.Name = savedView.SavedViewName;
                 link.ID = savedView.ID;
-                link.LinkTypeID = 1;//SavedView
+                link.LinkTypeID = GraphicalLink.LinkType.VIEW;//SavedView
                 items.Add(link);
             }
 
@@ -51,7 +51,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeConverters
                     link = new DashboardLink();
                     link.Name = searchCriteria.Name;
                     link.ID = searchCriteria.ID;
-                    link.LinkTypeID = 2;//Query
+                    link.LinkTypeID = GraphicalLink.LinkType.QUERY;//Query
                     items.Add(link);
                 }
             }
@@ -69,7 +69,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeConverters
                 link = new DashboardLink();
                 link.Name = multiAttrTrend.Name;
                 link.ID = multiAttrTrend.ID;
-                link.LinkTypeID = 6;//Multi Trend
+                link.LinkTypeID = GraphicalLink.LinkType.MULTITREND;//Multi Trend
                 items.Add(link);
             }
             BELLATORExcelViews excelViews = BELLATORModel.ChildModel.ExcelViews;
