@@ -328,9 +328,9 @@ namespace Valnoria.LightRidge.BusinessObjects
         /// </summary>
         void BELLATORMasterComponents_ItemAdded(object sender, EventArgs e)
         {
-            LightRidge.BusinessObjects.BELLATORMasterComponent tmp = sender as LightRidge.BusinessObjects.BELLATORMasterComponent;
-            if (!_mastCompFinder.ContainsKey(tmp.ID))
-                _mastCompFinder.Add(tmp.ID, tmp);
+            LightRidge.BusinessObjects.BELLATORMasterComponent masterComponent = sender as LightRidge.BusinessObjects.BELLATORMasterComponent;
+            if (!_mastCompFinder.ContainsKey(masterComponent.ID))
+                _mastCompFinder.Add(masterComponent.ID, masterComponent);
         }
 
         /// <summary>

@@ -119,9 +119,9 @@ namespace Valnoria.LightRidge.BusinessObjects
         /// </summary>
         void BELLATORMasterProperties_ItemAdded(object sender, EventArgs e)
         {
-            LightRidge.BusinessObjects.BELLATORMasterProperty tmp = sender as LightRidge.BusinessObjects.BELLATORMasterProperty;
-            if (!_mastPropFinder.ContainsKey(tmp.PropID))
-                _mastPropFinder.Add(tmp.PropID, tmp);
+            LightRidge.BusinessObjects.BELLATORMasterProperty masterProperty = sender as LightRidge.BusinessObjects.BELLATORMasterProperty;
+            if (!_mastPropFinder.ContainsKey(masterProperty.PropID))
+                _mastPropFinder.Add(masterProperty.PropID, masterProperty);
         }
     }
 }
