@@ -104,11 +104,11 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
             TreeNode tr = null;
             // When the formula belongs to an aggregate property value, only aggregates listed in
             // BELLATORFormulaDataStore.Aggregates are shown.
-            bool _aggregates = false;
+            bool isAggregateSource = false;
             if (BELLATORFormulaDataStore.ObjectSource == typeof(BELLATORAggregatePropertyValue).ToString())
-                _aggregates = true;
+                isAggregateSource = true;
             if (BELLATORFormulaDataStore.ObjectSource == typeof(BELLATORAggregateGroupedPropertyValue).ToString())
-                _aggregates = true;
+                isAggregateSource = true;
 
             // Keyed by aggregate name, so an aggregate whose name was already seen is skipped,
             // even if its id differs.
@@ -165,7 +165,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
                             if (!aggHash.ContainsKey(propNameInner))
                             {
                                 aggHash.Add(propNameInner, propNameIDInner);
-                                if (_aggregates)
+                                if (isAggregateSource)
                                 {
                                     if (BELLATORFormulaDataStore.Aggregates.ContainsKey(propNameIDInner))
                                     {
@@ -207,11 +207,11 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
         private void InitializeTree()
         {
             TreeNode tr = null;
-            bool _aggregates = false;
+            bool isAggregateSource = false;
             if (BELLATORFormulaDataStore.ObjectSource == typeof(BELLATORAggregatePropertyValue).ToString())
-                _aggregates = true;
+                isAggregateSource = true;
             if (BELLATORFormulaDataStore.ObjectSource == typeof(BELLATORAggregateGroupedPropertyValue).ToString())
-                _aggregates = true;
+                isAggregateSource = true;
             if (dataSource.ItemType == typeof(BELLATORHistData))
                 tr = new TreeNode(htdataSource[1].ToString());
             else
@@ -257,7 +257,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
                                 string propNameInner = _objChild[j].GetType().GetProperty("Name").GetValue(_objChild[j], null) == null ? "" : _objChild[j].GetType().GetProperty("Name").GetValue(_objChild[j], null).ToString();
                                 string propNameIDInner = _objChild[j].GetType().GetProperty("SiteComponentID").GetValue(_objChild[j], null) == null ? "" : _objChild[j].GetType().GetProperty("SiteComponentID").GetValue(_objChild[j], null).ToString();
 
-                                if (_aggregates)
+                                if (isAggregateSource)
                                 {
                                     if (BELLATORFormulaDataStore.SiteComponents.ContainsKey(propNameIDInner))
                                     {
