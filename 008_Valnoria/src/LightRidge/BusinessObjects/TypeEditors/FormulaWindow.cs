@@ -935,11 +935,11 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 		private void InitializeTree()
 		{
 			TreeNode root = null;
-			bool flag = false;
+			bool isAggregateSource = false;
 			if(BELLATORFormulaDataStore.ObjectSource == typeof(BELLATORAggregatePropertyValue).ToString())
-				flag = true;
+				isAggregateSource = true;
             if (BELLATORFormulaDataStore.ObjectSource == typeof(BELLATORAggregateGroupedPropertyValue).ToString())
-                flag = true;
+                isAggregateSource = true;
 			if(dataSource.ItemType == typeof(BELLATORHistData))
 				root = new TreeNode(htdataSource[1].ToString());
 			else
@@ -987,15 +987,15 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 						{
 							for(int k = 0;k < coll.Count; k++) 
 							{
-								object cColl = ((object)coll[k]).GetType().GetProperty("Name").GetValue((object)coll[k],null);
-								object siteCompID = ((object)coll[k]).GetType().GetProperty("SiteComponentID").GetValue((object)coll[k],null);
+								object cColl = coll[k].GetType().GetProperty("Name").GetValue(coll[k],null);
+								object siteCompID = coll[k].GetType().GetProperty("SiteComponentID").GetValue(coll[k],null);
 								string siteCompName = siteCompID == null? "": siteCompID.ToString();
 								string cCaption = cColl == null? "": cColl.ToString();
 								CustomCollection coll1 = null;
 								// For aggregate sources, only site components listed in
 								// BELLATORFormulaDataStore.SiteComponents with a non-null entry are
 								// shown.
-								if(flag)
+								if(isAggregateSource)
 								{
 									if(BELLATORFormulaDataStore.SiteComponents.ContainsKey(siteCompName))
 									{
@@ -1004,7 +1004,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 											tnChild = new TreeNode(cCaption);	
 											tnChild.Tag = coll[k];
 											root.Nodes.Add(tnChild);
-											coll1 = ((object)coll[k]).GetType().GetProperty("Properties").GetValue((object)coll[k],null) as CustomCollection;
+											coll1 = coll[k].GetType().GetProperty("Properties").GetValue(coll[k],null) as CustomCollection;
 											ChildTree(coll1,tnChild,htdataSource,j + 1,"Values");
 										}
 									}
@@ -1014,7 +1014,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 									tnChild = new TreeNode(cCaption);	
 									tnChild.Tag = coll[k];
 									root.Nodes.Add(tnChild);
-									coll1 = ((object)coll[k]).GetType().GetProperty("Properties").GetValue((object)coll[k],null) as CustomCollection;
+									coll1 = coll[k].GetType().GetProperty("Properties").GetValue(coll[k],null) as CustomCollection;
 									ChildTree(coll1,tnChild,htdataSource,j + 1,"Values");
 								}
 							}
@@ -1028,7 +1028,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 							//interface, if it is interface then it should have the interface value default
 							BELLATORHistData hData = dataSource[i] as BELLATORHistData;
 							string hFormulaID = hData.FormulaID;
-							bool flag1 = true;
+							bool addToTree = true;
 							if(hFormulaID != null && hFormulaID != "")
 							{
 								BELLATORFormula formula = BELLATORModel.FormulasObj.GetFormulaObjFromID(hFormulaID);
@@ -1036,15 +1036,15 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 								{
 									if(formula.Expression == null || formula.Expression == "")
 									{
-										flag1  = false;
+										addToTree  = false;
 									}
 								}
 							}
 							// Hist tags whose formula exists but has an empty expression are left
 							// out of the tree.
-							if(flag1)
+							if(addToTree)
 							{
-								string keyHD = ((object)dataSource[i]).GetType().GetProperty("HistTagUID").GetValue((object)dataSource[i],null).ToString();
+								string keyHD = dataSource[i].GetType().GetProperty("HistTagUID").GetValue(dataSource[i],null).ToString();
 								// Dictionary.Add throws on a repeated HistTagUID. The catch below
 								// then ends the loop, and later tags are not added.
 								objectIDNodeMap.Add(keyHD,tnChild);
@@ -1065,11 +1065,11 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 		private void InitializeAggTree()
 		{
 			TreeNode root = null;
-			bool flag = false;
+			bool isAggregateSource = false;
 			if(BELLATORFormulaDataStore.ObjectSource == typeof(BELLATORAggregatePropertyValue).ToString())
-				flag = true;
+				isAggregateSource = true;
             if (BELLATORFormulaDataStore.ObjectSource == typeof(BELLATORAggregateGroupedPropertyValue).ToString())
-                flag = true;
+                isAggregateSource = true;
 			CustomCollection coll = null;
 			
 			Hashtable hash = new Hashtable();
@@ -1123,16 +1123,16 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 					{
 						for(j = 0;j < coll.Count; j++) 
 						{
-							string cCaption = ((object)coll[j]).GetType().GetProperty("Name").GetValue((object)coll[j],null) == null? "":
-								((object)coll[j]).GetType().GetProperty("Name").GetValue((object)coll[j],null).ToString();
-							string aggID = ((object)coll[j]).GetType().GetProperty("AggregateID").GetValue((object)coll[j],null) == null? "":
-								((object)coll[j]).GetType().GetProperty("AggregateID").GetValue((object)coll[j],null).ToString();
+							string cCaption = coll[j].GetType().GetProperty("Name").GetValue(coll[j],null) == null? "":
+								coll[j].GetType().GetProperty("Name").GetValue(coll[j],null).ToString();
+							string aggID = coll[j].GetType().GetProperty("AggregateID").GetValue(coll[j],null) == null? "":
+								coll[j].GetType().GetProperty("AggregateID").GetValue(coll[j],null).ToString();
 							// Aggregates are de-duplicated by display name. A second aggregate
 							// with the same name is not shown.
 							if(!hash.ContainsKey(cCaption))
 							{
 								hash.Add(cCaption,aggID);
-								if(flag)
+								if(isAggregateSource)
 								{
 									if(BELLATORFormulaDataStore.Aggregates.ContainsKey(aggID))
 									{
@@ -1141,7 +1141,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 											tnChild = new TreeNode(cCaption);
 											tnChild.Tag = coll[j];
 											root.Nodes.Add(tnChild);
-											coll1 = ((object)coll[j]).GetType().GetProperty("AggregateProperties").GetValue((object)coll[j],null) as CustomCollection;
+											coll1 = coll[j].GetType().GetProperty("AggregateProperties").GetValue(coll[j],null) as CustomCollection;
 											ChildTree(coll1,tnChild,htdataSource,ind + 1,"Values");
 										}
 									}
@@ -1151,7 +1151,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 									tnChild = new TreeNode(cCaption);
 									tnChild.Tag = coll[j];
 									root.Nodes.Add(tnChild);
-									coll1 = ((object)coll[j]).GetType().GetProperty("AggregateProperties").GetValue((object)coll[j],null) as CustomCollection;
+									coll1 = coll[j].GetType().GetProperty("AggregateProperties").GetValue(coll[j],null) as CustomCollection;
 									ChildTree(coll1,tnChild,htdataSource,ind + 1,"Values");
 								}
 							}
@@ -1170,58 +1170,58 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 		{
 			for(int i = 0;i < childData.Count; i++) 
 			{
-				Object obj1,obj2;
+				Object propName,propNameID;
 				string objText = "";
-				object obj3,obj4;
+				object oLookID,lkPropID;
 				// How the node caption and ID are read depends on the element type of the
 				// collection.
 				if(childData.ItemType == typeof(BELLATORSiteComponentGroupProperty))
 				{
-					obj1 = ((object)childData[i]).GetType().GetProperty("AttributeName").GetValue((object)childData[i],null);
-					obj2 = ((object)childData[i]).GetType().GetProperty("GroupPropertyID").GetValue((object)childData[i],null);
+					propName = childData[i].GetType().GetProperty("AttributeName").GetValue(childData[i],null);
+					propNameID = childData[i].GetType().GetProperty("GroupPropertyID").GetValue(childData[i],null);
 				}
 				else if(childData.ItemType == typeof(BELLATORSiteGroupPropertyQualifierValue))
 				{
-					obj3 = ((object)childData[i]).GetType().GetProperty("LookUpQualifierID").GetValue((object)childData[i],null);
+					oLookID = childData[i].GetType().GetProperty("LookUpQualifierID").GetValue(childData[i],null);
                     // A qualifier value without a qualifier is captioned by its lookup property
                     // name.
-                    if (obj3 == null)//i.e no qualifier for the particular lkuPropertyID
+                    if (oLookID == null)//i.e no qualifier for the particular lkuPropertyID
                     {
-                        obj4 = ((object)childData[i]).GetType().GetProperty("LookUpPropertiesID").GetValue((object)childData[i], null);
-                        obj1 = BELLATORModel.ChildModel.LookUpProperties.getLookUpPropertyForLkupPropID(obj4.ToString()).Name.ToString(SymConverter.Culture);
+                        lkPropID = childData[i].GetType().GetProperty("LookUpPropertiesID").GetValue(childData[i], null);
+                        propName = BELLATORModel.ChildModel.LookUpProperties.getLookUpPropertyForLkupPropID(lkPropID.ToString()).Name.ToString(SymConverter.Culture);
                     }
                     else
                     {
-                        BELLATORLookUpQualifier lQObj = _bellatorLkupQualifiers.getLookUpQualifierForLkupQualifierID(obj3.ToString());
+                        BELLATORLookUpQualifier lQObj = _bellatorLkupQualifiers.getLookUpQualifierForLkupQualifierID(oLookID.ToString());
                         objText = _bellatorQualifiers.getQualifierObjectForQualifierID(lQObj.QualifierID.ToString(SymConverter.Culture)).Name.ToString(SymConverter.Culture);
-                        obj1 = ((object)childData[i]).GetType().GetProperty("LookUpQualifierID").GetValue((object)childData[i], null);
+                        propName = childData[i].GetType().GetProperty("LookUpQualifierID").GetValue(childData[i], null);
                     }
-					obj2 = ((object)childData[i]).GetType().GetProperty("SiteGroupPropertyQualifierValueID").GetValue((object)childData[i],null);
+					propNameID = childData[i].GetType().GetProperty("SiteGroupPropertyQualifierValueID").GetValue(childData[i],null);
 				}
 				else
 				{
-					obj1 = ((object)childData[i]).GetType().GetProperty("Name").GetValue((object)childData[i],null);
-					obj2 = ((object)childData[i]).GetType().GetProperty("ID").GetValue((object)childData[i],null);
+					propName = childData[i].GetType().GetProperty("Name").GetValue(childData[i],null);
+					propNameID = childData[i].GetType().GetProperty("ID").GetValue(childData[i],null);
 				}
 				if(childData.ItemType == typeof(BELLATORSiteComponentProperty))
 				{
-					CustomCollection coll = ((object)childData[i]).GetType().GetProperty(sValues).GetValue((object)childData[i],null) as CustomCollection;
+					CustomCollection coll = childData[i].GetType().GetProperty(sValues).GetValue(childData[i],null) as CustomCollection;
 					for(int j = 0;j < coll.Count; j++)
 					{
-						object modeID = ((object)coll[j]).GetType().GetProperty("ModeID").GetValue((object)coll[j],null);
+						object modeID = coll[j].GetType().GetProperty("ModeID").GetValue(coll[j],null);
 						if(modesHash.ContainsKey(modeID))
 						{
-							if(obj1 != null)
+							if(propName != null)
 							{
-								TreeNode childInside = new TreeNode(obj1.ToString() + " -" + modesHash[modeID]);//for Mode. Mode Name is also shown in the Tree node.
+								TreeNode childInside = new TreeNode(propName.ToString() + " -" + modesHash[modeID]);//for Mode. Mode Name is also shown in the Tree node.
 								childInside.Tag = childData[i];
 								sc.Nodes.Add(childInside);
 								// The key is the property ID followed by the mode ID.
 								// gridFormulaParams_CurrentRecordContextChange rebuilds the same
 								// key from SourceOBJID + ModeID to reselect the node, so both
 								// places must build it the same way.
-								if(!this.objectIDNodeMap.ContainsKey(obj2.ToString() + modeID.ToString()))
-									this.objectIDNodeMap.Add(obj2.ToString()  + modeID.ToString(),childInside);
+								if(!this.objectIDNodeMap.ContainsKey(propNameID.ToString() + modeID.ToString()))
+									this.objectIDNodeMap.Add(propNameID.ToString()  + modeID.ToString(),childInside);
 							}
 						}
 					}
@@ -1231,10 +1231,10 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 					{
 						if(htdataSource[index + 1] != null)
 						{
-							obj1 = ((object)childData[i]).GetType().GetProperty("Name").GetValue((object)childData[i],null);
-							string objstrName = obj1.ToString();
-							CustomCollection GrpProp = ((object)childData[i]).GetType().GetProperty(htdataSource[index + 1].ToString()).GetValue((object)childData[i],null) as CustomCollection;
-							object typeID = ((object)childData[i]).GetType().GetProperty("Type").GetValue((object)childData[i],null);
+							propName = childData[i].GetType().GetProperty("Name").GetValue(childData[i],null);
+							string objstrName = propName.ToString();
+							CustomCollection GrpProp = childData[i].GetType().GetProperty(htdataSource[index + 1].ToString()).GetValue(childData[i],null) as CustomCollection;
+							object typeID = childData[i].GetType().GetProperty("Type").GetValue(childData[i],null);
 							bool bTypeID = false;
 							if(typeID != null)
                             bTypeID = BELLATORModel.ChildModel.PropertyTypes.getPropertyTypeForID(typeID.ToString()).IsDataArray;
@@ -1242,30 +1242,30 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 							{
 								for(int j = 0;j < GrpProp.Count; j++)
 								{
-									obj1 = ((object)GrpProp[j]).GetType().GetProperty("AttributeName").GetValue((object)GrpProp[j],null);
-									obj2 = ((object)GrpProp[j]).GetType().GetProperty("GroupPropertyID").GetValue((object)GrpProp[j],null);
+									propName = GrpProp[j].GetType().GetProperty("AttributeName").GetValue(GrpProp[j],null);
+									propNameID = GrpProp[j].GetType().GetProperty("GroupPropertyID").GetValue(GrpProp[j],null);
 									if(htdataSource[index] != null)
 									{
-										CustomCollection GrpColl = ((object)GrpProp[j]).GetType().GetProperty(htdataSource[index + 2].ToString()).GetValue((object)GrpProp[j],null) as CustomCollection;
+										CustomCollection GrpColl = GrpProp[j].GetType().GetProperty(htdataSource[index + 2].ToString()).GetValue(GrpProp[j],null) as CustomCollection;
 										// Data-array property types list their qualifier values
 										// directly under the component, one node per selected
 										// mode. Other types get an attribute node and recurse into
 										// it.
 										if(bTypeID)
 										{
-											CustomCollection grpPptiesQualifierValues = ((object)GrpProp[j]).GetType().GetProperty("GroupPptiesQualifierValues").GetValue((object)GrpProp[j],null) as CustomCollection;
+											CustomCollection grpPptiesQualifierValues = GrpProp[j].GetType().GetProperty("GroupPptiesQualifierValues").GetValue(GrpProp[j],null) as CustomCollection;
 											for(int k = 0;k < grpPptiesQualifierValues.Count; k++)
 											{
-												object grpPptiesQualifierValuesModeID = ((object)grpPptiesQualifierValues[k]).GetType().GetProperty("ModeID").GetValue((object)grpPptiesQualifierValues[k],null);
-												object grpPptiesQualifierValuesGrpPropertyID = ((object)grpPptiesQualifierValues[k]).GetType().GetProperty("GroupPropertyID").GetValue((object)grpPptiesQualifierValues[k],null);
-                                                object grpPptiesQualifierValuesLkupQualID = ((object)grpPptiesQualifierValues[k]).GetType().GetProperty("LookUpQualifierID").GetValue((object)grpPptiesQualifierValues[k], null);
-                                                object grpPptiesQualifierValuesLkupPropID = ((object)grpPptiesQualifierValues[k]).GetType().GetProperty("LookUpPropertiesID").GetValue((object)grpPptiesQualifierValues[k], null);
+												object grpPptiesQualifierValuesModeID = grpPptiesQualifierValues[k].GetType().GetProperty("ModeID").GetValue(grpPptiesQualifierValues[k],null);
+												object grpPptiesQualifierValuesGrpPropertyID = grpPptiesQualifierValues[k].GetType().GetProperty("GroupPropertyID").GetValue(grpPptiesQualifierValues[k],null);
+                                                object grpPptiesQualifierValuesLkupQualID = grpPptiesQualifierValues[k].GetType().GetProperty("LookUpQualifierID").GetValue(grpPptiesQualifierValues[k], null);
+                                                object grpPptiesQualifierValuesLkupPropID = grpPptiesQualifierValues[k].GetType().GetProperty("LookUpPropertiesID").GetValue(grpPptiesQualifierValues[k], null);
                                                 string grpPptiesQualifyValuesLkupQualID = grpPptiesQualifierValuesLkupQualID == null ? "" : grpPptiesQualifierValuesLkupQualID.ToString();
                                                 if (modesHash.ContainsKey(grpPptiesQualifierValuesModeID))
                                                 {
-                                                    if (obj1 != null)
+                                                    if (propName != null)
                                                     {
-                                                        TreeNode tnGrpPtyQualValues = new TreeNode(obj1.ToString() + " [" + objstrName + "]" + " -" + modesHash[grpPptiesQualifierValuesModeID]);//for Mode. Mode Name is also shown in the Tree node.
+                                                        TreeNode tnGrpPtyQualValues = new TreeNode(propName.ToString() + " [" + objstrName + "]" + " -" + modesHash[grpPptiesQualifierValuesModeID]);//for Mode. Mode Name is also shown in the Tree node.
                                                         tnGrpPtyQualValues.Tag = grpPptiesQualifierValues[k];
                                                         sc.Nodes.Add(tnGrpPtyQualValues);
                                                         // The key joins group property ID, lookup property
@@ -1282,7 +1282,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 										}
 										else
 										{
-											TreeNode tnObj1 = new TreeNode(obj1.ToString() + " [" + objstrName + "]");
+											TreeNode tnObj1 = new TreeNode(propName.ToString() + " [" + objstrName + "]");
 											tnObj1.Tag = GrpProp[j];
 											sc.Nodes.Add(tnObj1);
 											tnObj1.Expand();
@@ -1300,12 +1300,12 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 				{
 					if(sValues == "GroupPptiesQualifierValues")
 					{
-						object modeID = ((object)childData[i]).GetType().GetProperty("ModeID").GetValue((object)childData[i],null);
-                        object grpPropObj = ((object)childData[i]).GetType().GetProperty("GroupPropertyID").GetValue((object)childData[i],null);
+						object modeID = childData[i].GetType().GetProperty("ModeID").GetValue(childData[i],null);
+                        object grpPropObj = childData[i].GetType().GetProperty("GroupPropertyID").GetValue(childData[i],null);
                         // In BELLATORSiteGroupPropertyQualifierValue (newly created one), the LookUpQualifierID will be NULL
-                        object grpPptiesQualifierValuesLkupQualID = ((object)childData[i]).GetType().GetProperty("LookUpQualifierID").GetValue((object)childData[i], null);
+                        object grpPptiesQualifierValuesLkupQualID = childData[i].GetType().GetProperty("LookUpQualifierID").GetValue(childData[i], null);
                         
-                        object grpPptiesQualifierValuesLkupPropID = ((object)childData[i]).GetType().GetProperty("LookUpPropertiesID").GetValue((object)childData[i],null);
+                        object grpPptiesQualifierValuesLkupPropID = childData[i].GetType().GetProperty("LookUpPropertiesID").GetValue(childData[i],null);
 						string grpPptiesQualifyValuesLkupQualID = grpPptiesQualifierValuesLkupQualID == null ? "" : grpPptiesQualifierValuesLkupQualID.ToString();
 						if(modesHash.ContainsKey(modeID))
 						{
@@ -1323,38 +1323,38 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 				}
 				else if(childData.ItemType == typeof(BELLATORAggregateProperty))
 				{
-					CustomCollection coll = ((object)childData[i]).GetType().GetProperty(sValues).GetValue((object)childData[i],null) as CustomCollection;
+					CustomCollection coll = childData[i].GetType().GetProperty(sValues).GetValue(childData[i],null) as CustomCollection;
 					for(int j = 0;j < coll.Count; j++)
 					{
-						object modeID = ((object)coll[j]).GetType().GetProperty("ModeID").GetValue((object)coll[j],null);
-						obj1 = ((object)childData[i]).GetType().GetProperty("Name").GetValue((object)childData[i],null);
-						obj2 = ((object)childData[i]).GetType().GetProperty("ID").GetValue((object)childData[i],null);
+						object modeID = coll[j].GetType().GetProperty("ModeID").GetValue(coll[j],null);
+						propName = childData[i].GetType().GetProperty("Name").GetValue(childData[i],null);
+						propNameID = childData[i].GetType().GetProperty("ID").GetValue(childData[i],null);
 						if(modesHash.ContainsKey(modeID))
 						{
-							if(obj1 != null)
+							if(propName != null)
 							{
-								TreeNode childInside = new TreeNode(obj1.ToString() + " -" + modesHash[modeID]);//for Mode. Mode Name is also shown in the Tree node.
+								TreeNode childInside = new TreeNode(propName.ToString() + " -" + modesHash[modeID]);//for Mode. Mode Name is also shown in the Tree node.
 								childInside.Tag = childData[i];
 								sc.Nodes.Add(childInside);
-								if(!this.objectIDNodeMap.ContainsKey(obj2.ToString() + modeID.ToString()))
-								this.objectIDNodeMap.Add(obj2.ToString() + modeID.ToString(),childInside);
+								if(!this.objectIDNodeMap.ContainsKey(propNameID.ToString() + modeID.ToString()))
+								this.objectIDNodeMap.Add(propNameID.ToString() + modeID.ToString(),childInside);
 							}
 						}
 					}
 				}
 				else
 				{
-					if(obj1 != null)
+					if(propName != null)
 					{
-						TreeNode t = new TreeNode(obj1.ToString());
+						TreeNode t = new TreeNode(propName.ToString());
 						t.Tag = childData[i];
 						sc.Nodes.Add(t);
 						// Dictionary.Add throws on a repeated ID here, unlike the
 						// ContainsKey-guarded adds above.
-						objectIDNodeMap.Add(obj2,t);
+						objectIDNodeMap.Add(propNameID,t);
 						if(htdataSource[index] != null)
 						{
-							CustomCollection coll = ((object)childData[i]).GetType().GetProperty(htdataSource[index].ToString()).GetValue((object)childData[i],null) as CustomCollection;
+							CustomCollection coll = childData[i].GetType().GetProperty(htdataSource[index].ToString()).GetValue(childData[i],null) as CustomCollection;
 							// The next level's collection property name is read from
 							// htdataSource[index], one level deeper on each call.
 							ChildTree(coll,t,htdataSource,index + 1,"");
@@ -1423,16 +1423,14 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 				return;
 			}
 			//Check whether he name is having a number = if number then ERROR
-			bool b = Valnoria.Utils.Validator.Validator.IsNumber(paramNameCode);
-			if(b)
+			if(Valnoria.Utils.Validator.Validator.IsNumber(paramNameCode))
 			{
 				Valnoria.Utils.MessageDispatcher.BELLATORMessagBox.ShowMessage("SID_VALID_CODE");//"Code has to be an alphanumeric.\n No space, and starting with a number is not allowed"
 				return;
 			}
 			//For checking whether name is not a number. Because if it is a number then for the Validate(string input) method, it will make  localCopyOfParams.Add(nameCode) BLOCK
 			//but actual no Param has been added.  So Validation may fail in some cases.
-			bool flag = Valnoria.Utils.Validator.Validator.IsAlphaNumeric(paramNameCode);
-			if(flag == false)
+			if(Valnoria.Utils.Validator.Validator.IsAlphaNumeric(paramNameCode) == false)
 			{
 				Valnoria.Utils.MessageDispatcher.BELLATORMessagBox.ShowMessage("SID_VALID_CODE");//"Code has to be an alphanumeric.\n No space, and starting with a number is not allowed"
 				return;
@@ -1455,23 +1453,23 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 					param.CurrentValue = obj.GetType().GetProperty("InterfaceValue").GetValue(obj,null) == null? "":
 							obj.GetType().GetProperty("InterfaceValue").GetValue(obj,null).ToString();
 					string uOM = "";
-					string  temp= obj.GetType().GetProperty("InterfaceUnits").GetValue(obj,null) == null?"null":obj.GetType().GetProperty("InterfaceUnits").GetValue(obj,null).ToString();
-					string  temp1= obj.GetType().GetProperty("HistUnits").GetValue(obj,null) == null? "null":obj.GetType().GetProperty("HistUnits").GetValue(obj,null).ToString();
+					string  interfaceUnits= obj.GetType().GetProperty("InterfaceUnits").GetValue(obj,null) == null?"null":obj.GetType().GetProperty("InterfaceUnits").GetValue(obj,null).ToString();
+					string  histUnits= obj.GetType().GetProperty("HistUnits").GetValue(obj,null) == null? "null":obj.GetType().GetProperty("HistUnits").GetValue(obj,null).ToString();
 					string  modelUOMID= obj.GetType().GetProperty("ModelUOM").GetValue(obj,null) == null? "null":obj.GetType().GetProperty("ModelUOM").GetValue(obj,null).ToString();
-					if(temp == "null")
+					if(interfaceUnits == "null")
 					{
-						if(temp1 != "null")
-							uOM = temp1;
+						if(histUnits != "null")
+							uOM = histUnits;
 					}
 					else
 					{
-						uOM = temp;
+						uOM = interfaceUnits;
 					}
 					param.UOM = uOM;
 					// The hist value is converted from the model unit to the interface unit, or to
 					// hist units when interface units are missing. The display unit follows the
 					// same fallback.
-					param.CurrentValueInUIUOM = ConvertUOM(modelUOMID, temp, param.CurrentValue);
+					param.CurrentValueInUIUOM = ConvertUOM(modelUOMID, interfaceUnits, param.CurrentValue);
 					param.UIUOM = uOM;
 					param.SourceCollectioName = typeof(BELLATORHistData).ToString();
 				}
@@ -1552,7 +1550,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 						CustomCollection hashColls = obj.GetType().GetProperty(valuesProp).GetValue(obj, null) as CustomCollection;
 						for (int k = 0; k < hashColls.Count; k++)
 						{
-							object modeValueID = ((object)hashColls[k]).GetType().GetProperty("ModeID").GetValue((object)hashColls[k], null);
+							object modeValueID = hashColls[k].GetType().GetProperty("ModeID").GetValue(hashColls[k], null);
 							//Get the real Mode name from _bellatorModes based on Modeid.
 							string realModeName = "";
 							foreach (BELLATORMode bellatorMode in _bellatorModes)
@@ -1568,17 +1566,17 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 							if (modesHash.ContainsKey(modeValueID) && prevSelNode.Text.EndsWith(realModeName))
 							{
 								param.CurrentValue =
-									((object)hashColls[k]).GetType().GetProperty("ActualPropertyValue").GetValue((object)hashColls[k], null) == null ? "" :
-									((object)hashColls[k]).GetType().GetProperty("ActualPropertyValue").GetValue((object)hashColls[k], null).ToString();
+									hashColls[k].GetType().GetProperty("ActualPropertyValue").GetValue(hashColls[k], null) == null ? "" :
+									hashColls[k].GetType().GetProperty("ActualPropertyValue").GetValue(hashColls[k], null).ToString();
 								param.ModeID = modeValueID.ToString();
 								param.ModeName = realModeName;
-								string temp2 = obj.GetType().GetProperty("UOM").GetValue(obj, null) == null ? "" : obj.GetType().GetProperty("UOM").GetValue(obj, null).ToString();
-								param.UOM = temp2;
+								string uomID = obj.GetType().GetProperty("UOM").GetValue(obj, null) == null ? "" : obj.GetType().GetProperty("UOM").GetValue(obj, null).ToString();
+								param.UOM = uomID;
 								string UOMTypeID = obj.GetType().GetProperty("UOMTypeID").GetValue(obj, null) == null ? "" : obj.GetType().GetProperty("UOMTypeID").GetValue(obj, null).ToString();
 								BELLATORProjectConfiguration BELLATORProjConfigObj = BELLATORModel.ChildModel.BELLATORProjConfigObj;
 								string uiUOMID = BELLATORModel.ChildModel.MeasSysDef.GetLocaleUOM(
 												BELLATORProjConfigObj.MeasurementSystemUserInterfaceID, UOMTypeID);
-								param.CurrentValueInUIUOM = ConvertUOM(temp2, uiUOMID, param.CurrentValue);
+								param.CurrentValueInUIUOM = ConvertUOM(uomID, uiUOMID, param.CurrentValue);
 								param.UIUOM = uiUOMID;
 								break;
 							}
@@ -2110,8 +2108,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 			if(rdFormula.Checked)
 			{
 				// Only formula mode is syntax-checked. Scripts are saved without validation.
-				bool isValid = this.Validate(synTaxBox.Text);
-				if(!isValid)
+				if(!this.Validate(synTaxBox.Text))
 				{
 					Valnoria.Utils.MessageDispatcher.BELLATORMessagBox.ShowMessage("SID_INVAL_EXP");//"Invalid Expression.\nPlease validate.\nCorrect any error messages"
 					return;
@@ -2160,23 +2157,20 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 				Valnoria.Utils.MessageDispatcher.BELLATORMessagBox.ShowMessage("SID_DUPL");//There is a Name with the same code already in the collection.\nPlease enter a different Name
 				return;
 			}
-			bool b = Valnoria.Utils.Validator.Validator.IsNumber(nameCode);
-			if(b)
+			if(Valnoria.Utils.Validator.Validator.IsNumber(nameCode))
 			{
 				Valnoria.Utils.MessageDispatcher.BELLATORMessagBox.ShowMessage("SID_VALID_VAL");//"Constant Name has to be an alphanumeric.\n No space, and starting with a number is not allowed.Please give valid Name"
 				return;
 			}
 			//For checking whether name is not a number. Because if it is a number then for the Validate(string input) method, it will make  localCopyOfParams.Add(nameCode) BLOCK
 			//but actual no Param has been added.  So Validation may fail in some cases.
-			bool flag = Valnoria.Utils.Validator.Validator.IsAlphaNumeric(nameCode);
-			if(flag == false)
+			if(Valnoria.Utils.Validator.Validator.IsAlphaNumeric(nameCode) == false)
 			{
 				Valnoria.Utils.MessageDispatcher.BELLATORMessagBox.ShowMessage("SID_VALID_VAL");//Constant Name has to be an alphanumeric.\n No space, and starting with a number is not allowed.Please give valid Name"
 				return;
 			}
 			//For checking whether Value is a number.
-			 bool o = Valnoria.Utils.Validator.Validator.IsNumber(value);
-			if(o == false)
+			if(Valnoria.Utils.Validator.Validator.IsNumber(value) == false)
 			{
 				Valnoria.Utils.MessageDispatcher.BELLATORMessagBox.ShowMessage("SID_ENTER_NO");//"Please Enter number in Value"
 				return;
@@ -2234,70 +2228,70 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 				
 				if (obj.GetType().Name.Equals("BELLATORHistData"))
 				{					
-					string field1 = "null";
-					string  temp= obj.GetType().GetProperty("GeneralDesc").GetValue(obj,null) == null?"null":obj.GetType().GetProperty("GeneralDesc").GetValue(obj,null).ToString();
-					string  temp1= obj.GetType().GetProperty("InterfaceUnits").GetValue(obj,null) == null?"null":obj.GetType().GetProperty("InterfaceUnits").GetValue(obj,null).ToString();
-					string  temp2= obj.GetType().GetProperty("HistUnits").GetValue(obj,null) == null? "null":obj.GetType().GetProperty("HistUnits").GetValue(obj,null).ToString();
-					if(temp1 == "null")
+					string uomName = "null";
+					string  description= obj.GetType().GetProperty("GeneralDesc").GetValue(obj,null) == null?"null":obj.GetType().GetProperty("GeneralDesc").GetValue(obj,null).ToString();
+					string  interfaceUnits= obj.GetType().GetProperty("InterfaceUnits").GetValue(obj,null) == null?"null":obj.GetType().GetProperty("InterfaceUnits").GetValue(obj,null).ToString();
+					string  histUnits= obj.GetType().GetProperty("HistUnits").GetValue(obj,null) == null? "null":obj.GetType().GetProperty("HistUnits").GetValue(obj,null).ToString();
+					if(interfaceUnits == "null")
 					{
-						if(temp2 != "null" && temp2.Trim() != "")
+						if(histUnits != "null" && histUnits.Trim() != "")
 						{
-							LRRUOM uom = BELLATORModel.ChildModel.UOMs.GetUOMObjectFromID(temp2);
+							LRRUOM uom = BELLATORModel.ChildModel.UOMs.GetUOMObjectFromID(histUnits);
 							if(uom != null)
 							{
-								field1 = uom.Name;
+								uomName = uom.Name;
 							}
 						}
 					}
 					else
 					{
-						LRRUOM uom = BELLATORModel.ChildModel.UOMs.GetUOMObjectFromID(temp1);
+						LRRUOM uom = BELLATORModel.ChildModel.UOMs.GetUOMObjectFromID(interfaceUnits);
 						if(uom != null)
 						{
-							field1 = uom.Name;
+							uomName = uom.Name;
 						}
 					}
-					strDescUOM = "Desc:" + temp + "\nUOM:" + field1;
+					strDescUOM = "Desc:" + description + "\nUOM:" + uomName;
 				}
 
 				if (obj.GetType().Name.Equals("BELLATORSiteComponentProperty"))
 				{
-					string field2 = "null";
-					string  temp = obj.GetType().GetProperty("Description").GetValue(obj,null) == null?"null":obj.GetType().GetProperty("Description").GetValue(obj,null).ToString();
-					string  temp1 = obj.GetType().GetProperty("UOM").GetValue(obj,null) == null?"null":obj.GetType().GetProperty("UOM").GetValue(obj,null).ToString();
-					if(temp1 != "null")
+					string uomName = "null";
+					string  description = obj.GetType().GetProperty("Description").GetValue(obj,null) == null?"null":obj.GetType().GetProperty("Description").GetValue(obj,null).ToString();
+					string  uomID = obj.GetType().GetProperty("UOM").GetValue(obj,null) == null?"null":obj.GetType().GetProperty("UOM").GetValue(obj,null).ToString();
+					if(uomID != "null")
 					{
-						if(temp1.Trim() != "")
+						if(uomID.Trim() != "")
 						{
-							LRRUOM uom = _bellatorChildModel.UOMs.GetUOMObjectFromID(temp1);
+							LRRUOM uom = _bellatorChildModel.UOMs.GetUOMObjectFromID(uomID);
 							if(uom != null)
 							{
-								field2 = uom.Name;
+								uomName = uom.Name;
 							}
 						}
 					}
-					strDescUOM = "Desc:" + temp + "\nUOM:" + field2;
+					strDescUOM = "Desc:" + description + "\nUOM:" + uomName;
 				}
 				if (obj.GetType().Name.Equals("BELLATORSiteComponent"))
 				{
-					string  temp = obj.GetType().GetProperty("Description").GetValue(obj,null) == null?"null":obj.GetType().GetProperty("Description").GetValue(obj,null).ToString();
+					string  description = obj.GetType().GetProperty("Description").GetValue(obj,null) == null?"null":obj.GetType().GetProperty("Description").GetValue(obj,null).ToString();
 
-					string field1 = "null";
-					string temp1 = obj.GetType().GetProperty("PlantUnit").GetValue(obj,null) == null?"null":obj.GetType().GetProperty("PlantUnit").GetValue(obj,null).ToString();
-					if(temp1 != "null")
+					string levelName = "null";
+					string plantUnit = obj.GetType().GetProperty("PlantUnit").GetValue(obj,null) == null?"null":obj.GetType().GetProperty("PlantUnit").GetValue(obj,null).ToString();
+					if(plantUnit != "null")
 					{
-						if(temp1.Trim() != "")
+						if(plantUnit.Trim() != "")
 						{
-							BELLATORLevel lvl  = _bellatorChildModel.Levels.getLevelByLevelID(temp1);
+							BELLATORLevel lvl  = _bellatorChildModel.Levels.getLevelByLevelID(plantUnit);
 							if(lvl != null)
 							{
-								field1 = lvl.Name;
+								levelName = lvl.Name;
 							}
 						}
 					}
 					string ID = obj.GetType().GetProperty("EquipmentTag").GetValue(obj,null) == null?"null":obj.GetType().GetProperty("EquipmentTag").GetValue(obj,null).ToString();
 
- 					strDescUOM = "Desc:" + temp + "\nLevel:" + field1 + "\nEquipment Tag:" + ID;
+ 					strDescUOM = "Desc:" + description + "\nLevel:" + levelName + "\nEquipment Tag:" + ID;
 				}
 				if (obj.GetType().Name.Equals("BELLATORSiteGroupPropertyQualifierValue"))
 				{
@@ -2305,20 +2299,20 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 					BELLATORSiteComponentGroupProperty objAttr = BELLATORModel.SiteComponentGroupPropertiesObj.GetSiteCompGroupPropFromID(cmbVlaue);
 					if(objAttr == null)return;
 					
-					string temp = objAttr.AttributeDescription == null?"null":objAttr.AttributeDescription.ToString(SymConverter.Culture);
-					string temp1 = objAttr.UOM == null?"null":objAttr.UOM.ToString(SymConverter.Culture);
+					string description = objAttr.AttributeDescription == null?"null":objAttr.AttributeDescription.ToString(SymConverter.Culture);
+					string uomID = objAttr.UOM == null?"null":objAttr.UOM.ToString(SymConverter.Culture);
 
-					string field1 = "null";
-					if(temp1 != "")
+					string uomName = "null";
+					if(uomID != "")
 					{
 						LRRUOMs uOMObj = _bellatorChildModel.UOMs;
-						LRRUOM uom = uOMObj.GetUOMObjectFromID(temp1);
+						LRRUOM uom = uOMObj.GetUOMObjectFromID(uomID);
 						if(uom != null)
 						{
-							field1 = uom.Name;
+							uomName = uom.Name;
 						}
 					}
-					strDescUOM = "Desc:" + temp + "\nUOM:" + field1;
+					strDescUOM = "Desc:" + description + "\nUOM:" + uomName;
 				}
 				//Adding strDescUOM to the ToolTip
 				if(toolTip1!=null)
@@ -2751,7 +2745,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 		/// <returns></returns>
 		private string GetCurrentValue(BELLATORFormulaParam bellatorFormulaParam)
 		{
-			string s = "";
+			string currentValue = "";
 			if(!bellatorFormulaParam.IsPESteamParam)
 			{
 				// The value is read from the model by source type. Parameters with no source ID
@@ -2760,19 +2754,19 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 				{
 					if(bellatorFormulaParam.SourceOBJID == null || bellatorFormulaParam.SourceOBJID.Trim() == "")
 					{
-						s = bellatorFormulaParam.CurrentValue;
+						currentValue = bellatorFormulaParam.CurrentValue;
 					}
 					else
 					{
 						if(BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromID(bellatorFormulaParam.SourceOBJID) != null)
-							s = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromID(bellatorFormulaParam.SourceOBJID).GetValueForPropertyMode(bellatorFormulaParam.ModeID);
+							currentValue = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromID(bellatorFormulaParam.SourceOBJID).GetValueForPropertyMode(bellatorFormulaParam.ModeID);
 					}
 				}
 				else if(bellatorFormulaParam.SourceCollectioName.Trim() == typeof(BELLATORSiteGroupPropertyQualifierValue).ToString())
 				{
 					if(bellatorFormulaParam.SourceOBJID == null || bellatorFormulaParam.SourceOBJID.Trim() == "")
 					{
-						s = bellatorFormulaParam.CurrentValue;
+						currentValue = bellatorFormulaParam.CurrentValue;
 					}
 					else
 					{
@@ -2792,7 +2786,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 
 							if(gpQualVal != null)
 							{
-							s = gpQualVal.PropertyValue;
+							currentValue = gpQualVal.PropertyValue;
 							}
 						}
 					}
@@ -2801,7 +2795,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 				{
 					if(bellatorFormulaParam.SourceOBJID == null || bellatorFormulaParam.SourceOBJID.Trim() == "")
 					{
-						s = bellatorFormulaParam.CurrentValue;
+						currentValue = bellatorFormulaParam.CurrentValue;
 					}
 					else
 					{
@@ -2809,33 +2803,33 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 						BELLATORHistData hData = hds.GetHistDataFromHistTagUID(bellatorFormulaParam.SourceOBJID);
 						// GetHistDataFromHistTagUID can return null for a tag that has been
 						// removed, and dereferencing it here throws.
-						s = hData.InterfaceValue;
+						currentValue = hData.InterfaceValue;
 					}
 				}
 				else
-					s = bellatorFormulaParam.CurrentValue;
+					currentValue = bellatorFormulaParam.CurrentValue;
 			}
 			else
 			{
-				s = PESteamFunctionCalculation.CalulatePESteamFunction(bellatorFormulaParam);
+				currentValue = PESteamFunctionCalculation.CalulatePESteamFunction(bellatorFormulaParam);
 			}
 			// An empty or null value becomes "0", so a missing source value takes part in formulas
 			// as zero.
-			if(s == null || s.Trim() == "") s = "0";
-			return s;
+			if(currentValue == null || currentValue.Trim() == "") currentValue = "0";
+			return currentValue;
 		}
 
 
 		private string GetCurrentValueInUIUOM(BELLATORFormulaParam bellatorFormulaParam)
 		{
-			string s = "";
+			string currentValue = "";
 			if(!bellatorFormulaParam.IsPESteamParam)
 			{
 				if(bellatorFormulaParam.SourceCollectioName.Trim() == typeof(BELLATORSiteComponentPropertyValue).ToString())
 				{
 					if(bellatorFormulaParam.SourceOBJID == null || bellatorFormulaParam.SourceOBJID.Trim() == "")
 					{
-					s = bellatorFormulaParam.CurrentValue;
+					currentValue = bellatorFormulaParam.CurrentValue;
 					}
 					else
 					{
@@ -2849,7 +2843,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 							// The value is converted from the stored unit to the property's
 							// user-interface unit, and that unit is recorded on the parameter so
 							// the grid shows the matching UOM.
-							s = propVal.GetPropertyValueForUOM(propVal.GetUOMID(),compProp.GetUIUOMID(),propVal.ActualPropertyValue);
+							currentValue = propVal.GetPropertyValueForUOM(propVal.GetUOMID(),compProp.GetUIUOMID(),propVal.ActualPropertyValue);
 							bellatorFormulaParam.UIUOM = compProp.GetUIUOMID();
 							}
 						}
@@ -2859,7 +2853,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 				{
 						if(bellatorFormulaParam.SourceOBJID == null || bellatorFormulaParam.SourceOBJID.Trim() == "")
 						{
-							s = bellatorFormulaParam.CurrentValue;
+							currentValue = bellatorFormulaParam.CurrentValue;
 						}
 						else
 						{
@@ -2887,7 +2881,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 										string qualUOMTypeID = LQObj.UOMTypeID;
 										string returnUOM = BELLATORModel.ChildModel.MeasSysDef.GetLocaleUOM(BELLATORModel.ChildModel.BELLATORProjConfigObj.MeasurementSystemUserInterfaceID,
 											qualUOMTypeID);
-										s= ConvertUOM(gpQualVal.GetUOMID(),returnUOM,gpQualVal.ActualPropertyValue);
+										currentValue= ConvertUOM(gpQualVal.GetUOMID(),returnUOM,gpQualVal.ActualPropertyValue);
 										bellatorFormulaParam.UIUOM = returnUOM;
 									}
 									else
@@ -2902,7 +2896,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 											{
 												string returnUOM = BELLATORModel.ChildModel.MeasSysDef.GetLocaleUOM(BELLATORModel.ChildModel.BELLATORProjConfigObj.MeasurementSystemUserInterfaceID,
 													propType.UOMTypeID);
-												s= ConvertUOM(gpQualVal.GetUOMID(),returnUOM,gpQualVal.ActualPropertyValue);
+												currentValue= ConvertUOM(gpQualVal.GetUOMID(),returnUOM,gpQualVal.ActualPropertyValue);
 												bellatorFormulaParam.UIUOM = returnUOM;
 												
 											}
@@ -2916,7 +2910,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 				{
 					if(bellatorFormulaParam.SourceOBJID == null || bellatorFormulaParam.SourceOBJID.Trim() == "")
 					{
-						s = bellatorFormulaParam.CurrentValue;
+						currentValue = bellatorFormulaParam.CurrentValue;
 					}
 					else
 					{
@@ -2926,7 +2920,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 						string interfaceUnit = hData.InterfaceUnits;
 						// Hist values are converted from the model unit to the interface unit.
 						// Updateformulas converts in the opposite direction when it writes back.
-						s = ConvertUOM(modelUnit, interfaceUnit, hData.InterfaceValue);
+						currentValue = ConvertUOM(modelUnit, interfaceUnit, hData.InterfaceValue);
 						bellatorFormulaParam.UIUOM = interfaceUnit;
 					}
 				}
@@ -2934,7 +2928,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 				{
 					if(bellatorFormulaParam.SourceOBJID == null || bellatorFormulaParam.SourceOBJID.Trim() == "")
 					{
-						s = bellatorFormulaParam.CurrentValue;
+						currentValue = bellatorFormulaParam.CurrentValue;
 					}
 					else
 					{
@@ -2945,7 +2939,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 							BELLATORAggregatePropertyValue aggPropVal = aggProp.GetValueObjectForPropertyMode(bellatorFormulaParam.ModeID);
 							if(aggPropVal != null)
 							{
-							s = aggPropVal.GetPropertyValueForUOM(aggPropVal.GetUOMID(),
+							currentValue = aggPropVal.GetPropertyValueForUOM(aggPropVal.GetUOMID(),
 								aggProp.GetUIUOMID(),aggPropVal.ActualPropertyValue);
 							bellatorFormulaParam.UIUOM = aggProp.GetUIUOMID();
 							}
@@ -2953,17 +2947,17 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 					}
 				}
 				else
-					s = bellatorFormulaParam.CurrentValue;
+					currentValue = bellatorFormulaParam.CurrentValue;
 			}
 			else
 			{
 				// For PE steam parameters the stored CurrentValue is used. The steam function is
 				// only run during evaluation.
-				s= bellatorFormulaParam.CurrentValue;
+				currentValue= bellatorFormulaParam.CurrentValue;
 			}
 			// An empty or null value becomes "0" here as well.
-			if(s == null || s.Trim() == "") s = "0";
-			return s;
+			if(currentValue == null || currentValue.Trim() == "") currentValue = "0";
+			return currentValue;
 		}
 
 		private void SetCurrentValue(BELLATORFormulaParams localCopyOfParams)
@@ -3211,21 +3205,21 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 				lfp.CurrentValue = obj.GetType().GetProperty("InterfaceValue").GetValue(obj,null) == null? "":
 					obj.GetType().GetProperty("InterfaceValue").GetValue(obj,null).ToString();
 				string uOM = "";
-				string  temp= obj.GetType().GetProperty("InterfaceUnits").GetValue(obj,null) == null?"null":obj.GetType().GetProperty("InterfaceUnits").GetValue(obj,null).ToString();
-				string  temp1= obj.GetType().GetProperty("HistUnits").GetValue(obj,null) == null? "null":obj.GetType().GetProperty("HistUnits").GetValue(obj,null).ToString();
-				if(temp == "null")
+				string  interfaceUnits= obj.GetType().GetProperty("InterfaceUnits").GetValue(obj,null) == null?"null":obj.GetType().GetProperty("InterfaceUnits").GetValue(obj,null).ToString();
+				string  histUnits= obj.GetType().GetProperty("HistUnits").GetValue(obj,null) == null? "null":obj.GetType().GetProperty("HistUnits").GetValue(obj,null).ToString();
+				if(interfaceUnits == "null")
 				{
-					if(temp1 != "null")
-						uOM = temp1;
+					if(histUnits != "null")
+						uOM = histUnits;
 				}
 				else
 				{
-					uOM = temp;
+					uOM = interfaceUnits;
 				}
 				lfp.UOM = uOM;
 				// Hist values are converted from hist units to interface units here.
 				// btnselect_Click converts from the model unit instead.
-				lfp.CurrentValueInUIUOM = ConvertUOM(temp1,temp, lfp.CurrentValue);
+				lfp.CurrentValueInUIUOM = ConvertUOM(histUnits,interfaceUnits, lfp.CurrentValue);
 				lfp.UIUOM = uOM;
 				lfp.SourceCollectioName = typeof(BELLATORHistData).ToString();
 			}
@@ -3282,12 +3276,12 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
                         string returnUOM1 = MeasObj.GetLocaleUOM(BELLATORModel.ChildModel.BELLATORProjConfigObj.MeasurementSystemUserInterfaceID, qualUOMTypeID);
 						lfp.UIUOM = returnUOM1;
 					}
-					string temp2 = 
+					string modelUOM = 
 						obj.GetType().GetProperty("ModelUOM").GetValue(obj,null) == null? "":
 						obj.GetType().GetProperty("ModelUOM").GetValue(obj,null).ToString();
-					if(temp2 != "")
+					if(modelUOM != "")
 					{
-						lfp.UOM = temp2;
+						lfp.UOM = modelUOM;
 					}
 					lfp.CurrentValueInUIUOM = this.ConvertUOM(lfp.UOM, lfp.UIUOM, lfp.CurrentValue);
 				}
@@ -3299,7 +3293,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 					CustomCollection coll = obj.GetType().GetProperty(valuesProp).GetValue(obj,null) as CustomCollection;
 					for(int k = 0;k < coll.Count; k++)
 					{
-						object modeValueID = ((object)coll[k]).GetType().GetProperty("ModeID").GetValue((object)coll[k],null);
+						object modeValueID = coll[k].GetType().GetProperty("ModeID").GetValue(coll[k],null);
 						string modeValueName = "";
 						//Get the real Mode name from _bellatorModes based on Modeid.
 						foreach (BELLATORMode bellatorMode in _bellatorModes)
@@ -3314,13 +3308,13 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 						// selected, the rest are ignored.
 						if(modesHash.ContainsKey(modeValueID))
 						{
-							lfp.CurrentValue = ((object)coll[k]).GetType().GetProperty("PropertyValue").GetValue((object)coll[k],null) == null? "":
-								((object)coll[k]).GetType().GetProperty("PropertyValue").GetValue((object)coll[k],null).ToString();
+							lfp.CurrentValue = coll[k].GetType().GetProperty("PropertyValue").GetValue(coll[k],null) == null? "":
+								coll[k].GetType().GetProperty("PropertyValue").GetValue(coll[k],null).ToString();
 							lfp.ModeID = modeValueID.ToString();
 							lfp.ModeName = modeValueName;
-							string temp2 = obj.GetType().GetProperty("UOM").GetValue(obj,null) == null? "":
+							string uomID = obj.GetType().GetProperty("UOM").GetValue(obj,null) == null? "":
 								obj.GetType().GetProperty("UOM").GetValue(obj,null).ToString();
-							lfp.UOM = temp2;
+							lfp.UOM = uomID;
 							string UOMTypeID = obj.GetType().GetProperty("UOMTypeID").GetValue(obj,null) == null? "":
 								obj.GetType().GetProperty("UOMTypeID").GetValue(obj,null).ToString();
 							BELLATORProjectConfiguration BELLATORProjConfigObj = BELLATORModel.ChildModel.BELLATORProjConfigObj;
@@ -3393,13 +3387,13 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 			InbuildFormulas fInbuildFormulas = new InbuildFormulas(formulaParmas, dataSource);
 			fInbuildFormulas.FormulaWnd = this;
 			fInbuildFormulas.ScriptWnd = frmScriptEditor;
-			string str = "";
+			string scriptText = "";
 			if(frmScriptEditor.ScriptValue!= "")
 			{
-				str = BELLATORScriptParser.ReverseParser(frmScriptEditor.ScriptValue);
-				str = str.Trim();
+				scriptText = BELLATORScriptParser.ReverseParser(frmScriptEditor.ScriptValue);
+				scriptText = scriptText.Trim();
 			}
-			fInbuildFormulas.txtScriptBox.Text = str;
+			fInbuildFormulas.txtScriptBox.Text = scriptText;
 			fInbuildFormulas.rButtonScript.Checked = true;
 			FormulaObj.SourceCollectionName = BELLATORFormulaDataStore.ObjectSource;
 			// The formula is registered before the built-in formula dialog opens, which works on

@@ -576,7 +576,7 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
 									if(decomposedNums[1].Length > decFormat)
 									{
 										string strOutVal = numToConvert;
-										int temp6 = Valnoria.BusinessObjects.SymConverter.Culture.NumberFormat.NumberDecimalDigits;
+										int savedDecimalDigits = Valnoria.BusinessObjects.SymConverter.Culture.NumberFormat.NumberDecimalDigits;
 										// The "N" format without a digit count uses
 										// NumberDecimalDigits. It is changed here on the shared
 										// culture and set back afterwards.
@@ -585,8 +585,7 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
 										try
 										{											
 											object resDouble = 0;
-											bool b = Valnoria.Utils.Validator.Validator.CanConvertToDouble(strOutVal, out resDouble);
-											if(b)
+											if(Valnoria.Utils.Validator.Validator.CanConvertToDouble(strOutVal, out resDouble))
 											{
 												double res = Math.Round((double)resDouble, decFormat);												
 												strOutVal = res.ToString("N", Valnoria.BusinessObjects.SymConverter.Culture);
@@ -594,7 +593,7 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
 
 											//this is done to to restore culture after setting...
 											
-											Valnoria.BusinessObjects.SymConverter.Culture.NumberFormat.NumberDecimalDigits = temp6;
+											Valnoria.BusinessObjects.SymConverter.Culture.NumberFormat.NumberDecimalDigits = savedDecimalDigits;
 											
 										}
 										catch {}
@@ -618,14 +617,13 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
 								// example "1234" gives "1,234".
 								string strOutVal = numToConvert;
 								object resDouble = 0;
-								bool b = Valnoria.Utils.Validator.Validator.CanConvertToDouble(strOutVal, out resDouble);
-								if(b)
+								if(Valnoria.Utils.Validator.Validator.CanConvertToDouble(strOutVal, out resDouble))
 								{
-									int temp6 = Valnoria.BusinessObjects.SymConverter.Culture.NumberFormat.NumberDecimalDigits;
+									int savedDecimalDigits = Valnoria.BusinessObjects.SymConverter.Culture.NumberFormat.NumberDecimalDigits;
 									Valnoria.BusinessObjects.SymConverter.Culture.NumberFormat.NumberDecimalDigits = 0;
 									double res = Math.Round((double)resDouble, 0);																		
 									strOutVal = res.ToString("N", Valnoria.BusinessObjects.SymConverter.Culture);
-									Valnoria.BusinessObjects.SymConverter.Culture.NumberFormat.NumberDecimalDigits = temp6;
+									Valnoria.BusinessObjects.SymConverter.Culture.NumberFormat.NumberDecimalDigits = savedDecimalDigits;
 								}
 								return strOutVal;
 							}
@@ -717,14 +715,13 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
 									if(decomposedNums[1].Length > decFormat)
 									{
 										string strOutVal = numToConvert;
-										int temp6 = Valnoria.BusinessObjects.SymConverter.Culture.NumberFormat.NumberDecimalDigits;
+										int savedDecimalDigits = Valnoria.BusinessObjects.SymConverter.Culture.NumberFormat.NumberDecimalDigits;
 										Valnoria.BusinessObjects.SymConverter.Culture.NumberFormat.NumberDecimalDigits = decFormat;
 
 										try
 										{											
 											object resDouble = 0;
-											bool b = Valnoria.Utils.Validator.Validator.CanConvertToDouble(strOutVal, out resDouble);
-											if(b)
+											if(Valnoria.Utils.Validator.Validator.CanConvertToDouble(strOutVal, out resDouble))
 											{
 												double res = Math.Round((double)resDouble, decFormat);												
 												strOutVal = res.ToString("N", Valnoria.BusinessObjects.SymConverter.Culture);
@@ -732,7 +729,7 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
 											
 											//this is done to to restore culture after setting...
 											
-											Valnoria.BusinessObjects.SymConverter.Culture.NumberFormat.NumberDecimalDigits = temp6;
+											Valnoria.BusinessObjects.SymConverter.Culture.NumberFormat.NumberDecimalDigits = savedDecimalDigits;
 											
 										}
 										catch {}
@@ -749,14 +746,13 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
 							{
 								string strOutVal = numToConvert;
 								object resDouble = 0;
-								bool b = Valnoria.Utils.Validator.Validator.CanConvertToDouble(strOutVal, out resDouble);
-								if(b)
+								if(Valnoria.Utils.Validator.Validator.CanConvertToDouble(strOutVal, out resDouble))
 								{
-									int temp6 = Valnoria.BusinessObjects.SymConverter.Culture.NumberFormat.NumberDecimalDigits;
+									int savedDecimalDigits = Valnoria.BusinessObjects.SymConverter.Culture.NumberFormat.NumberDecimalDigits;
 									Valnoria.BusinessObjects.SymConverter.Culture.NumberFormat.NumberDecimalDigits = 0;
 									double res = Math.Round((double)resDouble, 0);																		
 									strOutVal = res.ToString("N", Valnoria.BusinessObjects.SymConverter.Culture);
-									Valnoria.BusinessObjects.SymConverter.Culture.NumberFormat.NumberDecimalDigits = temp6;
+									Valnoria.BusinessObjects.SymConverter.Culture.NumberFormat.NumberDecimalDigits = savedDecimalDigits;
 								}
 								return strOutVal;
 							}
