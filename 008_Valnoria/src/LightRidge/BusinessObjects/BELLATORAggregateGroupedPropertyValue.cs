@@ -905,7 +905,7 @@ namespace Valnoria.LightRidge.BusinessObjects
 
             if(propertyValue != null && propertyValue != "")
             {
-                if (fromUOMID == newUOMID) //Bug 1890
+                if (fromUOMID == newUOMID) // the same unit: no conversion
                 {
                     strconvertedUOMValue = propertyValue;
                 }

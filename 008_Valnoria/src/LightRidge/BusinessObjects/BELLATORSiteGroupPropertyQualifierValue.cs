@@ -1039,7 +1039,7 @@ namespace Valnoria.LightRidge.BusinessObjects
 		{
 			return this.GetType();
 		}
-		public event EventHandler DataConfidenceValueChanged;	//Bug#9134
+		public event EventHandler DataConfidenceValueChanged;
 		public event EventHandler ForeColorChanged;
 		public event EventHandler BackColorChanged;
 		public event EventHandler IsTrackedChanged;
