@@ -17,12 +17,12 @@ namespace FunctionsLibrary
             // An empty array returns 0.0 instead of throwing, so an empty call cannot be told
             // apart from an all-zero input.
             double maxvalue = valueArray.Length > 0 ? valueArray[0] : 0.0;
-            for (int k = 0; k < valueArray.Length; k++)
+            for (int i = 0; i < valueArray.Length; i++)
             {
-                double c = valueArray[k];
-                if (c > maxvalue)
+                double value = valueArray[i];
+                if (value > maxvalue)
                 {
-                    maxvalue = c;
+                    maxvalue = value;
                 }
             }
             return maxvalue;
@@ -31,12 +31,12 @@ namespace FunctionsLibrary
         {
             // Unlike MAX, an empty array throws IndexOutOfRangeException here.
             double minValue = valueArray[0];
-            for (int w = 0; w < valueArray.Length; w++)
+            for (int i = 0; i < valueArray.Length; i++)
             {
-                double v = valueArray[w];
-                if (v < minValue)
+                double value = valueArray[i];
+                if (value < minValue)
                 {
-                    minValue = v;
+                    minValue = value;
                 }
             }
             return minValue;
@@ -44,10 +44,10 @@ namespace FunctionsLibrary
         public static double SUM(params double[] valueArray)
         {
             double sumValue = 0.0;
-            for (int index = 0; index < valueArray.Length; index++)
+            for (int i = 0; i < valueArray.Length; i++)
             {
-                double a = valueArray[index];
-                sumValue = sumValue + a;
+                double value = valueArray[i];
+                sumValue = sumValue + value;
             }
             return sumValue;
             
@@ -58,10 +58,10 @@ namespace FunctionsLibrary
             // The first element seeds the product and the loop starts at 1. An empty array throws,
             // and a single value is returned unchanged.
             double multiplicationValue = valueArray[0];
-            for (int index1 = 1; index1 < valueArray.Length; index1++)
+            for (int i = 1; i < valueArray.Length; i++)
             {
-                double b = valueArray[index1];
-                multiplicationValue = multiplicationValue * b;
+                double value = valueArray[i];
+                multiplicationValue = multiplicationValue * value;
             }
             return multiplicationValue;
         }
@@ -76,10 +76,10 @@ namespace FunctionsLibrary
         public static double AVERAGE(params double[] valueArray)
         {
             double averageValue = 0;
-            for (int t = 0; t < valueArray.Length; t++)
+            for (int i = 0; i < valueArray.Length; i++)
             {
-                double p = valueArray[t];
-                averageValue = p + averageValue;
+                double value = valueArray[i];
+                averageValue = value + averageValue;
             }
             // An empty array gives 0 / 0, which is NaN.
             averageValue = averageValue / valueArray.Length;
@@ -88,22 +88,22 @@ namespace FunctionsLibrary
         public static double STDEV(params double[] valueArray)
         {
             double temp = 0;
-            double dummy2 = 0;
-            int dummy3 = 0;
+            double sumOfSquares = 0;
+            int count = 0;
             double average = AVERAGE(valueArray);
-            for (int k = 0; k < valueArray.Length; k++)
+            for (int i = 0; i < valueArray.Length; i++)
             {
-                double y = System.Convert.ToDouble(valueArray[k]);
-                double tt = average - y;
-                double x = tt * tt;
-                dummy2 = dummy2 + x;
-                dummy3++; 
+                double value = System.Convert.ToDouble(valueArray[i]);
+                double deviation = average - value;
+                double square = deviation * deviation;
+                sumOfSquares = sumOfSquares + square;
+                count++; 
 
             }
             // Sample standard deviation: squared deviations are divided by n - 1. For {2, 4, 6}
             // the mean is 4, the squared deviations sum to 8, 8 / 2 = 4, and the result is 2. A
             // single value gives 0 / 0, so the result is NaN, and an empty array does the same.
-            temp = Math.Sqrt(dummy2 / (dummy3 - 1));
+            temp = Math.Sqrt(sumOfSquares / (count - 1));
             return temp;
         }
         /// <summary>
@@ -112,12 +112,12 @@ namespace FunctionsLibrary
         public static double MAX(ArrayList valueArray)
         {
             double maxvalue = valueArray.Count > 0 ? Convert.ToDouble(valueArray[0]) : 0.0;
-            for (int a = 0; a < valueArray.Count; a++)
+            for (int i = 0; i < valueArray.Count; i++)
             {
-                double b = Convert.ToDouble(valueArray[a]);
-                if (b > maxvalue)
+                double value = Convert.ToDouble(valueArray[i]);
+                if (value > maxvalue)
                 {
-                    maxvalue = b;
+                    maxvalue = value;
                 }
             }
             return maxvalue;
@@ -126,12 +126,12 @@ namespace FunctionsLibrary
         {
             // An empty list returns 0.0, matching MAX and unlike the array MIN.
             double minvalue = valueArray.Count > 0 ? Convert.ToDouble(valueArray[0]) : 0.0;
-            for (int c = 0; c < valueArray.Count; c++)
+            for (int i = 0; i < valueArray.Count; i++)
             {
-                double d = Convert.ToDouble(valueArray[c]);
-                if (d < minvalue)
+                double value = Convert.ToDouble(valueArray[i]);
+                if (value < minvalue)
                 {
-                    minvalue = d;
+                    minvalue = value;
                 }
             }
             return minvalue;
@@ -139,20 +139,20 @@ namespace FunctionsLibrary
         public static double SUM(ArrayList valueArray)
         {
             double sumValue = 0.0;
-            for (int e = 0; e < valueArray.Count; e++)
+            for (int i = 0; i < valueArray.Count; i++)
             {
-                double f = Convert.ToDouble(valueArray[e]);
-                sumValue = sumValue + f;
+                double value = Convert.ToDouble(valueArray[i]);
+                sumValue = sumValue + value;
             }
             return sumValue;
         }
         public static double AVERAGE(ArrayList valueArray)
         {
             double averageValue = 0;
-            for (int seq = 0; seq < valueArray.Count; seq++)
+            for (int i = 0; i < valueArray.Count; i++)
             {
-                double t = System.Convert.ToDouble(valueArray[seq]);
-                averageValue = t + averageValue;
+                double value = System.Convert.ToDouble(valueArray[i]);
+                averageValue = value + averageValue;
             }
             // An empty list gives NaN.
             averageValue = averageValue / valueArray.Count;
@@ -161,21 +161,21 @@ namespace FunctionsLibrary
         public static double STDEV(ArrayList valueArray)
         {
             double temp = 0.0;
-            double dummy2 = 0;
-            int dummy3 = 0;
+            double sumOfSquares = 0;
+            int count = 0;
             double average = AVERAGE(valueArray);
-            for (int a = 0; a < valueArray.Count; a++)
+            for (int i = 0; i < valueArray.Count; i++)
             {
-                double b = System.Convert.ToDouble(valueArray[a]);
-                double tt = average - b;
-                double x = tt * tt;
-                dummy2 = dummy2 + x;
-                dummy3++; 
+                double value = System.Convert.ToDouble(valueArray[i]);
+                double deviation = average - value;
+                double square = deviation * deviation;
+                sumOfSquares = sumOfSquares + square;
+                count++; 
 
             }
             // Same n - 1 rule as the array overload; one element yields NaN because 0 / 0 in
             // double arithmetic gives NaN rather than throwing.
-            temp = Math.Sqrt(dummy2 / (dummy3 - 1));
+            temp = Math.Sqrt(sumOfSquares / (count - 1));
             return temp;
         }
        /// <summary>
@@ -185,10 +185,10 @@ namespace FunctionsLibrary
         {
             // The argument is passed straight to Math.Sin, which reads it as radians, so SIN(90)
             // is about 0.894, not 1. Only whole numbers can be passed.
-            double deg = Convert.ToInt32(convetValue);
-            double rad = 0.0;
-            rad = Math.Sin(deg);
-            return rad;
+            double angle = Convert.ToInt32(convetValue);
+            double sine = 0.0;
+            sine = Math.Sin(angle);
+            return sine;
         }
         /// <summary>
         /// Cosine returns trigonometric cosine of the specified angle.
@@ -196,10 +196,10 @@ namespace FunctionsLibrary
         public static double COS(int convetValue)
         {
             // As in SIN, the value goes to Math.Cos as radians; COS(180) is about -0.598.
-            double deg = Convert.ToInt32(convetValue);
-            double rad = 0.0;
-            rad = Math.Cos(deg);
-            return rad;
+            double angle = Convert.ToInt32(convetValue);
+            double cosine = 0.0;
+            cosine = Math.Cos(angle);
+            return cosine;
         }
         /// <summary>
         /// RETURNS THE POWER OF X TO Y
@@ -234,9 +234,9 @@ namespace FunctionsLibrary
             // MethodList property accessors get_MethodList and set_MethodList appear too.
             // Overloads such as the two MAX methods each add their own entry, which gives
             // duplicate names.
-            MethodInfo[] methodTemp = functionClass.GetMethods();
+            MethodInfo[] methods = functionClass.GetMethods();
             LogicalFunctions logicalMethodItem;
-            foreach (MethodInfo method in methodTemp)
+            foreach (MethodInfo method in methods)
             {
                 if ( method.IsStatic)
                 {
