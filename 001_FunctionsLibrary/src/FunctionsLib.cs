@@ -67,11 +67,9 @@ namespace FunctionsLibrary
         }
         public static double DIVISION(double Divisor, double Divider)
         {
-            double devisionValue = 0;
             // This is floating-point division, so a zero Divider gives Infinity, or NaN when both
             // arguments are 0; it does not throw.
-            devisionValue =Divisor / Divider;
-            return devisionValue;
+            return Divisor / Divider;
         }
         public static double AVERAGE(params double[] valueArray)
         {
@@ -87,7 +85,6 @@ namespace FunctionsLibrary
         }
         public static double STDEV(params double[] valueArray)
         {
-            double temp = 0;
             double sumOfSquares = 0;
             int count = 0;
             double average = AVERAGE(valueArray);
@@ -103,8 +100,7 @@ namespace FunctionsLibrary
             // Sample standard deviation: squared deviations are divided by n - 1. For {2, 4, 6}
             // the mean is 4, the squared deviations sum to 8, 8 / 2 = 4, and the result is 2. A
             // single value gives 0 / 0, so the result is NaN, and an empty array does the same.
-            temp = Math.Sqrt(sumOfSquares / (count - 1));
-            return temp;
+            return Math.Sqrt(sumOfSquares / (count - 1));
         }
         /// <summary>
         /// Max
@@ -160,7 +156,6 @@ namespace FunctionsLibrary
         }
         public static double STDEV(ArrayList valueArray)
         {
-            double temp = 0.0;
             double sumOfSquares = 0;
             int count = 0;
             double average = AVERAGE(valueArray);
@@ -175,8 +170,7 @@ namespace FunctionsLibrary
             }
             // Same n - 1 rule as the array overload; one element yields NaN because 0 / 0 in
             // double arithmetic gives NaN rather than throwing.
-            temp = Math.Sqrt(sumOfSquares / (count - 1));
-            return temp;
+            return Math.Sqrt(sumOfSquares / (count - 1));
         }
        /// <summary>
        /// This funtion returns trigonometric sine of the specified angle.
@@ -185,10 +179,7 @@ namespace FunctionsLibrary
         {
             // The argument is passed straight to Math.Sin, which reads it as radians, so SIN(90)
             // is about 0.894, not 1. Only whole numbers can be passed.
-            double angle = Convert.ToInt32(convetValue);
-            double sine = 0.0;
-            sine = Math.Sin(angle);
-            return sine;
+            return Math.Sin(convetValue);
         }
         /// <summary>
         /// Cosine returns trigonometric cosine of the specified angle.
@@ -196,19 +187,14 @@ namespace FunctionsLibrary
         public static double COS(int convetValue)
         {
             // As in SIN, the value goes to Math.Cos as radians; COS(180) is about -0.598.
-            double angle = Convert.ToInt32(convetValue);
-            double cosine = 0.0;
-            cosine = Math.Cos(angle);
-            return cosine;
+            return Math.Cos(convetValue);
         }
         /// <summary>
         /// RETURNS THE POWER OF X TO Y
         /// </summary>
         public static double PowerOfXToY(double x, double y)
         {
-            double returnValue = 0;
-            returnValue = Math.Pow(x, y);
-            return returnValue;
+            return Math.Pow(x, y);
         }
         #endregion
         #region Properties
