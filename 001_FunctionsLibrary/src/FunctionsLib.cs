@@ -90,7 +90,7 @@ namespace FunctionsLibrary
             double average = AVERAGE(valueArray);
             for (int i = 0; i < valueArray.Length; i++)
             {
-                double value = System.Convert.ToDouble(valueArray[i]);
+                double value = valueArray[i];
                 double deviation = average - value;
                 double square = deviation * deviation;
                 sumOfSquares = sumOfSquares + square;
