@@ -62,7 +62,7 @@ namespace Valnoria.ColorSchemes
 		public static Font GetFont(string font)
 		{
 			Font _font = new Font("Tahoma", 9F, FontStyle.Bold);
-			string[] helper = null;
+			string[] parts = null;
 
 			char[] sep = { ',' };
 
@@ -73,13 +73,13 @@ namespace Valnoria.ColorSchemes
 
 			try
 			{
-				helper = font.Split(sep);
+				parts = font.Split(sep);
 
-				if (helper != null && helper.Length == 3)
+				if (parts != null && parts.Length == 3)
 				{
-					string _fontName = helper[0].Trim();
-					string _fontSize = helper[1].Trim();
-					string _fontStyle = helper[2].Trim();
+					string _fontName = parts[0].Trim();
+					string _fontSize = parts[1].Trim();
+					string _fontStyle = parts[2].Trim();
 					FontStyle _fStyle = FontStyle.Bold;
 
 					// Style names are compared as text with an exact match, so an unknown style
@@ -119,7 +119,7 @@ namespace Valnoria.ColorSchemes
 			// parts.
 			Color color = Color.FromArgb(255, 255, 255, 255);
 			
-			string[] helper = null;
+			string[] parts = null;
 
 			char[] sep = { ',' };
 
@@ -128,13 +128,13 @@ namespace Valnoria.ColorSchemes
 				return color;				
 			}
 
-			helper = _color.Split(sep);
-			if (helper != null && helper.Length == 4)
+			parts = _color.Split(sep);
+			if (parts != null && parts.Length == 4)
 			{
-				string _a = helper[0].Trim();
-				string _r = helper[1].Trim();
-				string _g = helper[2].Trim();
-				string _b = helper[3].Trim();
+				string _a = parts[0].Trim();
+				string _r = parts[1].Trim();
+				string _g = parts[2].Trim();
+				string _b = parts[3].Trim();
 
 				// Each part must parse as an integer from 0 to 255; otherwise int.Parse or
 				// FromArgb throws to the caller and nothing is cached.
