@@ -114,7 +114,6 @@ namespace Valnoria.ColorSchemes
 				return _colorList[type];
 			}
 
-			string _color = type;
 			// Opaque white is returned for null or for text that does not split into exactly four
 			// parts.
 			Color color = Color.FromArgb(255, 255, 255, 255);
@@ -123,12 +122,12 @@ namespace Valnoria.ColorSchemes
 
 			char[] sep = { ',' };
 
-			if (_color == null)
+			if (type == null)
 			{
 				return color;				
 			}
 
-			parts = _color.Split(sep);
+			parts = type.Split(sep);
 			if (parts != null && parts.Length == 4)
 			{
 				string _a = parts[0].Trim();
