@@ -100,11 +100,11 @@ namespace Valnoria.Database
             // Populate datadapter
             this._dataAdapter = new DataAdapter();
 
-            string tmpValueAssign1 = this._dataAdapter.InitializedLoginDatabase(dbInf);
+            string loginError = this._dataAdapter.InitializedLoginDatabase(dbInf);
 
-            if (tmpValueAssign1 != "")
+            if (loginError != "")
             {
-                throw new Exception(tmpValueAssign1);
+                throw new Exception(loginError);
             }
 
             // after initializing, populate query manager
@@ -389,13 +389,13 @@ namespace Valnoria.Database
                             PropertyInfo propInfo = attrInfoObj.PropInfoObj;
                             string colName = fieldAttr.ColumnName;
 
-                            object val1 = dr.GetValue(dr.GetOrdinal(colName));
+                            object ownerId = dr.GetValue(dr.GetOrdinal(colName));
 
-                            if (val1 != DBNull.Value)
+                            if (ownerId != DBNull.Value)
                             {
                                 if (AccessControlModel != null)
                                 {
-                                    if (val1.ToString() == AccessControlModel.UserID)
+                                    if (ownerId.ToString() == AccessControlModel.UserID)
                                     {
                                         try
                                         {
@@ -568,9 +568,9 @@ namespace Valnoria.Database
 
             while (tmpOCol.MoveNext())
             {
-                object obj1 = tmpOCol.Current;
+                object item = tmpOCol.Current;
 
-                InsertObject(obj1);
+                InsertObject(item);
             }
         }
 
@@ -1021,15 +1021,15 @@ namespace Valnoria.Database
 
                     if (childDataAttr.TrackChanges == true)
                     {
-                        object obj1 = obj.GetType().GetProperty(propInfo.Name).GetValue(obj, null);
+                        object childCollection = obj.GetType().GetProperty(propInfo.Name).GetValue(obj, null);
 
-                        object obj2 = obj1.GetType().GetMethod("GetChanges").Invoke(obj1, null);
+                        object changes = childCollection.GetType().GetMethod("GetChanges").Invoke(childCollection, null);
 
                         // if every command is executed at the first pass
                         // RefreshCollection() would work fine
-                        this.internalCommitCollection(obj2);
+                        this.internalCommitCollection(changes);
 
-                        obj1.GetType().GetMethod("RefreshCollection").Invoke(obj1, null);
+                        childCollection.GetType().GetMethod("RefreshCollection").Invoke(childCollection, null);
                     }
                 }
             }
@@ -1116,15 +1116,15 @@ namespace Valnoria.Database
                     if (childDataAttr.TrackChanges == true)
                     {
 
-                        object obj1 = obj.GetType().GetProperty(propInfo.Name).GetValue(obj, null);
+                        object childCollection = obj.GetType().GetProperty(propInfo.Name).GetValue(obj, null);
 
-                        object obj2 = obj1.GetType().GetMethod("GetChanges").Invoke(obj1, null);
+                        object changes = childCollection.GetType().GetMethod("GetChanges").Invoke(childCollection, null);
 
                         // if every command is executed at the first pass
                         // RefreshCollection() would work fine
-                        this.internalCommitCollection(obj2);
+                        this.internalCommitCollection(changes);
 
-                        obj1.GetType().GetMethod("RefreshCollection").Invoke(obj1, null);
+                        childCollection.GetType().GetMethod("RefreshCollection").Invoke(childCollection, null);
 
 
 
@@ -1385,13 +1385,13 @@ namespace Valnoria.Database
                         // Make Attributes Read Only if it is not Owned By the Current User
                         if (col1Ordinal != -1)
                         {
-                                object val1 = dr.GetValue(col1Ordinal);
+                                object ownerId = dr.GetValue(col1Ordinal);
 
-                                if (val1 != DBNull.Value)
+                                if (ownerId != DBNull.Value)
                                 {
                                     if (AccessControlModel != null)
                                     {
-                                        if (val1.ToString() == AccessControlModel.UserID)
+                                        if (ownerId.ToString() == AccessControlModel.UserID)
                                         {
                                             objLocal.ReadOnlyAccess = false;
                                         }
