@@ -55,9 +55,7 @@ namespace Valnoria.Database
             // Populate datadapter
             this._dataAdapter = new DataAdapter();
 
-            bool tmpValueAssign1 = this._dataAdapter.Initialized(dbInf);
-
-            if (tmpValueAssign1 == false)
+            if (this._dataAdapter.Initialized(dbInf) == false)
             {
                 throw new Exception("Invalid Database Configuration in Options file!");
             }
@@ -67,10 +65,8 @@ namespace Valnoria.Database
 
             this._sessionUserInfo = new SessionUserInfo();
 
-            bool tmpValueAssign2 = this.Initialize();
-
             // after initialization check whether every object is set; else throw exception
-            if (tmpValueAssign2 == false)
+            if (this.Initialize() == false)
                 throw new Exception("Check DB Connection String in Options file!");
         }
 
@@ -112,10 +108,8 @@ namespace Valnoria.Database
 
             this._sessionUserInfo = new SessionUserInfo();
 
-            bool tmpValueAssign2 = this.Initialize();
-
             // after initialization check whether every object is set; else throw exception
-            if (tmpValueAssign2 == false)
+            if (this.Initialize() == false)
                 throw new Exception("Check DB Connection String in Options file!");
         }
 
