@@ -720,7 +720,7 @@ namespace Valnoria.Database
                 // construct AccessControlLayerObject
                 this._objAccessControlLayer = new AccessControlLayer();
 
-                this.AccessControlModel = (object)this._objAccessControlLayer.CreateAccessControlModel() as AccessControlModel;
+                this.AccessControlModel = this._objAccessControlLayer.CreateAccessControlModel() as AccessControlModel;
 
                 // construct the AccessControlManager object and load its associated AccessControlModel object with data
                 this._objAccessControlManager.InitializeAccessControlManager(sUserName);
@@ -756,7 +756,7 @@ namespace Valnoria.Database
                 // construct AccessControlLayerObject
                 this._objAccessControlLayer = new AccessControlLayer();
 
-                this.AccessControlModel = (object)this._objAccessControlLayer.CreateAccessControlModel() as AccessControlModel;
+                this.AccessControlModel = this._objAccessControlLayer.CreateAccessControlModel() as AccessControlModel;
 
                 // construct the AccessControlManager object and load its associated AccessControlModel object with data
                 this._objAccessControlManager.InitializeAccessControlManager(sUserName);
