@@ -19,7 +19,7 @@ namespace Valnoria.LightRidge.ExecutionEngine.Model
 		{
 			get
 			{
-				return (BELLATORExecutionEngineModel)(object)base[index];
+				return (BELLATORExecutionEngineModel)base[index];
 			}
 			set
 			{
@@ -29,7 +29,7 @@ namespace Valnoria.LightRidge.ExecutionEngine.Model
 
 		public BELLATORExecutionEngineModels GetChanges() 
 		{
-			return (BELLATORExecutionEngineModels)(object)base.GetChanges();
+			return (BELLATORExecutionEngineModels)base.GetChanges();
 		}
 	}
 
@@ -45,7 +45,7 @@ namespace Valnoria.LightRidge.ExecutionEngine.Model
 		{
 			get
 			{
-				return (BELLATORExecutionEngineModelEquipment)(object)base[index];
+				return (BELLATORExecutionEngineModelEquipment)base[index];
 			}
 			set
 			{
@@ -55,7 +55,7 @@ namespace Valnoria.LightRidge.ExecutionEngine.Model
 
 		public BELLATORExecutionEngineModelEquipments GetChanges() 
 		{
-			return (BELLATORExecutionEngineModelEquipments)(object)base.GetChanges();
+			return (BELLATORExecutionEngineModelEquipments)base.GetChanges();
 		}
 
 		/// <summary>

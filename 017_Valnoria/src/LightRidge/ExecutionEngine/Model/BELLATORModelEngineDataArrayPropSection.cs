@@ -17,7 +17,7 @@ namespace Valnoria.LightRidge.ExecutionEngine.Model
 		{
 			get
 			{
-				return (BELLATORModelEngineDataArrayPropSection)(object)base[index];
+				return (BELLATORModelEngineDataArrayPropSection)base[index];
 			}
 			set
 			{
@@ -27,7 +27,7 @@ namespace Valnoria.LightRidge.ExecutionEngine.Model
 
 		public BELLATORModelEngineDataArrayPropSections GetChanges() 
 		{
-			return (BELLATORModelEngineDataArrayPropSections)(object)base.GetChanges();
+			return (BELLATORModelEngineDataArrayPropSections)base.GetChanges();
 		}
 	}
 	/// <summary>
