@@ -53,9 +53,7 @@ namespace Valnoria.AccessControl
         /// </summary>
         public object CreateUIAccessControlModel()
         {
-            AccessControlUIEntities objModelColl = new AccessControlUIEntities();
-
-            return objModelColl;
+            return new AccessControlUIEntities();
         }
 
         /// <summary>
@@ -64,9 +62,7 @@ namespace Valnoria.AccessControl
         /// </summary>
         public object CreateDBAccessControlModel()
         {
-            AccessControlDBEntities objModelColl = new AccessControlDBEntities();
-
-            return objModelColl;
+            return new AccessControlDBEntities();
         }
 
         public override void CopyRecord(IDataRecord drec)
