@@ -172,11 +172,11 @@ namespace Valnoria.LightRidge.BusinessObjects
         {
             BELLATORUserRoleMapping mapping = null;
 
-            foreach (BELLATORUserRoleMapping obj in this)
+            foreach (BELLATORUserRoleMapping candidate in this)
             {
-                if (obj.UID == userId)
+                if (candidate.UID == userId)
                 {
-                    mapping = obj;
+                    mapping = candidate;
                     break;
 
                 }
@@ -191,11 +191,11 @@ namespace Valnoria.LightRidge.BusinessObjects
         {
             BELLATORUserRoleMappings mappings = new BELLATORUserRoleMappings();
 
-            foreach (BELLATORUserRoleMapping obj in this)
+            foreach (BELLATORUserRoleMapping mapping in this)
             {
-                if (obj.RoleID == roleId)
+                if (mapping.RoleID == roleId)
                 {
-                    mappings.Add(obj);
+                    mappings.Add(mapping);
                     
                 }
             }
