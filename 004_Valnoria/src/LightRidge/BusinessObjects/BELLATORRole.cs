@@ -298,7 +298,6 @@ namespace Valnoria.LightRidge.BusinessObjects
         public bool IsParentRole(string roleID)
         {
             bool isParentRole = false;
-            BELLATORRoles localRoles = new BELLATORRoles();
             foreach (BELLATORRole role in this)
             {
                 if (role.ParentRoleID == roleID)
