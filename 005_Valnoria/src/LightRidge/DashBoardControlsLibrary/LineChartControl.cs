@@ -454,20 +454,20 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
 		}
 		private void contMenu_Popup(object sender , EventArgs e)
 		{
-			ContextMenu obj	= sender as ContextMenu;
-			obj.MenuItems.Clear();
+			ContextMenu menu	= sender as ContextMenu;
+			menu.MenuItems.Clear();
 				MenuItem opt	= new MenuItem("Add Binding", new EventHandler(addBinding_Click));
-				obj.MenuItems.Add(opt);
+				menu.MenuItems.Add(opt);
 				MenuItem opt1	= new MenuItem("Show Attribute Details", new EventHandler(attributeDetails_Click));
-				obj.MenuItems.Add(opt1);
+				menu.MenuItems.Add(opt1);
 		}
 
 		private void contMenu1_Popup(object sender , EventArgs e)
 		{
-			ContextMenu obj	= sender as ContextMenu;
-			obj.MenuItems.Clear();
+			ContextMenu menu	= sender as ContextMenu;
+			menu.MenuItems.Clear();
 				MenuItem opt1	= new MenuItem("Show Attribute Details", new EventHandler(attributeDetails_Click));
-				obj.MenuItems.Add(opt1);
+				menu.MenuItems.Add(opt1);
 
 		}
 

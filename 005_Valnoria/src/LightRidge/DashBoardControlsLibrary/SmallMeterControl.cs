@@ -90,8 +90,8 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
 				args[0] = "SID_NOT_BOUND";
 				// Label2 shows whatever text the lookup returns. A null result leaves it as an
 				// empty string.
-				object obj = _miHeaderInfo.Invoke("", args);
-				_strNotBound = ((obj) == null ? "" : obj.ToString());
+				object header = _miHeaderInfo.Invoke("", args);
+				_strNotBound = ((header) == null ? "" : header.ToString());
 				Label lbl = (Label)indicatorWidget1.Instrument.GetObject("Label2");
 				lbl.Text = _strNotBound; 
 			}
@@ -123,8 +123,8 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
 			{
 				object[] args = new object[1];
 				args[0] = "SID_NOT_BOUND";
-				object obj = _miHeaderInfo.Invoke("", args);
-				_strNotBound = ((obj) == null ? "" : obj.ToString());
+				object header = _miHeaderInfo.Invoke("", args);
+				_strNotBound = ((header) == null ? "" : header.ToString());
 				Label lbl = (Label)indicatorWidget1.Instrument.GetObject("Label2");
 				lbl.Text = _strNotBound; 
 			}
@@ -465,9 +465,9 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
 		private void SmallMeterControl_Resize(object sender, System.EventArgs e)
 		{
 
-			SmallMeterControl az = sender as SmallMeterControl;
+			SmallMeterControl meter = sender as SmallMeterControl;
 
-			Instrument ins = (Instrument) az.indicatorWidget1.Instrument.GetObject("Instrument");
+			Instrument ins = (Instrument) meter.indicatorWidget1.Instrument.GetObject("Instrument");
 			// A stored height of 0 or 1 is not used as a base, and an unchanged height causes no
 			// rescale. A width-only resize never scales the instrument.
 			if(_oldHeight != 0 && _oldHeight != 1 && this.Size.Height != _oldHeight)
@@ -475,9 +475,9 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
 				// Scaling follows height changes only. The float division turns an int height into
 				// a factor; for example, 126 to 189 gives 1.5, so a radius of 40 becomes 60.
 				double ratio = this.Size.Height/_oldHeight;
-				Circle circle1 = (Circle)az.indicatorWidget1.Instrument.GetObject("Circle1");
-				Circle circle2 = (Circle)az.indicatorWidget1.Instrument.GetObject("Circle2");
-				Circle circle3 = (Circle)az.indicatorWidget1.Instrument.GetObject("Circle3");
+				Circle circle1 = (Circle)meter.indicatorWidget1.Instrument.GetObject("Circle1");
+				Circle circle2 = (Circle)meter.indicatorWidget1.Instrument.GetObject("Circle2");
+				Circle circle3 = (Circle)meter.indicatorWidget1.Instrument.GetObject("Circle3");
 
 				Ticks tick = (Ticks)indicatorWidget1.Instrument.GetObject("Ticks1");
 				ScaleLabels labels = (ScaleLabels)indicatorWidget1.Instrument.GetObject("NumericLabels1");

@@ -96,9 +96,9 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
                 args[0] = "SID_NOT_BOUND";
                 // Invoked with a string as the target, which works only for a static method; the
                 // single argument is the text key.
-                object returnvalue = _miHeaderInfo.Invoke("", args);
+                object header = _miHeaderInfo.Invoke("", args);
 
-                _strNotBound = ((returnvalue != null) ? returnvalue.ToString() : "");
+                _strNotBound = ((header != null) ? header.ToString() : "");
 
                 PerpetuumSoft.Instrumentation.Model.Label lblName = (indicatorWidget1.Instrument.GetObject("Label3")) as PerpetuumSoft.Instrumentation.Model.Label; 
                 lblName.Text = _strNotBound;
@@ -127,9 +127,9 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
             {
                 object[] args = new object[1];
                 args[0] = "SID_NOT_BOUND";
-                object returnvalue = _miHeaderInfo.Invoke("", args);
+                object header = _miHeaderInfo.Invoke("", args);
 
-                _strNotBound = ((returnvalue != null) ? returnvalue.ToString() : "");
+                _strNotBound = ((header != null) ? header.ToString() : "");
 
                 PerpetuumSoft.Instrumentation.Model.Label lblName = (indicatorWidget1.Instrument.GetObject("Label3")) as PerpetuumSoft.Instrumentation.Model.Label; 
                 lblName.Text = _strNotBound;
@@ -427,30 +427,30 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
             Control _controlObj = (Control)sender;
             ThermometerControl _thermoControl = sender as ThermometerControl;
             
-            PerpetuumSoft.Instrumentation.Model.Instrument obj = _thermoControl.indicatorWidget1.Instrument.GetObject("Instrument") as PerpetuumSoft.Instrumentation.Model.Instrument;
+            PerpetuumSoft.Instrumentation.Model.Instrument instrument = _thermoControl.indicatorWidget1.Instrument.GetObject("Instrument") as PerpetuumSoft.Instrumentation.Model.Instrument;
             PerpetuumSoft.Instrumentation.Model.Label lblName = (_thermoControl.indicatorWidget1.Instrument.GetObject("Label3")) as PerpetuumSoft.Instrumentation.Model.Label;
             PerpetuumSoft.Instrumentation.Model.Label tmin = (_thermoControl.indicatorWidget1.Instrument.GetObject("Label2")) as PerpetuumSoft.Instrumentation.Model.Label;
             PerpetuumSoft.Instrumentation.Model.Label tmax = (_thermoControl.indicatorWidget1.Instrument.GetObject("Label1")) as PerpetuumSoft.Instrumentation.Model.Label;
-            PerpetuumSoft.Instrumentation.Model.Guide g = (_thermoControl.indicatorWidget1.Instrument.GetObject("Guide1")) as PerpetuumSoft.Instrumentation.Model.Guide;
+            PerpetuumSoft.Instrumentation.Model.Guide guide = (_thermoControl.indicatorWidget1.Instrument.GetObject("Guide1")) as PerpetuumSoft.Instrumentation.Model.Guide;
 
             // Forces the control square, using the height as the side; this assignment raises
             // Resize again.
             if (_controlObj.Size.Height != _controlObj.Size.Width)
             {
                 _controlObj.Size = new Size(_controlObj.Size.Height, _controlObj.Size.Height);
-                lblName.Center = new Size((int)g.StartPoint.X, (int)lblName.Center.Y);
+                lblName.Center = new Size((int)guide.StartPoint.X, (int)lblName.Center.Y);
             }
 
             if (_bFlag == false)
             {
                 _bFlag = true;
-                lblName.Center = new Size((int)g.StartPoint.X, (int)lblName.Center.Y);
+                lblName.Center = new Size((int)guide.StartPoint.X, (int)lblName.Center.Y);
             }
 
             else
             {
                 // The instrument is 200 larger than the control in each direction.
-                obj.Size = new Size(_thermoControl.Size.Width + 200, _thermoControl.Size.Height + 200);
+                instrument.Size = new Size(_thermoControl.Size.Width + 200, _thermoControl.Size.Height + 200);
 
                 if ((_controlObj.Size.Width == DefaultTMeter) || (_controlObj.Size.Width == DefaultTMeterControlNode))
                 {

@@ -40,8 +40,8 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag
         {
             if (nodes.Count > 0)
             {
-                Type t1 = nodes[0].GetType();
-                propGrid.SelectedObject = t1.GetProperty("PT").GetValue(nodes[0], null);
+                Type nodeType = nodes[0].GetType();
+                propGrid.SelectedObject = nodeType.GetProperty("PT").GetValue(nodes[0], null);
             }
             else
             {
@@ -53,14 +53,14 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag
         {
             if (node != null)
             {
-                Type t1 = node.GetType();
+                Type nodeType = node.GetType();
 
                 // Only an exact Model type shows the canvas model itself, so Canvas must already
                 // be set. Any other node shows its PT value.
-                if (t1 == typeof(Model))
+                if (nodeType == typeof(Model))
                     propGrid.SelectedObject = canvas.Model;
                 else
-                    propGrid.SelectedObject = t1.GetProperty("PT").GetValue(node, null);
+                    propGrid.SelectedObject = nodeType.GetProperty("PT").GetValue(node, null);
             }
         }
 

@@ -24,14 +24,14 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary.TypeConverters
 			if(_miLinkType != null)
 			{
 				
-				Object obj;
+				Object linkTypes;
 				// Invoked with no arguments; if it returns null or a non-ArrayList, values stays
 				// null.
-				obj	  = _miLinkType.Invoke("",null);
+				linkTypes	  = _miLinkType.Invoke("",null);
 
-				if(obj != null)
+				if(linkTypes != null)
 				{
-					values = obj as ArrayList;
+					values = linkTypes as ArrayList;
 				}
 			}
 		}
