@@ -53,7 +53,6 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary.TypeConverters
 			}
 			catch(Exception ex)
 			{
-				string er= ex.Message;
 				return null;
 			}
 		}
@@ -72,8 +71,7 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary.TypeConverters
 			// A null value throws here, because GetType is called before any check.
 			if (value.GetType() == typeof(string))
 			{
-				DashboardLink  link = GetLinkFromName((string)value);
-				return link;
+				return GetLinkFromName((string)value);
 			}
 			return base.ConvertFrom(context, culture, value);
 		}
