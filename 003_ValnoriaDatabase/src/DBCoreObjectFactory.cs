@@ -24,7 +24,6 @@ namespace Valnoria.Database
 
 				return null;
 			} catch (Exception ex) {
-				string strErr = ex.Message;
 				return null;
 			}
 		}

@@ -1454,7 +1454,6 @@ namespace Valnoria.Database
             }
             catch (Exception Ex)
             {
-                string errMsg = Ex.Message;
 
                 return false;
             }

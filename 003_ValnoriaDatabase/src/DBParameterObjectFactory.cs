@@ -119,7 +119,6 @@ namespace Valnoria.Database
             }
             catch (Exception ex)
             {
-                string serr = ex.Message;
                 return null;
             }
         }

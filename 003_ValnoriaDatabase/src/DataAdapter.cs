@@ -367,7 +367,6 @@ namespace Valnoria.Database
 
 				return readCommand.ExecuteReader(CommandBehavior.CloseConnection);
 			} catch (Exception ex) {
-				string strErr = ex.Message;
 				return null;
 			}
 		}
