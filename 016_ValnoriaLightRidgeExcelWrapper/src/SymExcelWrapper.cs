@@ -392,7 +392,6 @@ namespace Valnoria.LightRidge.ExcelWrapper
 			}
 			catch ( System.Runtime.InteropServices.COMException ex )
 			{
-				string error = ex.Message;
 			}
 			Array arData = null;
 			// A single-cell range returns a scalar from Value2 instead of an array. A string is
@@ -717,7 +716,6 @@ namespace Valnoria.LightRidge.ExcelWrapper
 			}
 			catch ( Exception eX )
 			{
-				string errMessage = eX.Message;
 				objArrayReturn = null;
 			}
 			return objArrayReturn;
@@ -748,7 +746,6 @@ namespace Valnoria.LightRidge.ExcelWrapper
 			catch ( Exception ex )
 			{
 				MessageLogger.Logger.LogMessage( "READ ERROR into \r\n WorkBookName : " + workBook + "\r\n CELL Name:" + cellName + "\r\n--------", MessageLogger.Logger.Level.High );
-				string msg = ex.Message;
 				retValue = "";
 			}
 
@@ -780,7 +777,6 @@ namespace Valnoria.LightRidge.ExcelWrapper
 			catch ( Exception ex )
 			{
 				MessageLogger.Logger.LogMessage( "WRITE ERROR into \r\n WorkBookName : " + workBook + "\r\n CELL Name: " + cellName + "\r\n--------", MessageLogger.Logger.Level.High );
-				string msg = ex.Message;
 				retValue = false;
 			}
 
@@ -820,7 +816,6 @@ namespace Valnoria.LightRidge.ExcelWrapper
 			}
 			catch ( Exception e )
 			{
-				string msg = e.Message;
 				return null;
 			}
 		}
@@ -860,7 +855,6 @@ namespace Valnoria.LightRidge.ExcelWrapper
 			}
 			catch ( Exception e )
 			{
-				string msg = e.Message;
 				return null;
 			}
 		}
@@ -928,7 +922,6 @@ namespace Valnoria.LightRidge.ExcelWrapper
 			}
 			catch ( Exception ex )
 			{
-				string msg = ex.Message;
 			}
 		}
 
@@ -999,7 +992,6 @@ namespace Valnoria.LightRidge.ExcelWrapper
 			}
 			catch ( System.Runtime.InteropServices.COMException ex )
 			{
-				string error = ex.Message;
 			}
 			Array arData = null;
 			if ( range.Value2.GetType() == typeof( string ) )
@@ -1069,7 +1061,6 @@ namespace Valnoria.LightRidge.ExcelWrapper
 			}
 			catch ( System.Runtime.InteropServices.COMException ex )
 			{
-				string error = ex.Message;
 			}
 			Array arData = null;
 			if ( range.Value2.GetType() == typeof( string ) )
