@@ -33,14 +33,14 @@ namespace Valnoria.LightRidge.ExcelWrapper
 
 		public void OpenWorkBook( string workBook )
 		{
-			// aFlag is set only when this call created the application, so a failure tears down
+			// createdApplication is set only when this call created the application, so a failure tears down
 			// Excel only in that case and leaves an instance created by an earlier call running.
-			bool aFlag = false;
+			bool createdApplication = false;
 			try
 			{
 				if ( _excelApp == null )
 				{
-					aFlag = true;
+					createdApplication = true;
 
 					// The ids of every EXCEL process running before the application object is
 					// created are recorded, so that the one process that appears afterwards can be
@@ -55,17 +55,17 @@ namespace Valnoria.LightRidge.ExcelWrapper
 					//First create Excel
 					_excelApp = new Microsoft.Office.Interop.Excel.ApplicationClass();
 				
-					var processes2 = Process.GetProcessesByName( "EXCEL" );
+					var processesAfter = Process.GetProcessesByName( "EXCEL" );
 					// Only the first EXCEL process whose id was not in the earlier snapshot is
 					// passed to ExcelAutoClose.exe, which is started from the application's
 					// startup folder with that process id as its only argument.
-					foreach ( var pr in processes2 )
+					foreach ( var pr in processesAfter )
 					{
 						if ( !existingProcesseIds.Contains( pr.Id ) )
 						{
-							var kl = new ProcessStartInfo( System.Windows.Forms.Application.StartupPath + "\\ExcelAutoClose.exe" );
-							kl.Arguments = pr.Id.ToString();
-							Process.Start( kl );
+							var autoClose = new ProcessStartInfo( System.Windows.Forms.Application.StartupPath + "\\ExcelAutoClose.exe" );
+							autoClose.Arguments = pr.Id.ToString();
+							Process.Start( autoClose );
 							break;
 						}
 					}
@@ -139,7 +139,7 @@ namespace Valnoria.LightRidge.ExcelWrapper
 				// records the failure in release builds.
 				Debug.Assert( false, "Excel Unable to open " + workBook + ":" + exception.Message, exception.StackTrace );
 				MessageLogger.Logger.LogMessage( typeof( SymExcelWrapper ), "Excel Unable to open " + workBook + ":" + exception.Message + exception.StackTrace, MessageLogger.Logger.Level.High );
-				if ( aFlag )
+				if ( createdApplication )
 					Terminate();
 			}
 		}
