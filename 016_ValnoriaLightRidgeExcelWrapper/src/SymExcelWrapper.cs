@@ -1014,11 +1014,10 @@ namespace Valnoria.LightRidge.ExcelWrapper
 					object valueString = arData.GetValue( 1, i );
 					if ( valueString != null )
 					{
-						object ob = ( object )valueString;
 
 						// Only the text after the last "." is kept, so "Sales.Region.East" gives
 						// "East" and a value without a dot is kept whole.
-						string[] strArr = ob.ToString().Split( '.' );
+						string[] strArr = valueString.ToString().Split( '.' );
 						string s = strArr[ strArr.Length - 1 ].ToString( SymConverter.Culture );
 						list.Add( s );
 					}
@@ -1082,9 +1081,8 @@ namespace Valnoria.LightRidge.ExcelWrapper
 					object valueString = arData.GetValue( i, 1 );
 					if ( valueString != null )
 					{
-						object ob = ( object )valueString;
 
-						string[] strArr = ob.ToString().Split( '.' );
+						string[] strArr = valueString.ToString().Split( '.' );
 						string s = strArr[ strArr.Length - 1 ].ToString( SymConverter.Culture );
 						list.Add( s );
 					}
