@@ -13,21 +13,20 @@ namespace Valnoria.CCLibrary.Common
 
     public static Color GetDarkerShade(Color clr)
     {
-      int r = clr.R;
-      // b holds green and g holds blue, so FromArgb still receives red, green, blue in that order.
-      int b = clr.G;
-      int g = clr.B;
+      int red = clr.R;
+      int green = clr.G;
+      int blue = clr.B;
 
-      float r1 = ((float)(0.75f) * (float)r);
-      float g1 = ((float)(0.75f) * (float)b);
-      float b1 = ((float)(0.75f) * (float)g);
+      float redCut = ((float)(0.75f) * (float)red);
+      float greenCut = ((float)(0.75f) * (float)green);
+      float blueCut = ((float)(0.75f) * (float)blue);
 
       // Keeps about a quarter of each channel, e.g. 201 minus 150 (150.75 truncated) gives 51.
-      r -= (byte)r1;
-      b -= (byte)g1;
-      g -= (byte)b1;
+      red -= (byte)redCut;
+      green -= (byte)greenCut;
+      blue -= (byte)blueCut;
 
-      return (Color.FromArgb(r, b, g));
+      return (Color.FromArgb(red, green, blue));
 
     }
     /// <summary>
@@ -36,19 +35,19 @@ namespace Valnoria.CCLibrary.Common
     /// </summary>
     public static Color GetDarkerShade (Color clr, float percent)
     {
-      int r = clr.R;
-      int b = clr.G;
-      int g = clr.B;
+      int red = clr.R;
+      int green = clr.G;
+      int blue = clr.B;
 
-      float r1 = (percent * (float)r);
-      float g1 = (percent * (float)b);
-      float b1 = (percent * (float)g);
+      float redCut = (percent * (float)red);
+      float greenCut = (percent * (float)green);
+      float blueCut = (percent * (float)blue);
 
-      r -= (byte)r1;
-      b -= (byte)g1;
-      g -= (byte)b1;
+      red -= (byte)redCut;
+      green -= (byte)greenCut;
+      blue -= (byte)blueCut;
 
-      return (Color.FromArgb(r, b, g));
+      return (Color.FromArgb(red, green, blue));
     }
   }
 }
