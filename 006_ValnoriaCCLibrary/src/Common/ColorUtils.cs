@@ -17,9 +17,9 @@ namespace Valnoria.CCLibrary.Common
       int green = clr.G;
       int blue = clr.B;
 
-      float redCut = ((float)(0.75f) * (float)red);
-      float greenCut = ((float)(0.75f) * (float)green);
-      float blueCut = ((float)(0.75f) * (float)blue);
+      float redCut = (0.75f * (float)red);
+      float greenCut = (0.75f * (float)green);
+      float blueCut = (0.75f * (float)blue);
 
       // Keeps about a quarter of each channel, e.g. 201 minus 150 (150.75 truncated) gives 51.
       red -= (byte)redCut;
