@@ -289,10 +289,10 @@ namespace Valnoria.CCLibrary.Controls
       {
         // The indexer takes the same lock again. Monitor locks are reentrant, so this does not
         // deadlock.
-        AlertMessage j = (AlertMessage)this[i];
-        if (j.InternalID == internalId)
+        AlertMessage message = (AlertMessage)this[i];
+        if (message.InternalID == internalId)
         {
-          return j;
+          return message;
         }
       }
       return null;

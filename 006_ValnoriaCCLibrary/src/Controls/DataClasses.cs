@@ -135,8 +135,8 @@ namespace Valnoria.CCLibrary.Controls
                 // so a duplicate provider name hides later entries.
                 for (int i = 0; i < List.Count; i++)
                 {
-                    DataSrcConnectionInfo temp = (DataSrcConnectionInfo)List[i];
-                    if (temp.ProviderName == ProviderName)
+                    DataSrcConnectionInfo info = (DataSrcConnectionInfo)List[i];
+                    if (info.ProviderName == ProviderName)
                     {
                         return (DataSrcConnectionInfo)List[i];
                     }

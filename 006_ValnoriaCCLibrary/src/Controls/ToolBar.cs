@@ -503,11 +503,11 @@ namespace Valnoria.CCLibrary.Controls
 					// The menu is rebuilt on every hot-spot click from Buttons and the stored
 					// rectangles. It is placed right-aligned under the toolbar in the form's
 					// coordinates.
-					int tempx = this.Top + this.Height;
+					int menuTop = this.Top + this.Height;
 					if (_toolBarPanelMenu == null)
 					{
 						_hotSpotClicked = true;
-						_toolBarPanelMenu = new ToolBarMenuPanel(this.Buttons, this, tempx, _storedRectangles);
+						_toolBarPanelMenu = new ToolBarMenuPanel(this.Buttons, this, menuTop, _storedRectangles);
 						// The Disposed handler clears _toolBarPanelMenu. Any code that checks the
 						// field for null therefore depends on this subscription.
 						_toolBarPanelMenu.Disposed += new EventHandler(toolBarPanelMenu_Disposed);
@@ -523,18 +523,18 @@ namespace Valnoria.CCLibrary.Controls
 					{
 						// If a menu is already shown, it is removed from the form before the
 						// replacement is added, so only one menu is ever on the form.
-						Form f1 = this.FindForm();
-						if (f1.Contains(_toolBarPanelMenu))
+						Form form = this.FindForm();
+						if (form.Contains(_toolBarPanelMenu))
 						{
-							f1.Controls.Remove(_toolBarPanelMenu);
+							form.Controls.Remove(_toolBarPanelMenu);
 						}
-						_toolBarPanelMenu = new ToolBarMenuPanel(this.Buttons, this, tempx, _storedRectangles);
+						_toolBarPanelMenu = new ToolBarMenuPanel(this.Buttons, this, menuTop, _storedRectangles);
 						_toolBarPanelMenu.Disposed += new EventHandler(toolBarPanelMenu_Disposed);
 						_toolBarPanelMenu.menuItemClick += new MenuItemClick(toolBarPanelMenu_menuItemClick);
 						_toolBarPanelMenu.Left = this.Left + this.Width - _toolBarPanelMenu.Width;
 						_toolBarPanelMenu.Top = this.Top + this.Height;
 						SetToolBarMenuColors(this, _toolBarPanelMenu);
-						f1.Controls.Add(_toolBarPanelMenu);
+						form.Controls.Add(_toolBarPanelMenu);
 					}
 					this.Invalidate();
 					_hotSpotClicked = false;
@@ -610,7 +610,7 @@ namespace Valnoria.CCLibrary.Controls
 				// Any open overflow menu is removed and disposed first, because the menu was built
 				// from the old stored rectangles and would list the wrong buttons after the move
 				// below.
-				int tempwidth = 0;
+				int usedWidth = 0;
 				this.SuspendLayout();
 				if (_toolBarPanelMenu != null)
 				{
@@ -630,15 +630,15 @@ namespace Valnoria.CCLibrary.Controls
 						// spot. For example, with widths 100 and 120 and a toolbar 250 wide: 108 +
 						// 25 = 133 fits, but 236 + 25 = 261 does not, so index 1 and every later
 						// button overflow.
-						int temp = _drawRectangles.Count;
+						int firstHidden = _drawRectangles.Count;
 						int i;
 						for (i = 0; i <= (_drawRectangles.Count - 1); i++)
 						{
 							Rectangle r = (Rectangle)_drawRectangles[i];
-							tempwidth = r.Width + tempwidth + 8;
-							if (tempwidth + 25 > this.Width)
+							usedWidth = r.Width + usedWidth + 8;
+							if (usedWidth + 25 > this.Width)
 							{
-								temp = i;
+								firstHidden = i;
 								break;
 							}
 						}
@@ -646,11 +646,11 @@ namespace Valnoria.CCLibrary.Controls
 						// Hidden buttons are moved from the end backwards, so the stored lists
 						// hold the last button first. A button at index i of _drawRectangles is
 						// still the same button as Buttons[i], because only the tail is removed.
-						for (i = _drawRectangles.Count - 1; i >= temp; i--)
+						for (i = _drawRectangles.Count - 1; i >= firstHidden; i--)
 						{
 							_storedRectangles.Add((Rectangle)_drawRectangles[i]);
 							_storedToolBarButtons.Add(Buttons[i]);
-							_shownToolBarWidth = tempwidth - ((Rectangle)_drawRectangles[i]).Width;
+							_shownToolBarWidth = usedWidth - ((Rectangle)_drawRectangles[i]).Width;
 							_drawRectangles.RemoveAt(i);
 							_previousToolBarWidth = this.Width;
 						}
