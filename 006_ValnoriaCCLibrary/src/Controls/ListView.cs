@@ -769,10 +769,10 @@ namespace Valnoria.CCLibrary.Controls
                 return;
             }
 
-            Graphics gp = Graphics.FromHwnd(this.HeaderHandleValue);
-            Label lb = new Label();
-            lb.Font = this.Font;
-            lb.AutoSize = true;
+            Graphics headerGraphics = Graphics.FromHwnd(this.HeaderHandleValue);
+            Label measureLabel = new Label();
+            measureLabel.Font = this.Font;
+            measureLabel.AutoSize = true;
 
             if (Columns[columnSortInfo.ColumnIndex].TextAlign != HorizontalAlignment.Left)
             {
@@ -781,20 +781,20 @@ namespace Valnoria.CCLibrary.Controls
                 if (Columns[columnSortInfo.ColumnIndex].Text.TrimEnd() == Columns[columnSortInfo.ColumnIndex].Text)
                     Columns[columnSortInfo.ColumnIndex].Text += "     ";
             }
-            lb.Text = Columns[columnSortInfo.ColumnIndex].Text;
+            measureLabel.Text = Columns[columnSortInfo.ColumnIndex].Text;
 
             Point[] points = new Point[3];
             // The arrow X is the text width plus 13, limited to the column width minus 13. It is
             // then shifted by the earlier column widths. For column 1 with text 40 wide, a 100
             // wide column and a 90 wide column 0, the X is 53 + 90 = 143.
-            int width = lb.Width + 13;
+            int width = measureLabel.Width + 13;
             if ((width + 15) > Columns[columnSortInfo.ColumnIndex].Width)
                 width = Columns[columnSortInfo.ColumnIndex].Width - 13;
 
             for (int i = 0; i < columnSortInfo.ColumnIndex; i++)
                 width += Columns[i].Width;
 
-            int height = lb.Height / 2 + 2;
+            int height = measureLabel.Height / 2 + 2;
             // Ascending points up and anything else points down; both fit in a box about 10 wide
             // and 6 high at this X.
             if (columnSortInfo.SortingOrder == SortOrder.Ascending)
@@ -816,9 +816,9 @@ namespace Valnoria.CCLibrary.Controls
                 points[2].Y = height + 4;
             }
 
-            gp.FillPolygon(SystemBrushes.ControlDark, points);
+            headerGraphics.FillPolygon(SystemBrushes.ControlDark, points);
             this.SortColumnOld = columnSortInfo.ColumnIndex;
-            gp.Dispose();
+            headerGraphics.Dispose();
         }
 
         /// <summary>
@@ -827,29 +827,29 @@ namespace Valnoria.CCLibrary.Controls
         /// </summary>
         public void VisualizeOrderClear(int columnIndex)
         {
-            Graphics gp = Graphics.FromHwnd(this.HeaderHandleValue);
-            Label lb = new Label();
-            lb.Font = this.Font;
-            lb.AutoSize = true;
+            Graphics headerGraphics = Graphics.FromHwnd(this.HeaderHandleValue);
+            Label measureLabel = new Label();
+            measureLabel.Font = this.Font;
+            measureLabel.AutoSize = true;
 
             if (Columns[columnIndex].TextAlign != HorizontalAlignment.Left)
             {
                 if (Columns[columnIndex].Text.TrimEnd() == Columns[columnIndex].Text)
                     Columns[columnIndex].Text += "     ";
             }
-            lb.Text = Columns[columnIndex].Text;
+            measureLabel.Text = Columns[columnIndex].Text;
 
-            int width = lb.Width + 13;
+            int width = measureLabel.Width + 13;
             if ((width + 15) > Columns[columnIndex].Width)
                 width = Columns[columnIndex].Width - 13;
 
             for (int i = 0; i < columnIndex; i++)
                 width += Columns[i].Width;
 
-            int height = lb.Height / 2 + 2;
+            int height = measureLabel.Height / 2 + 2;
             Rectangle rec = new Rectangle(width, height - 1, 10, 6);
-            gp.FillRectangle(SystemBrushes.Control, rec);
-            gp.Dispose();
+            headerGraphics.FillRectangle(SystemBrushes.Control, rec);
+            headerGraphics.Dispose();
         }
 
         #region Implementation

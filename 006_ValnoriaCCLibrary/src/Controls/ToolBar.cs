@@ -389,10 +389,10 @@ namespace Valnoria.CCLibrary.Controls
 						cm.Matrix21 = (float)0.333333343;
 						cm.Matrix22 = (float)0.333333343;
 						ia.SetColorMatrix(cm);
-						Rectangle r22 = new Rectangle(r.Left + 2, r.Top + 1, 16, 16);
+						Rectangle iconRect = new Rectangle(r.Left + 2, r.Top + 1, 16, 16);
 						if (tb.Image != null)
 						{
-							e.Graphics.DrawImage(tb.Image, r22, 0, 0, 16, 16, GraphicsUnit.Pixel, ia);
+							e.Graphics.DrawImage(tb.Image, iconRect, 0, 0, 16, 16, GraphicsUnit.Pixel, ia);
 						}
 						e.Graphics.DrawString(tb.Text, this.Font, SystemBrushes.ControlDarkDark, r.Left + 16, r.Top + (r.Height / 2) - (this.Font.Height / 2), stringFormatter);
 						ia.Dispose();
@@ -788,8 +788,8 @@ namespace Valnoria.CCLibrary.Controls
 			ToolBarButton tb = new ToolBarButton();
 			tb.Text = "FX Inside Price Panel";
 			tb.ButtonStyle = ButtonType.Standard;
-			Assembly a = Assembly.GetAssembly(Type.GetType("Valnoria.CCLibrary.Controls.ToolBar"));
-			Stream icoStream = a.GetManifestResourceStream("Valnoria.CCLibrary.Controls.ToolBar.PricePanel.ico");
+			Assembly assembly = Assembly.GetAssembly(Type.GetType("Valnoria.CCLibrary.Controls.ToolBar"));
+			Stream icoStream = assembly.GetManifestResourceStream("Valnoria.CCLibrary.Controls.ToolBar.PricePanel.ico");
 			tb.Image = Image.FromStream(icoStream);
 			Size stringsize = TextUtil.GetTextSize(this.CreateGraphics(), tb.Text, this.Font, this.Size);//Measure the String
 			tb.Dock = System.Windows.Forms.DockStyle.None;
@@ -805,8 +805,8 @@ namespace Valnoria.CCLibrary.Controls
 			tb = new ToolBarButton();
 			tb.Text = "FX Inside Price Details Panel";
 			tb.ButtonStyle = ButtonType.Standard;
-			a = Assembly.GetAssembly(Type.GetType("Valnoria.CCLibrary.Controls.ToolBar"));
-			icoStream = a.GetManifestResourceStream("Valnoria.CCLibrary.Controls.ToolBar.PriceDetail.ico");
+			assembly = Assembly.GetAssembly(Type.GetType("Valnoria.CCLibrary.Controls.ToolBar"));
+			icoStream = assembly.GetManifestResourceStream("Valnoria.CCLibrary.Controls.ToolBar.PriceDetail.ico");
 			tb.Image = Image.FromStream(icoStream);
 			stringsize = TextUtil.GetTextSize(this.CreateGraphics(), tb.Text, this.Font, this.Size);//Measure the String
 			tb.Dock = System.Windows.Forms.DockStyle.None;
@@ -822,8 +822,8 @@ namespace Valnoria.CCLibrary.Controls
 			tb = new ToolBarButton();
 			tb.Text = "FX Inside Order Entry";
 			tb.ButtonStyle = ButtonType.Standard;
-			a = Assembly.GetAssembly(Type.GetType("Valnoria.CCLibrary.Controls.ToolBar"));
-			icoStream = a.GetManifestResourceStream("Valnoria.CCLibrary.Controls.ToolBar.OrderEntry.ico");
+			assembly = Assembly.GetAssembly(Type.GetType("Valnoria.CCLibrary.Controls.ToolBar"));
+			icoStream = assembly.GetManifestResourceStream("Valnoria.CCLibrary.Controls.ToolBar.OrderEntry.ico");
 			tb.Image = Image.FromStream(icoStream);
 			stringsize = TextUtil.GetTextSize(this.CreateGraphics(), tb.Text, this.Font, this.Size);//Measure the String
 			tb.Dock = System.Windows.Forms.DockStyle.None;
@@ -841,8 +841,8 @@ namespace Valnoria.CCLibrary.Controls
 			tb = new ToolBarButton();
 			tb.Text = "Message Panel";
 			tb.ButtonStyle = ButtonType.Standard;
-			a = Assembly.GetAssembly(Type.GetType("Valnoria.CCLibrary.Controls.ToolBar"));
-			icoStream = a.GetManifestResourceStream("Valnoria.CCLibrary.Controls.ToolBar.MessagePanel.ico");
+			assembly = Assembly.GetAssembly(Type.GetType("Valnoria.CCLibrary.Controls.ToolBar"));
+			icoStream = assembly.GetManifestResourceStream("Valnoria.CCLibrary.Controls.ToolBar.MessagePanel.ico");
 			tb.Image = Image.FromStream(icoStream);
 			stringsize = TextUtil.GetTextSize(this.CreateGraphics(), tb.Text, this.Font, this.Size);//Measure the String
 			tb.Dock = System.Windows.Forms.DockStyle.None;
@@ -858,8 +858,8 @@ namespace Valnoria.CCLibrary.Controls
 			tb = new ToolBarButton();
 			tb.Text = "Deal Blotter";
 			tb.ButtonStyle = ButtonType.Standard;
-			a = Assembly.GetAssembly(Type.GetType("Valnoria.CCLibrary.Controls.ToolBar"));
-			icoStream = a.GetManifestResourceStream("Valnoria.CCLibrary.Controls.ToolBar.DealBlotter.ico");
+			assembly = Assembly.GetAssembly(Type.GetType("Valnoria.CCLibrary.Controls.ToolBar"));
+			icoStream = assembly.GetManifestResourceStream("Valnoria.CCLibrary.Controls.ToolBar.DealBlotter.ico");
 			tb.Image = Image.FromStream(icoStream);
 			stringsize = TextUtil.GetTextSize(this.CreateGraphics(), tb.Text, this.Font, this.Size);//Measure the String
 			tb.Dock = System.Windows.Forms.DockStyle.None;
@@ -875,8 +875,8 @@ namespace Valnoria.CCLibrary.Controls
 			tb = new ToolBarButton();
 			tb.Text = "-";
 			tb.ButtonStyle = ButtonType.Seperator;
-			a = Assembly.GetAssembly(Type.GetType("Valnoria.CCLibrary.Controls.ToolBar"));
-			icoStream = a.GetManifestResourceStream("Valnoria.CCLibrary.Controls.ToolBar.OffAll.ico");
+			assembly = Assembly.GetAssembly(Type.GetType("Valnoria.CCLibrary.Controls.ToolBar"));
+			icoStream = assembly.GetManifestResourceStream("Valnoria.CCLibrary.Controls.ToolBar.OffAll.ico");
 			tb.Dock = System.Windows.Forms.DockStyle.None;
 			tb.Top = 2;
 			tb.Left = 2;
@@ -892,8 +892,8 @@ namespace Valnoria.CCLibrary.Controls
 			tb = new ToolBarButton();
 			tb.Text = "Off All";
 			tb.ButtonStyle = ButtonType.Standard;
-			a = Assembly.GetAssembly(Type.GetType("Valnoria.CCLibrary.Controls.ToolBar"));
-			icoStream = a.GetManifestResourceStream("Valnoria.CCLibrary.Controls.ToolBar.OffAll.ico");
+			assembly = Assembly.GetAssembly(Type.GetType("Valnoria.CCLibrary.Controls.ToolBar"));
+			icoStream = assembly.GetManifestResourceStream("Valnoria.CCLibrary.Controls.ToolBar.OffAll.ico");
 			tb.Image = Image.FromStream(icoStream);
 			stringsize = TextUtil.GetTextSize(this.CreateGraphics(), tb.Text, this.Font, this.Size);//Measure the String
 			tb.Dock = System.Windows.Forms.DockStyle.None;
@@ -930,10 +930,10 @@ namespace Valnoria.CCLibrary.Controls
 				tempTb.Text = tb.Text;
 				tempTb.ButtonStyle = tb.ButtonStyle;
 				tempTb.Enabled = tb.Enabled;
-				Assembly a = Assembly.GetAssembly(Type.GetType("Valnoria.CCLibrary.Controls.ToolBar"));
+				Assembly assembly = Assembly.GetAssembly(Type.GetType("Valnoria.CCLibrary.Controls.ToolBar"));
 				// The icon resource name is the namespace prefix plus IconFileName. When no such
 				// resource exists, the button is left without an image and is drawn as text only.
-				Stream icoStream = a.GetManifestResourceStream("Valnoria.CCLibrary.Controls.ToolBar." + tb.IconFileName);
+				Stream icoStream = assembly.GetManifestResourceStream("Valnoria.CCLibrary.Controls.ToolBar." + tb.IconFileName);
 				if (icoStream != null)
 				{
 					tempTb.Image = Image.FromStream(icoStream);
