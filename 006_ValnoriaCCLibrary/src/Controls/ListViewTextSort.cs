@@ -169,8 +169,7 @@ namespace Valnoria.CCLibrary.Controls
 		{
             // Uses only the date format with no whitespace allowance. A value that does not parse
             // throws out of the sort.
-            int result = System.DateTime.ParseExact(lhs, dateFormat, SymConverter.Culture, DateTimeStyles.None).CompareTo(System.DateTime.ParseExact(rhs, dateFormat, SymConverter.Culture, DateTimeStyles.None));
-			return result;
+			return System.DateTime.ParseExact(lhs, dateFormat, SymConverter.Culture, DateTimeStyles.None).CompareTo(System.DateTime.ParseExact(rhs, dateFormat, SymConverter.Culture, DateTimeStyles.None));
 		}
 	}
 
