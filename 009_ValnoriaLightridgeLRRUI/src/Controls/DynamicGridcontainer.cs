@@ -177,8 +177,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
         {
             // Copying goes through the copy constructor, so the clone gets a new ID rather than
             // the source's.
-            DynamicGridcontainer tmp = new DynamicGridcontainer(this);
-            return tmp;
+            return new DynamicGridcontainer(this);
         }
         #endregion
 
