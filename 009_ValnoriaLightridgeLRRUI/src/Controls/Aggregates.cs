@@ -61,52 +61,52 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             try
             {
                 Aggregates aggregates = (Aggregates)src;
-                Aggregates aa = this;
+                Aggregates copy = this;
                 // Binding state is cleared so a copy never shares the source's table or plant item
                 // bindings.
-                aa.PT = null;
-                aa.MasterPlantItem = null;
-                aa.PlantItem = null;
+                copy.PT = null;
+                copy.MasterPlantItem = null;
+                copy.PlantItem = null;
 
                 // Alpha is copied before Color, matching the order the source's values were kept
                 // in, so the copy renders with the same fill.
-                aa.FillStyle.ColorAlphaFactor = aggregates.FillStyle.ColorAlphaFactor;
-                aa.FillStyle.Color = aggregates.FillStyle.Color;
-                aa.FillStyle.GradientAngle = aggregates.FillStyle.GradientAngle;
-                aa.FillStyle.Texture = aggregates.FillStyle.Texture;
-                aa.FillStyle.TextureWrapMode = aggregates.FillStyle.TextureWrapMode;
-                aa.FillStyle.Type = aggregates.FillStyle.Type;
+                copy.FillStyle.ColorAlphaFactor = aggregates.FillStyle.ColorAlphaFactor;
+                copy.FillStyle.Color = aggregates.FillStyle.Color;
+                copy.FillStyle.GradientAngle = aggregates.FillStyle.GradientAngle;
+                copy.FillStyle.Texture = aggregates.FillStyle.Texture;
+                copy.FillStyle.TextureWrapMode = aggregates.FillStyle.TextureWrapMode;
+                copy.FillStyle.Type = aggregates.FillStyle.Type;
 
-                aa.EditStyle.AllowRotate = aggregates.EditStyle.AllowRotate;
-                aa.EditStyle.AllowSelect = aggregates.EditStyle.AllowSelect;
-                aa.EditStyle.AllowVertexEdit = aggregates.EditStyle.AllowVertexEdit;
-                aa.EditStyle.DefaultHandleEditMode = aggregates.EditStyle.DefaultHandleEditMode;
+                copy.EditStyle.AllowRotate = aggregates.EditStyle.AllowRotate;
+                copy.EditStyle.AllowSelect = aggregates.EditStyle.AllowSelect;
+                copy.EditStyle.AllowVertexEdit = aggregates.EditStyle.AllowVertexEdit;
+                copy.EditStyle.DefaultHandleEditMode = aggregates.EditStyle.DefaultHandleEditMode;
 
-                aa.LineStyle.DashCap = aggregates.LineStyle.DashCap;
-                aa.LineStyle.DashOffset = aggregates.LineStyle.DashOffset;
-                aa.LineStyle.DashStyle = aggregates.LineStyle.DashStyle;
-                aa.LineStyle.EndCap = aggregates.LineStyle.EndCap;
-                aa.LineStyle.LineColor = aggregates.LineStyle.LineColor;
-                aa.LineStyle.LineJoin = aggregates.LineStyle.LineJoin;
-                aa.LineStyle.LineWidth = aggregates.LineStyle.LineWidth;
-                aa.LineStyle.MiterLimit = aggregates.LineStyle.MiterLimit;
+                copy.LineStyle.DashCap = aggregates.LineStyle.DashCap;
+                copy.LineStyle.DashOffset = aggregates.LineStyle.DashOffset;
+                copy.LineStyle.DashStyle = aggregates.LineStyle.DashStyle;
+                copy.LineStyle.EndCap = aggregates.LineStyle.EndCap;
+                copy.LineStyle.LineColor = aggregates.LineStyle.LineColor;
+                copy.LineStyle.LineJoin = aggregates.LineStyle.LineJoin;
+                copy.LineStyle.LineWidth = aggregates.LineStyle.LineWidth;
+                copy.LineStyle.MiterLimit = aggregates.LineStyle.MiterLimit;
                 // A new SizeF is built from width and height so the copy's size is set from
                 // values, not shared with the source.
-                aa.Size = new SizeF(aggregates.Size.Width, aggregates.Size.Height);
-                aa.Visible = aggregates.Visible;
-                aa.BorderColor = aggregates.BorderColor;
-                aa.BorderWidth = aggregates.BorderWidth;
-                aa.Color = aggregates.Color;
-                aa.Transparency = aggregates.Transparency;
+                copy.Size = new SizeF(aggregates.Size.Width, aggregates.Size.Height);
+                copy.Visible = aggregates.Visible;
+                copy.BorderColor = aggregates.BorderColor;
+                copy.BorderWidth = aggregates.BorderWidth;
+                copy.Color = aggregates.Color;
+                copy.Transparency = aggregates.Transparency;
                 // If the source has no indexed property list, the Clone call below throws and
                 // the catch ends the copy at this point.
-                aa.ArryIndexedProps = null;
-                aa.ArryIndexedProps = aggregates.ArryIndexedProps.Clone() as System.Collections.ArrayList;
+                copy.ArryIndexedProps = null;
+                copy.ArryIndexedProps = aggregates.ArryIndexedProps.Clone() as System.Collections.ArrayList;
                 // Every slot is reset to "Null" so the copy starts unbound even though the list is
                 // cloned from the source.
                 for (int i = 0; i < 4; i++)
                 {
-                    aa.ArryIndexedProps[i] = "Null";
+                    copy.ArryIndexedProps[i] = "Null";
                 }
                 SetPropertyTable();
             }

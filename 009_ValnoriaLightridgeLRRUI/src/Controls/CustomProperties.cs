@@ -66,41 +66,41 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             try
             {
                 CustomProperties customProperties = (CustomProperties)src;
-                CustomProperties cc = this;
+                CustomProperties copy = this;
                 // Resetting these only re-runs SetPropertyTable; the setters ignore the value and
                 // do not clear what the property container holds.
-                cc.PT = null;
-                cc.MasterPlantItem = null;
-                cc.PlantItem = null;
+                copy.PT = null;
+                copy.MasterPlantItem = null;
+                copy.PlantItem = null;
 
                 // Unlike Aggregates, fill style is not copied here; only edit style, line style,
                 // size and visibility are.
-                cc.EditStyle.AllowRotate = customProperties.EditStyle.AllowRotate;
-                cc.EditStyle.AllowSelect = customProperties.EditStyle.AllowSelect;
-                cc.EditStyle.AllowVertexEdit = customProperties.EditStyle.AllowVertexEdit;
-                cc.EditStyle.DefaultHandleEditMode = customProperties.EditStyle.DefaultHandleEditMode;
+                copy.EditStyle.AllowRotate = customProperties.EditStyle.AllowRotate;
+                copy.EditStyle.AllowSelect = customProperties.EditStyle.AllowSelect;
+                copy.EditStyle.AllowVertexEdit = customProperties.EditStyle.AllowVertexEdit;
+                copy.EditStyle.DefaultHandleEditMode = customProperties.EditStyle.DefaultHandleEditMode;
 
-                cc.LineStyle.DashCap = customProperties.LineStyle.DashCap;
-                cc.LineStyle.DashOffset = customProperties.LineStyle.DashOffset;
-                cc.LineStyle.DashStyle = customProperties.LineStyle.DashStyle;
-                cc.LineStyle.EndCap = customProperties.LineStyle.EndCap;
-                cc.LineStyle.LineColor = customProperties.LineStyle.LineColor;
-                cc.LineStyle.LineJoin = customProperties.LineStyle.LineJoin;
-                cc.LineStyle.LineWidth = customProperties.LineStyle.LineWidth;
-                cc.LineStyle.MiterLimit = customProperties.LineStyle.MiterLimit;
+                copy.LineStyle.DashCap = customProperties.LineStyle.DashCap;
+                copy.LineStyle.DashOffset = customProperties.LineStyle.DashOffset;
+                copy.LineStyle.DashStyle = customProperties.LineStyle.DashStyle;
+                copy.LineStyle.EndCap = customProperties.LineStyle.EndCap;
+                copy.LineStyle.LineColor = customProperties.LineStyle.LineColor;
+                copy.LineStyle.LineJoin = customProperties.LineStyle.LineJoin;
+                copy.LineStyle.LineWidth = customProperties.LineStyle.LineWidth;
+                copy.LineStyle.MiterLimit = customProperties.LineStyle.MiterLimit;
                 // The size value is assigned directly, since SizeF is a struct and is copied on
                 // assignment.
-                cc.Size = customProperties.Size;
-                cc.Visible = customProperties.Visible;
+                copy.Size = customProperties.Size;
+                copy.Visible = customProperties.Visible;
                 // If the container holds no list, the getter returns null and the Clone call
                 // throws, ending the copy in the catch.
-                cc.ArryIndexedProps = null;
-                cc.ArryIndexedProps = customProperties.ArryIndexedProps.Clone() as System.Collections.ArrayList;
+                copy.ArryIndexedProps = null;
+                copy.ArryIndexedProps = customProperties.ArryIndexedProps.Clone() as System.Collections.ArrayList;
                 // Assumes at least four entries; a shorter list throws here and the remaining
                 // steps are skipped.
                 for (int i = 0; i < 4; i++)
                 {
-                    cc.ArryIndexedProps[i] = "Null";
+                    copy.ArryIndexedProps[i] = "Null";
                 }
                 // This is called last so the table is rebuilt after style and size are copied.
                 SetPropertyTable();

@@ -84,56 +84,56 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             // Row and column counts are copied into the fields directly instead of through Rows
             // and Columns. The Rows setter would call ChangeRows and try to add or remove cells on
             // this copy.
-            DynamicGridcontainer s = src;
-            DynamicGridcontainer d = this;
-            d.outerRect = new Syncfusion.Windows.Forms.Diagram.Rectangle(0, 0, 100, 40);
-            d.outerRect.Name = "OuterRectangle";
-            d.outerRect.ShadowStyle.Visible = true;
+            DynamicGridcontainer source = src;
+            DynamicGridcontainer copy = this;
+            copy.outerRect = new Syncfusion.Windows.Forms.Diagram.Rectangle(0, 0, 100, 40);
+            copy.outerRect.Name = "OuterRectangle";
+            copy.outerRect.ShadowStyle.Visible = true;
 
-            d.PT = null;
+            copy.PT = null;
             // AddRows reads _oldRows, so it is seeded with the source count for later row changes
             // on the copy.
-            d._oldCols = s.Columns;
-            d._oldRows = s.Rows;
-            d._cols = s.Columns;
-            d._rows = s.Rows;
+            copy._oldCols = source.Columns;
+            copy._oldRows = source.Rows;
+            copy._cols = source.Columns;
+            copy._rows = source.Rows;
             // These go through the setters. RowHeight and ColumnWidth setters reposition every
             // cell label with ResizeAllRowsHeight and ResizeAllColumnsWidth.
-            d.RowHeight = s.RowHeight;
-            d.ColumnWidth = s.ColumnWidth;
-            d.FontFamily = s.FontFamily;
-            d.CellsFontFamily = s.CellsFontFamily;
-            d.FontSize = s.FontSize;
-            d.BorderColor = s.BorderColor;
-            d.BorderWidth = s.BorderWidth;
-            d.CellsBackColor = s.CellsBackColor;
-            d.CellsForeColor = s.CellsForeColor;
-            d.GridBorderColor = s.GridBorderColor;
-            d.GridBorderWidth = s.GridBorderWidth;
-            d.EditStyle.AllowRotate = s.EditStyle.AllowRotate;
-            d.EditStyle.AllowSelect = s.EditStyle.AllowSelect;
-            d.EditStyle.AllowVertexEdit = s.EditStyle.AllowVertexEdit;
-            d.EditStyle.DefaultHandleEditMode = s.EditStyle.DefaultHandleEditMode;
-            d.EditStyle.Enabled = s.EditStyle.Enabled;
-            d.FillStyle.ColorAlphaFactor = s.FillStyle.ColorAlphaFactor;
-            d.FillStyle.Color = s.FillStyle.Color;
-            d.FillStyle.GradientAngle = s.FillStyle.GradientAngle;
-            d.FillStyle.Texture = s.FillStyle.Texture;
-            d.FillStyle.TextureWrapMode = s.FillStyle.TextureWrapMode;
-            d.FillStyle.Type = s.FillStyle.Type;
-            d.LineStyle.DashCap = s.LineStyle.DashCap;
-            d.LineStyle.DashOffset = s.LineStyle.DashOffset;
-            d.LineStyle.DashStyle = s.LineStyle.DashStyle;
-            d.LineStyle.EndCap = s.LineStyle.EndCap;
-            d.LineStyle.LineColor = s.LineStyle.LineColor;
-            d.LineStyle.LineJoin = s.LineStyle.LineJoin;
-            d.LineStyle.LineWidth = s.LineStyle.LineWidth;
-            d.LineStyle.MiterLimit = s.LineStyle.MiterLimit;
-            d.TextStyle = s.TextStyle;
-            d.HorizontalAlignment = s.HorizontalAlignment;
-            d.VerticalAlignment = s.VerticalAlignment;
-            d.ShowGridLines = s.ShowGridLines;
-            d.Visible = s.Visible;
+            copy.RowHeight = source.RowHeight;
+            copy.ColumnWidth = source.ColumnWidth;
+            copy.FontFamily = source.FontFamily;
+            copy.CellsFontFamily = source.CellsFontFamily;
+            copy.FontSize = source.FontSize;
+            copy.BorderColor = source.BorderColor;
+            copy.BorderWidth = source.BorderWidth;
+            copy.CellsBackColor = source.CellsBackColor;
+            copy.CellsForeColor = source.CellsForeColor;
+            copy.GridBorderColor = source.GridBorderColor;
+            copy.GridBorderWidth = source.GridBorderWidth;
+            copy.EditStyle.AllowRotate = source.EditStyle.AllowRotate;
+            copy.EditStyle.AllowSelect = source.EditStyle.AllowSelect;
+            copy.EditStyle.AllowVertexEdit = source.EditStyle.AllowVertexEdit;
+            copy.EditStyle.DefaultHandleEditMode = source.EditStyle.DefaultHandleEditMode;
+            copy.EditStyle.Enabled = source.EditStyle.Enabled;
+            copy.FillStyle.ColorAlphaFactor = source.FillStyle.ColorAlphaFactor;
+            copy.FillStyle.Color = source.FillStyle.Color;
+            copy.FillStyle.GradientAngle = source.FillStyle.GradientAngle;
+            copy.FillStyle.Texture = source.FillStyle.Texture;
+            copy.FillStyle.TextureWrapMode = source.FillStyle.TextureWrapMode;
+            copy.FillStyle.Type = source.FillStyle.Type;
+            copy.LineStyle.DashCap = source.LineStyle.DashCap;
+            copy.LineStyle.DashOffset = source.LineStyle.DashOffset;
+            copy.LineStyle.DashStyle = source.LineStyle.DashStyle;
+            copy.LineStyle.EndCap = source.LineStyle.EndCap;
+            copy.LineStyle.LineColor = source.LineStyle.LineColor;
+            copy.LineStyle.LineJoin = source.LineStyle.LineJoin;
+            copy.LineStyle.LineWidth = source.LineStyle.LineWidth;
+            copy.LineStyle.MiterLimit = source.LineStyle.MiterLimit;
+            copy.TextStyle = source.TextStyle;
+            copy.HorizontalAlignment = source.HorizontalAlignment;
+            copy.VerticalAlignment = source.VerticalAlignment;
+            copy.ShowGridLines = source.ShowGridLines;
+            copy.Visible = source.Visible;
             SetPropertyTable();
         }
 

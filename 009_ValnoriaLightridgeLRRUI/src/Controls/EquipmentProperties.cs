@@ -50,46 +50,46 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 			{
 				// The casts keep the original types, so any EquipmentProperties passes through
 				// unchanged.
-				EquipmentProperties tmpSrc = src as EquipmentProperties;
-				EquipmentProperties tmpDest = this as EquipmentProperties;
-				tmpDest.PT = null;
-				tmpDest.MasterPlantItem = null;
-				tmpDest.PlantItem = null;
-				tmpDest.FillStyle.ColorAlphaFactor = tmpSrc.FillStyle.ColorAlphaFactor;
-				tmpDest.FillStyle.Color = tmpSrc.FillStyle.Color;
-				tmpDest.FillStyle.GradientAngle = tmpSrc.FillStyle.GradientAngle;
-				tmpDest.FillStyle.Texture = tmpSrc.FillStyle.Texture;
-				tmpDest.FillStyle.TextureWrapMode = tmpSrc.FillStyle.TextureWrapMode;
-				tmpDest.FillStyle.Type = tmpSrc.FillStyle.Type;
+				EquipmentProperties source = src as EquipmentProperties;
+				EquipmentProperties copy = this as EquipmentProperties;
+				copy.PT = null;
+				copy.MasterPlantItem = null;
+				copy.PlantItem = null;
+				copy.FillStyle.ColorAlphaFactor = source.FillStyle.ColorAlphaFactor;
+				copy.FillStyle.Color = source.FillStyle.Color;
+				copy.FillStyle.GradientAngle = source.FillStyle.GradientAngle;
+				copy.FillStyle.Texture = source.FillStyle.Texture;
+				copy.FillStyle.TextureWrapMode = source.FillStyle.TextureWrapMode;
+				copy.FillStyle.Type = source.FillStyle.Type;
 
-				tmpDest.EditStyle.AllowRotate = tmpSrc.EditStyle.AllowRotate;
-				tmpDest.EditStyle.AllowSelect = tmpSrc.EditStyle.AllowSelect;
-				tmpDest.EditStyle.AllowVertexEdit = tmpSrc.EditStyle.AllowVertexEdit;
-				tmpDest.EditStyle.DefaultHandleEditMode = tmpSrc.EditStyle.DefaultHandleEditMode;
+				copy.EditStyle.AllowRotate = source.EditStyle.AllowRotate;
+				copy.EditStyle.AllowSelect = source.EditStyle.AllowSelect;
+				copy.EditStyle.AllowVertexEdit = source.EditStyle.AllowVertexEdit;
+				copy.EditStyle.DefaultHandleEditMode = source.EditStyle.DefaultHandleEditMode;
 
-				tmpDest.LineStyle.DashCap = tmpSrc.LineStyle.DashCap;
-				tmpDest.LineStyle.DashOffset = tmpSrc.LineStyle.DashOffset; 
-				tmpDest.LineStyle.DashStyle = tmpSrc.LineStyle.DashStyle;
-				tmpDest.LineStyle.EndCap = tmpSrc.LineStyle.EndCap;
-				tmpDest.LineStyle.LineColor = tmpSrc.LineStyle.LineColor;
-				tmpDest.LineStyle.LineJoin = tmpSrc.LineStyle.LineJoin;
-				tmpDest.LineStyle.LineWidth = tmpSrc.LineStyle.LineWidth;
-				tmpDest.LineStyle.MiterLimit = tmpSrc.LineStyle.MiterLimit;
+				copy.LineStyle.DashCap = source.LineStyle.DashCap;
+				copy.LineStyle.DashOffset = source.LineStyle.DashOffset; 
+				copy.LineStyle.DashStyle = source.LineStyle.DashStyle;
+				copy.LineStyle.EndCap = source.LineStyle.EndCap;
+				copy.LineStyle.LineColor = source.LineStyle.LineColor;
+				copy.LineStyle.LineJoin = source.LineStyle.LineJoin;
+				copy.LineStyle.LineWidth = source.LineStyle.LineWidth;
+				copy.LineStyle.MiterLimit = source.LineStyle.MiterLimit;
 
-				tmpDest.Visible = tmpSrc.Visible;
-				tmpDest.BorderColor = tmpSrc.BorderColor; 
-				tmpDest.BorderWidth = tmpSrc.BorderWidth;
-				tmpDest.Color = tmpSrc.Color;
-				tmpDest.Transparency = tmpSrc.Transparency;
-				tmpDest.ArryIndexedProps = null;
+				copy.Visible = source.Visible;
+				copy.BorderColor = source.BorderColor; 
+				copy.BorderWidth = source.BorderWidth;
+				copy.Color = source.Color;
+				copy.Transparency = source.Transparency;
+				copy.ArryIndexedProps = null;
 				// The list is cloned rather than shared, then every slot is reset to "Null" so the
 				// copy holds no indexed values of its own.
-				tmpDest.ArryIndexedProps = tmpSrc.ArryIndexedProps.Clone() as ArrayList;
+				copy.ArryIndexedProps = source.ArryIndexedProps.Clone() as ArrayList;
 				// Loops over a fixed four slots, matching the constructor; a list with fewer than
 				// four entries throws here and the catch below swallows it.
 				for (int i = 0 ; i < 4 ; ++i)
 				{
-					tmpDest.ArryIndexedProps[i] = "Null";
+					copy.ArryIndexedProps[i] = "Null";
 				}
 				// Runs after the copy so the table is built from the copied state.
 				SetPropertyTable();
