@@ -140,8 +140,7 @@ namespace PISDKAdapter
         /// </summary>
         int ILordaVex.Connect(string serverName, StringBuilder errString, int maxErrorStringCount)
         {
-            int errVal = Connect(serverName, errString, maxErrorStringCount);
-            return errVal;
+            return Connect(serverName, errString, maxErrorStringCount);
         }
 
         bool ILordaVex.PutValue(string tagName, string serverName, DateTime time, float val)
@@ -183,8 +182,7 @@ namespace PISDKAdapter
                 provider.DateTimeFormat.FullDateTimePattern = "DD-MMM-YY HH:MM:SS";
                 // DateTime.Parse throws FormatException if the wrapper's text isn't a date en-US
                 // can read. That exception is not caught here.
-                DateTime dt = DateTime.Parse(valReturnString.ToString(),provider);
-                return dt;
+                return DateTime.Parse(valReturnString.ToString(),provider);
             }
 
         }  
