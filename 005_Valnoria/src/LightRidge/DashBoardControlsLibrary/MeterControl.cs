@@ -95,7 +95,7 @@ namespace  Valnoria.LightRidge.DashBoardControlsLibrary
                 object obMethodResult = _miHeaderInfo.Invoke("", new object[] { "SID_NOT_BOUND" });
                 _strNotBound = (obMethodResult == null) ? "" : Convert.ToString(obMethodResult);
 
-                Label lblMaxRange = ((Instrument)this.indicatorWidget1.Instrument).GetObject("Label2") as Label;
+                Label lblMaxRange = this.indicatorWidget1.Instrument.GetObject("Label2") as Label;
                 lblMaxRange.Text = _strNotBound;
             }            
 
@@ -103,7 +103,7 @@ namespace  Valnoria.LightRidge.DashBoardControlsLibrary
             // relative to the designer height of 134.
             _oldHeight = this.Size.Height;
 
-            Circle cir1 = ((Instrument)this.indicatorWidget1.Instrument).GetObject("Circle1") as Circle;
+            Circle cir1 = this.indicatorWidget1.Instrument.GetObject("Circle1") as Circle;
             // Lets Circle1 recompute its geometry when the resize handler changes its radius.
             cir1.RecalculateAll = true;
         }
@@ -135,7 +135,7 @@ namespace  Valnoria.LightRidge.DashBoardControlsLibrary
                 object obMethodResult = _miHeaderInfo.Invoke("", new object[] { "SID_NOT_BOUND" });
                 _strNotBound = (obMethodResult == null) ? "" : Convert.ToString(obMethodResult);
 
-                Label lblMaxRange = ((Instrument)this.indicatorWidget1.Instrument).GetObject("Label2") as Label;
+                Label lblMaxRange = this.indicatorWidget1.Instrument.GetObject("Label2") as Label;
                 lblMaxRange.Text = _strNotBound;
             }
 
@@ -233,7 +233,7 @@ namespace  Valnoria.LightRidge.DashBoardControlsLibrary
             set
             {
                 _siteComponentProperty = value;
-                Label lblCurrVal = ((Instrument)this.indicatorWidget1.Instrument).GetObject("Label2") as Label;
+                Label lblCurrVal = this.indicatorWidget1.Instrument.GetObject("Label2") as Label;
                 // Stretches Label2 to the full instrument width so long attribute names are not
                 // clipped.
                 lblCurrVal.Size = new Vector(new Size(Convert.ToInt16(lblCurrVal.Parent.Instrument.Size.Width), Convert.ToInt16(lblCurrVal.Size.Height)));
@@ -312,10 +312,10 @@ namespace  Valnoria.LightRidge.DashBoardControlsLibrary
 
                 // Compares against the current slider value so changing the threshold restyles the
                 // needle immediately; a reading equal to the threshold counts as hot.
-                Slider sld1 = ((Instrument)this.indicatorWidget1.Instrument).GetObject("Slider1") as Slider;
+                Slider sld1 = this.indicatorWidget1.Instrument.GetObject("Slider1") as Slider;
                 try
                 {
-                    Needle ne1 = ((Instrument)this.indicatorWidget1.Instrument).GetObject("Needle1") as Needle;
+                    Needle ne1 = this.indicatorWidget1.Instrument.GetObject("Needle1") as Needle;
                     // If the instrument lacks Slider1 or Needle1, the null access throws and is
                     // swallowed, leaving the style unchanged.
                     if (sld1.Value >= this.HotValue)
@@ -353,7 +353,7 @@ namespace  Valnoria.LightRidge.DashBoardControlsLibrary
         {                        
             // Looked up before the try, but a missing Slider1 only fails inside it, at the
             // assignment.
-            Slider sld1 = ((Instrument)this.indicatorWidget1.Instrument).GetObject("Slider1") as Slider;
+            Slider sld1 = this.indicatorWidget1.Instrument.GetObject("Slider1") as Slider;
             try
             {
                 double iValue = 0;
@@ -365,7 +365,7 @@ namespace  Valnoria.LightRidge.DashBoardControlsLibrary
                 }
                 sld1.Value = iValue;
 
-                Needle ne1 = ((Instrument)this.indicatorWidget1.Instrument).GetObject("Needle1") as Needle;
+                Needle ne1 = this.indicatorWidget1.Instrument.GetObject("Needle1") as Needle;
                 // Same rule as the HotValue setter: a reading at or above the threshold uses the
                 // HotValue style.
                 if (iValue >= this.HotValue)
@@ -383,7 +383,7 @@ namespace  Valnoria.LightRidge.DashBoardControlsLibrary
 
         private void SetMaxValue()
         {     
-            Scale scale1 = ((Instrument)this.indicatorWidget1.Instrument).GetObject("Scale1") as Scale;
+            Scale scale1 = this.indicatorWidget1.Instrument.GetObject("Scale1") as Scale;
             try
             {
                 scale1.Maximum = double.Parse(_maxValue);
@@ -395,7 +395,7 @@ namespace  Valnoria.LightRidge.DashBoardControlsLibrary
 
         private void SetMinValue()
         {                       
-            Scale scale1 = ((Instrument)this.indicatorWidget1.Instrument).GetObject("Scale1") as Scale;
+            Scale scale1 = this.indicatorWidget1.Instrument.GetObject("Scale1") as Scale;
             try 
             {
                scale1.Minimum = double.Parse(_minValue);
@@ -410,7 +410,7 @@ namespace  Valnoria.LightRidge.DashBoardControlsLibrary
         private void MeterControl_Resize(object sender, EventArgs e)
         {
             MeterControl me =  sender as MeterControl;
-            Instrument inst =  ((Instrument)me.indicatorWidget1.Instrument).GetObject("Instrument") as Instrument;             
+            Instrument inst =  me.indicatorWidget1.Instrument.GetObject("Instrument") as Instrument;             
                     
            	// A restored meter has no baseline yet; the size it is first given is taken as it is.
            	if (_oldHeight == 0)
@@ -426,16 +426,16 @@ namespace  Valnoria.LightRidge.DashBoardControlsLibrary
                 // 1.5.
                 double height_ratio = (double)(this.Size.Height / _oldHeight);                
 
-                	Circle cir1 = ((Instrument)me.indicatorWidget1.Instrument).GetObject("Circle1") as Circle;
-					Circle cir2 = ((Instrument)me.indicatorWidget1.Instrument).GetObject("Circle2") as Circle;
-					Circle cir3 = ((Instrument)me.indicatorWidget1.Instrument).GetObject("Circle3") as Circle;
-					Ticks Ticks1 = ((Instrument)this.indicatorWidget1.Instrument).GetObject("Ticks1") as Ticks;
+                	Circle cir1 = me.indicatorWidget1.Instrument.GetObject("Circle1") as Circle;
+					Circle cir2 = me.indicatorWidget1.Instrument.GetObject("Circle2") as Circle;
+					Circle cir3 = me.indicatorWidget1.Instrument.GetObject("Circle3") as Circle;
+					Ticks Ticks1 = this.indicatorWidget1.Instrument.GetObject("Ticks1") as Ticks;
 					
-					ScaleLabels scalelbl1 =   ((Instrument)this.indicatorWidget1.Instrument).GetObject("NumericLabels1") as ScaleLabels;
+					ScaleLabels scalelbl1 =   this.indicatorWidget1.Instrument.GetObject("NumericLabels1") as ScaleLabels;
 					
-					Label lblMaxRange = ((Instrument)this.indicatorWidget1.Instrument).GetObject("Label2") as Label;
-					Label lbl1 = ((Instrument)this.indicatorWidget1.Instrument).GetObject("Label1") as Label;
-					Needle needle = ((Instrument)this.indicatorWidget1.Instrument).GetObject("Needle1") as Needle;
+					Label lblMaxRange = this.indicatorWidget1.Instrument.GetObject("Label2") as Label;
+					Label lbl1 = this.indicatorWidget1.Instrument.GetObject("Label1") as Label;
+					Needle needle = this.indicatorWidget1.Instrument.GetObject("Needle1") as Needle;
 				if (height_ratio != 0)
 				{
 					cir1.Radius *= height_ratio;
@@ -527,7 +527,7 @@ namespace  Valnoria.LightRidge.DashBoardControlsLibrary
                 PT.Properties.Clear();
 
                 //Populate Circle1-3's properties
-                Circle cir1 = ((Instrument)this.indicatorWidget1.Instrument).GetObject("Circle1") as Circle;
+                Circle cir1 = this.indicatorWidget1.Instrument.GetObject("Circle1") as Circle;
 
                 PropertyInfo[] propInfos = cir1.GetType().GetProperties();
                 foreach (PropertyInfo propInfo in propInfos)
@@ -539,7 +539,7 @@ namespace  Valnoria.LightRidge.DashBoardControlsLibrary
 					PT.Properties.Add(new PropertySpec(propInfo.Name, propInfo.PropertyType, "Circle1", "Circle1 Properties", propInfo.GetValue(cir1, null), "", "",propInfo.Name));
 				}
 
-                Circle cir2 = ((Instrument)this.indicatorWidget1.Instrument).GetObject("Circle2") as Circle;
+                Circle cir2 = this.indicatorWidget1.Instrument.GetObject("Circle2") as Circle;
 
                 propInfos = cir2.GetType().GetProperties();
                 foreach (PropertyInfo propInfo in propInfos)
@@ -549,7 +549,7 @@ namespace  Valnoria.LightRidge.DashBoardControlsLibrary
                     PT.Properties.Add(new PropertySpec(propInfo.Name, propInfo.PropertyType, "Circle2", "Circle2 Properties", propInfo.GetValue(cir2, null), "", "",propInfo.Name));
 				}
 
-                Circle cir3 = ((Instrument)this.indicatorWidget1.Instrument).GetObject("Circle3") as Circle;
+                Circle cir3 = this.indicatorWidget1.Instrument.GetObject("Circle3") as Circle;
 
                 propInfos = cir3.GetType().GetProperties();
                 foreach (PropertyInfo propInfo in propInfos)
@@ -559,7 +559,7 @@ namespace  Valnoria.LightRidge.DashBoardControlsLibrary
                     PT.Properties.Add(new PropertySpec(propInfo.Name, propInfo.PropertyType, "Circle3", "Circle3 Properties", propInfo.GetValue(cir3, null), "", "",propInfo.Name));
 				}
 
-                Needle ndle1 = ((Instrument)this.indicatorWidget1.Instrument).GetObject("Needle1") as Needle;
+                Needle ndle1 = this.indicatorWidget1.Instrument.GetObject("Needle1") as Needle;
 
                 propInfos = ndle1.GetType().GetProperties();
                 foreach (PropertyInfo propInfo in propInfos)
