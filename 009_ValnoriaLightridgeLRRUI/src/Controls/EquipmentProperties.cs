@@ -51,7 +51,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 				// The casts keep the original types, so any EquipmentProperties passes through
 				// unchanged.
 				EquipmentProperties source = src as EquipmentProperties;
-				EquipmentProperties copy = this as EquipmentProperties;
+				EquipmentProperties copy = this;
 				copy.PT = null;
 				copy.MasterPlantItem = null;
 				copy.PlantItem = null;
