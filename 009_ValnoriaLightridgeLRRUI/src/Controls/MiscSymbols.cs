@@ -382,7 +382,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
                     // A property with no Browsable attribute counts as browsable.
                     if (browsableAttributes.Length == 0 || (browsableAttributes.Length > 0 && browsableAttributes[0].Browsable))
                     {
-                        string s = p.Name; if ((p.Name == "MasterPlantItem"))
+                        if ((p.Name == "MasterPlantItem"))
                         {
                           
                         }

@@ -519,8 +519,6 @@ namespace Valnoria.Lightridge.LRRUI.Controls
                     // Browsable(true).
                     if (browsableAttributes.Length == 0 || (browsableAttributes.Length > 0 && browsableAttributes[0].Browsable))
                     {
-                        string s = p.Name;
-
                         // MasterPlantItem, PlantItem and Link each get their own category,
                         // description and type converter. Every other browsable property falls
                         // into a shared general group.
