@@ -48,7 +48,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 		{
 			try
 			{
-				// The casts keep the original types, so any EquipmentProperties passes through
+				// The cast keeps the original type, so any EquipmentProperties passes through
 				// unchanged.
 				EquipmentProperties source = src as EquipmentProperties;
 				EquipmentProperties copy = this;
