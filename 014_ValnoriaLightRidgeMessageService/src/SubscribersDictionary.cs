@@ -75,8 +75,7 @@ namespace Valnoria.LightRidge.MessageService
 
 		public ArrayList Get(string userID)
 		{
-			ArrayList client = this.Dictionary[userID] as ArrayList;
-			return client;
+			return this.Dictionary[userID] as ArrayList;
 		}
 
 		#endregion
