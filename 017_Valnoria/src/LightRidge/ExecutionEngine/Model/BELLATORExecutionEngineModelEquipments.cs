@@ -111,8 +111,7 @@ namespace Valnoria.LightRidge.ExecutionEngine.Model
         {
             get
             {
-                ArrayList equipmentModelInfo = Dictionary[equipmentID] as ArrayList;
-                return equipmentModelInfo;
+                return Dictionary[equipmentID] as ArrayList;
             }
             set { Dictionary[equipmentID] = value; }
         }

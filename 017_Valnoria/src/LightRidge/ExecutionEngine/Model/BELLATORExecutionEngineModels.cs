@@ -118,8 +118,7 @@ namespace Valnoria.LightRidge.ExecutionEngine.Model
 		{
 			get
 			{
-				ArrayList ret = Dictionary[equipmentID + "|" + modelID] as ArrayList;
-				return ret;
+				return Dictionary[equipmentID + "|" + modelID] as ArrayList;
 			}
 			set
 			{
