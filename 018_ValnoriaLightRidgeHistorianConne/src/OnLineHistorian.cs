@@ -615,8 +615,7 @@ namespace Valnoria.LightRidge.HistorianConnect
 			diffInTicks = diffInTicks  / 2;
 			TimeSpan halfDifference = new TimeSpan(diffInTicks);
 
-			DateTime retTime = startTime.Add(halfDifference);
-			return retTime;
+			return startTime.Add(halfDifference);
 		}
 
 		#region IHistorian Members

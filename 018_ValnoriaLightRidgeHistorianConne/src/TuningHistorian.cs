@@ -175,8 +175,7 @@ namespace Valnoria.LightRidge.HistorianConnect
 		{
 			// Only the cache filled by PrepareCollectionByDataSetID is read. Every argument except
 			// tagName is ignored.
-			LordaVexPoint filtPoint=points.GetHistPointFromHistTag(tagName);
-			return filtPoint;
+			return points.GetHistPointFromHistTag(tagName);
 		}
 
 		public string GetPoint(string dataSetID)
