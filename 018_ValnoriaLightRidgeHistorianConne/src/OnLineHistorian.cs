@@ -594,16 +594,13 @@ namespace Valnoria.LightRidge.HistorianConnect
 		/// </remarks>
 		public DateTime GetCreationDateTime(string tagName, string serverName)
 		{
-			DateTime createTime;
 			if (_useSimulator)
 			{
 				return new DateTime(1,1,1);
 			}
 			else
 			{
-				createTime = this._piAdapter.GetPointCreationDateTime(tagName,serverName);
-
-				return createTime;
+				return this._piAdapter.GetPointCreationDateTime(tagName,serverName);
 			}
 		}
 
