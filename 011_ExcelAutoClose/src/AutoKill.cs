@@ -11,33 +11,33 @@ namespace ExcelAutoClose
         {
 
             int pid = Int32.Parse(args[0]);
-            int main = -1;
+            int hostId = -1;
 
             while (true)
             {
 
-                bool alive = true;
+                bool hostGone = true;
                 Process[] working = Process.GetProcessesByName("Valnoria.LightRidge.PEAdvisor");
-                // The first host process seen fixes main; later passes treat a different Id as a
-                // restart and leave alive true.
-                if ((working.Length > 0)) { if (main == -1) { main = working[0].Id; } if (main == working[0].Id) { alive = false; } }
+                // The first host process seen fixes hostId; later passes treat a different Id as a
+                // restart and leave hostGone true.
+                if ((working.Length > 0)) { if (hostId == -1) { hostId = working[0].Id; } if (hostId == working[0].Id) { hostGone = false; } }
                 else
                 {
 
                     // These names are checked only when the main executable has none running; any
-                    // one matching main keeps the loop going.
+                    // one matching hostId keeps the loop going.
                     working = Process.GetProcessesByName("Valnoria.LightRidge.PEAdvisor.vshost");
-                    if ((working.Length > 0)) { if (main == -1) { main = working[0].Id; } if (main == working[0].Id) { alive = false; } }
+                    if ((working.Length > 0)) { if (hostId == -1) { hostId = working[0].Id; } if (hostId == working[0].Id) { hostGone = false; } }
 
                     working = Process.GetProcessesByName("Valnoria.LightRidge.ApplicationManager.vshost");
-                    if ((working.Length > 0)) { if (main == -1) { main = working[0].Id; } if (main == working[0].Id) { alive = false; } }
+                    if ((working.Length > 0)) { if (hostId == -1) { hostId = working[0].Id; } if (hostId == working[0].Id) { hostGone = false; } }
                     working = Process.GetProcessesByName("Valnoria.LightRidge.ApplicationManager");
-                    if ((working.Length > 0)) { if (main == -1) { main = working[0].Id; } if (main == working[0].Id) { alive = false; } }
+                    if ((working.Length > 0)) { if (hostId == -1) { hostId = working[0].Id; } if (hostId == working[0].Id) { hostGone = false; } }
 
                 }
-                // True here means no host matched main, including when none ran on the first pass,
+                // True here means no host matched hostId, including when none ran on the first pass,
                 // so the kill happens immediately.
-                if (alive == true)
+                if (hostGone == true)
                 {
                     Process[] excel = Process.GetProcessesByName("EXCEL");
                     foreach (Process worker in excel)
