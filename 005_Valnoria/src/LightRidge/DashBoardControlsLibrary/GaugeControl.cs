@@ -608,7 +608,7 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
             this.indicatorWidget1.Maximum = 0;
             this.indicatorWidget1.Minimum = 0;
             this.indicatorWidget1.Name = "indicatorWidget1";
-            this.indicatorWidget1.Size = new System.Drawing.Size(104, 125);
+            this.indicatorWidget1.Size = new System.Drawing.Size(DefaultGuageControlNode, 125);
             this.indicatorWidget1.StringRegKey = "{YOUR_INSTRUMENTATION_REGISTRATION_KEY}";
             this.indicatorWidget1.TabIndex = 11;
             this.indicatorWidget1.DoubleClick += new System.EventHandler(this.indicatorWidget1_DoubleClick);
@@ -621,7 +621,7 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
             this.BackColor = System.Drawing.SystemColors.ActiveCaptionText;
             this.Controls.Add(this.indicatorWidget1);
             this.Name = "GaugeControl";
-            this.Size = new System.Drawing.Size(104, 125);
+            this.Size = new System.Drawing.Size(DefaultGuageControlNode, 125);
             this.Layout += new System.Windows.Forms.LayoutEventHandler(this.GaugeControl_Layout);
             this.Resize += new System.EventHandler(this.GaugeControl_Resize);
             this.ResumeLayout(false);

@@ -42,7 +42,7 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
             this.indicatorWidget1.Maximum = 0D;
             this.indicatorWidget1.Minimum = 0D;
             this.indicatorWidget1.Name = "indicatorWidget1";
-            this.indicatorWidget1.Size = new System.Drawing.Size(94, 134);
+            this.indicatorWidget1.Size = new System.Drawing.Size(DefaultMeterControlNode, 134);
             this.indicatorWidget1.StringRegKey = "YOUR_STRING_REG_KEY";
             this.indicatorWidget1.TabIndex = 13;
             this.indicatorWidget1.DoubleClick += new System.EventHandler(this.indicatorWidget1_DoubleClick);
@@ -55,7 +55,7 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
             this.BackColor = System.Drawing.SystemColors.ActiveCaptionText;
             this.Controls.Add(this.indicatorWidget1);
             this.Name = "MeterControl";
-            this.Size = new System.Drawing.Size(94, 134);
+            this.Size = new System.Drawing.Size(DefaultMeterControlNode, 134);
             this.Resize += new System.EventHandler(this.MeterControl_Resize);
             this.ResumeLayout(false);
 
