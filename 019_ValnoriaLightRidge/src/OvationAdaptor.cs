@@ -92,20 +92,20 @@ namespace Valnoria.LightRidge
 
         public void GetExpandedDataWnd(DateTime dtStartTime, DateTime dtEndTime, int dataWndSize, string dataWndUnit, string runType)
         {
-            int tmpDataWndSize = dataWndSize / 2;
+            int halfWindowSize = dataWndSize / 2;
             TimeSpan ts;
             ts = new TimeSpan();
             if (dataWndUnit == "Min")
             {
-                ts = new TimeSpan(0, tmpDataWndSize, 0);
+                ts = new TimeSpan(0, halfWindowSize, 0);
             }
             else if (dataWndUnit == "Sec")
             {
-                ts = new TimeSpan(0, 0, tmpDataWndSize);
+                ts = new TimeSpan(0, 0, halfWindowSize);
             }
             else if (dataWndUnit == "Hr")
             {
-                ts = new TimeSpan(tmpDataWndSize, 0, 0);
+                ts = new TimeSpan(halfWindowSize, 0, 0);
             }
             DateTime newdtStartTime = dtStartTime.Add(ts);
 
@@ -126,25 +126,25 @@ namespace Valnoria.LightRidge
         private string InterpolateValue(string startvalue, string endValue, string valueType, string sampleStarttime, string sampleEndTime)
         {
             string dataValue = "";
-            DateTime tmpsampleStarttime = DateTime.Parse(sampleStarttime, Valnoria.BusinessObjects.SymConverter.Culture);
-            DateTime tmpsampleEndTime = DateTime.Parse(sampleEndTime, Valnoria.BusinessObjects.SymConverter.Culture);
+            DateTime sampleStart = DateTime.Parse(sampleStarttime, Valnoria.BusinessObjects.SymConverter.Culture);
+            DateTime sampleEnd = DateTime.Parse(sampleEndTime, Valnoria.BusinessObjects.SymConverter.Culture);
             TimeSpan spanOrigStartTime = new TimeSpan();
             TimeSpan spanOrigEndTime = new TimeSpan();
             double firstOrgStartTime = double.Parse(GetDayOfWeek(_originalStartTime)) * 24 + double.Parse(_originalStartTime.Hour.ToString()) + double.Parse(_originalStartTime.Minute.ToString()) / 60 + double.Parse(_originalStartTime.Second.ToString()) / 3600;
             double lastOrgEndTime = double.Parse(GetDayOfWeek(_originalEndTime)) * 24 + double.Parse(_originalEndTime.Hour.ToString()) + double.Parse(_originalEndTime.Minute.ToString()) / 60 + double.Parse(_originalEndTime.Second.ToString()) / 3600;
-            double dfirstTime = double.Parse(GetDayOfWeek(tmpsampleStarttime)) * 24 + double.Parse(tmpsampleStarttime.Hour.ToString()) + double.Parse(tmpsampleStarttime.Minute.ToString()) / 60 + double.Parse(tmpsampleStarttime.Second.ToString()) / 3600;
-            double dSecondtime = double.Parse(GetDayOfWeek(tmpsampleEndTime)) * 24 + double.Parse(tmpsampleEndTime.Hour.ToString()) + double.Parse(tmpsampleEndTime.Minute.ToString()) / 60 + double.Parse(tmpsampleEndTime.Second.ToString()) / 3600;
+            double dfirstTime = double.Parse(GetDayOfWeek(sampleStart)) * 24 + double.Parse(sampleStart.Hour.ToString()) + double.Parse(sampleStart.Minute.ToString()) / 60 + double.Parse(sampleStart.Second.ToString()) / 3600;
+            double dSecondtime = double.Parse(GetDayOfWeek(sampleEnd)) * 24 + double.Parse(sampleEnd.Hour.ToString()) + double.Parse(sampleEnd.Minute.ToString()) / 60 + double.Parse(sampleEnd.Second.ToString()) / 3600;
             if (valueType == "Start")
             {
-                spanOrigStartTime = _originalStartTime - tmpsampleStarttime;
-                spanOrigEndTime = tmpsampleEndTime - tmpsampleStarttime;
+                spanOrigStartTime = _originalStartTime - sampleStart;
+                spanOrigEndTime = sampleEnd - sampleStart;
                 dataValue = (((spanOrigStartTime.TotalHours / spanOrigEndTime.TotalHours) * (double.Parse(endValue) - double.Parse(startvalue))) + double.Parse(startvalue)).ToString();
 
             }
             else if (valueType == "End")
             {
-                spanOrigStartTime = _originalEndTime - tmpsampleStarttime;
-                spanOrigEndTime = tmpsampleEndTime - tmpsampleStarttime;
+                spanOrigStartTime = _originalEndTime - sampleStart;
+                spanOrigEndTime = sampleEnd - sampleStart;
                 dataValue = (((spanOrigStartTime.TotalHours / spanOrigEndTime.TotalHours) * (double.Parse(endValue) - double.Parse(startvalue))) + double.Parse(startvalue)).ToString();
             }
             return dataValue;
@@ -152,9 +152,9 @@ namespace Valnoria.LightRidge
 
         private string GetDayOfWeek(DateTime dt)
         {
-            string tmpDay = (dt.DayOfWeek).ToString();
+            string dayName = (dt.DayOfWeek).ToString();
             string day = string.Empty;
-            switch (tmpDay)
+            switch (dayName)
             {
                 case "Monday":
                     day = "1";
@@ -279,9 +279,9 @@ namespace Valnoria.LightRidge
 
         public void Initialize(string appPath, DBManager dbManagerObj)
         {
-            DBInfo tmpDbInfo = new DBInfo();
-            tmpDbInfo = SGTXmlSerializer.DeserializeXML(appPath + @"\BravoTixConfig.xml", typeof(DBInfo)) as DBInfo;           
-            Initialize(tmpDbInfo);
+            DBInfo configDbInfo = new DBInfo();
+            configDbInfo = SGTXmlSerializer.DeserializeXML(appPath + @"\BravoTixConfig.xml", typeof(DBInfo)) as DBInfo;           
+            Initialize(configDbInfo);
         }
 
         public int Connect(string serverName, StringBuilder errString, int maxErrorStringCount)
