@@ -395,7 +395,7 @@ namespace Valnoria.LightRidge
 			DateTime dtSampleEndTime = DateTime.Parse(sampleEndTime,SymConverter.Culture);
 			if (dtSampleEndTime == dtSampleStartTime)
 				return valueType == "End" ? endValue : startvalue;
-			TimeSpan ts1; TimeSpan ts2;
+			TimeSpan sinceSampleStart; TimeSpan sampleSpan;
 
 			// These four hour counts are built from weekday, hour, minute and second but the
 			// interpolation below works from the DateTime differences instead.
@@ -420,15 +420,15 @@ namespace Valnoria.LightRidge
 			{
 				// Both branches share the same divisor; only the target time differs, the period
 				// start here and the period end below.
-				ts1 = _originalStartTime - dtSampleStartTime;
-				ts2 = dtSampleEndTime - dtSampleStartTime;
-				sValue = (ts1.TotalHours/ts2.TotalHours*(double.Parse(endValue)-double.Parse(startvalue)) + double.Parse(startvalue)).ToString();
+				sinceSampleStart = _originalStartTime - dtSampleStartTime;
+				sampleSpan = dtSampleEndTime - dtSampleStartTime;
+				sValue = (sinceSampleStart.TotalHours/sampleSpan.TotalHours*(double.Parse(endValue)-double.Parse(startvalue)) + double.Parse(startvalue)).ToString();
 			}
 			else if( valueType == "End")
 			{
-				ts1 = _originalEndTime - dtSampleStartTime;
-				ts2 = dtSampleEndTime - dtSampleStartTime;
-				sValue = (ts1.TotalHours/ts2.TotalHours*(double.Parse(endValue)-double.Parse(startvalue)) + double.Parse(startvalue)).ToString();
+				sinceSampleStart = _originalEndTime - dtSampleStartTime;
+				sampleSpan = dtSampleEndTime - dtSampleStartTime;
+				sValue = (sinceSampleStart.TotalHours/sampleSpan.TotalHours*(double.Parse(endValue)-double.Parse(startvalue)) + double.Parse(startvalue)).ToString();
 			}
 			return sValue;
 		}

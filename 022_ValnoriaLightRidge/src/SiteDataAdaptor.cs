@@ -122,8 +122,8 @@ namespace Valnoria.LightRidge
 			{
 				tsStart = new TimeSpan(dataWindowSize,0,0);
 			}
-			DateTime tmpfStartTime = dtStartTime.Subtract(tsStart);
-			DateTime tmpfEndTime = dtEndTime.Add(tsStart);
+			DateTime windowStart = dtStartTime.Subtract(tsStart);
+			DateTime windowEnd = dtEndTime.Add(tsStart);
 			
 			// In this run type the start bound is four hours before the end time and the end
 			// bound is the end time itself.
@@ -136,8 +136,8 @@ namespace Valnoria.LightRidge
 			else
 			{
 				tsStart = new TimeSpan(0,_intervalUnits,0);
-				CalculatedEDataTime = tmpfEndTime.Add(tsStart) ;
-				CalculatedSDataTime =  tmpfStartTime.Subtract(tsStart);
+				CalculatedEDataTime = windowEnd.Add(tsStart) ;
+				CalculatedSDataTime =  windowStart.Subtract(tsStart);
 
 			}
 
@@ -483,9 +483,9 @@ namespace Valnoria.LightRidge
         {
             // Compares against DayOfWeek names, which are fixed enum names and do not depend on
             // culture.
-            string dw = dt.DayOfWeek.ToString();
+            string dayName = dt.DayOfWeek.ToString();
             string result = string.Empty;
-            switch(dw)
+            switch(dayName)
             {
                 case "Monday":
                     result = "1";
