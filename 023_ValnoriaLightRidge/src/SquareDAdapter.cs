@@ -185,10 +185,10 @@ namespace Valnoria.LightRidge
             string AvgquerySt;
             int count;
             bool process;
-            object obj;
+            object average;
             string interpolatedStartTime;
             string interpolatedEndTime;
-            int tempCnt;
+            int rowNumber;
             System.Random rndValue;
 
             // Turns on Print for this one tag; the flag is never cleared, so it stays on for every
@@ -364,21 +364,21 @@ namespace Valnoria.LightRidge
                                     ORDER BY b.SAMPLE_TIME Desc ";
 
                         PrepareCommand(StartquerySt, deviceID, topicID, CalculatedSDataTime, CalculatedEDataTime);
-                        tempCnt = 1;
+                        rowNumber = 1;
                         dr = _command.ExecuteReader();
                         while (dr.Read())
                         {
                             // Rows arrive newest first, so the first row sets the end. Every later
                             // row overwrites the start, so with top 2 the start is the
                             // second-newest sample.
-                            if (tempCnt == 1)
+                            if (rowNumber == 1)
                             {
                                 point.EndOfPeriodValue = dr.GetValue(0).ToString();
                                 OriginalEndValue = dr.GetValue(0).ToString();
                                 point.EndTime = dr.GetValue(1).ToString();
-                                tempCnt++;
+                                rowNumber++;
                             }
-                            else if (tempCnt > 1)
+                            else if (rowNumber > 1)
                             {
                                 point.StartOfPeriodValue = dr.GetValue(0).ToString();
                                 OriginalStartValue = dr.GetValue(0).ToString();
@@ -387,13 +387,13 @@ namespace Valnoria.LightRidge
                         }
                         dr.Close();
                         process = false;
-                        tempCnt = 1;
+                        rowNumber = 1;
                         count = 1;
 
                         // Matching times mean only one sample was found, or the two rows share a
                         // timestamp. The string comparison uses the provider's ToString format.
                         if (point.StartTime == point.EndTime)
-                        { NextProcessInterpolation(point, deviceID, topicID, ref dr, ref StartquerySt, ref count, ref tempCnt, ref process); }
+                        { NextProcessInterpolation(point, deviceID, topicID, ref dr, ref StartquerySt, ref count, ref rowNumber, ref process); }
 
                     }
                     else if (((startValueExists == true) && (endValueExists == false)) || ((startValueExists == false) && (endValueExists == true)))
@@ -408,18 +408,18 @@ namespace Valnoria.LightRidge
                                     ORDER BY b.SAMPLE_TIME Desc ";
 
                         PrepareCommand(StartquerySt, deviceID, topicID, CalculatedSDataTime, CalculatedEDataTime);
-                        tempCnt = 1;
+                        rowNumber = 1;
                         dr = _command.ExecuteReader();
                         while (dr.Read())
                         {
-                            if (tempCnt == 1)
+                            if (rowNumber == 1)
                             {
                                 point.EndOfPeriodValue = dr.GetValue(0).ToString();
                                 OriginalEndValue = dr.GetValue(0).ToString();
                                 point.EndTime = dr.GetValue(1).ToString();
-                                tempCnt++;
+                                rowNumber++;
                             }
-                            else if (tempCnt > 1)
+                            else if (rowNumber > 1)
                             {
                                 point.StartOfPeriodValue = dr.GetValue(0).ToString();
                                 OriginalStartValue = dr.GetValue(0).ToString();
@@ -428,11 +428,11 @@ namespace Valnoria.LightRidge
                         }
                         dr.Close();
                         process = false;
-                        tempCnt = 1;
+                        rowNumber = 1;
                         count = 1;
 
                         if (point.StartTime == point.EndTime)
-                        { NextProcessInterpolation(point, deviceID, topicID, ref dr, ref StartquerySt, ref count, ref tempCnt, ref process); }
+                        { NextProcessInterpolation(point, deviceID, topicID, ref dr, ref StartquerySt, ref count, ref rowNumber, ref process); }
                     }
                     
                     // The average covers only the requested start-to-end range, not the widened
@@ -446,12 +446,12 @@ namespace Valnoria.LightRidge
                                     AND (b.SAMPLE_TIME BETWEEN 
                                         @fromTime AND @toTime)";
                         PrepareCommand(AvgquerySt, deviceID, topicID, historianPointStartTime, historianPointEndTime);
-                        obj = _command.ExecuteScalar();
+                        average = _command.ExecuteScalar();
                         // SQL AVG over no rows returns DBNull, not null, so it reaches the point
                         // as an empty string.
-                        if (obj != null)
+                        if (average != null)
                         {
-                            point.AverageValueForPeriodEntered = obj.ToString();
+                            point.AverageValueForPeriodEntered = average.ToString();
                         }
                        
                     }
@@ -515,7 +515,7 @@ namespace Valnoria.LightRidge
 
         // This method gives the next process interpolation if the data is not found.
 
-        private void NextProcessInterpolation(LordaVexPoint lp, string deviceID, string topicID, ref IDataReader Idr, ref string query, ref int count, ref int tempCnt, ref bool nextProcess)
+        private void NextProcessInterpolation(LordaVexPoint lp, string deviceID, string topicID, ref IDataReader Idr, ref string query, ref int count, ref int rowNumber, ref bool nextProcess)
         {
 
             if (lp.StartTime == lp.EndTime)
@@ -529,7 +529,7 @@ namespace Valnoria.LightRidge
                                     ORDER BY b.SAMPLE_TIME Desc ";
                 PrepareCommand(query, deviceID, topicID, CalculatedSDataTime, CalculatedEDataTime);
                 Idr = _command.ExecuteReader();
-                tempCnt = 1;
+                rowNumber = 1;
                 while (Idr.Read())
                 {
                     // Count comes in as 1, so the first row already gives 2 and passes the test;
@@ -537,14 +537,14 @@ namespace Valnoria.LightRidge
                     count = count + 1;
                     if (count > 1)
                     {
-                        if (tempCnt == 1)
+                        if (rowNumber == 1)
                         {
                             lp.EndOfPeriodValue = Idr.GetValue(0).ToString();
                             OriginalEndValue = Idr.GetValue(0).ToString();
                             lp.EndTime = Idr.GetValue(1).ToString();
-                            tempCnt++;
+                            rowNumber++;
                         }
-                        else if (tempCnt > 1)
+                        else if (rowNumber > 1)
                         {
                             lp.StartOfPeriodValue = Idr.GetValue(0).ToString();
                             OriginalStartValue = Idr.GetValue(0).ToString();
@@ -566,7 +566,7 @@ namespace Valnoria.LightRidge
                 PrepareCommand(query, deviceID, topicID, CalculatedSDataTime, CalculatedEDataTime);
                 Idr = _command.ExecuteReader();
                 count = 1;
-                tempCnt = 1;
+                rowNumber = 1;
                 while (Idr.Read())
                 {
                     count = count + 1;
@@ -574,14 +574,14 @@ namespace Valnoria.LightRidge
                     // 4 below, two and then three rows are skipped.
                     if (count > 2)
                     {
-                        if (tempCnt == 1)
+                        if (rowNumber == 1)
                         {
                             lp.EndOfPeriodValue = Idr.GetValue(0).ToString();
                             OriginalEndValue = Idr.GetValue(0).ToString();
                             lp.EndTime = Idr.GetValue(1).ToString();
-                            tempCnt++;
+                            rowNumber++;
                         }
-                        else if (tempCnt > 1)
+                        else if (rowNumber > 1)
                         {
                             lp.StartOfPeriodValue = Idr.GetValue(0).ToString();
                             OriginalStartValue = Idr.GetValue(0).ToString();
@@ -603,20 +603,20 @@ namespace Valnoria.LightRidge
                 PrepareCommand(query, deviceID, topicID, CalculatedSDataTime, CalculatedEDataTime);
                 Idr = _command.ExecuteReader();
                 count = 1;
-                tempCnt = 1;
+                rowNumber = 1;
                 while (Idr.Read())
                 {
                     count = count + 1;
                     if (count > 3)
                     {
-                        if (tempCnt == 1)
+                        if (rowNumber == 1)
                         {
                             lp.EndOfPeriodValue = Idr.GetValue(0).ToString();
                             OriginalEndValue = Idr.GetValue(0).ToString();
                             lp.EndTime = Idr.GetValue(1).ToString();
-                            tempCnt++;
+                            rowNumber++;
                         }
-                        else if (tempCnt > 1)
+                        else if (rowNumber > 1)
                         {
                             lp.StartOfPeriodValue = Idr.GetValue(0).ToString();
                             OriginalStartValue = Idr.GetValue(0).ToString();
@@ -638,20 +638,20 @@ namespace Valnoria.LightRidge
                 PrepareCommand(query, deviceID, topicID, CalculatedSDataTime, CalculatedEDataTime);
                 Idr = _command.ExecuteReader();
                 count = 1;
-                tempCnt = 1;
+                rowNumber = 1;
                 while (Idr.Read())
                 {
                     count = count + 1;
                     if (count > 4)
                     {
-                        if (tempCnt == 1)
+                        if (rowNumber == 1)
                         {
                             lp.EndOfPeriodValue = Idr.GetValue(0).ToString();
                             OriginalEndValue = Idr.GetValue(0).ToString();
                             lp.EndTime = Idr.GetValue(1).ToString();
-                            tempCnt++;
+                            rowNumber++;
                         }
-                        else if (tempCnt > 1)
+                        else if (rowNumber > 1)
                         {
                             lp.StartOfPeriodValue = Idr.GetValue(0).ToString();
                             OriginalStartValue = Idr.GetValue(0).ToString();
@@ -669,9 +669,9 @@ namespace Valnoria.LightRidge
         /// </summary>
         private string GetDayOfWeek(DateTime dt)
         {
-            string tempDay = dt.DayOfWeek.ToString();
+            string dayName = dt.DayOfWeek.ToString();
             string dayString = string.Empty;
-            switch (tempDay)
+            switch (dayName)
             {
                 case "Monday":
                     dayString = "1";
