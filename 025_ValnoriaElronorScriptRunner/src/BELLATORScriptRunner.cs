@@ -60,7 +60,7 @@ namespace Valnoria.Elronor.ScriptRunner
                 //duerfen keine Argumente an Skripp uebergeben werden,
                 //auch Keinen Ruckgabewert intialisieren
 
-                Hashtable ht = new Hashtable();
+                Hashtable globalParams = new Hashtable();
 
                 String valuestring = null;
 
@@ -83,11 +83,11 @@ namespace Valnoria.Elronor.ScriptRunner
                             if (paraname == "RESULT")
                             {
 
-                                BELLATORPropertyValueTransferObject df = paramValues[i] as BELLATORPropertyValueTransferObject ;
+                                BELLATORPropertyValueTransferObject resultTransfer = paramValues[i] as BELLATORPropertyValueTransferObject ;
                                 // Reads the property named by PropertyName through reflection; a
                                 // null value becomes an empty string, so the skip test below
                                 // catches it.
-                                valuestring =  (df.GetType().GetProperty(df.PropertyName).GetValue(df,null) == null ? "" : df.GetType().GetProperty(df.PropertyName).GetValue(df,null).ToString());
+                                valuestring =  (resultTransfer.GetType().GetProperty(resultTransfer.PropertyName).GetValue(resultTransfer,null) == null ? "" : resultTransfer.GetType().GetProperty(resultTransfer.PropertyName).GetValue(resultTransfer,null).ToString());
                             }
                             else
                             {
@@ -118,10 +118,10 @@ namespace Valnoria.Elronor.ScriptRunner
 
                             
 
-                            // Only RESULT is put into the hashtable; without it ht stays empty and
+                            // Only RESULT is put into the hashtable; without it globalParams stays empty and
                             // the script is never compiled or run.
                             host.CreateGlobalItem(paraname, paravalue, ouptut_result);
-                            ht.Add(paraname, paravalue);
+                            globalParams.Add(paraname, paravalue);
                         }
                         else
                         {
@@ -136,11 +136,11 @@ namespace Valnoria.Elronor.ScriptRunner
 
                 //-------------------------------------------------------
                 //Argumente im Skript benutzen
-                if (ht.Count > 0)
+                if (globalParams.Count > 0)
                 {
                     // The script reaches the RESULT parameter either as a global of its own name
                     // or through GLOBALPARAMS.
-                    host.CreateGlobalItem("GLOBALPARAMS", ht, ouptut_result);
+                    host.CreateGlobalItem("GLOBALPARAMS", globalParams, ouptut_result);
 
 
                     //
