@@ -237,11 +237,11 @@ namespace Valnoria.LightRidge.ExecutionEngine.Model
                     streamWriter = null;
                 }
 
-                StreamReader rr = new StreamReader(fileName);
+                StreamReader cacheReader = new StreamReader(fileName);
                 string[] splitString = { "\r\n", "\n" };
 
-                string allText = rr.ReadToEnd();
-                rr.Close();
+                string allText = cacheReader.ReadToEnd();
+                cacheReader.Close();
 
                 // The file is read back even when it was just written, so both paths parse the
                 // same text. Blank lines are dropped.
