@@ -60,7 +60,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             // the base copy plus whatever was copied before the failure.
             try
             {
-                Aggregates aggregates = (Aggregates)src;
+                Aggregates aggregates = src;
                 Aggregates copy = this;
                 // Binding state is cleared so a copy never shares the source's table or plant item
                 // bindings.

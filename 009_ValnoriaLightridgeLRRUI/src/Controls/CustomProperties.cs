@@ -65,7 +65,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             // fields were copied before the failure.
             try
             {
-                CustomProperties customProperties = (CustomProperties)src;
+                CustomProperties customProperties = src;
                 CustomProperties copy = this;
                 // Resetting these only re-runs SetPropertyTable; the setters ignore the value and
                 // do not clear what the property container holds.

@@ -48,9 +48,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 		{
 			try
 			{
-				// The cast keeps the original type, so any EquipmentProperties passes through
-				// unchanged.
-				EquipmentProperties source = src as EquipmentProperties;
+				EquipmentProperties source = src;
 				EquipmentProperties copy = this;
 				copy.PT = null;
 				copy.MasterPlantItem = null;

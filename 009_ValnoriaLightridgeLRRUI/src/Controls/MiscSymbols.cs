@@ -59,7 +59,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             // that keeps whatever the base copy constructor produced.
             try
             {
-                MiscSymbols oldSymbol = (MiscSymbols)src;
+                MiscSymbols oldSymbol = src;
                 MiscSymbols newSymbol = (MiscSymbols)this;
 
                 // Binding data is not carried over: the table, master plant item and plant item

@@ -64,7 +64,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             // without notice.
             try
             {
-                SourceSink oldSymbol = (SourceSink)src;
+                SourceSink oldSymbol = src;
                 SourceSink newSymbol = (SourceSink)this;
                 // Binding data is not carried over to the copy; only the visual styles below are.
                 newSymbol.PT = null;
