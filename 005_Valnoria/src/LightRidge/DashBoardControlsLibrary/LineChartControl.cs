@@ -139,15 +139,15 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
 			}
 			// Replacing ChartStream reloads the layout, so the title text set above is overwritten
 			// until the setters below set it again.
-			chartViewer1.ChartStream		= (string)info.GetString("ChartStream");
+			chartViewer1.ChartStream		= info.GetString("ChartStream");
 			// Order matters: SourceItem resets the title, then Attribute and ModeName rebuild it
 			// with "/" and their values, giving for example "Pump/Speed/Auto".
-			this.SourceItem					= (string)info.GetString("SiteComponent");
-			this.Attribute					= (string)info.GetString("SiteComponentProperty");
-			this.ModeName					= (string)info.GetString("ModeName");
-			this.SourceObjectID				= (string)info.GetString("SourceObjectID");
-			this.SourceObjectName			= (string)info.GetString("SourceObjectName");
-			this.SourceProperty				= (string)info.GetString("SourceProperty");
+			this.SourceItem					= info.GetString("SiteComponent");
+			this.Attribute					= info.GetString("SiteComponentProperty");
+			this.ModeName					= info.GetString("ModeName");
+			this.SourceObjectID				= info.GetString("SourceObjectID");
+			this.SourceObjectName			= info.GetString("SourceObjectName");
+			this.SourceProperty				= info.GetString("SourceProperty");
 			this.Link						= info.GetValue("Link", typeof(DashboardLink)) as DashboardLink;
 
 			ArrayList localList = new ArrayList();

@@ -131,16 +131,16 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
 			// The instrument stream has to load before the setters below. Attribute writes
 			// Label2's text and HotValue restyles the needle, and a later stream load would
 			// replace both.
-			indicatorWidget1.InstrumentationStream = (string)info.GetString("InstruStream");
-			SourceItem = (string)info.GetString("SiteComponent");
-			Attribute = (string)info.GetString("SiteComponentProperty");
-			ModeName = (string)info.GetString("ModeName");
-			SourceObjectID = (string)info.GetString("SourceObjectID");
-			SourceObjectName = (string)info.GetString("SourceObjectName");
-			SourceProperty = (string)info.GetString("SourceProperty");
+			indicatorWidget1.InstrumentationStream = info.GetString("InstruStream");
+			SourceItem = info.GetString("SiteComponent");
+			Attribute = info.GetString("SiteComponentProperty");
+			ModeName = info.GetString("ModeName");
+			SourceObjectID = info.GetString("SourceObjectID");
+			SourceObjectName = info.GetString("SourceObjectName");
+			SourceProperty = info.GetString("SourceProperty");
 			// The needle style is set from the slider value restored with the instrument stream,
 			// compared against this threshold.
-			HotValue = (double)info.GetDouble("HotValue");
+			HotValue = info.GetDouble("HotValue");
 			Link = info.GetValue("Link",typeof(DashboardLink)) as DashboardLink;
 			SetPropertyTable();
 		}
