@@ -342,7 +342,7 @@ namespace Valnoria.LightRidge
 			_command.CommandText = commandText;
 			_command.Parameters.AddWithValue("@fromTime", fromTime);
 			_command.Parameters.AddWithValue("@toTime", toTime);
-			_command.Parameters.AddWithValue("@tagName", (object)tagName ?? string.Empty);
+			_command.Parameters.AddWithValue("@tagName", tagName ?? string.Empty);
 		}
 
 		/// <summary>

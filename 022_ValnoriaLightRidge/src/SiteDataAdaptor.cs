@@ -299,7 +299,7 @@ namespace Valnoria.LightRidge
                     _command.Parameters.AddWithValue("@TimeStamp", dtStartTime);
                     // A null tag is sent as an empty string, because AddWithValue with a null
                     // value sends no parameter value.
-                    _command.Parameters.AddWithValue("@PropertyName", (object)tagName ?? string.Empty);
+                    _command.Parameters.AddWithValue("@PropertyName", tagName ?? string.Empty);
                     reader = _command.ExecuteReader();
                     // When several rows share the timestamp, the last row read wins.
                     while (reader.Read())
@@ -320,7 +320,7 @@ namespace Valnoria.LightRidge
                     _command.CommandText = CmdMaxStr1;
                     _command.Parameters.Clear();
                     _command.Parameters.AddWithValue("@TimeStamp", dtEndTime);
-                    _command.Parameters.AddWithValue("@PropertyName", (object)tagName ?? string.Empty);
+                    _command.Parameters.AddWithValue("@PropertyName", tagName ?? string.Empty);
                     reader = _command.ExecuteReader();
                     while (reader.Read())
                     {
@@ -352,7 +352,7 @@ namespace Valnoria.LightRidge
                         _command.Parameters.Clear();
                         _command.Parameters.AddWithValue("@FromTime", CalculatedSDataTime);
                         _command.Parameters.AddWithValue("@ToTime", dtStartTime);
-                        _command.Parameters.AddWithValue("@PropertyName", (object)tagName ?? string.Empty);
+                        _command.Parameters.AddWithValue("@PropertyName", tagName ?? string.Empty);
 
                         reader = _command.ExecuteReader();
                         while (reader.Read())
@@ -375,7 +375,7 @@ namespace Valnoria.LightRidge
                         _command.Parameters.Clear();
                         _command.Parameters.AddWithValue("@FromTime", dtEndTime);
                         _command.Parameters.AddWithValue("@ToTime", CalculatedEDataTime);
-                        _command.Parameters.AddWithValue("@PropertyName", (object)tagName ?? string.Empty);
+                        _command.Parameters.AddWithValue("@PropertyName", tagName ?? string.Empty);
 
                         reader = _command.ExecuteReader();
                         while (reader.Read())
@@ -432,7 +432,7 @@ namespace Valnoria.LightRidge
                             _command.Parameters.Clear();
                             _command.Parameters.AddWithValue("@FromTime", dtStartTime);
                             _command.Parameters.AddWithValue("@ToTime", dtEndTime);
-                            _command.Parameters.AddWithValue("@PropertyName", (object)tagName ?? string.Empty);
+                            _command.Parameters.AddWithValue("@PropertyName", tagName ?? string.Empty);
                              object retVal = _command.ExecuteScalar();
                              // When no rows match, AVG returns DBNull rather than null, which is
                              // treated as no average found.
