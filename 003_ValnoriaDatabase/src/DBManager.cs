@@ -485,11 +485,11 @@ namespace Valnoria.Database
             CustomCollection oColDel = (CustomCollection) Activator.CreateInstance(oColReceived.GetType());
             CustomCollection oColUpd = (CustomCollection) Activator.CreateInstance(oColReceived.GetType());
 
-            IEnumerator tmpOColRev = oColReceived.GetEnumerator();
+            IEnumerator receivedEnumerator = oColReceived.GetEnumerator();
 
-            while (tmpOColRev.MoveNext())
+            while (receivedEnumerator.MoveNext())
             {
-                BaseObject oObj = tmpOColRev.Current as BaseObject;
+                BaseObject oObj = receivedEnumerator.Current as BaseObject;
 
                 DBOperation _state = oObj.ObjectState;
 
@@ -558,11 +558,11 @@ namespace Valnoria.Database
 
             IDbCommand cmdSel = queryAdapterObject.InsertCommand;
 
-            IEnumerator tmpOCol = oCol.GetEnumerator();
+            IEnumerator itemEnumerator = oCol.GetEnumerator();
 
-            while (tmpOCol.MoveNext())
+            while (itemEnumerator.MoveNext())
             {
-                object item = tmpOCol.Current;
+                object item = itemEnumerator.Current;
 
                 InsertObject(item);
             }
@@ -581,11 +581,11 @@ namespace Valnoria.Database
 
             IDbCommand cmdSel = qa.DeleteCommand;
 
-            IEnumerator tmpOCol = oCol.GetEnumerator();
+            IEnumerator itemEnumerator = oCol.GetEnumerator();
 
-            while (tmpOCol.MoveNext())
+            while (itemEnumerator.MoveNext())
             {
-                object obj = tmpOCol.Current;
+                object obj = itemEnumerator.Current;
 
                 DeleteObject(obj);
             }
@@ -605,11 +605,11 @@ namespace Valnoria.Database
 
                 ArrayList updatedColNamesArrMain = new ArrayList();
                 
-                IEnumerator tmpOCol2 = oCol.GetEnumerator();
+                IEnumerator itemEnumerator = oCol.GetEnumerator();
 
-                while (tmpOCol2.MoveNext())
+                while (itemEnumerator.MoveNext())
                 {
-                    BaseObject baseObj = tmpOCol2.Current as BaseObject;
+                    BaseObject baseObj = itemEnumerator.Current as BaseObject;
 
                     for (int iCnt = 0; iCnt < baseObj.ArrListUpdatedColNames.Count; iCnt++)
                     {
@@ -627,18 +627,18 @@ namespace Valnoria.Database
                 {
                     QueryAdapter queryAdapterObjectBatchDirty = this._queryManager.GetQueryAdapterObject(oCol.ItemType);
 
-                    IDbCommand cmdUpd3 = this._queryManager.CreateUpdateCommand(updatedColNamesArrMain, queryAdapterObjectBatchDirty.QueryDict);
+                    IDbCommand updateCommand = this._queryManager.CreateUpdateCommand(updatedColNamesArrMain, queryAdapterObjectBatchDirty.QueryDict);
 
-                    queryAdapterObjectBatchDirty.UpdateCommand = cmdUpd3;
+                    queryAdapterObjectBatchDirty.UpdateCommand = updateCommand;
                 }
 
 
-                IEnumerator oColEnumerator1 = oCol.GetEnumerator();
+                IEnumerator updateEnumerator = oCol.GetEnumerator();
 
 
-                while (oColEnumerator1.MoveNext())
+                while (updateEnumerator.MoveNext())
                 {
-                    object obj = oColEnumerator1.Current;
+                    object obj = updateEnumerator.Current;
 
 
                     UpdateObject(obj);
