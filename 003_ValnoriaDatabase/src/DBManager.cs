@@ -556,8 +556,6 @@ namespace Valnoria.Database
 
             QueryAdapter queryAdapterObject = this._queryManager.GetQueryAdapterObject(oCol.ItemType);
 
-            IDbCommand cmdSel = queryAdapterObject.InsertCommand;
-
             IEnumerator itemEnumerator = oCol.GetEnumerator();
 
             while (itemEnumerator.MoveNext())
@@ -578,8 +576,6 @@ namespace Valnoria.Database
             CustomCollection oCol = collectionObject as CustomCollection;
 
             QueryAdapter qa = this._queryManager.GetQueryAdapterObject(oCol.ItemType);
-
-            IDbCommand cmdSel = qa.DeleteCommand;
 
             IEnumerator itemEnumerator = oCol.GetEnumerator();
 
