@@ -229,7 +229,6 @@ namespace Valnoria.Database
         {
             try
             {
-                Type objType = type;
                 // initialize variables
                 string selectQuery = "";
 
@@ -237,7 +236,7 @@ namespace Valnoria.Database
 
                 // determine Table Name [BEGIN]
                 SymDataTableAttribute[] SymDataTables =
-                    (SymDataTableAttribute[])objType.GetCustomAttributes(
+                    (SymDataTableAttribute[])type.GetCustomAttributes(
                         typeof(SymDataTableAttribute), true);
 
                 if (SymDataTables.Length > 0)
@@ -253,7 +252,7 @@ namespace Valnoria.Database
 
                 // get select query from query manager (for type of the object being populated)
                 // fix query to get records for one object
-                QueryAdapter qa = this._queryManager.GetQueryAdapterObject(objType);
+                QueryAdapter qa = this._queryManager.GetQueryAdapterObject(type);
 
                 selectQuery = qa.SelectQuery;
 
