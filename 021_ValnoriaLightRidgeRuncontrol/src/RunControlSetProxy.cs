@@ -185,14 +185,14 @@ namespace Valnoria.LightRidge.Runcontrol
 		/// Handles a change in the properties of one of the <see cref="RunControlSet"/>
 		/// objects within the collection.
 		/// </summary>
-		/// <param name="dbInfo">
+		/// <param name="runControlSet">
 		/// The <see cref="RunControlSet"/> that has changed.
 		/// </param>
-		internal void DBInfoChanged(RunControlSet dbInfo) 
+		internal void DBInfoChanged(RunControlSet runControlSet) 
 		{
 			// IndexOf uses reference equality here, so a set that is not in the list yields -1,
 			// and that index is passed on unchanged.
-			int index = List.IndexOf(dbInfo);
+			int index = List.IndexOf(runControlSet);
 			OnListChanged(new ListChangedEventArgs(ListChangedType.ItemChanged, index));
 		}
 
@@ -274,9 +274,9 @@ namespace Valnoria.LightRidge.Runcontrol
 		{
 			// The new set is built with its default constructor, so its sub-objects are already in
 			// place when a binder receives it.
-			RunControlSet dbInfo = new RunControlSet();
-			List.Add(dbInfo);
-			return dbInfo;
+			RunControlSet runControlSet = new RunControlSet();
+			List.Add(runControlSet);
+			return runControlSet;
 		}
 
 		/// <summary>
