@@ -190,8 +190,7 @@ namespace Valnoria.LightRidge
 				// parse failures above which return the empty point.
 				if ((_connection.State == ConnectionState.Broken) || (_connection.State == ConnectionState.Closed))
 				{
-					bool bIsConnOpen = OpenConnection();
-					if (!bIsConnOpen)
+					if (!OpenConnection())
 					{
 						_isInitialized = false;
 						return null;

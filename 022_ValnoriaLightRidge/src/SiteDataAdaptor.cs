@@ -283,8 +283,7 @@ namespace Valnoria.LightRidge
                     if (_connection.State == ConnectionState.Broken || _connection.State == ConnectionState.Closed)
                     {
                         // Try to reconnect
-                        bool bRetVal = OpenConnection();
-                        if (bRetVal == false)
+                        if (OpenConnection() == false)
                         {
                             this._isInitialized = false;
                             return null;
