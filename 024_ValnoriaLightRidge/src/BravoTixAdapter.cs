@@ -126,8 +126,7 @@ namespace Valnoria.LightRidge
                     // that fails the adapter is marked uninitialized and null is returned.
                     if (_connection.State == ConnectionState.Broken || _connection.State == ConnectionState.Closed)
                     {
-                        var ret = OpenConnection();
-                        if (!ret)
+                        if (!OpenConnection())
                         {
                             _isInitialized = false;
                             return null;

@@ -131,8 +131,7 @@ namespace Valnoria.LightRidge
                     if (_connection.State == ConnectionState.Broken ||
                 _connection.State == ConnectionState.Closed)
                     {
-                        var ret = OpenConnection();
-                        if (!ret)
+                        if (!OpenConnection())
                         {
                             _isInitialized = false;
                             return null;
