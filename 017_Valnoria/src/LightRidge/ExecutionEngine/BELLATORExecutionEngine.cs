@@ -134,8 +134,8 @@ namespace Valnoria.LightRidge.ExecutionEngine
                                 // untouched.
                                 if (MasterComponentObj == null)
                                 {
-                                    string strTemp = "WorkBook Name: " + model.WorkBookName + "Range Name: " + equipSec.RangeName + "\r\nOrientation:" + equipSec.Orientation + "\r\n";
-                                    Valnoria.Utils.MessageLogger.Logger.LogMessage("WRITE ERROR IN " + strTemp, Logger.Level.Kernel);
+                                    string sectionDetails = "WorkBook Name: " + model.WorkBookName + "Range Name: " + equipSec.RangeName + "\r\nOrientation:" + equipSec.Orientation + "\r\n";
+                                    Valnoria.Utils.MessageLogger.Logger.LogMessage("WRITE ERROR IN " + sectionDetails, Logger.Level.Kernel);
                                     continue;
                                 }
 
@@ -188,8 +188,8 @@ namespace Valnoria.LightRidge.ExecutionEngine
                                                 }
                                                 catch (Exception exptionObj)
                                                 {
-                                                    string strTemp = "Range Name: " + equipSec.RangeName + "\r\nOrientation:" + equipSec.Orientation + "\r\n";
-                                                    message = "WRITE ERROR IN " + strTemp + "ACTUAL Message -- " + exptionObj.Message + "-------------------------\r\n";
+                                                    string sectionDetails = "Range Name: " + equipSec.RangeName + "\r\nOrientation:" + equipSec.Orientation + "\r\n";
+                                                    message = "WRITE ERROR IN " + sectionDetails + "ACTUAL Message -- " + exptionObj.Message + "-------------------------\r\n";
                                                     Valnoria.Utils.MessageLogger.Logger.LogMessage(message, Logger.Level.Kernel);
 
                                                 }
@@ -209,8 +209,8 @@ namespace Valnoria.LightRidge.ExecutionEngine
                                                 catch (Exception exptionObj)
                                                 {
 
-                                                    string strTemp = "Range Name: " + equipSec.RangeName + "\r\nOrientation:" + equipSec.Orientation + "\r\n";
-                                                    message = "WRITE ERROR IN " + strTemp + "ACTUAL Message -- " + exptionObj.Message + "-------------------------\r\n";
+                                                    string sectionDetails = "Range Name: " + equipSec.RangeName + "\r\nOrientation:" + equipSec.Orientation + "\r\n";
+                                                    message = "WRITE ERROR IN " + sectionDetails + "ACTUAL Message -- " + exptionObj.Message + "-------------------------\r\n";
                                                     Valnoria.Utils.MessageLogger.Logger.LogMessage(message, Logger.Level.Kernel);
                                                 }
                                             }
@@ -234,8 +234,8 @@ namespace Valnoria.LightRidge.ExecutionEngine
                                                     catch (Exception exptionObj)
                                                     {
 
-                                                        string strTemp = "Range Name: " + equipSec.RangeName + "\r\nOrientation:" + equipSec.Orientation + "\r\n";
-                                                        message = "WRITE ERROR IN " + strTemp + "ACTUAL Message -- " + exptionObj.Message + "-------------------------\r\n";
+                                                        string sectionDetails = "Range Name: " + equipSec.RangeName + "\r\nOrientation:" + equipSec.Orientation + "\r\n";
+                                                        message = "WRITE ERROR IN " + sectionDetails + "ACTUAL Message -- " + exptionObj.Message + "-------------------------\r\n";
                                                         Valnoria.Utils.MessageLogger.Logger.LogMessage(message, Logger.Level.Kernel);
                                                     }
 
@@ -312,15 +312,15 @@ namespace Valnoria.LightRidge.ExecutionEngine
                                                 }
                                                 catch (Exception exptionObj)
                                                 {
-                                                    string strTemp = "Range Name: " + equipSec.RangeName + "\r\nOrientation:" + equipSec.Orientation + "\r\n";
-                                                    message = "WRITE ERROR IN " + strTemp + "ACTUAL Message -- " + exptionObj.Message + "-------------------------\r\n";
+                                                    string sectionDetails = "Range Name: " + equipSec.RangeName + "\r\nOrientation:" + equipSec.Orientation + "\r\n";
+                                                    message = "WRITE ERROR IN " + sectionDetails + "ACTUAL Message -- " + exptionObj.Message + "-------------------------\r\n";
                                                     Valnoria.Utils.MessageLogger.Logger.LogMessage(message, Logger.Level.Kernel);
                                                 }
                                             }
                                             else
                                             {
-                                                string strTemp = "Range Name: " + equipSec.RangeName + "\r\nOrientation:" + equipSec.Orientation + "\r\n";
-                                                Valnoria.Utils.MessageLogger.Logger.LogMessage("WRITE ERROR IN " + strTemp + "ACTUAL Message -- -------------------------\r\n", Logger.Level.Kernel);
+                                                string sectionDetails = "Range Name: " + equipSec.RangeName + "\r\nOrientation:" + equipSec.Orientation + "\r\n";
+                                                Valnoria.Utils.MessageLogger.Logger.LogMessage("WRITE ERROR IN " + sectionDetails + "ACTUAL Message -- -------------------------\r\n", Logger.Level.Kernel);
                                             }
                                         }
                                     }
@@ -344,8 +344,8 @@ namespace Valnoria.LightRidge.ExecutionEngine
                                                 catch (Exception exptionObj)
                                                 {
 
-                                                    string strTemp = "Range Name: " + equipSec.RangeName + "\r\nOrientation:" + equipSec.Orientation + "\r\n";
-                                                    message = "WRITE ERROR IN " + strTemp + "ACTUAL Message -- " + exptionObj.Message + "-------------------------\r\n";
+                                                    string sectionDetails = "Range Name: " + equipSec.RangeName + "\r\nOrientation:" + equipSec.Orientation + "\r\n";
+                                                    message = "WRITE ERROR IN " + sectionDetails + "ACTUAL Message -- " + exptionObj.Message + "-------------------------\r\n";
                                                     Valnoria.Utils.MessageLogger.Logger.LogMessage(message, Logger.Level.Kernel);
 
                                                 }
@@ -366,8 +366,8 @@ namespace Valnoria.LightRidge.ExecutionEngine
                                                 catch (Exception exptionObj)
                                                 {
 
-                                                    string strTemp = "Range Name: " + equipSec.RangeName + "\r\nOrientation:" + equipSec.Orientation + "\r\n";
-                                                    message = "WRITE ERROR IN " + strTemp + "ACTUAL Message -- " + exptionObj.Message + "-------------------------\r\n";
+                                                    string sectionDetails = "Range Name: " + equipSec.RangeName + "\r\nOrientation:" + equipSec.Orientation + "\r\n";
+                                                    message = "WRITE ERROR IN " + sectionDetails + "ACTUAL Message -- " + exptionObj.Message + "-------------------------\r\n";
                                                     Valnoria.Utils.MessageLogger.Logger.LogMessage(message, Logger.Level.Kernel);
 
                                                 }
@@ -389,8 +389,8 @@ namespace Valnoria.LightRidge.ExecutionEngine
                                                     }
                                                     catch (Exception exptionObj)
                                                     {
-                                                        string strTemp = "Range Name: " + equipSec.RangeName + "\r\nOrientation:" + equipSec.Orientation + "\r\n";
-                                                        message = "WRITE ERROR IN " + strTemp + "ACTUAL Message -- " + exptionObj.Message + "-------------------------\r\n";
+                                                        string sectionDetails = "Range Name: " + equipSec.RangeName + "\r\nOrientation:" + equipSec.Orientation + "\r\n";
+                                                        message = "WRITE ERROR IN " + sectionDetails + "ACTUAL Message -- " + exptionObj.Message + "-------------------------\r\n";
                                                         Valnoria.Utils.MessageLogger.Logger.LogMessage(message, Logger.Level.Kernel);
 
                                                     }
@@ -455,15 +455,15 @@ namespace Valnoria.LightRidge.ExecutionEngine
                                                 }
                                                 catch (Exception exptionObj)
                                                 {
-                                                    string strTemp = "Range Name: " + equipSec.RangeName + "\r\nOrientation:" + equipSec.Orientation + "\r\n";
-                                                    message = "WRITE ERROR IN " + strTemp + "ACTUAL Message -- " + exptionObj.Message + "-------------------------\r\n";
+                                                    string sectionDetails = "Range Name: " + equipSec.RangeName + "\r\nOrientation:" + equipSec.Orientation + "\r\n";
+                                                    message = "WRITE ERROR IN " + sectionDetails + "ACTUAL Message -- " + exptionObj.Message + "-------------------------\r\n";
                                                     Valnoria.Utils.MessageLogger.Logger.LogMessage(message, Logger.Level.Kernel);
                                                 }
                                             }
                                             else
                                             {
-                                                string strTemp = "Range Name: " + equipSec.RangeName + "\r\nOrientation:" + equipSec.Orientation + "\r\n";
-                                                Valnoria.Utils.MessageLogger.Logger.LogMessage("WRITE ERROR IN " + strTemp + "ACTUAL Message -- -------------------------\r\n", Logger.Level.Kernel);
+                                                string sectionDetails = "Range Name: " + equipSec.RangeName + "\r\nOrientation:" + equipSec.Orientation + "\r\n";
+                                                Valnoria.Utils.MessageLogger.Logger.LogMessage("WRITE ERROR IN " + sectionDetails + "ACTUAL Message -- -------------------------\r\n", Logger.Level.Kernel);
                                             }
                                         }
                                     }
@@ -1199,8 +1199,8 @@ namespace Valnoria.LightRidge.ExecutionEngine
                         BELLATORMasterComponent MasterComponentObj = MasterCompsObj.GetMasterComponentByID(equip.MasterCompID);
                         if (MasterComponentObj == null)
                         {
-                            string strTemp = "WorkBook Name: " + model.WorkBookName + "Range Name: " + equipSec.RangeName + "\r\nOrientation:" + equipSec.Orientation + "\r\n";
-                            Valnoria.Utils.MessageLogger.Logger.LogMessage("READ ERROR IN " + strTemp, Logger.Level.Kernel);
+                            string sectionDetails = "WorkBook Name: " + model.WorkBookName + "Range Name: " + equipSec.RangeName + "\r\nOrientation:" + equipSec.Orientation + "\r\n";
+                            Valnoria.Utils.MessageLogger.Logger.LogMessage("READ ERROR IN " + sectionDetails, Logger.Level.Kernel);
                          
                             continue;
                         }
@@ -1284,8 +1284,8 @@ namespace Valnoria.LightRidge.ExecutionEngine
                                                                 else
                                                                 {
 
-                                                                    string lstrtemp = "WorkBook Name: " + model.WorkBookName + "Range Name: " + equipSec.RangeName + "\r\nOrientation:" + equipSec.Orientation + "\r\n";
-                                                                    Valnoria.Utils.MessageLogger.Logger.LogMessage(typeof(BELLATORExecutionEngine), "INDEX OUT OF RANGE IN LINE 1281:" + lstrtemp, Logger.Level.Kernel);
+                                                                    string sectionDetails = "WorkBook Name: " + model.WorkBookName + "Range Name: " + equipSec.RangeName + "\r\nOrientation:" + equipSec.Orientation + "\r\n";
+                                                                    Valnoria.Utils.MessageLogger.Logger.LogMessage(typeof(BELLATORExecutionEngine), "INDEX OUT OF RANGE IN LINE 1281:" + sectionDetails, Logger.Level.Kernel);
                                                                 }
                                                             }
                                                             else
@@ -1300,8 +1300,8 @@ namespace Valnoria.LightRidge.ExecutionEngine
                                     }
                                     else
                                     {
-                                        string strTemp = "WorkBook Name: " + model.WorkBookName + "Range Name: " + equipSec.RangeName + "\r\nOrientation:" + equipSec.Orientation + "\r\n";
-                                        Valnoria.Utils.MessageLogger.Logger.LogMessage("READ ERROR IN " + strTemp, Logger.Level.Kernel);
+                                        string sectionDetails = "WorkBook Name: " + model.WorkBookName + "Range Name: " + equipSec.RangeName + "\r\nOrientation:" + equipSec.Orientation + "\r\n";
+                                        Valnoria.Utils.MessageLogger.Logger.LogMessage("READ ERROR IN " + sectionDetails, Logger.Level.Kernel);
                                     }
                                 }
 
@@ -1374,8 +1374,8 @@ namespace Valnoria.LightRidge.ExecutionEngine
                                     }
                                     else
                                     {
-                                        string strTemp = "WorkBook Name: " + model.WorkBookName + "Range Name: " + equipSec.RangeName + "\r\nOrientation:" + equipSec.Orientation + "\r\n";
-                                        Valnoria.Utils.MessageLogger.Logger.LogMessage("READ ERROR IN " + strTemp, Logger.Level.Kernel);
+                                        string sectionDetails = "WorkBook Name: " + model.WorkBookName + "Range Name: " + equipSec.RangeName + "\r\nOrientation:" + equipSec.Orientation + "\r\n";
+                                        Valnoria.Utils.MessageLogger.Logger.LogMessage("READ ERROR IN " + sectionDetails, Logger.Level.Kernel);
                                     }
                                 }
 
@@ -1700,8 +1700,8 @@ namespace Valnoria.LightRidge.ExecutionEngine
                                                     propValue = readData[rowIndex, j].ToString();
                                                 else
                                                 {
-                                                    string lstrtemp = "WorkBook Name: " + model.WorkBookName + "Range Name: " + sec.NamedRange + "\r\nOrientation:" + sec.Orientation + "\r\n";
-                                                    Valnoria.Utils.MessageLogger.Logger.LogMessage(typeof(BELLATORExecutionEngine), "INDEX OUT OF RANGE IN LINE 1709:" + lstrtemp, Logger.Level.Kernel);
+                                                    string sectionDetails = "WorkBook Name: " + model.WorkBookName + "Range Name: " + sec.NamedRange + "\r\nOrientation:" + sec.Orientation + "\r\n";
+                                                    Valnoria.Utils.MessageLogger.Logger.LogMessage(typeof(BELLATORExecutionEngine), "INDEX OUT OF RANGE IN LINE 1709:" + sectionDetails, Logger.Level.Kernel);
                                                 }
 
                                                 BELLATORSiteGroupPropertyQualifierValue qualifierValueObj = BELLATORModel.SiteGroupPropertyQualifierValuesObj.GetQualifierValueObject( siteGroupPropID,
@@ -1855,8 +1855,8 @@ namespace Valnoria.LightRidge.ExecutionEngine
                                         }
                                         else
                                         {
-                                            string stemp = "WorkBook Name: " + model.WorkBookName + "Range Name: " + sec.NamedRange + "\r\nOrientation:" + sec.Orientation + "\r\n";
-                                            string message = "READ ERROR IN " + stemp;
+                                            string sectionDetails = "WorkBook Name: " + model.WorkBookName + "Range Name: " + sec.NamedRange + "\r\nOrientation:" + sec.Orientation + "\r\n";
+                                            string message = "READ ERROR IN " + sectionDetails;
                                             Valnoria.Utils.MessageLogger.Logger.LogMessage(message, Logger.Level.Kernel);
                                         }
                                     }
