@@ -81,15 +81,15 @@ namespace Valnoria.LightRidge.HistorianConnect
 
                     try
                     {
-                        BinaryServerFormatterSinkProvider bF = new BinaryServerFormatterSinkProvider();
+                        BinaryServerFormatterSinkProvider serverProvider = new BinaryServerFormatterSinkProvider();
                         BinaryServerFormatterSinkProvider serverProv1 = new BinaryServerFormatterSinkProvider();
-                        bF.TypeFilterLevel = TypeFilterLevel.Low;
-                        BinaryClientFormatterSinkProvider clientProv1 = new BinaryClientFormatterSinkProvider();
+                        serverProvider.TypeFilterLevel = TypeFilterLevel.Low;
+                        BinaryClientFormatterSinkProvider clientProvider = new BinaryClientFormatterSinkProvider();
                         ListDictionary dic = new ListDictionary();
                         dic.Add("port", 0);
                         if (HistorianConnectionObj.Protocol == "tcp")
                         {
-                            TcpChannel chan = new TcpChannel(dic, clientProv1, bF);
+                            TcpChannel chan = new TcpChannel(dic, clientProvider, serverProvider);
                             try
                             {
                                 IChannel[] channels = ChannelServices.RegisteredChannels;
@@ -365,20 +365,20 @@ namespace Valnoria.LightRidge.HistorianConnect
 			_appPath = appPath;
 			
 
-		LordaVexConnection histConnectionTmp =new LordaVexConnection();
+		LordaVexConnection histConnection =new LordaVexConnection();
 			try
 			{
-				dbManagerObj.PopulateObject(histConnectionTmp,typeof(LordaVexConnection),"");
-				if (histConnectionTmp == null)
+				dbManagerObj.PopulateObject(histConnection,typeof(LordaVexConnection),"");
+				if (histConnection == null)
 				{
-					histConnectionTmp = new  LordaVexConnection();
-					histConnectionTmp.ObjectState = Valnoria.Globals.Enums.DBOperation.Insert;
-					_dbManager.CommitObject(histConnectionTmp);
-					histConnectionTmp.ResetObjectState();
+					histConnection = new  LordaVexConnection();
+					histConnection.ObjectState = Valnoria.Globals.Enums.DBOperation.Insert;
+					_dbManager.CommitObject(histConnection);
+					histConnection.ResetObjectState();
 				}
 				
 				
-				HistorianConnectionObj = histConnectionTmp;
+				HistorianConnectionObj = histConnection;
 			}
 			catch
 			{
@@ -480,15 +480,15 @@ namespace Valnoria.LightRidge.HistorianConnect
                         HistorianConnectionObj.ServiceName = onlineConnectionObj.DatabaseName;
                         try
                         {
-                            BinaryServerFormatterSinkProvider bF = new BinaryServerFormatterSinkProvider();
+                            BinaryServerFormatterSinkProvider serverProvider = new BinaryServerFormatterSinkProvider();
                             BinaryServerFormatterSinkProvider serverProv1 = new BinaryServerFormatterSinkProvider();
-                            bF.TypeFilterLevel = TypeFilterLevel.Low;
-                            BinaryClientFormatterSinkProvider clientProv1 = new BinaryClientFormatterSinkProvider();
+                            serverProvider.TypeFilterLevel = TypeFilterLevel.Low;
+                            BinaryClientFormatterSinkProvider clientProvider = new BinaryClientFormatterSinkProvider();
                             ListDictionary dic = new ListDictionary();
                             dic.Add("port", 0);
                             if (HistorianConnectionObj.Protocol == "tcp")
                             {
-                                TcpChannel chan = new TcpChannel(dic, clientProv1, bF);
+                                TcpChannel chan = new TcpChannel(dic, clientProvider, serverProvider);
                                 try
                                 {
                                     IChannel[] channels = ChannelServices.RegisteredChannels;
