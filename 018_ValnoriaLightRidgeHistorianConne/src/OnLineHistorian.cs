@@ -82,7 +82,6 @@ namespace Valnoria.LightRidge.HistorianConnect
                     try
                     {
                         BinaryServerFormatterSinkProvider serverProvider = new BinaryServerFormatterSinkProvider();
-                        BinaryServerFormatterSinkProvider serverProv1 = new BinaryServerFormatterSinkProvider();
                         serverProvider.TypeFilterLevel = TypeFilterLevel.Low;
                         BinaryClientFormatterSinkProvider clientProvider = new BinaryClientFormatterSinkProvider();
                         ListDictionary dic = new ListDictionary();
@@ -481,7 +480,6 @@ namespace Valnoria.LightRidge.HistorianConnect
                         try
                         {
                             BinaryServerFormatterSinkProvider serverProvider = new BinaryServerFormatterSinkProvider();
-                            BinaryServerFormatterSinkProvider serverProv1 = new BinaryServerFormatterSinkProvider();
                             serverProvider.TypeFilterLevel = TypeFilterLevel.Low;
                             BinaryClientFormatterSinkProvider clientProvider = new BinaryClientFormatterSinkProvider();
                             ListDictionary dic = new ListDictionary();
