@@ -226,11 +226,11 @@ namespace Valnoria.LightRidge.HistorianConnect
                 // as is.
                 if (historianPoint.CalibrationFactor != "0" && IsNumeric(historianPoint.CalibrationFactor) && IsNumeric(prefilterUserValue))
                 {
-                    double dVal1, dVal2;
-                    double.TryParse(prefilterUserValue, NumberStyles.Number, SymConverter.Culture, out dVal1);
-                    double.TryParse(historianPoint.CalibrationFactor, NumberStyles.Number, SymConverter.Culture, out dVal2);
-                    dVal1 = dVal1 / dVal2;
-                    spreadsheetOverrideValue = dVal1.ToString(SymConverter.Culture);
+                    double overrideValue, calibrationFactor;
+                    double.TryParse(prefilterUserValue, NumberStyles.Number, SymConverter.Culture, out overrideValue);
+                    double.TryParse(historianPoint.CalibrationFactor, NumberStyles.Number, SymConverter.Culture, out calibrationFactor);
+                    overrideValue = overrideValue / calibrationFactor;
+                    spreadsheetOverrideValue = overrideValue.ToString(SymConverter.Culture);
                 }
                 else
                 {
@@ -635,13 +635,13 @@ namespace Valnoria.LightRidge.HistorianConnect
             int i, n, c, j;
             int c1count = 0;
             double aMin1, aSum;
-            bool flag;
+            bool foundInRange;
             ArrayList aIncoming = new ArrayList();
             string sOpt = "";
             int cCount, cMin, cMax;
             double aOf, aOfMin;
             int cMinOf = 0;
-            int cl;
+            int voteNumber;
             object val;
             int Counter = 0;
             // Row 0 holds the running mean in column 1 and the count in column 2. Rows 1..c hold
@@ -653,14 +653,14 @@ namespace Valnoria.LightRidge.HistorianConnect
             c = 0;
             aMin1 = 0;
             aSum = 0;
-            flag = false;
+            foundInRange = false;
             sOpt = null;
             cCount = 0;
             cMin = 0;
             cMax = 0;
             aOf = 0;
             aOfMin = 0;
-            cl = 0;
+            voteNumber = 0;
             val = "";
             #endregion
             double dblLowerLimit, dblUpperLimit;
@@ -703,31 +703,31 @@ namespace Valnoria.LightRidge.HistorianConnect
                 cCount = 0;
                 aSum = 0;
                 c = 0;
-                flag = false;
+                foundInRange = false;
                 #region Check validity of parameters
                 if (IsNumeric(VoteType))
                 {
                     // A numeric VoteType becomes a 1-based index. It is upper-cased to "NTH" on
                     // the next line, which is the case label used.
-                    cl = (int)double.Parse(VoteType);
+                    voteNumber = (int)double.Parse(VoteType);
                     VoteType = "nth";
                 }
                 VoteType = VoteType.ToUpper();
                 if (Strings.InStr(1, VoteType, "OFLIST-", Microsoft.VisualBasic.CompareMethod.Text) > 0)
                 {
                     // A one-digit count is padded so the count always fills two characters.
-                    // Example: "2OFLIST-MIN" becomes "02OFLIST-MIN", giving cl 2 and sOpt "MIN"
+                    // Example: "2OFLIST-MIN" becomes "02OFLIST-MIN", giving voteNumber 2 and sOpt "MIN"
                     // from characters 9-11.
                     if (VoteType.Substring(1, 1) == "O")
                     {
                         VoteType = "0" + VoteType;
                     }
-                    cl = (int)Conversion.Int(Conversion.Val(VoteType.Substring(0, 2)));
+                    voteNumber = (int)Conversion.Int(Conversion.Val(VoteType.Substring(0, 2)));
                     // Asking for more values than there are numeric inputs is capped at the input
                     // count.
-                    if (cl > n)
+                    if (voteNumber > n)
                     {
-                        cl = n;
+                        voteNumber = n;
                     }
                     sOpt = VoteType.Substring(9, 3).ToUpper();
                     VoteType = "OFLIST-";
@@ -767,7 +767,7 @@ namespace Valnoria.LightRidge.HistorianConnect
                         break;
                     //All in range
                     case "AIR":
-                        flag = false;
+                        foundInRange = false;
                         foreach (object val1 in aIncoming)
                         {
                             val = val1;
@@ -776,11 +776,11 @@ namespace Valnoria.LightRidge.HistorianConnect
                             {
                                 // VAL for "AIR" returns the first in-range value, or 0 if none
                                 // qualifies.
-                                if (!flag)
+                                if (!foundInRange)
                                 {
                                     aMin1 = double.Parse(val.ToString());
                                 }
-                                flag = true;
+                                foundInRange = true;
                                 cCount++;
                                 aSum += double.Parse(val.ToString());
                             }
@@ -813,15 +813,15 @@ namespace Valnoria.LightRidge.HistorianConnect
                         OflArray = new object[aIncoming.Count + 1, 3];
                         OflArray[0, 1] = 0;
                         OflArray[0, 2] = 0;
-                        int j1 = 0;
+                        int inRangeCount = 0;
                         foreach (object val1 in aIncoming)
                         {
                             val = val1;
                             if ((double.Parse(val.ToString()) >= dblLowerLimit) &&
                                 (double.Parse(val.ToString()) <= dblUpperLimit))
                             {
-                                j1++;
-                                OflArray[j1, 1] = val;
+                                inRangeCount++;
+                                OflArray[inRangeCount, 1] = val;
                                 // The count is kept in the array as an object, so each increment
                                 // goes through a parse.
                                 OflArray[0, 2] = (int)double.Parse(OflArray[0, 2].ToString()) + 1;
@@ -833,10 +833,10 @@ namespace Valnoria.LightRidge.HistorianConnect
                             return "";
                         }
 
-                        // Each pass recomputes the mean and drops one value until cl remain. By
+                        // Each pass recomputes the mean and drops one value until voteNumber remain. By
                         // default the value furthest from the mean goes. "MIN" drops the largest
                         // and "MAX" the smallest, keeping the low or high end. Example: 1, 5, 6
-                        // with cl 2 has mean 4 and distances 3, 1, 2, so 1 is dropped and the
+                        // with voteNumber 2 has mean 4 and distances 3, 1, 2, so 1 is dropped and the
                         // average is 5.5.
                         do
                         {
@@ -846,7 +846,7 @@ namespace Valnoria.LightRidge.HistorianConnect
                                 OflArray[0, 1] = double.Parse(OflArray[0, 1].ToString()) + double.Parse(OflArray[j, 1].ToString());
                             }
                             OflArray[0, 1] = double.Parse(OflArray[0, 1].ToString()) / c;
-                            if (c > cl)
+                            if (c > voteNumber)
                             {
                                 aOf = 0;
                                 aOfMin = 1E+18;
@@ -894,7 +894,7 @@ namespace Valnoria.LightRidge.HistorianConnect
                                 c = c - 1;
                             }
                         }
-                        while (c > cl);
+                        while (c > voteNumber);
                         OflArray[0, 1] = 0;
                         for (j = 1; j <= c; j++)
                         {
@@ -958,11 +958,11 @@ namespace Valnoria.LightRidge.HistorianConnect
                         break;
                     //Nth command
                     case "NTH":
-                        // cl is 1-based. A cl of 0 gives index -1, which throws and is caught, so
+                        // voteNumber is 1-based. A voteNumber of 0 gives index -1, which throws and is caught, so
                         // "" is returned.
-                        if (cl <= n)
+                        if (voteNumber <= n)
                         {
-                            result = aIncoming[cl - 1];
+                            result = aIncoming[voteNumber - 1];
                         }
                         else
                         {
