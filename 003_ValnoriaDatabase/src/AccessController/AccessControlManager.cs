@@ -167,13 +167,12 @@ namespace Valnoria.Database.AccessController
 
 			if(objLogin.UserName == sUserName)
 			{
-				// TTP # 1976 (12-03-07)
 				if(objLogin.IsLoggedIn == true)
 				{
 					dtLogin = objLogin.CurrentDateTime;
 					TimeSpan tsCurrent = _dbManager.GetDBCurrentDateTime().Subtract(dtLogin);
 
-					// # TTP 1951 - Allow same user to login with same userID even if he is already logged in
+					// Allow same user to login with same userID even if he is already logged in
 					// but not prior to 30 seconds of his last login.
 					if(tsCurrent.TotalSeconds < 30)
 					{
@@ -232,7 +231,6 @@ namespace Valnoria.Database.AccessController
 						objRSA.Dispose();
 				}
 
-				// TTP # 483 - (02-19-07)
 				// Should do a case sensitive comparison for the password as well!
 				if(passWord.Equals(stringToDecrypt))
 					return true;
