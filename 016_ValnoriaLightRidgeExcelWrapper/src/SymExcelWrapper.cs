@@ -1113,14 +1113,14 @@ namespace Valnoria.LightRidge.ExcelWrapper
 			{
 				// The loops use the bounds of targetData, so srcData must be at least as large in
 				// both dimensions or an index error ends the copy and false is returned.
-				int len1 = targetData.GetUpperBound( 0 );
-				int len2 = targetData.GetUpperBound( 1 ); ;
+				int lastRow = targetData.GetUpperBound( 0 );
+				int lastColumn = targetData.GetUpperBound( 1 ); ;
 
-				for ( int i = 0; i <= len1; i++ )
+				for ( int i = 0; i <= lastRow; i++ )
 				{
-					for ( int j = 0; j <= len2; j++ )
+					for ( int j = 0; j <= lastColumn; j++ )
 					{
-						string srcData1 = srcData[ i, j ];
+						string sourceValue = srcData[ i, j ];
 						string destData = targetData[ i, j ];
 
 						// A target cell counts as empty when it is null, "" or the two-character
@@ -1128,9 +1128,9 @@ namespace Valnoria.LightRidge.ExcelWrapper
 						// cells are never overwritten.
 						if ( destData == null || destData == "" || destData == "\"\"" )
 						{
-							if ( srcData1 != null && srcData1 != "" )
+							if ( sourceValue != null && sourceValue != "" )
 							{
-								targetData[ i, j ] = srcData1;
+								targetData[ i, j ] = sourceValue;
 								MessageLogger.Logger.LogMessage( "Engine Extract Input GOOD VALUE \r\n Named Range:" + namedRange + "\r\n WorkBook:" + WorkBookName + "\r\n ------------- \r\n", MessageLogger.Logger.Level.High );
 
 							}
@@ -1162,14 +1162,14 @@ namespace Valnoria.LightRidge.ExcelWrapper
 		{
 			try
 			{
-				int len1 = targetData.GetUpperBound( 0 );
-				int len2 = targetData.GetUpperBound( 1 ); ;
+				int lastRow = targetData.GetUpperBound( 0 );
+				int lastColumn = targetData.GetUpperBound( 1 ); ;
 
-				for ( int i = 0; i <= len1; i++ )
+				for ( int i = 0; i <= lastRow; i++ )
 				{
-					for ( int j = 0; j <= len2; j++ )
+					for ( int j = 0; j <= lastColumn; j++ )
 					{
-						object srcData1 = srcData[ i, j ];
+						object sourceValue = srcData[ i, j ];
 						string destData = null;
 
 						// Target values are compared through ToString, so a numeric zero is not
@@ -1181,9 +1181,9 @@ namespace Valnoria.LightRidge.ExcelWrapper
 
 						if ( destData == null || destData == "" || destData == "\"\"" )
 						{
-							if ( srcData1 != null && srcData1.ToString() != "" )
+							if ( sourceValue != null && sourceValue.ToString() != "" )
 							{
-								targetData[ i, j ] = srcData1;
+								targetData[ i, j ] = sourceValue;
 								MessageLogger.Logger.LogMessage( "Engine Extract Input GOOD VALUE \r\n Named Range:" + namedRange + "\r\n WorkBook:" + WorkBookName + "\r\n ------------- \r\n", MessageLogger.Logger.Level.High );
 
 							}
@@ -1219,27 +1219,27 @@ namespace Valnoria.LightRidge.ExcelWrapper
 				// untouched.
 				if ( type == "R/C" )
 				{
-					int len1 = targetData.GetUpperBound( 0 );
-					int len2 = targetData.GetUpperBound( 1 ); ;
+					int lastRow = targetData.GetUpperBound( 0 );
+					int lastColumn = targetData.GetUpperBound( 1 ); ;
 
 					// The loops stop one short of each upper bound, so the last row and the last
 					// column of targetData are never filled.
-					for ( int i = 0; i < len1; i++ )
+					for ( int i = 0; i < lastRow; i++ )
 					{
-						for ( int j = 0; j < len2; j++ )
+						for ( int j = 0; j < lastColumn; j++ )
 						{
 							// The source is read one row down and one column right of the target
 							// cell, which skips the header row and column in srcData.
-							string srcData1 = srcData[ i + 1, j + 1 ];
+							string sourceValue = srcData[ i + 1, j + 1 ];
 							string destData = targetData[ i, j ];
 
 							// Here a single apostrophe, or an apostrophe between double quotes,
 							// also counts as empty.
 							if ( destData == null || destData == "" || destData == "\"'\"" || destData =="'")
 							{
-								if ( srcData1 != null && srcData1 != "" )
+								if ( sourceValue != null && sourceValue != "" )
 								{
-									targetData[ i, j ] = srcData1;
+									targetData[ i, j ] = sourceValue;
 									MessageLogger.Logger.LogMessage( "Engine Extract Input GOOD VALUE \r\n Named Range:" + namedRange + "\r\n WorkBook:" + WorkBookName + "\r\n ------------- \r\n", MessageLogger.Logger.Level.High );
 
 								}
@@ -1272,16 +1272,16 @@ namespace Valnoria.LightRidge.ExcelWrapper
 			{
 				if ( type == "R/C" )
 				{
-					int len1 = targetData.GetUpperBound( 0 );
-					int len2 = targetData.GetUpperBound( 1 ); ;
+					int lastRow = targetData.GetUpperBound( 0 );
+					int lastColumn = targetData.GetUpperBound( 1 ); ;
 
-					for ( int i = 0; i < len1; i++ )
+					for ( int i = 0; i < lastRow; i++ )
 					{
-						for ( int j = 0; j < len2; j++ )
+						for ( int j = 0; j < lastColumn; j++ )
 						{
 							// Unlike the string version, the source is shifted only by one column
 							// and not by one row.
-							object srcData1 = srcData[ i, j + 1 ];
+							object sourceValue = srcData[ i, j + 1 ];
 							string destData = null;
 
 							if ( targetData[ i, j ] != null )
@@ -1291,9 +1291,9 @@ namespace Valnoria.LightRidge.ExcelWrapper
 
 							if ( destData == null || destData == "" || destData == "\"'\"" || destData == "'" )
 							{
-								if ( srcData1 != null && srcData1.ToString() != "" )
+								if ( sourceValue != null && sourceValue.ToString() != "" )
 								{
-									targetData[ i, j ] = srcData1;
+									targetData[ i, j ] = sourceValue;
 									MessageLogger.Logger.LogMessage( "Engine Extract Input GOOD VALUE \r\n Named Range:" + namedRange + "\r\n WorkBook:" + WorkBookName + "\r\n ------------- \r\n", MessageLogger.Logger.Level.High );
 
 								}
