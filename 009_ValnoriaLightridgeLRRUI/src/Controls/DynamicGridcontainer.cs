@@ -642,10 +642,10 @@ namespace Valnoria.Lightridge.LRRUI.Controls
                         this.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly);
                     foreach (PropertyInfo property in properties)
                     {
-                        BrowsableAttribute[] au = (BrowsableAttribute[])property.GetCustomAttributes(typeof(BrowsableAttribute), false);
-                        if (au.Length > 0)
+                        BrowsableAttribute[] browsableAttributes = (BrowsableAttribute[])property.GetCustomAttributes(typeof(BrowsableAttribute), false);
+                        if (browsableAttributes.Length > 0)
                         {
-                            if (au[0].Browsable == false)
+                            if (browsableAttributes[0].Browsable == false)
                             {
                                 continue;
                             }
@@ -681,8 +681,8 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             // The last label is taken as the bottom row. Its RowIndex + 1 is compared with the
             // requested count to choose between adding and removing rows.
             GridCell cell = this.Labels[this.Labels.Count - 1] as GridCell;
-            int rCntTmp = cell.RowIndex + 1;
-            int addRows = (rows - rCntTmp);
+            int currentRows = cell.RowIndex + 1;
+            int addRows = (rows - currentRows);
             if (addRows < 0)
             {
                 this.RemoveRows(rows);
