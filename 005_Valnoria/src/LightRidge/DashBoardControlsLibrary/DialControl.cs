@@ -231,7 +231,7 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
                 // Stretches the label across the whole instrument width so centered text stays
                 // centered; both dimensions are converted to Int16, and Convert.ToInt16 throws
                 // OverflowException above 32767.
-                label.Size = new Vector(new System.Drawing.Size(Convert.ToInt16(((label.Parent as Element).Instrument.Size.Width)), Convert.ToInt16(label.Size.Height)));
+                label.Size = new Vector(new System.Drawing.Size(Convert.ToInt16((label.Parent.Instrument.Size.Width)), Convert.ToInt16(label.Size.Height)));
                 
                 // Null, empty or whitespace-only attributes all show the not-bound text.
                 if (_siteComponentProperty == null || _siteComponentProperty.Trim() == "")
@@ -444,7 +444,7 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
                 
                 // Setting circle1 properties.
                 Circle circle1 = indicatorWidget1.Instrument.GetObject("Circle1") as Circle;
-                PropertyInfo[ ] Circle1Props = (( Object )circle1).GetType ().GetProperties ();
+                PropertyInfo[ ] Circle1Props = circle1.GetType ().GetProperties ();
                 
                 foreach ( PropertyInfo piRef in Circle1Props )
                 {
@@ -461,7 +461,7 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
                 
                 // Setting circle2 properties.
                 Circle circle2 = indicatorWidget1.Instrument.GetObject("Circle2") as Circle;
-                PropertyInfo[ ] Circle2Props = (( Object )circle2).GetType ().GetProperties ();
+                PropertyInfo[ ] Circle2Props = circle2.GetType ().GetProperties ();
 
                 foreach (PropertyInfo piRef in Circle2Props)
                 {
@@ -475,7 +475,7 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
                 
                 // Setting circle3 properties.
                 Circle circle3 = indicatorWidget1.Instrument.GetObject("Circle3") as Circle;
-                PropertyInfo[ ] Circle3Props = (( Object )circle3).GetType ().GetProperties ();
+                PropertyInfo[ ] Circle3Props = circle3.GetType ().GetProperties ();
 
                 foreach (PropertyInfo piRef in Circle3Props)
                 {
@@ -487,7 +487,7 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
                 
                 // Setting circle4 properties.
                 Circle circle4 = indicatorWidget1.Instrument.GetObject("Circle4") as Circle;
-                PropertyInfo[ ] Circle4Props = (( Object )circle4).GetType ().GetProperties ();
+                PropertyInfo[ ] Circle4Props = circle4.GetType ().GetProperties ();
 
                 foreach (PropertyInfo piRef in Circle4Props)
                 {
@@ -500,7 +500,7 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
                 
                 // Setting numericLabels1 properties.
                 ScaleLabels numericLabels = indicatorWidget1.Instrument.GetObject("NumericLabels1") as ScaleLabels;
-                PropertyInfo[ ] slabelProps = (( Object )numericLabels).GetType ().GetProperties ();
+                PropertyInfo[ ] slabelProps = numericLabels.GetType ().GetProperties ();
 
                 foreach (PropertyInfo piRef in slabelProps)
                 {

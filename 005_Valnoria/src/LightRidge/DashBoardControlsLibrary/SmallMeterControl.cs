@@ -199,7 +199,7 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
 				Label lbl = (Label)indicatorWidget1.Instrument.GetObject("Label2");
 				// Label2 is stretched to the full instrument width. Convert.ToInt16 throws above
 				// 32767, so sizes must stay within that range.
-				lbl.Size = new Vector(new Size((int)(Convert.ToInt16(((Element)lbl.Parent).Instrument.Size.Width)),(int)(Convert.ToInt16(lbl.Size.Height))));
+				lbl.Size = new Vector(new Size((int)(Convert.ToInt16(lbl.Parent.Instrument.Size.Width)),(int)(Convert.ToInt16(lbl.Size.Height))));
 				// A null or whitespace attribute shows the not-bound text instead of the attribute
 				// name.
 				if(_siteComponentProperty == null || _siteComponentProperty.Trim() == "")
