@@ -289,7 +289,7 @@ namespace Valnoria.CCLibrary.Controls
       {
         // The indexer takes the same lock again. Monitor locks are reentrant, so this does not
         // deadlock.
-        AlertMessage message = (AlertMessage)this[i];
+        AlertMessage message = this[i];
         if (message.InternalID == internalId)
         {
           return message;

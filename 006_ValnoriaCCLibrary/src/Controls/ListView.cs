@@ -420,7 +420,7 @@ namespace Valnoria.CCLibrary.Controls
 
             for (int i = 0; i < msgs.Count; i++)
             {
-                AlertMessage msg = (AlertMessage)msgs[i];
+                AlertMessage msg = msgs[i];
                 AddItem(msg);
             }
 
@@ -626,7 +626,7 @@ namespace Valnoria.CCLibrary.Controls
 
                     // Mask 0x8 is LVIF_STATE and 0xF000 is the state-image mask; states 0x1000 and
                     // 0x2000 are the unchecked and checked state images.
-                    if (lvItem.mask == (int)0x8 && lvItem.stateMask == 0xF000)
+                    if (lvItem.mask == 0x8 && lvItem.stateMask == 0xF000)
                     {
                         if (lvItem.state == 0x1000)
                             return;
