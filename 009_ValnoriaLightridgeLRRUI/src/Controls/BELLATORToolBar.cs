@@ -365,7 +365,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             }
             set
             {
-                this.FillStyle.ColorAlphaFactor = (int)value;
+                this.FillStyle.ColorAlphaFactor = value;
             }
         }
 

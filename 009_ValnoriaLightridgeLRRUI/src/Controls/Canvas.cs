@@ -1502,7 +1502,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 
             for (int i = 0; i < labelContextMenu.MenuItems.Count; i++)
             {
-                MenuItem item = labelContextMenu.MenuItems[i] as MenuItem;
+                MenuItem item = labelContextMenu.MenuItems[i];
                 item.Checked = false;
 
                 item.Enabled = true;

@@ -765,7 +765,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
                             System.Reflection.PropertyInfo pt = this.canvas.View.SelectionList[index].GetType().GetProperty("PT");
                             if (this.canvas.View.SelectionList[index].GetType().BaseType == typeof(Node))
                             {
-                                Node dashBoardControlProperties = this.canvas.View.SelectionList[index] as Node;
+                                Node dashBoardControlProperties = this.canvas.View.SelectionList[index];
                                 ControlNode cNodes = dashBoardControlProperties as ControlNode;
                                 nodes[index] = cNodes.HostingControl.GetType().GetProperty("PT").GetValue(cNodes.HostingControl, null);
                             }

@@ -60,7 +60,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             try
             {
                 MiscSymbols oldSymbol = src;
-                MiscSymbols newSymbol = (MiscSymbols)this;
+                MiscSymbols newSymbol = this;
 
                 // Binding data is not carried over: the table, master plant item and plant item
                 // are set to null on the copy.

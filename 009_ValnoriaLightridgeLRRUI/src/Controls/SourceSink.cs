@@ -65,7 +65,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             try
             {
                 SourceSink oldSymbol = src;
-                SourceSink newSymbol = (SourceSink)this;
+                SourceSink newSymbol = this;
                 // Binding data is not carried over to the copy; only the visual styles below are.
                 newSymbol.PT = null;
                 newSymbol.MasterPlantItem = null;
