@@ -331,8 +331,6 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
         {
             DialControl control = sender as DialControl;
 
-            Instrument ins = control.indicatorWidget1.Instrument.GetObject("Instrument") as Instrument;
-
             // Instead of recalculating all and setting al to the same radius, now, correct radius is recalculated based one the ration of change in dimension.
             if ((_oldHeight == 0 || _oldHeight == 1) || this.Size.Height == _oldHeight)
             {

@@ -347,7 +347,6 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
         private void GaugeControl_Resize(object sender, EventArgs e)
         {
             GaugeControl gc = sender as GaugeControl;
-            PerpetuumSoft.Instrumentation.Model.Instrument ins = gc.indicatorWidget1.Instrument.GetObject("Instrument") as PerpetuumSoft.Instrumentation.Model.Instrument;
             // Without a previous height (a restored gauge) the size given is taken as it is. A
             // previous height of 1 is treated as not yet laid out and is skipped.
             if (_oldHeight == 0)

@@ -410,7 +410,6 @@ namespace  Valnoria.LightRidge.DashBoardControlsLibrary
         private void MeterControl_Resize(object sender, EventArgs e)
         {
             MeterControl me =  sender as MeterControl;
-            Instrument inst =  me.indicatorWidget1.Instrument.GetObject("Instrument") as Instrument;             
                     
            	// A restored meter has no baseline yet; the size it is first given is taken as it is.
            	if (_oldHeight == 0)
@@ -435,7 +434,6 @@ namespace  Valnoria.LightRidge.DashBoardControlsLibrary
 					
 					Label lblMaxRange = this.indicatorWidget1.Instrument.GetObject("Label2") as Label;
 					Label lbl1 = this.indicatorWidget1.Instrument.GetObject("Label1") as Label;
-					Needle needle = this.indicatorWidget1.Instrument.GetObject("Needle1") as Needle;
 				if (height_ratio != 0)
 				{
 					cir1.Radius *= height_ratio;

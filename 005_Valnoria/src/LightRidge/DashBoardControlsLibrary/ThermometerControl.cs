@@ -429,8 +429,6 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
             
             PerpetuumSoft.Instrumentation.Model.Instrument instrument = _thermoControl.indicatorWidget1.Instrument.GetObject("Instrument") as PerpetuumSoft.Instrumentation.Model.Instrument;
             PerpetuumSoft.Instrumentation.Model.Label lblName = (_thermoControl.indicatorWidget1.Instrument.GetObject("Label3")) as PerpetuumSoft.Instrumentation.Model.Label;
-            PerpetuumSoft.Instrumentation.Model.Label tmin = (_thermoControl.indicatorWidget1.Instrument.GetObject("Label2")) as PerpetuumSoft.Instrumentation.Model.Label;
-            PerpetuumSoft.Instrumentation.Model.Label tmax = (_thermoControl.indicatorWidget1.Instrument.GetObject("Label1")) as PerpetuumSoft.Instrumentation.Model.Label;
             PerpetuumSoft.Instrumentation.Model.Guide guide = (_thermoControl.indicatorWidget1.Instrument.GetObject("Guide1")) as PerpetuumSoft.Instrumentation.Model.Guide;
 
             // Forces the control square, using the height as the side; this assignment raises
