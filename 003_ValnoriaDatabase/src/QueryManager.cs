@@ -504,7 +504,6 @@ namespace Valnoria.Database
                 {
                     AttributeInfoObject propInfoObj = QueryDict.Get(typeof(SymKeyFieldAttribute))[count];
                     SymKeyFieldAttribute symKeyFldAttribute = propInfoObj.AttributeObj as SymKeyFieldAttribute;
-                    PropertyInfo propInfo = propInfoObj.PropInfoObj;
                     string pName = "@" + symKeyFldAttribute.ColumnName;
                     int size = symKeyFldAttribute.Size;
                     IDataParameter dbParam = _dataAdapter.GetParameter(pName, symKeyFldAttribute.GetType(), size);
