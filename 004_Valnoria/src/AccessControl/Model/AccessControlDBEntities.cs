@@ -94,7 +94,6 @@ namespace Valnoria.AccessControl.Model
         {
             AccessControlDBEntity objACDBE = null;
             // This collection is never filled or returned.
-            AccessControlDBEntities objCollACDBE = new AccessControlDBEntities();
 
             IEnumerator enumerator = this.GetEnumerator();
             while (enumerator.MoveNext())

@@ -85,7 +85,6 @@ namespace Valnoria.AccessControl.Model
         public AccessControlUIEntity GetAccessControlUIEntityForUIEntityIDAndRoleID(string UIEntityID, string roleID)
         {
             AccessControlUIEntity objACUIE = null;
-            AccessControlUIEntities objCollACUIE = new AccessControlUIEntities();
 
             IEnumerator enumerator = this.GetEnumerator();
 
