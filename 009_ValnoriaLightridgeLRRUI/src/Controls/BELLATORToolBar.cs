@@ -31,7 +31,6 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             // The header is added first so that it is always the first label in the collection.
             CreateHeader(mysymbol);
             int YOffset = 0;
-            int nlbl = 0;
             int nXlbls = 3;
             int nYlbls = 3;
             // Each pass of j lays out one row block. YOffset goes 0, 1, 2, 3 across the four

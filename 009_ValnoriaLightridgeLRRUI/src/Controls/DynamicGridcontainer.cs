@@ -531,11 +531,9 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             int rows = this.Rows;
             int cols = this.Columns;
             float gridCellHeight = 0;
-            float gridCellWidth = 0;
             float cellY = 0;
             float cellHeight = 0;
             float cellX = 0;
-            float heightDifference = 0;
             // Example: node height 60, header 20 and 2 rows give (60 - 20) / 2 = 20 per row.
             gridCellHeight = (this.Size.Height - this.HeaderCell.Size.Height) / rows;
             cellHeight = this.HeaderCell.Size.Height;
