@@ -867,7 +867,6 @@ namespace Valnoria.LightRidge.ExcelWrapper
 		public void ExecuteMacro( string workBook, string function )
 		{
 			if ( _excelApp == null ) return;
-			object oMissing = System.Reflection.Missing.Value;
 			Workbook workBookRef = _excelApp.Workbooks[ ( int )_workIndexHash[ workBook ] ];
 			// The macro is called as 'workbook'!macro, so a macro of the same name in another open
 			// workbook is not picked by mistake.
@@ -885,12 +884,10 @@ namespace Valnoria.LightRidge.ExcelWrapper
 		{
 			if ( _excelApp == null ) return;
 
-			object oMissing = System.Reflection.Missing.Value;
 			Workbook workBookRef = _excelApp.Workbooks[ ( int )_workIndexHash[ workBook ] ];
 			// Slot 0 holds the qualified macro name and the caller's arguments follow from slot 1,
 			// which is the argument layout Application.Run expects.
 			object[ ] oRunArgs = new object[ functionparams.Length + 1 ];
-			int count = functionparams.Length + 1;
 			for ( int i = 0; i < oRunArgs.Length; i++ )
 			{
 				if ( i == 0 )
@@ -1006,7 +1003,6 @@ namespace Valnoria.LightRidge.ExcelWrapper
 			// columns wide reports four column headers taken from columns 2 to 5 of the first row.
 			int upperBound = arData.GetUpperBound( 1 ) - 1;
 			maxColCount = upperBound;
-			string str = "";
 			if ( orientation == "C" || orientation == "R" )//col
 			{
 				for ( int i = 2; i <= maxColCount + 1; i++ )
@@ -1073,7 +1069,6 @@ namespace Valnoria.LightRidge.ExcelWrapper
 			// The first row is treated as the header row and skipped, so a range six rows high
 			// reports five row headers taken from rows 2 to 6 of the first column.
 			maxRowCount = arData.GetUpperBound( 0 ) - 1;
-			string str = "";
 			if ( orientation == "C" || orientation == "R" )//col
 			{
 				for ( int i = 2; i <= maxRowCount + 1; i++ )
