@@ -2745,7 +2745,6 @@ namespace Valnoria.LightRidge.ExecutionEngine
         {
             if (cvs.Direction == "I")
             {
-                string sourceItemID = cvs.SourceItemID;
                 string sourcePropID = cvs.SourcePropertyValueID;
                 string currMode = cvs.Mode;
                 BELLATORSiteComponentProperty sourcePropObj = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromID(sourcePropID);
