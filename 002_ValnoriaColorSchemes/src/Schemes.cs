@@ -61,14 +61,14 @@ namespace Valnoria.ColorSchemes
 		/// </summary>
 		public static Font GetFont(string font)
 		{
-			Font _font = new Font("Tahoma", 9F, FontStyle.Bold);
+			Font result = new Font("Tahoma", 9F, FontStyle.Bold);
 			string[] parts = null;
 
 			char[] sep = { ',' };
 
 			if (font == null)
 			{
-				return _font;
+				return result;
 			}
 
 			try
@@ -77,25 +77,25 @@ namespace Valnoria.ColorSchemes
 
 				if (parts != null && parts.Length == 3)
 				{
-					string _fontName = parts[0].Trim();
-					string _fontSize = parts[1].Trim();
-					string _fontStyle = parts[2].Trim();
-					FontStyle _fStyle = FontStyle.Bold;
+					string fontName = parts[0].Trim();
+					string fontSize = parts[1].Trim();
+					string styleName = parts[2].Trim();
+					FontStyle style = FontStyle.Bold;
 
 					// Style names are compared as text with an exact match, so an unknown style
 					// keeps Bold.
-					if (FontStyle.Bold.ToString(Valnoria.BusinessObjects.SymConverter.Culture) == _fontStyle)
-						_fStyle = FontStyle.Bold;
-					else if (FontStyle.Italic.ToString(Valnoria.BusinessObjects.SymConverter.Culture) == _fontStyle)
-						_fStyle = FontStyle.Italic;
-					else if (FontStyle.Regular.ToString(Valnoria.BusinessObjects.SymConverter.Culture) == _fontStyle)
-						_fStyle = FontStyle.Regular;
-					else if (FontStyle.Strikeout.ToString(Valnoria.BusinessObjects.SymConverter.Culture) == _fontStyle)
-						_fStyle = FontStyle.Strikeout;
-					else if (FontStyle.Underline.ToString(Valnoria.BusinessObjects.SymConverter.Culture) == _fontStyle)
-						_fStyle = FontStyle.Underline;
+					if (FontStyle.Bold.ToString(Valnoria.BusinessObjects.SymConverter.Culture) == styleName)
+						style = FontStyle.Bold;
+					else if (FontStyle.Italic.ToString(Valnoria.BusinessObjects.SymConverter.Culture) == styleName)
+						style = FontStyle.Italic;
+					else if (FontStyle.Regular.ToString(Valnoria.BusinessObjects.SymConverter.Culture) == styleName)
+						style = FontStyle.Regular;
+					else if (FontStyle.Strikeout.ToString(Valnoria.BusinessObjects.SymConverter.Culture) == styleName)
+						style = FontStyle.Strikeout;
+					else if (FontStyle.Underline.ToString(Valnoria.BusinessObjects.SymConverter.Culture) == styleName)
+						style = FontStyle.Underline;
 
-					_font = new Font(_fontName, (int.Parse(_fontSize, SymConverter.Culture)), _fStyle);
+					result = new Font(fontName, (int.Parse(fontSize, SymConverter.Culture)), style);
 				}
 			}
 			catch
@@ -103,7 +103,7 @@ namespace Valnoria.ColorSchemes
 
 			}
 
-			return _font;
+			return result;
 		}
 
 		public static Color GetColor(string type)
@@ -130,14 +130,14 @@ namespace Valnoria.ColorSchemes
 			parts = type.Split(sep);
 			if (parts != null && parts.Length == 4)
 			{
-				string _a = parts[0].Trim();
-				string _r = parts[1].Trim();
-				string _g = parts[2].Trim();
-				string _b = parts[3].Trim();
+				string alpha = parts[0].Trim();
+				string red = parts[1].Trim();
+				string green = parts[2].Trim();
+				string blue = parts[3].Trim();
 
 				// Each part must parse as an integer from 0 to 255; otherwise int.Parse or
 				// FromArgb throws to the caller and nothing is cached.
-				color = Color.FromArgb(int.Parse(_a, SymConverter.Culture), int.Parse(_r, SymConverter.Culture), int.Parse(_g, SymConverter.Culture), int.Parse(_b, SymConverter.Culture));
+				color = Color.FromArgb(int.Parse(alpha, SymConverter.Culture), int.Parse(red, SymConverter.Culture), int.Parse(green, SymConverter.Culture), int.Parse(blue, SymConverter.Culture));
 				// Reached only after the containment check failed, so Add cannot hit a duplicate
 				// key from a single thread.
 				_colorList.Add(type, color);
@@ -148,14 +148,14 @@ namespace Valnoria.ColorSchemes
 
 		public static string SetColor(Color color)
 		{
-			string _color = "255,255,255,255";
+			string text = "255,255,255,255";
 			// An empty Color is written as opaque white, matching what GetColor returns for
 			// missing text.
 			if (!color.IsEmpty)
 			{
-				_color = color.A.ToString(SymConverter.Culture) + "," + color.R.ToString(SymConverter.Culture) + "," + color.G.ToString(SymConverter.Culture) + "," + color.B.ToString(SymConverter.Culture);
+				text = color.A.ToString(SymConverter.Culture) + "," + color.R.ToString(SymConverter.Culture) + "," + color.G.ToString(SymConverter.Culture) + "," + color.B.ToString(SymConverter.Culture);
 			}
-			return _color;
+			return text;
 		}
 
 		public static ColorScheme ActiveColorScheme
