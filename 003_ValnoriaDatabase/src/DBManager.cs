@@ -136,11 +136,11 @@ namespace Valnoria.Database
         /// </summary>
         public void ExecuteObject(object obj)
         {
-            DBOperation _objState = (Valnoria.Globals.Enums.DBOperation)obj.GetType().GetProperty("ObjectState").GetValue(obj, null);
+            DBOperation objectState = (Valnoria.Globals.Enums.DBOperation)obj.GetType().GetProperty("ObjectState").GetValue(obj, null);
 
             try
             {
-                switch (_objState)
+                switch (objectState)
                 {
                     case DBOperation.NEW: // Valnoria.Globals.Enums.DBOperation.NEW
 
@@ -490,17 +490,17 @@ namespace Valnoria.Database
             {
                 BaseObject oObj = receivedEnumerator.Current as BaseObject;
 
-                DBOperation _state = oObj.ObjectState;
+                DBOperation state = oObj.ObjectState;
 
-                if (_state.Equals(DBOperation.NEW))
+                if (state.Equals(DBOperation.NEW))
                 {
                     oColIns.Add(oObj);
                 }
-                else if (_state.Equals(DBOperation.DIRTY))
+                else if (state.Equals(DBOperation.DIRTY))
                 {
                     oColUpd.Add(oObj);
                 }
-                else if (_state.Equals(DBOperation.DELETED))
+                else if (state.Equals(DBOperation.DELETED))
                 {
                     oColDel.Add(oObj);
                 }
@@ -703,14 +703,14 @@ namespace Valnoria.Database
         /// </summary>
         public bool Login(string sUserName, string sPassWord)
         {
-            bool _loginStatus = false;
+            bool loginStatus = false;
 
             // Validate Login
             this._objAccessControlManager = new Valnoria.Database.AccessController.AccessControlManager(this);
 
-            _loginStatus = this._objAccessControlManager.ValidateLogin(sUserName, sPassWord);
+            loginStatus = this._objAccessControlManager.ValidateLogin(sUserName, sPassWord);
 
-            if (_loginStatus == true)
+            if (loginStatus == true)
             {
                 // construct AccessControlLayerObject
                 this._objAccessControlLayer = new AccessControlLayer();
@@ -732,21 +732,21 @@ namespace Valnoria.Database
 
         public bool Login(string sUserName, string sPassWord, bool ignoreValidation)
         {
-            bool _loginStatus = false;
+            bool loginStatus = false;
 
             // Validate Login
             this._objAccessControlManager = new Valnoria.Database.AccessController.AccessControlManager(this);
 
             if (ignoreValidation == true)
             {
-                _loginStatus = true;
+                loginStatus = true;
             }
             else
             {
-                _loginStatus = this._objAccessControlManager.ValidateLogin(sUserName, sPassWord);
+                loginStatus = this._objAccessControlManager.ValidateLogin(sUserName, sPassWord);
             }
 
-            if (_loginStatus == true)
+            if (loginStatus == true)
             {
                 // construct AccessControlLayerObject
                 this._objAccessControlLayer = new AccessControlLayer();
