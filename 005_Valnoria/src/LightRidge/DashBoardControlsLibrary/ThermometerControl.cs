@@ -424,18 +424,18 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
 
         private void ThermometerControl_Resize(object sender, System.EventArgs e)
         {
-            Control _controlObj = (Control)sender;
-            ThermometerControl _thermoControl = sender as ThermometerControl;
+            Control resizedControl = (Control)sender;
+            ThermometerControl thermometer = sender as ThermometerControl;
             
-            PerpetuumSoft.Instrumentation.Model.Instrument instrument = _thermoControl.indicatorWidget1.Instrument.GetObject("Instrument") as PerpetuumSoft.Instrumentation.Model.Instrument;
-            PerpetuumSoft.Instrumentation.Model.Label lblName = (_thermoControl.indicatorWidget1.Instrument.GetObject("Label3")) as PerpetuumSoft.Instrumentation.Model.Label;
-            PerpetuumSoft.Instrumentation.Model.Guide guide = (_thermoControl.indicatorWidget1.Instrument.GetObject("Guide1")) as PerpetuumSoft.Instrumentation.Model.Guide;
+            PerpetuumSoft.Instrumentation.Model.Instrument instrument = thermometer.indicatorWidget1.Instrument.GetObject("Instrument") as PerpetuumSoft.Instrumentation.Model.Instrument;
+            PerpetuumSoft.Instrumentation.Model.Label lblName = (thermometer.indicatorWidget1.Instrument.GetObject("Label3")) as PerpetuumSoft.Instrumentation.Model.Label;
+            PerpetuumSoft.Instrumentation.Model.Guide guide = (thermometer.indicatorWidget1.Instrument.GetObject("Guide1")) as PerpetuumSoft.Instrumentation.Model.Guide;
 
             // Forces the control square, using the height as the side; this assignment raises
             // Resize again.
-            if (_controlObj.Size.Height != _controlObj.Size.Width)
+            if (resizedControl.Size.Height != resizedControl.Size.Width)
             {
-                _controlObj.Size = new Size(_controlObj.Size.Height, _controlObj.Size.Height);
+                resizedControl.Size = new Size(resizedControl.Size.Height, resizedControl.Size.Height);
                 lblName.Center = new Size((int)guide.StartPoint.X, (int)lblName.Center.Y);
             }
 
@@ -448,18 +448,18 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
             else
             {
                 // The instrument is 200 larger than the control in each direction.
-                instrument.Size = new Size(_thermoControl.Size.Width + 200, _thermoControl.Size.Height + 200);
+                instrument.Size = new Size(thermometer.Size.Width + 200, thermometer.Size.Height + 200);
 
-                if ((_controlObj.Size.Width == DefaultTMeter) || (_controlObj.Size.Width == DefaultTMeterControlNode))
+                if ((resizedControl.Size.Width == DefaultTMeter) || (resizedControl.Size.Width == DefaultTMeterControlNode))
                 {
-                    _thermoControl.indicatorWidget1.ZoomScale = 0.9;
+                    thermometer.indicatorWidget1.ZoomScale = 0.9;
                 }
 
                 else
                 {
                     // Zoom grows with width relative to the original: a width of 330 against 165
                     // gives 0.9 + 2 * 0.25 = 1.4.
-                    _thermoControl.indicatorWidget1.ZoomScale = 0.9 + (_controlObj.Size.Width / _thermoControl._originalWidth * 0.25);
+                    thermometer.indicatorWidget1.ZoomScale = 0.9 + (resizedControl.Size.Width / thermometer._originalWidth * 0.25);
                 }
             }
         }
