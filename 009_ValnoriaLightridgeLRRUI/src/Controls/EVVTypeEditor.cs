@@ -112,7 +112,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 			// of that type to lrrevvs. The style is DropDown either way.
 			if(context!=null)
 			{
-				PropertyTable _propertyTable = context.Instance as PropertyTable;
+				PropertyTable propertyTable = context.Instance as PropertyTable;
 				string[] arrstr = null;
 				string strLkupQualifierID;
 				string strFormula;
@@ -120,7 +120,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 
 				// Treats context.Instance as a PropertyTable and finds the spec whose name matches
 				// the edited property.
-				foreach(Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag.PropertySpec propertySpec in _propertyTable.Properties)
+				foreach(Valnoria.LightRidge.DashBoardControlsLibrary.PropertyBag.PropertySpec propertySpec in propertyTable.Properties)
 				{
 					if(propertySpec.Name==context.PropertyDescriptor.Name)
 					{
