@@ -64,20 +64,20 @@ namespace Valnoria.LightRidge
 		/// </summary>
 		public void GetExpandedDataWnd(DateTime dtStartTime,DateTime dtEndTime, int dataWndSize, string dataWndUnit, string runType)
 		{
-			int _halfWinSize = dataWndSize/2;
+			int halfWindowSize = dataWndSize/2;
 			TimeSpan tsHalfWndSize = new TimeSpan();
 
 			if (dataWndUnit == "Min")
 			{
-				tsHalfWndSize = new TimeSpan(0,_halfWinSize,0);
+				tsHalfWndSize = new TimeSpan(0,halfWindowSize,0);
 			}
 			else if (dataWndUnit == "Sec")
 			{
-				tsHalfWndSize = new TimeSpan(0,0,_halfWinSize);
+				tsHalfWndSize = new TimeSpan(0,0,halfWindowSize);
 			}
 			else if (dataWndUnit == "Hr")
 			{
-				tsHalfWndSize = new TimeSpan(_halfWinSize,0,0);
+				tsHalfWndSize = new TimeSpan(halfWindowSize,0,0);
 			}
 			DateTime dtCalculatedStartTime = dtStartTime.Subtract(tsHalfWndSize);
 			DateTime dtCalculatedEndTime = dtEndTime.Add(tsHalfWndSize);
@@ -138,25 +138,25 @@ namespace Valnoria.LightRidge
 		}
 		public LordaVexPoint GetPoint(string tagName, string startTime, string endTime, string serverName, string dataType, string datasetID, string runType, int dataWndSize, string dataWndUnit)
 		{
-			LordaVexPoint _HistPoint = new LordaVexPoint(); 
-			_HistPoint.HistTag = tagName;
-			_HistPoint.HistTag = tagName;
+			LordaVexPoint histPoint = new LordaVexPoint(); 
+			histPoint.HistTag = tagName;
+			histPoint.HistTag = tagName;
 			DateTime dtStartTime;
 			DateTime dtEndTime;
 			
-			IDataReader _dr = null;
-			bool _startFetched = false, _endFetched = false, _isAvgValFetched = false, _hasBackFilled = false;
+			IDataReader reader = null;
+			bool startFetched = false, endFetched = false, isAvgValFetched = false, hasBackFilled = false;
 			// Simulator mode skips parsing and the database entirely and gives each value a random
 			// whole number from 0 to 99.
 			if (UseSimulator)
 			{
 				Random rand = null;
 				rand = new Random();
-				_HistPoint.StartOfPeriodValue = rand.Next(100).ToString();
-				_HistPoint.EndOfPeriodValue = rand.Next(100).ToString();
-				_HistPoint.AverageValueForPeriodEntered = rand.Next(100).ToString();
-				_HistPoint.SpotValue = rand.Next(100).ToString();
-				return _HistPoint;
+				histPoint.StartOfPeriodValue = rand.Next(100).ToString();
+				histPoint.EndOfPeriodValue = rand.Next(100).ToString();
+				histPoint.AverageValueForPeriodEntered = rand.Next(100).ToString();
+				histPoint.SpotValue = rand.Next(100).ToString();
+				return histPoint;
 			}
 			try
 			{
@@ -166,7 +166,7 @@ namespace Valnoria.LightRidge
 			catch(Exception ex)
 			{
 				Debug.Assert(false,ex.Message);
-				return _HistPoint;
+				return histPoint;
 			}
 			try
 			{
@@ -176,7 +176,7 @@ namespace Valnoria.LightRidge
 			catch(Exception ex)
 			{
                 Debug.Assert(false,ex.Message); 
-				return _HistPoint;
+				return histPoint;
 			}
 			// Kept in fields because InterpolateValue reads the requested times from here rather
 			// than from its arguments.
@@ -201,36 +201,36 @@ namespace Valnoria.LightRidge
 					"                   FROM MCPEData as A Where ( A.TimeStamp = @fromTime" + 
 					") "+"And PropertyName = @tagName";
 				SetCommand(sCommandStart, tagName, dtStartTime, dtStartTime);
-				_dr=_command.ExecuteReader();
-				while (_dr.Read()==true)
+				reader=_command.ExecuteReader();
+				while (reader.Read()==true)
 				{
 					//BeginDS
 					//period start time
 					// Start Point
-					_HistPoint.StartOfPeriodValue = _dr.GetValue(0).ToString();
-					OriginalStartValue = _dr.GetValue(0).ToString();
-					_HistPoint.StartTime = _dr.GetValue(1).ToString();
-					_startFetched = true;
+					histPoint.StartOfPeriodValue = reader.GetValue(0).ToString();
+					OriginalStartValue = reader.GetValue(0).ToString();
+					histPoint.StartTime = reader.GetValue(1).ToString();
+					startFetched = true;
 				}
-				_dr.Close();
+				reader.Close();
 				string sCommandEnd="SELECT a.SampleValue,a.TimeStamp\r\n" +
 					"                   FROM MCPEData as A Where ( A.TimeStamp = @fromTime" + 
 					") "+"And PropertyName = @tagName";
 				SetCommand(sCommandEnd, tagName, dtEndTime, dtEndTime);
-				_dr=_command.ExecuteReader();
-				while(_dr.Read()==true)
+				reader=_command.ExecuteReader();
+				while(reader.Read()==true)
 				{
 					// End Point
-					_HistPoint.EndOfPeriodValue = _dr.GetValue(0).ToString();
-					OriginalEndValue = _dr.GetValue(0).ToString();
-					_HistPoint.EndTime = _dr.GetValue(1).ToString();
-					_endFetched = true;
+					histPoint.EndOfPeriodValue = reader.GetValue(0).ToString();
+					OriginalEndValue = reader.GetValue(0).ToString();
+					histPoint.EndTime = reader.GetValue(1).ToString();
+					endFetched = true;
 				}
-				_dr.Close();
+				reader.Close();
 				// The exact-timestamp lookups above need a sample stamped precisely at the period
 				// start and end. If either is missing, both are looked up again over a widened
 				// window.
-				if (!_startFetched || !_endFetched)
+				if (!startFetched || !endFetched)
 				{
 					GetExpandedDataWnd(dtStartTime,dtEndTime,dataWndSize,dataWndUnit, runType);
 					sCommandStart="SELECT top 1 a.SampleValue,a.TimeStamp\r\n" +
@@ -241,19 +241,19 @@ namespace Valnoria.LightRidge
 					// The window runs from CalculatedSDataTime to the period start, newest first,
 					// so the sample taken is the latest one at or before the start.
 					SetCommand(sCommandStart, tagName, CalculatedSDataTime, dtStartTime);
-					_dr=_command.ExecuteReader();
-					while (_dr.Read()==true)
+					reader=_command.ExecuteReader();
+					while (reader.Read()==true)
 					{
 						//BeginDS
 						//period start time
 						// Start Point
-						_HistPoint.StartOfPeriodValue = _dr.GetValue(0).ToString();
+						histPoint.StartOfPeriodValue = reader.GetValue(0).ToString();
 						// Value getting replaced.
-						OriginalStartValue = _dr.GetValue(0).ToString();
-						_HistPoint.StartTime = _dr.GetValue(1).ToString();
-						_startFetched = true;
+						OriginalStartValue = reader.GetValue(0).ToString();
+						histPoint.StartTime = reader.GetValue(1).ToString();
+						startFetched = true;
 					}
-					_dr.Close();
+					reader.Close();
 					sCommandEnd="SELECT top 1 a.SampleValue,a.TimeStamp\r\n" +
 						"                   FROM MCPEData as a \r\n" +
 						"                   Where (a.TimeStamp \r\n" +
@@ -262,41 +262,41 @@ namespace Valnoria.LightRidge
 					// This window runs from the period end to CalculatedEDataTime, oldest first,
 					// so the sample taken is the first one at or after the end.
 					SetCommand(sCommandEnd, tagName, dtEndTime, CalculatedEDataTime);
-					_dr=_command.ExecuteReader();
-					while(_dr.Read()==true)
+					reader=_command.ExecuteReader();
+					while(reader.Read()==true)
 					{
 						// End Point
-						_HistPoint.EndOfPeriodValue = _dr.GetValue(0).ToString();
-						OriginalEndValue = _dr.GetValue(0).ToString();
-						_HistPoint.EndTime = _dr.GetValue(1).ToString();
-						_endFetched = true;
+						histPoint.EndOfPeriodValue = reader.GetValue(0).ToString();
+						OriginalEndValue = reader.GetValue(0).ToString();
+						histPoint.EndTime = reader.GetValue(1).ToString();
+						endFetched = true;
 					}
-					_dr.Close();
+					reader.Close();
 				}
 				
 				// The sample timestamps are kept before StartTime and EndTime are overwritten with
 				// the requested times, since interpolation needs where the samples really lay.
-				string startBlankSampleTime = _HistPoint.StartTime;
-				string endBlankSampleTime = _HistPoint.EndTime;
+				string startBlankSampleTime = histPoint.StartTime;
+				string endBlankSampleTime = histPoint.EndTime;
 
 				// Interpolation runs whenever both sample values and times are present, even when
 				// the samples fell exactly on the period bounds; then the fraction is 0 and 1 and
 				// the values come back unchanged.
-				if(OriginalStartValue != null && OriginalStartValue != ""&& OriginalEndValue!= null&& OriginalEndValue != "" && _HistPoint.StartTime != null && _HistPoint.EndTime != null)
+				if(OriginalStartValue != null && OriginalStartValue != ""&& OriginalEndValue!= null&& OriginalEndValue != "" && histPoint.StartTime != null && histPoint.EndTime != null)
 				{
 					// Interpolate between the two sample values.
-					_HistPoint.StartOfPeriodValue = InterpolateValue(OriginalStartValue,OriginalEndValue,"Start",startBlankSampleTime,endBlankSampleTime);
-					_HistPoint.StartTime = startTime;
-					_HistPoint.EndOfPeriodValue = InterpolateValue(OriginalStartValue,OriginalEndValue,"End",startBlankSampleTime,endBlankSampleTime);
-					_HistPoint.EndTime = endTime;
+					histPoint.StartOfPeriodValue = InterpolateValue(OriginalStartValue,OriginalEndValue,"Start",startBlankSampleTime,endBlankSampleTime);
+					histPoint.StartTime = startTime;
+					histPoint.EndOfPeriodValue = InterpolateValue(OriginalStartValue,OriginalEndValue,"End",startBlankSampleTime,endBlankSampleTime);
+					histPoint.EndTime = endTime;
 				}
 				// For data type "I" the average is the mean of the two interpolated end values,
 				// e.g. 12 and 18 give 15; any other type uses the database average over the
 				// period.
 				if(dataType == "I" && OriginalStartValue != null && OriginalStartValue != ""&& OriginalEndValue!= null&& OriginalEndValue != "")
 				{
-					_HistPoint.AverageValueForPeriodEntered = ((double.Parse(_HistPoint.StartOfPeriodValue) + double.Parse(_HistPoint.EndOfPeriodValue))/2).ToString();
-					_isAvgValFetched = true;
+					histPoint.AverageValueForPeriodEntered = ((double.Parse(histPoint.StartOfPeriodValue) + double.Parse(histPoint.EndOfPeriodValue))/2).ToString();
+					isAvgValFetched = true;
 				}
 				else
 				{
@@ -310,8 +310,8 @@ namespace Valnoria.LightRidge
 					object oDBAvgVal = _command.ExecuteScalar();
 					if (oDBAvgVal != null && oDBAvgVal != DBNull.Value) 
 					{
-						_HistPoint.AverageValueForPeriodEntered = oDBAvgVal.ToString();
-						_isAvgValFetched = true;
+						histPoint.AverageValueForPeriodEntered = oDBAvgVal.ToString();
+						isAvgValFetched = true;
 					}
 				}
 				if (_connection.State == ConnectionState.Open)
@@ -320,13 +320,13 @@ namespace Valnoria.LightRidge
 				}
 				// A null return means no average was obtained; parse failures and query errors
 				// instead return the partly filled point.
-				if (!_isAvgValFetched) return null;
-				return _HistPoint;
+				if (!isAvgValFetched) return null;
+				return histPoint;
 			}
 			catch(Exception ex)
 			{
 				Logger.LogMessage(" Query Failed" + ex.StackTrace,Logger.Level.ERROR);
-				return _HistPoint;
+				return histPoint;
 			}
 		}
 
