@@ -195,30 +195,30 @@ namespace Valnoria.Lightridge.LRRUI.Controls
         {
             try
             {
-                GridCell t = sender as GridCell;
-                if (t.OldColumnSpan < t.ColSpan)
+                GridCell changedCell = sender as GridCell;
+                if (changedCell.OldColumnSpan < changedCell.ColSpan)
                 {
-                    bool merged = MergeHorizontal(t);
+                    bool merged = MergeHorizontal(changedCell);
                     if (!merged)
                     {
-                        t.ResetColSpan();
+                        changedCell.ResetColSpan();
                     }
                     else
                     {
-                        t.OldColumnSpan = t.ColSpan;
+                        changedCell.OldColumnSpan = changedCell.ColSpan;
                     }
                 }
 
                 else
                 {
-                    bool merged = UnMergeVertical(t);
+                    bool merged = UnMergeVertical(changedCell);
                     if (!merged)
                     {
-                        t.ResetColSpan();
+                        changedCell.ResetColSpan();
                     }
                     else
                     {
-                        t.OldColumnSpan = t.ColSpan;
+                        changedCell.OldColumnSpan = changedCell.ColSpan;
                     }
                 }
             }
@@ -464,30 +464,30 @@ namespace Valnoria.Lightridge.LRRUI.Controls
         /// </summary>
         private void grdCell_RowSpanChanged(object sender, System.EventArgs e)
         {
-            GridCell t = sender as GridCell;
-            if (t.OldRowSpan < t.RowSpan)
+            GridCell changedCell = sender as GridCell;
+            if (changedCell.OldRowSpan < changedCell.RowSpan)
             {
-                bool merged = MergeVertical(t);
+                bool merged = MergeVertical(changedCell);
                 if (!merged)
                 {
-                    t.ResetRowSpan();
+                    changedCell.ResetRowSpan();
                 }
                 else
                 {
-                    t.OldRowSpan = t.RowSpan;
+                    changedCell.OldRowSpan = changedCell.RowSpan;
                 }
             }
 
             else
             {
-                bool merged = UnMergeVertical(t);
+                bool merged = UnMergeVertical(changedCell);
                 if (!merged)
                 {
-                    t.ResetRowSpan();
+                    changedCell.ResetRowSpan();
                 }
                 else
                 {
-                    t.OldRowSpan = t.RowSpan;
+                    changedCell.OldRowSpan = changedCell.RowSpan;
                 }
             }
         }
