@@ -133,18 +133,18 @@ namespace Valnoria.CCLibrary.Controls
             int result = 0;
             try
             {
-                string tmpFormat = timeFormatValue;
+                string timeFormat = timeFormatValue;
                 // With a format such as "HH:mm:ss.zzz", the format becomes "HH:mm:ss." and three
                 // characters are cut from the end of each value.
-                if (tmpFormat.EndsWith("zzz"))
+                if (timeFormat.EndsWith("zzz"))
                 {
-                    tmpFormat = tmpFormat.Replace("zzz", "");
+                    timeFormat = timeFormat.Replace("zzz", "");
                     // Strip off the last 3 characters of milliseconds and the decimal point which would be remain from above replace
                     lhs = lhs.Remove(lhs.Length - 3, 3);
                     rhs = rhs.Remove(rhs.Length - 3, 3);
                 }
 
-                result = System.DateTime.ParseExact(lhs, dateFormatValue + "  " + tmpFormat, SymConverter.Culture, DateTimeStyles.AllowWhiteSpaces).CompareTo(System.DateTime.ParseExact(rhs, dateFormatValue + "  " + tmpFormat, SymConverter.Culture, DateTimeStyles.AllowWhiteSpaces));
+                result = System.DateTime.ParseExact(lhs, dateFormatValue + "  " + timeFormat, SymConverter.Culture, DateTimeStyles.AllowWhiteSpaces).CompareTo(System.DateTime.ParseExact(rhs, dateFormatValue + "  " + timeFormat, SymConverter.Culture, DateTimeStyles.AllowWhiteSpaces));
 
             }
             catch

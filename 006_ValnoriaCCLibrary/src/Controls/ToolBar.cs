@@ -926,37 +926,37 @@ namespace Valnoria.CCLibrary.Controls
 			foreach (ToolBarButton tb in buttonCollection)
 			{
 				Rectangle r;
-				ToolBarButton tempTb = new ToolBarButton();
-				tempTb.Text = tb.Text;
-				tempTb.ButtonStyle = tb.ButtonStyle;
-				tempTb.Enabled = tb.Enabled;
+				ToolBarButton newButton = new ToolBarButton();
+				newButton.Text = tb.Text;
+				newButton.ButtonStyle = tb.ButtonStyle;
+				newButton.Enabled = tb.Enabled;
 				Assembly assembly = Assembly.GetAssembly(Type.GetType("Valnoria.CCLibrary.Controls.ToolBar"));
 				// The icon resource name is the namespace prefix plus IconFileName. When no such
 				// resource exists, the button is left without an image and is drawn as text only.
 				Stream icoStream = assembly.GetManifestResourceStream("Valnoria.CCLibrary.Controls.ToolBar." + tb.IconFileName);
 				if (icoStream != null)
 				{
-					tempTb.Image = Image.FromStream(icoStream);
+					newButton.Image = Image.FromStream(icoStream);
 				}
-				Size stringsize = TextUtil.GetTextSize(this.CreateGraphics(), tempTb.Text, this.Font, this.Size);//Measure the String
-				tempTb.Dock = System.Windows.Forms.DockStyle.None;
-				tempTb.Top = 2;
-				tempTb.Left = 2;
-				if (tempTb.ButtonStyle == ButtonType.Seperator)
+				Size stringsize = TextUtil.GetTextSize(this.CreateGraphics(), newButton.Text, this.Font, this.Size);//Measure the String
+				newButton.Dock = System.Windows.Forms.DockStyle.None;
+				newButton.Top = 2;
+				newButton.Left = 2;
+				if (newButton.ButtonStyle == ButtonType.Seperator)
 				{
-					tempTb.Width = 1;
-					tempTb.Height = 2;
+					newButton.Width = 1;
+					newButton.Height = 2;
 					r = new Rectangle(startx + 10, starty + 2, 2, this.Height - 4);
 					startx = startx + 2;
 				}
 				else
 				{
-					tempTb.Width = stringsize.Width + 32;
-					tempTb.Height = this.Height - 4;
+					newButton.Width = stringsize.Width + 32;
+					newButton.Height = this.Height - 4;
 					r = new Rectangle(startx + 2, starty + 2, stringsize.Width + 32, this.Height - 4);
 					startx = startx + 32 + stringsize.Width + 6;
 				}
-				Buttons.Add(tempTb);
+				Buttons.Add(newButton);
 				_drawRectangles.Add(r);
 			}
 			CreateDrawingObjects();
