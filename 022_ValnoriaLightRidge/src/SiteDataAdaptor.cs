@@ -633,10 +633,10 @@ namespace Valnoria.LightRidge
 			// _isInitialized keeps its current value.
 			if(onlineConnectionObj.UseSimulator == false)
 			{
-				DBOptions.DBInfo dbTemp = BELLATORModel.ChildModel.OnlineAdaptorConnections.GetOnlineAdeptorDBInfo(onlineConnectionObj.ConnectID);
-				if(dbTemp != null)
+				DBOptions.DBInfo adaptorDbInfo = BELLATORModel.ChildModel.OnlineAdaptorConnections.GetOnlineAdeptorDBInfo(onlineConnectionObj.ConnectID);
+				if(adaptorDbInfo != null)
 				{
-					Initialize(dbTemp);
+					Initialize(adaptorDbInfo);
 				}
 				_useSimulator = false;
 
