@@ -515,10 +515,10 @@ namespace Valnoria.LightRidge
 
         // This method gives the next process interpolation if the data is not found.
 
-        private void NextProcessInterpolation(LordaVexPoint lp, string deviceID, string topicID, ref IDataReader Idr, ref string query, ref int count, ref int rowNumber, ref bool nextProcess)
+        private void NextProcessInterpolation(LordaVexPoint point, string deviceID, string topicID, ref IDataReader reader, ref string query, ref int count, ref int rowNumber, ref bool nextProcess)
         {
 
-            if (lp.StartTime == lp.EndTime)
+            if (point.StartTime == point.EndTime)
             {
                 nextProcess = true;
                 query = @"SELECT top 3 a.[sample],b.SAMPLE_TIME
@@ -528,9 +528,9 @@ namespace Valnoria.LightRidge
                                         BETWEEN @fromTime AND @toTime)
                                     ORDER BY b.SAMPLE_TIME Desc ";
                 PrepareCommand(query, deviceID, topicID, CalculatedSDataTime, CalculatedEDataTime);
-                Idr = _command.ExecuteReader();
+                reader = _command.ExecuteReader();
                 rowNumber = 1;
-                while (Idr.Read())
+                while (reader.Read())
                 {
                     // Count comes in as 1, so the first row already gives 2 and passes the test;
                     // this step skips no rows.
@@ -539,22 +539,22 @@ namespace Valnoria.LightRidge
                     {
                         if (rowNumber == 1)
                         {
-                            lp.EndOfPeriodValue = Idr.GetValue(0).ToString();
-                            OriginalEndValue = Idr.GetValue(0).ToString();
-                            lp.EndTime = Idr.GetValue(1).ToString();
+                            point.EndOfPeriodValue = reader.GetValue(0).ToString();
+                            OriginalEndValue = reader.GetValue(0).ToString();
+                            point.EndTime = reader.GetValue(1).ToString();
                             rowNumber++;
                         }
                         else if (rowNumber > 1)
                         {
-                            lp.StartOfPeriodValue = Idr.GetValue(0).ToString();
-                            OriginalStartValue = Idr.GetValue(0).ToString();
-                            lp.StartTime = Idr.GetValue(1).ToString();
+                            point.StartOfPeriodValue = reader.GetValue(0).ToString();
+                            OriginalStartValue = reader.GetValue(0).ToString();
+                            point.StartTime = reader.GetValue(1).ToString();
                         }
                     }
                 }
-                Idr.Close();
+                reader.Close();
             }
-            if (lp.StartTime == lp.EndTime)
+            if (point.StartTime == point.EndTime)
             {
                 nextProcess = true;
                 query = @"SELECT top 4 a.[sample],b.SAMPLE_TIME
@@ -564,10 +564,10 @@ namespace Valnoria.LightRidge
                                         BETWEEN @fromTime AND @toTime)
                                     ORDER BY b.SAMPLE_TIME Desc ";
                 PrepareCommand(query, deviceID, topicID, CalculatedSDataTime, CalculatedEDataTime);
-                Idr = _command.ExecuteReader();
+                reader = _command.ExecuteReader();
                 count = 1;
                 rowNumber = 1;
-                while (Idr.Read())
+                while (reader.Read())
                 {
                     count = count + 1;
                     // Count is reset to 1, so the first row is skipped; with count > 3 and count >
@@ -576,22 +576,22 @@ namespace Valnoria.LightRidge
                     {
                         if (rowNumber == 1)
                         {
-                            lp.EndOfPeriodValue = Idr.GetValue(0).ToString();
-                            OriginalEndValue = Idr.GetValue(0).ToString();
-                            lp.EndTime = Idr.GetValue(1).ToString();
+                            point.EndOfPeriodValue = reader.GetValue(0).ToString();
+                            OriginalEndValue = reader.GetValue(0).ToString();
+                            point.EndTime = reader.GetValue(1).ToString();
                             rowNumber++;
                         }
                         else if (rowNumber > 1)
                         {
-                            lp.StartOfPeriodValue = Idr.GetValue(0).ToString();
-                            OriginalStartValue = Idr.GetValue(0).ToString();
-                            lp.StartTime = Idr.GetValue(1).ToString();
+                            point.StartOfPeriodValue = reader.GetValue(0).ToString();
+                            OriginalStartValue = reader.GetValue(0).ToString();
+                            point.StartTime = reader.GetValue(1).ToString();
                         }
                     }
                 }
-                Idr.Close();
+                reader.Close();
             }
-            if (lp.EndTime == lp.StartTime)
+            if (point.EndTime == point.StartTime)
             {
                 nextProcess = true;
                 query = @"SELECT top 5 a.[sample],b.SAMPLE_TIME
@@ -601,32 +601,32 @@ namespace Valnoria.LightRidge
                                         BETWEEN @fromTime AND @toTime)
                                     ORDER BY b.SAMPLE_TIME Desc ";
                 PrepareCommand(query, deviceID, topicID, CalculatedSDataTime, CalculatedEDataTime);
-                Idr = _command.ExecuteReader();
+                reader = _command.ExecuteReader();
                 count = 1;
                 rowNumber = 1;
-                while (Idr.Read())
+                while (reader.Read())
                 {
                     count = count + 1;
                     if (count > 3)
                     {
                         if (rowNumber == 1)
                         {
-                            lp.EndOfPeriodValue = Idr.GetValue(0).ToString();
-                            OriginalEndValue = Idr.GetValue(0).ToString();
-                            lp.EndTime = Idr.GetValue(1).ToString();
+                            point.EndOfPeriodValue = reader.GetValue(0).ToString();
+                            OriginalEndValue = reader.GetValue(0).ToString();
+                            point.EndTime = reader.GetValue(1).ToString();
                             rowNumber++;
                         }
                         else if (rowNumber > 1)
                         {
-                            lp.StartOfPeriodValue = Idr.GetValue(0).ToString();
-                            OriginalStartValue = Idr.GetValue(0).ToString();
-                            lp.StartTime = Idr.GetValue(1).ToString();
+                            point.StartOfPeriodValue = reader.GetValue(0).ToString();
+                            OriginalStartValue = reader.GetValue(0).ToString();
+                            point.StartTime = reader.GetValue(1).ToString();
                         }
                     }
                 }
-                Idr.Close();
+                reader.Close();
             }
-            if (lp.EndTime == lp.StartTime)
+            if (point.EndTime == point.StartTime)
             {
                 nextProcess = true;
                 query = @"SELECT top 6 a.[sample],b.SAMPLE_TIME
@@ -636,30 +636,30 @@ namespace Valnoria.LightRidge
                                         BETWEEN @fromTime AND @toTime)
                                     ORDER BY b.SAMPLE_TIME Desc ";
                 PrepareCommand(query, deviceID, topicID, CalculatedSDataTime, CalculatedEDataTime);
-                Idr = _command.ExecuteReader();
+                reader = _command.ExecuteReader();
                 count = 1;
                 rowNumber = 1;
-                while (Idr.Read())
+                while (reader.Read())
                 {
                     count = count + 1;
                     if (count > 4)
                     {
                         if (rowNumber == 1)
                         {
-                            lp.EndOfPeriodValue = Idr.GetValue(0).ToString();
-                            OriginalEndValue = Idr.GetValue(0).ToString();
-                            lp.EndTime = Idr.GetValue(1).ToString();
+                            point.EndOfPeriodValue = reader.GetValue(0).ToString();
+                            OriginalEndValue = reader.GetValue(0).ToString();
+                            point.EndTime = reader.GetValue(1).ToString();
                             rowNumber++;
                         }
                         else if (rowNumber > 1)
                         {
-                            lp.StartOfPeriodValue = Idr.GetValue(0).ToString();
-                            OriginalStartValue = Idr.GetValue(0).ToString();
-                            lp.StartTime = Idr.GetValue(1).ToString();
+                            point.StartOfPeriodValue = reader.GetValue(0).ToString();
+                            OriginalStartValue = reader.GetValue(0).ToString();
+                            point.StartTime = reader.GetValue(1).ToString();
                         }
                     }
                 }
-                Idr.Close();
+                reader.Close();
             }
         }
 
