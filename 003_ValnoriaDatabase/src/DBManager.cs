@@ -55,9 +55,7 @@ namespace Valnoria.Database
             // Populate datadapter
             this._dataAdapter = new DataAdapter();
 
-            bool tmpValueAssign1 = this._dataAdapter.Initialized(dbInf);
-
-            if (tmpValueAssign1 == false)
+            if (this._dataAdapter.Initialized(dbInf) == false)
             {
                 throw new Exception("Invalid Database Configuration in Options file!");
             }
@@ -67,10 +65,8 @@ namespace Valnoria.Database
 
             this._sessionUserInfo = new SessionUserInfo();
 
-            bool tmpValueAssign2 = this.Initialize();
-
             // after initialization check whether every object is set; else throw exception
-            if (tmpValueAssign2 == false)
+            if (this.Initialize() == false)
                 throw new Exception("Check DB Connection String in Options file!");
         }
 
@@ -100,11 +96,11 @@ namespace Valnoria.Database
             // Populate datadapter
             this._dataAdapter = new DataAdapter();
 
-            string tmpValueAssign1 = this._dataAdapter.InitializedLoginDatabase(dbInf);
+            string loginError = this._dataAdapter.InitializedLoginDatabase(dbInf);
 
-            if (tmpValueAssign1 != "")
+            if (loginError != "")
             {
-                throw new Exception(tmpValueAssign1);
+                throw new Exception(loginError);
             }
 
             // after initializing, populate query manager
@@ -112,10 +108,8 @@ namespace Valnoria.Database
 
             this._sessionUserInfo = new SessionUserInfo();
 
-            bool tmpValueAssign2 = this.Initialize();
-
             // after initialization check whether every object is set; else throw exception
-            if (tmpValueAssign2 == false)
+            if (this.Initialize() == false)
                 throw new Exception("Check DB Connection String in Options file!");
         }
 
@@ -142,11 +136,11 @@ namespace Valnoria.Database
         /// </summary>
         public void ExecuteObject(object obj)
         {
-            DBOperation _objState = (Valnoria.Globals.Enums.DBOperation)obj.GetType().GetProperty("ObjectState").GetValue(obj, null);
+            DBOperation objectState = (Valnoria.Globals.Enums.DBOperation)obj.GetType().GetProperty("ObjectState").GetValue(obj, null);
 
             try
             {
-                switch (_objState)
+                switch (objectState)
                 {
                     case DBOperation.NEW: // Valnoria.Globals.Enums.DBOperation.NEW
 
@@ -235,7 +229,6 @@ namespace Valnoria.Database
         {
             try
             {
-                Type objType = type;
                 // initialize variables
                 string selectQuery = "";
 
@@ -243,7 +236,7 @@ namespace Valnoria.Database
 
                 // determine Table Name [BEGIN]
                 SymDataTableAttribute[] SymDataTables =
-                    (SymDataTableAttribute[])objType.GetCustomAttributes(
+                    (SymDataTableAttribute[])type.GetCustomAttributes(
                         typeof(SymDataTableAttribute), true);
 
                 if (SymDataTables.Length > 0)
@@ -259,7 +252,7 @@ namespace Valnoria.Database
 
                 // get select query from query manager (for type of the object being populated)
                 // fix query to get records for one object
-                QueryAdapter qa = this._queryManager.GetQueryAdapterObject(objType);
+                QueryAdapter qa = this._queryManager.GetQueryAdapterObject(type);
 
                 selectQuery = qa.SelectQuery;
 
@@ -389,13 +382,13 @@ namespace Valnoria.Database
                             PropertyInfo propInfo = attrInfoObj.PropInfoObj;
                             string colName = fieldAttr.ColumnName;
 
-                            object val1 = dr.GetValue(dr.GetOrdinal(colName));
+                            object ownerId = dr.GetValue(dr.GetOrdinal(colName));
 
-                            if (val1 != DBNull.Value)
+                            if (ownerId != DBNull.Value)
                             {
                                 if (AccessControlModel != null)
                                 {
-                                    if (val1.ToString() == AccessControlModel.UserID)
+                                    if (ownerId.ToString() == AccessControlModel.UserID)
                                     {
                                         try
                                         {
@@ -491,23 +484,23 @@ namespace Valnoria.Database
             CustomCollection oColDel = (CustomCollection) Activator.CreateInstance(oColReceived.GetType());
             CustomCollection oColUpd = (CustomCollection) Activator.CreateInstance(oColReceived.GetType());
 
-            IEnumerator tmpOColRev = oColReceived.GetEnumerator();
+            IEnumerator receivedEnumerator = oColReceived.GetEnumerator();
 
-            while (tmpOColRev.MoveNext())
+            while (receivedEnumerator.MoveNext())
             {
-                BaseObject oObj = tmpOColRev.Current as BaseObject;
+                BaseObject oObj = receivedEnumerator.Current as BaseObject;
 
-                DBOperation _state = oObj.ObjectState;
+                DBOperation state = oObj.ObjectState;
 
-                if (_state.Equals(DBOperation.NEW))
+                if (state.Equals(DBOperation.NEW))
                 {
                     oColIns.Add(oObj);
                 }
-                else if (_state.Equals(DBOperation.DIRTY))
+                else if (state.Equals(DBOperation.DIRTY))
                 {
                     oColUpd.Add(oObj);
                 }
-                else if (_state.Equals(DBOperation.DELETED))
+                else if (state.Equals(DBOperation.DELETED))
                 {
                     oColDel.Add(oObj);
                 }
@@ -562,15 +555,13 @@ namespace Valnoria.Database
 
             QueryAdapter queryAdapterObject = this._queryManager.GetQueryAdapterObject(oCol.ItemType);
 
-            IDbCommand cmdSel = queryAdapterObject.InsertCommand;
+            IEnumerator itemEnumerator = oCol.GetEnumerator();
 
-            IEnumerator tmpOCol = oCol.GetEnumerator();
-
-            while (tmpOCol.MoveNext())
+            while (itemEnumerator.MoveNext())
             {
-                object obj1 = tmpOCol.Current;
+                object item = itemEnumerator.Current;
 
-                InsertObject(obj1);
+                InsertObject(item);
             }
         }
 
@@ -585,13 +576,11 @@ namespace Valnoria.Database
 
             QueryAdapter qa = this._queryManager.GetQueryAdapterObject(oCol.ItemType);
 
-            IDbCommand cmdSel = qa.DeleteCommand;
+            IEnumerator itemEnumerator = oCol.GetEnumerator();
 
-            IEnumerator tmpOCol = oCol.GetEnumerator();
-
-            while (tmpOCol.MoveNext())
+            while (itemEnumerator.MoveNext())
             {
-                object obj = tmpOCol.Current;
+                object obj = itemEnumerator.Current;
 
                 DeleteObject(obj);
             }
@@ -611,11 +600,11 @@ namespace Valnoria.Database
 
                 ArrayList updatedColNamesArrMain = new ArrayList();
                 
-                IEnumerator tmpOCol2 = oCol.GetEnumerator();
+                IEnumerator itemEnumerator = oCol.GetEnumerator();
 
-                while (tmpOCol2.MoveNext())
+                while (itemEnumerator.MoveNext())
                 {
-                    BaseObject baseObj = tmpOCol2.Current as BaseObject;
+                    BaseObject baseObj = itemEnumerator.Current as BaseObject;
 
                     for (int iCnt = 0; iCnt < baseObj.ArrListUpdatedColNames.Count; iCnt++)
                     {
@@ -633,18 +622,18 @@ namespace Valnoria.Database
                 {
                     QueryAdapter queryAdapterObjectBatchDirty = this._queryManager.GetQueryAdapterObject(oCol.ItemType);
 
-                    IDbCommand cmdUpd3 = this._queryManager.CreateUpdateCommand(updatedColNamesArrMain, queryAdapterObjectBatchDirty.QueryDict);
+                    IDbCommand updateCommand = this._queryManager.CreateUpdateCommand(updatedColNamesArrMain, queryAdapterObjectBatchDirty.QueryDict);
 
-                    queryAdapterObjectBatchDirty.UpdateCommand = cmdUpd3;
+                    queryAdapterObjectBatchDirty.UpdateCommand = updateCommand;
                 }
 
 
-                IEnumerator oColEnumerator1 = oCol.GetEnumerator();
+                IEnumerator updateEnumerator = oCol.GetEnumerator();
 
 
-                while (oColEnumerator1.MoveNext())
+                while (updateEnumerator.MoveNext())
                 {
-                    object obj = oColEnumerator1.Current;
+                    object obj = updateEnumerator.Current;
 
 
                     UpdateObject(obj);
@@ -714,19 +703,19 @@ namespace Valnoria.Database
         /// </summary>
         public bool Login(string sUserName, string sPassWord)
         {
-            bool _loginStatus = false;
+            bool loginStatus = false;
 
             // Validate Login
             this._objAccessControlManager = new Valnoria.Database.AccessController.AccessControlManager(this);
 
-            _loginStatus = this._objAccessControlManager.ValidateLogin(sUserName, sPassWord);
+            loginStatus = this._objAccessControlManager.ValidateLogin(sUserName, sPassWord);
 
-            if (_loginStatus == true)
+            if (loginStatus == true)
             {
                 // construct AccessControlLayerObject
                 this._objAccessControlLayer = new AccessControlLayer();
 
-                this.AccessControlModel = (object)this._objAccessControlLayer.CreateAccessControlModel() as AccessControlModel;
+                this.AccessControlModel = this._objAccessControlLayer.CreateAccessControlModel() as AccessControlModel;
 
                 // construct the AccessControlManager object and load its associated AccessControlModel object with data
                 this._objAccessControlManager.InitializeAccessControlManager(sUserName);
@@ -743,26 +732,26 @@ namespace Valnoria.Database
 
         public bool Login(string sUserName, string sPassWord, bool ignoreValidation)
         {
-            bool _loginStatus = false;
+            bool loginStatus = false;
 
             // Validate Login
             this._objAccessControlManager = new Valnoria.Database.AccessController.AccessControlManager(this);
 
             if (ignoreValidation == true)
             {
-                _loginStatus = true;
+                loginStatus = true;
             }
             else
             {
-                _loginStatus = this._objAccessControlManager.ValidateLogin(sUserName, sPassWord);
+                loginStatus = this._objAccessControlManager.ValidateLogin(sUserName, sPassWord);
             }
 
-            if (_loginStatus == true)
+            if (loginStatus == true)
             {
                 // construct AccessControlLayerObject
                 this._objAccessControlLayer = new AccessControlLayer();
 
-                this.AccessControlModel = (object)this._objAccessControlLayer.CreateAccessControlModel() as AccessControlModel;
+                this.AccessControlModel = this._objAccessControlLayer.CreateAccessControlModel() as AccessControlModel;
 
                 // construct the AccessControlManager object and load its associated AccessControlModel object with data
                 this._objAccessControlManager.InitializeAccessControlManager(sUserName);
@@ -1021,15 +1010,15 @@ namespace Valnoria.Database
 
                     if (childDataAttr.TrackChanges == true)
                     {
-                        object obj1 = obj.GetType().GetProperty(propInfo.Name).GetValue(obj, null);
+                        object childCollection = obj.GetType().GetProperty(propInfo.Name).GetValue(obj, null);
 
-                        object obj2 = obj1.GetType().GetMethod("GetChanges").Invoke(obj1, null);
+                        object changes = childCollection.GetType().GetMethod("GetChanges").Invoke(childCollection, null);
 
                         // if every command is executed at the first pass
                         // RefreshCollection() would work fine
-                        this.internalCommitCollection(obj2);
+                        this.internalCommitCollection(changes);
 
-                        obj1.GetType().GetMethod("RefreshCollection").Invoke(obj1, null);
+                        childCollection.GetType().GetMethod("RefreshCollection").Invoke(childCollection, null);
                     }
                 }
             }
@@ -1116,15 +1105,15 @@ namespace Valnoria.Database
                     if (childDataAttr.TrackChanges == true)
                     {
 
-                        object obj1 = obj.GetType().GetProperty(propInfo.Name).GetValue(obj, null);
+                        object childCollection = obj.GetType().GetProperty(propInfo.Name).GetValue(obj, null);
 
-                        object obj2 = obj1.GetType().GetMethod("GetChanges").Invoke(obj1, null);
+                        object changes = childCollection.GetType().GetMethod("GetChanges").Invoke(childCollection, null);
 
                         // if every command is executed at the first pass
                         // RefreshCollection() would work fine
-                        this.internalCommitCollection(obj2);
+                        this.internalCommitCollection(changes);
 
-                        obj1.GetType().GetMethod("RefreshCollection").Invoke(obj1, null);
+                        childCollection.GetType().GetMethod("RefreshCollection").Invoke(childCollection, null);
 
 
 
@@ -1385,13 +1374,13 @@ namespace Valnoria.Database
                         // Make Attributes Read Only if it is not Owned By the Current User
                         if (col1Ordinal != -1)
                         {
-                                object val1 = dr.GetValue(col1Ordinal);
+                                object ownerId = dr.GetValue(col1Ordinal);
 
-                                if (val1 != DBNull.Value)
+                                if (ownerId != DBNull.Value)
                                 {
                                     if (AccessControlModel != null)
                                     {
-                                        if (val1.ToString() == AccessControlModel.UserID)
+                                        if (ownerId.ToString() == AccessControlModel.UserID)
                                         {
                                             objLocal.ReadOnlyAccess = false;
                                         }
@@ -1460,7 +1449,6 @@ namespace Valnoria.Database
             }
             catch (Exception Ex)
             {
-                string errMsg = Ex.Message;
 
                 return false;
             }

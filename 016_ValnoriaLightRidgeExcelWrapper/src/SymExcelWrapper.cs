@@ -33,14 +33,14 @@ namespace Valnoria.LightRidge.ExcelWrapper
 
 		public void OpenWorkBook( string workBook )
 		{
-			// aFlag is set only when this call created the application, so a failure tears down
+			// createdApplication is set only when this call created the application, so a failure tears down
 			// Excel only in that case and leaves an instance created by an earlier call running.
-			bool aFlag = false;
+			bool createdApplication = false;
 			try
 			{
 				if ( _excelApp == null )
 				{
-					aFlag = true;
+					createdApplication = true;
 
 					// The ids of every EXCEL process running before the application object is
 					// created are recorded, so that the one process that appears afterwards can be
@@ -55,17 +55,17 @@ namespace Valnoria.LightRidge.ExcelWrapper
 					//First create Excel
 					_excelApp = new Microsoft.Office.Interop.Excel.ApplicationClass();
 				
-					var processes2 = Process.GetProcessesByName( "EXCEL" );
+					var processesAfter = Process.GetProcessesByName( "EXCEL" );
 					// Only the first EXCEL process whose id was not in the earlier snapshot is
 					// passed to ExcelAutoClose.exe, which is started from the application's
 					// startup folder with that process id as its only argument.
-					foreach ( var pr in processes2 )
+					foreach ( var pr in processesAfter )
 					{
 						if ( !existingProcesseIds.Contains( pr.Id ) )
 						{
-							var kl = new ProcessStartInfo( System.Windows.Forms.Application.StartupPath + "\\ExcelAutoClose.exe" );
-							kl.Arguments = pr.Id.ToString();
-							Process.Start( kl );
+							var autoClose = new ProcessStartInfo( System.Windows.Forms.Application.StartupPath + "\\ExcelAutoClose.exe" );
+							autoClose.Arguments = pr.Id.ToString();
+							Process.Start( autoClose );
 							break;
 						}
 					}
@@ -139,7 +139,7 @@ namespace Valnoria.LightRidge.ExcelWrapper
 				// records the failure in release builds.
 				Debug.Assert( false, "Excel Unable to open " + workBook + ":" + exception.Message, exception.StackTrace );
 				MessageLogger.Logger.LogMessage( typeof( SymExcelWrapper ), "Excel Unable to open " + workBook + ":" + exception.Message + exception.StackTrace, MessageLogger.Logger.Level.High );
-				if ( aFlag )
+				if ( createdApplication )
 					Terminate();
 			}
 		}
@@ -392,7 +392,6 @@ namespace Valnoria.LightRidge.ExcelWrapper
 			}
 			catch ( System.Runtime.InteropServices.COMException ex )
 			{
-				string error = ex.Message;
 			}
 			Array arData = null;
 			// A single-cell range returns a scalar from Value2 instead of an array. A string is
@@ -717,7 +716,6 @@ namespace Valnoria.LightRidge.ExcelWrapper
 			}
 			catch ( Exception eX )
 			{
-				string errMessage = eX.Message;
 				objArrayReturn = null;
 			}
 			return objArrayReturn;
@@ -748,7 +746,6 @@ namespace Valnoria.LightRidge.ExcelWrapper
 			catch ( Exception ex )
 			{
 				MessageLogger.Logger.LogMessage( "READ ERROR into \r\n WorkBookName : " + workBook + "\r\n CELL Name:" + cellName + "\r\n--------", MessageLogger.Logger.Level.High );
-				string msg = ex.Message;
 				retValue = "";
 			}
 
@@ -780,7 +777,6 @@ namespace Valnoria.LightRidge.ExcelWrapper
 			catch ( Exception ex )
 			{
 				MessageLogger.Logger.LogMessage( "WRITE ERROR into \r\n WorkBookName : " + workBook + "\r\n CELL Name: " + cellName + "\r\n--------", MessageLogger.Logger.Level.High );
-				string msg = ex.Message;
 				retValue = false;
 			}
 
@@ -820,7 +816,6 @@ namespace Valnoria.LightRidge.ExcelWrapper
 			}
 			catch ( Exception e )
 			{
-				string msg = e.Message;
 				return null;
 			}
 		}
@@ -860,7 +855,6 @@ namespace Valnoria.LightRidge.ExcelWrapper
 			}
 			catch ( Exception e )
 			{
-				string msg = e.Message;
 				return null;
 			}
 		}
@@ -873,7 +867,6 @@ namespace Valnoria.LightRidge.ExcelWrapper
 		public void ExecuteMacro( string workBook, string function )
 		{
 			if ( _excelApp == null ) return;
-			object oMissing = System.Reflection.Missing.Value;
 			Workbook workBookRef = _excelApp.Workbooks[ ( int )_workIndexHash[ workBook ] ];
 			// The macro is called as 'workbook'!macro, so a macro of the same name in another open
 			// workbook is not picked by mistake.
@@ -891,12 +884,10 @@ namespace Valnoria.LightRidge.ExcelWrapper
 		{
 			if ( _excelApp == null ) return;
 
-			object oMissing = System.Reflection.Missing.Value;
 			Workbook workBookRef = _excelApp.Workbooks[ ( int )_workIndexHash[ workBook ] ];
 			// Slot 0 holds the qualified macro name and the caller's arguments follow from slot 1,
 			// which is the argument layout Application.Run expects.
 			object[ ] oRunArgs = new object[ functionparams.Length + 1 ];
-			int count = functionparams.Length + 1;
 			for ( int i = 0; i < oRunArgs.Length; i++ )
 			{
 				if ( i == 0 )
@@ -928,7 +919,6 @@ namespace Valnoria.LightRidge.ExcelWrapper
 			}
 			catch ( Exception ex )
 			{
-				string msg = ex.Message;
 			}
 		}
 
@@ -999,7 +989,6 @@ namespace Valnoria.LightRidge.ExcelWrapper
 			}
 			catch ( System.Runtime.InteropServices.COMException ex )
 			{
-				string error = ex.Message;
 			}
 			Array arData = null;
 			if ( range.Value2.GetType() == typeof( string ) )
@@ -1014,7 +1003,6 @@ namespace Valnoria.LightRidge.ExcelWrapper
 			// columns wide reports four column headers taken from columns 2 to 5 of the first row.
 			int upperBound = arData.GetUpperBound( 1 ) - 1;
 			maxColCount = upperBound;
-			string str = "";
 			if ( orientation == "C" || orientation == "R" )//col
 			{
 				for ( int i = 2; i <= maxColCount + 1; i++ )
@@ -1022,11 +1010,10 @@ namespace Valnoria.LightRidge.ExcelWrapper
 					object valueString = arData.GetValue( 1, i );
 					if ( valueString != null )
 					{
-						object ob = ( object )valueString;
 
 						// Only the text after the last "." is kept, so "Sales.Region.East" gives
 						// "East" and a value without a dot is kept whole.
-						string[] strArr = ob.ToString().Split( '.' );
+						string[] strArr = valueString.ToString().Split( '.' );
 						string s = strArr[ strArr.Length - 1 ].ToString( SymConverter.Culture );
 						list.Add( s );
 					}
@@ -1069,7 +1056,6 @@ namespace Valnoria.LightRidge.ExcelWrapper
 			}
 			catch ( System.Runtime.InteropServices.COMException ex )
 			{
-				string error = ex.Message;
 			}
 			Array arData = null;
 			if ( range.Value2.GetType() == typeof( string ) )
@@ -1083,7 +1069,6 @@ namespace Valnoria.LightRidge.ExcelWrapper
 			// The first row is treated as the header row and skipped, so a range six rows high
 			// reports five row headers taken from rows 2 to 6 of the first column.
 			maxRowCount = arData.GetUpperBound( 0 ) - 1;
-			string str = "";
 			if ( orientation == "C" || orientation == "R" )//col
 			{
 				for ( int i = 2; i <= maxRowCount + 1; i++ )
@@ -1091,9 +1076,8 @@ namespace Valnoria.LightRidge.ExcelWrapper
 					object valueString = arData.GetValue( i, 1 );
 					if ( valueString != null )
 					{
-						object ob = ( object )valueString;
 
-						string[] strArr = ob.ToString().Split( '.' );
+						string[] strArr = valueString.ToString().Split( '.' );
 						string s = strArr[ strArr.Length - 1 ].ToString( SymConverter.Culture );
 						list.Add( s );
 					}
@@ -1124,14 +1108,14 @@ namespace Valnoria.LightRidge.ExcelWrapper
 			{
 				// The loops use the bounds of targetData, so srcData must be at least as large in
 				// both dimensions or an index error ends the copy and false is returned.
-				int len1 = targetData.GetUpperBound( 0 );
-				int len2 = targetData.GetUpperBound( 1 ); ;
+				int lastRow = targetData.GetUpperBound( 0 );
+				int lastColumn = targetData.GetUpperBound( 1 ); ;
 
-				for ( int i = 0; i <= len1; i++ )
+				for ( int i = 0; i <= lastRow; i++ )
 				{
-					for ( int j = 0; j <= len2; j++ )
+					for ( int j = 0; j <= lastColumn; j++ )
 					{
-						string srcData1 = srcData[ i, j ];
+						string sourceValue = srcData[ i, j ];
 						string destData = targetData[ i, j ];
 
 						// A target cell counts as empty when it is null, "" or the two-character
@@ -1139,9 +1123,9 @@ namespace Valnoria.LightRidge.ExcelWrapper
 						// cells are never overwritten.
 						if ( destData == null || destData == "" || destData == "\"\"" )
 						{
-							if ( srcData1 != null && srcData1 != "" )
+							if ( sourceValue != null && sourceValue != "" )
 							{
-								targetData[ i, j ] = srcData1;
+								targetData[ i, j ] = sourceValue;
 								MessageLogger.Logger.LogMessage( "Engine Extract Input GOOD VALUE \r\n Named Range:" + namedRange + "\r\n WorkBook:" + WorkBookName + "\r\n ------------- \r\n", MessageLogger.Logger.Level.High );
 
 							}
@@ -1173,14 +1157,14 @@ namespace Valnoria.LightRidge.ExcelWrapper
 		{
 			try
 			{
-				int len1 = targetData.GetUpperBound( 0 );
-				int len2 = targetData.GetUpperBound( 1 ); ;
+				int lastRow = targetData.GetUpperBound( 0 );
+				int lastColumn = targetData.GetUpperBound( 1 ); ;
 
-				for ( int i = 0; i <= len1; i++ )
+				for ( int i = 0; i <= lastRow; i++ )
 				{
-					for ( int j = 0; j <= len2; j++ )
+					for ( int j = 0; j <= lastColumn; j++ )
 					{
-						object srcData1 = srcData[ i, j ];
+						object sourceValue = srcData[ i, j ];
 						string destData = null;
 
 						// Target values are compared through ToString, so a numeric zero is not
@@ -1192,9 +1176,9 @@ namespace Valnoria.LightRidge.ExcelWrapper
 
 						if ( destData == null || destData == "" || destData == "\"\"" )
 						{
-							if ( srcData1 != null && srcData1.ToString() != "" )
+							if ( sourceValue != null && sourceValue.ToString() != "" )
 							{
-								targetData[ i, j ] = srcData1;
+								targetData[ i, j ] = sourceValue;
 								MessageLogger.Logger.LogMessage( "Engine Extract Input GOOD VALUE \r\n Named Range:" + namedRange + "\r\n WorkBook:" + WorkBookName + "\r\n ------------- \r\n", MessageLogger.Logger.Level.High );
 
 							}
@@ -1230,27 +1214,27 @@ namespace Valnoria.LightRidge.ExcelWrapper
 				// untouched.
 				if ( type == "R/C" )
 				{
-					int len1 = targetData.GetUpperBound( 0 );
-					int len2 = targetData.GetUpperBound( 1 ); ;
+					int lastRow = targetData.GetUpperBound( 0 );
+					int lastColumn = targetData.GetUpperBound( 1 ); ;
 
 					// The loops stop one short of each upper bound, so the last row and the last
 					// column of targetData are never filled.
-					for ( int i = 0; i < len1; i++ )
+					for ( int i = 0; i < lastRow; i++ )
 					{
-						for ( int j = 0; j < len2; j++ )
+						for ( int j = 0; j < lastColumn; j++ )
 						{
 							// The source is read one row down and one column right of the target
 							// cell, which skips the header row and column in srcData.
-							string srcData1 = srcData[ i + 1, j + 1 ];
+							string sourceValue = srcData[ i + 1, j + 1 ];
 							string destData = targetData[ i, j ];
 
 							// Here a single apostrophe, or an apostrophe between double quotes,
 							// also counts as empty.
 							if ( destData == null || destData == "" || destData == "\"'\"" || destData =="'")
 							{
-								if ( srcData1 != null && srcData1 != "" )
+								if ( sourceValue != null && sourceValue != "" )
 								{
-									targetData[ i, j ] = srcData1;
+									targetData[ i, j ] = sourceValue;
 									MessageLogger.Logger.LogMessage( "Engine Extract Input GOOD VALUE \r\n Named Range:" + namedRange + "\r\n WorkBook:" + WorkBookName + "\r\n ------------- \r\n", MessageLogger.Logger.Level.High );
 
 								}
@@ -1283,16 +1267,16 @@ namespace Valnoria.LightRidge.ExcelWrapper
 			{
 				if ( type == "R/C" )
 				{
-					int len1 = targetData.GetUpperBound( 0 );
-					int len2 = targetData.GetUpperBound( 1 ); ;
+					int lastRow = targetData.GetUpperBound( 0 );
+					int lastColumn = targetData.GetUpperBound( 1 ); ;
 
-					for ( int i = 0; i < len1; i++ )
+					for ( int i = 0; i < lastRow; i++ )
 					{
-						for ( int j = 0; j < len2; j++ )
+						for ( int j = 0; j < lastColumn; j++ )
 						{
 							// Unlike the string version, the source is shifted only by one column
 							// and not by one row.
-							object srcData1 = srcData[ i, j + 1 ];
+							object sourceValue = srcData[ i, j + 1 ];
 							string destData = null;
 
 							if ( targetData[ i, j ] != null )
@@ -1302,9 +1286,9 @@ namespace Valnoria.LightRidge.ExcelWrapper
 
 							if ( destData == null || destData == "" || destData == "\"'\"" || destData == "'" )
 							{
-								if ( srcData1 != null && srcData1.ToString() != "" )
+								if ( sourceValue != null && sourceValue.ToString() != "" )
 								{
-									targetData[ i, j ] = srcData1;
+									targetData[ i, j ] = sourceValue;
 									MessageLogger.Logger.LogMessage( "Engine Extract Input GOOD VALUE \r\n Named Range:" + namedRange + "\r\n WorkBook:" + WorkBookName + "\r\n ------------- \r\n", MessageLogger.Logger.Level.High );
 
 								}

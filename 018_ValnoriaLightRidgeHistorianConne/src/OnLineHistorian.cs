@@ -81,15 +81,14 @@ namespace Valnoria.LightRidge.HistorianConnect
 
                     try
                     {
-                        BinaryServerFormatterSinkProvider bF = new BinaryServerFormatterSinkProvider();
-                        BinaryServerFormatterSinkProvider serverProv1 = new BinaryServerFormatterSinkProvider();
-                        bF.TypeFilterLevel = TypeFilterLevel.Low;
-                        BinaryClientFormatterSinkProvider clientProv1 = new BinaryClientFormatterSinkProvider();
+                        BinaryServerFormatterSinkProvider serverProvider = new BinaryServerFormatterSinkProvider();
+                        serverProvider.TypeFilterLevel = TypeFilterLevel.Low;
+                        BinaryClientFormatterSinkProvider clientProvider = new BinaryClientFormatterSinkProvider();
                         ListDictionary dic = new ListDictionary();
                         dic.Add("port", 0);
                         if (HistorianConnectionObj.Protocol == "tcp")
                         {
-                            TcpChannel chan = new TcpChannel(dic, clientProv1, bF);
+                            TcpChannel chan = new TcpChannel(dic, clientProvider, serverProvider);
                             try
                             {
                                 IChannel[] channels = ChannelServices.RegisteredChannels;
@@ -365,20 +364,20 @@ namespace Valnoria.LightRidge.HistorianConnect
 			_appPath = appPath;
 			
 
-		LordaVexConnection histConnectionTmp =new LordaVexConnection();
+		LordaVexConnection histConnection =new LordaVexConnection();
 			try
 			{
-				dbManagerObj.PopulateObject(histConnectionTmp,typeof(LordaVexConnection),"");
-				if (histConnectionTmp == null)
+				dbManagerObj.PopulateObject(histConnection,typeof(LordaVexConnection),"");
+				if (histConnection == null)
 				{
-					histConnectionTmp = new  LordaVexConnection();
-					histConnectionTmp.ObjectState = Valnoria.Globals.Enums.DBOperation.Insert;
-					_dbManager.CommitObject(histConnectionTmp);
-					histConnectionTmp.ResetObjectState();
+					histConnection = new  LordaVexConnection();
+					histConnection.ObjectState = Valnoria.Globals.Enums.DBOperation.Insert;
+					_dbManager.CommitObject(histConnection);
+					histConnection.ResetObjectState();
 				}
 				
 				
-				HistorianConnectionObj = histConnectionTmp;
+				HistorianConnectionObj = histConnection;
 			}
 			catch
 			{
@@ -480,15 +479,14 @@ namespace Valnoria.LightRidge.HistorianConnect
                         HistorianConnectionObj.ServiceName = onlineConnectionObj.DatabaseName;
                         try
                         {
-                            BinaryServerFormatterSinkProvider bF = new BinaryServerFormatterSinkProvider();
-                            BinaryServerFormatterSinkProvider serverProv1 = new BinaryServerFormatterSinkProvider();
-                            bF.TypeFilterLevel = TypeFilterLevel.Low;
-                            BinaryClientFormatterSinkProvider clientProv1 = new BinaryClientFormatterSinkProvider();
+                            BinaryServerFormatterSinkProvider serverProvider = new BinaryServerFormatterSinkProvider();
+                            serverProvider.TypeFilterLevel = TypeFilterLevel.Low;
+                            BinaryClientFormatterSinkProvider clientProvider = new BinaryClientFormatterSinkProvider();
                             ListDictionary dic = new ListDictionary();
                             dic.Add("port", 0);
                             if (HistorianConnectionObj.Protocol == "tcp")
                             {
-                                TcpChannel chan = new TcpChannel(dic, clientProv1, bF);
+                                TcpChannel chan = new TcpChannel(dic, clientProvider, serverProvider);
                                 try
                                 {
                                     IChannel[] channels = ChannelServices.RegisteredChannels;
@@ -594,16 +592,13 @@ namespace Valnoria.LightRidge.HistorianConnect
 		/// </remarks>
 		public DateTime GetCreationDateTime(string tagName, string serverName)
 		{
-			DateTime createTime;
 			if (_useSimulator)
 			{
 				return new DateTime(1,1,1);
 			}
 			else
 			{
-				createTime = this._piAdapter.GetPointCreationDateTime(tagName,serverName);
-
-				return createTime;
+				return this._piAdapter.GetPointCreationDateTime(tagName,serverName);
 			}
 		}
 
@@ -615,8 +610,7 @@ namespace Valnoria.LightRidge.HistorianConnect
 			diffInTicks = diffInTicks  / 2;
 			TimeSpan halfDifference = new TimeSpan(diffInTicks);
 
-			DateTime retTime = startTime.Add(halfDifference);
-			return retTime;
+			return startTime.Add(halfDifference);
 		}
 
 		#region IHistorian Members

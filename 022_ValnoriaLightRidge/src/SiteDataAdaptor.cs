@@ -122,8 +122,8 @@ namespace Valnoria.LightRidge
 			{
 				tsStart = new TimeSpan(dataWindowSize,0,0);
 			}
-			DateTime tmpfStartTime = dtStartTime.Subtract(tsStart);
-			DateTime tmpfEndTime = dtEndTime.Add(tsStart);
+			DateTime windowStart = dtStartTime.Subtract(tsStart);
+			DateTime windowEnd = dtEndTime.Add(tsStart);
 			
 			// In this run type the start bound is four hours before the end time and the end
 			// bound is the end time itself.
@@ -136,8 +136,8 @@ namespace Valnoria.LightRidge
 			else
 			{
 				tsStart = new TimeSpan(0,_intervalUnits,0);
-				CalculatedEDataTime = tmpfEndTime.Add(tsStart) ;
-				CalculatedSDataTime =  tmpfStartTime.Subtract(tsStart);
+				CalculatedEDataTime = windowEnd.Add(tsStart) ;
+				CalculatedSDataTime =  windowStart.Subtract(tsStart);
 
 			}
 
@@ -283,8 +283,7 @@ namespace Valnoria.LightRidge
                     if (_connection.State == ConnectionState.Broken || _connection.State == ConnectionState.Closed)
                     {
                         // Try to reconnect
-                        bool bRetVal = OpenConnection();
-                        if (bRetVal == false)
+                        if (OpenConnection() == false)
                         {
                             this._isInitialized = false;
                             return null;
@@ -299,7 +298,7 @@ namespace Valnoria.LightRidge
                     _command.Parameters.AddWithValue("@TimeStamp", dtStartTime);
                     // A null tag is sent as an empty string, because AddWithValue with a null
                     // value sends no parameter value.
-                    _command.Parameters.AddWithValue("@PropertyName", (object)tagName ?? string.Empty);
+                    _command.Parameters.AddWithValue("@PropertyName", tagName ?? string.Empty);
                     reader = _command.ExecuteReader();
                     // When several rows share the timestamp, the last row read wins.
                     while (reader.Read())
@@ -320,7 +319,7 @@ namespace Valnoria.LightRidge
                     _command.CommandText = CmdMaxStr1;
                     _command.Parameters.Clear();
                     _command.Parameters.AddWithValue("@TimeStamp", dtEndTime);
-                    _command.Parameters.AddWithValue("@PropertyName", (object)tagName ?? string.Empty);
+                    _command.Parameters.AddWithValue("@PropertyName", tagName ?? string.Empty);
                     reader = _command.ExecuteReader();
                     while (reader.Read())
                     {
@@ -352,7 +351,7 @@ namespace Valnoria.LightRidge
                         _command.Parameters.Clear();
                         _command.Parameters.AddWithValue("@FromTime", CalculatedSDataTime);
                         _command.Parameters.AddWithValue("@ToTime", dtStartTime);
-                        _command.Parameters.AddWithValue("@PropertyName", (object)tagName ?? string.Empty);
+                        _command.Parameters.AddWithValue("@PropertyName", tagName ?? string.Empty);
 
                         reader = _command.ExecuteReader();
                         while (reader.Read())
@@ -375,7 +374,7 @@ namespace Valnoria.LightRidge
                         _command.Parameters.Clear();
                         _command.Parameters.AddWithValue("@FromTime", dtEndTime);
                         _command.Parameters.AddWithValue("@ToTime", CalculatedEDataTime);
-                        _command.Parameters.AddWithValue("@PropertyName", (object)tagName ?? string.Empty);
+                        _command.Parameters.AddWithValue("@PropertyName", tagName ?? string.Empty);
 
                         reader = _command.ExecuteReader();
                         while (reader.Read())
@@ -432,7 +431,7 @@ namespace Valnoria.LightRidge
                             _command.Parameters.Clear();
                             _command.Parameters.AddWithValue("@FromTime", dtStartTime);
                             _command.Parameters.AddWithValue("@ToTime", dtEndTime);
-                            _command.Parameters.AddWithValue("@PropertyName", (object)tagName ?? string.Empty);
+                            _command.Parameters.AddWithValue("@PropertyName", tagName ?? string.Empty);
                              object retVal = _command.ExecuteScalar();
                              // When no rows match, AVG returns DBNull rather than null, which is
                              // treated as no average found.
@@ -483,9 +482,9 @@ namespace Valnoria.LightRidge
         {
             // Compares against DayOfWeek names, which are fixed enum names and do not depend on
             // culture.
-            string dw = dt.DayOfWeek.ToString();
+            string dayName = dt.DayOfWeek.ToString();
             string result = string.Empty;
-            switch(dw)
+            switch(dayName)
             {
                 case "Monday":
                     result = "1";
@@ -634,10 +633,10 @@ namespace Valnoria.LightRidge
 			// _isInitialized keeps its current value.
 			if(onlineConnectionObj.UseSimulator == false)
 			{
-				DBOptions.DBInfo dbTemp = BELLATORModel.ChildModel.OnlineAdaptorConnections.GetOnlineAdeptorDBInfo(onlineConnectionObj.ConnectID);
-				if(dbTemp != null)
+				DBOptions.DBInfo adaptorDbInfo = BELLATORModel.ChildModel.OnlineAdaptorConnections.GetOnlineAdeptorDBInfo(onlineConnectionObj.ConnectID);
+				if(adaptorDbInfo != null)
 				{
-					Initialize(dbTemp);
+					Initialize(adaptorDbInfo);
 				}
 				_useSimulator = false;
 

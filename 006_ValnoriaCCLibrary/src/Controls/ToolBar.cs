@@ -389,10 +389,10 @@ namespace Valnoria.CCLibrary.Controls
 						cm.Matrix21 = (float)0.333333343;
 						cm.Matrix22 = (float)0.333333343;
 						ia.SetColorMatrix(cm);
-						Rectangle r22 = new Rectangle(r.Left + 2, r.Top + 1, 16, 16);
+						Rectangle iconRect = new Rectangle(r.Left + 2, r.Top + 1, 16, 16);
 						if (tb.Image != null)
 						{
-							e.Graphics.DrawImage(tb.Image, r22, 0, 0, 16, 16, GraphicsUnit.Pixel, ia);
+							e.Graphics.DrawImage(tb.Image, iconRect, 0, 0, 16, 16, GraphicsUnit.Pixel, ia);
 						}
 						e.Graphics.DrawString(tb.Text, this.Font, SystemBrushes.ControlDarkDark, r.Left + 16, r.Top + (r.Height / 2) - (this.Font.Height / 2), stringFormatter);
 						ia.Dispose();
@@ -503,11 +503,11 @@ namespace Valnoria.CCLibrary.Controls
 					// The menu is rebuilt on every hot-spot click from Buttons and the stored
 					// rectangles. It is placed right-aligned under the toolbar in the form's
 					// coordinates.
-					int tempx = this.Top + this.Height;
+					int menuTop = this.Top + this.Height;
 					if (_toolBarPanelMenu == null)
 					{
 						_hotSpotClicked = true;
-						_toolBarPanelMenu = new ToolBarMenuPanel(this.Buttons, this, tempx, _storedRectangles);
+						_toolBarPanelMenu = new ToolBarMenuPanel(this.Buttons, this, menuTop, _storedRectangles);
 						// The Disposed handler clears _toolBarPanelMenu. Any code that checks the
 						// field for null therefore depends on this subscription.
 						_toolBarPanelMenu.Disposed += new EventHandler(toolBarPanelMenu_Disposed);
@@ -523,18 +523,18 @@ namespace Valnoria.CCLibrary.Controls
 					{
 						// If a menu is already shown, it is removed from the form before the
 						// replacement is added, so only one menu is ever on the form.
-						Form f1 = this.FindForm();
-						if (f1.Contains(_toolBarPanelMenu))
+						Form form = this.FindForm();
+						if (form.Contains(_toolBarPanelMenu))
 						{
-							f1.Controls.Remove(_toolBarPanelMenu);
+							form.Controls.Remove(_toolBarPanelMenu);
 						}
-						_toolBarPanelMenu = new ToolBarMenuPanel(this.Buttons, this, tempx, _storedRectangles);
+						_toolBarPanelMenu = new ToolBarMenuPanel(this.Buttons, this, menuTop, _storedRectangles);
 						_toolBarPanelMenu.Disposed += new EventHandler(toolBarPanelMenu_Disposed);
 						_toolBarPanelMenu.menuItemClick += new MenuItemClick(toolBarPanelMenu_menuItemClick);
 						_toolBarPanelMenu.Left = this.Left + this.Width - _toolBarPanelMenu.Width;
 						_toolBarPanelMenu.Top = this.Top + this.Height;
 						SetToolBarMenuColors(this, _toolBarPanelMenu);
-						f1.Controls.Add(_toolBarPanelMenu);
+						form.Controls.Add(_toolBarPanelMenu);
 					}
 					this.Invalidate();
 					_hotSpotClicked = false;
@@ -610,7 +610,7 @@ namespace Valnoria.CCLibrary.Controls
 				// Any open overflow menu is removed and disposed first, because the menu was built
 				// from the old stored rectangles and would list the wrong buttons after the move
 				// below.
-				int tempwidth = 0;
+				int usedWidth = 0;
 				this.SuspendLayout();
 				if (_toolBarPanelMenu != null)
 				{
@@ -630,15 +630,15 @@ namespace Valnoria.CCLibrary.Controls
 						// spot. For example, with widths 100 and 120 and a toolbar 250 wide: 108 +
 						// 25 = 133 fits, but 236 + 25 = 261 does not, so index 1 and every later
 						// button overflow.
-						int temp = _drawRectangles.Count;
+						int firstHidden = _drawRectangles.Count;
 						int i;
 						for (i = 0; i <= (_drawRectangles.Count - 1); i++)
 						{
 							Rectangle r = (Rectangle)_drawRectangles[i];
-							tempwidth = r.Width + tempwidth + 8;
-							if (tempwidth + 25 > this.Width)
+							usedWidth = r.Width + usedWidth + 8;
+							if (usedWidth + 25 > this.Width)
 							{
-								temp = i;
+								firstHidden = i;
 								break;
 							}
 						}
@@ -646,11 +646,11 @@ namespace Valnoria.CCLibrary.Controls
 						// Hidden buttons are moved from the end backwards, so the stored lists
 						// hold the last button first. A button at index i of _drawRectangles is
 						// still the same button as Buttons[i], because only the tail is removed.
-						for (i = _drawRectangles.Count - 1; i >= temp; i--)
+						for (i = _drawRectangles.Count - 1; i >= firstHidden; i--)
 						{
 							_storedRectangles.Add((Rectangle)_drawRectangles[i]);
 							_storedToolBarButtons.Add(Buttons[i]);
-							_shownToolBarWidth = tempwidth - ((Rectangle)_drawRectangles[i]).Width;
+							_shownToolBarWidth = usedWidth - ((Rectangle)_drawRectangles[i]).Width;
 							_drawRectangles.RemoveAt(i);
 							_previousToolBarWidth = this.Width;
 						}
@@ -788,8 +788,8 @@ namespace Valnoria.CCLibrary.Controls
 			ToolBarButton tb = new ToolBarButton();
 			tb.Text = "FX Inside Price Panel";
 			tb.ButtonStyle = ButtonType.Standard;
-			Assembly a = Assembly.GetAssembly(Type.GetType("Valnoria.CCLibrary.Controls.ToolBar"));
-			Stream icoStream = a.GetManifestResourceStream("Valnoria.CCLibrary.Controls.ToolBar.PricePanel.ico");
+			Assembly assembly = Assembly.GetAssembly(Type.GetType("Valnoria.CCLibrary.Controls.ToolBar"));
+			Stream icoStream = assembly.GetManifestResourceStream("Valnoria.CCLibrary.Controls.ToolBar.PricePanel.ico");
 			tb.Image = Image.FromStream(icoStream);
 			Size stringsize = TextUtil.GetTextSize(this.CreateGraphics(), tb.Text, this.Font, this.Size);//Measure the String
 			tb.Dock = System.Windows.Forms.DockStyle.None;
@@ -805,8 +805,8 @@ namespace Valnoria.CCLibrary.Controls
 			tb = new ToolBarButton();
 			tb.Text = "FX Inside Price Details Panel";
 			tb.ButtonStyle = ButtonType.Standard;
-			a = Assembly.GetAssembly(Type.GetType("Valnoria.CCLibrary.Controls.ToolBar"));
-			icoStream = a.GetManifestResourceStream("Valnoria.CCLibrary.Controls.ToolBar.PriceDetail.ico");
+			assembly = Assembly.GetAssembly(Type.GetType("Valnoria.CCLibrary.Controls.ToolBar"));
+			icoStream = assembly.GetManifestResourceStream("Valnoria.CCLibrary.Controls.ToolBar.PriceDetail.ico");
 			tb.Image = Image.FromStream(icoStream);
 			stringsize = TextUtil.GetTextSize(this.CreateGraphics(), tb.Text, this.Font, this.Size);//Measure the String
 			tb.Dock = System.Windows.Forms.DockStyle.None;
@@ -822,8 +822,8 @@ namespace Valnoria.CCLibrary.Controls
 			tb = new ToolBarButton();
 			tb.Text = "FX Inside Order Entry";
 			tb.ButtonStyle = ButtonType.Standard;
-			a = Assembly.GetAssembly(Type.GetType("Valnoria.CCLibrary.Controls.ToolBar"));
-			icoStream = a.GetManifestResourceStream("Valnoria.CCLibrary.Controls.ToolBar.OrderEntry.ico");
+			assembly = Assembly.GetAssembly(Type.GetType("Valnoria.CCLibrary.Controls.ToolBar"));
+			icoStream = assembly.GetManifestResourceStream("Valnoria.CCLibrary.Controls.ToolBar.OrderEntry.ico");
 			tb.Image = Image.FromStream(icoStream);
 			stringsize = TextUtil.GetTextSize(this.CreateGraphics(), tb.Text, this.Font, this.Size);//Measure the String
 			tb.Dock = System.Windows.Forms.DockStyle.None;
@@ -841,8 +841,8 @@ namespace Valnoria.CCLibrary.Controls
 			tb = new ToolBarButton();
 			tb.Text = "Message Panel";
 			tb.ButtonStyle = ButtonType.Standard;
-			a = Assembly.GetAssembly(Type.GetType("Valnoria.CCLibrary.Controls.ToolBar"));
-			icoStream = a.GetManifestResourceStream("Valnoria.CCLibrary.Controls.ToolBar.MessagePanel.ico");
+			assembly = Assembly.GetAssembly(Type.GetType("Valnoria.CCLibrary.Controls.ToolBar"));
+			icoStream = assembly.GetManifestResourceStream("Valnoria.CCLibrary.Controls.ToolBar.MessagePanel.ico");
 			tb.Image = Image.FromStream(icoStream);
 			stringsize = TextUtil.GetTextSize(this.CreateGraphics(), tb.Text, this.Font, this.Size);//Measure the String
 			tb.Dock = System.Windows.Forms.DockStyle.None;
@@ -858,8 +858,8 @@ namespace Valnoria.CCLibrary.Controls
 			tb = new ToolBarButton();
 			tb.Text = "Deal Blotter";
 			tb.ButtonStyle = ButtonType.Standard;
-			a = Assembly.GetAssembly(Type.GetType("Valnoria.CCLibrary.Controls.ToolBar"));
-			icoStream = a.GetManifestResourceStream("Valnoria.CCLibrary.Controls.ToolBar.DealBlotter.ico");
+			assembly = Assembly.GetAssembly(Type.GetType("Valnoria.CCLibrary.Controls.ToolBar"));
+			icoStream = assembly.GetManifestResourceStream("Valnoria.CCLibrary.Controls.ToolBar.DealBlotter.ico");
 			tb.Image = Image.FromStream(icoStream);
 			stringsize = TextUtil.GetTextSize(this.CreateGraphics(), tb.Text, this.Font, this.Size);//Measure the String
 			tb.Dock = System.Windows.Forms.DockStyle.None;
@@ -875,8 +875,8 @@ namespace Valnoria.CCLibrary.Controls
 			tb = new ToolBarButton();
 			tb.Text = "-";
 			tb.ButtonStyle = ButtonType.Seperator;
-			a = Assembly.GetAssembly(Type.GetType("Valnoria.CCLibrary.Controls.ToolBar"));
-			icoStream = a.GetManifestResourceStream("Valnoria.CCLibrary.Controls.ToolBar.OffAll.ico");
+			assembly = Assembly.GetAssembly(Type.GetType("Valnoria.CCLibrary.Controls.ToolBar"));
+			icoStream = assembly.GetManifestResourceStream("Valnoria.CCLibrary.Controls.ToolBar.OffAll.ico");
 			tb.Dock = System.Windows.Forms.DockStyle.None;
 			tb.Top = 2;
 			tb.Left = 2;
@@ -892,8 +892,8 @@ namespace Valnoria.CCLibrary.Controls
 			tb = new ToolBarButton();
 			tb.Text = "Off All";
 			tb.ButtonStyle = ButtonType.Standard;
-			a = Assembly.GetAssembly(Type.GetType("Valnoria.CCLibrary.Controls.ToolBar"));
-			icoStream = a.GetManifestResourceStream("Valnoria.CCLibrary.Controls.ToolBar.OffAll.ico");
+			assembly = Assembly.GetAssembly(Type.GetType("Valnoria.CCLibrary.Controls.ToolBar"));
+			icoStream = assembly.GetManifestResourceStream("Valnoria.CCLibrary.Controls.ToolBar.OffAll.ico");
 			tb.Image = Image.FromStream(icoStream);
 			stringsize = TextUtil.GetTextSize(this.CreateGraphics(), tb.Text, this.Font, this.Size);//Measure the String
 			tb.Dock = System.Windows.Forms.DockStyle.None;
@@ -926,37 +926,37 @@ namespace Valnoria.CCLibrary.Controls
 			foreach (ToolBarButton tb in buttonCollection)
 			{
 				Rectangle r;
-				ToolBarButton tempTb = new ToolBarButton();
-				tempTb.Text = tb.Text;
-				tempTb.ButtonStyle = tb.ButtonStyle;
-				tempTb.Enabled = tb.Enabled;
-				Assembly a = Assembly.GetAssembly(Type.GetType("Valnoria.CCLibrary.Controls.ToolBar"));
+				ToolBarButton newButton = new ToolBarButton();
+				newButton.Text = tb.Text;
+				newButton.ButtonStyle = tb.ButtonStyle;
+				newButton.Enabled = tb.Enabled;
+				Assembly assembly = Assembly.GetAssembly(Type.GetType("Valnoria.CCLibrary.Controls.ToolBar"));
 				// The icon resource name is the namespace prefix plus IconFileName. When no such
 				// resource exists, the button is left without an image and is drawn as text only.
-				Stream icoStream = a.GetManifestResourceStream("Valnoria.CCLibrary.Controls.ToolBar." + tb.IconFileName);
+				Stream icoStream = assembly.GetManifestResourceStream("Valnoria.CCLibrary.Controls.ToolBar." + tb.IconFileName);
 				if (icoStream != null)
 				{
-					tempTb.Image = Image.FromStream(icoStream);
+					newButton.Image = Image.FromStream(icoStream);
 				}
-				Size stringsize = TextUtil.GetTextSize(this.CreateGraphics(), tempTb.Text, this.Font, this.Size);//Measure the String
-				tempTb.Dock = System.Windows.Forms.DockStyle.None;
-				tempTb.Top = 2;
-				tempTb.Left = 2;
-				if (tempTb.ButtonStyle == ButtonType.Seperator)
+				Size stringsize = TextUtil.GetTextSize(this.CreateGraphics(), newButton.Text, this.Font, this.Size);//Measure the String
+				newButton.Dock = System.Windows.Forms.DockStyle.None;
+				newButton.Top = 2;
+				newButton.Left = 2;
+				if (newButton.ButtonStyle == ButtonType.Seperator)
 				{
-					tempTb.Width = 1;
-					tempTb.Height = 2;
+					newButton.Width = 1;
+					newButton.Height = 2;
 					r = new Rectangle(startx + 10, starty + 2, 2, this.Height - 4);
 					startx = startx + 2;
 				}
 				else
 				{
-					tempTb.Width = stringsize.Width + 32;
-					tempTb.Height = this.Height - 4;
+					newButton.Width = stringsize.Width + 32;
+					newButton.Height = this.Height - 4;
 					r = new Rectangle(startx + 2, starty + 2, stringsize.Width + 32, this.Height - 4);
 					startx = startx + 32 + stringsize.Width + 6;
 				}
-				Buttons.Add(tempTb);
+				Buttons.Add(newButton);
 				_drawRectangles.Add(r);
 			}
 			CreateDrawingObjects();

@@ -59,8 +59,8 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             // that keeps whatever the base copy constructor produced.
             try
             {
-                MiscSymbols oldSymbol = (MiscSymbols)src;
-                MiscSymbols newSymbol = (MiscSymbols)this;
+                MiscSymbols oldSymbol = src;
+                MiscSymbols newSymbol = this;
 
                 // Binding data is not carried over: the table, master plant item and plant item
                 // are set to null on the copy.
@@ -382,7 +382,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
                     // A property with no Browsable attribute counts as browsable.
                     if (browsableAttributes.Length == 0 || (browsableAttributes.Length > 0 && browsableAttributes[0].Browsable))
                     {
-                        string s = p.Name; if ((p.Name == "MasterPlantItem"))
+                        if ((p.Name == "MasterPlantItem"))
                         {
                           
                         }

@@ -64,8 +64,8 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             // without notice.
             try
             {
-                SourceSink oldSymbol = (SourceSink)src;
-                SourceSink newSymbol = (SourceSink)this;
+                SourceSink oldSymbol = src;
+                SourceSink newSymbol = this;
                 // Binding data is not carried over to the copy; only the visual styles below are.
                 newSymbol.PT = null;
                 newSymbol.MasterPlantItem = null;
@@ -519,8 +519,6 @@ namespace Valnoria.Lightridge.LRRUI.Controls
                     // Browsable(true).
                     if (browsableAttributes.Length == 0 || (browsableAttributes.Length > 0 && browsableAttributes[0].Browsable))
                     {
-                        string s = p.Name;
-
                         // MasterPlantItem, PlantItem and Link each get their own category,
                         // description and type converter. Every other browsable property falls
                         // into a shared general group.

@@ -96,9 +96,9 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
                 args[0] = "SID_NOT_BOUND";
                 // Invoked with a string as the target, which works only for a static method; the
                 // single argument is the text key.
-                object returnvalue = _miHeaderInfo.Invoke("", args);
+                object header = _miHeaderInfo.Invoke("", args);
 
-                _strNotBound = ((returnvalue != null) ? returnvalue.ToString() : "");
+                _strNotBound = ((header != null) ? header.ToString() : "");
 
                 PerpetuumSoft.Instrumentation.Model.Label lblName = (indicatorWidget1.Instrument.GetObject("Label3")) as PerpetuumSoft.Instrumentation.Model.Label; 
                 lblName.Text = _strNotBound;
@@ -127,9 +127,9 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
             {
                 object[] args = new object[1];
                 args[0] = "SID_NOT_BOUND";
-                object returnvalue = _miHeaderInfo.Invoke("", args);
+                object header = _miHeaderInfo.Invoke("", args);
 
-                _strNotBound = ((returnvalue != null) ? returnvalue.ToString() : "");
+                _strNotBound = ((header != null) ? header.ToString() : "");
 
                 PerpetuumSoft.Instrumentation.Model.Label lblName = (indicatorWidget1.Instrument.GetObject("Label3")) as PerpetuumSoft.Instrumentation.Model.Label; 
                 lblName.Text = _strNotBound;
@@ -424,44 +424,42 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
 
         private void ThermometerControl_Resize(object sender, System.EventArgs e)
         {
-            Control _controlObj = (Control)sender;
-            ThermometerControl _thermoControl = sender as ThermometerControl;
+            Control resizedControl = (Control)sender;
+            ThermometerControl thermometer = sender as ThermometerControl;
             
-            PerpetuumSoft.Instrumentation.Model.Instrument obj = _thermoControl.indicatorWidget1.Instrument.GetObject("Instrument") as PerpetuumSoft.Instrumentation.Model.Instrument;
-            PerpetuumSoft.Instrumentation.Model.Label lblName = (_thermoControl.indicatorWidget1.Instrument.GetObject("Label3")) as PerpetuumSoft.Instrumentation.Model.Label;
-            PerpetuumSoft.Instrumentation.Model.Label tmin = (_thermoControl.indicatorWidget1.Instrument.GetObject("Label2")) as PerpetuumSoft.Instrumentation.Model.Label;
-            PerpetuumSoft.Instrumentation.Model.Label tmax = (_thermoControl.indicatorWidget1.Instrument.GetObject("Label1")) as PerpetuumSoft.Instrumentation.Model.Label;
-            PerpetuumSoft.Instrumentation.Model.Guide g = (_thermoControl.indicatorWidget1.Instrument.GetObject("Guide1")) as PerpetuumSoft.Instrumentation.Model.Guide;
+            PerpetuumSoft.Instrumentation.Model.Instrument instrument = thermometer.indicatorWidget1.Instrument.GetObject("Instrument") as PerpetuumSoft.Instrumentation.Model.Instrument;
+            PerpetuumSoft.Instrumentation.Model.Label lblName = (thermometer.indicatorWidget1.Instrument.GetObject("Label3")) as PerpetuumSoft.Instrumentation.Model.Label;
+            PerpetuumSoft.Instrumentation.Model.Guide guide = (thermometer.indicatorWidget1.Instrument.GetObject("Guide1")) as PerpetuumSoft.Instrumentation.Model.Guide;
 
             // Forces the control square, using the height as the side; this assignment raises
             // Resize again.
-            if (_controlObj.Size.Height != _controlObj.Size.Width)
+            if (resizedControl.Size.Height != resizedControl.Size.Width)
             {
-                _controlObj.Size = new Size(_controlObj.Size.Height, _controlObj.Size.Height);
-                lblName.Center = new Size((int)g.StartPoint.X, (int)lblName.Center.Y);
+                resizedControl.Size = new Size(resizedControl.Size.Height, resizedControl.Size.Height);
+                lblName.Center = new Size((int)guide.StartPoint.X, (int)lblName.Center.Y);
             }
 
             if (_bFlag == false)
             {
                 _bFlag = true;
-                lblName.Center = new Size((int)g.StartPoint.X, (int)lblName.Center.Y);
+                lblName.Center = new Size((int)guide.StartPoint.X, (int)lblName.Center.Y);
             }
 
             else
             {
                 // The instrument is 200 larger than the control in each direction.
-                obj.Size = new Size(_thermoControl.Size.Width + 200, _thermoControl.Size.Height + 200);
+                instrument.Size = new Size(thermometer.Size.Width + 200, thermometer.Size.Height + 200);
 
-                if ((_controlObj.Size.Width == DefaultTMeter) || (_controlObj.Size.Width == DefaultTMeterControlNode))
+                if ((resizedControl.Size.Width == DefaultTMeter) || (resizedControl.Size.Width == DefaultTMeterControlNode))
                 {
-                    _thermoControl.indicatorWidget1.ZoomScale = 0.9;
+                    thermometer.indicatorWidget1.ZoomScale = 0.9;
                 }
 
                 else
                 {
                     // Zoom grows with width relative to the original: a width of 330 against 165
                     // gives 0.9 + 2 * 0.25 = 1.4.
-                    _thermoControl.indicatorWidget1.ZoomScale = 0.9 + (_controlObj.Size.Width / _thermoControl._originalWidth * 0.25);
+                    thermometer.indicatorWidget1.ZoomScale = 0.9 + (resizedControl.Size.Width / thermometer._originalWidth * 0.25);
                 }
             }
         }

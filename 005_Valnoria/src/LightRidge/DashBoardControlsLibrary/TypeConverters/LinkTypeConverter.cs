@@ -24,14 +24,14 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary.TypeConverters
 			if(_miLinkType != null)
 			{
 				
-				Object obj;
+				Object linkTypes;
 				// Invoked with no arguments; if it returns null or a non-ArrayList, values stays
 				// null.
-				obj	  = _miLinkType.Invoke("",null);
+				linkTypes	  = _miLinkType.Invoke("",null);
 
-				if(obj != null)
+				if(linkTypes != null)
 				{
-					values = obj as ArrayList;
+					values = linkTypes as ArrayList;
 				}
 			}
 		}
@@ -53,7 +53,6 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary.TypeConverters
 			}
 			catch(Exception ex)
 			{
-				string er= ex.Message;
 				return null;
 			}
 		}
@@ -72,8 +71,7 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary.TypeConverters
 			// A null value throws here, because GetType is called before any check.
 			if (value.GetType() == typeof(string))
 			{
-				DashboardLink  link = GetLinkFromName((string)value);
-				return link;
+				return GetLinkFromName((string)value);
 			}
 			return base.ConvertFrom(context, culture, value);
 		}
