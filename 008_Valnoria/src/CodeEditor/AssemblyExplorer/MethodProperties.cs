@@ -509,8 +509,8 @@ namespace Valnoria.CodeEditor.AssemblyExplorer
                     lbl.Name = "lblType" + i;
                     lbl.Location = new Point(256, 24 * i);
                     lbl.Size = new Size(184, 16);
-                    lbl.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
-                        | System.Windows.Forms.AnchorStyles.Right)));
+                    lbl.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+                        | System.Windows.Forms.AnchorStyles.Right);
                     panel1.Controls.Add(lbl);
                 }
             }

@@ -63,7 +63,7 @@ namespace Valnoria.LightRidge.BusinessObjects
 		{
 			// A null ID returns null here rather than throwing from the dictionary lookup.
 			if(ID != null && aggEquipHash.ContainsKey(ID))
-				return (BELLATORAggregateEquipment) aggEquipHash[ID];
+				return aggEquipHash[ID];
 			
 			return null;
 		}

@@ -43,7 +43,7 @@ namespace Valnoria.LightRidge.BusinessObjects
         public BELLATORAggregateGroupedProperty GetAggregateGroupPropFromID(string ID)
         {
             if (ID != null && groupPropertyHash.ContainsKey(ID))
-                return (BELLATORAggregateGroupedProperty)groupPropertyHash[ID];
+                return groupPropertyHash[ID];
 
             return null;
         }
@@ -51,7 +51,7 @@ namespace Valnoria.LightRidge.BusinessObjects
         public BELLATORAggregateGroupedProperty GetAggregateGroupPropFromName(string name)
         {
             if (name != null && groupPropertyName.ContainsKey(name))
-                return (BELLATORAggregateGroupedProperty)groupPropertyName[name];
+                return groupPropertyName[name];
 
             return null;
         }

@@ -66,7 +66,7 @@ namespace Valnoria.LightRidge.BusinessObjects
         public BELLATORAggregateGroupedPropertyValue GetAggregateGroupedPropertyValueFromID(string ID)
         {
             if (ID != null && AggregateGroupedValHash.ContainsKey(ID))
-                return (BELLATORAggregateGroupedPropertyValue)AggregateGroupedValHash[ID];
+                return AggregateGroupedValHash[ID];
 
             return null;
         }

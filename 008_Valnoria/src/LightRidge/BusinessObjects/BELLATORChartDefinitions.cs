@@ -265,7 +265,7 @@ namespace Valnoria.LightRidge.BusinessObjects
 		new public BELLATORChartDefinition this[ int index ]  
 		{
 			get{ return (BELLATORChartDefinition)(base[index]); }
-			set{ base[index] = (BELLATORChartDefinition)value; }
+			set{ base[index] = value; }
 		}
 
 		/// <summary>
@@ -440,7 +440,7 @@ namespace Valnoria.LightRidge.BusinessObjects
         new public BELLATORChartItem this[int index]
         {
             get { return (BELLATORChartItem)(base[index]); }
-            set { base[index] = (BELLATORChartItem)value; }
+            set { base[index] = value; }
         }
 
         new public BELLATORChartItems GetChanges()
@@ -553,7 +553,7 @@ namespace Valnoria.LightRidge.BusinessObjects
         new public BELLATORChartItemsCellSize this[int index]
         {
             get { return (BELLATORChartItemsCellSize)(base[index]); }
-            set { base[index] = (BELLATORChartItemsCellSize)value; }
+            set { base[index] = value; }
         }
 
         new public BELLATORChartItemsCellSizes GetChanges()
@@ -583,7 +583,7 @@ namespace Valnoria.LightRidge.BusinessObjects
         new public BELLATORChart this[int index]
         {
             get { return (BELLATORChart)(base[index]); }
-            set { base[index] = (BELLATORChart)value; }
+            set { base[index] = value; }
         }
 
         new public BELLATORCharts GetChanges()
@@ -746,7 +746,7 @@ namespace Valnoria.LightRidge.BusinessObjects
         new public BELLATORClearCase this[int index]
         {
             get { return (BELLATORClearCase)(base[index]); }
-            set { base[index] = (BELLATORClearCase)value; }
+            set { base[index] = value; }
         }
 
         new public BELLATORClearCases GetChanges()
@@ -1003,7 +1003,7 @@ namespace Valnoria.LightRidge.BusinessObjects
         new public BELLATORComplexEquipConnector this[int index]
         {
             get { return (BELLATORComplexEquipConnector)(base[index]); }
-            set { base[index] = (BELLATORComplexEquipConnector)value; }
+            set { base[index] = value; }
         }
 
         new public BELLATORComplexEquipConnectors GetChanges()

@@ -45,7 +45,7 @@ namespace Valnoria.LightRidge.BusinessObjects
 		public string GetHistTagUIDFromSiteComponentPropertyID(string siteCompPropID)
 		{
 			if (siteCompPropID != null && _histPropCompMapHash.ContainsKey(siteCompPropID))
-				return (string)_histPropCompMapHash[siteCompPropID];
+				return _histPropCompMapHash[siteCompPropID];
 			else
 				return null;
 		}

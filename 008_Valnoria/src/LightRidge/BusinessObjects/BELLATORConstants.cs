@@ -52,7 +52,7 @@ namespace Valnoria.LightRidge.BusinessObjects
             // Returns null for a null or unknown name. With duplicate names, the first item added
             // wins.
             if(constantName!=null&&ConstantName.ContainsKey(constantName))
-                return (BELLATORConstant)ConstantName[constantName];
+                return ConstantName[constantName];
             else
                 return null;            
         }
@@ -80,7 +80,7 @@ namespace Valnoria.LightRidge.BusinessObjects
             // Returns null for a null or unknown ID. The lookup reflects the ID each item had when
             // it was added.
             if (sID!=null && ConstantHash.ContainsKey(sID))
-                return (BELLATORConstant)ConstantHash[sID];
+                return ConstantHash[sID];
 
             return null;
         }

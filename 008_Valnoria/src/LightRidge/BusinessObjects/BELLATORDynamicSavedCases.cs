@@ -38,7 +38,7 @@ namespace Valnoria.LightRidge.BusinessObjects
         /// </summary>
         public BELLATORDynamicSavedCase GetSavedCaseByID(string savedCaseID)
         {
-            IEnumerator en = (IEnumerator)this.GetEnumerator();
+            IEnumerator en = this.GetEnumerator();
             while (en.MoveNext())
             {
                 BELLATORDynamicSavedCase sc = (en.Current) as BELLATORDynamicSavedCase;

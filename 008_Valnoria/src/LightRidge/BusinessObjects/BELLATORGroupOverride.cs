@@ -394,7 +394,7 @@ namespace Valnoria.LightRidge.BusinessObjects
             {
                 if ((qualifierValueID != null) && (qualifierIDHash.ContainsKey(qualifierValueID)))
                 {
-                    obj = (BELLATORGroupOverride)qualifierIDHash[qualifierValueID];
+                    obj = qualifierIDHash[qualifierValueID];
                 }
             }
             catch (Exception)

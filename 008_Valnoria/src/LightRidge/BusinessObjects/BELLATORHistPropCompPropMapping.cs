@@ -569,12 +569,12 @@ namespace Valnoria.LightRidge.BusinessObjects
             // Copies into new collections so the sorts below do not reorder the cached lists.
             foreach (BELLATORHistPropCompPropMapping it in _simpleMapping)
             {
-                objBELLATORHistPropCompPropMap = (BELLATORHistPropCompPropMapping)it;
+                objBELLATORHistPropCompPropMap = it;
                 collHistPropCompPropMapSimpleSorted.Add(objBELLATORHistPropCompPropMap);
             }
             foreach (BELLATORHistPropCompPropMapping it in _groupedMapping)
             {
-                objBELLATORHistPropCompPropMap = (BELLATORHistPropCompPropMapping)it;
+                objBELLATORHistPropCompPropMap = it;
                 collHistPropCompPropMapGroupedSorted.Add(objBELLATORHistPropCompPropMap);
             }
 

@@ -682,7 +682,7 @@ namespace Valnoria.LightRidge.BusinessObjects
                 {
                     if (formulaParamsTemp.FormulaParamsByFormula.ContainsKey(formula.ID))
                     {
-                        List<BELLATORFormulaParam> formulaParams = (List<BELLATORFormulaParam>)formulaParamsTemp.FormulaParamsByFormula[formula.ID];
+                        List<BELLATORFormulaParam> formulaParams = formulaParamsTemp.FormulaParamsByFormula[formula.ID];
                         foreach (BELLATORFormulaParam fParam in formulaParams)
                         {
                             formula.Params.Add(fParam);
@@ -693,7 +693,7 @@ namespace Valnoria.LightRidge.BusinessObjects
                 {
                     if (formulaParamsTemp.FormulaParamsByOverrideFormula.ContainsKey(formula.ID))
                     {
-                        List<BELLATORFormulaParam> formulaParams = ( List<BELLATORFormulaParam>) formulaParamsTemp.FormulaParamsByOverrideFormula[formula.ID];
+                        List<BELLATORFormulaParam> formulaParams = formulaParamsTemp.FormulaParamsByOverrideFormula[formula.ID];
                         foreach (BELLATORFormulaParam fParam in formulaParams)
                         {
                             formula.Params.Add(fParam);
@@ -1840,7 +1840,7 @@ namespace Valnoria.LightRidge.BusinessObjects
                 BELLATORAggregateGroupedPropertyValues gpVals = AggregateGroupedPropertyValuesObj.GetGroupedValuesFromGroupPropID(lscpg.AggregateGroupedPropertyID);
                 foreach (BELLATORAggregateGroupedPropertyValue propValue in gpVals)
                 {
-                    BELLATORAggregateGroupedPropertyValue propValOverride = propValue as BELLATORAggregateGroupedPropertyValue;
+                    BELLATORAggregateGroupedPropertyValue propValOverride = propValue;
                     if (propValOverride.LookUpQualifierID != null)
                     {
                         BELLATORLookUpQualifier lkUpQ = LookUpQualifiers.getLookUpQualifierForLkupQualifierID(propValOverride.LookUpQualifierID);

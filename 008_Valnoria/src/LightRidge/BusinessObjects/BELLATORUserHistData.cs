@@ -671,7 +671,7 @@ namespace Valnoria.LightRidge.BusinessObjects
                 {
                     // The new formula's ID is copied into FormulaID. A null ID leaves FormulaID
                     // unchanged, because FormulaID ignores null.
-                    _formulaObj = (BELLATORFormula)value;
+                    _formulaObj = value;
                     this.FormulaID = _formulaObj.ID;
 
                     // Removing before adding leaves the handler subscribed once, even when the
@@ -711,7 +711,7 @@ namespace Valnoria.LightRidge.BusinessObjects
                 // The guard tests the incoming value, the same as FormulaObj.
                 if (value != null)
                 {
-                    _conversionFormulaObj = (BELLATORFormula)value;
+                    _conversionFormulaObj = value;
                     // Keeps the saved ConversionFormulaID in step with the object that was
                     // assigned.
                     this.ConversionFormulaID = _conversionFormulaObj.ID;
@@ -813,7 +813,7 @@ namespace Valnoria.LightRidge.BusinessObjects
                 // CustomFormulaID is marked.
                 if (value != null)
                 {
-                    _customFormulaObj = (BELLATORFormula)value;
+                    _customFormulaObj = value;
                     this.CustomFormulaID = _customFormulaObj.ID;
 
                     _customFormulaObj.FormulaChanged -= new EventHandler(CustomFormulaObj_FormulaChanged);

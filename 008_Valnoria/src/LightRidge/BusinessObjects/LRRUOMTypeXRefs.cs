@@ -26,7 +26,7 @@ namespace Valnoria.LightRidge.BusinessObjects
         public LRRUOMTypeXRef this[int index]
         {
             get { return (LRRUOMTypeXRef)base[index]; }
-            set { base[index] = (LRRUOMTypeXRef)value; }
+            set { base[index] = value; }
         }
         public new LRRUOMTypeXRefs GetChanges()
         {

@@ -22,7 +22,7 @@ namespace Valnoria.LightRidge.BusinessObjects
         public LRRUOMType this[int index]
         {
             get { return (LRRUOMType)base[index]; }
-            set { base[index] = (LRRUOMType)value; }
+            set { base[index] = value; }
         }
         public new LRRUOMTypes GetChanges()
         {

@@ -510,7 +510,7 @@ namespace Valnoria.LightRidge.BusinessObjects
         {
             if ( OnlineAdaptorCollections.ContainsKey(connectID))
             {
-                BELLATOROnlineAdaptorConnection OnlineAdaptor = OnlineAdaptorCollections[connectID] as BELLATOROnlineAdaptorConnection;
+                BELLATOROnlineAdaptorConnection OnlineAdaptor = OnlineAdaptorCollections[connectID];
                 if (OnlineAdaptor != null)
                 {
                     return OnlineAdaptor;
@@ -534,7 +534,7 @@ namespace Valnoria.LightRidge.BusinessObjects
         {
             if (OnlineAdaptorCollections.ContainsKey(connectID))
             {
-                BELLATOROnlineAdaptorConnection OnlineAdaptor = OnlineAdaptorCollections[connectID] as BELLATOROnlineAdaptorConnection;
+                BELLATOROnlineAdaptorConnection OnlineAdaptor = OnlineAdaptorCollections[connectID];
                 if (OnlineAdaptor != null)
                 {
                     DBInfo objDBInfo = new DBInfo();

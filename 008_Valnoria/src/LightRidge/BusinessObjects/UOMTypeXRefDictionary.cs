@@ -67,7 +67,7 @@ namespace Valnoria.LightRidge.BusinessObjects
 			{
 				// The stored list itself is returned, so changes made by a caller change the
 				// dictionary.
-				return (List<string>) this[uomTypeID];
+				return this[uomTypeID];
 			}
 			else
 				return null;

@@ -56,7 +56,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
                 {
                     if (!aList.Contains(obj.ParamName))
                     {
-                        aList.Add(obj as BELLATORFormulaParam);
+                        aList.Add(obj);
                     }
                 }
             }

@@ -777,7 +777,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 					
 					if(htFormulaParam.ContainsKey(_sVar))
 					{
-						BELLATORFormulaParam _oFRMParam = htFormulaParam[_sVar] as BELLATORFormulaParam;
+						BELLATORFormulaParam _oFRMParam = htFormulaParam[_sVar];
 						string[] _sIfTrueFalse = sPreSub[1].Split(':');
 						if(_oFRMParam.CurrentValue == null)
 						{
@@ -819,7 +819,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 					{
 						if(htFormulaParam.ContainsKey(executionItem.ItemString))
 						{
-							BELLATORFormulaParam bellatorFormulaParam = htFormulaParam[executionItem.ItemString] as BELLATORFormulaParam;
+							BELLATORFormulaParam bellatorFormulaParam = htFormulaParam[executionItem.ItemString];
 
 							string spanCurrValue = "";
 
@@ -952,7 +952,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 
 					if (htFormulaParams.ContainsKey(_sVar))
 					{
-						BELLATORFormulaParam bellatorFormulaParam = htFormulaParams[_sVar] as BELLATORFormulaParam;
+						BELLATORFormulaParam bellatorFormulaParam = htFormulaParams[_sVar];
 						string[] _sIfTrueFalse = sPreSub[1].Split(':');
 						try
 						{
@@ -1077,7 +1077,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 						{
 							if (htFormulaParam.ContainsKey(executionItem.ItemString))
 							{
-								BELLATORFormulaParam bellatorFormulaParam = htFormulaParam[executionItem.ItemString] as BELLATORFormulaParam;
+								BELLATORFormulaParam bellatorFormulaParam = htFormulaParam[executionItem.ItemString];
 								// Parameters flagged as PE steam are computed by
 								// PESteamFunctionCalculation rather than read from the model.
 								if (!bellatorFormulaParam.IsPESteamParam)

@@ -713,7 +713,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 			this._methodParams = new BELLATORFormulaParams();
 			for(int i=0;i<localCopyOfParams.Count;i++)
 			{				
-				BELLATORFormulaParam param = (BELLATORFormulaParam)localCopyOfParams[i];				
+				BELLATORFormulaParam param = localCopyOfParams[i];				
 				// Params whose SourceCollectioName equals the method name are the saved method
 				// options. They are moved to _methodParams to prefill the option controls and are
 				// rebuilt from _parameters on save.
@@ -723,7 +723,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 
 			for(int i=0;i<_methodParams.Count;i++)
 			{
-				BELLATORFormulaParam param = (BELLATORFormulaParam)_methodParams[i];
+				BELLATORFormulaParam param = _methodParams[i];
 				// Marked for deletion as they leave the grid list, because btnOK_Click adds fresh
 				// copies of every method option.
 				param.ObjectState = DBOperation.Delete;
@@ -1188,7 +1188,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 					cmb.DataBindings.Add("SelectedItem", param, "ObjParam");				
 					for(int j=0;j<_methodParams.Count;j++)
 					{
-						BELLATORFormulaParam fp = (BELLATORFormulaParam)_methodParams[j];
+						BELLATORFormulaParam fp = _methodParams[j];
 						if(fp.ParamName == paramName)
 						{
 							// Enum.Parse throws if the stored text no longer names a member of
@@ -1236,7 +1236,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
                     txt.DataBindings.Add("Text", param, "ObjParam");
 					for(int j=0;j<_methodParams.Count;j++)
 					{
-						BELLATORFormulaParam fp = (BELLATORFormulaParam)_methodParams[j];
+						BELLATORFormulaParam fp = _methodParams[j];
 						if(fp.ParamName == paramName)
 						{
 							param.ObjParam = fp.CurrentValue;

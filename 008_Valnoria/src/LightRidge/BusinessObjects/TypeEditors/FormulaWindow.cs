@@ -784,7 +784,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 			styleParType.BackColor = System.Drawing.Color.LightGray;
 			this.gridFormulaParams.TableDescriptor.Columns.Add(cd);
 			GridColumnDescriptor colUOM = new GridColumnDescriptor();
-			GridTableCellStyleInfo style2 = (GridTableCellStyleInfo)colUOM.Appearance.GetStyle(Syncfusion.Windows.Forms.Grid.Grouping.GridTableCellType.Default);
+			GridTableCellStyleInfo style2 = colUOM.Appearance.GetStyle(Syncfusion.Windows.Forms.Grid.Grouping.GridTableCellType.Default);
 			style2.CellType = "ComboBox";
 			style2.DataSource = BELLATORModel.ChildModel.UOMs;
             style2.BackColor = Color.LightGray;

@@ -505,7 +505,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
                         
             for (int i = 0; i < pis.Length; i++)
             {
-                ParameterInfo pi = (ParameterInfo)pis[i];
+                ParameterInfo pi = pis[i];
 
                 foreach (LRRPESteamFormulaParam fParam in fParams)
                 {

@@ -249,7 +249,7 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
 
                         if (uomTypeObj != null && uomTypeObj.IsEVV)
                         {
-                            ArrayList list = BELLATORModel.ChildModel.EvvDictionary.Get(uomTypeObj.UOMTypeID) as ArrayList;
+                            ArrayList list = BELLATORModel.ChildModel.EvvDictionary.Get(uomTypeObj.UOMTypeID);
 
                             if (list != null)
                             {
@@ -509,7 +509,7 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
                     for (int i = 0; i < modes.Count; i++)
                     {
 
-                        BELLATORMode mode = modes[i] as BELLATORMode;
+                        BELLATORMode mode = modes[i];
                         //Skip the first mode(Master) i.e. continue
 
                         if (mode.ModeId == "0")
@@ -522,7 +522,7 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
 
                         // These Validate calls take the non-reference branch, so the recursion is
                         // only one level deep. Each call raises its own deviation event.
-                        BELLATORSiteComponentPropertyValue siteCompPropValue = currentSiteComponentProperty.GetValueObjectForPropertyMode(mode.ModeId) as BELLATORSiteComponentPropertyValue;
+                        BELLATORSiteComponentPropertyValue siteCompPropValue = currentSiteComponentProperty.GetValueObjectForPropertyMode(mode.ModeId);
 
                         if (siteCompPropValue != null)
                             Validate(siteCompPropValue);
@@ -532,7 +532,7 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
                 {
 
 
-                    BELLATORSiteComponentPropertyValue siteCompPropRefValue = currentSiteComponentProperty.GetValueObjectForPropertyMode(refMode.ModeId) as BELLATORSiteComponentPropertyValue;
+                    BELLATORSiteComponentPropertyValue siteCompPropRefValue = currentSiteComponentProperty.GetValueObjectForPropertyMode(refMode.ModeId);
 
                     // With no direction or no reference value, no band can be built, so no
                     // deviation is reported.
@@ -607,7 +607,7 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
             for (int i = 0; i < modes.Count; i++)
             {
 
-                BELLATORMode mode = modes[i] as BELLATORMode;
+                BELLATORMode mode = modes[i];
 
                 if (mode.ModeTypeID != null && mode.ModeTypeID == "2")
                 {

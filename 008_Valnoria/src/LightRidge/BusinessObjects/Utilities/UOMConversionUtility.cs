@@ -407,7 +407,7 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
                                 else
                                 {
                                     BELLATORConstants bellatorConstants = BELLATORModel.ChildModel.ConstantsDefined;
-                                    BELLATORConstant bellatorConstant = (BELLATORConstant)bellatorConstants.GetConstantFromID(bellatorFormulaParam.SourceOBJID);
+                                    BELLATORConstant bellatorConstant = bellatorConstants.GetConstantFromID(bellatorFormulaParam.SourceOBJID);
                                     eValue = bellatorConstant.Value == null ? "" : bellatorConstant.Value.ToString(SymConverter.Culture);
                                 }
                             }
