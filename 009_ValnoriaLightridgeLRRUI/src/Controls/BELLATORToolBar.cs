@@ -414,7 +414,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
         {
             get
             {
-                return (float)(this.Size.Height);
+                return this.Size.Height;
             }
             set
             {

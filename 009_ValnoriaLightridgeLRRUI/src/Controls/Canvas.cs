@@ -1127,7 +1127,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
                         float scrollTarget = -1;
                         foreach (float anchor in VerticalAnchorList)
                         {
-                            float origPosition = (float)anchor;
+                            float origPosition = anchor;
                             scrollTarget = origPosition;
 
                         }
@@ -1145,7 +1145,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
                         float scrollTarget = -1;
                         foreach (float anchor in HorizontalAnchorList)
                         {
-                            float origPosition = (float)anchor;
+                            float origPosition = anchor;
                             if (this.View.Origin.X > origPosition * ((float)this.View.Magnification / 100f) + 10)
                                 scrollTarget = origPosition;
                         }
@@ -1165,7 +1165,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
                         float scrollTarget = -1;
                         foreach (float anchor in HorizontalAnchorList)
                         {
-                            float origPosition = (float)anchor;
+                            float origPosition = anchor;
                             if (this.View.Origin.X < origPosition * ((float)this.View.Magnification / 100f) - 10)
                                 scrollTarget = origPosition;
                         }

@@ -1179,7 +1179,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
                 {
                     GridCell cell = lbl as GridCell;
                     int rowSpan = cell.RowSpan;
-                    lbl.OffsetY = (float)headerCell.Size.Height + (float)((cell.RowIndex + 0.5 * (cell.RowSpan)) * newRowHeight);
+                    lbl.OffsetY = headerCell.Size.Height + (float)((cell.RowIndex + 0.5 * (cell.RowSpan)) * newRowHeight);
                     if (cell.ColumnIndex == 0)
                     {
                         totalHeight += lbl.Size.Height;
