@@ -246,8 +246,8 @@ namespace Valnoria.BusinessObjects
             System.Reflection.PropertyInfo[] infoArr = this.GetType().GetProperties(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.DeclaredOnly);
             for (int i = 0; i < infoArr.Length; i++)
             {
-                System.Reflection.PropertyInfo info = infoArr[i] as System.Reflection.PropertyInfo;
-                object[] keyAttributeArr = info.GetCustomAttributes(typeof(SymKeyFieldAttribute), false) as object[];
+                System.Reflection.PropertyInfo info = infoArr[i];
+                object[] keyAttributeArr = info.GetCustomAttributes(typeof(SymKeyFieldAttribute), false);
                 if (keyAttributeArr.Length > 0)
                 {
                     strKeyProp = info.Name; break;
@@ -275,8 +275,8 @@ namespace Valnoria.BusinessObjects
             System.Reflection.PropertyInfo[] infoArr = this.GetType().GetProperties(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.DeclaredOnly);
             for (int i = 0; i < infoArr.Length; i++)
             {
-                System.Reflection.PropertyInfo info = infoArr[i] as System.Reflection.PropertyInfo;
-                object[] keyAttributeArr = info.GetCustomAttributes(typeof(SymKeyFieldAttribute), false) as object[];
+                System.Reflection.PropertyInfo info = infoArr[i];
+                object[] keyAttributeArr = info.GetCustomAttributes(typeof(SymKeyFieldAttribute), false);
                 if (keyAttributeArr.Length > 0)
                 {
                     strKeyProp = info.Name; break;
@@ -304,8 +304,8 @@ namespace Valnoria.BusinessObjects
             System.Reflection.PropertyInfo[] infoArr = this.GetType().GetProperties(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.DeclaredOnly);
             for (int i = 0; i < infoArr.Length; i++)
             {
-                System.Reflection.PropertyInfo info = infoArr[i] as System.Reflection.PropertyInfo;
-                object[] keyAttributeArr = info.GetCustomAttributes(typeof(SymKeyFieldAttribute), false) as object[];
+                System.Reflection.PropertyInfo info = infoArr[i];
+                object[] keyAttributeArr = info.GetCustomAttributes(typeof(SymKeyFieldAttribute), false);
                 if (keyAttributeArr.Length > 0)
                 {
                     strKeyProp = info.Name; break;
@@ -332,8 +332,8 @@ namespace Valnoria.BusinessObjects
             System.Reflection.PropertyInfo[] infoArr = this.GetType().GetProperties(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.DeclaredOnly);
             for (int i = 0; i < infoArr.Length; i++)
             {
-                System.Reflection.PropertyInfo info = infoArr[i] as System.Reflection.PropertyInfo;
-                object[] keyAttributeArr = info.GetCustomAttributes(typeof(SymKeyFieldAttribute), false) as object[];
+                System.Reflection.PropertyInfo info = infoArr[i];
+                object[] keyAttributeArr = info.GetCustomAttributes(typeof(SymKeyFieldAttribute), false);
                 if (keyAttributeArr.Length > 0)
                 {
                     strKeyProp = info.Name; break;
@@ -364,8 +364,8 @@ namespace Valnoria.BusinessObjects
             System.Reflection.PropertyInfo[] infoArr = this.GetType().GetProperties(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.DeclaredOnly);
             for (int i = 0; i < infoArr.Length; i++)
             {
-                System.Reflection.PropertyInfo info = infoArr[i] as System.Reflection.PropertyInfo;
-                object[] keyAttributeArr = info.GetCustomAttributes(typeof(SymKeyFieldAttribute), false) as object[];
+                System.Reflection.PropertyInfo info = infoArr[i];
+                object[] keyAttributeArr = info.GetCustomAttributes(typeof(SymKeyFieldAttribute), false);
                 if (keyAttributeArr.Length > 0)
                 {
                     strKeyProp = info.Name; break;
@@ -432,8 +432,8 @@ namespace Valnoria.BusinessObjects
             System.Reflection.PropertyInfo[] infoArr = this.GetType().GetProperties(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.DeclaredOnly);
             for (int i = 0; i < infoArr.Length; i++)
             {
-                System.Reflection.PropertyInfo info = infoArr[i] as System.Reflection.PropertyInfo;
-                object[] keyAttributeArr = info.GetCustomAttributes(typeof(SymKeyFieldAttribute), false) as object[];
+                System.Reflection.PropertyInfo info = infoArr[i];
+                object[] keyAttributeArr = info.GetCustomAttributes(typeof(SymKeyFieldAttribute), false);
                 if (keyAttributeArr.Length > 0)
                 {
                     strKeyProp = info.Name; break;

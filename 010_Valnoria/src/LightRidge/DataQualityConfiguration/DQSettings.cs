@@ -32,7 +32,7 @@ namespace Valnoria.LightRidge.DataQualityConfiguration
 			{
 				// The cast makes assigning a non-DQSetting through this indexer fail before the
 				// list is touched.
-				List[index] = (DQSetting)value;
+				List[index] = value;
 			}
 		}
 
