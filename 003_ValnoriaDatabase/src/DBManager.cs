@@ -1122,9 +1122,7 @@ namespace Valnoria.Database
             }
         #endregion Child Records In Symbase
 
-            bool resultVal = false;
-                        
-            return resultVal;
+            return false;
         }
 
         private void DeleteObject(object obj)
