@@ -471,10 +471,9 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
                     if (browsableAttr.Length > 0)
                     {
 
-                        bool canBrowse = browsableAttr[0].Browsable;
                         // Properties marked Browsable(false) are hidden from the grid. These
                         // include TargetValue, the SourceObject fields and PT itself.
-                        if (!canBrowse)
+                        if (!browsableAttr[0].Browsable)
                             continue;
                     }
                     // Link gets LinkTypeConverter so the grid can offer a link choice. The other
