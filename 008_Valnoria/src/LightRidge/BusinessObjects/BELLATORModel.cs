@@ -2085,9 +2085,7 @@ namespace Valnoria.LightRidge.BusinessObjects
             }
             else if (objectType == typeof(BELLATORAggregate))
             {
-                BELLATORAggregateProperty lrrscp = AggregatePropertiesObj.GetAggregatePropFromMasterPropertyID(compID, propertyID);
-
-                return lrrscp;
+                return AggregatePropertiesObj.GetAggregatePropFromMasterPropertyID(compID, propertyID);
             }
 
             else

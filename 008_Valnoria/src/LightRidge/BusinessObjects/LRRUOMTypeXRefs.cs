@@ -53,8 +53,7 @@ namespace Valnoria.LightRidge.BusinessObjects
 
         public List<string> GetUOMIDsFromUOMTypeID(string uomTypeID)
         {
-            List<string> uomIDs =  uomTypeXRefsDict.Get(uomTypeID);
-            return uomIDs;
+            return uomTypeXRefsDict.Get(uomTypeID);
         }
 
         /// <summary>

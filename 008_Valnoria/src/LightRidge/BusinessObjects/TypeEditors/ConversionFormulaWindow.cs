@@ -897,9 +897,8 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 			}
 			
 			Fenvevel.Evaluator.Variant iOutputValue = Fenvevel.Evaluator.Evaluator.CalcIt(executionQueue2);
-			String strOutputValue = iOutputValue.oValue.ToString();
 
-			return strOutputValue;
+			return iOutputValue.oValue.ToString();
 		}
 
 		/// <summary>

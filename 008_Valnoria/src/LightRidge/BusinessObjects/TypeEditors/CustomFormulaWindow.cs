@@ -649,10 +649,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
                 _parameters[i] = param.ObjParam;
 			}			
 			//invoke the method with parameter value
-			object result = meInfo.Invoke(classobject, _parameters);
-
-			//return the result
-			return result;			
+			return meInfo.Invoke(classobject, _parameters);
 		}
 
 		/// <summary>

@@ -666,9 +666,8 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
                                         try
                                         {
                                             object result = null;
-                                            bool success = Validator.CanConvertToDouble(propVal,out result);                                            
 
-                                            if (success)
+                                            if (Validator.CanConvertToDouble(propVal,out result))
                                             {
                                                 double roundedValue = Math.Round((double)result, minPrecision);
 
@@ -703,9 +702,8 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
                                 string propVal = bellatorAggGrpPropValue.ActualPropertyValue;
 
                                 object result = null;
-                                bool success = Validator.CanConvertToDouble(propVal, out result);
 
-                                if (success)
+                                if (Validator.CanConvertToDouble(propVal, out result))
                                 {
                                     int currentPrecision = SymConverter.Culture.NumberFormat.NumberDecimalDigits;
 
@@ -859,9 +857,8 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
                                         try
                                         {
                                             object result = null;
-                                            bool success = Validator.CanConvertToDouble(propVal, out result);
                                             
-                                            if (success)
+                                            if (Validator.CanConvertToDouble(propVal, out result))
                                             {
                                                 double roundedValue = Math.Round((double)result, minPrecision);
 
@@ -885,9 +882,8 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
                                 string propVal = bellatorAggGrpPropValue.OverridedValue;
 
                                 object result = null;
-                                bool success = Validator.CanConvertToDouble(propVal, out result);
 
-                                if (success)
+                                if (Validator.CanConvertToDouble(propVal, out result))
                                 {
                                     int currentPrecision = SymConverter.Culture.NumberFormat.NumberDecimalDigits;
 

@@ -850,9 +850,8 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
                                         {
                                             {
                                                 object valueInDouble = 0.0;
-                                                bool isDouble = Validator.CanConvertToDouble(valueToBeReturn, out valueInDouble);
 
-                                                if (isDouble)
+                                                if (Validator.CanConvertToDouble(valueToBeReturn, out valueInDouble))
                                                 {
                                                     double valueInDouble1 = Math.Round((double)valueInDouble, decimalCount);
 
@@ -896,9 +895,8 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
                                 string valueToBeReturn = value;
 
                                 object valueInDouble = 0.0;
-                                bool isDouble = Validator.CanConvertToDouble(valueToBeReturn, out valueInDouble);
 
-                                if (isDouble)
+                                if (Validator.CanConvertToDouble(valueToBeReturn, out valueInDouble))
                                 {
                                     int currentDecPlace = SymConverter.Culture.NumberFormat.NumberDecimalDigits;
                                     SymConverter.Culture.NumberFormat.NumberDecimalDigits = 0;//For Grid display purpose the decimal places should be 0.
@@ -1034,9 +1032,8 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
                                         {
                                             {
                                                 object valueInDouble = 0.0;
-                                                bool isDouble = Validator.CanConvertToDouble(valueToBeReturn, out valueInDouble);
 
-                                                if (isDouble)
+                                                if (Validator.CanConvertToDouble(valueToBeReturn, out valueInDouble))
                                                 {
                                                     double valueInDouble1 = Math.Round((double)valueInDouble, decimalCount);
 
@@ -1065,9 +1062,8 @@ namespace Valnoria.LightRidge.BusinessObjects.Utilities
                                 string valueToBeReturn = value;
 
                                 object valueInDouble = 0.0;
-                                bool isDouble = Validator.CanConvertToDouble(valueToBeReturn, out valueInDouble);
 
-                                if (isDouble)
+                                if (Validator.CanConvertToDouble(valueToBeReturn, out valueInDouble))
                                 {
                                     int currentDecPlace = SymConverter.Culture.NumberFormat.NumberDecimalDigits;
                                     SymConverter.Culture.NumberFormat.NumberDecimalDigits = 0;//For Grid display purpose the decimal places should be 0.
