@@ -198,8 +198,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
                 GridCell changedCell = sender as GridCell;
                 if (changedCell.OldColumnSpan < changedCell.ColSpan)
                 {
-                    bool merged = MergeHorizontal(changedCell);
-                    if (!merged)
+                    if (!MergeHorizontal(changedCell))
                     {
                         changedCell.ResetColSpan();
                     }
@@ -211,8 +210,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 
                 else
                 {
-                    bool merged = UnMergeVertical(changedCell);
-                    if (!merged)
+                    if (!UnMergeVertical(changedCell))
                     {
                         changedCell.ResetColSpan();
                     }
@@ -467,8 +465,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             GridCell changedCell = sender as GridCell;
             if (changedCell.OldRowSpan < changedCell.RowSpan)
             {
-                bool merged = MergeVertical(changedCell);
-                if (!merged)
+                if (!MergeVertical(changedCell))
                 {
                     changedCell.ResetRowSpan();
                 }
@@ -480,8 +477,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 
             else
             {
-                bool merged = UnMergeVertical(changedCell);
-                if (!merged)
+                if (!UnMergeVertical(changedCell))
                 {
                     changedCell.ResetRowSpan();
                 }
