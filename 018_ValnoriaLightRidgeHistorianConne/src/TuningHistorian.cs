@@ -58,8 +58,7 @@ namespace Valnoria.LightRidge.HistorianConnect
 				{
 					// A missing database file leaves _dbManager and _initialized unchanged instead
 					// of creating an empty database.
-					bool exists=System.IO.File.Exists(connectionInfo.DatabaseFilePath);
-					if (! exists)
+					if (! System.IO.File.Exists(connectionInfo.DatabaseFilePath))
 						return;
 				}
 				_dbManager=new DBManager(connectionInfo);
