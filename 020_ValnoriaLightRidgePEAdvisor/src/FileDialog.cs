@@ -780,8 +780,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 				}
 				else
 				{
-					bool isOk = ValidateFileName();
-					if(isOk)
+					if(ValidateFileName())
 					{
 						bool isUnique = true;
 						BELLATORSearchGroupLevel parentLevel;

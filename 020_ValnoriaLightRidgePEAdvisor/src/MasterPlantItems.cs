@@ -1297,8 +1297,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                     BELLATORMasterProperty bellatorMasterProp = gchildTable.ParentTable.CurrentRecord.GetData() as BELLATORMasterProperty;
                     // A type change is refused when the attribute already has historical tag
                     // mappings, because those mappings are tied to the current structure.
-                    bool isMapping = CheckForMapping(bellatorMasterProp);
-                    if (!isMapping)
+                    if (!CheckForMapping(bellatorMasterProp))
                     {
                         try
                         {
@@ -1411,8 +1410,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                         return;
                     BELLATORMasterProperty bellatorMastProp = gchildTable.ParentTable.CurrentRecord.GetData() as BELLATORMasterProperty;
                     //Check for Mapping if Present, cannot change Mode
-                    bool isMapping = CheckForMapping(bellatorMastProp);
-                    if (!isMapping)
+                    if (!CheckForMapping(bellatorMastProp))
                     {
                         strValue = gridMasterPlantItems.TableControl.CurrentCell.Renderer.ControlText.ToString();
                         string strValueDisp = gridTM[iRowIndex, iColumnIndex].FormattedText;

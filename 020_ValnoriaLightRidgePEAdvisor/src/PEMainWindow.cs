@@ -398,8 +398,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                         if ((b.BarStyle & BarStyle.IsMainMenu) == BarStyle.IsMainMenu)
                             continue;
                         
-                        bool bIsVisible = this.mainFrameBarManager1.GetCommandBarManager().IsBarVisible(b);
-                        if (bIsVisible)
+                        if (this.mainFrameBarManager1.GetCommandBarManager().IsBarVisible(b))
                         {
                             // The bar object itself is the key and the value is unused; the table
                             // acts as a set that the restore branch walks.
@@ -418,12 +417,11 @@ namespace Valnoria.LightRidge.PEAdvisor
                         {
                             if ((b.BarStyle & BarStyle.IsMainMenu) == BarStyle.IsMainMenu)
                                 continue;
-                            bool bIsVisible = _childbarmanager.GetCommandBarManager().GetUserVisibilityPrefOfBar(b);
                             // Uses the user's visibility preference here, not the current
                             // on-screen state as the main bars do, so a child bar the user turned
                             // on is stored and later restored even if it is not showing at this
                             // moment.
-                            if (bIsVisible)
+                            if (_childbarmanager.GetCommandBarManager().GetUserVisibilityPrefOfBar(b))
                             {
                                 // A child bar can turn up under more than one child manager, and
                                 // Hashtable.Add throws on a duplicate key, so the key is checked

@@ -49,8 +49,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 				{
 					// For Access databases, a missing file makes this return silently without
 					// changing the main frame's export state.
-					bool bFileExists = File.Exists(objDBInfo.DatabaseFilePath);
-					if(!bFileExists)
+					if(!File.Exists(objDBInfo.DatabaseFilePath))
 						return;
 				}
 

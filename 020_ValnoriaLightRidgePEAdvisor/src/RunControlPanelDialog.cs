@@ -2975,8 +2975,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 
         private void chkRecordValues_CheckedChanged(object sender, EventArgs e)
         {
-            bool enabled = chkRecordValues.Checked;
-            if (enabled)
+            if (chkRecordValues.Checked)
             {
                 SetRecordRunActivityUI(true);
                 SetRecordRunDesc();

@@ -389,8 +389,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 						}
 						else
 						{
-							bool isAggrExists = IsAggregatePropExists(ref strErrorResult);
-							if(isAggrExists)
+							if(IsAggregatePropExists(ref strErrorResult))
 							{
 								MessageBox.Show(this,"The selected attribute is a part of existing aggregate(s)."+ '\n' +  "Details: " + '\n' + strErrorResult + '\n' + "Check Log for further reference.",
 									"PE-Advisor", MessageBoxButtons.OK, MessageBoxIcon.Error);

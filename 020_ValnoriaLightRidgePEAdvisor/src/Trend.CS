@@ -185,8 +185,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 		{
 			if(_ucTrend != null)
 			{
-				bool hasUOMChanged = _ucTrend.IsTrendUOMChanged(trendScheme, iProp, modeID, currentUOM);
-				if(hasUOMChanged)
+				if(_ucTrend.IsTrendUOMChanged(trendScheme, iProp, modeID, currentUOM))
 				{
 					_currentUOM = currentUOM;
 					return true;

@@ -3085,9 +3085,7 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
 
             if (iRow >= DATA_ROW_START && iCol >= DATA_COL_START)
             {
-                bool isValidationSuccessful = changePropertyValue(gridControlInstance, gridManager, iRow, iCol);
-
-                if (!isValidationSuccessful)
+                if (!changePropertyValue(gridControlInstance, gridManager, iRow, iCol))
                 {
                     gridControlInstance.CurrentCell.ResetCurrentCellWithoutDeactivate();
                     gridControlInstance.CurrentCell.Refresh();

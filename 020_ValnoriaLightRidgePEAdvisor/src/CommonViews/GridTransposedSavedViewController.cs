@@ -3360,9 +3360,8 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
 
             if (iRow >= DATA_ROW_START && iCol >= DATA_COL_START)
             {
-                bool bOK = changePropertyValue(gridControlInstance, gridManager,
-                    iRow, iCol);
-                if (!bOK)
+                if (!changePropertyValue(gridControlInstance, gridManager,
+                    iRow, iCol))
                 {
                     gridControlInstance.CurrentCell.ResetCurrentCellWithoutDeactivate();
                     gridControlInstance.CurrentCell.Refresh();

@@ -449,8 +449,7 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
                             BELLATORMasterProperties filteredMasterProperties = bellatorMasterProperties.GetMasterPropertiesByPropType(bellatorPropertyType.ID);
                             foreach (BELLATORMasterProperty bellatorMasterProperty in filteredMasterProperties)
                             {
-                                bool propExistInPlant = ExistsInAllSiteComponetn(bellatorMasterProperty);
-                                if (propExistInPlant)
+                                if (ExistsInAllSiteComponetn(bellatorMasterProperty))
                                 {
                                     // Type "1" properties hold single values and are listed
                                     // directly under the attributes header. Other types are

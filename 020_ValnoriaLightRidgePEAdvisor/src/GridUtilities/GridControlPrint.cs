@@ -250,8 +250,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 			{
 				// Draws the last band of columns; DrawDataGrid's return value decides whether
 				// another page is asked for.
-				bool bSuccess = dataGridPrinter1.DrawDataGrid(nPrevColCtr, totalColCount, g);
-				if(bSuccess)
+				if(dataGridPrinter1.DrawDataGrid(nPrevColCtr, totalColCount, g))
 				{
 					e.HasMorePages = true;
 					dataGridPrinter1.PageNumber++;

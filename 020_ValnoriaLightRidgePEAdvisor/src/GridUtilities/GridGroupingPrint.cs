@@ -292,8 +292,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
             {
                 // The last group of columns fits on one page; when the rows are done the counters
                 // are reset, so a later print starts from the first column.
-                bool bContinue = dataGridPrinter1.DrawDataGrid(nPrevColCtr, totalColCount, g);
-                if (bContinue)
+                if (dataGridPrinter1.DrawDataGrid(nPrevColCtr, totalColCount, g))
                 {
                     e.HasMorePages = true;
                     dataGridPrinter1.PageNumber++;

@@ -214,9 +214,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
             String result = stringToConvert;
             CultureInfo cultureInfo = new CultureInfo(_app.CurrentNumericFormat == null ? "" : _app.CurrentNumericFormat);
             double d;
-            bool b = Double.TryParse(stringToConvert,
-                  NumberStyles.Number, cultureInfo, out d);
-            if (b)
+            if (Double.TryParse(stringToConvert,
+                  NumberStyles.Number, cultureInfo, out d))
             {
                 // Formatting is applied only when a numeric culture name is set. Otherwise the
                 // input string is kept as typed.
@@ -239,9 +238,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
             String result = stringToConvert;
             CultureInfo cultureInfo = new CultureInfo(_app.CurrentNumericFormat == null ? "" : _app.CurrentNumericFormat);
             double d;
-            bool b = Double.TryParse(stringToConvert,
-                  NumberStyles.Number, cultureInfo, out d);
-            if (b)
+            if (Double.TryParse(stringToConvert,
+                  NumberStyles.Number, cultureInfo, out d))
                 result = d.ToString();
 
             return result;

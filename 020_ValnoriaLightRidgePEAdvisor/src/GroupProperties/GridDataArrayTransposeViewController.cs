@@ -2076,8 +2076,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 		private void gridControlInstance_ResizingColumns(object sender, GridResizingColumnsEventArgs e)
 		{
 			GridControl gridControlInstance = sender as GridControl;
-			bool stopResize = GroupedViewUtilities.StopResizeHiddenColumns(gridControlInstance, e.Columns.Left);
-			if(stopResize)
+			if(GroupedViewUtilities.StopResizeHiddenColumns(gridControlInstance, e.Columns.Left))
 				e.Cancel = true;		
 		}
 		#endregion
@@ -2651,9 +2650,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 			string propertyID = rowHeaderCell.PropertyID;
 			string siteGroupPropertyID = BELLATORModel.SiteComponentGroupPropertiesObj.GetSiteGroupPropID(propertyID, id);
 						
-			object propValueObj = BELLATORModel.SiteGroupPropertyQualifierValuesObj.GetQualifierValueObjectForPropertyMode
+			return BELLATORModel.SiteGroupPropertyQualifierValuesObj.GetQualifierValueObjectForPropertyMode
                 (siteGroupPropertyID, id, qualifierID, mode);
-			return propValueObj;
         }
         #endregion
 

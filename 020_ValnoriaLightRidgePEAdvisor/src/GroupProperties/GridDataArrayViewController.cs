@@ -1188,9 +1188,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 			string strPropID = colHeaderCell.PropertyID;
 			string strSiteGroupProp = BELLATORModel.SiteComponentGroupPropertiesObj.GetSiteGroupPropID(strPropID, rowHeaderID);
 
-			object objQualValue = BELLATORModel.SiteGroupPropertyQualifierValuesObj.GetQualifierValueObjectForPropertyMode(strSiteGroupProp,
+			return BELLATORModel.SiteGroupPropertyQualifierValuesObj.GetQualifierValueObjectForPropertyMode(strSiteGroupProp,
 				rowHeaderID, strQualifierId, modeID);
-			return objQualValue;
 		}
 
 		private bool changePropertyValue(GridControl gridControl, GridGroupPropertiesManager gridControlManager, int iRow, int iCol)
@@ -1619,8 +1618,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 			#region Prop Value
 			if((iRow >= DATA_ROW_START) && (iCol >= DATA_COL_START)) 
 			{
-				bool bValidEntry = changePropertyValue(gridControlInstance, tempGridControlManager, iRow, iCol);
-				if(!bValidEntry)
+				if(!changePropertyValue(gridControlInstance, tempGridControlManager, iRow, iCol))
 				{
 					gridControlInstance.CurrentCell.ResetCurrentCellWithoutDeactivate();
 					gridControlInstance.CurrentCell.Refresh();
@@ -2235,8 +2233,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 		private void gridControlInstance_ResizingColumns(object sender, GridResizingColumnsEventArgs e)
 		{
 			GridControl gridControlInstance = sender as GridControl;
-			bool bStop = GroupedViewUtilities.StopResizeHiddenColumns(gridControlInstance, e.Columns.Left);
-			if (bStop) e.Cancel = true;
+			if (GroupedViewUtilities.StopResizeHiddenColumns(gridControlInstance, e.Columns.Left)) e.Cancel = true;
 		}
 		private void gridControlInstance_CurrentCellKeyDown(object sender, KeyEventArgs e)
 		{

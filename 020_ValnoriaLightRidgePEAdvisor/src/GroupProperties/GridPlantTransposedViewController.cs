@@ -2373,8 +2373,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
             if (rowIndex >= DATA_ROW_START && colIndex >= DATA_COL_START)
             {
 
-                bool valid = changePropertyValue(gControlInstance, gridGroupPropsManager, rowIndex, colIndex);
-                if (!valid)
+                if (!changePropertyValue(gControlInstance, gridGroupPropsManager, rowIndex, colIndex))
                 {
                     gControlInstance.CurrentCell.ResetCurrentCellWithoutDeactivate();
                     gControlInstance.CurrentCell.Refresh();
@@ -3351,8 +3350,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
         private void gridControlInstance_ResizingColumns(object sender, Syncfusion.Windows.Forms.Grid.GridResizingColumnsEventArgs e)
         {
             GridControl gridControl = sender as GridControl;
-            bool isLeftColumnResized = GroupedViewUtilities.StopResizeHiddenColumns(gridControl, e.Columns.Left);
-            if (isLeftColumnResized)
+            if (GroupedViewUtilities.StopResizeHiddenColumns(gridControl, e.Columns.Left))
                 e.Cancel = true;
         }
         #endregion ResizingColumns

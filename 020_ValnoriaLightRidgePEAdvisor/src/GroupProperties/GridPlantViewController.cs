@@ -2120,8 +2120,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 
             if (rowIndex >= DATA_ROW_START && colIndex >= DATA_COL_START)
             {
-                bool success = changePropertyValue(gridControlInstance, gridControlManager, rowIndex, colIndex);
-                if (!success)
+                if (!changePropertyValue(gridControlInstance, gridControlManager, rowIndex, colIndex))
                 {
                     // On failure the editor is reset to the stored value and the cell keeps focus.
                     gridControlInstance.CurrentCell.ResetCurrentCellWithoutDeactivate();
@@ -2936,8 +2935,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
         {
             GridControl gridControlInstance = sender as GridControl;
             // Columns hidden by HideColumns or HideModes cannot be resized.
-            bool stopResize = GroupedViewUtilities.StopResizeHiddenColumns(gridControlInstance, e.Columns.Left);
-            if (stopResize)
+            if (GroupedViewUtilities.StopResizeHiddenColumns(gridControlInstance, e.Columns.Left))
                 e.Cancel = true;
         }
 

@@ -1253,12 +1253,11 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 			string siteCompGroupPropID = BELLATORModel.SiteComponentGroupPropertiesObj.GetSiteGroupPropID(rowPropID, groupPropID);
 
 			//Get the Value stored in the Site Group Property Qualifier Value table
-			object qualValObj = BELLATORModel.SiteGroupPropertyQualifierValuesObj.GetQualifierValueObjectForPropertyMode(
+			return BELLATORModel.SiteGroupPropertyQualifierValuesObj.GetQualifierValueObjectForPropertyMode(
 				siteCompGroupPropID,
 				groupPropID,
 				qualifierID,
 				modeID);
-			return qualValObj;
 		}
 
 
@@ -1629,8 +1628,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 			}
 			if (iRow >= DATA_ROW_START && iCol >= DATA_COL_START)
 			{
-				bool isValidated = changePropertyValue(gridControlInstance, gridControlManager, iRow, iCol);	
-				if ( !isValidated )
+				if ( !changePropertyValue(gridControlInstance, gridControlManager, iRow, iCol) )
 				{
 					// Restores the cell and keeps focus in it when the value is refused.
 					gridControlInstance.CurrentCell.ResetCurrentCellWithoutDeactivate();
@@ -2362,8 +2360,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
             GridControl gridInstance = sender as GridControl;
             // Hidden columns are kept at their hidden width; the shared utility reports when it
             // has taken care of the resize.
-            bool resizeHandled = GroupedViewUtilities.StopResizeHiddenColumns(gridInstance, e.Columns.Left);
-            if (resizeHandled)
+            if (GroupedViewUtilities.StopResizeHiddenColumns(gridInstance, e.Columns.Left))
                 e.Cancel = true;
         }
         /// <summary>

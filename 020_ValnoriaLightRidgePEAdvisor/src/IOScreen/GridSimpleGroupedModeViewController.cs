@@ -2384,8 +2384,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
         private void gridControlInstance_ResizingColumns(object sender, Syncfusion.Windows.Forms.Grid.GridResizingColumnsEventArgs e)
         {
             GridControl gridControlInstance = (GridControl)sender;
-            bool bHiddenColumn = IOScreenUtilities.StopResizeHiddenColumns(gridControlInstance, e.Columns.Left);
-            if (bHiddenColumn) e.Cancel = true;
+            if (IOScreenUtilities.StopResizeHiddenColumns(gridControlInstance, e.Columns.Left)) e.Cancel = true;
         }
 
         /// <summary>

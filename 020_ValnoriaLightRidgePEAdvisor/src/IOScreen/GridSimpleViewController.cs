@@ -2331,8 +2331,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 		private void gridControlInstance_ResizingColumns(object sender, GridResizingColumnsEventArgs e)
 		{
 			GridControl gridControlInstance = sender as GridControl;
-			bool cancelResize = IOScreenUtilities.StopResizeHiddenColumns(gridControlInstance, e.Columns.Left);	
-			if(cancelResize)
+			if(IOScreenUtilities.StopResizeHiddenColumns(gridControlInstance, e.Columns.Left))
 				e.Cancel = true;
 		}
 

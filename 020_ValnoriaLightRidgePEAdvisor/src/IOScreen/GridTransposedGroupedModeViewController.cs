@@ -1638,8 +1638,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
             }
             if (iRow >= DATA_ROW_START && iCol >= DATA_COL_START)
             {
-                bool sucess = changePropertyValue(gridControlInstance, gridControlManager, iRow, iCol);
-                if (!sucess)
+                if (!changePropertyValue(gridControlInstance, gridControlManager, iRow, iCol))
                 {
                     gridControlInstance.CurrentCell.ResetCurrentCellWithoutDeactivate();
                     gridControlInstance.CurrentCell.Refresh();
@@ -2309,8 +2308,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
         {
             GridControl gridControlInstance = sender as GridControl;
             // Hidden columns can't be resized.
-            bool cancel = IOScreenUtilities.StopResizeHiddenColumns(gridControlInstance, e.Columns.Left);
-            if (cancel) e.Cancel = true;
+            if (IOScreenUtilities.StopResizeHiddenColumns(gridControlInstance, e.Columns.Left)) e.Cancel = true;
         }
         /// <summary>
         /// The Delete key outside edit mode asks for confirmation and then clears values through

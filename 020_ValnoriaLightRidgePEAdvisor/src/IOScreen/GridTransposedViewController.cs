@@ -2244,9 +2244,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 			}
 			if(iRow >= DATA_ROW_START && iCol >= DATA_COL_START)
 			{
-				bool changedStatus = changePropertyValue( grid, gridControlManager, iRow, iCol );
-				
-				if(!changedStatus)
+				if(!changePropertyValue( grid, gridControlManager, iRow, iCol ))
 				{
       
 					// Reverts the editor and keeps the cell active when the change is rejected.
@@ -3061,9 +3059,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
 			GridControl gridControl			= sender as GridControl;
 
 			// Resizing is refused when the helper finds the start column hidden.
-			bool preventResize				= IOScreenUtilities.StopResizeHiddenColumns(gridControl, e.Columns.Left);
-
-			if(preventResize)
+			if(IOScreenUtilities.StopResizeHiddenColumns(gridControl, e.Columns.Left))
 				e.Cancel					= true;
 		}
 

@@ -426,8 +426,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 					{
 						// The cell value is compared as text against the culture-formatted true,
 						// so a Base row is one whose check box text matches that string.
-						bool base_row = ABC.ToString() == true.ToString(SymConverter.Culture);
-						if(base_row)
+						if(ABC.ToString() == true.ToString(SymConverter.Culture))
 						{
 							// Making every cell of a Base row Static blocks editing of built-in
 							// entries and greys them out.

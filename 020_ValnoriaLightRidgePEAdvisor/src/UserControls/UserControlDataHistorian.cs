@@ -344,8 +344,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
         {
             try
             {
-                bool bConnected = InitalizeOnlineConnection();
-                if (bConnected)
+                if (InitalizeOnlineConnection())
                 {
                     MessageBox.Show("Connection Sucessful");
                 }

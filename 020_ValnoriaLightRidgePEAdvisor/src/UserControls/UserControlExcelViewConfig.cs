@@ -104,8 +104,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 
         private void radioButtonChart_CheckedChanged(object sender, EventArgs e)
         {
-            bool isChecked = radioButtonChart.Checked;
-            if (isChecked)
+            if (radioButtonChart.Checked)
             {
                 // The buttons are cleared by hand so only one stays checked. Clearing the
                 // container before adding keeps exactly one sub-panel in it.
@@ -119,8 +118,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 
         private void radioButtonChartSheet_CheckedChanged(object sender, EventArgs e)
         {
-            bool isChecked = radioButtonChartSheet.Checked;
-            if (isChecked)
+            if (radioButtonChartSheet.Checked)
             {
                 radioButtonChart.Checked = false;
                 radioButtonNameRange.Checked = false;
@@ -132,8 +130,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 
         private void radioButtonNameRange_CheckedChanged(object sender, EventArgs e)
         {
-            bool isChecked = radioButtonNameRange.Checked;
-            if (isChecked)
+            if (radioButtonNameRange.Checked)
             {
                 radioButtonChartSheet.Checked = false;
                 radioButtonChart.Checked = false;
