@@ -26,7 +26,7 @@ namespace Valnoria.LightRidge.BusinessObjects
         public LRRUOMTypeXRef this[int index]
         {
             get { return (LRRUOMTypeXRef)base[index]; }
-            set { base[index] = (LRRUOMTypeXRef)value; }
+            set { base[index] = value; }
         }
         public new LRRUOMTypeXRefs GetChanges()
         {
@@ -53,8 +53,7 @@ namespace Valnoria.LightRidge.BusinessObjects
 
         public List<string> GetUOMIDsFromUOMTypeID(string uomTypeID)
         {
-            List<string> uomIDs =  uomTypeXRefsDict.Get(uomTypeID);
-            return uomIDs;
+            return uomTypeXRefsDict.Get(uomTypeID);
         }
 
         /// <summary>
