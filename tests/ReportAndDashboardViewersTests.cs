@@ -143,6 +143,13 @@ namespace Valnoria.Tests
                     AssertNothingFailed();
                     ListView shown = Field<ListView>(Field<Microsoft.Reporting.WinForms.ReportViewer>(form, "rvReportDisplay"), "_list");
                     Assert.Equal("PlantDB", shown.Items[1].Text);
+                    // The report's details saved to the settings file beside the program keep no
+                    // database password.
+                    ReportInfo details = ((BELLATORReportViewer)form).GetReportDetails("Boilers.rdl");
+                    details.Password = "Plant-pw";
+                    ((BELLATORReportViewer)form).AddReportDetailsInfo(details);
+                    Assert.Contains("Boilers.rdl", File.ReadAllText(path));
+                    Assert.DoesNotContain("Plant-pw", File.ReadAllText(path));
                     form.Close();
                 }
             }

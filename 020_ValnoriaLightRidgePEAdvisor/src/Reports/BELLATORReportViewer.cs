@@ -155,6 +155,8 @@ namespace Valnoria.LightRidge.PEAdvisor.Reports
             // This requires a ReportDetails element in the settings file. Without one, the next
             // SelectSingleNode call throws NullReferenceException.
             XmlNode node = xDoc.SelectSingleNode("//ReportDetails");
+            // The database password is not written to the settings file; the report window reads
+            // it from the report server each time a report is chosen (GetReportDetails).
             string strConnect = "DBName=" + reportInfo.DBName +
                                 ";DataSource=" + reportInfo.DBName +
                                 ";ReportPath=" + reportInfo.ReportPath;
@@ -172,7 +174,7 @@ namespace Valnoria.LightRidge.PEAdvisor.Reports
                     elmNode.SetAttribute("DatabaseName", reportInfo.DBName);
                     elmNode.SetAttribute("DataSource", reportInfo.DBName);
                     elmNode.SetAttribute("UserName", reportInfo.UserName);
-                    elmNode.SetAttribute("PassWord", reportInfo.Password);
+                    elmNode.SetAttribute("PassWord", string.Empty);
                     // Appending an element that is already a child moves it to the end of
                     // ReportDetails instead of duplicating it.
                     node.AppendChild(elmNode);
@@ -187,7 +189,7 @@ namespace Valnoria.LightRidge.PEAdvisor.Reports
                     elmNode.SetAttribute("DatabaseName", reportInfo.DBName);
                     elmNode.SetAttribute("DataSource", reportInfo.DBName);
                     elmNode.SetAttribute("UserName", reportInfo.UserName);
-                    elmNode.SetAttribute("PassWord", reportInfo.Password);
+                    elmNode.SetAttribute("PassWord", string.Empty);
                     node.AppendChild(elmNode);
                 }
             }
@@ -201,7 +203,7 @@ namespace Valnoria.LightRidge.PEAdvisor.Reports
                 elmNode.SetAttribute("DatabaseName", reportInfo.DBName);
                 elmNode.SetAttribute("DataSource", reportInfo.DBName);
                 elmNode.SetAttribute("UserName", reportInfo.UserName);
-                elmNode.SetAttribute("PassWord", reportInfo.Password);
+                elmNode.SetAttribute("PassWord", string.Empty);
                 node.AppendChild(elmNode);
             }
 
