@@ -56,9 +56,8 @@ namespace Valnoria.LightRidge.BusinessObjects
 
         public BELLATORSiteComponentProperty GetProperty(string siteComponentpropertyID, string masterPropertyID)
         {
-            // The key is the property ID and the master property ID joined by a pipe. propertyHash
-            // is only ever filled under the plain ID in the add handler, so this lookup only finds
-            // an entry if an ID already has that form.
+            // The key is the property ID and the master property ID joined by a pipe, as the add
+            // handler files each item besides its plain ID.
             if (propertyHash.ContainsKey(siteComponentpropertyID + "|" + masterPropertyID))
                 return propertyHash[siteComponentpropertyID + "|" + masterPropertyID];
             else
@@ -355,6 +354,8 @@ namespace Valnoria.LightRidge.BusinessObjects
             string propName = siteComponentProp.Name;
             if (!propertyHash.ContainsKey(siteCompPropID))
                 propertyHash.Add(siteCompPropID, siteComponentProp);
+            if (!propertyHash.ContainsKey(siteCompPropID + "|" + siteComponentProp.PropertyID))
+                propertyHash.Add(siteCompPropID + "|" + siteComponentProp.PropertyID, siteComponentProp);
 
             if (propName != null && !propertyName.ContainsKey(propName))
                 propertyName.Add(propName, siteComponentProp);
