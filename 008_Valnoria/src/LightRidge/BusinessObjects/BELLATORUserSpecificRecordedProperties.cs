@@ -45,6 +45,27 @@ namespace Valnoria.LightRidge.BusinessObjects
 			}
 		}
 
+		/// <summary>
+		/// The index forgets the items that leave the collection, so a later lookup neither
+		/// finds a removed item nor keeps a reloaded one out.
+		/// </summary>
+		protected override void OnClearComplete()
+		{
+			base.OnClearComplete();
+			dictUserSpProp.Clear();
+		}
+
+		protected override void OnRemoveComplete(int index, object value)
+		{
+			base.OnRemoveComplete(index, value);
+			BELLATORUserSpecificRecordedProperty userSPRecProp = value as BELLATORUserSpecificRecordedProperty;
+			if(userSPRecProp != null && dictUserSpProp.ContainsKey(userSPRecProp.UID + userSPRecProp.SiteComponentPropertyID)
+				&& object.ReferenceEquals(dictUserSpProp[userSPRecProp.UID + userSPRecProp.SiteComponentPropertyID], userSPRecProp))
+			{
+				dictUserSpProp.Remove(userSPRecProp.UID + userSPRecProp.SiteComponentPropertyID);
+			}
+		}
+
 		#region public Properties
 		public new BELLATORUserSpecificRecordedProperty this[int index]
 		{
