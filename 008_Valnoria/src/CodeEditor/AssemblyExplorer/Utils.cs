@@ -30,10 +30,17 @@ namespace Valnoria.CodeEditor.AssemblyExplorer
 				// Each public static field of an enum is one of its named values. The value is
 				// unboxed to int, so this only works for enums whose underlying type is int.
 				int iFlagVal = (int)attribFields[i].GetValue(null);
-				// A flag is listed when all of its bits are present. A zero-valued member always
-				// passes this test, so it is listed for every input, and overlapping members are
-				// listed together.
-				if((iFlagVal & iAttribValue) == iFlagVal)
+				// A flag is listed when all of its bits are present, unless another member that is
+				// present holds them too: such a flag is a lesser value of a multi-bit field (Family
+				// within Public) or the zero value, listed only when nothing else is.
+				bool bWithinOther = false;
+				for(int j=0; j<attribFields.Length; j++)
+				{
+					int iOtherVal = (int)attribFields[j].GetValue(null);
+					if(iOtherVal != iFlagVal && (iOtherVal & iFlagVal) == iFlagVal && (iOtherVal & iAttribValue) == iOtherVal)
+						bWithinOther = true;
+				}
+				if((iFlagVal & iAttribValue) == iFlagVal && !bWithinOther)
 				{
 					sb.AppendFormat("{0},",attribFields[i].Name);
 				}
