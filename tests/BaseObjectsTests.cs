@@ -160,5 +160,45 @@ namespace Valnoria.Tests
             roles.Sort();
             Assert.Equal(new[] { "Operators", "Engineers" }, new[] { roles[0].RoleName, roles[1].RoleName });
         }
+
+        [Fact]
+        public void SiteComponentPropertyIsFoundByItsIDAndMasterPropertyID()
+        {
+            BELLATORSiteComponentProperties properties = new BELLATORSiteComponentProperties();
+            BELLATORSiteComponentProperty flow = new BELLATORSiteComponentProperty();
+            flow.ID = "scp-1";
+            flow.PropertyID = "flow";
+            properties.Add(flow);
+
+            Assert.Same(flow, properties.GetProperty("scp-1", "flow"));
+            Assert.Null(properties.GetProperty("scp-1", "head"));
+            Assert.Same(flow, properties.GetSiteCompPropFromID("scp-1"));
+        }
+
+        /// <summary>
+        /// A recorded or trended attribute removed, or the list emptied and read again, is looked
+        /// up as what the list holds now.
+        /// </summary>
+        [Fact]
+        public void RecordedAndTrendedAttributesAreLookedUpAfterARemoveOrAReload()
+        {
+            BELLATORUserSpecificRecordedProperties recorded = new BELLATORUserSpecificRecordedProperties();
+            recorded.Add(new BELLATORUserSpecificRecordedProperty { UID = "1", SiteComponentPropertyID = "scp-1" });
+            recorded.Clear();
+            BELLATORUserSpecificRecordedProperty reloaded = new BELLATORUserSpecificRecordedProperty { UID = "1", SiteComponentPropertyID = "scp-1" };
+            recorded.Add(reloaded);
+            Assert.Same(reloaded, recorded.GetUserSpecificRecordedPropertyByUIDAndSCPID("1", "scp-1"));
+            recorded.Remove(reloaded);
+            Assert.Null(recorded.GetUserSpecificRecordedPropertyByUIDAndSCPID("1", "scp-1"));
+
+            BELLATORUserSpecificTrendedProperties trended = new BELLATORUserSpecificTrendedProperties();
+            trended.Add(new BELLATORUserSpecificTrendedProperty { UID = "1", SiteComponentPropertyID = "scp-1" });
+            trended.Clear();
+            BELLATORUserSpecificTrendedProperty trendedAgain = new BELLATORUserSpecificTrendedProperty { UID = "1", SiteComponentPropertyID = "scp-1" };
+            trended.Add(trendedAgain);
+            Assert.Same(trendedAgain, trended.GetUserSpecificTrendedPropertyByUIDAndSCPID("1", "scp-1"));
+            trended.Remove(trendedAgain);
+            Assert.Null(trended.GetUserSpecificTrendedPropertyByUIDAndSCPID("1", "scp-1"));
+        }
     }
 }

@@ -1,5 +1,7 @@
 using System;
 using System.Collections;
+using System.Linq;
+using System.Reflection;
 using System.Security.Cryptography;
 using Fenvevel.Evaluator;
 using Xunit;
@@ -64,6 +66,17 @@ namespace Valnoria.Tests
             Assert.Throws<FormatException>(() => Evaluator.ParseIt("MAX(A,)"));
             Evaluator.Variables = new Hashtable();
             Assert.Throws<ArgumentException>(() => Evaluator.CalcIt(Evaluator.ParseIt("Unset * 2")));
+        }
+
+        /// <summary>The assembly explorer lists a field's or method's access as the one value it is.</summary>
+        [Fact]
+        public void AssemblyExplorerListsTheAccessOfAFieldOrMethodOnce()
+        {
+            Func<Type, int, string[]> list = (type, value) => Valnoria.CodeEditor.AssemblyExplorer.Utils.ListAttributes(type, value).Split(',').OrderBy(n => n).ToArray();
+            Assert.Equal(new[] { "Public", "Static" }, list(typeof(FieldAttributes), (int)(FieldAttributes.Public | FieldAttributes.Static)));
+            Assert.Equal(new[] { "Family" }, list(typeof(FieldAttributes), (int)FieldAttributes.Family));
+            Assert.Equal(new[] { "PrivateScope" }, list(typeof(FieldAttributes), 0));
+            Assert.Equal(new[] { "HideBySig", "Public", "Virtual" }, list(typeof(MethodAttributes), (int)(MethodAttributes.Public | MethodAttributes.Virtual | MethodAttributes.HideBySig)));
         }
     }
 }
