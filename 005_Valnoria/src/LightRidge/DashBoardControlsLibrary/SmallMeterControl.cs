@@ -142,6 +142,9 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
 			// compared against this threshold.
 			HotValue = info.GetDouble("HotValue");
 			Link = info.GetValue("Link",typeof(DashboardLink)) as DashboardLink;
+			// No resize baseline yet: the saved stream is already scaled to the size this meter is
+			// next given.
+			_oldHeight = 0;
 			SetPropertyTable();
 		}
 		#endregion
@@ -468,9 +471,15 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
 			SmallMeterControl meter = sender as SmallMeterControl;
 
 			Instrument ins = (Instrument) meter.indicatorWidget1.Instrument.GetObject("Instrument");
-			// A stored height of 0 or 1 is not used as a base, and an unchanged height causes no
+			// A restored meter has no baseline yet; the size it is first given is taken as it is.
+			if(_oldHeight == 0)
+			{
+				_oldHeight = this.Size.Height;
+				_oldWidth = this.Size.Width;
+			}
+			// A stored height of 1 is not used as a base, and an unchanged height causes no
 			// rescale. A width-only resize never scales the instrument.
-			if(_oldHeight != 0 && _oldHeight != 1 && this.Size.Height != _oldHeight)
+			else if(_oldHeight != 1 && this.Size.Height != _oldHeight)
 			{
 				// Scaling follows height changes only. The float division turns an int height into
 				// a factor; for example, 126 to 189 gives 1.5, so a radius of 40 becomes 60.
