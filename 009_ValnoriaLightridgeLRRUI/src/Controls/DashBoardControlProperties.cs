@@ -235,10 +235,10 @@ namespace Valnoria.Lightridge.LRRUI.Controls
         [ReadOnly(false)]
         public bool LockAspectRatio
         {
-            // The setter stores nothing. The value read back comes only from the "LockAspectRatio"
-            // container.
+            // The value is kept in the "LockAspectRatio" container, which the getter reads.
             set
             {
+                SetPropertyContainer("LockAspectRatio", value);
             }
             get
             {
@@ -300,6 +300,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             }
             set
             {
+                SetPropertyContainer("MasterPlantItem", value);
             }
         }
 
@@ -338,6 +339,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             }
             set
             {
+                SetPropertyContainer("PlantItem", value);
             }
         }
         /// <summary>
@@ -464,13 +466,14 @@ namespace Valnoria.Lightridge.LRRUI.Controls
                 {
                     PT = new PropertyTable();
                   
-                    // With no stored "PT" container this returns null. SetPropertyTable treats
-                    // that null as a table not yet built.
+                    // With no stored "PT" container this stores a new table and returns null.
+                    // SetPropertyTable treats that null as a table not yet built.
                     return null;
                 }
             }
             set
             {
+                SetPropertyContainer("PT", value);
             }
         }
 
@@ -509,6 +512,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             }
             set
             {
+                SetPropertyContainer("ID", value);
             }
         }
 
