@@ -98,8 +98,8 @@ namespace Valnoria.Lightridge.LRRUI.Controls
         public GridCell(GridCell src)
             : base(src)
         {
-            // Assigning PT ignores the value and runs SetPropertyTable, so the copy gets its own
-            // property entries rather than the source's.
+            // The base copy shares the source's table; clearing PT lets SetPropertyTable build the
+            // copy its own property entries rather than the source's.
             this.PT = null;
             this.SetPropertyTable();
 
@@ -193,7 +193,8 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             }
             set
             {
-                // The setter ignores the assigned value and only refreshes the property table.
+                // The value is kept in the named property container; the table is built if missing.
+                this.SetPropertyContainer("MasterPlantItem", value);
                 this.SetPropertyTable();
             }
         }
@@ -235,7 +236,8 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             }
             set
             {
-                // The setter ignores the assigned value and only refreshes the property table.
+                // The value is kept in the named property container; the table is built if missing.
+                this.SetPropertyContainer("PlantItem", value);
                 this.SetPropertyTable();
             }
         }
@@ -427,15 +429,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             }
             set
             {
-                // Any exception from rebuilding the table is swallowed, so assigning PT never
-                // throws.
-                try
-                {
-                    this.SetPropertyTable();
-                }
-                catch (Exception)
-                {
-                }
+                this.SetPropertyContainer("PT", value);
             }
         }
 
@@ -815,8 +809,8 @@ namespace Valnoria.Lightridge.LRRUI.Controls
         }
 
         /// <summary>
-        /// The table is filled only when PT reports null. Any reflection or add failure is
-        /// swallowed, which can leave the table partly filled.
+        /// A new table is made and filled only when PT reports null. Any reflection or add failure
+        /// is swallowed, which can leave the table partly filled.
         /// </summary>
         private void SetPropertyTable()
         {
@@ -824,6 +818,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             {
                 try
                 {
+                    this.PT = new PropertyTable();
                     // DeclaredOnly restricts the list to properties declared on GridCell itself,
                     // so base Label properties appear only where this class redeclares them with
                     // new.
