@@ -726,6 +726,8 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 			{
 				Stream theStream=dlgOpenImage.OpenFile();
 				Image img=Image.FromStream(theStream);
+				// The image load reads the stream to its end; the node reads it again from the start.
+				theStream.Position=0;
 				BitmapNode item = new BitmapNode(theStream);
 				float height=40;
 				float width=40;
