@@ -89,7 +89,7 @@ namespace Valnoria.Tests
         }
 
         [Fact]
-        public void RestoredGaugeAndMeterRescaleWhenResizedAfterBeingPlaced()
+        public void RestoredGaugeAndMetersRescaleWhenResizedAfterBeingPlaced()
         {
             EnsureHeaderStrings();
             GaugeControl gauge = new GaugeControl();
@@ -112,6 +112,34 @@ namespace Valnoria.Tests
             Assert.Equal(meterRadius, circle.Radius, 6);
             meterBack.Size = new System.Drawing.Size(meter.Width, meter.Height / 2);
             Assert.Equal(meterRadius / 2, circle.Radius, 6);
+
+            SmallMeterControl small = new SmallMeterControl();
+            small.Size = new System.Drawing.Size(small.Width, small.Height * 2);
+            double smallRadius = ((Circle)small.indicatorWidget1.Instrument.GetObject("Circle1")).Radius;
+            SmallMeterControl smallBack = SaveAndRestore(small);
+            smallBack.Size = small.Size;
+            Circle smallCircle = (Circle)smallBack.indicatorWidget1.Instrument.GetObject("Circle1");
+            Assert.Equal(smallRadius, smallCircle.Radius, 6);
+            smallBack.Size = new System.Drawing.Size(small.Width, small.Height / 2);
+            Assert.Equal(smallRadius / 2, smallCircle.Radius, 6);
+        }
+
+        [Fact]
+        public void DashboardNodeListsItsControlsPropertiesAndEditsItsOwn()
+        {
+            EnsureHeaderStrings();
+            GaugeControl gauge = new GaugeControl();
+            Valnoria.Lightridge.LRRUI.Controls.DashBoardControlProperties node = new Valnoria.Lightridge.LRRUI.Controls.DashBoardControlProperties();
+            node.SetPropertyTable(gauge);
+            Valnoria.Lightridge.LRRUI.PropertyTable pt = node.PT;
+            foreach (PropertySpec spec in gauge.PT.Properties)
+                Assert.True(pt.Properties.Contains(spec.Name), spec.Name);
+
+            TypeDescriptor.GetProperties(pt)["Length"].SetValue(pt, 80f);
+            Assert.Equal(80f, node.Size.Width);
+            Valnoria.LightRidge.BusinessObjects.SiteItem pump = new Valnoria.LightRidge.BusinessObjects.SiteItem();
+            TypeDescriptor.GetProperties(pt)["PlantItem"].SetValue(pt, pump);
+            Assert.Same(pump, node.PlantItem);
         }
 
         [Fact]

@@ -62,6 +62,22 @@ namespace Valnoria.Tests
         }
 
         [Fact]
+        public void GridCellsPropertyGridEditsTheCellAndACopysEditsTheCopy()
+        {
+            GridCell cell = new GridCell();
+            Valnoria.LightRidge.BusinessObjects.SiteItem pump = new Valnoria.LightRidge.BusinessObjects.SiteItem();
+            GridRow(cell.PT, "PlantItem").SetValue(cell.PT, pump);
+            Assert.Same(pump, cell.PlantItem);
+            GridRow(cell.PT, "Text").SetValue(cell.PT, "42");
+            Assert.Equal("42", cell.Text);
+
+            GridCell copy = (GridCell)cell.Clone();
+            GridRow(copy.PT, "Text").SetValue(copy.PT, "7");
+            Assert.Equal("7", copy.Text);
+            Assert.Equal("42", cell.Text);
+        }
+
+        [Fact]
         public void VerticalLinkBendsAtTheHeadsXOnTheTailsY()
         {
             VerticalLink link = new VerticalLink(new[] { new PointF(0, 0), new PointF(50, 80) });
