@@ -111,6 +111,25 @@ namespace Valnoria.Tests
                 BELLATORModel.SiteComponentsObj.Remove(item);
             }
         }
+
+        /// <summary>
+        /// A model's equipment collection and the equipment property collection give back their own
+        /// items by index, and their changes as a collection of their own kind.
+        /// </summary>
+        [Fact]
+        public void TheEquipmentAndEquipmentPropertyCollectionsGiveTheirOwnItemsByIndex()
+        {
+            BELLATORExecutionEngineModelEquipment equipment = new BELLATORExecutionEngineModelEquipment();
+            _model.ModelEquipments.Add(equipment);
+            Assert.Same(equipment, _model.ModelEquipments[0]);
+            Assert.NotNull(_model.ModelEquipments.GetChanges());
+
+            BELLATORExecutionEngineModelEquipmentProperties properties = new BELLATORExecutionEngineModelEquipmentProperties();
+            BELLATORExecutionEngineModelEquipmentProperty property = new BELLATORExecutionEngineModelEquipmentProperty();
+            properties.Add(property);
+            Assert.Same(property, properties[0]);
+            Assert.NotNull(properties.GetChanges());
+        }
     }
 }
 

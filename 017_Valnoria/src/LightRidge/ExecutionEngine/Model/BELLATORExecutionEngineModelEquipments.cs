@@ -28,15 +28,15 @@ namespace Valnoria.LightRidge.ExecutionEngine.Model
             base.ItemAdded += new EventHandler(BELLATORExecutionEngineModelEquipments_ItemAdded);
         }
 
-        public BELLATORExecutionEngineModelEquipmentProperty this[int index]
+        public BELLATORExecutionEngineModelEquipment this[int index]
         {
-            get { return (BELLATORExecutionEngineModelEquipmentProperty)base[index]; }
+            get { return (BELLATORExecutionEngineModelEquipment)base[index]; }
             set { base[index] = value; }
         }
 
-        public BELLATORExecutionEngineModelEquipmentProperties GetChanges()
+        public BELLATORExecutionEngineModelEquipments GetChanges()
         {
-            return (BELLATORExecutionEngineModelEquipmentProperties)base.GetChanges();
+            return (BELLATORExecutionEngineModelEquipments)base.GetChanges();
         }
 
         /// <summary>

@@ -41,11 +41,11 @@ namespace Valnoria.LightRidge.ExecutionEngine.Model
 			ItemType = typeof(BELLATORExecutionEngineModelEquipmentProperty);
 			ItemAdded += new EventHandler(BELLATORExecutionEngineModelEquipmentProperties_ItemAdded);
 		}
-		public BELLATORExecutionEngineModelEquipment this[int index]
+		public BELLATORExecutionEngineModelEquipmentProperty this[int index]
 		{
 			get
 			{
-				return (BELLATORExecutionEngineModelEquipment)base[index];
+				return (BELLATORExecutionEngineModelEquipmentProperty)base[index];
 			}
 			set
 			{
@@ -53,9 +53,9 @@ namespace Valnoria.LightRidge.ExecutionEngine.Model
 			}
 		}
 
-		public BELLATORExecutionEngineModelEquipments GetChanges() 
+		public BELLATORExecutionEngineModelEquipmentProperties GetChanges() 
 		{
-			return (BELLATORExecutionEngineModelEquipments)base.GetChanges();
+			return (BELLATORExecutionEngineModelEquipmentProperties)base.GetChanges();
 		}
 
 		/// <summary>
