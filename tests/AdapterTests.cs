@@ -182,6 +182,20 @@ namespace Valnoria.Tests
 
             Assert.Equal(startValue, point.StartOfPeriodValue);
             Assert.Equal(endValue, point.EndOfPeriodValue);
+
+            // The same under a regional setting that writes the day first (01/03/2024 for 1 March).
+            CultureInfo saved = CultureInfo.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new CultureInfo("en-GB");
+            try
+            {
+                point = historian.GetPoint(tag, "03/01/2024 06:30:00", "03/01/2024 06:45:00", "", dataType, null, "SINGLE_RUN", 180, "Min");
+                Assert.Equal(startValue, point.StartOfPeriodValue);
+                Assert.Equal(endValue, point.EndOfPeriodValue);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = saved;
+            }
         }
 
         /// <summary>A period without samples gives no point, as a tag without data does.</summary>

@@ -390,8 +390,10 @@ namespace Valnoria.LightRidge
 		{
 			string sValue = "";
 
-			DateTime dtSampleStartTime = DateTime.Parse(sampleStarttime,SymConverter.Culture);
-			DateTime dtSampleEndTime = DateTime.Parse(sampleEndTime,SymConverter.Culture);
+			// The sample times were written by the reader's ToString, in the current culture,
+			// so they are read back in it.
+			DateTime dtSampleStartTime = DateTime.Parse(sampleStarttime);
+			DateTime dtSampleEndTime = DateTime.Parse(sampleEndTime);
 			if (dtSampleEndTime == dtSampleStartTime)
 				return valueType == "End" ? endValue : startvalue;
 			TimeSpan sinceSampleStart; TimeSpan sampleSpan;

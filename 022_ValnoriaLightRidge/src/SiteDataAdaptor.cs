@@ -524,8 +524,10 @@ namespace Valnoria.LightRidge
         private string InterpolateValue(string startvalue,string endValue,string valueType,string sampleStarttime,string sampleEndTime)
         {
             string calculatedValue = "";
-            DateTime oriStartTime = DateTime.Parse(sampleStarttime,SymConverter.Culture);
-            DateTime oriEndTime = DateTime.Parse(sampleEndTime,SymConverter.Culture);
+            // The sample times were written by the reader's ToString, in the current culture,
+            // so they are read back in it.
+            DateTime oriStartTime = DateTime.Parse(sampleStarttime);
+            DateTime oriEndTime = DateTime.Parse(sampleEndTime);
             if (oriEndTime == oriStartTime)
                 return valueType == "End" ? endValue : startvalue;
 

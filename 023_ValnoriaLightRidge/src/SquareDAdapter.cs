@@ -712,8 +712,10 @@ namespace Valnoria.LightRidge
         private string InterpolateValue(string startvalue, string endValue, string valueType, string sampleStarttime, string sampleEndTime)
         {
             double interpolateValue = 0;
-            DateTime interpolatedStartTime = DateTime.Parse(sampleStarttime, SymConverter.Culture);
-            DateTime interpolatedEndTime = DateTime.Parse(sampleEndTime, SymConverter.Culture);
+            // The sample times were written by the reader's ToString, in the current culture,
+            // so they are read back in it.
+            DateTime interpolatedStartTime = DateTime.Parse(sampleStarttime);
+            DateTime interpolatedEndTime = DateTime.Parse(sampleEndTime);
 
             TimeSpan timeDiffOrigStTi = new TimeSpan();
             TimeSpan timeDiffIntTime = new TimeSpan();
