@@ -461,6 +461,55 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// P-101's "Flow" (12.5) is rolled up by "PowerRate" and is the area's power price (490):
+        /// working out the roll-ups saves the area's mode 1 "PowerCost" as rate times price, 156.25.
+        /// </summary>
+        [Fact]
+        public void ThePowerCostRollUpIsTheRateTimesThePowerPrice()
+        {
+            BELLATORSiteComponent item = BELLATORModel.SiteComponentsObj[0];
+            var rate = new BELLATORRollUpType();
+            rate.RollUpType = "PowerRate";
+            Commit(rate, BELLATORModel.RollUpTypes);
+            var cost = new BELLATORRollUpType();
+            cost.RollUpType = "PowerCost";
+            Commit(cost, BELLATORModel.RollUpTypes);
+            var price = new BELLATOREffectivePrice();
+            try
+            {
+                price.LevelID = item.PlantUnit;
+                foreach (BELLATORMasterProperty property in BELLATORModel.MasterComponentPropertiesObj)
+                    if (property.Name == "Flow") price.PowerEffectivePriceID = property.PropID;
+                Commit(price, BELLATORModel.EffectivePrices);
+                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+                foreach (BELLATORMasterProperty property in BELLATORModel.MasterComponentPropertiesObj)
+                    if (property.Name == "Flow") property.RollUpTypeID = rate.ID;
+                _pe.App.CalculateRollUpValues();
+                var values = new BELLATORRollUPValues();
+                _pe.App.DBManagerObj.PopulateCollection(values);
+                string worked = null;
+                foreach (BELLATORRollUpValue each in values)
+                    if (each.RollUpTypeID == cost.ID && each.LevelID == item.PlantUnit && each.ModeID == "1") worked = each.RollUpValue;
+                Assert.Equal("156.25", worked);
+            }
+            finally
+            {
+                var values = new BELLATORRollUPValues();
+                _pe.App.DBManagerObj.PopulateCollection(values);
+                foreach (BELLATORRollUpValue each in values) if (each.RollUpTypeID == rate.ID || each.RollUpTypeID == cost.ID) each.MarkForDeletion();
+                _pe.App.DBManagerObj.CommitCollection(values);
+                price.MarkForDeletion();
+                Commit(price, new BELLATOREffectivePrices());
+                foreach (BELLATORRollUpType type in new[] { rate, cost })
+                {
+                    type.MarkForDeletion();
+                    Commit(type, new BELLATORRollUpTypes());
+                }
+                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+            }
+        }
+
+        /// <summary>
         /// The plant item type has a data array attribute "Spectrum" (aggregatable, MAX). In 130 the user takes Edit >
         /// Copy Master Properties for P-101 and saves, then types a Flow value and saves; without a restart, in 190 a new
         /// aggregate over P-101 saved works out Spectrum's formula from P-101's grouped attributes (the first save's

@@ -208,7 +208,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                             }
 
                         }
-                        else if (rollupType.RollUpType == "PowereCost")
+                        else if (rollupType.RollUpType == "PowerCost")
                         {
                             BELLATORRollUpType rollupTypeRate = BELLATORModel.RollUpTypes.GetRollUpTypeByName("PowerRate");
                             rateValue = BELLATORModel.RollUpValues.GetRollUpValueObjByLevelAndRollUpTypeAndMode(value.LevelID, rollupTypeRate.ID, value.ModeID);
