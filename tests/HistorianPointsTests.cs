@@ -337,6 +337,67 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// In the overrides dialog of a point with two saved overrides (the model loaded with them)
+        /// the user deletes the second row and cancels: both stay in the database. Deleting it again
+        /// and saving deletes that one alone.
+        /// </summary>
+        [Fact]
+        public void ARowDeletedInAPointsOverridesDialogIsDeletedOnlyBySave()
+        {
+            BELLATORHistData point = AddPoint("FI-152");
+            var saved = new List<BELLATORHistDataUserAndTime> { new BELLATORHistDataUserAndTime(), new BELLATORHistDataUserAndTime() };
+            Func<List<string>> stored = () =>
+            {
+                var rows = new BELLATORHistDataUserAndTimes();
+                _pe.App.DBManagerObj.PopulateCollection(rows, " WHERE HistTagUID ='" + point.HistTagUID + "'");
+                var ids = new List<string>();
+                foreach (BELLATORHistDataUserAndTime row in rows) ids.Add(row.ID);
+                ids.Sort();
+                return ids;
+            };
+            try
+            {
+                foreach (BELLATORHistDataUserAndTime item in saved)
+                {
+                    item.HistTagUID = point.HistTagUID;
+                    item.HistTag = point.HistTag;
+                    item.ObjectState = Valnoria.Globals.Enums.DBOperation.Create;
+                    _pe.App.DBManagerObj.CommitObject(item);
+                }
+                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+                if (_pe.App.LRRUIManagerObj._windowStore.ContainsKey(150)) ((Form)_pe.App.LRRUIManagerObj._windowStore[150]).Close(); // opened before the point was added
+                Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(150));
+                var form = (Form)_pe.App.LRRUIManagerObj._windowStore[150];
+                foreach (string button in new[] { "btnCancel", "btnSave" })
+                {
+                    RecordOf((GridGroupingControl)Field(form, "gridHistorianData"), "FI-152").SetCurrent();
+                    var menu = (ContextMenu)Field(form, "gridContext");
+                    typeof(ContextMenu).GetMethod("OnPopup", Private).Invoke(menu, new object[] { EventArgs.Empty });
+                    using (InTheDialog<DataHistorianPointOverrides>(dialog =>
+                    {
+                        var grid = (GridGroupingControl)Field(dialog, "gridHistDataOverrides");
+                        foreach (Syncfusion.Grouping.Record record in grid.Table.Records)
+                            if (((BELLATORHistDataUserAndTime)record.GetData()).ID == saved[1].ID) record.Delete();
+                        ((Button)Field(dialog, button)).PerformClick();
+                    }))
+                        menu.MenuItems[1].PerformClick();
+                    var kept = new List<string> { saved[0].ID };
+                    if (button == "btnCancel") kept.Add(saved[1].ID);
+                    kept.Sort();
+                    Assert.Equal(kept, stored());
+                }
+                form.Close();
+            }
+            finally
+            {
+                foreach (BELLATORHistDataUserAndTime item in saved)
+                    Delete(new BELLATORHistDataUserAndTimes(), item);
+                Delete(new BELLATORHistDatas(), point);
+                BELLATORModel.Initialize(_pe.App.DBManagerObj);
+            }
+        }
+
+        /// <summary>
         /// An online connection typed into Options' Online Historian Details and saved while the historian
         /// points window is open is offered by the window's Sourcetype drop-down at once (only after reopening before);
         /// so is a UOM type saved in UOM Type Definition by its Uomtype drop-down.

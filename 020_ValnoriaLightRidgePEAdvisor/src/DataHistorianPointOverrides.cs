@@ -182,14 +182,12 @@ namespace Valnoria.LightRidge.PEAdvisor
 
         private void gridHistDataOverrides_RecordDeleted(object sender, Syncfusion.Grouping.RecordEventArgs e)
         {
-            // The lookup uses the template's tag, not the tag of the deleted row. Every grid
-            // deletion therefore marks that same model record as deleted and commits it straight
-            // away.
-            BELLATORHistDataUserAndTime _obj = BELLATORModel.HistDataUserAndTimes.GetHistTagUserAndTimefromHistTag(_objNewHistOverrideRecord.HistTag);
-            if (_obj != null)
+            // The deleted row's own record, which left the dialog's list and was marked for
+            // deletion there; Save deletes it in the database, Cancel keeps it.
+            BELLATORHistDataUserAndTime _obj = e.Record.GetData() as BELLATORHistDataUserAndTime;
+            if (_obj != null && _obj.IsPersistent)
             {
-                BELLATORModel.HistDataUserAndTimes.GetHistTagUserAndTimefromHistTag(_objNewHistOverrideRecord.HistTag).ObjectState = Valnoria.Globals.Enums.DBOperation.Delete;
-                _app.DBManagerObj.CommitCollection(BELLATORModel.HistDataUserAndTimes.GetChanges());
+                _obj.ObjectState = Valnoria.Globals.Enums.DBOperation.Delete;
             }
         }
 
