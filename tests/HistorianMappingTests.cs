@@ -85,6 +85,22 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// 140 and 530 each take the data store's table of changed objects by its name when they open.
+        /// </summary>
+        [Fact]
+        public void TheMappingWindowsGetTheTableOfChangedObjectsByItsName()
+        {
+            object changed = _pe.App.BELLATORDataStoreObj.GetDataStoreObject("ObjectsChanged");
+            Assert.IsType<System.Collections.Hashtable>(changed);
+            foreach (int id in new[] { 140, 530 })
+            {
+                Form view = Open(id);
+                try { Assert.Same(changed, Field(view, "_oForAlerts")); }
+                finally { view.Close(); }
+            }
+        }
+
+        /// <summary>
         /// The user picks P-101 in 140's plant item tree, its attribute Flow and a historian point,
         /// maps them and saves: the mapping is read back from the database.
         /// </summary>

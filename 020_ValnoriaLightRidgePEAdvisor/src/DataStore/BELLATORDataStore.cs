@@ -49,7 +49,7 @@ namespace Valnoria.LightRidge.PEAdvisor.DataStore
 		private BELLATORDataConfidenceLevels _bellatorDataConfidenceLevelsOBj;
 		/// <summary>
 		/// Static, so the static lookups below see the store created by the most recent constructor
-		/// call; each new instance replaces it with an empty table.
+		/// call; each new instance replaces it with a new table.
 		/// </summary>
 		private static Hashtable _typedObjectStore;
         private static bool _initialized = false;
@@ -68,9 +68,11 @@ namespace Valnoria.LightRidge.PEAdvisor.DataStore
 		    _dbManager = dbManager;
 		    try
 		    {
-                // The table starts empty; only InitializedDataStore adds an entry, so lookups by
-                // type or name return null until something is added.
+                // The table holds the table of changed objects under its name, which the mapping
+                // screens ask for; InitializedDataStore adds the collections by their types.
                 _typedObjectStore = new System.Collections.Hashtable();
+                _ObjectsChanged = new System.Collections.Hashtable();
+                _typedObjectStore.Add("ObjectsChanged", _ObjectsChanged);
 			    _initialized = true;
 		    }
 		    catch(Exception e)
