@@ -725,6 +725,86 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// The master plant item "Dosing pump" with its attributes Flow and Speed typed in 100, its plant item P-501 in 130 with
+        /// a Flow value typed and saved. In 100 the user picks Speed's Simplegroup "Simple", types a description for Flow,
+        /// and saves. Flow's type never changed: its value stays (the save rebuilt the values of every changed attribute).
+        /// </summary>
+        [Fact]
+        public void AnotherAttributesTypeChangeKeepsAnEditedAttributesValue()
+        {
+            bool wasInitialized = CustomCollection.IsInitialized;
+            CustomCollection.IsInitialized = true;
+            string masterID = null;
+            EventHandler answer = (sender, e) =>
+            {
+                foreach (Form box in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
+                    if (box.Visible && box.GetType().Name == "MessageBoxForm")
+                        foreach (Control button in box.Controls)
+                            if (button.Text == "OK" || button.Text == "No") ((Button)button).PerformClick(); // OK: no UOM type for Speed; No: 100 closed with it
+            };
+            Application.Idle += answer;
+            try
+            {
+                Form masters = OpenAndAdd(100, "gridMasterPlantItems", "ComponentName", "Dosing pump", "ComponentID", "Rotating equipment");
+                var mastersGrid = (GridGroupingControl)Field(masters, "gridMasterPlantItems");
+                Record pump = null;
+                foreach (Record r in mastersGrid.Table.Records)
+                    if ((string)r.GetValue("ComponentName") == "Dosing pump") pump = r;
+                Click(mastersGrid, RowOf(mastersGrid, e => e == pump), 0);
+                AddRow(mastersGrid, pump.NestedTables["Properties"].ChildTable.Table, "Name", "Flow");
+                AddRow(mastersGrid, pump.NestedTables["Properties"].ChildTable.Table, "Name", "Speed");
+                Save(masters);
+                masterID = (string)pump.GetValue("ID");
+                masters.Close();
+                Form items = OpenAndAdd(130, "gridSiteComponent", "MasterComponentType", "Dosing pump", "Name", "P-501", "PlantUnit", "Unit 3 plant");
+                var grid = (GridGroupingControl)Field(items, "gridSiteComponent");
+                Click(grid, RowOf(grid, e => e.GetData() is BELLATORSiteComponent s && s.Name == "P-501"), 1);
+                Application.Idle += TakeAllMasterProperties;
+                try { ((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)Field(items, "barMasterProperties")).PerformClick(); }
+                finally { Application.Idle -= TakeAllMasterProperties; }
+                Save(items);
+                items.Close();
+                CustomCollection.IsInitialized = false;
+                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+                CustomCollection.IsInitialized = true;
+                Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(130));
+                items = (Form)_pe.App.LRRUIManagerObj._windowStore[130];
+                grid = (GridGroupingControl)Field(items, "gridSiteComponent");
+                TypeInto(grid, FlowValueCell(grid, "P-501"), "41.5");
+                Save(items);
+                items.Close();
+                string sql = "SELECT MAX(v.[PropertyValue]) FROM [SiteComponentPropertyValue] v JOIN [SiteComponentProperties] p ON p.[SiteComponentPropID] = v.[SiteComponentPropertyID]"
+                    + " JOIN [SiteComponents] s ON s.[SiteComponentID] = p.[ComponentID] WHERE s.[Name] = @value AND p.[Name] = 'Flow'";
+                Assert.Equal("41.5", Scalar(sql, "P-501"));
+
+                Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(100));
+                masters = (Form)_pe.App.LRRUIManagerObj._windowStore[100];
+                mastersGrid = (GridGroupingControl)Field(masters, "gridMasterPlantItems");
+                foreach (Record r in mastersGrid.Table.Records)
+                    if ((string)r.GetValue("ComponentName") == "Dosing pump") pump = r;
+                Click(mastersGrid, RowOf(mastersGrid, e => e == pump), 0);
+                Record flow = null, speed = null;
+                foreach (Record r in pump.NestedTables["Properties"].ChildTable.Records)
+                    if ((string)r.GetValue("Name") == "Flow") flow = r; else speed = r;
+                var td = (GridTableDescriptor)speed.ParentTableDescriptor;
+                int row = RowOf(mastersGrid, e => e == speed), col = td.ColumnToRowColIndex(td.VisibleColumns.Find(c => c.MappingName == "Type" || c.MappingName.StartsWith("Type_")).Name);
+                Click(mastersGrid, row, col);
+                Click(mastersGrid, row, col, true);
+                var list = ((Syncfusion.Windows.Forms.Grid.GridComboBoxCellRenderer)mastersGrid.TableControl.CurrentCell.Renderer).ListBoxPart;
+                list.SelectedIndex = list.FindStringExact("Simple");
+                User(list, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0));
+                TypeInto(mastersGrid, new[] { RowOf(mastersGrid, e => e == flow), td.ColumnToRowColIndex(td.VisibleColumns.Find(c => c.MappingName == "Description").Name) }, "Flow feed");
+                Save(masters);
+                Assert.Equal("41.5", Scalar(sql, "P-501"));
+            }
+            finally
+            {
+                DeleteSaved(masterID, wasInitialized);
+                Application.Idle -= answer;
+            }
+        }
+
+        /// <summary>
         /// In 100 the user presses the tool bar's Refresh, adds the master plant item "Fan" and under it an
         /// attribute whose Simplegroup is the data array type: the type's entries are added under it once
         /// (each Refresh subscribed the drop-down's handler again, so they were added twice).

@@ -494,8 +494,8 @@ namespace Valnoria.LightRidge.PEAdvisor
                     // property that uses this master property are deleted. Type "1" values go
                     // through the property-value store. Grouped types also have their site group
                     // properties and qualifier values removed. Each site property then takes the
-                    // new type.
-                    if (bellatorMasterProperty.ObjectState == DBOperation.Update && this._isPropertyTypeChanged == true)
+                    // new type. Only a property whose own type was changed is handled.
+                    if (bellatorMasterProperty.ObjectState == DBOperation.Update && this._isPropertyTypeChanged == true && bellatorMasterProperty.ArrListUpdatedColNames.Contains("Type"))
                     {
                         BELLATORSiteComponentProperties siteCompProps = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropsFromMasterPropertyID(bellatorMasterProperty.PropID);
                         foreach (BELLATORSiteComponentProperty siteCompProp in siteCompProps)
@@ -1308,7 +1308,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                             {
                                 // This flag is set before the user confirms. Declining the prompt
                                 // below returns with the flag still true, so a later Save still
-                                // runs the type-change cascade for updated properties.
+                                // runs the type-change cascade for properties whose type changed.
                                 _isPropertyTypeChanged = true;
                                 if (gchildTable.ParentTable.CurrentRecord.NestedTables.Count > 0)
                                 {
