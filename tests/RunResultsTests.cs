@@ -428,6 +428,24 @@ namespace Valnoria.Tests
             AssertNoFaults();
         }
 
+        /// <summary>An offline run of a 1 Hr window leaves the user's web-app record with size 1 and units Hr.</summary>
+        [Fact]
+        public void ARunsWebAppRecordHoldsTheWindowsSizeAndUnits()
+        {
+            RunOffline(null);
+            System.Data.IDataReader reader = _pe.App.DBManagerObj.DataAdapterObj.GetDataReader("SELECT DWSize, DWUnits FROM DetailsForWebApp WHERE UID = '" + _pe.App.DBManagerObj.AccessControlModel.UserID + "'");
+            try
+            {
+                Assert.True(reader.Read());
+                Assert.Equal("1", reader[0].ToString());
+                Assert.Equal("Hr", reader[1].ToString());
+            }
+            finally
+            {
+                reader.Close();
+            }
+        }
+
         /// <summary>
         /// P-101's Flow and Head marked recorded (as the unified view's Record Property Value
         /// dialog saves them) and the tool bar's Toggle Recording on; a run recorded as "Run A".

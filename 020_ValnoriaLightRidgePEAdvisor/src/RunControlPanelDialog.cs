@@ -1338,15 +1338,14 @@ namespace Valnoria.LightRidge.PEAdvisor
             // cannot end the SQL string literal.
             string sSQL = "Select CurrentRunStartTime,CurrentRunEndTime,DWSize,DWUnits From DetailsForWebApp Where UID = '" + ("" + _app.DBManagerObj.AccessControlModel.UserID).Replace("'", "''") + "'";
             IDataReader dr = _app.DBManagerObj.DataAdapterObj.GetDataReader(sSQL);
-            // When several rows match, the last one wins. Column 2 (DWSize) goes into the units
-            // box and column 3 (DWUnits) into the size box, so the mapping relies on what these
-            // columns actually hold.
+            // When several rows match, the last one wins. Column 2 (DWSize) goes into the size
+            // box and column 3 (DWUnits) into the units box.
             while (dr.Read())
             {
                 dateTimeDataWindowStart.Value = DateTime.Parse(dr[0].ToString(), SymConverter.Culture);
                 dateTimeDataWindowEnd.Value = DateTime.Parse(dr[1].ToString(), SymConverter.Culture);
-                cmbDataWindowUnits.Text = dr[2].ToString();
-                txtDataWindowSize.Text = dr[3].ToString();
+                cmbDataWindowUnits.Text = dr[3].ToString();
+                txtDataWindowSize.Text = dr[2].ToString();
             }
             dr.Close();
 

@@ -42,8 +42,8 @@ namespace Valnoria.LightRidge.PEAdvisor
                 detailForWebApp.CurrentRunEndTime = this.currentEndTime;
                 detailForWebApp.CurrentRunStartTime = this.currentStartTime;
                 
-                detailForWebApp.DWSize = this._runControlSet.DataWindowObj.DataWindowUnits;
-                detailForWebApp.DWUnits = this._runControlSet.DataWindowObj.DataWindowSize.ToString();
+                detailForWebApp.DWSize = this._runControlSet.DataWindowObj.DataWindowSize.ToString();
+                detailForWebApp.DWUnits = this._runControlSet.DataWindowObj.DataWindowUnits;
                 this._app.DBManagerObj.CommitObject(detailForWebApp);
             }
             else
@@ -52,8 +52,8 @@ namespace Valnoria.LightRidge.PEAdvisor
                 detailForWebApp.CurrentRunEndTime = this.currentEndTime;
                 detailForWebApp.CurrentRunStartTime = this.currentStartTime;
                 
-                detailForWebApp.DWSize = this._runControlSet.DataWindowObj.DataWindowUnits;
-                detailForWebApp.DWUnits = this._runControlSet.DataWindowObj.DataWindowSize.ToString();
+                detailForWebApp.DWSize = this._runControlSet.DataWindowObj.DataWindowSize.ToString();
+                detailForWebApp.DWUnits = this._runControlSet.DataWindowObj.DataWindowUnits;
                 this._app.DBManagerObj.CommitObject(detailForWebApp);
             }
             // The total number of points is the count of configured entries, taken before any
