@@ -244,6 +244,42 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// The Trend Compression page: the user picks two resolutions, fills their rows and saves the
+        /// window, then types the second period anew and saves again: the options hold the new
+        /// period (the rows that the count change built set no change, so the second save did nothing).
+        /// </summary>
+        [Fact]
+        public void ATrendCompressionPeriodTypedAfterASaveIsSaved()
+        {
+            Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(260));
+            Options form = (Options)_pe.App.LRRUIManagerObj._windowStore[260];
+            var options = _pe.App.GetOptions();
+            var stored = options.TrendCompDetails;
+            try
+            {
+                TreeView tree = (TreeView)form.Controls["tvOptions"];
+                OptionsUserControl window = (OptionsUserControl)form.Controls["panel1"].Controls["userControlOptionsMain"];
+                foreach (TreeNode group in tree.Nodes)
+                    foreach (TreeNode node in group.Nodes)
+                        if ((string)node.Tag == "SID_TREND_COMPRESSION") tree.SelectedNode = node;
+                UserControl page = window.GetControl("SID_TREND_COMPRESSION");
+                ((ComboBox)page.Controls.Find("comboBoxNoOfRes", true)[0]).SelectedIndex = 1;
+                foreach (Control box in page.Controls.Find("textBoxPeriodValue", true)) box.Text = "1";
+                foreach (Control box in page.Controls.Find("textBoxNoOfPoints", true)) box.Text = "10";
+                form.Save();
+                Assert.Equal("1", options.TrendCompDetails.PeriodsDetails[1].Period);
+                page.Controls.Find("textBoxPeriodValue", true)[0].Text = "3";
+                form.Save();
+                Assert.Equal("3", options.TrendCompDetails.PeriodsDetails[1].Period);
+            }
+            finally
+            {
+                options.TrendCompDetails = stored;
+                form.Close();
+            }
+        }
+
+        /// <summary>
         /// The Recording Values Information page: the recording database typed into its grid's
         /// add-new row and saved through the window is the RecordingValuesDBConnectionInfos row.
         /// </summary>

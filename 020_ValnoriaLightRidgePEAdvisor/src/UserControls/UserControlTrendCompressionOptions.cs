@@ -354,13 +354,9 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
             for ( int nIndex = 1 ; nIndex <= nCount ; nIndex++)
 			{
                 UserControlTrendCompressionResolution objNew = new UserControlTrendCompressionResolution();
-                // The text-changed handlers are attached only on the first build; rows created by
-                // later count changes do not set _toSave when edited.
-                if (_isFirstTime)
-                {
-                    objNew.textBoxNoOfPoints.TextChanged += new EventHandler(textBoxPeriodValue_TextChanged);
-                    objNew.textBoxPeriodValue.TextChanged += new EventHandler(textBoxPeriodValue_TextChanged);
-                }
+                // Every row, also those built by later count changes, sets _toSave when edited.
+                objNew.textBoxNoOfPoints.TextChanged += new EventHandler(textBoxPeriodValue_TextChanged);
+                objNew.textBoxPeriodValue.TextChanged += new EventHandler(textBoxPeriodValue_TextChanged);
 				_htResolutionsDetails.Add(nIndex, objNew);
 				objNew.Dock = DockStyle.Top;
 				objNew.labelPeriod.Text = HeaderDispatcher.BELLATORHeaderText.GetHeaderString("SID_PERIOD") + " "+ nIndex.ToString() +":";
