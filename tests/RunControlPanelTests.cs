@@ -81,6 +81,39 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// The tuning tool's settings dialog (the panel's Initialize Models) with a cycle count
+        /// that is no number: OK says why and leaves the dialog open (no message was shown).
+        /// </summary>
+        [Fact]
+        public void TheTuningSettingsDialogSaysWhyItRefusesACountThatIsNoNumber()
+        {
+            var set = _pe.App.ActiveRunControlSet;
+            bool leastSquare = set.LeastSqureMode;
+            var shown = new List<string>();
+            EventHandler idle = (s, e) =>
+            {
+                foreach (Form form in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
+                    if (form.Visible && form.GetType().Name == "MessageBoxForm") { shown.Add(form.Text); form.Close(); }
+            };
+            var dialog = new TuningToolSettingsDialog();
+            Application.Idle += idle;
+            try
+            {
+                dialog.Show();
+                ((TextBox)Field(dialog, "textBoxCyclesPerDataSet")).Text = "ten";
+                ((Button)Field(dialog, "buttonOK")).PerformClick();
+                Assert.Single(shown);
+                Assert.Equal(DialogResult.None, dialog.DialogResult);
+            }
+            finally
+            {
+                Application.Idle -= idle;
+                dialog.Close();
+                set.LeastSqureMode = leastSquare;
+            }
+        }
+
+        /// <summary>
         /// A data window of 40000 Sec, within the panel's 86400 s limit, becomes the set's size.
         /// </summary>
         [Fact]

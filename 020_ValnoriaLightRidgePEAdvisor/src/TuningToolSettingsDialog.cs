@@ -101,12 +101,13 @@ namespace Valnoria.LightRidge.PEAdvisor
 				}
 				_bellatorApp.ActiveRunControlSet.CyclesPerDataSet = int.Parse(textBoxCyclesPerDataSet.Text);
 				_bellatorApp.ActiveRunControlSet.SaveTrackingFileEveryXthRun = int.Parse(textBoxSaveTrackingFileEveryXthRun.Text);
-				// Reached only when every parse succeeds. Otherwise the empty catch leaves the
-				// dialog open with no message.
+				// Reached only when every parse succeeds. Otherwise the catch shows why and
+				// leaves the dialog open.
 				this.DialogResult = DialogResult.OK;
 			}
-			catch
+			catch(Exception ex)
 			{
+				MessageBox.Show(this, ex.Message);
 			}
 		}
 		/// <summary>
