@@ -50,5 +50,19 @@ namespace Valnoria.Tests
             using (FileStream fs = new FileStream(Path.Combine(_folder, "Calc.xlsb"), FileMode.Open, FileAccess.Read))
                 Assert.Equal(80.0, new XSSFWorkbook(fs).GetSheet("Model").GetRow(1).GetCell(1).NumericCellValue);
         }
+
+        [Fact]
+        public void AnAddInExcelDoesNotKnowYetIsRegisteredFromTheModelFolder()
+        {
+            // The Excel stand-in loads no add-ins: it refuses RegisterXLL, and the wrapper logs the refusal.
+            log4net.Appender.MemoryAppender log = new log4net.Appender.MemoryAppender();
+            log4net.Config.BasicConfigurator.Configure(log);
+            SymExcelWrapper wrapper = new SymExcelWrapper(_folder);
+            wrapper.OpenWorkBook("Calc.xlsb");
+            wrapper.OpenWorkBook("Functions.xll");
+
+            Assert.Contains(log.GetEvents(), e => e.RenderedMessage.StartsWith("Excel Unable to open Functions.xll:Add-ins are not loaded"));
+            wrapper.Terminate();
+        }
     }
 }

@@ -131,6 +131,10 @@ namespace Valnoria.LightRidge.ExcelWrapper
 							alreadyRegistered = true;
 						}
 					}
+					// An add-in Excel does not know yet is registered from the model folder, where
+					// the workbooks are opened from.
+					if ( !alreadyRegistered )
+						_excelApp.RegisterXLL( System.IO.Path.Combine( _excelAppPath, workBook ) );
 				}
 			}
 			catch ( Exception exception )
