@@ -36,5 +36,17 @@ namespace Valnoria.Tests
             Assert.Contains("PowerOfXToY", names);
             Assert.DoesNotContain("ToString", names);
         }
+
+        [Fact]
+        public void MethodListLeavesOutTheListFillerAndItsAccessors()
+        {
+            FunctionsLib.FillMethodList();
+            var names = new System.Collections.Generic.List<string>();
+            foreach (LogicalFunctions f in FunctionsLib.MethodList) names.Add(f.FunctionName);
+            Assert.Contains("SIN", names);
+            Assert.DoesNotContain("FillMethodList", names);
+            Assert.DoesNotContain("get_MethodList", names);
+            Assert.DoesNotContain("set_MethodList", names);
+        }
     }
 }

@@ -215,16 +215,16 @@ namespace FunctionsLibrary
 
             ArrayList currentMethodList = new ArrayList();
             Type functionClass = Type.GetType("FunctionsLibrary.FunctionsLib");
-            // GetMethods() with no flags returns public members only, including inherited static
-            // ones. Every public static method is listed, so FillMethodList itself and the
-            // MethodList property accessors get_MethodList and set_MethodList appear too.
+            // GetMethods() with no flags returns public members only. Only the public static
+            // methods that work out a number are listed, so FillMethodList itself and the
+            // MethodList property accessors get_MethodList and set_MethodList are left out.
             // Overloads such as the two MAX methods each add their own entry, which gives
             // duplicate names.
             MethodInfo[] methods = functionClass.GetMethods();
             LogicalFunctions logicalMethodItem;
             foreach (MethodInfo method in methods)
             {
-                if ( method.IsStatic)
+                if ( method.IsStatic && method.ReturnType == typeof(double))
                 {
                     logicalMethodItem = new LogicalFunctions();
                     logicalMethodItem.FunctionName = method.Name;
