@@ -399,6 +399,39 @@ namespace Valnoria.Tests
                 }
             }
         }
+
+        [Fact]
+        public void AManualEntryRunIsServedTheSetEffectiveAtItsEndNotALaterOne()
+        {
+            TuningHistorian historian = new TuningHistorian();
+            historian.Initialize(_server.ShippedConnection("020_ValnoriaLightRidgePEAdvisor"));
+            Assert.True(historian.Initialized);
+
+            // Two manual entry sets a day apart, later than those of the other tests.
+            DateTime first = new DateTime(2041, 1, 1).AddMinutes(new Random().Next(1000000));
+            BELLATORManualEntryHistorianDataSet[] sets = new BELLATORManualEntryHistorianDataSet[2];
+            for (int i = 0; i < sets.Length; i++)
+            {
+                sets[i] = new BELLATORManualEntryHistorianDataSet();
+                sets[i].EffectiveTime = first.AddDays(i);
+                sets[i].ObjectState = Valnoria.Globals.Enums.DBOperation.Create;
+                historian.CommitObject(sets[i]);
+            }
+            try
+            {
+                // A run over the two hours after the first set, its times written MM-dd-yyyy HH:mm:ss.
+                string start = first.ToString("MM-dd-yyyy HH:mm:ss", CultureInfo.InvariantCulture), end = first.AddHours(2).ToString("MM-dd-yyyy HH:mm:ss", CultureInfo.InvariantCulture);
+                Assert.Equal(sets[0].ID, historian.GetManualEntryHistDataSet(start, end).ID);
+            }
+            finally
+            {
+                foreach (BELLATORManualEntryHistorianDataSet set in sets)
+                {
+                    set.ObjectState = Valnoria.Globals.Enums.DBOperation.Delete;
+                    historian.CommitObject(set);
+                }
+            }
+        }
     }
 
     /// <summary>

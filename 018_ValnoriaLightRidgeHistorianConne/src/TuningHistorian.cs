@@ -195,7 +195,7 @@ namespace Valnoria.LightRidge.HistorianConnect
 				// Only sets effective on or before endTime qualify. startTime is never used.
 				strWhereClause=" WHERE CDATE(EffectiveTime) <= CDATE('"+EscapeSql(endTime)+"')";
 			}
-			else if(_dbManager.DatabaseType==DBType.MSJET)
+			else if(_dbManager.DatabaseType==DBType.MSSQL)
 			{
 				strWhereClause=" WHERE (CONVERT(datetime, EffectiveTime, 20) <= CONVERT(datetime, '"+EscapeSql(endTime)+"', 20))";
 			}
