@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using Valnoria.LightRidge.BusinessObjects;
 using Valnoria.LightRidge.PEAdvisor;
 using Xunit;
@@ -83,6 +84,40 @@ namespace Valnoria.Tests
                 BELLATORModel.FormulasObj.Remove(first);
                 BELLATORModel.FormulasObj.Remove(second);
                 BELLATORModel.PropertyValuesObj.Remove(value);
+            }
+        }
+
+        [Fact]
+        public void AnHourlyUnitEndingInUpperCaseHThatIsTheModelUnitTakesTheFilteredCalibratedValue()
+        {
+            // A counter read in "t67H" for an attribute whose model unit is "t67": 1200 to 1500
+            // over two hours is 150 an hour, and a calibration factor of 2 makes it 300.
+            var tonnes = new LRRUOM { Name = "t67" };
+            var perHour = new LRRUOM { Name = "t67H" };
+            var xref = new LRRUOMTypeXRef { UOMType = Guid.NewGuid().ToString(), UOM = tonnes.ID, Multiplier = "1" };
+            BELLATORModel.ChildModel.UOMs.Add(tonnes);
+            BELLATORModel.ChildModel.UOMs.Add(perHour);
+            BELLATORModel.ChildModel.UOMTypeXRefs.Add(xref);
+            var data = new BELLATORHistData { MeasType = "C", HistUnits = perHour.ID, ModelUOM = tonnes.ID, UOMTypeID = xref.UOMType,
+                FilterSelection = "0", ValidRangeLowerLimit = "0", ValidRangeUpperLimit = "1000", OnOffThresholdLowerLimit = "5",
+                OnOffThresholdUpperLimit = "1000", OffConditionSubstituteValue = "0", LastValidAverageValue = "0", CalibrationFactor = "2" };
+            var point = new LordaVexPoint { StartTime = "03/01/2024 06:00:00", EndTime = "03/01/2024 08:00:00",
+                StartOfPeriodValue = "1200", EndOfPeriodValue = "1500", SpotValue = "1500", AverageValueForPeriodEntered = "150" };
+            var controller = new RunController();
+            var set = new Valnoria.LightRidge.Runcontrol.RunControlSet();
+            set.DataSourceType = "Offline";
+            typeof(RunController).GetField("_runControlSet", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(controller, set);
+            try
+            {
+                object[] args = { false, null, null, data, point };
+                typeof(RunController).GetMethod("ProcessHistPointsForOfflineHistorian", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(controller, args);
+                Assert.Equal(300.0, double.Parse(data.InterfaceValue));
+            }
+            finally
+            {
+                BELLATORModel.ChildModel.UOMTypeXRefs.Remove(xref);
+                BELLATORModel.ChildModel.UOMs.Remove(perHour);
+                BELLATORModel.ChildModel.UOMs.Remove(tonnes);
             }
         }
     }

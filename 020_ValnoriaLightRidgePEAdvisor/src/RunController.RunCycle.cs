@@ -278,9 +278,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                             }
                             else
                             {
-                              // Unlike the lower-case "h" branch, identical units here pass the
-                              // period average rather than the filtered and calibrated value.
-                              histData.InterfaceValue = histData.AverageValueForPeriodEntered;
+                              histData.InterfaceValue = strValToConvert;
                             }
 
                           }
