@@ -497,5 +497,53 @@ namespace Valnoria.Tests
                 }
             }
         }
+
+        /// <summary>
+        /// Open Case (the toolbar's) with a case of the user's that fills all three slots, picked in
+        /// its list: another user's open of another case is still on record afterwards (it keeps
+        /// that case's owner from deleting it), and this open is recorded.
+        /// </summary>
+        [Fact]
+        public void OpeningACaseInAllThreeSlotsKeepsOtherUsersOpens()
+        {
+            string me = _pe.App.DBManagerObj.AccessControlModel.UserID;
+            var mine = new BELLATORSavedCase();
+            mine.Name = "Case " + Guid.NewGuid().ToString("N");
+            mine.UserID = me;
+            mine.Compare1 = mine.Reference = mine.Compare2 = true;
+            var theirs = new BELLATORSavedCaseUserMap();
+            theirs.SavedCaseID = Guid.NewGuid().ToString();
+            theirs.CaseOpenedByUserID = "another user";
+            foreach (BaseObject row in new BaseObject[] { mine, theirs })
+            {
+                row.ObjectState = Valnoria.Globals.Enums.DBOperation.Add;
+                _pe.App.DBManagerObj.CommitObject(row);
+            }
+            var maps = new BELLATORSavedCaseUserMaps();
+            try
+            {
+                InDialog<Valnoria.LightRidge.PEAdvisor.SavedViews.OpenCaseForm>(() => _pe.MainFrame.GetType().GetMethod("tlbOpenCase_Click", Private).Invoke(_pe.MainFrame, new object[] { null, EventArgs.Empty }), dialog =>
+                {
+                    var list = (Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl)Field(dialog, "gridSavedCase");
+                    var manager = (CurrencyManager)list.BindingContext[list.DataSource];
+                    for (int i = 0; i < manager.Count; i++)
+                        if (((BELLATORSavedCase)manager.List[i]).ID == mine.ID) manager.Position = i;
+                    dialog.GetType().GetMethod("gridSavedCase_TableControlCellClick", Private).Invoke(dialog, new object[] { list, null });
+                    ((Button)Field(dialog, "btnOk")).PerformClick();
+                });
+                _pe.App.DBManagerObj.PopulateCollection(maps);
+                var kept = new List<string>();
+                foreach (BELLATORSavedCaseUserMap map in maps) kept.Add(map.SavedCaseID + " " + map.CaseOpenedByUserID);
+                Assert.Contains(theirs.SavedCaseID + " another user", kept);
+                Assert.Contains(mine.ID + " " + me, kept);
+            }
+            finally
+            {
+                foreach (BELLATORSavedCaseUserMap map in maps)
+                    if (map.ID == theirs.ID || map.SavedCaseID == mine.ID) { map.MarkForDeletion(); _pe.App.DBManagerObj.CommitObject(map); }
+                mine.MarkForDeletion();
+                _pe.App.DBManagerObj.CommitObject(mine);
+            }
+        }
     }
 }

@@ -516,12 +516,18 @@ namespace Valnoria.LightRidge.PEAdvisor.SavedViews
 			#endregion
 
 			#region 05 ClearSavedCaseUserMap
-			// Only a case that fills all three slots clears the open history, and it clears the
-			// whole loaded map collection, not just this case's rows. This runs before the new map
-			// row is committed, so the row for this open survives.
+			// Only a case that fills all three slots clears the open history, and only this
+			// user's rows of it: other users' opens still block deleting their cases. This runs
+			// before the new map row is committed, so the row for this open survives.
 			if (SelectedCase.Compare1 && SelectedCase.Reference && SelectedCase.Compare2)
 			{
-				_bellatorApp.DBManagerObj.ExecuteBatchDelete(_savedCaseUserMaps);
+				BELLATORSavedCaseUserMaps userMaps = new BELLATORSavedCaseUserMaps();
+				foreach(BELLATORSavedCaseUserMap savedCaseUserMap in _savedCaseUserMaps)
+				{
+					if (savedCaseUserMap.CaseOpenedByUserID == _bellatorApp.DBManagerObj.AccessControlModel.UserID)
+						userMaps.Add(savedCaseUserMap);
+				}
+				_bellatorApp.DBManagerObj.ExecuteBatchDelete(userMaps);
 				alreadyOpened = false;
 			}
 			#endregion
