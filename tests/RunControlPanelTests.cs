@@ -114,6 +114,38 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// The tuning tool's settings dialog opened over a set with its own settings shows them,
+        /// and OK keeps them (they were shown and saved as the dialog's defaults).
+        /// </summary>
+        [Fact]
+        public void TheTuningSettingsDialogShowsAndKeepsTheSetsSettings()
+        {
+            var set = _pe.App.ActiveRunControlSet;
+            bool leastSquare = set.LeastSqureMode;
+            int passes = set.NumberOfPasses, cycles = set.CyclesPerDataSet, every = set.SaveTrackingFileEveryXthRun;
+            set.LeastSqureMode = true;
+            set.NumberOfPasses = 5;
+            set.CyclesPerDataSet = 3;
+            set.SaveTrackingFileEveryXthRun = 4;
+            var dialog = new TuningToolSettingsDialog();
+            try
+            {
+                dialog.Show();
+                Assert.Equal("3", ((TextBox)Field(dialog, "textBoxCyclesPerDataSet")).Text);
+                ((Button)Field(dialog, "buttonOK")).PerformClick();
+                Assert.Equal(new object[] { true, 5, 3, 4 }, new object[] { set.LeastSqureMode, set.NumberOfPasses, set.CyclesPerDataSet, set.SaveTrackingFileEveryXthRun });
+            }
+            finally
+            {
+                dialog.Close();
+                set.LeastSqureMode = leastSquare;
+                set.NumberOfPasses = passes;
+                set.CyclesPerDataSet = cycles;
+                set.SaveTrackingFileEveryXthRun = every;
+            }
+        }
+
+        /// <summary>
         /// A data window of 40000 Sec, within the panel's 86400 s limit, becomes the set's size.
         /// </summary>
         [Fact]

@@ -48,6 +48,11 @@ namespace Valnoria.LightRidge.PEAdvisor
 			// Runs after InitializeComponent so the controls' Tag keys already exist when the
 			// captions are filled.
 			InternationalizationUtils.GetControlText(this, null);
+
+			checkBoxLeastSquareMode.Checked = _bellatorApp.ActiveRunControlSet.LeastSqureMode;
+			textBoxNoOfPasses.Text = _bellatorApp.ActiveRunControlSet.NumberOfPasses.ToString();
+			textBoxCyclesPerDataSet.Text = _bellatorApp.ActiveRunControlSet.CyclesPerDataSet.ToString();
+			textBoxSaveTrackingFileEveryXthRun.Text = _bellatorApp.ActiveRunControlSet.SaveTrackingFileEveryXthRun.ToString();
 		}
 
 		/// <summary>
