@@ -225,6 +225,69 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// A trend of P-101's Flow in kg/h44 whose unit combo is set to lb/h44, a unit with no
+        /// conversion factor from kg/h44: the chart keeps the series it showed.
+        /// </summary>
+        [Fact]
+        public void ATrendKeepsItsSeriesWhenItsValuesDoNotConvertToThePickedUnit()
+        {
+            var recorded = new BELLATORSiteComponentPropertyValueChangeUserAndTime();
+            BELLATORSiteComponentPropertyValue flow = null;
+            foreach (BELLATORSiteComponentPropertyValue value in BELLATORModel.PropertyValuesObj)
+                if (value.PropertyValue == "12.5") flow = value;
+            recorded.SiteComponentPropertyValueID = flow.ID;
+            recorded.RunID = "1";
+            recorded.SiteComponentPropertyID = "Flow";
+            recorded.PropertyValue = "12.5";
+            recorded.StartTime = DateTime.Now.ToString(SymConverter.Culture);
+            _pe.App.RecordingValuesManagerObj.CommitObject(recorded);
+            var kg = new LRRUOM { Name = "kg/h44" };
+            var lb = new LRRUOM { Name = "lb/h44" };
+            string type = Guid.NewGuid().ToString();
+            BELLATORModel.ChildModel.UOMs.Add(kg);
+            BELLATORModel.ChildModel.UOMs.Add(lb);
+            var xrefs = new[] { new LRRUOMTypeXRef { UOMType = type, UOM = kg.ID, Multiplier = "1" }, new LRRUOMTypeXRef { UOMType = type, UOM = lb.ID, Multiplier = "1" } };
+            foreach (LRRUOMTypeXRef xref in xrefs) BELLATORModel.ChildModel.UOMTypeXRefs.Add(xref);
+            var locale = new BELLATORMeasurementSystemDefinition();
+            locale.MSID = BELLATORModel.ChildModel.BELLATORProjConfigObj.MeasurementSystemUserInterfaceID;
+            locale.UOMTypeID = type;
+            locale.UOMID = kg.ID;
+            BELLATORModel.ChildModel.MeasSysDef.Add(locale);
+            string unit = flow.ModelUOM;
+            flow.ModelUOM = kg.ID;
+            try
+            {
+                var setting = new TrendSetting();
+                setting.SchemeName = flow.ID;
+                setting.SeriesType = "Line";
+                setting.SymbolShape = "Circle";
+                setting.SeriesInteriorColor = setting.SymbolColor = "-65536";
+                using (var units = new ComboBox())
+                using (var trend = new UserControlTrend())
+                {
+                    units.BindingContext = new BindingContext();
+                    trend.InitTrend(setting, units);
+                    var chart = (Syncfusion.Windows.Forms.Chart.ChartControl)Field(trend, "chartControlTrend");
+                    Assert.Equal(kg.ID, units.SelectedValue);
+                    Assert.Equal(1, chart.Series[0].Points.Count);
+                    units.SelectedValue = lb.ID;
+                    Assert.Equal(1, chart.Series.Count);
+                    Assert.Equal(12.5, chart.Series[0].Points[0].YValues[0]);
+                }
+            }
+            finally
+            {
+                flow.ModelUOM = unit;
+                BELLATORModel.ChildModel.MeasSysDef.Remove(locale);
+                foreach (LRRUOMTypeXRef xref in xrefs) BELLATORModel.ChildModel.UOMTypeXRefs.Remove(xref);
+                BELLATORModel.ChildModel.UOMs.Remove(kg);
+                BELLATORModel.ChildModel.UOMs.Remove(lb);
+                recorded.ObjectState = Valnoria.Globals.Enums.DBOperation.Delete;
+                _pe.App.RecordingValuesManagerObj.CommitObject(recorded);
+            }
+        }
+
+        /// <summary>
         /// A trend saved in 480 is listed in the organize-views list (as the main window's menu
         /// opens it); ticked there it gets its entry in the views menu, which reopens it.
         /// </summary>

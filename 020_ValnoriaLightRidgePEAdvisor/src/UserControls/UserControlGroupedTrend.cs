@@ -493,10 +493,6 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 				Syncfusion.Windows.Forms.Chart.ChartSeries oldSeries = chartControlTrend.Model.Series[0];
 				Syncfusion.Windows.Forms.Chart.ChartSeries oldSeriesT = chartControlTrend.Model.Series[0];
 
-				// The displayed series is removed, but its points, held in the current unit, stay
-				// the source of the new points.
-				chartControlTrend.Model.Series.Remove(oldSeriesT);
-
 				Syncfusion.Windows.Forms.Chart.ChartSeries newSeries = 
 					chartControlTrend.Model.NewSeries("series 0");
 
@@ -538,6 +534,9 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 				// The rebuilt series is styled from _trendSetting, so this handler depends on the
 				// TrendSetting path having run.
 				newSeries.PrepareStyle += new Syncfusion.Windows.Forms.Chart.ChartPrepareStyleInfoHandler(this.ChartControlSeries_PrepareStyleMulti);
+				// The displayed series, the source of the new points, is removed only once they
+				// all converted, so a failed change leaves it in the chart.
+				chartControlTrend.Model.Series.Remove(oldSeriesT);
 				chartControlTrend.Model.Series.Add(newSeries);
 			}
 			catch

@@ -543,7 +543,6 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 				string selectedUOM = comboBoxUom.SelectedValue as string;
 				ChartSeries seriesOld=chartControlTrend.Model.Series[0];
 				ChartSeries ser = chartControlTrend.Model.Series[0];
-				chartControlTrend.Model.Series.Remove(ser);
 				ChartSeries newSeries = chartControlTrend.Model.NewSeries("series 0");
 				for (int ii = 0; ii < seriesOld.Points.Count; ii++)
 				{
@@ -568,6 +567,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 					{}
 				}
 				newSeries.PrepareStyle += new ChartPrepareStyleInfoHandler(ChartControlSeries_PrepareStyleMulti);
+				chartControlTrend.Model.Series.Remove(ser);
 				chartControlTrend.Model.Series.Add(newSeries);
 			}
 			catch

@@ -530,9 +530,6 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
                 string newUOM = cb.SelectedValue as string;
                 ChartSeries series2 = _seriesOrig;
                 ChartSeries series1 = chartControlTrend.Model.Series[0];
-                // The displayed series is removed before the rebuilt one is added, keeping a
-                // single series in the chart.
-                chartControlTrend.Model.Series.Remove(series1);
                 ChartSeries series3 = chartControlTrend.Model.NewSeries("series 0");
                 for (int j = 0; j < series2.Points.Count; j++)
                 {
@@ -540,7 +537,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
                     // Points are converted from _currentUOM to the new unit. _currentUOM itself is
                     // never updated here, so every change converts from the originally loaded
                     // series. A value that does not convert makes double.Parse throw, and the
-                    // whole change is abandoned.
+                    // whole change is abandoned with the displayed series left in the chart.
                     double[] ds = new double[] { double.Parse(ConvertUOM(_currentUOM, newUOM, point.YValues[0].ToString())) };
                     series3.Points.Add(point.DateX, ds);
                 }
@@ -568,6 +565,9 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
                     }
                 }
                 series3.PrepareStyle += new ChartPrepareStyleInfoHandler(ChartControlSeries_PrepareStyleMulti);
+                // The displayed series is removed only once the rebuilt one is complete, keeping a
+                // single series in the chart.
+                chartControlTrend.Model.Series.Remove(series1);
                 chartControlTrend.Model.Series.Add(series3);
             }
             catch
