@@ -225,11 +225,11 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
-        /// A trend of P-101's Flow in kg/h44 whose unit combo is set to lb/h44, a unit with no
-        /// conversion factor from kg/h44: the chart keeps the series it showed.
+        /// A trend (one with a unit combo, as MultiTrend's rows make it) of P-101's Flow, 12.5 kg/h44
+        /// recorded, whose attribute's unit is kg/h44, with lb/h44 of the same unit type in its
+        /// combo and, if <paramref name="factor"/>, a conversion factor kg/h44 to lb/h44 of 2.
         /// </summary>
-        [Fact]
-        public void ATrendKeepsItsSeriesWhenItsValuesDoNotConvertToThePickedUnit()
+        private void InAFlowTrendInKg(bool factor, Action<ComboBox, UserControlTrend, Syncfusion.Windows.Forms.Chart.ChartControl, LRRUOM> act)
         {
             var recorded = new BELLATORSiteComponentPropertyValueChangeUserAndTime();
             BELLATORSiteComponentPropertyValue flow = null;
@@ -253,8 +253,18 @@ namespace Valnoria.Tests
             locale.UOMTypeID = type;
             locale.UOMID = kg.ID;
             BELLATORModel.ChildModel.MeasSysDef.Add(locale);
-            string unit = flow.ModelUOM;
-            flow.ModelUOM = kg.ID;
+            var twice = new BELLATORFormula();
+            twice.Expression = "A * 2";
+            twice.Params.Add(new BELLATORFormulaParam { ParamName = "A", SourceCollectioName = typeof(LRRUCF).ToString() });
+            var ucf = new LRRUCF { ID = Guid.NewGuid().ToString(), FromUnit = kg.ID, ToUnit = lb.ID, ConversionFormula = twice.ID };
+            if (factor)
+            {
+                BELLATORModel.FormulasObj.Add(twice);
+                BELLATORModel.ChildModel.UCFs.Add(ucf);
+            }
+            var attribute = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromID(flow.SiteComponentPropertyID);
+            string unit = flow.ModelUOM, attributeUnit = attribute.UOM;
+            flow.ModelUOM = attribute.UOM = kg.ID;
             try
             {
                 var setting = new TrendSetting();
@@ -270,14 +280,15 @@ namespace Valnoria.Tests
                     var chart = (Syncfusion.Windows.Forms.Chart.ChartControl)Field(trend, "chartControlTrend");
                     Assert.Equal(kg.ID, units.SelectedValue);
                     Assert.Equal(1, chart.Series[0].Points.Count);
-                    units.SelectedValue = lb.ID;
-                    Assert.Equal(1, chart.Series.Count);
-                    Assert.Equal(12.5, chart.Series[0].Points[0].YValues[0]);
+                    act(units, trend, chart, lb);
                 }
             }
             finally
             {
                 flow.ModelUOM = unit;
+                attribute.UOM = attributeUnit;
+                BELLATORModel.ChildModel.UCFs.Remove(ucf);
+                BELLATORModel.FormulasObj.Remove(twice);
                 BELLATORModel.ChildModel.MeasSysDef.Remove(locale);
                 foreach (LRRUOMTypeXRef xref in xrefs) BELLATORModel.ChildModel.UOMTypeXRefs.Remove(xref);
                 BELLATORModel.ChildModel.UOMs.Remove(kg);
@@ -285,6 +296,40 @@ namespace Valnoria.Tests
                 recorded.ObjectState = Valnoria.Globals.Enums.DBOperation.Delete;
                 _pe.App.RecordingValuesManagerObj.CommitObject(recorded);
             }
+        }
+
+        /// <summary>
+        /// The Flow trend in kg/h44 whose unit combo is set to lb/h44, a unit with no conversion
+        /// factor from kg/h44: the chart keeps the series it showed.
+        /// </summary>
+        [Fact]
+        public void ATrendKeepsItsSeriesWhenItsValuesDoNotConvertToThePickedUnit()
+        {
+            InAFlowTrendInKg(false, (units, trend, chart, lb) =>
+            {
+                units.SelectedValue = lb.ID;
+                Assert.Equal(1, chart.Series.Count);
+                Assert.Equal(12.5, chart.Series[0].Points[0].YValues[0]);
+            });
+        }
+
+        /// <summary>
+        /// The Flow trend in kg/h44 set to lb/h44 (twice kg/h44): 12.5 shows as 25, and a value of
+        /// 10 recorded after it joins as 20.
+        /// </summary>
+        [Fact]
+        public void AValueRecordedAfterATrendsUnitIsPickedShowsInThatUnit()
+        {
+            InAFlowTrendInKg(true, (units, trend, chart, lb) =>
+            {
+                units.SelectedValue = lb.ID;
+                Assert.Equal(25.0, chart.Series[0].Points[0].YValues[0]);
+                var later = new BELLATORSiteComponentPropertyValueChangeUserAndTime();
+                later.PropertyValue = "10";
+                later.StartTime = DateTime.Now.AddMinutes(1).ToString(SymConverter.Culture);
+                Call(trend, "AddPoint", later);
+                Assert.Equal(20.0, chart.Series[0].Points[1].YValues[0]);
+            });
         }
 
         /// <summary>

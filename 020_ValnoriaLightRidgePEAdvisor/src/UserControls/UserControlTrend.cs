@@ -534,10 +534,9 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
                 for (int j = 0; j < series2.Points.Count; j++)
                 {
                     ChartPoint point = series2.Points[j];
-                    // Points are converted from _currentUOM to the new unit. _currentUOM itself is
-                    // never updated here, so every change converts from the originally loaded
-                    // series. A value that does not convert makes double.Parse throw, and the
-                    // whole change is abandoned with the displayed series left in the chart.
+                    // Points are converted from _currentUOM to the new unit. A value that does not
+                    // convert makes double.Parse throw, and the whole change is abandoned with the
+                    // displayed series left in the chart.
                     double[] ds = new double[] { double.Parse(ConvertUOM(_currentUOM, newUOM, point.YValues[0].ToString())) };
                     series3.Points.Add(point.DateX, ds);
                 }
@@ -569,6 +568,10 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
                 // single series in the chart.
                 chartControlTrend.Model.Series.Remove(series1);
                 chartControlTrend.Model.Series.Add(series3);
+                // The shown series and its unit are the source of the next change and the unit
+                // that later live points are converted to.
+                _seriesOrig = series3;
+                _currentUOM = newUOM;
             }
             catch
             {
