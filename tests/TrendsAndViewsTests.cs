@@ -225,6 +225,114 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// A trend (one with a unit combo, as MultiTrend's rows make it) of P-101's Flow, 12.5 kg/h44
+        /// recorded, whose attribute's unit is kg/h44, with lb/h44 of the same unit type in its
+        /// combo and, if <paramref name="factor"/>, a conversion factor kg/h44 to lb/h44 of 2.
+        /// </summary>
+        private void InAFlowTrendInKg(bool factor, Action<ComboBox, UserControlTrend, Syncfusion.Windows.Forms.Chart.ChartControl, LRRUOM> act)
+        {
+            var recorded = new BELLATORSiteComponentPropertyValueChangeUserAndTime();
+            BELLATORSiteComponentPropertyValue flow = null;
+            foreach (BELLATORSiteComponentPropertyValue value in BELLATORModel.PropertyValuesObj)
+                if (value.PropertyValue == "12.5") flow = value;
+            recorded.SiteComponentPropertyValueID = flow.ID;
+            recorded.RunID = "1";
+            recorded.SiteComponentPropertyID = "Flow";
+            recorded.PropertyValue = "12.5";
+            recorded.StartTime = DateTime.Now.ToString(SymConverter.Culture);
+            _pe.App.RecordingValuesManagerObj.CommitObject(recorded);
+            var kg = new LRRUOM { Name = "kg/h44" };
+            var lb = new LRRUOM { Name = "lb/h44" };
+            string type = Guid.NewGuid().ToString();
+            BELLATORModel.ChildModel.UOMs.Add(kg);
+            BELLATORModel.ChildModel.UOMs.Add(lb);
+            var xrefs = new[] { new LRRUOMTypeXRef { UOMType = type, UOM = kg.ID, Multiplier = "1" }, new LRRUOMTypeXRef { UOMType = type, UOM = lb.ID, Multiplier = "1" } };
+            foreach (LRRUOMTypeXRef xref in xrefs) BELLATORModel.ChildModel.UOMTypeXRefs.Add(xref);
+            var locale = new BELLATORMeasurementSystemDefinition();
+            locale.MSID = BELLATORModel.ChildModel.BELLATORProjConfigObj.MeasurementSystemUserInterfaceID;
+            locale.UOMTypeID = type;
+            locale.UOMID = kg.ID;
+            BELLATORModel.ChildModel.MeasSysDef.Add(locale);
+            var twice = new BELLATORFormula();
+            twice.Expression = "A * 2";
+            twice.Params.Add(new BELLATORFormulaParam { ParamName = "A", SourceCollectioName = typeof(LRRUCF).ToString() });
+            var ucf = new LRRUCF { ID = Guid.NewGuid().ToString(), FromUnit = kg.ID, ToUnit = lb.ID, ConversionFormula = twice.ID };
+            if (factor)
+            {
+                BELLATORModel.FormulasObj.Add(twice);
+                BELLATORModel.ChildModel.UCFs.Add(ucf);
+            }
+            var attribute = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromID(flow.SiteComponentPropertyID);
+            string unit = flow.ModelUOM, attributeUnit = attribute.UOM;
+            flow.ModelUOM = attribute.UOM = kg.ID;
+            try
+            {
+                var setting = new TrendSetting();
+                setting.SchemeName = flow.ID;
+                setting.SeriesType = "Line";
+                setting.SymbolShape = "Circle";
+                setting.SeriesInteriorColor = setting.SymbolColor = "-65536";
+                using (var units = new ComboBox())
+                using (var trend = new UserControlTrend())
+                {
+                    units.BindingContext = new BindingContext();
+                    trend.InitTrend(setting, units);
+                    var chart = (Syncfusion.Windows.Forms.Chart.ChartControl)Field(trend, "chartControlTrend");
+                    Assert.Equal(kg.ID, units.SelectedValue);
+                    Assert.Equal(1, chart.Series[0].Points.Count);
+                    act(units, trend, chart, lb);
+                }
+            }
+            finally
+            {
+                flow.ModelUOM = unit;
+                attribute.UOM = attributeUnit;
+                BELLATORModel.ChildModel.UCFs.Remove(ucf);
+                BELLATORModel.FormulasObj.Remove(twice);
+                BELLATORModel.ChildModel.MeasSysDef.Remove(locale);
+                foreach (LRRUOMTypeXRef xref in xrefs) BELLATORModel.ChildModel.UOMTypeXRefs.Remove(xref);
+                BELLATORModel.ChildModel.UOMs.Remove(kg);
+                BELLATORModel.ChildModel.UOMs.Remove(lb);
+                recorded.ObjectState = Valnoria.Globals.Enums.DBOperation.Delete;
+                _pe.App.RecordingValuesManagerObj.CommitObject(recorded);
+            }
+        }
+
+        /// <summary>
+        /// The Flow trend in kg/h44 whose unit combo is set to lb/h44, a unit with no conversion
+        /// factor from kg/h44: the chart keeps the series it showed.
+        /// </summary>
+        [Fact]
+        public void ATrendKeepsItsSeriesWhenItsValuesDoNotConvertToThePickedUnit()
+        {
+            InAFlowTrendInKg(false, (units, trend, chart, lb) =>
+            {
+                units.SelectedValue = lb.ID;
+                Assert.Equal(1, chart.Series.Count);
+                Assert.Equal(12.5, chart.Series[0].Points[0].YValues[0]);
+            });
+        }
+
+        /// <summary>
+        /// The Flow trend in kg/h44 set to lb/h44 (twice kg/h44): 12.5 shows as 25, and a value of
+        /// 10 recorded after it joins as 20.
+        /// </summary>
+        [Fact]
+        public void AValueRecordedAfterATrendsUnitIsPickedShowsInThatUnit()
+        {
+            InAFlowTrendInKg(true, (units, trend, chart, lb) =>
+            {
+                units.SelectedValue = lb.ID;
+                Assert.Equal(25.0, chart.Series[0].Points[0].YValues[0]);
+                var later = new BELLATORSiteComponentPropertyValueChangeUserAndTime();
+                later.PropertyValue = "10";
+                later.StartTime = DateTime.Now.AddMinutes(1).ToString(SymConverter.Culture);
+                Call(trend, "AddPoint", later);
+                Assert.Equal(20.0, chart.Series[0].Points[1].YValues[0]);
+            });
+        }
+
+        /// <summary>
         /// A trend saved in 480 is listed in the organize-views list (as the main window's menu
         /// opens it); ticked there it gets its entry in the views menu, which reopens it.
         /// </summary>
