@@ -141,8 +141,7 @@ namespace Valnoria.LightRidge.BusinessObjects
 		}
 
 		/// <summary>
-		/// Unlike the settings and sharing records, null values here are passed to the parameter as
-		/// they are, not converted to DBNull.
+		/// A property left null is sent as DBNull.
 		/// </summary>
 		public override void SetData (IDataParameterCollection IParams)
 		{
@@ -172,6 +171,7 @@ namespace Valnoria.LightRidge.BusinessObjects
 
 
 				}
+				if (param.Value == null) param.Value = System.DBNull.Value;
 			}
 
 

@@ -136,8 +136,7 @@ namespace Valnoria.LightRidge.BusinessObjects
 		}
 
 		/// <summary>
-		/// Null property values are assigned to parameters unchanged here; no DBNull conversion is
-		/// done.
+		/// A property left null is sent as DBNull.
 		/// </summary>
 		public override void SetData (IDataParameterCollection IParams)
 		{
@@ -167,6 +166,7 @@ namespace Valnoria.LightRidge.BusinessObjects
 
 
 				}
+				if (param.Value == null) param.Value = System.DBNull.Value;
 			}
 
 
