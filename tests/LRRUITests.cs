@@ -78,6 +78,19 @@ namespace Valnoria.Tests
         }
 
         [Fact]
+        public void SourceSinksPropertyGridKeepsThePlantItemAndLinkPicked()
+        {
+            SourceSink node = new SourceSink();
+            Valnoria.LightRidge.BusinessObjects.SiteItem pump = new Valnoria.LightRidge.BusinessObjects.SiteItem();
+            GridRow(node.PT, "PlantItem").SetValue(node.PT, pump);
+            Assert.Same(pump, node.PlantItem);
+            Valnoria.LightRidge.BusinessObjects.GraphicalLink link = new Valnoria.LightRidge.BusinessObjects.GraphicalLink();
+            GridRow(node.PT, "Link").SetValue(node.PT, link);
+            Assert.Same(link, node.Link);
+            Assert.NotNull(node.ID);
+        }
+
+        [Fact]
         public void VerticalLinkBendsAtTheHeadsXOnTheTailsY()
         {
             VerticalLink link = new VerticalLink(new[] { new PointF(0, 0), new PointF(50, 80) });

@@ -59,7 +59,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
                                 // 92.
                                 ReaderIDLabel.OffsetY = YOffset + YOffset * 45;
                                 ReaderIDLabel.HorizontalAlignment = StringAlignment.Far;
-                                ((PathNode)mysymbol).Labels.Add(ReaderIDLabel);
+                                mysymbol.Labels.Add(ReaderIDLabel);
                                 InitLabelLookFeel(ReaderIDLabel);
                                 break;
                             case "02":
@@ -68,7 +68,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
                                 EventTypeLabel.OffsetX = -10L;
                                 EventTypeLabel.OffsetY = YOffset + YOffset * 45;
                                 EventTypeLabel.HorizontalAlignment = StringAlignment.Far;
-                                ((PathNode)mysymbol).Labels.Add(EventTypeLabel);
+                                mysymbol.Labels.Add(EventTypeLabel);
                                 InitLabelLookFeel(EventTypeLabel);
                                 break;
                             case "10":
@@ -79,7 +79,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
                                 // YOffset = 2 gives 92 + 15 = 107.
                                 InletTempSPLabel.OffsetY = YOffset + YOffset * 45 + 15;
                                 InletTempSPLabel.HorizontalAlignment = StringAlignment.Far;
-                                ((PathNode)mysymbol).Labels.Add(InletTempSPLabel);
+                                mysymbol.Labels.Add(InletTempSPLabel);
                                 InitLabelLookFeel(InletTempSPLabel);
                                 break;
                             case "11":
@@ -88,7 +88,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
                                 OutletTempSPLabel.OffsetX = -40;
                                 OutletTempSPLabel.OffsetY = YOffset + YOffset * 45 + 15;
                                 OutletTempSPLabel.HorizontalAlignment = StringAlignment.Far;
-                                ((PathNode)mysymbol).Labels.Add(OutletTempSPLabel);
+                                mysymbol.Labels.Add(OutletTempSPLabel);
                                 InitLabelLookFeel(OutletTempSPLabel);
                                 break;
                             case "12":
@@ -99,7 +99,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
                                 // This is the only grid label aligned Near; the others in the
                                 // block are aligned Far.
                                 InletFanSPLabel.HorizontalAlignment = StringAlignment.Near;
-                                ((PathNode)mysymbol).Labels.Add(InletFanSPLabel);
+                                mysymbol.Labels.Add(InletFanSPLabel);
                                 InitLabelLookFeel(InletFanSPLabel);
                                 break;
                             case "21":
@@ -111,7 +111,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
                                 // labels, not three.
                                 OutletFanSPLabel.OffsetY = YOffset + YOffset * 45 + 30;
                                 OutletFanSPLabel.HorizontalAlignment = StringAlignment.Far;
-                                ((PathNode)mysymbol).Labels.Add(OutletFanSPLabel);
+                                mysymbol.Labels.Add(OutletFanSPLabel);
                                 InitLabelLookFeel(OutletFanSPLabel);
                                 break;
                             case "22":
@@ -120,7 +120,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
                                 ActuatorIDLabel.OffsetX = -10;
                                 ActuatorIDLabel.OffsetY = YOffset + YOffset * 45 + 30;
                                 ActuatorIDLabel.HorizontalAlignment = StringAlignment.Far;
-                                ((PathNode)mysymbol).Labels.Add(ActuatorIDLabel);
+                                mysymbol.Labels.Add(ActuatorIDLabel);
                                 InitLabelLookFeel(ActuatorIDLabel);
                                 break;
                             // Only seven of the nine keys per block create a label: "00" and "20"
@@ -148,13 +148,13 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             HeaderLabel.OffsetY = -15;
             HeaderLabel.HorizontalAlignment = StringAlignment.Center;
             HeaderLabel.VerticalAlignment = StringAlignment.Center;
-            ((PathNode)mySymbol).Labels.Add(HeaderLabel);
+            mySymbol.Labels.Add(HeaderLabel);
             // The header takes its background from the symbol fill. This must come after
             // InitLabelLookFeel, which sets the background to transparent.
             InitLabelLookFeel(HeaderLabel);
             // The colour is copied once, at the time the header is created. A later change to the
             // fill does not update the header.
-            HeaderLabel.BackgroundStyle.Color = ((FilledPath)mySymbol).FillStyle.Color;
+            HeaderLabel.BackgroundStyle.Color = mySymbol.FillStyle.Color;
             HeaderLabel.OffsetX = -60;
         }
 
@@ -173,7 +173,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             HiddenLabel.Name = "Link";
             HiddenLabel.Visible = false;
             HiddenLabel.HorizontalAlignment = StringAlignment.Near;
-            ((PathNode)mySymbol).Labels.Add(HiddenLabel);
+            mySymbol.Labels.Add(HiddenLabel);
         }
 
         /// <summary>

@@ -37,8 +37,8 @@ namespace Valnoria.Lightridge.LRRUI.Controls
         public SourceSink()
             : base()
         {
-            // Runs before the ID and the indexed property list exist; it builds the property grid
-            // entries from the current getter values.
+            // Runs before the ID and the indexed property list exist; it makes the property table
+            // and builds its grid entries from the current getter values.
             SetPropertyTable();
 
             this.ID = Guid.NewGuid().ToString();
@@ -175,8 +175,9 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             }
             set
             {
-                // The property table is rebuilt before the label is updated. The label shows the
-                // name of the assigned link, or nothing when no link is given.
+                // The link is kept in the "Link" container. The label shows the name of the
+                // assigned link, or nothing when no link is given.
+                this.SetPropertyContainer("Link", value);
                 SetPropertyTable();
                 this.Labels["Link"].Text = value != null ? value.Name : string.Empty;
             }
@@ -209,7 +210,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             }
             set
             {
-                // The assigned value is discarded; only the property table is rebuilt.
+                this.SetPropertyContainer("LockAspectRatio", value);
                 SetPropertyTable();
             }
         }
@@ -346,6 +347,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             }
             set
             {
+                this.SetPropertyContainer("MasterPlantItem", value);
             }
         }
 
@@ -388,6 +390,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             }
             set
             {
+                this.SetPropertyContainer("PlantItem", value);
             }
         }
 
@@ -424,14 +427,15 @@ namespace Valnoria.Lightridge.LRRUI.Controls
                     return (PropertyTable)o;
                 else
                 {
-                    // The self-assignment goes to an empty setter, so a PT value that is missing
-                    // from the container stays missing and the getter returns null.
+                    // With no stored "PT" container this stores a new table and returns null.
+                    // SetPropertyTable treats that null as a table not yet built.
                     PT = new PropertyTable();
                     return null;
                 }
             }
             set
             {
+                this.SetPropertyContainer("PT", value);
             }
         }
         /// <summary>
@@ -470,6 +474,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             }
             set
             {
+                this.SetPropertyContainer("ID", value);
             }
         }
 
@@ -501,9 +506,9 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 
         private void SetPropertyTable()
         {
-            // PT is null whenever the container holds no table; in that case no grid entries
-            // are added.
-            if (this.PT != null)
+            // The table is built only when PT reads null, which stores a new table first. A node
+            // that already has a table keeps it as it is.
+            if (this.PT == null)
             {
             try
             {
