@@ -151,6 +151,48 @@ namespace Valnoria.Tests
             }
         }
 
+        /// <summary>
+        /// In the implementer's screen's Custom palette the user presses Add and opens a bitmap:
+        /// the symbol made from it is listed under its file's name and is the palette's node of
+        /// that name, the one a drag of the item drops and the palette saves.
+        /// </summary>
+        [Fact]
+        public void ACustomSymbolAddedFromABitmapIsListedInTheCustomPalette()
+        {
+            LRRUIManager ui = _pe.App.LRRUIManagerObj;
+            string bitmap = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Valve " + Guid.NewGuid().ToString("N") + ".bmp");
+            using (var image = new Bitmap(30, 30)) image.Save(bitmap, System.Drawing.Imaging.ImageFormat.Bmp);
+            // The file dialog: the file's name typed, then Open.
+            EventHandler open = (sender, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                    if (form.Visible && form.GetType().Name == "DialogForm")
+                    {
+                        Func<Control, IEnumerable<Control>> all = null;
+                        all = c => c.Controls.Cast<Control>().SelectMany(child => new[] { child }.Concat(all(child)));
+                        all(form).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = bitmap;
+                        all(form).OfType<Button>().First(b => b.Text == "Open").PerformClick();
+                    }
+            };
+            try
+            {
+                Assert.True(ui.ShowWindow(160));
+                SymbolsList palettes = (SymbolsList)typeof(ImplementerScreen).GetField("symbolsList", Private).GetValue(ui.GetImplementerScreen());
+                Application.Idle += open;
+                try { typeof(SymbolsList).GetMethod("btnAddSymbol_Click", Private).Invoke(palettes, new object[] { palettes, EventArgs.Empty }); }
+                finally { Application.Idle -= open; }
+                var custom = (SymbolPalette)palettes.GroupBarItems[3].Tag;
+                ListViewItem listed = Assert.Single(((ListView)palettes.GroupBarItems[3].Client).Items.Cast<ListViewItem>());
+                Assert.Equal(System.IO.Path.GetFileNameWithoutExtension(bitmap), listed.Text);
+                Assert.IsType<BitmapNode>(custom.Nodes[listed.Text]);
+            }
+            finally
+            {
+                if (ui._windowStore.ContainsKey(160)) ((Form)ui._windowStore[160]).Close();
+                System.IO.File.Delete(bitmap);
+            }
+        }
+
         [Fact]
         public void ADrawingSavedInTheImplementersScreenShowsInTheOperatorsScreen()
         {

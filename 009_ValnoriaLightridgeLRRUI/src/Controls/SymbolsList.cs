@@ -714,8 +714,9 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 		}
 
 		/// <summary>
-		/// Lets the user pick an image file, builds a BitmapNode from it and adds a 3 by 3 grid of
-		/// connection ports. The image also goes into the Custom list's image list.
+		/// Lets the user pick an image file, builds a BitmapNode from it named after the file and
+		/// adds a 3 by 3 grid of connection ports. The node goes into the custom palette, which is
+		/// saved on close, and is listed in the Custom list with the image.
 		/// </summary>
 		private void btnAddSymbol_Click(object sender, System.EventArgs e)
 		{
@@ -729,6 +730,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 				// The image load reads the stream to its end; the node reads it again from the start.
 				theStream.Position=0;
 				BitmapNode item = new BitmapNode(theStream);
+				item.Name=Path.GetFileNameWithoutExtension(dlgOpenImage.FileName);
 				float height=40;
 				float width=40;
 				// Shrinks the node by halving until its height is 50 or less. The 40 by 40
@@ -758,6 +760,10 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 					}
 				}
 				imglstCustom.Images.Add(img);
+				customPallette.AppendChild(item);
+				ListViewItem listItem = new System.Windows.Forms.ListViewItem(item.Name);
+				listItem.ImageIndex=imglstCustom.Images.Count-1;
+				listViewCustom.Items.Add(listItem);
 				this.listViewCustom.Refresh();
 			}
 		}
