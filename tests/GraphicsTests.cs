@@ -154,7 +154,8 @@ namespace Valnoria.Tests
         /// <summary>
         /// In the implementer's screen's Custom palette the user presses Add and opens a bitmap:
         /// the symbol made from it is listed under its file's name and is the palette's node of
-        /// that name, the one a drag of the item drops and the palette saves.
+        /// that name, the one a drag of the item drops; dropped on the drawing it is selected and
+        /// shown in the property editor.
         /// </summary>
         [Fact]
         public void ACustomSymbolAddedFromABitmapIsListedInTheCustomPalette()
@@ -177,7 +178,8 @@ namespace Valnoria.Tests
             try
             {
                 Assert.True(ui.ShowWindow(160));
-                SymbolsList palettes = (SymbolsList)typeof(ImplementerScreen).GetField("symbolsList", Private).GetValue(ui.GetImplementerScreen());
+                ImplementerScreen implementer = ui.GetImplementerScreen();
+                SymbolsList palettes = (SymbolsList)typeof(ImplementerScreen).GetField("symbolsList", Private).GetValue(implementer);
                 Application.Idle += open;
                 try { typeof(SymbolsList).GetMethod("btnAddSymbol_Click", Private).Invoke(palettes, new object[] { palettes, EventArgs.Empty }); }
                 finally { Application.Idle -= open; }
@@ -185,6 +187,10 @@ namespace Valnoria.Tests
                 ListViewItem listed = Assert.Single(((ListView)palettes.GroupBarItems[3].Client).Items.Cast<ListViewItem>());
                 Assert.Equal(System.IO.Path.GetFileNameWithoutExtension(bitmap), listed.Text);
                 Assert.IsType<BitmapNode>(custom.Nodes[listed.Text]);
+                Canvas drawing = (Canvas)implementer.GetTabControl().SelectedTab.Controls[0];
+                Drop(drawing, custom.Nodes[listed.Text], new Point(120, 90));
+                var editor = (PropertyEditor)typeof(ImplementerScreen).GetField("propertyEditor", Private).GetValue(implementer);
+                Assert.IsType<BitmapNode>(editor.PropertyGrid.SelectedObjects.Single());
             }
             finally
             {

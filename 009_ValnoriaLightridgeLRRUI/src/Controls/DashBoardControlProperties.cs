@@ -763,11 +763,11 @@ namespace Valnoria.Lightridge.LRRUI.Controls
                         object[] nodes = new object[this.canvas.View.SelectionList.Count];
                         for (int index = 0; index < this.canvas.View.SelectionList.Count; index++)
                         {
-                            // Only direct subclasses of Node are shown through the hosting
-                            // control's PT. A symbol shows its own PT, as SetSelectedObject shows
-                            // it; all other selected items go to the grid as they are.
+                            // A hosted control's node is shown through the hosting control's PT.
+                            // A symbol shows its own PT, as SetSelectedObject shows it; all other
+                            // selected items go to the grid as they are.
                             System.Reflection.PropertyInfo pt = this.canvas.View.SelectionList[index].GetType().GetProperty("PT");
-                            if (this.canvas.View.SelectionList[index].GetType().BaseType == typeof(Node))
+                            if (this.canvas.View.SelectionList[index] is ControlNode)
                             {
                                 Node dashBoardControlProperties = this.canvas.View.SelectionList[index];
                                 ControlNode cNodes = dashBoardControlProperties as ControlNode;
