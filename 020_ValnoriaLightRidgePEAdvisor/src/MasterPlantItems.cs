@@ -585,8 +585,9 @@ namespace Valnoria.LightRidge.PEAdvisor
                     }
                     #endregion
                     #region if uom type is changed while editing
-                    // UOM and mode cascades run for every updated property, not only the one the
-                    // user edited, because the flags are form-wide and not tracked per property.
+                    // The UOM cascade runs for every updated property, not only the one the user
+                    // edited, because its flag is form-wide and not tracked per property. The mode
+                    // cascade runs only for a property whose own mode was changed.
                     if (bellatorMasterProperty.ObjectState == DBOperation.Update && this._isUOMTypeChanged == true)
                     {
                         UpdateUOM(bellatorMasterProperty.PropID);
@@ -594,7 +595,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                     #endregion
 
                     #region if mode is changed while editing
-                    if (bellatorMasterProperty.ObjectState == DBOperation.Update && this._isModeChange == true)
+                    if (bellatorMasterProperty.ObjectState == DBOperation.Update && this._isModeChange == true && bellatorMasterProperty.ArrListUpdatedColNames.Contains("ModeID"))
                     {
                         BELLATORSiteComponentProperties siteCompProps = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropsFromMasterPropertyID(bellatorMasterProperty.PropID);
                         foreach (BELLATORSiteComponentProperty item in siteCompProps)
