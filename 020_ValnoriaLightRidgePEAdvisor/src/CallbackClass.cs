@@ -305,8 +305,16 @@ namespace Valnoria.LightRidge.PEAdvisor
                 if (custColl.Count > 0)
                 {                    
                     _mainApp.DBManagerObj.BeginTransaction();
-                    _mainApp.DBManagerObj.ExecuteBatchUpdate(custColl);
-                    _mainApp.DBManagerObj.CommitTransaction();
+                    try
+                    {
+                        _mainApp.DBManagerObj.ExecuteBatchUpdate(custColl);
+                        _mainApp.DBManagerObj.CommitTransaction();
+                    }
+                    catch
+                    {
+                        _mainApp.DBManagerObj.RollbackTransaction();
+                        throw;
+                    }
                     // The collection is refreshed only after its commit succeeds.
                     custColl.RefreshCollection();
                 }
@@ -315,8 +323,16 @@ namespace Valnoria.LightRidge.PEAdvisor
                 if (custColl1.Count > 0)
                 {                    
                     _mainApp.DBManagerObj.BeginTransaction();
-                    _mainApp.DBManagerObj.ExecuteBatchUpdate(custColl1);
-                    _mainApp.DBManagerObj.CommitTransaction();
+                    try
+                    {
+                        _mainApp.DBManagerObj.ExecuteBatchUpdate(custColl1);
+                        _mainApp.DBManagerObj.CommitTransaction();
+                    }
+                    catch
+                    {
+                        _mainApp.DBManagerObj.RollbackTransaction();
+                        throw;
+                    }
                     custColl1.RefreshCollection();
                 }
 
