@@ -835,8 +835,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 
         /// <summary>
         /// Commits only the changed rows, then reloads all three collections. Errors are logged and
-        /// not shown to the user, and the grids are still cleared and assignment mode is still
-        /// ended.
+        /// shown to the user, and the grids are still cleared and assignment mode is still ended.
         /// </summary>
         public void Save()
         {
@@ -869,6 +868,7 @@ namespace Valnoria.LightRidge.PEAdvisor
             {
 
                 Logger.LogMessage(typeof(HistTagUserPermissions), "Save :" + ex.Message, Logger.Level.FATAL);
+                BELLATORMessagBox.ShowMessage("SID_SAVE_WITHERROR", "SID_LABEL", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             Cursor = Cursors.Default;
             gridHistTag.TableControl.Selections.Clear();
