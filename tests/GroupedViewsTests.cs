@@ -535,5 +535,88 @@ namespace Valnoria.Tests
                 BELLATORModel.Initialize(_pe.App.DBManagerObj);
             }
         }
+
+        /// <summary>
+        /// The grouped plant items window (350): P-101 has an attribute of a grouped type with one
+        /// lookup qualifier; the user picks the qualifier in the tree, types a description for the
+        /// attribute's grouped entry, picks the tree's root and saves: the description is stored.
+        /// </summary>
+        [Fact]
+        public void AGroupedEntrysDescriptionTypedUnderAQualifierIsSavedAfterAnotherNodeIsPicked()
+        {
+            var saved = new List<CustomCollection>();
+            try
+            {
+                var type = new BELLATORPropertyType();
+                type.PropertyType = "Heating value";
+                type.Description = "Heating value";
+                Save(saved, new BELLATORPropertyTypes(), type);
+                var entry = new BELLATORLookUpProperty();
+                entry.Name = "Burner";
+                entry.PropertyID = type.ID;
+                Save(saved, new BELLATORLookUpProperties(), entry);
+                var qualifier = new BELLATORQualifier();
+                qualifier.Name = "Ethane";
+                Save(saved, new BELLATORQualifiers(), qualifier);
+                var lookUp = new BELLATORLookUpQualifier();
+                lookUp.QualifierID = qualifier.QualifierID;
+                lookUp.PropertyID = type.ID;
+                lookUp.Direction = "1";
+                Save(saved, new BELLATORLookUpQualifiers(), lookUp);
+                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+                var attribute = new BELLATORSiteComponentProperty();
+                attribute.Name = "Fuel";
+                attribute.ComponentID = BELLATORModel.SiteComponentsObj.GetSiteComponentByName("P-101").SiteComponentID;
+                attribute.Type = type.ID;
+                attribute.ModeID = true;
+                Save(saved, BELLATORModel.SiteComponentPropertiesObj, attribute);
+                ArrayList grouped, groupedValues;
+                BELLATORModel.CreateGroupedProperties(attribute, out grouped, out groupedValues);
+                foreach (BELLATORSiteGroupPropertyQualifierValue groupedValue in groupedValues)
+                    Save(saved, BELLATORModel.SiteGroupPropertyQualifierValuesObj, groupedValue);
+                foreach (BELLATORSiteComponentGroupProperty group in grouped)
+                    Save(saved, BELLATORModel.SiteComponentGroupPropertiesObj, group);
+                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+
+                Form window = Open(350);
+                var tree = (TreeView)Field(window, "trvGroupType");
+                MethodInfo pick = window.GetType().GetMethod("trvGroupType_AfterSelect", Private);
+                TreeNode node = Find(tree.Nodes, "Heating value").Nodes[0];
+                tree.SelectedNode = node;
+                pick.Invoke(window, new object[] { tree, new TreeViewEventArgs(node, TreeViewAction.ByMouse) });
+                var grid = (GridGroupingControl)Field(window, "gridGP");
+                Syncfusion.Grouping.Record item = Assert.Single(grid.Table.Records);
+                if (!item.IsExpanded) PlantItemEntryTests.Click(grid, PlantItemEntryTests.RowOf(grid, e => e == item), 0);
+                Syncfusion.Grouping.Record fuel = Assert.Single(item.NestedTables["Properties"].ChildTable.Records);
+                if (!fuel.IsExpanded) PlantItemEntryTests.Click(grid, PlantItemEntryTests.RowOf(grid, e => e == fuel), 0);
+                Syncfusion.Grouping.Record burner = Assert.Single(fuel.NestedTables["GroupedProperties"].ChildTable.Records);
+                var td = (GridTableDescriptor)burner.ParentTableDescriptor;
+                PlantItemEntryTests.TypeInto(grid, new[] { PlantItemEntryTests.RowOf(grid, e => e == burner), td.ColumnToRowColIndex(td.VisibleColumns.Find(c => c.MappingName == "AttributeDescription").Name) }, "Main burner");
+                Assert.Equal("Main burner", ((BELLATORSiteComponentGroupProperty)burner.GetData()).AttributeDescription);
+                tree.SelectedNode = tree.Nodes[0];
+                pick.Invoke(window, new object[] { tree, new TreeViewEventArgs(tree.Nodes[0], TreeViewAction.ByMouse) });
+                window.Activate();
+                _pe.MainFrame.GetType().GetMethod("barSave_Click", Private).Invoke(_pe.MainFrame, new object[] { null, EventArgs.Empty });
+                AssertNoFaults();
+                using (var connection = new System.Data.SqlClient.SqlConnection(_pe.App.DBManagerObj.DataAdapterObj.GetConnectionString()))
+                {
+                    connection.Open();
+                    var read = new System.Data.SqlClient.SqlCommand("SELECT AttributeDescription FROM SiteComponentGroupedProperties WHERE GroupPropertyID = @id", connection);
+                    read.Parameters.AddWithValue("@id", ((BELLATORSiteComponentGroupProperty)burner.GetData()).GroupPropertyID);
+                    Assert.Equal("Main burner", Convert.ToString(read.ExecuteScalar()));
+                }
+            }
+            finally
+            {
+                if (_pe.App.LRRUIManagerObj._windowStore.ContainsKey(350))
+                    ((Form)_pe.App.LRRUIManagerObj._windowStore[350]).Close();
+                foreach (CustomCollection deletion in saved)
+                {
+                    foreach (BaseObject item in deletion) item.MarkForDeletion();
+                    _pe.App.DBManagerObj.CommitCollection(deletion);
+                }
+                BELLATORModel.Initialize(_pe.App.DBManagerObj);
+            }
+        }
     }
 }

@@ -578,7 +578,7 @@ namespace Valnoria.Tests
         }
 
         /// <summary>The user clicks a cell, types the text and presses Enter.</summary>
-        private static void TypeInto(GridGroupingControl grid, int[] cell, string text)
+        internal static void TypeInto(GridGroupingControl grid, int[] cell, string text)
         {
             Click(grid, cell[0], cell[1]);
             foreach (char c in text)

@@ -553,10 +553,12 @@ namespace Valnoria.LightRidge.PEAdvisor
 			bool bCommitError = false;
 			
 			// Each collection's pending changes are committed in order from parent to child: plant
-			// items, then properties, then grouped properties, then qualifier values.
-			if(_siteComponents.GetChanges().Count > 0)
+			// items, then properties, then grouped properties, then qualifier values. They are taken
+			// from the model's collections, because a node selection replaces the grid's collections
+			// and would leave out the changes made under an earlier node.
+			if(BELLATORModel.SiteComponentsObj.GetChanges().Count > 0)
 			{
-				BELLATORSiteComponents siteComponentsToDelete=_siteComponents.GetChanges();
+				BELLATORSiteComponents siteComponentsToDelete=BELLATORModel.SiteComponentsObj.GetChanges();
 				_bellatorApp.DBManagerObj.CommitCollection(siteComponentsToDelete);
 			    if (siteComponentsToDelete.HasError)
 			    {
@@ -564,9 +566,9 @@ namespace Valnoria.LightRidge.PEAdvisor
 			    }
                 bDataModified = true;
 			}
-			if(_siteCompProperties.GetChanges().Count > 0)
+			if(BELLATORModel.SiteComponentPropertiesObj.GetChanges().Count > 0)
 			{
-				BELLATORSiteComponentProperties siteComponentsToDelete=_siteCompProperties.GetChanges();
+				BELLATORSiteComponentProperties siteComponentsToDelete=BELLATORModel.SiteComponentPropertiesObj.GetChanges();
 				_bellatorApp.DBManagerObj.CommitCollection(siteComponentsToDelete);
                 if (siteComponentsToDelete.HasError)
                 {
@@ -574,9 +576,9 @@ namespace Valnoria.LightRidge.PEAdvisor
                 }
                 bDataModified = true;
 			}
-			if(_siteCompGroupedProperties.GetChanges().Count > 0)
+			if(BELLATORModel.SiteComponentGroupPropertiesObj.GetChanges().Count > 0)
 			{
-				BELLATORSiteComponentGroupProperties siteGroupedProperties=_siteCompGroupedProperties.GetChanges();
+				BELLATORSiteComponentGroupProperties siteGroupedProperties=BELLATORModel.SiteComponentGroupPropertiesObj.GetChanges();
 				
 				_bellatorApp.DBManagerObj.CommitCollection(siteGroupedProperties);
 				if (siteGroupedProperties.HasError)
@@ -586,9 +588,9 @@ namespace Valnoria.LightRidge.PEAdvisor
 				}
 				bDataModified = true;
 			}
-			if(_siteGroupPropertyQualifierValues.GetChanges().Count > 0)
+			if(BELLATORModel.SiteGroupPropertyQualifierValuesObj.GetChanges().Count > 0)
 			{
-				BELLATORSiteGroupPropertyQualifierValues toSaveQualifierValues=_siteGroupPropertyQualifierValues.GetChanges();  				
+				BELLATORSiteGroupPropertyQualifierValues toSaveQualifierValues=BELLATORModel.SiteGroupPropertyQualifierValuesObj.GetChanges();  				
                 // Derivations must be set before the commit so that they are stored with the
                 // values.
                 setDerivations(toSaveQualifierValues);
@@ -615,10 +617,10 @@ namespace Valnoria.LightRidge.PEAdvisor
 			else
 			{
 				//reload the collection
-				_siteComponents.RefreshCollection();
-				_siteCompProperties.RefreshCollection();
-				_siteCompGroupedProperties.RefreshCollection();
-				_siteGroupPropertyQualifierValues.RefreshCollection();
+				BELLATORModel.SiteComponentsObj.RefreshCollection();
+				BELLATORModel.SiteComponentPropertiesObj.RefreshCollection();
+				BELLATORModel.SiteComponentGroupPropertiesObj.RefreshCollection();
+				BELLATORModel.SiteGroupPropertyQualifierValuesObj.RefreshCollection();
 				
 				//prompt user that data's been saved
 				if (!bCommitError)
