@@ -1435,16 +1435,17 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 		}
 
 		/// <summary>
-		/// Commits only changed grouped values. A commit error shows a message, clears the
+		/// Commits only changed grouped values, taken from the model's collection so that those
+		/// changed under an earlier tree node are included. A commit error shows a message, clears the
 		/// pending-change markers and returns without refreshing. Finding no changes shows "nothing
 		/// saved".
 		/// </summary>
 		public void Save()
 		{
 			bool savedResult = false;
-			if(_bellatorAggregatePropertyValues.GetChanges().Count > 0)
+			if(BELLATORModel.AggregateGroupedPropertyValuesObj.GetChanges().Count > 0)
 			{
-				BELLATORAggregateGroupedPropertyValues changedChildren = _bellatorAggregatePropertyValues.GetChanges();
+				BELLATORAggregateGroupedPropertyValues changedChildren = BELLATORModel.AggregateGroupedPropertyValuesObj.GetChanges();
 				_bellatorApp.DBManagerObj.CommitCollection(changedChildren);
 				if(changedChildren.HasError)
 				{
@@ -1458,7 +1459,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
 					savedResult = true;
 					// Refreshing after a successful commit clears the change state, so the next
 					// GetChanges starts empty.
-					_bellatorAggregatePropertyValues.RefreshCollection();
+					BELLATORModel.AggregateGroupedPropertyValuesObj.RefreshCollection();
 				}
 			}
 			if(!savedResult)

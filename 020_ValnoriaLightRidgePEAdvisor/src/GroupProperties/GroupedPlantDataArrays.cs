@@ -514,8 +514,9 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
             
             BELLATORPropertyType prptyType=null;
 
-                // Both grouped collections are recreated on every selection. Save therefore only
-                // sees grouped rows and qualifier values gathered for the node selected now.
+                // Both grouped collections are recreated on every selection. Save therefore takes
+                // its changes from the model's collections, which keep those made under an earlier
+                // node.
                 _siteCompGroupedProperties = new BELLATORSiteComponentGroupProperties();
                 _siteGroupPropertyQualifierValues = new BELLATORSiteGroupPropertyQualifierValues();
 
@@ -669,11 +670,12 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
         {
 
             bool actionFound = false;
-            // Each collection commits only its own pending changes. A commit error shows a message
-            // but still counts as an action, so the refresh below still runs.
-            if (_siteComponents.GetChanges().Count > 0)
+            // Each of the model's collections commits only its own pending changes, including those
+            // made under an earlier node. A commit error shows a message but still counts as an
+            // action, so the refresh below still runs.
+            if (BELLATORModel.SiteComponentsObj.GetChanges().Count > 0)
             {
-                BELLATORSiteComponents toSaveSiteComponents = _siteComponents.GetChanges();
+                BELLATORSiteComponents toSaveSiteComponents = BELLATORModel.SiteComponentsObj.GetChanges();
                 _bellatorApp.DBManagerObj.CommitCollection(toSaveSiteComponents);
                 if (toSaveSiteComponents.HasError)
                 {
@@ -682,9 +684,9 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
                 actionFound = true;
             }
             
-            if (_siteCompProperties.GetChanges().Count > 0)
+            if (BELLATORModel.SiteComponentPropertiesObj.GetChanges().Count > 0)
             {
-                BELLATORSiteComponentProperties _toSaveSiteCompProp = _siteCompProperties.GetChanges();
+                BELLATORSiteComponentProperties _toSaveSiteCompProp = BELLATORModel.SiteComponentPropertiesObj.GetChanges();
                 _bellatorApp.DBManagerObj.CommitCollection(_toSaveSiteCompProp);
                 if (_toSaveSiteCompProp.HasError)
                 {
@@ -692,9 +694,9 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
                 }
                 actionFound = true;
             }
-            if (_siteCompGroupedProperties.GetChanges().Count > 0)
+            if (BELLATORModel.SiteComponentGroupPropertiesObj.GetChanges().Count > 0)
             {
-                BELLATORSiteComponentGroupProperties _toSaveGroupedProp = _siteCompGroupedProperties.GetChanges();
+                BELLATORSiteComponentGroupProperties _toSaveGroupedProp = BELLATORModel.SiteComponentGroupPropertiesObj.GetChanges();
                 _bellatorApp.DBManagerObj.CommitCollection(_toSaveGroupedProp);
                 if (_toSaveGroupedProp.HasError)
                 {
@@ -703,10 +705,10 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
                 actionFound = true;
             }
 
-            if (_siteGroupPropertyQualifierValues.GetChanges().Count > 0)
+            if (BELLATORModel.SiteGroupPropertyQualifierValuesObj.GetChanges().Count > 0)
             {
 // Setting Derivations
-                BELLATORSiteGroupPropertyQualifierValues _toSaveGrpQualifierValues = _siteGroupPropertyQualifierValues.GetChanges();
+                BELLATORSiteGroupPropertyQualifierValues _toSaveGrpQualifierValues = BELLATORModel.SiteGroupPropertyQualifierValuesObj.GetChanges();
                 // Derivations have to be set on the changed values before they are committed, so
                 // the derivation is stored in the same commit.
                 setDerivations(_toSaveGrpQualifierValues);
@@ -727,10 +729,10 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
             {
                 // After any commit, all four collections are refreshed, so the next GetChanges
                 // starts from the saved state.
-                _siteComponents.RefreshCollection();
-                _siteCompProperties.RefreshCollection();
-                _siteCompGroupedProperties.RefreshCollection();
-                _siteGroupPropertyQualifierValues.RefreshCollection();
+                BELLATORModel.SiteComponentsObj.RefreshCollection();
+                BELLATORModel.SiteComponentPropertiesObj.RefreshCollection();
+                BELLATORModel.SiteComponentGroupPropertiesObj.RefreshCollection();
+                BELLATORModel.SiteGroupPropertyQualifierValuesObj.RefreshCollection();
                 BELLATORMessagBox.ShowMessage("SID_SAVEDINFO", true);
             }
 
