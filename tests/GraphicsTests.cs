@@ -236,6 +236,47 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// With detail tooltips, the mouse over an Equipment symbol bound to P-101's Flow (its labels
+        /// are plain labels, not grid cells) shows the master, the plant item and the Flow.
+        /// </summary>
+        [Fact]
+        public void TheDetailTooltipOfABoundSymbolNamesItsPlantItem()
+        {
+            LRRUIManager ui = _pe.App.LRRUIManagerObj;
+            ToolTipOptions was = _pe.App.GetOptions().ToolTipOptions;
+            try
+            {
+                Assert.True(ui.ShowWindow(160));
+                ImplementerScreen implementer = ui.GetImplementerScreen();
+                Canvas drawing = (Canvas)implementer.GetTabControl().SelectedTab.Controls[0];
+                SymbolsList palettes = (SymbolsList)typeof(ImplementerScreen).GetField("symbolsList", Private).GetValue(implementer);
+                Drop(drawing, ((SymbolPalette)palettes.GroupBarItems[0].Tag).Nodes["Equipment"], new Point(120, 90));
+                var symbol = (EquipmentProperties)drawing.Model.Nodes.Cast<Node>().Single();
+                Click(drawing, MouseButtons.Left, symbol.PinPoint);
+                var editor = (PropertyEditor)typeof(ImplementerScreen).GetField("propertyEditor", Private).GetValue(implementer);
+                Pick(editor.PropertyGrid, "MasterPlantItem", "Pump");
+                Pick(editor.PropertyGrid, "PlantItem", "P-101");
+                Application.Idle += TickFlow;
+                try { ((MenuItem)typeof(Canvas).GetField("mapProps", Private).GetValue(drawing)).PerformClick(); }
+                finally { Application.Idle -= TickFlow; }
+                _pe.App.GetOptions().ToolTipOptions = ToolTipOptions.DETAIL;
+                var gms = (GraphicsManagers)typeof(ImplementerScreen).GetField("gms", Private).GetValue(implementer);
+                using (var tip = new ToolTip())
+                {
+                    GraphicsUtilities.ActivateToolTip(new NodeMouseEventArgs(symbol), tip, gms);
+                    string text = tip.GetToolTip(gms.ActiveManager.CanvasObj);
+                    Assert.Contains("Pump: P-101", text);
+                    Assert.Contains("Flow", text);
+                }
+            }
+            finally
+            {
+                _pe.App.GetOptions().ToolTipOptions = was;
+                if (ui._windowStore.ContainsKey(160)) ((Form)ui._windowStore[160]).Close();
+            }
+        }
+
+        /// <summary>
         /// A drawing saved over itself under a second level of the save-as dialog is filed under both
         /// levels; the save-as dialog's tree and the organize-views tree still show the levels.
         /// </summary>

@@ -1171,7 +1171,7 @@ namespace Valnoria.LightRidge.PEAdvisor
 						mstrName = masterItem.Name;
 						if (symbol.GetPropertyContainerByName("PlantItem") != null)
 						{
-							string strSiteItemID = firstLabel.PlantItem.ID;
+							string strSiteItemID = firstLabel != null ? firstLabel.PlantItem.ID : GetSiteItemIdForSymbol(symbol);
 							BELLATORSiteComponent mySiteComponent = BELLATORModel.SiteComponentsObj.GetSiteComponentByID(strSiteItemID);
 							string siteItemName = GetSiteItemNameForSymbol(symbol);
 							string siteComponentname = mySiteComponent.Name;
