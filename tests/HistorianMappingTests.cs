@@ -405,6 +405,69 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// In 530 FO-101, mapped to Flow and saved, is mapped to P-101's Speed without PET; the
+        /// user answers Yes and saves: the one mapping of FO-101 now feeds Speed's value.
+        /// </summary>
+        [Fact]
+        public void A530PointMappedAgainToAnotherAttributeMovesItsMapping()
+        {
+            var historian = new BELLATORHistData { HistTag = "FO-101" };
+            Commit(new BELLATORHistDatas(), historian);
+            var point = new BELLATORUserHistData { HistTagUID = historian.HistTagUID, HistTag = historian.HistTag };
+            Commit(new BELLATORUserHistDatas(), point);
+            var speed = new BELLATORSiteComponentProperty { Name = "Speed", PropertyID = Guid.NewGuid().ToString(), Type = "1", ModeID = true, ComponentID = BELLATORModel.SiteComponentsObj.GetSiteComponentByName("P-101").SiteComponentID };
+            Commit(new BELLATORSiteComponentProperties(), speed);
+            var speedValue = new BELLATORSiteComponentPropertyValue { SiteComponentPropertyID = speed.ID, ModeID = "1" };
+            Commit(new BELLATORSiteComponentPropertyValues(), speedValue);
+            EventHandler yes = (sender, e) =>
+            {
+                foreach (Form box in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
+                    if (box.Visible && box.GetType().Name == "MessageBoxForm")
+                        foreach (Control button in box.Controls)
+                            if (button.Text == "Yes") ((Button)button).PerformClick();
+            };
+            var saved = new BELLATORCompPropHistPropMappings();
+            Form view = null;
+            try
+            {
+                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+                view = Open(530);
+                var tree = (TreeViewAdv)Field(view, "treeViewAdv1");
+                tree.SelectedNode = Find(tree.Nodes, "P-101");
+                Pick(view, "gridComponentProperties", "Name", "Flow");
+                Pick(view, "gridHistTags", "HistTag", "FO-101");
+                ((ToolStripItem)Field(view, "btnMap")).PerformClick();
+                view.GetType().GetMethod("Save").Invoke(view, null);
+                Pick(view, "gridComponentProperties", "Name", "Speed");
+                Pick(view, "gridHistTags", "HistTag", "FO-101");
+                Application.Idle += yes;
+                ((ToolStripItem)Field(view, "btnMap")).PerformClick();
+                view.GetType().GetMethod("Save").Invoke(view, null);
+                AssertNoFaults(view);
+                _pe.App.DBManagerObj.PopulateCollection(saved);
+                var mappings = new List<BELLATORCompPropHistPropMapping>();
+                foreach (BELLATORCompPropHistPropMapping m in saved)
+                    if (m.HistPropID == point.HistTagUID) mappings.Add(m);
+                Assert.Equal(speed.ID, Assert.Single(mappings).SiteComponentPropID);
+                Assert.Equal(speedValue.ID, mappings[0].SiteComponentPropValID);
+            }
+            finally
+            {
+                if (view != null) view.Close();
+                Application.Idle -= yes;
+                foreach (BELLATORCompPropHistPropMapping m in saved)
+                    if (m.HistPropID == point.HistTagUID) m.MarkForDeletion();
+                _pe.App.DBManagerObj.CommitCollection(saved);
+                foreach (BaseObject row in new BaseObject[] { point, historian, speedValue, speed }) row.MarkForDeletion();
+                Commit(new BELLATORUserHistDatas(), point);
+                Commit(new BELLATORHistDatas(), historian);
+                Commit(new BELLATORSiteComponentPropertyValues(), speedValue);
+                Commit(new BELLATORSiteComponentProperties(), speed);
+                BELLATORModel.Initialize(_pe.App.DBManagerObj);
+            }
+        }
+
+        /// <summary>
         /// In 530 the user clicks an attribute that has a mapping (its mapping row and point are
         /// highlighted), then deletes the mapping row with the Delete key, answers Yes and saves:
         /// PEAdvisor keeps running and the mapping is gone from the database.

@@ -931,26 +931,27 @@ namespace Valnoria.LightRidge.PEAdvisor
                         if (res == DialogResult.Yes)
                         {
                             updateMapping.SiteComponentPropID = tempMap1.SiteComponentPropID;
+                            updateMapping.SiteComponentPropValID = tempMap1.SiteComponentPropValID;
+                            updateMapping.GroupPropertyID = tempMap1.GroupPropertyID;
+                            updateMapping.GroupPropertyValID = tempMap1.GroupPropertyValID;
+                            updateMapping.LookupQualifierID = tempMap1.LookupQualifierID;
+                            updateMapping.LookUpPropertiesID = tempMap1.LookUpPropertiesID;
                             updateMapping.ComponentPropertyName = tempMap1.ComponentPropertyName;
                             updateMapping.HistPropID = tempMap1.HistPropID;
                             updateMapping.HistTag = tempMap1.HistTag;
                             updateMapping.EffectivePlantTime = new DateTime(1, 1, 1, 0, 0, 0);
                             updateMapping.ComponentID = selectedSiteComponent.SiteComponentID;
 
-                            BELLATORCompPropHistPropMapping dbSerchMap = null;
-                            if (tempsiteGrpValID != "")
-                            {
-                                // The model's own copy of the mapping is looked up (by group value
-                                // ID for group rows, otherwise by property ID) and given the same
-                                // values, so both copies agree when saved.
-                                dbSerchMap = BELLATORModel.CompPropHistPropMappings.GetCompHistMapObjFromGrpValID(tempMap1.GroupPropertyValID);
-                            }
-                            else
-                            {
-                                dbSerchMap = BELLATORModel.CompPropHistPropMappings.GetHistMapObjFromValID(tempMap1.SiteComponentPropID);
-                            }
+                            // The model's own copy of the mapping is looked up by its mapping ID
+                            // and given the same values, so both copies agree when saved.
+                            BELLATORCompPropHistPropMapping dbSerchMap = BELLATORModel.CompPropHistPropMappings.GetMapObjectByMappingID(updateMapping.MappingId);
                             //To make as an updated record while saving so populating..
                             dbSerchMap.SiteComponentPropID = tempMap1.SiteComponentPropID;
+                            dbSerchMap.SiteComponentPropValID = tempMap1.SiteComponentPropValID;
+                            dbSerchMap.GroupPropertyID = tempMap1.GroupPropertyID;
+                            dbSerchMap.GroupPropertyValID = tempMap1.GroupPropertyValID;
+                            dbSerchMap.LookupQualifierID = tempMap1.LookupQualifierID;
+                            dbSerchMap.LookUpPropertiesID = tempMap1.LookUpPropertiesID;
                             dbSerchMap.ComponentPropertyName = tempMap1.ComponentPropertyName;
                             dbSerchMap.HistPropID = tempMap1.HistPropID;
                             dbSerchMap.HistTag = tempMap1.HistTag;
