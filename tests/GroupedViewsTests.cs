@@ -369,6 +369,48 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// Saves a grouped type (neither simple nor a data array) with one lookup entry and one
+        /// lookup qualifier, and gives P-101 an attribute of that type, its grouped entries and
+        /// their qualifier values (set to value when one is given); the model is then reloaded.
+        /// </summary>
+        private void SaveGroupedAttribute(List<CustomCollection> saved, string typeName, string entryName, string qualifierName, string attributeName, string value)
+        {
+            var type = new BELLATORPropertyType();
+            type.PropertyType = typeName;
+            type.Description = typeName;
+            Save(saved, new BELLATORPropertyTypes(), type);
+            var entry = new BELLATORLookUpProperty();
+            entry.Name = entryName;
+            entry.PropertyID = type.ID;
+            Save(saved, new BELLATORLookUpProperties(), entry);
+            var qualifier = new BELLATORQualifier();
+            qualifier.Name = qualifierName;
+            Save(saved, new BELLATORQualifiers(), qualifier);
+            var lookUp = new BELLATORLookUpQualifier();
+            lookUp.QualifierID = qualifier.QualifierID;
+            lookUp.PropertyID = type.ID;
+            lookUp.Direction = "1";
+            Save(saved, new BELLATORLookUpQualifiers(), lookUp);
+            Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+            var attribute = new BELLATORSiteComponentProperty();
+            attribute.Name = attributeName;
+            attribute.ComponentID = BELLATORModel.SiteComponentsObj.GetSiteComponentByName("P-101").SiteComponentID;
+            attribute.Type = type.ID;
+            attribute.ModeID = true;
+            Save(saved, BELLATORModel.SiteComponentPropertiesObj, attribute);
+            ArrayList grouped, groupedValues;
+            BELLATORModel.CreateGroupedProperties(attribute, out grouped, out groupedValues);
+            foreach (BELLATORSiteGroupPropertyQualifierValue groupedValue in groupedValues)
+            {
+                if (value != null) groupedValue.PropertyValue = value;
+                Save(saved, BELLATORModel.SiteGroupPropertyQualifierValuesObj, groupedValue);
+            }
+            foreach (BELLATORSiteComponentGroupProperty group in grouped)
+                Save(saved, BELLATORModel.SiteComponentGroupPropertiesObj, group);
+            Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+        }
+
+        /// <summary>
         /// The grouped attributes view (300): P-101 gets an attribute of a grouped type (neither
         /// simple nor a data array) with one lookup qualifier; in the View Criteria pane, shown
         /// from its tab, the user ticks the type, its qualifier and the plant items, and runs the
@@ -380,39 +422,7 @@ namespace Valnoria.Tests
             var saved = new List<CustomCollection>();
             try
             {
-                var type = new BELLATORPropertyType();
-                type.PropertyType = "Composition";
-                type.Description = "Composition";
-                Save(saved, new BELLATORPropertyTypes(), type);
-                var entry = new BELLATORLookUpProperty();
-                entry.Name = "Stream";
-                entry.PropertyID = type.ID;
-                Save(saved, new BELLATORLookUpProperties(), entry);
-                var qualifier = new BELLATORQualifier();
-                qualifier.Name = "Methane";
-                Save(saved, new BELLATORQualifiers(), qualifier);
-                var lookUp = new BELLATORLookUpQualifier();
-                lookUp.QualifierID = qualifier.QualifierID;
-                lookUp.PropertyID = type.ID;
-                lookUp.Direction = "1";
-                Save(saved, new BELLATORLookUpQualifiers(), lookUp);
-                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
-                var attribute = new BELLATORSiteComponentProperty();
-                attribute.Name = "Gas";
-                attribute.ComponentID = BELLATORModel.SiteComponentsObj.GetSiteComponentByName("P-101").SiteComponentID;
-                attribute.Type = type.ID;
-                attribute.ModeID = true;
-                Save(saved, BELLATORModel.SiteComponentPropertiesObj, attribute);
-                ArrayList grouped, groupedValues;
-                BELLATORModel.CreateGroupedProperties(attribute, out grouped, out groupedValues);
-                foreach (BELLATORSiteGroupPropertyQualifierValue groupedValue in groupedValues)
-                {
-                    groupedValue.PropertyValue = "0.75";
-                    Save(saved, BELLATORModel.SiteGroupPropertyQualifierValuesObj, groupedValue);
-                }
-                foreach (BELLATORSiteComponentGroupProperty group in grouped)
-                    Save(saved, BELLATORModel.SiteComponentGroupPropertiesObj, group);
-                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+                SaveGroupedAttribute(saved, "Composition", "Stream", "Methane", "Gas", "0.75");
 
                 Form view = Open(300);
                 Control pane = ShowCriteria(view);
@@ -547,36 +557,7 @@ namespace Valnoria.Tests
             var saved = new List<CustomCollection>();
             try
             {
-                var type = new BELLATORPropertyType();
-                type.PropertyType = "Heating value";
-                type.Description = "Heating value";
-                Save(saved, new BELLATORPropertyTypes(), type);
-                var entry = new BELLATORLookUpProperty();
-                entry.Name = "Burner";
-                entry.PropertyID = type.ID;
-                Save(saved, new BELLATORLookUpProperties(), entry);
-                var qualifier = new BELLATORQualifier();
-                qualifier.Name = "Ethane";
-                Save(saved, new BELLATORQualifiers(), qualifier);
-                var lookUp = new BELLATORLookUpQualifier();
-                lookUp.QualifierID = qualifier.QualifierID;
-                lookUp.PropertyID = type.ID;
-                lookUp.Direction = "1";
-                Save(saved, new BELLATORLookUpQualifiers(), lookUp);
-                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
-                var attribute = new BELLATORSiteComponentProperty();
-                attribute.Name = "Fuel";
-                attribute.ComponentID = BELLATORModel.SiteComponentsObj.GetSiteComponentByName("P-101").SiteComponentID;
-                attribute.Type = type.ID;
-                attribute.ModeID = true;
-                Save(saved, BELLATORModel.SiteComponentPropertiesObj, attribute);
-                ArrayList grouped, groupedValues;
-                BELLATORModel.CreateGroupedProperties(attribute, out grouped, out groupedValues);
-                foreach (BELLATORSiteGroupPropertyQualifierValue groupedValue in groupedValues)
-                    Save(saved, BELLATORModel.SiteGroupPropertyQualifierValuesObj, groupedValue);
-                foreach (BELLATORSiteComponentGroupProperty group in grouped)
-                    Save(saved, BELLATORModel.SiteComponentGroupPropertiesObj, group);
-                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+                SaveGroupedAttribute(saved, "Heating value", "Burner", "Ethane", "Fuel", null);
 
                 Form window = Open(350);
                 var tree = (TreeView)Field(window, "trvGroupType");

@@ -404,6 +404,15 @@ namespace Valnoria.Tests
             }
         }
 
+        /// <summary>Answers Yes in the message box that the program shows.</summary>
+        private static void AnswerYes(object sender, EventArgs e)
+        {
+            foreach (Form box in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
+                if (box.Visible && box.GetType().Name == "MessageBoxForm")
+                    foreach (Control button in box.Controls)
+                        if (button.Text == "Yes") ((Button)button).PerformClick();
+        }
+
         /// <summary>
         /// In 530 FO-101, mapped to Flow and saved, is mapped to P-101's Speed without PET; the
         /// user answers Yes and saves: the one mapping of FO-101 now feeds Speed's value.
@@ -419,13 +428,7 @@ namespace Valnoria.Tests
             Commit(new BELLATORSiteComponentProperties(), speed);
             var speedValue = new BELLATORSiteComponentPropertyValue { SiteComponentPropertyID = speed.ID, ModeID = "1" };
             Commit(new BELLATORSiteComponentPropertyValues(), speedValue);
-            EventHandler yes = (sender, e) =>
-            {
-                foreach (Form box in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
-                    if (box.Visible && box.GetType().Name == "MessageBoxForm")
-                        foreach (Control button in box.Controls)
-                            if (button.Text == "Yes") ((Button)button).PerformClick();
-            };
+            EventHandler yes = AnswerYes;
             var saved = new BELLATORCompPropHistPropMappings();
             Form view = null;
             try
@@ -479,13 +482,7 @@ namespace Valnoria.Tests
             Commit(new BELLATORHistDatas(), historian);
             var point = new BELLATORUserHistData { HistTagUID = historian.HistTagUID, HistTag = historian.HistTag };
             Commit(new BELLATORUserHistDatas(), point);
-            EventHandler yes = (sender, e) =>
-            {
-                foreach (Form box in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
-                    if (box.Visible && box.GetType().Name == "MessageBoxForm")
-                        foreach (Control button in box.Controls)
-                            if (button.Text == "Yes") ((Button)button).PerformClick();
-            };
+            EventHandler yes = AnswerYes;
             var saved = new BELLATORCompPropHistPropMappings();
             Form view = null;
             try
