@@ -1735,9 +1735,9 @@ namespace Valnoria.LightRidge.PEAdvisor
             }
             catch (Exception ex)
             {
-                // Any failure during Save is only logged, at debug level, and no message is shown
-                // to the user.
+                // Any failure during Save is logged, at debug level, and shown to the user.
                 Logger.LogMessage(typeof(SiteCompPropHistorianMapping), "Save:" + ex.Message, Logger.Level.DEBUG);
+                BELLATORMessagBox.ShowMessage("SID_SAVE_WITHERROR", "SID_LABEL", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 

@@ -83,8 +83,7 @@ namespace Valnoria.LightRidge.PEAdvisor.DataStore
 		}
 
 		/// <summary>
-		/// Ids 0 to 5 select fixed collections; any other id returns null. The fields may still be
-		/// null if nothing has assigned them.
+		/// Ids 0 to 5 select the model's collections; any other id returns null.
 		/// </summary>
 		public object GetObject(int id)
 		{
@@ -93,22 +92,22 @@ namespace Valnoria.LightRidge.PEAdvisor.DataStore
 		    switch(id)
 		    {
 		        case 0:
-		            obj = _bellatorComponentTypesObj;
+		            obj = BELLATORModel.ChildModel.ComponentTypes;
 		            break;
 		        case 1:
-		            obj = _bellatorMasterComponentObj;
+		            obj = BELLATORModel.Model;
 		            break;
 		        case 2:
-		            obj = _bellatorMasterPropertiesObj;
+		            obj = BELLATORModel.MasterComponentPropertiesObj;
 		            break;
 		        case 3:
-		            obj = _bellatorSiteComponentObj;
+		            obj = BELLATORModel.SiteComponentsObj;
 		            break;
 		        case 4:
-		            obj = _bellatorSiteComponentPropertiesObj;
+		            obj = BELLATORModel.SiteComponentPropertiesObj;
 		            break;
 		        case 5:
-		            obj = _bellatorSiteComponentPropertyValuesObj;
+		            obj = BELLATORModel.PropertyValuesObj;
 		            break;
                 default:
 		            obj = null;
@@ -225,8 +224,7 @@ namespace Valnoria.LightRidge.PEAdvisor.DataStore
         }
 
         /// <summary>
-        /// Same id mapping as GetObject(int), but each result is a clone; an unassigned field
-        /// throws NullReferenceException because nothing here catches it.
+        /// Same id mapping as GetObject(int), but each result is a clone.
         /// </summary>
         public object GetCopyOfObject(int id)
 		{
@@ -235,22 +233,22 @@ namespace Valnoria.LightRidge.PEAdvisor.DataStore
 		    switch(id)
 		    {
 		        case 0:
-		            obj = _bellatorComponentTypesObj.Clone();
+		            obj = BELLATORModel.ChildModel.ComponentTypes.Clone();
 		            break;
 		        case 1:
-		            obj = _bellatorMasterComponentObj.Clone();
+		            obj = BELLATORModel.Model.Clone();
 		            break;
 		        case 2:
-		            obj = _bellatorMasterPropertiesObj.Clone();
+		            obj = BELLATORModel.MasterComponentPropertiesObj.Clone();
 		            break;
 		        case 3:
-		            obj = _bellatorSiteComponentObj.Clone();
+		            obj = BELLATORModel.SiteComponentsObj.Clone();
 		            break;
 		        case 4:
-		            obj = _bellatorSiteComponentPropertiesObj.Clone();
+		            obj = BELLATORModel.SiteComponentPropertiesObj.Clone();
 		            break;
 		        case 5:
-		            obj = _bellatorSiteComponentPropertyValuesObj.Clone();
+		            obj = BELLATORModel.PropertyValuesObj.Clone();
 		            break;
                 default:
 		            obj = null;
@@ -270,16 +268,16 @@ namespace Valnoria.LightRidge.PEAdvisor.DataStore
 		    switch(id)
 		    {
 		        case 0:
-		            obj = _bellatorComponentTypesObj;
-		            type = _bellatorComponentTypesObj.GetType();
+		            obj = BELLATORModel.ChildModel.ComponentTypes;
+		            type = BELLATORModel.ChildModel.ComponentTypes.GetType();
 		            break;
 		        case 1:
-		            obj = _bellatorMasterComponentObj;
-		            type = _bellatorMasterComponentObj.GetType();
+		            obj = BELLATORModel.Model;
+		            type = BELLATORModel.Model.GetType();
 		            break;
 		        case 2:
-		            obj = _bellatorMasterPropertiesObj;
-		            type = _bellatorMasterPropertiesObj.GetType();
+		            obj = BELLATORModel.MasterComponentPropertiesObj;
+		            type = BELLATORModel.MasterComponentPropertiesObj.GetType();
 		            break;
                 default:
 		            obj = null;
