@@ -64,5 +64,20 @@ namespace Valnoria.Tests
             Assert.Contains(log.GetEvents(), e => e.RenderedMessage.StartsWith("Excel Unable to open Functions.xll:Add-ins are not loaded"));
             wrapper.Terminate();
         }
+
+        [Fact]
+        public void AWorkbookOpenedAfterOneClosedIsStillWrittenAndSaved()
+        {
+            File.Copy(Path.Combine(_folder, "Calc.xlsb"), Path.Combine(_folder, "Later.xlsb"));
+            SymExcelWrapper wrapper = new SymExcelWrapper(_folder);
+            wrapper.OpenWorkBook("Calc.xlsb");
+            wrapper.OpenWorkBook("Later.xlsb");
+            wrapper.SaveAndCloseWorkBook("Calc.xlsb");
+
+            Assert.True(wrapper.PutDataIntoNamedRange("Later.xlsb", "Inputs", new object[,] { { 3.0, 70.0 } }));
+            wrapper.SaveAndCloseWorkBook("Later.xlsb");
+            using (FileStream fs = new FileStream(Path.Combine(_folder, "Later.xlsb"), FileMode.Open, FileAccess.Read))
+                Assert.Equal(70.0, new XSSFWorkbook(fs).GetSheet("Model").GetRow(1).GetCell(1).NumericCellValue);
+        }
     }
 }

@@ -154,5 +154,21 @@ namespace Valnoria.Tests
             Assert.False(label.IsCompare1);
             Assert.True(label.IsRefrence);
         }
+
+        [Fact]
+        public void ShiftUpAndShiftDownScrollToTheNearestAnchorAboveAndBelow()
+        {
+            Canvas canvas = new Canvas();
+            canvas.VerticalAnchorList.AddRange(new float[] { 100, 300, 500 });
+            System.Reflection.MethodInfo key = typeof(Canvas).GetMethod("ProcessCmdKey", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            System.Windows.Forms.Message msg = new System.Windows.Forms.Message();
+
+            canvas.View.Origin = new PointF(0, 400);
+            key.Invoke(canvas, new object[] { msg, System.Windows.Forms.Keys.Shift | System.Windows.Forms.Keys.Up });
+            Assert.Equal(300f, canvas.View.Origin.Y);
+
+            key.Invoke(canvas, new object[] { msg, System.Windows.Forms.Keys.Shift | System.Windows.Forms.Keys.Down });
+            Assert.Equal(500f, canvas.View.Origin.Y);
+        }
     }
 }

@@ -161,6 +161,11 @@ namespace Valnoria.LightRidge.ExcelWrapper
 				// The entry is removed only after Save and Close succeed; if either throws, the
 				// name stays in the table.
 				_workIndexHash.Remove( workBookFileName );
+				// Closing renumbers the workbooks opened after this one, so their recorded
+				// indices move down by one.
+				foreach ( string name in new ArrayList( _workIndexHash.Keys ) )
+					if ( ( int )_workIndexHash[ name ] > index )
+						_workIndexHash[ name ] = ( int )_workIndexHash[ name ] - 1;
 			}
 			catch
 			{}

@@ -93,6 +93,10 @@ namespace Valnoria.Lightridge.LRRUI.Controls
         private bool fullControl = true;
         private bool formatpainterFlag;
 
+        // The anchors the Shift+arrow keys scroll between, in model units.
+        private List<float> verticalAnchorList = new List<float>();
+        private List<float> horizontalAnchorList = new List<float>();
+
         // Label ContextMenu on Symbols
         private ContextMenu labelContextMenu;
         private MenuItem miItemTempTrusted;
@@ -1107,8 +1111,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
                         foreach (float anchor in VerticalAnchorList)
                         {
                             float origPosition = anchor;
-                            if (this.View.Origin.Y < origPosition * ((float)this.View.Magnification / 100f) - 10
-                                && this.View.Origin.Y > origPosition * ((float)this.View.Magnification / 100f) + 10)
+                            if (this.View.Origin.Y > origPosition * ((float)this.View.Magnification / 100f) + 10)
                                 scrollTarget = origPosition;
                         }
                         if (scrollTarget != -1)
@@ -1128,7 +1131,8 @@ namespace Valnoria.Lightridge.LRRUI.Controls
                         foreach (float anchor in VerticalAnchorList)
                         {
                             float origPosition = anchor;
-                            scrollTarget = origPosition;
+                            if (this.View.Origin.Y < origPosition * ((float)this.View.Magnification / 100f) - 10)
+                                scrollTarget = origPosition;
 
                         }
                         if (scrollTarget != -1)
@@ -1581,14 +1585,14 @@ namespace Valnoria.Lightridge.LRRUI.Controls
             get
             {
 
-                return null;
+                return verticalAnchorList;
             }
         }
         public List<float> HorizontalAnchorList
         {
             get
             {              
-                return null;
+                return horizontalAnchorList;
 
             }
         }
