@@ -478,5 +478,17 @@ namespace Valnoria.Tests
             Assert.Equal("0", result[0]);
             Assert.Equal("40", result[1]);
         }
+
+        [Fact]
+        public void AVoteWhoseFirstInputIsEmptySumsTheNumericOnes()
+        {
+            // A derived point's "ALL" vote over inputs A (no reading), B 10 and C 20.
+            BELLATORFormulaParams inputs = new BELLATORFormulaParams();
+            string[] values = { "", "10", "20" };
+            for (int i = 0; i < values.Length; i++)
+                inputs.Add(new BELLATORFormulaParam { ParamName = ((char)('A' + i)).ToString(), CurrentValue = values[i] });
+
+            Assert.Equal(30.0, new HistorianUtilities().SelectBasedOnVote(inputs, HistorianUtilities.MyOperationEnum.SUM, "ALL"));
+        }
     }
 }

@@ -686,5 +686,31 @@ namespace Valnoria.Tests
             values.Add(now);
             Assert.Same(now, Assert.Single(values.GetPropValuesByPropID("pumps")));
         }
+
+        /// <summary>
+        /// The COUNT rule over a grouped attribute of three plant items (values 5, 7 and 9), as
+        /// the aggregate's formula builds and works it out: it counts them.
+        /// </summary>
+        [Fact]
+        public void ACountOverGroupedAttributesCountsTheirValues()
+        {
+            var inputs = new BELLATORFormulaParams();
+            string[] values = { "5", "7", "9" };
+            for (int i = 0; i < values.Length; i++)
+                inputs.Add(new BELLATORFormulaParam { ParamName = ((char)('A' + i)).ToString(), CurrentValue = values[i],
+                    SourceCollectioName = typeof(BELLATORSiteComponentPropertyValue).ToString() });
+            object dataSource = BELLATORFormulaDataStore.DataSource;
+            BELLATORFormulaDataStore.DataSource = new System.Collections.Hashtable { { 0, new BELLATORSiteComponents() } };
+            try
+            {
+                var expression = new FormulaExpression(inputs);
+                string count = expression.COUNT(inputs).FormulaExpression;
+                Assert.Equal(3.0, double.Parse(expression.EvaluateFormula(count, inputs, new BELLATORFormula { IsFormula = true, Params = inputs })));
+            }
+            finally
+            {
+                BELLATORFormulaDataStore.DataSource = dataSource;
+            }
+        }
     }
 }

@@ -699,5 +699,68 @@ namespace Valnoria.Tests
             Assert.Contains(13.0, chart.Series.Cast<Syncfusion.Windows.Forms.Chart.ChartSeries>().SelectMany(series => series.Points.Cast<Syncfusion.Windows.Forms.Chart.ChartPoint>()).Select(point => point.YValues[0]));
             AssertNoFaults();
         }
+
+        /// <summary>
+        /// The batched (Ovation) historian: a point for each quoted tag of a call, the end times it is
+        /// asked for, and a call that fails as a historian that times out.
+        /// </summary>
+        private sealed class BatchHistorian : Valnoria.LightRidge.HistorianConnect.OnLineHistorian, Valnoria.LightRidge.HistorianConnect.IHistorian
+        {
+            public readonly List<string> EndTimes = new List<string>();
+            public int FailingCall;
+
+            public new LordaVexPoints GetPoints(string tagName, string startTime, string endTime, string serverName, string dataType, string datasetID, string runType, int dataWndSize, string dataWndUnit)
+            {
+                EndTimes.Add(endTime);
+                if (EndTimes.Count == FailingCall) throw new TimeoutException("historian timed out");
+                var points = new LordaVexPoints();
+                foreach (string tag in tagName.Split(','))
+                    points.Add(new LordaVexPoint { HistTag = tag, AverageValueForPeriodEntered = "1" });
+                return points;
+            }
+        }
+
+        /// <summary>
+        /// An online run of 06:00 to 07:00 with a 5 minute lag over the given number of tags of an
+        /// Ovation connection that the program's start has connected: the tags of the points it queues.
+        /// </summary>
+        private List<string> RunBatched(int tags, BatchHistorian historian)
+        {
+            var connection = new BELLATOROnlineAdaptorConnection();
+            connection.SourceType = BELLATORModel.ChildModel.TagSourceInfos.GetSourceInfoByTypeName("Valnoria.LightRidge.OvationAdaptor").ID;
+            BELLATORModel.ChildModel.OnlineAdaptorConnections.Add(connection);
+            historian.Initialized = true;
+            _pe.App.LoadedOnLineHistorianAssemblies.Add(connection.ConnectID, historian);
+            _undo.Add(() => _pe.App.LoadedOnLineHistorianAssemblies.Remove(connection.ConnectID));
+            for (int i = 0; i < tags; i++)
+                BELLATORModel.HistDatas.Add(new BELLATORHistData { HistTag = "OV-" + i, HistTagUID = Guid.NewGuid().ToString(), SourceType = connection.ConnectID });
+            var set = new Valnoria.LightRidge.Runcontrol.RunControlSet();
+            set.DataSourceType = "Online";
+            set.RunSettingsObj.LagTime = 5;
+            set.RunSettingsObj.LagTimeUnits = "Min";
+            var controller = new RunController();
+            foreach (var field in new Dictionary<string, object> { { "_app", _pe.App }, { "_runControlSet", set }, { "_currentRunMsg", new RunMessage() }, { "allowEvents", false } })
+                typeof(RunController).GetField(field.Key, Private).SetValue(controller, field.Value);
+            typeof(RunController).GetMethod("internalRun", Private).Invoke(controller, new object[] { "03/01/2024 06:00:00", "03/01/2024 07:00:00" });
+            return ((Queue)Field(controller, "_runQueue")).Cast<RunQueue>().Select(q => q.histData.HistTag).Where(tag => tag.StartsWith("OV-")).ToList();
+        }
+
+        [Fact]
+        public void BatchedTagsOfAnUnfilledBatchAreAskedUpToTheEndPlusTheLagOnce()
+        {
+            var historian = new BatchHistorian();
+            Assert.Equal(new[] { "OV-0", "OV-1" }, RunBatched(2, historian));
+            Assert.Equal(new[] { "03/01/2024 07:05:00" }, historian.EndTimes);
+        }
+
+        [Fact]
+        public void ABatchThatFailsAfterAnotherQueuesNoPointTwice()
+        {
+            // 659 tags: a full batch of 329, one of 329 whose call fails, and the last tag.
+            var historian = new BatchHistorian { FailingCall = 2 };
+            List<string> queued = RunBatched(659, historian);
+            Assert.Equal(3, historian.EndTimes.Count);
+            Assert.Equal(queued.Distinct(), queued);
+        }
     }
 }

@@ -677,21 +677,21 @@ namespace Valnoria.LightRidge.HistorianConnect
                 #region Check only for numbers
                 if (aIncoming.Count >= 1)
                 {
-                    // The first raw input is parsed before non-numerics are removed. If it is not
-                    // a number the exception is caught and "" is returned. This value is what VAL
-                    // returns for "ALL".
-                    aMin1 = double.Parse(aIncoming[0].ToString());
                     c1count = aIncoming.Count - 1;
                     Counter = c1count;
                     // Removal runs from the end so earlier indices stay valid.
                     while (Counter >= 0)
                     {
-                        if (!IsNumeric(aIncoming[Counter].ToString()))
+                        if (!IsNumeric(Convert.ToString(aIncoming[Counter])))
                         {
                             aIncoming.RemoveAt(Counter);
                         }
                         Counter = Counter - 1;
                     }
+                    // The first numeric input, parsed once non-numerics are removed. If none is
+                    // left the exception is caught and "" is returned. This value is what VAL
+                    // returns for "ALL".
+                    aMin1 = double.Parse(aIncoming[0].ToString());
                 }
                 else
                 {

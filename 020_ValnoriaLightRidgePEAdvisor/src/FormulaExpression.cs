@@ -1213,7 +1213,8 @@ namespace Valnoria.LightRidge.PEAdvisor
             string modeId = "";
             foreach (BELLATORFormulaParam objParam in _objFormulaParamsParams)
             {
-                expressionString = expressionString + objParam.ParamName + "+";
+                // Each parameter counts one.
+                expressionString = expressionString + "1+";
                 modeId = objParam.ModeID;
             }
 

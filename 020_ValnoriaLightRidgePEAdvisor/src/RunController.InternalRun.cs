@@ -683,6 +683,7 @@ namespace Valnoria.LightRidge.PEAdvisor
                                 catch (System.Exception ee)
                                 {
                                     Logger.LogMessage(ee.Message);
+                                    ovationHistPointsObj = null;
                                 }
 
                                 if (ovationHistPointsObj != null)
@@ -753,7 +754,6 @@ namespace Valnoria.LightRidge.PEAdvisor
                         tagNameString = tagNameString.Substring(0, tagNameString.Length - 1);
                         Logger.LogMessage(" When the tempcounter is >1 ");
                         //fetch and compute remaining points in if condition if temp counter is greater than 1
-                        dt = dt.Add(_runControlSet.GetLagSpan());
                         newEndTime = dt.ToString("MM/dd/yyyy HH:mm:ss");
 
                         // Falls back to the plant start time when no converted window is
