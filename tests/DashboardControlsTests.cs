@@ -155,7 +155,18 @@ namespace Valnoria.Tests
             Assert.Equal("Pump/Speed/Auto", ((PerpetuumSoft.Charts.Title)restored.chartViewer1.Chart.GetObject("Title1")).Text);
             restored.TargetValue = "42";
             System.Collections.ArrayList points = (System.Collections.ArrayList)restored.chartViewer1.DataSources.GetByName("Points1").DataSource;
-            Assert.Equal(new System.Drawing.Point(42, 42), points[points.Count - 1]);
+            Assert.Equal(new System.Drawing.PointF(0, 42), points[points.Count - 1]);
+        }
+
+        [Fact]
+        public void LineChartPlotsSuccessiveTargetValuesInTheOrderTheyCame()
+        {
+            EnsureHeaderStrings();
+            LineChartControl chart = new LineChartControl();
+            chart.TargetValue = "42.5";
+            chart.TargetValue = "40";
+            Assert.Equal(new object[] { new System.Drawing.PointF(0, 42.5f), new System.Drawing.PointF(1, 40) },
+                ((System.Collections.ArrayList)chart.chartViewer1.DataSources.GetByName("Points1").DataSource).ToArray());
         }
     }
 }

@@ -548,5 +548,38 @@ namespace Valnoria.Tests
             Assert.True(indicatorEnded);
             form.Close();
         }
+
+        /// <summary>
+        /// The conversion formula window of a point saving a formula whose ID the model holds as
+        /// another object: the model's formula takes the name and expression typed (only the
+        /// handler's local was set, so the model kept its old formula).
+        /// </summary>
+        [Fact]
+        public void AConversionFormulaSavedOverAnotherObjectOfItsIDUpdatesTheModelsFormula()
+        {
+            var saved = new BELLATORFormula();
+            BELLATORModel.FormulasObj.Add(saved);
+            var edited = new BELLATORFormula();
+            edited.ID = saved.ID;
+            BELLATORConversionFormulaDataStore.SourceObjectID = AddPoint("FC-" + Guid.NewGuid().ToString("N").Substring(0, 6)).HistTagUID;
+            LRRUCFDataStore.IsUCF = false;
+            EventHandler ok = (sender, e) =>
+            {
+                foreach (Form box in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
+                    if (box.Visible && box.GetType().Name == "MessageBoxForm") box.Close();
+            };
+            using (var window = new Valnoria.LightRidge.BusinessObjects.TypeEditors.ConversionFormulaWindow(edited))
+            {
+                window.Show();
+                ((TextBox)Field(window, "txtFormulaName")).Text = "Twice";
+                ((Control)Field(window, "synTaxBox")).Text = "2";
+                window.FormulaPriorityID = "1";
+                Application.Idle += ok;
+                try { window.GetType().GetMethod("btnOK_Click", Private).Invoke(window, new object[] { null, EventArgs.Empty }); }
+                finally { Application.Idle -= ok; }
+            }
+            Assert.Equal("Twice", saved.FormulaName);
+            Assert.Equal("2", saved.Expression);
+        }
     }
 }

@@ -359,5 +359,60 @@ namespace Valnoria.Tests
                 sql("DELETE FROM [MessagingServerInfo] WHERE [ServerIP] = @marker; DELETE FROM [HistConnectInfos] WHERE [ServerName] = @marker");
             }
         }
+
+        /// <summary>Action > User Creation Wizard: a new user in the role given, who logs in.</summary>
+        private DBManager LogInNewUserOf(BELLATORRole role)
+        {
+            string name = "user " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var wizard = new USerCreationWizard();
+            Field<TextBox>(wizard, "txtUserName").Text = name;
+            Field<TextBox>(wizard, "txtPassword").Text = "pw";
+            Field<TextBox>(wizard, "txtConfirmPassword").Text = "pw";
+            Select(Field<ComboBox>(wizard, "cmbRole"), role.RoleName);
+            Click(wizard, "btnOK_Click");
+            var db = new DBManager(_connection);
+            Assert.True(db.Login(name, "pw"));
+            return db;
+        }
+
+        /// <summary>
+        /// A user of a role under the Administrator, which shares with its peers, logs in: the
+        /// ancestor roles read for the user are the Administrator's and the user's own (the top
+        /// role was named twice and the user's own left out).
+        /// </summary>
+        [Fact]
+        public void AUserOfARoleUnderTheAdministratorHasItsOwnRoleAmongTheAncestorRoles()
+        {
+            BELLATORRole role = MakeRole();
+            DBManager db = LogInNewUserOf(role);
+            Assert.Equal("'1','" + role.ID + "'", db.AccessControlModel.AncestorRolesID);
+        }
+
+        /// <summary>
+        /// Assign DB Tables (80) gives a new role a DB table; for a user of that role, the
+        /// collection handed to PopulateDBObjectWithAccessRights gets the table's access rights
+        /// (only the method's own parameter was set).
+        /// </summary>
+        [Fact]
+        public void TheCollectionPassedToBePopulatedGetsTheDBTablesOfTheUsersRole()
+        {
+            BELLATORRole role = MakeRole();
+            string table = "Table" + Guid.NewGuid().ToString("N");
+            var newTable = new NewDBTableDialog();
+            Field<TextBox>(newTable, "txtTableName").Text = table;
+            Click(newTable, "btnOK_Click");
+            using (MainWindow window = ShowPane("80"))
+            {
+                Control pane = Field<UCContainer>(window, "ucContainer1").ActivePane;
+                Select(Field<ComboBox>(pane, "cmbRoles"), role.RoleName);
+                Select(Field<ListBox>(pane, "lstBoxTables"), table);
+                Click(pane, "btnAssign_Click");
+            }
+            var tables = new DBEntities();
+            _app.DBManagerObj.PopulateCollection(tables, false);
+            var rights = new AccessControlDBEntities();
+            LogInNewUserOf(role).AccessControlManager.PopulateDBObjectWithAccessRights(rights);
+            Assert.Contains(rights.Cast<AccessControlDBEntity>(), e => e.DBEntitiesID == tables.GetDBEntityFromName(table).DBEntitiesID);
+        }
     }
 }

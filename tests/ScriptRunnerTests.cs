@@ -97,5 +97,12 @@ namespace Valnoria.Tests
             string parsed = Valnoria.LightRidge.BusinessObjects.TypeEditors.BELLATORScriptParser.ScriptParser("RESULT = SUM(WFA,WFAB);", formulaParams, new Valnoria.LightRidge.BusinessObjects.BELLATORHistDatas());
             Assert.Contains("(Double.Parse(WFA.InterfaceValue),Double.Parse(WFAB.InterfaceValue))", parsed);
         }
+
+        [Fact]
+        public void TheFormulaParserPrefixesALibraryFunctionThatBeginsTheFormula()
+        {
+            string parsed = Valnoria.LightRidge.BusinessObjects.TypeEditors.BELLATORScriptParser.ScriptParser("MAX(1,2);", new Valnoria.LightRidge.BusinessObjects.BELLATORFormulaParams(), new Valnoria.LightRidge.BusinessObjects.BELLATORHistDatas());
+            Assert.Equal("FunctionsLib.MAX(1,2);", parsed);
+        }
     }
 }

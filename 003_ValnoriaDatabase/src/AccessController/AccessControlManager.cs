@@ -404,24 +404,26 @@ namespace Valnoria.Database.AccessController
 
 		/// <summary>
 		/// This function populates an non user specific DB object that are passed as a c# object
-		/// using reflection wit hteh access rights for the specified user.
+		/// with the access rights for the specified user.
 		/// </summary>
-		/// <param name="objDBAccessControlModel">The object in which the model needs to be populated.</param>
+		/// <param name="objDBAccessControlModel">The collection in which the model needs to be populated.</param>
 		public void PopulateDBObjectWithAccessRights(object objDBAccessControlModel)
 		{
-			objDBAccessControlModel = GetDBAccessControlModel();
+			foreach(AccessControlDBEntity objAccessControlDBEntity in GetDBAccessControlModel())
+				((CustomCollection)objDBAccessControlModel).Add(objAccessControlDBEntity);
 
 		}
 
 		/// <summary>
 		/// This function populates an non user specific UI object that are passed as a c# object
-		/// using reflection wit hteh access rights for the specified user.
+		/// with the access rights for the specified user.
 		/// </summary>
-		/// <param name="objUIAccessControlModel">The object in which the model needs to be populated.</param>
+		/// <param name="objUIAccessControlModel">The collection in which the model needs to be populated.</param>
 		public void PopulateUIObjectWithAccessRights(object objUIAccessControlModel)
 		{
 		
-			objUIAccessControlModel = GetUIAccessControlModel();
+			foreach(AccessControlUIEntity objAccessControlUIEntity in GetUIAccessControlModel())
+				((CustomCollection)objUIAccessControlModel).Add(objAccessControlUIEntity);
 		
 		}
 
@@ -567,9 +569,9 @@ namespace Valnoria.Database.AccessController
 			if(this._dbManager.AccessControlModel.AllowPeerSharing)
 			{
 				if(this._parentRoleIDList =="")
-					this._parentRoleIDList = "'"+ this._parentRoleID + "'";
+					this._parentRoleIDList = "'"+ this._dbManager.AccessControlModel.UserRoleID + "'";
 				else
-					this._parentRoleIDList = this._parentRoleIDList + ",'" + this._parentRoleID + "'";
+					this._parentRoleIDList = this._parentRoleIDList + ",'" + this._dbManager.AccessControlModel.UserRoleID + "'";
 			}
 			
 			this._dbManager.AccessControlModel.AncestorRolesID = this._parentRoleIDList;

@@ -56,6 +56,7 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
 		private System.String	_strNotBound = "";
 
 		private ArrayList _arrListDataSource = new ArrayList();
+		private int _pointIndex = 0;
 
 		private PropertyTable _pt = new PropertyTable();
 
@@ -325,9 +326,9 @@ namespace Valnoria.LightRidge.DashBoardControlsLibrary
 					arrList.RemoveAt(0);
 				}
 
-				// The value is truncated to int and used for both X and Y, so 42.9 plots as (42,
-				// 42).
-				arrList.Add(new Point((int)iVal,(int)iVal));
+				// Each value is plotted at its place in the order the values came (X) with the value
+				// itself (Y), so 42.9 after two earlier values plots as (2, 42.9).
+				arrList.Add(new PointF(_pointIndex++,(float)iVal));
 		
 				this.chartViewer1.Reload();
 			}

@@ -264,8 +264,7 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
                 LogicalFunctions method = methodList[i] as LogicalFunctions;
                 if (strValue.Contains(method.FunctionName))
                 {
-                    // A function found only at position 0 is skipped.
-                    if (strValue.IndexOf(method.FunctionName) > 0)
+                    if (strValue.IndexOf(method.FunctionName) >= 0)
                     {
                         LogicalOperationProperties logicalOp = new LogicalOperationProperties();
                         logicalOp.LogicalOperation = method.FunctionName;

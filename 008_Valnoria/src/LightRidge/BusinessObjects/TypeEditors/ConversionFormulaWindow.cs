@@ -716,13 +716,20 @@ namespace Valnoria.LightRidge.BusinessObjects.TypeEditors
 			LRRUCFDataStore.ObjForms.Add(this.FormulaObj);
 			this.FormulaObj.PostCalc = true;
 			BELLATORFormula bellatorFormula = BELLATORModel.FormulasObj.GetFormulaObjFromID(this.FormulaObj.ID);
-			// A formula already in the model keeps its existing entry; the edits reach it only if
-			// it is the same object as FormulaObj. New formulas are added to the model.
-			if(bellatorFormula != null)
+			// A formula already in the model as another object keeps its existing entry, which
+			// takes the edits. New formulas are added to the model.
+			if(bellatorFormula != null && bellatorFormula != this.FormulaObj)
 			{
-				bellatorFormula = this.FormulaObj;
+				bellatorFormula.Params = this.FormulaObj.Params;
+				bellatorFormula.FormulaDescription = this.FormulaObj.FormulaDescription;
+				bellatorFormula.FormulaName = this.FormulaObj.FormulaName;
+				bellatorFormula.Expression = this.FormulaObj.Expression;
+				bellatorFormula.SourceObjectID = this.FormulaObj.SourceObjectID;
+				bellatorFormula.SourceCollectionName = this.FormulaObj.SourceCollectionName;
+				bellatorFormula.Priority = this.FormulaObj.Priority;
+				bellatorFormula.PostCalc = true;
 			}
-			else
+			else if(bellatorFormula == null)
 			{
                 BELLATORModel.FormulasObj.Add(this.FormulaObj);
 			}
