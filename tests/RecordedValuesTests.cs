@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Valnoria.BusinessObjects;
@@ -252,6 +253,84 @@ namespace Valnoria.Tests
                 Delete(rows);
                 Delete(new BaseObject[] { nameless });
             }
+        }
+
+        /// <summary>
+        /// The recorded attributes window as a saved view's Record menu opens it over P-101 and
+        /// its Flow (recorded for the user first or not): each node is clicked as the user does,
+        /// then Apply. Gives whether the model loaded again holds Flow as recorded for the user.
+        /// </summary>
+        private bool RecordedAfterClicking(bool recordedBefore, params string[] nodes)
+        {
+            BELLATORSiteComponent item = BELLATORModel.SiteComponentsObj.GetSiteComponentByName("P-101");
+            BELLATORSiteComponentProperty flow = BELLATORModel.SiteComponentPropertiesObj.GetAllSiteComponentPropertiesByComponentID(item.SiteComponentID).GetSiteCompPropFromName("Flow");
+            var entries = BELLATORModel.UserSpecificRecordedProperties;
+            if (recordedBefore)
+            {
+                var entry = new BELLATORUserSpecificRecordedProperty { UID = _pe.App.UID, SiteComponentPropertyID = flow.ID, SiteComponentID = item.SiteComponentID, Name = flow.Name, IsTracked = true };
+                entry.ObjectState = Valnoria.Globals.Enums.DBOperation.Insert;
+                entries.Add(entry);
+                _pe.App.DBManagerObj.CommitCollection(new BELLATORUserSpecificRecordedProperties { entry });
+            }
+            var form = new Valnoria.LightRidge.PEAdvisor.CommonViews.SetRecordedTrendedForm(false);
+            try
+            {
+                // "Cancel" presses Cancel, and the window is opened again as the menu does.
+                foreach (string node in new[] { "Cancel" }.Concat(nodes))
+                {
+                    if (node == "Cancel")
+                    {
+                        if (form.Visible) ((Button)Field(form, "buttonCancel")).PerformClick();
+                        form.BindTree(new System.Collections.ArrayList { new Valnoria.LightRidge.PEAdvisor.CommonViews.CellHeader { ID = item.SiteComponentID } },
+                            new System.Collections.ArrayList { new Valnoria.LightRidge.PEAdvisor.CommonViews.CellHeader { ID = flow.PropertyID } }, "Pump", false);
+                        form.Show();
+                        continue;
+                    }
+                    TreeNode clicked = node == "P-101" ? ((TreeView)Field(form, "treeViewLeftRecordedTrended")).Nodes[0].Nodes[0].Nodes[0]
+                        : ((TreeView)Field(form, "treeViewRightRecordedTrendedAttr")).Nodes[0].Nodes[0];
+                    // Mono's tree view marks a check made by the mouse so before it toggles the node.
+                    typeof(TreeNode).GetField("check_reason", Private).SetValue(clicked, TreeViewAction.ByMouse);
+                    clicked.Checked = !clicked.Checked;
+                }
+                ((Button)Field(form, "buttonApply")).PerformClick();
+                BELLATORModel.Initialize(_pe.App.DBManagerObj);
+                return entries.GetUserSpecificRecordedPropertyByUIDAndSCPID(_pe.App.UID, flow.ID) != null;
+            }
+            finally
+            {
+                form.Close();
+                BELLATORUserSpecificRecordedProperty left = entries.GetUserSpecificRecordedPropertyByUIDAndSCPID(_pe.App.UID, flow.ID);
+                if (left != null)
+                {
+                    left.MarkForDeletion();
+                    _pe.App.DBManagerObj.CommitCollection(new BELLATORUserSpecificRecordedProperties { left });
+                    BELLATORModel.Initialize(_pe.App.DBManagerObj);
+                }
+            }
+        }
+
+        [Fact]
+        public void AnAttributeCheckedAndUncheckedAgainBeforeApplyIsNotRecorded()
+        {
+            Assert.False(RecordedAfterClicking(false, "P-101", "Flow", "Flow"));
+        }
+
+        [Fact]
+        public void UncheckingARecordedAttributeStopsItsRecording()
+        {
+            Assert.False(RecordedAfterClicking(true, "Flow"));
+        }
+
+        [Fact]
+        public void UncheckingARecordedPlantItemStopsItsRecording()
+        {
+            Assert.False(RecordedAfterClicking(true, "P-101"));
+        }
+
+        [Fact]
+        public void ACheckCancelledIsNotAppliedWhenTheWindowOpensAgain()
+        {
+            Assert.False(RecordedAfterClicking(false, "P-101", "Flow", "Cancel"));
         }
     }
 }

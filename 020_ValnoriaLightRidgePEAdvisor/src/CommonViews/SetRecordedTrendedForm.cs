@@ -102,6 +102,9 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
             // Every list that BindTree or PopulateSCPandMPList fills is cleared first, so a second
             // call does not merge with the previous plant items.
             recordedSCList.Clear();
+            // Check changes left pending by an opening that was cancelled are not applied later.
+            useSpecificAtts.Clear();
+            useSpecificTrAttrs.Clear();
               
             bool foundOneRecored = false;
             calledFromTrendsWindow = isTrended;
@@ -483,7 +486,7 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
 
                         if (!calledFromTrendsWindow)
                         {
-                            BELLATORUserSpecificRecordedProperty usAtt = BELLATORModel.UserSpecificRecordedProperties.GetUserSpecificRecordedPropertyByUIDAndSCPID(_bellatorApp.UID, scp.ID);
+                            BELLATORUserSpecificRecordedProperty usAtt = RecordedEntry(scp.ID);
                             if (usAtt != null)
                             {
 
@@ -553,7 +556,7 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
                     {
                         if (!calledFromTrendsWindow)
                         {
-                            BELLATORUserSpecificRecordedProperty usAtt = BELLATORModel.UserSpecificRecordedProperties.GetUserSpecificRecordedPropertyByUIDAndSCPID(_bellatorApp.UID, scp.ID);
+                            BELLATORUserSpecificRecordedProperty usAtt = RecordedEntry(scp.ID);
                             if (usAtt == null)
                             {
                                 isAnyScpHasTrackedAttribute = false;
@@ -668,6 +671,18 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
                 }
             }
 
+        }
+
+        /// <summary>
+        /// The user's recorded entry for the property as the pending check changes leave it: the
+        /// pending entry if checked, none if unchecked, else the model's.
+        /// </summary>
+        private BELLATORUserSpecificRecordedProperty RecordedEntry(string scpID)
+        {
+            BELLATORUserSpecificRecordedProperty pending = useSpecificAtts.GetUserSpecificRecordedPropertyByUIDAndSCPID(_bellatorApp.UID, scpID);
+            if (pending != null)
+                return pending.IsTracked ? pending : null;
+            return BELLATORModel.UserSpecificRecordedProperties.GetUserSpecificRecordedPropertyByUIDAndSCPID(_bellatorApp.UID, scpID);
         }
 
         /// <summary>
@@ -860,9 +875,9 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
         }
         /// <summary>
         /// Saves pending plant item property changes first, then the pending user-specific entries.
-        /// An entry is added to the in-memory model and committed only if the model has none yet
-        /// for that user and property, so entries queued twice or already saved are not inserted
-        /// again.
+        /// A checked entry is added to the in-memory model and committed only if the model has none
+        /// yet for that user and property, so an entry already saved is not inserted again; an
+        /// unchecked one deletes the model's entry.
         /// </summary>
         private void buttonApply_Click(object sender, EventArgs e)
         {
@@ -872,13 +887,18 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
             BELLATORUserSpecificTrendedProperties userSpecificTrendedAttrsToBeAdded = new BELLATORUserSpecificTrendedProperties();
              foreach (BELLATORUserSpecificRecordedProperty usAttr in useSpecificAtts)
              {                
-                    if (BELLATORModel.UserSpecificRecordedProperties.GetUserSpecificRecordedPropertyByUIDAndSCPID(usAttr.UID, usAttr.SiteComponentPropertyID) == null)
+                    BELLATORUserSpecificRecordedProperty recorded = BELLATORModel.UserSpecificRecordedProperties.GetUserSpecificRecordedPropertyByUIDAndSCPID(usAttr.UID, usAttr.SiteComponentPropertyID);
+                    if (usAttr.IsTracked && recorded == null)
                     {
                         usAttr.ObjectState = DBOperation.Added;
-                        // It is added to the model before the commit, so the lookup above finds it
-                        // for a later duplicate in the same pending list.
                         BELLATORModel.UserSpecificRecordedProperties.Add(usAttr);
                         userSpecificAttrsToBeAdded.Add(usAttr);
+                    }
+                    else if (!usAttr.IsTracked && recorded != null)
+                    {
+                        recorded.ObjectState = DBOperation.BeingDeleted;
+                        BELLATORModel.UserSpecificRecordedProperties.Remove(recorded);
+                        userSpecificAttrsToBeAdded.Add(recorded);
                     }
              }
               if (userSpecificAttrsToBeAdded.Count > 0)
@@ -888,11 +908,18 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
 
               foreach (BELLATORUserSpecificTrendedProperty usTrAttr in useSpecificTrAttrs)
               {
-                  if (BELLATORModel.UserSpecificTrendedProperties.GetUserSpecificTrendedPropertyByUIDAndSCPID(usTrAttr.UID, usTrAttr.SiteComponentPropertyID) == null)
+                  BELLATORUserSpecificTrendedProperty trended = BELLATORModel.UserSpecificTrendedProperties.GetUserSpecificTrendedPropertyByUIDAndSCPID(usTrAttr.UID, usTrAttr.SiteComponentPropertyID);
+                  if (usTrAttr.IsTracked && trended == null)
                   {
                       usTrAttr.ObjectState = DBOperation.Added;
                       BELLATORModel.UserSpecificTrendedProperties.Add(usTrAttr);
                       userSpecificTrendedAttrsToBeAdded.Add(usTrAttr);
+                  }
+                  else if (!usTrAttr.IsTracked && trended != null)
+                  {
+                      trended.ObjectState = DBOperation.BeingDeleted;
+                      BELLATORModel.UserSpecificTrendedProperties.Remove(trended);
+                      userSpecificTrendedAttrsToBeAdded.Add(trended);
                   }
               }
               if (userSpecificTrendedAttrsToBeAdded.Count > 0)
@@ -1027,38 +1054,37 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
                                 {
 
 
-                                    BELLATORUserSpecificRecordedProperty arp = BELLATORModel.UserSpecificRecordedProperties.GetUserSpecificRecordedPropertyByUIDAndSCPID(_bellatorApp.UID, scp.ID);
-                                    // A pending entry is queued only when the model has none for
-                                    // this user and property. IsTracked records the node's state
-                                    // at the moment of this event.
+                                    BELLATORUserSpecificRecordedProperty arp = useSpecificAtts.GetUserSpecificRecordedPropertyByUIDAndSCPID(_bellatorApp.UID, scp.ID);
+                                    // One pending entry per user and property. IsTracked holds the
+                                    // node's latest state, which Apply adds or removes by.
                                     if (arp == null)
                                     {
                                         arp = new BELLATORUserSpecificRecordedProperty();
                                         arp.SiteComponentPropertyID = scp.ID;
                                         arp.ObjectState = DBOperation.Added;
-                                        arp.IsTracked = tNode.Checked;
                                         arp.UID = _bellatorApp.UID;
                                         arp.SiteComponentID = scp.ComponentID;
                                         arp.Name = scp.Name;
                                         useSpecificAtts.Add(arp);
 
                                     }
+                                    arp.IsTracked = tNode.Checked;
                                 }
                                 else
                                 {
-                                    BELLATORUserSpecificTrendedProperty usTrendArp = BELLATORModel.UserSpecificTrendedProperties.GetUserSpecificTrendedPropertyByUIDAndSCPID(_bellatorApp.UID, scp.ID);
+                                    BELLATORUserSpecificTrendedProperty usTrendArp = useSpecificTrAttrs.GetUserSpecificTrendedPropertyByUIDAndSCPID(_bellatorApp.UID, scp.ID);
                                     if (usTrendArp == null)
                                     {
                                         usTrendArp = new BELLATORUserSpecificTrendedProperty();
                                         usTrendArp.SiteComponentPropertyID = scp.ID;
                                         usTrendArp.ObjectState = DBOperation.Added;
-                                        usTrendArp.IsTracked = tNode.Checked;
                                         usTrendArp.UID = _bellatorApp.UID;
                                         usTrendArp.SiteComponentID = scp.ComponentID;
                                         usTrendArp.Name = scp.Name;
                                         useSpecificTrAttrs.Add(usTrendArp);
 
                                     }
+                                    usTrendArp.IsTracked = tNode.Checked;
                                 }
                             }
                         }
@@ -1108,9 +1134,9 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
                     Valnoria.LightRidge.PEAdvisor.Global.TreeViewUtility.TreeViewColorConversionOnLoad(tNode);
                 }
 
-                // For each attribute already known as recorded, a pending recorded entry is queued
-                // for this plant item if the model has none. The tMps loop below does the same for
-                // trended entries. Both can run in the same event.
+                // For each attribute already known as recorded, this plant item's pending recorded
+                // entry takes the node's state. The tMps loop below does the same for trended
+                // entries. Both can run in the same event.
                 if (mpS.Count > 0)
                 {
                     if (tNode.Tag != null)
@@ -1125,18 +1151,18 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
                             BELLATORSiteComponentProperty scp = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromMasterPropertyID(siteComponentID, mp);
                             if (scp != null)
                             {
-                                BELLATORUserSpecificRecordedProperty arp = BELLATORModel.UserSpecificRecordedProperties.GetUserSpecificRecordedPropertyByUIDAndSCPID(_bellatorApp.UID, scp.ID);
+                                BELLATORUserSpecificRecordedProperty arp = useSpecificAtts.GetUserSpecificRecordedPropertyByUIDAndSCPID(_bellatorApp.UID, scp.ID);
                                 if (arp == null)
                                 {
                                     arp = new BELLATORUserSpecificRecordedProperty();
                                     arp.SiteComponentPropertyID = scp.ID;
                                 arp.ObjectState = DBOperation.Added;
-                                    arp.IsTracked = tNode.Checked;
                                     arp.UID = _bellatorApp.UID;
                                     arp.SiteComponentID = scp.ComponentID;
                                     arp.Name = scp.Name;
                                     useSpecificAtts.Add(arp);
                                 }
+                                arp.IsTracked = tNode.Checked;
                             }
                         }
                     }
@@ -1156,19 +1182,19 @@ namespace Valnoria.LightRidge.PEAdvisor.CommonViews
                             if (scp != null)
                             {
 
-                                BELLATORUserSpecificTrendedProperty arp = BELLATORModel.UserSpecificTrendedProperties.GetUserSpecificTrendedPropertyByUIDAndSCPID(_bellatorApp.UID, scp.ID);
+                                BELLATORUserSpecificTrendedProperty arp = useSpecificTrAttrs.GetUserSpecificTrendedPropertyByUIDAndSCPID(_bellatorApp.UID, scp.ID);
                                 if (arp == null)
                                 {
                                     arp = new BELLATORUserSpecificTrendedProperty();
                                     arp.SiteComponentPropertyID = scp.ID;
                                     arp.ObjectState = DBOperation.Added;
-                                    arp.IsTracked = tNode.Checked;
                                     arp.UID = _bellatorApp.UID;
                                     arp.SiteComponentID = scp.ComponentID;
                                     arp.Name = scp.Name;
                                     useSpecificTrAttrs.Add(arp);
 
                                 }
+                                arp.IsTracked = tNode.Checked;
                             }
                         }
                     }
