@@ -99,5 +99,35 @@ namespace Valnoria.Tests
                 Assert.Equal("Unnumbered", rows[1][1]);
             }
         }
+
+        /// <summary>
+        /// A block of cells selected from the grid's second column on prints with that block's
+        /// widths: the line between its two columns lies where the first, the wide one, ends.
+        /// </summary>
+        [Fact]
+        public void ASelectedBlockPrintsWithTheWidthsOfItsOwnColumns()
+        {
+            var grid = new Syncfusion.Windows.Forms.Grid.GridControl();
+            grid.RowCount = 2;
+            grid.ColCount = 3;
+            grid.ColWidths[1] = 20;
+            grid.ColWidths[2] = 200;
+            grid.ColWidths[3] = 20;
+            var table = new System.Data.DataTable();
+            table.Columns.Add();
+            table.Columns.Add();
+            table.Rows.Add("a", "b");
+            var document = new PrintDocument();
+            var printer = new Valnoria.LightRidge.PEAdvisor.GridUtilities.GridControlPrintData(grid, document, table, "", 1, 2);
+            using (Bitmap page = new Bitmap(1200, 1200))
+            using (Graphics g = Graphics.FromImage(page))
+            {
+                g.Clear(Color.White);
+                printer.DrawDataGrid(0, 2, g);
+                // Just under the top margin only the lines between the columns are drawn.
+                int x = document.DefaultPageSettings.Margins.Left + 200 * printer.PageWidth / 220;
+                Assert.True(page.GetPixel(x, document.DefaultPageSettings.Margins.Top + 3).GetBrightness() < 0.5f);
+            }
+        }
     }
 }

@@ -121,7 +121,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 				}
 				dtTable.Rows.Add(dr);
 			}
-			SetupGridPrinter(dtTable, showPrintPreview);
+			SetupGridPrinter(dtTable, range.Top, range.Left, showPrintPreview);
 		}
 
 		/// <summary>
@@ -148,7 +148,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 				dtTable.Rows.Add(dr);
 			}
 		
-			SetupGridPrinter(dtTable, showPrintPreview);
+			SetupGridPrinter(dtTable, 1, 1, showPrintPreview);
 		}
 	
 		/// <summary>
@@ -159,13 +159,13 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 		/// </summary>
 		/// <param name="dtTable"></param>
 		/// <param name="showPrintPreview"></param>
-		private void SetupGridPrinter(DataTable dtTable, bool showPrintPreview)
+		private void SetupGridPrinter(DataTable dtTable, int firstGridRow, int firstGridCol, bool showPrintPreview)
 		{
 			// Page settings come from the shared page setup dialog, so a margin or orientation
 			// chosen there carries over to this job.
 			printDocument1.DefaultPageSettings = _bellatorApp.PageSetupDialogObj.PageSettings ;
 			dataGridPrinter1 = new GridControlPrintData(_gridControl,printDocument1,
-                dtTable, footer);
+                dtTable, footer, firstGridRow, firstGridCol);
 			// The printer's page and row counters are reset for each job before the dialog runs.
 			dataGridPrinter1.PageNumber = 1;
 			dataGridPrinter1.RowCount = 0;

@@ -12,7 +12,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 {
 	/// <summary>
 	/// Prints DataTable rows using the GridControl's column widths and merged cells, one page per
-	/// DrawDataGrid call. Table row i and column j map to grid row i+1 and column j+1.
+	/// DrawDataGrid call. Table row i and column j map to grid row i+FirstGridRow and column
+	/// j+FirstGridCol.
 	/// </summary>
 	public class GridControlPrintData
 	{
@@ -39,6 +40,12 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 		public int RowCount = 0;
 		public int initialRowCount = 0;
 		public int PageNumber = 1;
+		/// <summary>
+		/// Grid row and column of the table's first cell: 1 and 1 for the whole grid, the top-left
+		/// cell of a selected block otherwise.
+		/// </summary>
+		public int FirstGridRow;
+		public int FirstGridCol;
 		
 		/// <summary>
 		/// Holds the bottom edge of every drawn row, and a horizontal rule is drawn at each entry.
@@ -54,7 +61,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 		#endregion
 		public GridControlPrintData(GridControl aGrid,
 			PrintDocument aPrintDocument, 
-			DataTable aTable,string footerString)
+			DataTable aTable,string footerString, int firstGridRow, int firstGridCol)
 		{
 			TheDataGrid = aGrid;
 			ThePrintDocument = aPrintDocument;
@@ -69,6 +76,8 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 			LEFT_MARGIN = ThePrintDocument.DefaultPageSettings.Margins.Left;
 			RIGHT_MARGIN = ThePrintDocument.DefaultPageSettings.Margins.Right;
 			_sFooterString = footerString;
+			FirstGridRow = firstGridRow;
+			FirstGridCol = firstGridCol;
 			
 			// Printable width, e.g. paper 850 with margins 100 and 100 gives 650.
 			PageWidth = (ThePrintDocument.DefaultPageSettings.Landscape ? ThePrintDocument.DefaultPageSettings.PaperSize.Height : ThePrintDocument.DefaultPageSettings.PaperSize.Width) - LEFT_MARGIN - RIGHT_MARGIN;
@@ -91,7 +100,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 
 			for(int j=startColIndex; j<endColIndex; j++)
 			{
-				allcolumWidth += TheDataGrid.ColWidths[j+1];
+				allcolumWidth += TheDataGrid.ColWidths[j+FirstGridCol];
 			}
 			int[] ColumnWidth = new int[(endColIndex - startColIndex ) + 1];
 
@@ -127,10 +136,10 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 				{
 					// Scales grid widths so the printed columns fill PageWidth. Widths 100 and 300
 					// on 650 give 162 and 487 after integer division.
-					ColumnWidth[j-startColIndex] = TheDataGrid.ColWidths[j+1]*PageWidth/allcolumWidth;
+					ColumnWidth[j-startColIndex] = TheDataGrid.ColWidths[j+FirstGridCol]*PageWidth/allcolumWidth;
 					
 					GridRangeInfo range;
-					TheDataGrid.CoveredRanges.Find(i+1, j+1, out range);
+					TheDataGrid.CoveredRanges.Find(i+FirstGridRow, j+FirstGridCol, out range);
 					
 					// Number of extra columns this cell covers. The cell rectangle is widened by
 					// that many times the current column's width.
@@ -201,10 +210,10 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 				else
 				{
 					GridRangeInfo[] tempRange = new GridRangeInfo[4];
-					TheDataGrid.CoveredRanges.Find(1, h + startColIndex +1, out tempRange[0]);
-					TheDataGrid.CoveredRanges.Find(2, h + startColIndex +1, out tempRange[1]); 
-					TheDataGrid.CoveredRanges.Find(3, h + startColIndex +1, out tempRange[2]); 
-					TheDataGrid.CoveredRanges.Find(4, h + startColIndex +1, out tempRange[3]); 
+					TheDataGrid.CoveredRanges.Find(FirstGridRow + 0, h + startColIndex + FirstGridCol, out tempRange[0]);
+					TheDataGrid.CoveredRanges.Find(FirstGridRow + 1, h + startColIndex + FirstGridCol, out tempRange[1]); 
+					TheDataGrid.CoveredRanges.Find(FirstGridRow + 2, h + startColIndex + FirstGridCol, out tempRange[2]); 
+					TheDataGrid.CoveredRanges.Find(FirstGridRow + 3, h + startColIndex + FirstGridCol, out tempRange[3]); 
 					int[] TheRange = new int[4];
 					TheRange[0] = tempRange[0].Right - tempRange[0].Left;
 					TheRange[1] = tempRange[1].Right - tempRange[1].Left;
@@ -226,7 +235,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
 						// Inside a first-row span, lines between covered columns are drawn only in
 						// header rows that are not merged. A zero HeaderBottom means that row was
 						// not printed on this page.
-						while (h + startColIndex< tempRange[0].Right && h < columnSize) 
+						while (h + startColIndex + FirstGridCol <= tempRange[0].Right && h < columnSize) 
 						{
 							if (h == columnSize - 1)
 							{
