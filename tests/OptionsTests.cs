@@ -118,6 +118,33 @@ namespace Valnoria.Tests
             Assert.False(saved.GraphicsLblsVisibility[0]);
             Assert.True(saved.GraphicsLblsVisibility[1]);
         }
+
+        /// <summary>
+        /// The project options window: the user marks the second option set active and presses
+        /// OK; the project options file then holds that set as the active one.
+        /// </summary>
+        [Fact]
+        public void AnOptionSetMarkedActiveIsWrittenToTheProjectOptionsFile()
+        {
+            BELLATORApp app = LoadProgramOptions();
+            typeof(BELLATORApp).GetField("projOptionsFile", Private).SetValue(app, "\\config\\ProjectOptions.xml");
+            var sets = new Valnoria.LightRidge.ProjectOptions.BELLATORProjectOptions();
+            sets.ProjectInfosObj.Add(new Valnoria.LightRidge.ProjectOptions.ProjectInfo.ProjectInfo("Unit 3") { Active = true });
+            sets.ProjectInfosObj.Add(new Valnoria.LightRidge.ProjectOptions.ProjectInfo.ProjectInfo("Unit 4"));
+            SGTXmlSerializer.SerializeAsXML(app.ProjectOptionsFile, sets.GetType(), sets);
+
+            using (var form = new ProjectOptionsForm())
+            {
+                form.Show();
+                var grid = (Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl)form.Controls["panel1"].Controls["gridProjectOptions"];
+                grid.Table.Records[1].SetValue("Active", true);
+                ((Button)form.Controls["cmdOk"]).PerformClick();
+            }
+
+            var saved = (Valnoria.LightRidge.ProjectOptions.BELLATORProjectOptions)SGTXmlSerializer.DeserializeXML(app.ProjectOptionsFile, sets.GetType());
+            Assert.False(saved.ProjectInfosObj[0].Active);
+            Assert.True(saved.ProjectInfosObj[1].Active);
+        }
     }
 
     /// <summary>The options window as Tools > Options opens it in the logged-in program.</summary>

@@ -157,7 +157,9 @@ namespace Valnoria.LightRidge.PEAdvisor
 
         private void cmdOk_Click(object sender, System.EventArgs e)
         {
+			// The option set marked active is written back to the project options file first.
 			// Returning from this handler lets the button's DialogResult.OK close the dialog.
+			XMLUtils.SGTXmlSerializer.SerializeAsXML(_app.ProjectOptionsFile, typeof(BELLATORProjectOptions), _bellatorProjOptions);
 			_app.ReloadOptions();
         }
 
