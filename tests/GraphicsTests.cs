@@ -549,5 +549,106 @@ namespace Valnoria.Tests
                     _pe.App.DBManagerObj.CommitObject(item);
                 }
         }
+
+        /// <summary>
+        /// An Equipment symbol bound to P-101's Flow and to the data array entry of its attribute
+        /// Spectrum, whose master attribute is not exposed (Exposed unticked in 100): when the
+        /// drawing's symbols are bound on opening, the selection holds both, the entry as a Data Array.
+        /// </summary>
+        [Fact]
+        public void ASymbolBoundToAnEntryOfAnUnexposedDataArrayAttributeKeepsItsWholeSelection()
+        {
+            bool wasInitialized = CustomCollection.IsInitialized;
+            CustomCollection.IsInitialized = true;
+            LRRUIManager ui = _pe.App.LRRUIManagerObj;
+            var saved = new List<BaseObject>();
+            void Save(CustomCollection collection, BaseObject item)
+            {
+                collection.Add(item);
+                _pe.App.DBManagerObj.CommitCollection(collection.GetChanges());
+                Assert.False(item.HasError, item.ErrMsg);
+                collection.RefreshCollection();
+                saved.Insert(0, item);
+            }
+            try
+            {
+                var pump = BELLATORModel.SiteComponentsObj.GetSiteComponentByName("P-101");
+                var master = new BELLATORMasterProperty();
+                master.Name = "Spectrum";
+                master.ComponentID = pump.MasterComponentType;
+                master.Type = "3";
+                master.ModeID = true;
+                master.Direction = "1";
+                master.IsExposed = false;
+                Save(BELLATORModel.MasterComponentPropertiesObj, master);
+                foreach (BELLATORLookUpProperty entry in BELLATORModel.LookUpProperties.getLookUpPropertiesForPropTypeID("3"))
+                {
+                    var group = new BELLATORGroupProperty();
+                    group.AttributeName = entry.Name;
+                    group.PropertyID = entry.PropertyID;
+                    group.LookUpPropertiesID = entry.LookUpPropertiesID;
+                    group.MasterPropertyID = master.PropID;
+                    group.Direction = "1";
+                    group.ModeID = true;
+                    Save(BELLATORModel.MasterGroupPropertiesObj, group);
+                }
+                var spectrum = new BELLATORSiteComponentProperty();
+                spectrum.Name = master.Name;
+                spectrum.PropertyID = master.PropID;
+                spectrum.ComponentID = pump.SiteComponentID;
+                spectrum.Type = master.Type;
+                spectrum.ModeID = true;
+                Save(BELLATORModel.SiteComponentPropertiesObj, spectrum);
+                System.Collections.ArrayList grouped, groupedValues;
+                BELLATORModel.CreateGroupedProperties(spectrum, out grouped, out groupedValues);
+                foreach (BELLATORSiteGroupPropertyQualifierValue groupedValue in groupedValues)
+                    Save(BELLATORModel.SiteGroupPropertyQualifierValuesObj, groupedValue);
+                foreach (BELLATORSiteComponentGroupProperty group in grouped)
+                    Save(BELLATORModel.SiteComponentGroupPropertiesObj, group);
+                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+
+                Assert.True(ui.ShowWindow(160));
+                ImplementerScreen implementer = ui.GetImplementerScreen();
+                Canvas drawing = (Canvas)implementer.GetTabControl().SelectedTab.Controls[0];
+                SymbolsList palettes = (SymbolsList)typeof(ImplementerScreen).GetField("symbolsList", Private).GetValue(implementer);
+                Drop(drawing, ((SymbolPalette)palettes.GroupBarItems[0].Tag).Nodes["Equipment"], new Point(120, 90));
+                var symbol = (EquipmentProperties)drawing.Model.Nodes.Cast<Node>().Single();
+                Click(drawing, MouseButtons.Left, symbol.PinPoint);
+                var editor = (PropertyEditor)typeof(ImplementerScreen).GetField("propertyEditor", Private).GetValue(implementer);
+                Pick(editor.PropertyGrid, "MasterPlantItem", "Pump");
+                Pick(editor.PropertyGrid, "PlantItem", "P-101");
+                // The user ticks the Spectrum entry and Flow in the binding dialog and presses OK.
+                EventHandler tick = (sender, e) =>
+                {
+                    foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                        if (form is PropertiesMap dialog && dialog.Visible)
+                        {
+                            var grid = (Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl)typeof(PropertiesMap).GetField("gridSiteCompProps", Private).GetValue(dialog);
+                            for (int r = 0; r <= grid.TableModel.RowCount; r++)
+                                if (grid.TableModel.GetDisplayElementAt(r) is Syncfusion.Grouping.Record rec && (((BELLATORPlantItemProperty)rec.GetData()).Name == "Flow" || ((BELLATORPlantItemProperty)rec.GetData()).Name.StartsWith("Spectrum /")))
+                                    grid.TableControl.CurrentCell.MoveTo(r, grid.TableDescriptor.ColumnToRowColIndex("Select"));
+                            ((Button)typeof(PropertiesMap).GetField("btnOk", Private).GetValue(dialog)).PerformClick();
+                        }
+                };
+                Application.Idle += tick;
+                try { ((MenuItem)typeof(Canvas).GetField("mapProps", Private).GetValue(drawing)).PerformClick(); }
+                finally { Application.Idle -= tick; }
+
+                var names = GraphicsSiteComponentUtilities.GetSelectedSiteComponentProperties(symbol.PT, symbol).Cast<BELLATORPlantItemProperty>().Select(p => p.Name).ToList();
+                Assert.Contains("Flow", names);
+                Assert.Contains(names, n => n.StartsWith("Spectrum /") && n.EndsWith("[ Data Array ]"));
+            }
+            finally
+            {
+                if (ui._windowStore.ContainsKey(160)) ((Form)ui._windowStore[160]).Close();
+                foreach (BaseObject item in saved)
+                {
+                    item.ObjectState = DBOperation.DELETE;
+                    _pe.App.DBManagerObj.CommitObject(item);
+                }
+                BELLATORModel.Initialize(_pe.App.DBManagerObj);
+                CustomCollection.IsInitialized = wasInitialized;
+            }
+        }
     }
 }

@@ -599,5 +599,114 @@ namespace Valnoria.Tests
                 BELLATORModel.Initialize(_pe.App.DBManagerObj);
             }
         }
+
+        /// <summary>
+        /// The grouped attributes view (300), grouped by qualifier and then by plant item: P-101's
+        /// attribute of a grouped type has two entries, Methane 0.75 and Ethane 0.25; the user
+        /// clicks the header over column 2, the first value column, twice to sort it up and down:
+        /// each row keeps its own value.
+        /// </summary>
+        [Fact]
+        public void SortingTheGroupedAttributesViewByItsFirstValueColumnKeepsEachRowsValue()
+        {
+            var saved = new List<CustomCollection>();
+            try
+            {
+                var type = new BELLATORPropertyType();
+                type.PropertyType = "Feed assay";
+                type.Description = "Feed assay";
+                Save(saved, new BELLATORPropertyTypes(), type);
+                var entryValues = new Dictionary<string, string>();
+                foreach (string[] material in new[] { new[] { "1", "Methane", "0.75" }, new[] { "2", "Ethane", "0.25" } })
+                {
+                    var entry = new BELLATORLookUpProperty();
+                    entry.Name = material[1];
+                    entry.PropertyID = type.ID;
+                    entry.MaterialID = int.Parse(material[0]);
+                    Save(saved, new BELLATORLookUpProperties(), entry);
+                    entryValues[entry.LookUpPropertiesID] = material[2];
+                }
+                var qualifier = new BELLATORQualifier();
+                qualifier.Name = "Mole fraction";
+                Save(saved, new BELLATORQualifiers(), qualifier);
+                var lookUp = new BELLATORLookUpQualifier();
+                lookUp.QualifierID = qualifier.QualifierID;
+                lookUp.PropertyID = type.ID;
+                lookUp.Direction = "1";
+                Save(saved, new BELLATORLookUpQualifiers(), lookUp);
+                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+                var attribute = new BELLATORSiteComponentProperty();
+                attribute.Name = "Feed";
+                attribute.ComponentID = BELLATORModel.SiteComponentsObj.GetSiteComponentByName("P-101").SiteComponentID;
+                attribute.Type = type.ID;
+                attribute.ModeID = true;
+                Save(saved, BELLATORModel.SiteComponentPropertiesObj, attribute);
+                ArrayList grouped, groupedValues;
+                BELLATORModel.CreateGroupedProperties(attribute, out grouped, out groupedValues);
+                foreach (BELLATORSiteGroupPropertyQualifierValue groupedValue in groupedValues)
+                {
+                    groupedValue.PropertyValue = entryValues[groupedValue.LookUpPropertiesID];
+                    Save(saved, BELLATORModel.SiteGroupPropertyQualifierValuesObj, groupedValue);
+                }
+                foreach (BELLATORSiteComponentGroupProperty group in grouped)
+                    Save(saved, BELLATORModel.SiteComponentGroupPropertiesObj, group);
+                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+                // A 300 left open lists the types it read then: the user closes it first, not saving its query.
+                if (_pe.App.LRRUIManagerObj._windowStore.ContainsKey(300))
+                {
+                    EventHandler no = (sender, e) =>
+                    {
+                        foreach (Form box in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
+                            if (box.Visible && box.GetType().Name.Contains("MessageBox"))
+                                foreach (Control button in box.Controls) if (button.Text == "No") ((Button)button).PerformClick();
+                    };
+                    Application.Idle += no;
+                    try { ((Form)_pe.App.LRRUIManagerObj._windowStore[300]).Close(); }
+                    finally { Application.Idle -= no; }
+                }
+
+                Form view = Open(300);
+                ShowCriteria(view);
+                Tick(view, "gridGroupedProperties", "PropertyType", "Feed assay");
+                var qualifiers = (GridGroupingControl)Field(view, "gridQualifiers");
+                Application.RaiseIdle(EventArgs.Empty);
+                int typeRow = PlantItemEntryTests.RowOf(qualifiers, e => e.Kind == Syncfusion.Grouping.DisplayElementKind.Record && e.ParentTable == qualifiers.Table);
+                if (!((Syncfusion.Grouping.Record)qualifiers.TableModel.GetDisplayElementAt(typeRow)).IsExpanded) PlantItemEntryTests.Click(qualifiers, typeRow, 0);
+                Application.DoEvents();
+                int row = PlantItemEntryTests.RowOf(qualifiers, e => e.Kind == Syncfusion.Grouping.DisplayElementKind.Record && e.ParentTable != qualifiers.Table);
+                var nested = (GridTableDescriptor)qualifiers.TableModel.GetDisplayElementAt(row).ParentTable.TableDescriptor;
+                PlantItemEntryTests.Click(qualifiers, row, nested.ColumnToRowColIndex(nested.VisibleColumns.Find(c => c.MappingName == "IsSelected").Name));
+                TickAll(view, "gridPlantItems");
+                foreach (string grouping in new[] { "rdQuality", "rdGroupByItems" })
+                {
+                    if (!((Control)Field(view, "pnlGroupedPropMain")).Visible) ShowCriteria(view);
+                    ((RadioButton)Field(view, grouping)).PerformClick();
+                    ((Button)Field(view, "btnExecute")).PerformClick();
+                    AssertNoFaults();
+                    GridControl grid = null;
+                    foreach (Control c in AllControls((Control)Field(view, "pnlGridContainer"))) if (c is GridControl g && grid == null) grid = g;
+                    // The first click sorts ascending, the second descending: one of them moves the rows.
+                    var header = grid.RangeInfoToRectangle(GridRangeInfo.Cell(1, 2));
+                    var at = new MouseEventArgs(MouseButtons.Left, 1, header.X + 2, header.Y + header.Height / 2, 0);
+                    foreach (string first in new[] { "Ethane", "Methane" })
+                    {
+                        typeof(Control).GetMethod("OnMouseDown", Private).Invoke(grid, new object[] { at });
+                        typeof(Control).GetMethod("OnMouseUp", Private).Invoke(grid, new object[] { at });
+                        Assert.Equal(first, grid[5, 1].Text);
+                        for (int r = 5; r <= 6; r++)
+                            Assert.Equal(grid[r, 1].Text == "Methane" ? "0.75" : "0.25", grid[r, 2].Text);
+                    }
+                }
+            }
+            finally
+            {
+                foreach (CustomCollection deletion in saved)
+                {
+                    foreach (BaseObject item in deletion) item.MarkForDeletion();
+                    _pe.App.DBManagerObj.CommitCollection(deletion);
+                }
+                BELLATORModel.Initialize(_pe.App.DBManagerObj);
+            }
+        }
     }
 }

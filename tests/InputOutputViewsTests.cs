@@ -216,5 +216,80 @@ namespace Valnoria.Tests
 
             Assert.Single(view.GetPanelCollection());
         }
+
+        /// <summary>
+        /// Delete on one selected cell of the transposed grouped-mode view (a row per plant item),
+        /// answered Yes, clears that plant item's value only.
+        /// </summary>
+        [Fact]
+        public void DeleteInTheTransposedGroupedModeViewClearsOnlyTheSelectedCell()
+        {
+            RunningApp();
+            BELLATORModel.ProjectModes.Clear();
+            BELLATORMode measured = Mode("1", "Measured");
+            BELLATORModel.ProjectModes.Add(measured);
+            var pumpType = new BELLATORMasterComponent();
+            pumpType.ID = "MC-PUMP3";
+            pumpType.ComponentName = "Pump";
+            BELLATORModel.Model.Add(pumpType);
+            var pumps = new BELLATORSiteComponents();
+            var flows = new List<BELLATORSiteComponentProperty>();
+            var values = new List<BELLATORSiteComponentPropertyValue>();
+            foreach (string name in new[] { "P-301", "P-302" })
+            {
+                var pump = new BELLATORSiteComponent();
+                pump.SiteComponentID = "SC-" + name;
+                pump.Name = name;
+                pump.MasterComponentType = pumpType.ID;
+                var flow = new BELLATORSiteComponentProperty();
+                flow.ID = "SCP-FLOW-" + name;
+                flow.Name = "Flow";
+                flow.ComponentID = pump.SiteComponentID;
+                flow.PropertyID = "MP-FLOW";
+                flow.ModeID = true;
+                flow.UIUomID = "";
+                pump.Properties.Add(flow);
+                pumps.Add(pump);
+                flows.Add(flow);
+                BELLATORModel.SiteComponentPropertiesObj.Add(flow);
+                values.Add(Value(flow.ID, "1", "12.5"));
+                values[values.Count - 1].IsEditable = true;
+                BELLATORModel.PropertyValuesObj.Add(values[values.Count - 1]);
+            }
+            EventHandler yes = (sender, e) =>
+            {
+                foreach (Form box in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
+                    if (box.Visible && box.GetType().Name == "MessageBoxForm")
+                        foreach (Control button in box.Controls)
+                            if (button.Text == "Yes") ((Button)button).PerformClick();
+            };
+            try
+            {
+                var app = (BELLATORApp)System.AppDomain.CurrentDomain.GetData("AppObject");
+                typeof(BELLATORApp).GetField("_runController", Private).SetValue(app, FormatterServices.GetUninitializedObject(typeof(RunController)));
+                var view = new GridTransposedGroupedModeViewController();
+                view.SearchQuery = new SearchCriteria();
+                view.SearchQuery.SearchQuery = new BELLATORSearchCriteria();
+                view.LoadPanel(new ArrayList { pumps, new BELLATORAggregates() }, null);
+                GridControl grid = (GridControl)((Panel)Assert.Single(view.GetPanelCollection())).Controls[0];
+                Assert.Equal("P-302", grid[5, 1].Text);
+                grid.Selections.Clear();
+                grid.Selections.Add(GridRangeInfo.Cell(5, 3));
+                grid.CurrentCell.MoveTo(5, 3);
+                Application.Idle += yes;
+                try { typeof(Control).GetMethod("OnKeyDown", Private).Invoke(grid, new object[] { new KeyEventArgs(Keys.Delete) }); }
+                finally { Application.Idle -= yes; }
+
+                Assert.Equal("12.5", values[0].PropertyValue);
+                Assert.Equal("", values[1].PropertyValue ?? "");
+            }
+            finally
+            {
+                foreach (var value in values) BELLATORModel.PropertyValuesObj.Remove(value);
+                foreach (var flow in flows) BELLATORModel.SiteComponentPropertiesObj.Remove(flow);
+                BELLATORModel.Model.Remove(pumpType);
+                BELLATORModel.ProjectModes.Remove(measured);
+            }
+        }
     }
 }

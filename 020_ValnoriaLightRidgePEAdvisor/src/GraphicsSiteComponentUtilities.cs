@@ -1841,10 +1841,9 @@ namespace Valnoria.LightRidge.PEAdvisor
                                                 propertyName1 = BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromID(plantLabelProp.PropertyID).Name;
 
                                                 attName1 = BELLATORModel.SiteComponentGroupPropertiesObj.GetSiteCompGroupPropFromID(plantLabelProp.GroupPropertyID).AttributeName;
-                                                // Here an empty lookup ID still takes the Grouped
-                                                // branch, unlike the exposed branch, which also
-                                                // treats blank as Data Array.
-                                                if (lkUpProp == null)
+                                                // As in the exposed branch, a blank lookup ID is
+                                                // a Data Array.
+                                                if (lkUpProp == null || lkUpProp.Trim() == "")
                                                 {
                                                     plantLabelProp.Name = propertyName1 + " / " + attName1 + " [ Data Array ]";
                                                 }

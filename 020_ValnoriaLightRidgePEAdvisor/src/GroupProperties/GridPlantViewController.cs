@@ -972,8 +972,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
             gridControl[HEADER_ROW + 1, col].Tag = order;
             int iSortCol = UOM_ROW;
             string sortCol = null;
-            // Column 1 sorts the header list by name and column 2 by group property type; any
-            // other column leaves the comparer's sort key null.
+            // Column 1 sorts the header list by name; column 2 follows the grid rows below.
             if (col == 1)
                 sortCol = "Name";
             if (col == 2)
@@ -988,16 +987,24 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
                 iOrder = 1;
 
             Comparer rowComparer = GroupedViewUtilities.RowComparer;
+            ArrayList arrayRowHeaderCellList = gridGroupPropsManager.RowHeaderCellList;
+            // Each row carries its header cell in column 0 through the grid sort.
+            for (int i = 0; i < arrayRowHeaderCellList.Count; i++)
+                gridControl[DATA_ROW_START + i, 0].Tag = arrayRowHeaderCellList[i];
 
             // Grid rows are sorted first, using the UOM row as the sort boundary, and the header
-            // list is then sorted the same way.
+            // list is then sorted the same way. Column 2 is the first data column, whose values
+            // no header cell has, so there the list is read back in the rows' new order.
             gridControl.Data.SortByColumn(col, order, iSortCol);
             gridControl.Refresh();
 
-            ArrayList arrayRowHeaderCellList = gridGroupPropsManager.RowHeaderCellList;
             rowComparer.SortColumn = sortCol;
             rowComparer.SortingOrder = iOrder;
-            arrayRowHeaderCellList.Sort(rowComparer);
+            if (col == 2)
+                for (int i = 0; i < arrayRowHeaderCellList.Count; i++)
+                    arrayRowHeaderCellList[i] = gridControl[DATA_ROW_START + i, 0].Tag;
+            else
+                arrayRowHeaderCellList.Sort(rowComparer);
         }
 
         /// <summary>
@@ -2173,7 +2180,7 @@ namespace Valnoria.LightRidge.PEAdvisor.GroupProperties
         private void gridControlInstance_CellClick(object sender, GridCellClickEventArgs e)
         {
             // Left clicks on row 1 sort: column 1 by name, column 2 (the PROPERTIES_ROW value,
-            // used here as a column) by property type.
+            // used here as a column) by its values.
             if (e.MouseEventArgs.Button == MouseButtons.Left
                 && e.RowIndex == COMPONENT_ROW 
                 && (e.ColIndex == PROPERTIES_COL || e.ColIndex == PROPERTIES_ROW))

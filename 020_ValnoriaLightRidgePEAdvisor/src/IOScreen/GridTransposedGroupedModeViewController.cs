@@ -2312,7 +2312,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
         }
         /// <summary>
         /// The Delete key outside edit mode asks for confirmation and then clears values through
-        /// cascadeChangesToPropValues for the selected columns across all data rows.
+        /// cascadeChangesToPropValues for the selected cells.
         /// </summary>
         private void gridControlInstance_KeyDown(object sender, KeyEventArgs e)
         {
@@ -2370,7 +2370,7 @@ namespace Valnoria.LightRidge.PEAdvisor.IOScreen
                         }
                         else
                         {
-                            for (int iRow = DATA_ROW_START; iRow <= gridControlInstance.RowCount; iRow++)
+                            for (int iRow = iRowTop; iRow <= iRowBottom; iRow++)
                             {
                                 for (int iCol = iColLeft; iCol <= iColRight; iCol++)
                                 {
