@@ -111,6 +111,23 @@ namespace Valnoria.Tests
             }
         }
 
+        /// <summary>
+        /// Reporting Server Management > Datasource Configuration > Add Reports: Deploy before any
+        /// report is picked deploys none and closes the dialog, the settings file naming no report.
+        /// </summary>
+        [Fact]
+        public void DeployBeforeAnyReportIsPickedClosesTheDialogWithNoReportDeployed()
+        {
+            string path = System.IO.Path.Combine(Application.StartupPath, "config", "ReportServerConfig.xml");
+            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
+            System.IO.File.Copy(System.IO.Path.Combine(_fixture.PE.Server.Root, "015_ValnoriaLightRidge", "config", "ReportServerConfig.xml"), path, true);
+            var dialog = new AppManager.AddReportDialog("localhost");
+            dialog.Show();
+            InDialog<Form>(() => Click(dialog, "btnDeploy_Click"), form => { });
+            Assert.True(dialog.IsDisposed);
+            Assert.DoesNotContain("<Report ", System.IO.File.ReadAllText(path));
+        }
+
         /// <summary>Entities > New Screen: the screen is saved once; the same name again is refused.</summary>
         [Fact]
         public void AScreenAddedThroughNewScreensDialogIsSavedOnce()

@@ -16,7 +16,7 @@ namespace Valnoria.Tests
             model.UserRoleID = "R1";
             model.DBEntitiesDefined = new DBEntities
             {
-                Entity("10", "Views", false), Entity("20", "Cases", false), Entity("30", "Notes", true), Entity("40", "Tags", false)
+                Entity("10", "Views", false), Entity("20", "Cases", false), Entity("30", "Notes", true), Entity("40", "Tags", false), Entity("50", "Logs", false)
             };
             model.UserAccessibleDBEntities = new AccessControlDBEntities { Row("a1", "R1", "10"), Row("b1", "R1", "20") };
             model.AncestorDBEntities = new AccessControlDBEntities { Row("c1", "R0", "20"), Row("d1", "R0", "40") };
@@ -36,6 +36,9 @@ namespace Valnoria.Tests
             Assert.Equal(ACLDBRolesAssociated.NonChildRoles, notes.EntityAccessType);
 
             Assert.Equal(0, manager.GetDBAccessControlModel("Unknown").Count);
+            // A table no rule covers, unknown or given to no role of the line, has no association.
+            Assert.Equal(ACLDBRolesAssociated.None, manager.GetEntityAccessMode("Unknown"));
+            Assert.Equal(ACLDBRolesAssociated.None, manager.GetEntityAccessMode("Logs"));
         }
 
         private static DBEntity Entity(string id, string table, bool userSpecific)

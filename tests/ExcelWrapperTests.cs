@@ -66,6 +66,20 @@ namespace Valnoria.Tests
         }
 
         [Fact]
+        public void AWorkbookOpenedAgainAfterAllWereClosedIsWrittenAndSaved()
+        {
+            SymExcelWrapper wrapper = new SymExcelWrapper(_folder);
+            wrapper.OpenWorkBook("Calc.xlsb");
+            wrapper.CloseAllWorkBooks();
+            wrapper.OpenWorkBook("Calc.xlsb");
+
+            Assert.True(wrapper.PutDataIntoNamedRange("Calc.xlsb", "Inputs", new object[,] { { 4.0, 60.0 } }));
+            wrapper.SaveAndCloseWorkBook("Calc.xlsb");
+            using (FileStream fs = new FileStream(Path.Combine(_folder, "Calc.xlsb"), FileMode.Open, FileAccess.Read))
+                Assert.Equal(60.0, new XSSFWorkbook(fs).GetSheet("Model").GetRow(1).GetCell(1).NumericCellValue);
+        }
+
+        [Fact]
         public void AWorkbookOpenedAfterOneClosedIsStillWrittenAndSaved()
         {
             File.Copy(Path.Combine(_folder, "Calc.xlsb"), Path.Combine(_folder, "Later.xlsb"));

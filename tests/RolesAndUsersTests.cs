@@ -195,6 +195,42 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// Edit Permissions of a role's screen applied with no letter picked leaves the letters the
+        /// screen had.
+        /// </summary>
+        [Fact]
+        public void EditPermissionsAppliedWithNoLetterPickedKeepsTheScreensLetters()
+        {
+            BELLATORRole role = MakeRole();
+            string screen = "screen " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var newScreen = new NewScreensDialog();
+            Field<TextBox>(newScreen, "txtItemName").Text = screen;
+            Click(newScreen, "btnOK_Click");
+            using (MainWindow window = ShowPane("70"))
+            {
+                Control pane = Field<UCContainer>(window, "ucContainer1").ActivePane;
+                Select(Field<ComboBox>(pane, "cmbRoles"), role.RoleName);
+                ListBox screens = Field<ListBox>(pane, "lstBoxScreens");
+                screens.ClearSelected();
+                Select(screens, screen);
+                Click(pane, "btnAssign_Click");
+            }
+            Func<AccessControlUIEntity> entry = () =>
+            {
+                var saved = new AccessControlUIEntities();
+                new DBManager(_connection).PopulateCollection(saved, false);
+                return saved.Cast<AccessControlUIEntity>().Single(e => e.RoleID == role.ID);
+            };
+            foreach (string letter in new[] { "A", null })
+            {
+                var edit = new ChangePermissionsDialog("A", null, entry());
+                if (letter != null) Select(Field<ListBox>(edit, "lstBoxPermissions"), letter);
+                Click(edit, "btnApply_Click");
+            }
+            Assert.Equal("A", entry().AccessPermissions);
+        }
+
+        /// <summary>
         /// Access Permissions > Assign Roles To User (60): a new user assigned to a new role is
         /// mapped to it in the database and the pane says so.
         /// </summary>

@@ -203,6 +203,8 @@ namespace Valnoria.LightRidge.ExcelWrapper
 					_excelApp.Workbooks[ workBookIndex ].Close( false, Type.Missing, Type.Missing );
 					workBookIndex--;
 				}
+				// No recorded workbook is open any more, so OpenWorkBook opens them again.
+				_workIndexHash.Clear();
 			}
 			catch
 			{}

@@ -439,6 +439,11 @@ namespace Valnoria.Database.AccessController
 			AccessControlDBEntities objAccessControlDBEntities = new AccessControlDBEntities();
 			objAccessControlDBEntities = GetDBAccessControlModel(TableName);
 			
+			// A table with no access rule for the user (unknown, or given to no role of the line)
+			// has no association.
+			if(objAccessControlDBEntities.Count == 0)
+				return Enums.ACLDBRolesAssociated.None;
+
 			return objAccessControlDBEntities[0].EntityAccessType;
 		}
 

@@ -185,8 +185,8 @@ namespace Valnoria.LightRidge.ApplicationManager
 
 		#region "Deployment"
 		/// <summary>
-		/// Deploy closes the dialog even if no report was selected; with an unbound grid
-		/// DeployReports throws because DataSource is null.
+		/// Deploy closes the dialog even if no report was selected; reports are read from
+		/// dtReports, which exists before the grid is bound.
 		/// </summary>
 		private void btnDeploy_Click(object sender, System.EventArgs e)
 		{
@@ -210,8 +210,8 @@ namespace Valnoria.LightRidge.ApplicationManager
 		/// </summary>
 		public void WriteToReportConfig()
 		{
-			int columnCount = ((DataTable)dgReports.DataSource).Columns.Count;
-			for(int i = 0; i< ((DataTable)dgReports.DataSource).Rows.Count;i++)
+			int columnCount = dtReports.Columns.Count;
+			for(int i = 0; i< dtReports.Rows.Count;i++)
 			{
 				// Column 0 is the "Select" column, 1 "ReportName" and 2 "ReportPath". Reordering the
 				// column styles in SelectReports changes what these reads return.
@@ -325,7 +325,7 @@ namespace Valnoria.LightRidge.ApplicationManager
 					foreach (XmlNode XmlNode in XmlNodeList)
 					{
 						XmlElement element =(XmlElement) XmlNode;
-						int intRowCount = ((DataTable)dgReports.DataSource).Rows.Count;
+						int intRowCount = dtReports.Rows.Count;
 						for(int i = 0; i < intRowCount; i++)
 						{
 							string repName = Convert.ToString(dgReports[i,1]);

@@ -238,9 +238,9 @@ namespace Valnoria.LightRidge.ApplicationManager
 					permissionName += this.lstBoxPermissions.GetItemText(this.lstBoxPermissions.SelectedItems[i]);
 				}
 
-				// Unlike the DB branch, this assigns null when nothing is selected, which clears
-				// the UI entity's permissions.
-				accessControlUIEntity.AccessPermissions = permissionName;
+				// As in the DB branch, when nothing is selected the UI entity is left unchanged.
+				if(permissionName != null)
+					accessControlUIEntity.AccessPermissions = permissionName;
 
 				if(this.bellatorAccessControlUIEntities.GetChanges().Count > 0)
 				{

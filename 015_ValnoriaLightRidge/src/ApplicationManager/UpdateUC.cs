@@ -413,13 +413,13 @@ namespace Valnoria.LightRidge.ApplicationManager
 			reader.Close();
 
 			// The "StartTime|EndTime" key has to be built exactly the same way as the lookup
-			// below. A repeated pair makes Hashtable.Add throw, which ends the whole click.
+			// below. Of data sets sharing a pair, the last one read is kept.
 			strQuery = "Select StartTime + '|' + EndTime, ID from HistorianDataSets";
 			_command.CommandText = strQuery;
 			reader = _command.ExecuteReader();
 			while(reader.Read())
 			{					
-				hashDSIDs.Add(reader[0].ToString(),reader[1].ToString());
+				hashDSIDs[reader[0].ToString()] = reader[1].ToString();
 			}
 
 			reader.Close();
@@ -459,9 +459,9 @@ namespace Valnoria.LightRidge.ApplicationManager
 							{
 								// Columns 0 to 2 are not tags: column 1 is the start time and
 								// column 2 the end time. Only columns 3 to 235 are read as tags,
-								// so any column from 236 on is ignored, and a sheet with fewer
-								// columns throws and the rest of that sheet is skipped.
-								for (int m = 3; m < 236; m++)
+								// so any column from 236 on is ignored; a sheet with fewer
+								// columns is read up to its last one.
+								for (int m = 3; m < 236 && m < sheetTable.Columns.Count; m++)
 								{
 									strTagName = sheetTable.Rows[0][m].ToString();
 									strcellvalue = sheetTable.Rows[l][m].ToString();
