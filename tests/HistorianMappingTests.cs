@@ -288,6 +288,33 @@ namespace Valnoria.Tests
             }
         }
 
+        /// <summary>
+        /// A constant that the model gives its value (input source 2, the ones the Constant Historian Mapping page lists)
+        /// and no mapping yet: a click in the page's empty mapping grid leaves PEAdvisor running.
+        /// </summary>
+        [Fact]
+        public void AClickInTheEmptyConstantMappingGridLeavesThePEAdvisorRunning()
+        {
+            var constant = new BELLATORConstant { Name = "K-101", InputSourceID = "2" };
+            Commit(new BELLATORConstants(), constant);
+            Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(260));
+            var form = (Form)_pe.App.LRRUIManagerObj._windowStore[260];
+            try
+            {
+                foreach (TreeNode group in ((TreeView)form.Controls["tvOptions"]).Nodes)
+                    foreach (TreeNode node in group.Nodes)
+                        if ((string)node.Tag == "SID_CONST_HIST_MAPPING") ((TreeView)form.Controls["tvOptions"]).SelectedNode = node;
+                var page = ((Valnoria.LightRidge.PEAdvisor.UserControls.OptionsUserControl)form.Controls["panel1"].Controls["userControlOptionsMain"]).GetControl("SID_CONST_HIST_MAPPING");
+                PlantItemEntryTests.Click((GridGroupingControl)Field(page, "gridConstantsHistMapping"), 1, 1);
+            }
+            finally
+            {
+                form.Close();
+                constant.MarkForDeletion();
+                Commit(new BELLATORConstants(), constant);
+            }
+        }
+
         /// <summary>The user clicks a cell of the grid, types the text and presses Tab.</summary>
         private static void TypeAndTab(GridGroupingControl grid, int row, int col, string text)
         {

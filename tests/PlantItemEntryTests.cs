@@ -725,6 +725,85 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// The master plant item "Bilge pump" with its attribute Flow typed in 100, its plant item P-601 in 130 with a Flow
+        /// value typed and saved. In 100 the user picks Flow's Simplegroup "Simple", deletes its name and saves: the save is
+        /// refused for the blank name (OK pressed) and P-601's Flow keeps its value (the type change's cascade had already
+        /// rebuilt the values in the database).
+        /// </summary>
+        [Fact]
+        public void ASaveRefusedForABlankAttributeNameIn100KeepsThePlantItemsValue()
+        {
+            bool wasInitialized = CustomCollection.IsInitialized;
+            CustomCollection.IsInitialized = true;
+            string masterID = null;
+            EventHandler ok = (sender, e) =>
+            {
+                foreach (Form box in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
+                    if (box.Visible && box.GetType().Name == "MessageBoxForm")
+                        foreach (Control button in box.Controls)
+                            if (button.Text == "OK" || button.Text == "No") ((Button)button).PerformClick(); // No: 100 closed with its refused change
+            };
+            Application.Idle += ok;
+            try
+            {
+                Form masters = OpenAndAdd(100, "gridMasterPlantItems", "ComponentName", "Bilge pump", "ComponentID", "Rotating equipment");
+                var mastersGrid = (GridGroupingControl)Field(masters, "gridMasterPlantItems");
+                Record pump = null;
+                foreach (Record r in mastersGrid.Table.Records)
+                    if ((string)r.GetValue("ComponentName") == "Bilge pump") pump = r;
+                Click(mastersGrid, RowOf(mastersGrid, e => e == pump), 0);
+                AddRow(mastersGrid, pump.NestedTables["Properties"].ChildTable.Table, "Name", "Flow");
+                Save(masters);
+                masterID = (string)pump.GetValue("ID");
+                masters.Close();
+                Form items = OpenAndAdd(130, "gridSiteComponent", "MasterComponentType", "Bilge pump", "Name", "P-601", "PlantUnit", "Unit 3 plant");
+                var grid = (GridGroupingControl)Field(items, "gridSiteComponent");
+                Click(grid, RowOf(grid, e => e.GetData() is BELLATORSiteComponent s && s.Name == "P-601"), 1);
+                Application.Idle += TakeAllMasterProperties;
+                try { ((Syncfusion.Windows.Forms.Tools.XPMenus.BarItem)Field(items, "barMasterProperties")).PerformClick(); }
+                finally { Application.Idle -= TakeAllMasterProperties; }
+                Save(items);
+                items.Close();
+                CustomCollection.IsInitialized = false;
+                Assert.True(BELLATORModel.Initialize(_pe.App.DBManagerObj));
+                CustomCollection.IsInitialized = true;
+                Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(130));
+                items = (Form)_pe.App.LRRUIManagerObj._windowStore[130];
+                TypeInto((GridGroupingControl)Field(items, "gridSiteComponent"), FlowValueCell((GridGroupingControl)Field(items, "gridSiteComponent"), "P-601"), "41.5");
+                Save(items);
+                items.Close();
+                string sql = "SELECT MAX(v.[PropertyValue]) FROM [SiteComponentPropertyValue] v JOIN [SiteComponentProperties] p ON p.[SiteComponentPropID] = v.[SiteComponentPropertyID]"
+                    + " JOIN [SiteComponents] s ON s.[SiteComponentID] = p.[ComponentID] WHERE s.[Name] = @value";
+                Assert.Equal("41.5", Scalar(sql, "P-601"));
+
+                Assert.True(_pe.App.LRRUIManagerObj.ShowWindow(100));
+                masters = (Form)_pe.App.LRRUIManagerObj._windowStore[100];
+                mastersGrid = (GridGroupingControl)Field(masters, "gridMasterPlantItems");
+                foreach (Record r in mastersGrid.Table.Records)
+                    if ((string)r.GetValue("ComponentName") == "Bilge pump") pump = r;
+                Click(mastersGrid, RowOf(mastersGrid, e => e == pump), 0);
+                Record flow = pump.NestedTables["Properties"].ChildTable.Records[0];
+                var td = (GridTableDescriptor)flow.ParentTableDescriptor;
+                int row = RowOf(mastersGrid, e => e == flow), col = td.ColumnToRowColIndex(td.VisibleColumns.Find(c => c.MappingName == "Type" || c.MappingName.StartsWith("Type_")).Name);
+                Click(mastersGrid, row, col);
+                Click(mastersGrid, row, col, true);
+                var list = ((Syncfusion.Windows.Forms.Grid.GridComboBoxCellRenderer)mastersGrid.TableControl.CurrentCell.Renderer).ListBoxPart;
+                list.SelectedIndex = list.FindStringExact("Simple");
+                User(list, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0));
+                Click(mastersGrid, row, td.ColumnToRowColIndex(td.VisibleColumns.Find(c => c.MappingName == "Name").Name));
+                User(mastersGrid.TableControl, "OnKeyDown", new KeyEventArgs(Keys.Delete));
+                Assert.True(string.IsNullOrEmpty(((BELLATORMasterProperty)flow.GetData()).Name));
+                Save(masters);
+                Assert.Equal("41.5", Scalar(sql, "P-601"));
+            }
+            finally
+            {
+                DeleteSaved(masterID, wasInitialized);
+                Application.Idle -= ok;
+            }
+        }
+
+        /// <summary>
         /// The master plant item "Dosing pump" with its attributes Flow and Speed typed in 100, its plant item P-501 in 130 with
         /// a Flow value typed and saved. In 100 the user picks Speed's Simplegroup "Simple", types a description for Flow,
         /// and saves. Flow's type never changed: its value stays (the save rebuilt the values of every changed attribute).

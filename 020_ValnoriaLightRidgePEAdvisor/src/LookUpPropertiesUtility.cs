@@ -62,14 +62,14 @@ namespace Valnoria.LightRidge.PEAdvisor
                 lscgp.Add(siteGroupProp);
                 // Each created entry is attached to the components filtered by its own property ID.
                 BELLATORSiteComponents filteredComponents = BELLATORModel.SiteComponentsObj.FilterSiteComponentsByPropertyType(siteGroupProp.PropertyID);
-                // Every created group property is added to every property of each filtered
-                // component. With 3 components of 4 properties each, one new entry is added 12
-                // times.
+                // Each created group property is added to the one property of the filtered
+                // components that it belongs to.
                 foreach (BELLATORSiteComponent comp in filteredComponents)
                 {
                     foreach (BELLATORSiteComponentProperty compProperty in comp.Properties)
                     {
-                        compProperty.GroupPpties.Add(siteGroupProp);
+                        if (compProperty.ID == siteGroupProp.SiteComponentPropID)
+                            compProperty.GroupPpties.Add(siteGroupProp);
                     }
                 }
             }
@@ -185,7 +185,8 @@ namespace Valnoria.LightRidge.PEAdvisor
                 {
                     foreach (BELLATORSiteComponentProperty compProperty in comp.Properties)
                     {
-                        compProperty.GroupPpties.Add(siteGroupProp);
+                        if (compProperty.ID == siteGroupProp.SiteComponentPropID)
+                            compProperty.GroupPpties.Add(siteGroupProp);
                     }
                 }
             }

@@ -474,6 +474,16 @@ namespace Valnoria.LightRidge.PEAdvisor
                 // works from this same list of existing IDs.
                 foreach (BELLATORMasterProperty bellatorMasterProperty in bellatorMasterPropertiesList)
                 {
+                    #region# Validate Master Comp Prop
+                    // The name check runs for every row before the cascades below write to the
+                    // database, so a blank name stops the save before any of them.
+                    if ((bellatorMasterProperty.Name == null || bellatorMasterProperty.Name.Trim() == "") && bellatorMasterProperty.ObjectState != DBOperation.Delete)
+                    {
+                        Valnoria.Utils.MessageDispatcher.BELLATORMessagBox.ShowMessage("SID_ATTRIBUTE_NULL", "SID_LABEL", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        return;
+                    }
+                    #endregion
+
                     if (bellatorMasterProperty.PropID != "" && bellatorMasterProperty.PropID != null)
                     {
                         if (bellatorMasterProperty.ObjectState == DBOperation.Update || bellatorMasterProperty.ObjectState == DBOperation.Delete)
@@ -606,17 +616,6 @@ namespace Valnoria.LightRidge.PEAdvisor
                         }
                         _app.DBManagerObj.ExecuteBatchUpdate(siteCompProps);
 
-                    }
-                    #endregion
-
-                    #region# Validate Master Comp Prop
-                    // The name check comes after the cascades above. A blank name stops the save
-                    // only after those cascades have already written to the database for earlier
-                    // rows, and for this one.
-                    if ((bellatorMasterProperty.Name == null || bellatorMasterProperty.Name.Trim() == "") && bellatorMasterProperty.ObjectState != DBOperation.Delete)
-                    {
-                        Valnoria.Utils.MessageDispatcher.BELLATORMessagBox.ShowMessage("SID_ATTRIBUTE_NULL", "SID_LABEL", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                        return;
                     }
                     #endregion
 
@@ -1153,6 +1152,9 @@ namespace Valnoria.LightRidge.PEAdvisor
                     gridTD = gNT.ParentTable.ParentTableDescriptor;
                 }
 
+                if (null == gNT)
+                    return;
+
                 // The parent record's Type decides how its child table behaves. "1" locks the
                 // child table, "2" makes it editable and seeds new grouped rows, and any other
                 // non-empty value makes it editable with the AttributeName and
@@ -1252,6 +1254,9 @@ namespace Valnoria.LightRidge.PEAdvisor
                     gNT0 = gNT.ChildTable.ParentTable.CurrentElement as GridNestedTable;
                     gridTD = gNT.ParentTable.ParentTableDescriptor;
                 }
+
+                if (null == gNT)
+                    return;
 
                 GridChildTable gchildTable = gNT.ChildTable;
                 gridTM = gchildTable.ParentTable.TableModel;

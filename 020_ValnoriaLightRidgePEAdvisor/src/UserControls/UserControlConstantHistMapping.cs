@@ -818,8 +818,7 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 
 		/// <summary>
 		/// Clicking a mapping clears the other two grids and then moves each of them to the
-		/// matching constant and tag. currentMapping is not checked for null, so a click with no
-		/// current mapping throws in the loops.
+		/// matching constant and tag. A click with no current mapping only clears them.
 		/// </summary>
 		private void gridConstantsHistMapping_TableControlCellClick(object sender, Syncfusion.Windows.Forms.Grid.Grouping.GridTableControlCellClickEventArgs e)
 		{
@@ -828,6 +827,8 @@ namespace Valnoria.LightRidge.PEAdvisor.UserControls
 			this.gridHistTags.TableControl.CurrentCell.Deactivate(true);
 			this.gridConstants.TableControl.CurrentCell.Deactivate(true);
 			BELLATORConstantHistMapping currentMapping = this.gridConstantsHistMapping.CurrencyManager.Current as BELLATORConstantHistMapping;
+			if(currentMapping == null)
+				return;
 			// The loop scans records in display order, so i is the record's position in the
 			// current sort and filter. The first match wins.
 			for(int i=0; i<this.gridConstants.Table.Records.Count ; i++)
