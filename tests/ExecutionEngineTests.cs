@@ -113,6 +113,65 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
+        /// An input data array laid out in columns, one column per plant item, gets each entry's
+        /// actual value (as the row layout does), not the value shown rounded or kept apart from it.
+        /// </summary>
+        [Fact]
+        public void WriteCycleFillsAColumnDataArrayWithTheEntriesActualValues()
+        {
+            IWorkbook book = new XSSFWorkbook();
+            book.CreateSheet("Model").CreateRow(1).CreateCell(1).SetCellValue(0.0);
+            IName name = book.CreateName();
+            name.NameName = "Spectrum";
+            name.RefersToFormula = "Model!$B$2";
+            using (FileStream fs = new FileStream(Path.Combine(_folder, "Array.xlsb"), FileMode.Create))
+                book.Write(fs);
+            BELLATORSiteComponent item = new BELLATORSiteComponent();
+            item.MasterComponentType = "Pump";
+            BELLATORSiteComponentProperty vibration = new BELLATORSiteComponentProperty();
+            vibration.Type = "3";
+            vibration.PropertyID = "Vibration";
+            item.Properties.Add(vibration);
+            BELLATORModel.SiteComponentsObj.Add(item);
+            BELLATORSiteGroupPropertyQualifierValue entry = new BELLATORSiteGroupPropertyQualifierValue();
+            entry.SiteComponentPropID = vibration.ID;
+            entry.LookUpPropertiesID = "Amplitude";
+            entry.ModeID = "1";
+            entry.PropertyValue = "7.25";
+            entry.ActualPropertyValue = "7.2513";
+            BELLATORModel.SiteGroupPropertyQualifierValuesObj.Add(entry);
+            BELLATORExecutionEngineModel arrays = new BELLATORExecutionEngineModel();
+            arrays.WorkBookName = "Array.xlsb";
+            BELLATORModelEngineDataArrayPropSection section = new BELLATORModelEngineDataArrayPropSection();
+            section.Direction = "I";
+            section.Orientation = "C";
+            section.NamedRange = "Spectrum";
+            section.ComponentTypeID = item.MasterComponentType;
+            section.PropertyTypeID = vibration.Type;
+            section.MasterPropertyID = vibration.PropertyID;
+            section.Mode = entry.ModeID;
+            section.Headers = new ArrayList { entry.LookUpPropertiesID };
+            section.Data = new object[1, 1];
+            arrays.DataArrayPropSections.Add(section);
+            LRREEModel.EEModel.Add(arrays);
+            try
+            {
+                BELLATORExecutionEngine engine = new BELLATORExecutionEngine(_wrapper, new Valnoria.LightRidge.Options.BELLATOROptions(), new RunControlSet());
+                engine.CheckPET = false;
+                Assert.True(engine.OpenAllWorkBooks());
+                engine.internalExecuteWriteCycle();
+                // The column layout puts the array beside its named cell.
+                Assert.Equal("7.2513", _wrapper.GetDataFromCell("Array.xlsb", "Model!C2"));
+            }
+            finally
+            {
+                LRREEModel.EEModel.Remove(arrays);
+                BELLATORModel.SiteGroupPropertyQualifierValuesObj.Remove(entry);
+                BELLATORModel.SiteComponentsObj.Remove(item);
+            }
+        }
+
+        /// <summary>
         /// A model's equipment collection and the equipment property collection give back their own
         /// items by index, and their changes as a collection of their own kind.
         /// </summary>

@@ -26,6 +26,7 @@ namespace Valnoria.Tests
         private const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
         private readonly LoggedInPEAdvisor _pe;
         private readonly string _name = "Pump overview " + Guid.NewGuid().ToString("N");
+        private string _attribute = "Flow";
 
         public GraphicsTests(PEAdvisorWithAPlantItem model)
         {
@@ -396,8 +397,9 @@ namespace Valnoria.Tests
         }
 
         /// <summary>
-        /// The user picks P-101's Flow in its SystemStatus mode in the binding tree (a click on the
-        /// mode's node; the tree lists the project's modes after the first) and presses OK.
+        /// The user picks P-101's Flow (or the attribute named in _attribute) in its SystemStatus mode
+        /// in the binding tree (a click on the mode's node; the tree lists the project's modes after
+        /// the first) and presses OK.
         /// </summary>
         private void PickTheFlow(object sender, EventArgs e)
         {
@@ -405,7 +407,7 @@ namespace Valnoria.Tests
                 if (form is BindTree dialog && dialog.Visible)
                 {
                     var tree = (TreeView)typeof(BindTree).GetField("trvView", Private).GetValue(dialog);
-                    TreeNode mode = Nodes(tree.Nodes).FirstOrDefault(n => n.Text == "SystemStatus" && n.Parent.Text == "Flow" && n.Parent.Parent.Text == "P-101");
+                    TreeNode mode = Nodes(tree.Nodes).FirstOrDefault(n => n.Text == "SystemStatus" && n.Parent.Text == _attribute && n.Parent.Parent.Text == "P-101");
                     if (mode != null) tree.SelectedNode = mode;
                     ((Button)typeof(BindTree).GetField("btnOk", Private).GetValue(dialog)).PerformClick();
                 }
@@ -519,6 +521,80 @@ namespace Valnoria.Tests
                 BELLATORModel.PropertyValuesObj.Remove(status);
                 status.ObjectState = DBOperation.DELETE;
                 _pe.App.DBManagerObj.CommitObject(status);
+                CustomCollection.IsInitialized = wasInitialized;
+            }
+        }
+
+        /// <summary>
+        /// A gauge bound through Add Binding to P-101's Flow and then again to its Head follows the
+        /// Head only: a later change of the Flow leaves it showing the Head.
+        /// </summary>
+        [Fact]
+        public void AGaugeBoundAgainToAnotherAttributeNoLongerFollowsTheFirst()
+        {
+            bool wasInitialized = CustomCollection.IsInitialized;
+            CustomCollection.IsInitialized = true;
+            LRRUIManager ui = _pe.App.LRRUIManagerObj;
+            BELLATORSiteComponent pump = BELLATORModel.SiteComponentsObj.GetSiteComponentByName("P-101");
+            BELLATORSiteComponentProperty flow = pump.Properties.Cast<BELLATORSiteComponentProperty>().Single(p => p.Name == "Flow");
+            var head = new BELLATORSiteComponentProperty();
+            head.Name = "Head";
+            head.ComponentID = pump.SiteComponentID;
+            head.Type = "1";
+            head.ModeID = true;
+            BELLATORModel.SiteComponentPropertiesObj.Add(head);
+            pump.Properties.Add(head);
+            _pe.App.DBManagerObj.CommitCollection(BELLATORModel.SiteComponentPropertiesObj.GetChanges());
+            var values = new List<BELLATORSiteComponentPropertyValue>();
+            foreach (BELLATORSiteComponentProperty property in new[] { flow, head })
+            {
+                var value = new BELLATORSiteComponentPropertyValue();
+                value.SiteComponentPropertyID = property.ID;
+                value.ModeID = "2";
+                value.Direction = "1";
+                value.PropertyValue = property == flow ? "40" : "7";
+                BELLATORModel.PropertyValuesObj.Add(value);
+                property.Values.Add(value);
+                values.Add(value);
+            }
+            _pe.App.DBManagerObj.CommitCollection(BELLATORModel.PropertyValuesObj.GetChanges());
+            try
+            {
+                Assert.True(ui.ShowWindow(610));
+                DashboardCanvas designer = (DashboardCanvas)ui._windowStore[610];
+                var diagram = (Syncfusion.Windows.Forms.Diagram.Controls.Diagram)typeof(DashboardCanvas).GetField("diagram1", Private).GetValue(designer);
+                var palette = (Syncfusion.Windows.Forms.Diagram.Controls.PaletteGroupView)typeof(DashboardCanvas).GetField("paletteGroupView1", Private).GetValue(designer);
+                Drop(diagram, palette.Palette.Nodes["Gauge"], new Point(150, 120));
+                var gauge = (GaugeControl)((ControlNode)((SymbolPalette)Assert.Single(diagram.Model.Nodes.Cast<Node>())).Nodes.First).HostingControl;
+                ContextMenu menu = gauge.ContextMenu;
+                typeof(ContextMenu).GetMethod("OnPopup", Private).Invoke(menu, new object[] { EventArgs.Empty });
+                Application.Idle += PickTheFlow;
+                try
+                {
+                    menu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "Add Binding").PerformClick();
+                    Assert.Equal(40, double.Parse(gauge.TargetValue));
+                    _attribute = "Head";
+                    menu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "Add Binding").PerformClick();
+                }
+                finally { Application.Idle -= PickTheFlow; }
+                Assert.Equal(7, double.Parse(gauge.TargetValue));
+                values[0].PropertyValue = "55";
+                Assert.Equal(7, double.Parse(gauge.TargetValue));
+            }
+            finally
+            {
+                if (ui._windowStore.ContainsKey(610)) ((Form)ui._windowStore[610]).Close();
+                foreach (BELLATORSiteComponentPropertyValue value in values)
+                {
+                    BELLATORModel.SiteComponentPropertiesObj.GetSiteCompPropFromID(value.SiteComponentPropertyID).Values.Remove(value);
+                    BELLATORModel.PropertyValuesObj.Remove(value);
+                    value.ObjectState = DBOperation.DELETE;
+                    _pe.App.DBManagerObj.CommitObject(value);
+                }
+                pump.Properties.Remove(head);
+                BELLATORModel.SiteComponentPropertiesObj.Remove(head);
+                head.ObjectState = DBOperation.DELETE;
+                _pe.App.DBManagerObj.CommitObject(head);
                 CustomCollection.IsInitialized = wasInitialized;
             }
         }

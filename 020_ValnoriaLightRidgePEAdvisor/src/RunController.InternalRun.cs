@@ -272,10 +272,10 @@ namespace Valnoria.LightRidge.PEAdvisor
                         }
                         else
                         {
-                            // On version 6.1 the window is converted again for every entry, even
-                            // when the connect id is already cached. On other versions the cached
-                            // pair is reused.
-                            if (System.Environment.OSVersion.Version.Major.ToString() == "6" && System.Environment.OSVersion.Version.Minor.ToString() == "1")
+                            // On version 6.1 the window is converted again for every entry whose
+                            // historian and plant time zones differ, even when the connect id is
+                            // already cached. Otherwise the cached pair is reused.
+                            if (onlineAdaptorObj.HistorianTimeZone != onlineAdaptorObj.PlantTimeZone && System.Environment.OSVersion.Version.Major.ToString() == "6" && System.Environment.OSVersion.Version.Minor.ToString() == "1")
                             {
                                 string hisTimeZone = onlineAdaptorObj.HistorianTimeZone;
                                 string plantTimeZone = onlineAdaptorObj.PlantTimeZone;

@@ -284,7 +284,10 @@ namespace Valnoria.LightRidge.PEAdvisor.DashBoard
                     try
                     {
                         //Clear the existing bindings if any, else creating new bindings will throw error
-                        ClearBindings(objBindingSource, hostingControl,sourceProperty);
+                        // The existing bindings are those of the source the control is bound to now.
+                        ClearBindings(GetSourceObject(hostingControl.GetType().GetProperty("SourceObjectName").GetValue(hostingControl, null) as string,
+                            hostingControl.GetType().GetProperty("SourceObjectID").GetValue(hostingControl, null) as string),
+                            hostingControl, hostingControl.GetType().GetProperty("SourceProperty").GetValue(hostingControl, null) as string);
                         // The handler is detached first so that this canvas stays subscribed
                         // only once.
                         _bellatorBindingManager.BindingCalled -= new BELLATORBindingManager.BindingCallDel(_bellatorBindingManager_BindingCalled);
@@ -559,7 +562,9 @@ namespace Valnoria.LightRidge.PEAdvisor.DashBoard
 
         private void ClearBindings(object source, object target, string sourceProperty)
         {
-            _bellatorBindingManager.RemoveBinding(source, sourceProperty, target);
+            // A control has no key field, so its value binding is found by the control itself.
+            if (source != null)
+                _bellatorBindingManager.RemoveBinding(source, sourceProperty, target, true);
             _bellatorBindingManager.RemoveBinding(source, "SiteComponentName", target);
             _bellatorBindingManager.RemoveBinding(source, "SiteComponentProperty", target);
             _bellatorBindingManager.RemoveBinding(source, "ModeName", target);

@@ -1031,10 +1031,8 @@ namespace Valnoria.LightRidge.ExecutionEngine
                                                 if (bPETFlag)
                                                     bPETFlag = CheckForEffectivePlantTime(qualifierValueObj.EffectivePlantTime);
 
-                                                // The "C" branch writes PropertyValue, while the "R"
-                                                // branch writes ActualPropertyValue.
                                                 if(bPETFlag)
-                                                    sectionData[j, i] = qualifierValueObj.PropertyValue;
+                                                    sectionData[j, i] = qualifierValueObj.ActualPropertyValue;
                                                 else
                                                     sectionData[j, i] = string.Empty;
                                             }
