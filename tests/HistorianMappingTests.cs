@@ -404,6 +404,63 @@ namespace Valnoria.Tests
             }
         }
 
+        /// <summary>
+        /// In the historian tag permissions window (230) the user assigns FO-101 to the
+        /// administrator without saving, then transfers another user's grant on FO-101 to the
+        /// administrator and answers No: the assignment is still there for Save.
+        /// </summary>
+        [Fact]
+        public void AnUnsavedTagPermissionStaysAfterATransferAnsweredNo()
+        {
+            var historian = new BELLATORHistData { HistTag = "FO-101" };
+            Commit(new BELLATORHistDatas(), historian);
+            var other = new BELLATORLogin { UserID = Guid.NewGuid().ToString(), UserName = "operator", PassWord = "pw", LastLogin = DateTime.Now, LoginDateTime = DateTime.Now };
+            Commit(new BELLATORLogins(), other);
+            var grant = new BELLATORHistTagUserPermission { ID = Guid.NewGuid().ToString(), HistTagID = historian.HistTagUID, HistTag = "FO-101", UserID = other.UserID, UserName = "operator", UserPermission = true };
+            Commit(new BELLATORHistTagUserPermissions(), grant);
+            EventHandler transferAndNo = (sender, e) =>
+            {
+                foreach (Form box in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
+                    if (box.Visible && box is Valnoria.LightRidge.PEAdvisor.TransferPermissionDialog)
+                    {
+                        foreach (string combo in new[] { "comboFromUser", "comboToUser" })
+                            foreach (BELLATORLogin login in ((ComboBox)Field(box, combo)).Items)
+                                if (login.UserName == (combo == "comboFromUser" ? "operator" : "admin")) ((ComboBox)Field(box, combo)).SelectedItem = login;
+                        ((Button)Field(box, "btnOK")).PerformClick();
+                    }
+                    else if (box.Visible && box.GetType().Name == "MessageBoxForm")
+                        foreach (Control button in box.Controls)
+                            if (button.Text == "No") ((Button)button).PerformClick();
+            };
+            Form view = null;
+            try
+            {
+                view = Open(230);
+                var users = (GridGroupingControl)Field(view, "gridUser");
+                var tags = (GridGroupingControl)Field(view, "gridHistTag");
+                view.GetType().GetMethod("barBeginAssignment_Click", Private).Invoke(view, new object[] { null, EventArgs.Empty });
+                users.TableModel.Selections.SelectRange(Syncfusion.Windows.Forms.Grid.GridRangeInfo.Row(PlantItemEntryTests.RowOf(users, r => r.GetData() is BELLATORLogin l && l.UserName == "admin")), true);
+                tags.TableModel.Selections.SelectRange(Syncfusion.Windows.Forms.Grid.GridRangeInfo.Row(PlantItemEntryTests.RowOf(tags, r => r.GetData() is BELLATORHistData h && h.HistTag == "FO-101")), true);
+                view.GetType().GetMethod("barAssignUsers_Click", Private).Invoke(view, new object[] { null, EventArgs.Empty });
+                var permissions = (BELLATORHistTagUserPermissions)Field(view, "_bellatorHistTagUserPermissions");
+                Assert.Equal(1, permissions.GetChanges().Count);
+                Application.Idle += transferAndNo;
+                view.GetType().GetMethod("barTransfer_Click", Private).Invoke(view, new object[] { null, EventArgs.Empty });
+                Application.Idle -= transferAndNo;
+                Assert.Equal(1, permissions.GetChanges().Count);
+                AssertNoFaults(view);
+            }
+            finally
+            {
+                Application.Idle -= transferAndNo;
+                if (view != null) view.Close();
+                foreach (BaseObject row in new BaseObject[] { grant, other, historian }) row.MarkForDeletion();
+                Commit(new BELLATORHistTagUserPermissions(), grant);
+                Commit(new BELLATORLogins(), other);
+                Commit(new BELLATORHistDatas(), historian);
+            }
+        }
+
         /// <summary>Answers Yes in the message box that the program shows.</summary>
         private static void AnswerYes(object sender, EventArgs e)
         {

@@ -569,9 +569,8 @@ namespace Valnoria.LightRidge.PEAdvisor
                 }
                 else
                 {
-                    // When the user says No, both collections are reloaded so the changes made to
-                    // the working copy are not left pending.
-                    _bellatorHistTagUserPermissions.RefreshCollection();
+                    // When the user says No, the working copy is reset so its changes are not left
+                    // pending; the main grid's unsaved assignments stay to be saved.
                     _bellatorHistTagUserPermissions1.RefreshCollection();
                 }
             }
