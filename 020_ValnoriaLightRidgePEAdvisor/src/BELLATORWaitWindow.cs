@@ -39,19 +39,17 @@ namespace Valnoria.LightRidge.PEAdvisor
 		private void BELLATORShowWaitWindow(object obj)
 		{
 			// On a pool thread the call re-enters itself on the main window's thread, so
-			// ShowWindow runs on the UI thread.
+			// ShowWindow and the progress dialog's refresh and dispose run on the UI thread.
 			if(_mainframe.InvokeRequired)
 			{
-				_pw.Refresh();
 				_mainframe.Invoke(new WaitCallback(BELLATORShowWaitWindow),new object[]{null});
 			}
 			else
 			{
+				_pw.Refresh();
 				lrrapp.LRRUIManagerObj.ShowWindow(_windowID);
+				_pw.Dispose();
 			}
-			// Reached on both paths, so the progress dialog is disposed twice: once in the
-			// marshalled call and once on the pool thread.
-			_pw.Dispose();
 		}
 
 
