@@ -1426,6 +1426,8 @@ namespace Valnoria.LightRidge.PEAdvisor
 			BELLATORLabel lbl = ((PathNode)evtArgs.Node).Labels[0] as BELLATORLabel;
 			BELLATORLabel parentLabel = GetParentLabel(lbl);
 			BELLATORLabel UomLabel = GetUOMLabel(lbl);
+			if (parentLabel == null)
+				return;
 			PathNode mySymbol = parentLabel.Container.Parent as PathNode;
 			IProperty prop = parentLabel.Tag as IProperty;
 			string probName = prop.GetName();
