@@ -174,6 +174,31 @@ namespace Valnoria.LightRidge.PEAdvisor.GridUtilities
                 int ind = 0;
                 for (int sc = columnIndent; sc < (columnIndent + recordCount); sc++)
                 {
+                    GridTableCellStyleInfoIdentity tableIdentity = ((GridStyleInfo)tableModel[sr, sc]).CellIdentity as GridTableCellStyleInfoIdentity;
+
+                    // A summary cell drops every row collected so far, so only rows from the last
+                    // summary onward are printed.
+                    if (tableIdentity != null && tableIdentity.TableCellType == GridTableCellType.SummaryFieldCell)
+                    {
+                        if (printDt.Rows.Count > 0)
+                        {
+                            //remove the previous rows from here
+                            int rowCounter = printDt.Rows.Count;
+                            ArrayList rowstoDelete = new ArrayList();
+                            for (int i = 0; i < rowCounter; i++)
+                            {
+                                rowstoDelete.Add(printDt.Rows[i]);
+
+                            }
+
+                            for (int j = 0; j < rowstoDelete.Count; j++)
+                            {
+                                printDt.Rows.Remove((DataRow)rowstoDelete[j]);
+                            }
+                        }
+
+
+                    }
                     string value = ((GridStyleInfo)tableModel[sr, sc]).FormattedText.Replace('\n', ' ');
                     nextRow[ind] = value;
                     ind++;
