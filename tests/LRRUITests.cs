@@ -170,5 +170,54 @@ namespace Valnoria.Tests
             key.Invoke(canvas, new object[] { msg, System.Windows.Forms.Keys.Shift | System.Windows.Forms.Keys.Down });
             Assert.Equal(500f, canvas.View.Origin.Y);
         }
+
+        /// <summary>
+        /// The value menu a drawing shares between grid cells and value labels: a two-row grid's
+        /// cell menu under full control offers Remove Row; a value label (its value on the label as
+        /// binding puts it) right-clicked after it opens its menu with the trend item and its
+        /// separator shown again and the input item of the value's trust (temporarily trusted
+        /// here) checked, not the uncertain one.
+        /// </summary>
+        [Fact]
+        public void ADrawingsValueMenuOffersRemoveRowAndMarksALabelsTrustWithTheTrendShown()
+        {
+            System.Reflection.BindingFlags hidden = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+            using (System.Windows.Forms.Form form = new System.Windows.Forms.Form())
+            {
+                Canvas canvas = new Canvas();
+                form.Controls.Add(canvas);
+                form.Show();
+                System.Func<string, System.Windows.Forms.MenuItem> item = name => (System.Windows.Forms.MenuItem)typeof(Canvas).GetField(name, hidden).GetValue(canvas);
+                System.Windows.Forms.ContextMenu menu = (System.Windows.Forms.ContextMenu)typeof(Canvas).GetField("labelContextMenu", hidden).GetValue(canvas);
+                // Each menu closes as soon as it is up, as a click elsewhere closes it.
+                menu.Popup += (sender, e) => canvas.BeginInvoke((System.Action)(() => typeof(System.Windows.Forms.ContextMenu).GetMethod("Hide", hidden).Invoke(menu, null)));
+
+                DynamicGridcontainer grid = new DynamicGridcontainer();
+                grid.SelectedCell = new GridCell();
+                canvas.Model.Nodes.Add(grid);
+                canvas.View.SelectionList.Add(grid);
+                typeof(Canvas).GetMethod("ShowGridMenuItems", hidden).Invoke(canvas, null);
+                Assert.Equal(2, grid.Rows);
+                Assert.True(item("removeRow").Visible);
+
+                Valnoria.LightRidge.BusinessObjects.BELLATORSiteComponentPropertyValue value = new Valnoria.LightRidge.BusinessObjects.BELLATORSiteComponentPropertyValue();
+                value.ErrCode = ErrorCode.TEMPTRUSTED;
+                Syncfusion.Windows.Forms.Diagram.Rectangle symbol = new Syncfusion.Windows.Forms.Diagram.Rectangle(200, 200, 80, 40);
+                BELLATORLabel label = new BELLATORLabel();
+                label.Text = "12.50";
+                label.Tag = value;
+                label.Visible = true;
+                symbol.Labels.Add(label);
+                canvas.Model.Nodes.Add(symbol);
+                System.Windows.Forms.MouseEventArgs right = new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Right, 1, 240, 220, 0);
+                typeof(System.Windows.Forms.Control).GetMethod("OnMouseDown", hidden).Invoke(canvas, new object[] { right });
+                typeof(System.Windows.Forms.Control).GetMethod("OnMouseUp", hidden).Invoke(canvas, new object[] { right });
+
+                Assert.True(item("viewTrend").Visible);
+                Assert.True(item("labelNodeSeperator3").Visible);
+                Assert.True(item("miItemTempTrustedInput").Checked);
+                Assert.False(item("miItemUncertainInput").Checked);
+            }
+        }
     }
 }

@@ -706,8 +706,10 @@ namespace Valnoria.Lightridge.LRRUI.Controls
                     }
 
 
-                    // The trend item stays visible but can only be clicked for values that are
-                    // trended.
+                    // The trend item and its separator are shown again after a grid popup hid
+                    // them, but the item can only be clicked for values that are trended.
+                    labelNodeSeperator3.Visible = true;
+                    viewTrend.Visible = true;
                     viewTrend.Enabled = lrrscpv.GetIsTrended();
                     labelContextMenu.Show(this, new Point(e.X, e.Y));
                 }
@@ -1249,7 +1251,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
                     if (this.Controller.NodesHit.Count > 0 &&
                         this.Controller.NodesHit.Last.GetType() == typeof(BELLATORLabel))
                     {
-                        Node node = this.Controller.NodesHit.Last;
+                        BELLATORLabel node = (BELLATORLabel)this.Controller.NodesHit.Last;
                         if (node.Tag != null)
                         {
                             IPropertyValue scpv = node.Tag as IPropertyValue;
@@ -1349,7 +1351,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 
                 if (grid.Rows > 1 && fullControl == true)
                 {
-                    removeRow.Visible = false;
+                    removeRow.Visible = true;
                 }
 
             }
@@ -1523,7 +1525,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
                         // active. The override items (indexes 5 to 7) are enabled only while one
                         // is.
                         item.Enabled = !override_Flag;
-                        if ((errCode & (ErrorCode.TEMPTRUSTED)) == (ErrorCode.TEMPTRUSTED) && (override_Flag == false))
+                        if ((errCode & (ErrorCode.UNCERTAIN)) == (ErrorCode.UNCERTAIN) && (override_Flag == false))
                             item.Checked = true;
                         break;
 
@@ -1535,13 +1537,13 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 
                     case 4:
                         item.Enabled = !override_Flag;
-                        if ((errCode & (ErrorCode.UNCERTAIN)) == (ErrorCode.UNCERTAIN) && (override_Flag == false))
+                        if ((errCode & (ErrorCode.TEMPTRUSTED)) == (ErrorCode.TEMPTRUSTED) && (override_Flag == false))
                             item.Checked = true;
                         break;
 
                     case 5:
                         item.Enabled = override_Flag;
-                        if ((errCode & (ErrorCode.TEMPTRUSTED)) == (ErrorCode.TEMPTRUSTED) && (override_Flag == true))
+                        if ((errCode & (ErrorCode.UNCERTAIN)) == (ErrorCode.UNCERTAIN) && (override_Flag == true))
                             item.Checked = true;
                         break;
 
@@ -1553,7 +1555,7 @@ namespace Valnoria.Lightridge.LRRUI.Controls
 
                     case 7:
                         item.Enabled = override_Flag;
-                        if ((errCode & (ErrorCode.UNCERTAIN)) == (ErrorCode.UNCERTAIN))
+                        if ((errCode & (ErrorCode.TEMPTRUSTED)) == (ErrorCode.TEMPTRUSTED))
                             if (override_Flag == true)
                                 item.Checked = true;
                         break;
