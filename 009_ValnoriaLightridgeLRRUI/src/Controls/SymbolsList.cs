@@ -630,46 +630,55 @@ namespace Valnoria.Lightridge.LRRUI.Controls
                         case 0:
                             {
                                 INode node = plantEquipmentsPallette.Nodes[item.Text];
+                                ((ListView)sender).DoDragDrop(node, DragDropEffects.Copy);
                             }
                             break;
                         case 1:
                             {
-                                INode node = plantEquipmentsPallette.Nodes[item.Text];
+                                INode node = headersPallette.Nodes[item.Text];
+                                ((ListView)sender).DoDragDrop(node, DragDropEffects.Copy);
                             }
                             break;
                         case 2:
                             {
-                                INode node = plantEquipmentsPallette.Nodes[item.Text];
+                                INode node = sourceSinkPalette.Nodes[item.Text];
+                                ((ListView)sender).DoDragDrop(node, DragDropEffects.Copy);
                             }
                             break;
                         case 3:
                             {
-                                INode node = plantEquipmentsPallette.Nodes[item.Text];
+                                INode node = customPallette.Nodes[item.Text];
+                                ((ListView)sender).DoDragDrop(node, DragDropEffects.Copy);
                             }
                             break;
                         case 4:
                             {
-                                INode node = plantEquipmentsPallette.Nodes[item.Text];
+                                INode node = miscPalette.Nodes[item.Text];
+                                ((ListView)sender).DoDragDrop(node, DragDropEffects.Copy);
                             }
                             break;
                         case 5:
                             {
-                                INode node = plantEquipmentsPallette.Nodes[item.Text];
+                                INode node = cmplxEquipmentPalette.Nodes[item.Text];
+                                ((ListView)sender).DoDragDrop(node, DragDropEffects.Copy);
                             }
                             break;
                         case 6:
                             {
-                                INode node = plantEquipmentsPallette.Nodes[item.Text];
+                                INode node = agregatesPalette.Nodes[item.Text];
+                                ((ListView)sender).DoDragDrop(node, DragDropEffects.Copy);
                             }
                             break;
                         case 7:
                             {
-                                INode node = plantEquipmentsPallette.Nodes[item.Text];
+                                INode node = gridsPallette.Nodes[item.Text];
+                                ((ListView)sender).DoDragDrop(node, DragDropEffects.Copy);
                             }
                             break;
                         case 8:
                             {
-                                INode node = plantEquipmentsPallette.Nodes[item.Text];
+                                INode node = dashBoardControlsPallette.Nodes[item.Text];
+                                ((ListView)sender).DoDragDrop(node, DragDropEffects.Copy);
                             }
                             break;
                     }
