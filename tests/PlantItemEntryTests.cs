@@ -650,8 +650,8 @@ namespace Valnoria.Tests
         /// The master plant item "Sump pump" with its attribute Flow typed in 100 (no type: the project marks none default), its plant
         /// item P-301 in 130 with a Flow value typed and saved. In 100 the user picks Flow's Simplegroup "Simple" and saves: the
         /// save is refused (no UOM type, OK pressed), and saves again. That second save ended PEAdvisor (the type change removed
-        /// the old values from the model a second time: ArgumentException) and left P-301's Flow without value rows; the type
-        /// change makes them anew, empty.
+        /// the old values from the model a second time: ArgumentException) and left P-301's Flow without value rows; a refused
+        /// save now comes before the type change's cascade, so P-301's Flow keeps its rows and its value.
         /// </summary>
         [Fact]
         public void AnAttributesTypeChangeSavedTwiceIn100KeepsItsValueRows()
@@ -715,7 +715,8 @@ namespace Valnoria.Tests
                 User(list, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0));
                 Save(masters);
                 Save(masters);
-                Assert.Equal(2L, Convert.ToInt64(Scalar(sql, "P-301")));
+                Assert.Equal(1L, Convert.ToInt64(Scalar(sql, "P-301")));
+                Assert.Equal("41.5", Scalar(sql.Replace("COUNT(*), ", ""), "P-301"));
             }
             finally
             {

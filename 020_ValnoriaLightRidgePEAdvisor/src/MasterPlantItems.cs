@@ -484,6 +484,27 @@ namespace Valnoria.LightRidge.PEAdvisor
                     }
                     #endregion
 
+                    #region Check if UOM Type not set for Simple Type
+
+                    #region# Validate
+
+                    if (bellatorMasterProperty.ObjectState != DBOperation.Delete)
+                    {
+                        // Simple-type attributes, Type "1", must have a UOM type before they can
+                        // be saved, checked as the name is, before any cascade writes.
+                        if (bellatorMasterProperty.Type == "1")
+                        {
+                            if (bellatorMasterProperty.MasterPropertyUOMTypeID == "" || bellatorMasterProperty.MasterPropertyUOMTypeID == null)
+                            {
+                                Valnoria.Utils.MessageDispatcher.BELLATORMessagBox.ShowMessage("SID_UOMNUL_MASTER", "SID_LABEL", new string[] { bellatorMasterProperty.Name }, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                                return;
+                            }
+                        }
+                    }
+                    #endregion
+
+                    #endregion
+
                     if (bellatorMasterProperty.PropID != "" && bellatorMasterProperty.PropID != null)
                     {
                         if (bellatorMasterProperty.ObjectState == DBOperation.Update || bellatorMasterProperty.ObjectState == DBOperation.Delete)
@@ -626,26 +647,6 @@ namespace Valnoria.LightRidge.PEAdvisor
                     else
                         isMasterPropAdd = true;
 
-                    #region Check if UOM Type not set for Simple Type
-
-                    #region# Validate
-
-                    if (bellatorMasterProperty.ObjectState != DBOperation.Delete)
-                    {
-                        // Simple-type attributes, Type "1", must have a UOM type before they can
-                        // be saved.
-                        if (bellatorMasterProperty.Type == "1")
-                        {
-                            if (bellatorMasterProperty.MasterPropertyUOMTypeID == "" || bellatorMasterProperty.MasterPropertyUOMTypeID == null)
-                            {
-                                Valnoria.Utils.MessageDispatcher.BELLATORMessagBox.ShowMessage("SID_UOMNUL_MASTER", "SID_LABEL", new string[] { bellatorMasterProperty.Name }, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-                                return;
-                            }
-                        }
-                    }
-                    #endregion
-
-                    #endregion
                     #region If Master Prop is deleted then delete site comp properties
                     // Deleting a master property deletes the matching property on every site
                     // component of the same master component.
