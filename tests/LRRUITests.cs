@@ -209,6 +209,7 @@ namespace Valnoria.Tests
                 label.Visible = true;
                 symbol.Labels.Add(label);
                 canvas.Model.Nodes.Add(symbol);
+                System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default; // the pointer at rest, as a user right-clicks
                 System.Windows.Forms.MouseEventArgs right = new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Right, 1, 240, 220, 0);
                 typeof(System.Windows.Forms.Control).GetMethod("OnMouseDown", hidden).Invoke(canvas, new object[] { right });
                 typeof(System.Windows.Forms.Control).GetMethod("OnMouseUp", hidden).Invoke(canvas, new object[] { right });
